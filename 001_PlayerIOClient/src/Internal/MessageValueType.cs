@@ -1,0 +1,23 @@
+using System;
+using PlayerIOClient.Internal;
+
+namespace PlayerIOClient.Internal
+{
+    /// <summary>
+    /// Explicit int codes, so changing or reusing a number changes how existing values are tagged.
+    /// </summary>
+    public enum MessageValueType : int
+    {
+        String = 0,
+        Int = 1,
+        UInt = 2,
+        Long = 3,
+        Bool = 4,
+        Float = 5,
+        Double = 6,
+        ByteArray = 7,
+        DateTime = 8,
+        Array = 9,
+        Obj = 10,
+    }
+}

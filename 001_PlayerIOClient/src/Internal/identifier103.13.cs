@@ -1,0 +1,993 @@
+namespace PlayerIOClient.Internal
+{
+	/// <summary>
+	/// Provides login and Recaptcha APIs for accessing the PlayerIO service.
+	/// </summary>
+	public abstract partial class identifier103
+	{
+		/// <summary>
+		/// Generic base-class for ConnectPlayerIO commands.
+		/// </summary>
+		/// <typeparam name="T">Return type of 'Call' method.</typeparam>
+		public abstract partial class identifier565<T>
+		{
+			private bool inUse;
+
+			/// <summary>
+			/// Call the method. Method your UI-thread if you do this.
+			/// </summary>
+			/// <returns>The return value from the method.</returns>
+			/// <exception cref="PlayerIOError">if an error occurred during execution of the method.</exception>
+			public T Call()
+			{
+				// This blocks until the service replies. An error reply comes back as a thrown
+				// PlayerIOError rather than a return value.
+				return Convert(Channel.Call<identifier551,identifier558,PlayerIOError>(400,new identifier551
+				{
+					identifier552 = GameId,
+					identifier553 = UsernameOrEmail,
+					identifier554 = Password,
+					identifier555 = PlayerInsightSegments,
+					identifier556 = ClientAPI,
+
+					identifier557 = identifier726.Convert(ClientInfo)
+				}));
+			}
+
+			/// <summary>
+			/// Calls the method.
+			/// </summary>
+			/// <param name="onSuccess">Called upon successfull execution with the return value of the method.</param>
+			/// <param name="onError">Called if an error occured and the method could not be executed.</param>
+			public void CallAsync(Callback<T> onSuccess,Callback<PlayerIOError> onError)
+			{
+				// The flag is set before the request goes out, so a second CallAsync on the same
+				// instance throws even if the first one has already finished. Use a new instance
+				// for each asynchronous request.
+				if(inUse == false)
+				{
+					inUse = true;
+					this.onSuccess = onSuccess;
+					// Call and CallAsync must send the same method number and the same field
+					// mapping, or the two paths would reach different service methods.
+					Channel.Call<identifier551,identifier558,PlayerIOError>(400,new identifier551
+					{
+						identifier552 = GameId,
+						identifier553 = UsernameOrEmail,
+						identifier554 = Password,
+						identifier555 = PlayerInsightSegments,
+						identifier556 = ClientAPI,
+
+					identifier557 = identifier726.Convert(ClientInfo)
+					},success,onError);
+				}
+				else throw new System.Exception("Caller already in use");
+			}
+
+			/// <summary>
+			/// Convert runs before the user callback. An exception in Convert means onSuccess is
+			/// never called.
+			/// </summary>
+			private void success(identifier558 output)
+			{
+				T result = Convert(output);
+				// A null onSuccess is allowed and still runs Convert, so the reply is processed
+				// and then dropped.
+				if(onSuccess!=null)
+					onSuccess(result);
+			}
+		}
+
+		/// <summary>
+		/// A Request a Recaptcha message. Message name is 'RequestRecaptchaChallenge'.
+		/// </summary>
+		public class identifier566 : PlayerIOClient.Internal.MPB.identifier800
+		{
+			#region Properties
+			private string gameId;
+			public string identifier567
+			{
+				get { return gameId; }
+				set { gameId = value; }
+			}
+
+			private int width;
+			public int identifier568
+			{
+				get { return width; }
+				set { width = value; }
+			}
+
+			private int height;
+			public int identifier569
+			{
+				get { return height; }
+				set { height = value; }
+			}
+			#endregion
+
+			#region Implementation of IPBMessage
+			public void Serialize(PlayerIOClient.Internal.MPB.identifier823 writer, System.Object sizeCacheId)
+			{
+				// A null field is omitted rather than written as empty. The reader then leaves the
+				// property null, so null survives a round trip but an empty string is still sent.
+				if (identifier567 != null) {
+					writer.WriteTag(1, PlayerIOClient.Internal.MPB.identifier813.LengthDelimited);
+					writer.WriteString(identifier567);
+				}
+
+				// Zero is the default, so it is not sent. After decoding, a zero width and a
+				// missing width cannot be told apart.
+				if (identifier568 != 0) {
+					writer.WriteTag(2, PlayerIOClient.Internal.MPB.identifier813.Varint);
+					writer.WriteInt32(identifier568);
+				}
+
+				if (identifier569 != 0) {
+					writer.WriteTag(3, PlayerIOClient.Internal.MPB.identifier813.Varint);
+					writer.WriteInt32(identifier569);
+				}
+			}
+
+			public void Deserialize(PlayerIOClient.Internal.MPB.identifier824 reader)
+			{
+				int number;
+				PlayerIOClient.Internal.MPB.identifier813 type;
+
+				// Fields may arrive in any order and may repeat. For a repeated scalar field, the
+				// last value read wins.
+				while (reader.ReadHeader(out number, out type)) {
+					switch (number) {
+						case 1:
+							// A known field number with an unexpected wire type throws instead of
+							// being skipped. Only unknown numbers are tolerated.
+							if (type == PlayerIOClient.Internal.MPB.identifier813.LengthDelimited) {
+								identifier567 = reader.ReadString();
+							} else {
+								throw new PlayerIOClient.Internal.MPB.identifier801.identifier802(1, "GameId");
+							}
+							break;
+
+						case 2:
+							if (type == PlayerIOClient.Internal.MPB.identifier813.Varint) {
+								identifier568 = reader.ReadInt32();
+							} else {
+								throw new PlayerIOClient.Internal.MPB.identifier801.identifier802(2, "Width");
+							}
+							break;
+
+						case 3:
+							if (type == PlayerIOClient.Internal.MPB.identifier813.Varint) {
+								identifier569 = reader.ReadInt32();
+							} else {
+								throw new PlayerIOClient.Internal.MPB.identifier801.identifier802(3, "Height");
+							}
+							break;
+
+						default:
+							// Skipping needs the wire type to know how many bytes to pass over.
+							reader.Skip(number,type);//For better forward compatibility with added fields.
+							break;
+					}
+				}
+			}
+
+			private System.Object cachedSizeId = null;
+			private int cachedSize = 0;
+			public int CalculateSize(System.Object sizeCacheId)
+			{
+				// The cache is keyed by reference equality on sizeCacheId. A caller must pass a
+				// new id object for each serialization pass, or a size computed before a field
+				// changed is returned. Nested messages get the same id, so one pass sizes the
+				// whole tree once.
+				if (this.cachedSizeId == sizeCacheId) {//Message and wrappers (singular and repeated) are not cached.
+					return this.cachedSize;
+				}
+
+				// Each field counted here must be written by Serialize under the same condition. A
+				// length prefix written from this total would otherwise disagree with the bytes
+				// that follow.
+				int size = 0;
+				if (identifier567 != null) {
+					// In the standard encoding, field numbers 1 to 15 take a one-byte tag. A
+					// string costs a varint length plus its UTF-8 bytes, so a game id of "abc"
+					// adds 1 + 1 + 3 = 5 bytes.
+					size += (PlayerIOClient.Internal.MPB.identifier809.GetTagSize(1) + PlayerIOClient.Internal.MPB.identifier809.GetStringSize(identifier567));
+				}
+
+				if (identifier568 != 0) {
+					// A width of 300 needs a two-byte varint, so this field adds 1 + 2 = 3 bytes.
+					// A zero width adds nothing because it is never written.
+					size += (PlayerIOClient.Internal.MPB.identifier809.GetTagSize(2) + PlayerIOClient.Internal.MPB.identifier809.GetInt32Size(identifier568));
+				}
+
+				if (identifier569 != 0) {
+					size += (PlayerIOClient.Internal.MPB.identifier809.GetTagSize(3) + PlayerIOClient.Internal.MPB.identifier809.GetInt32Size(identifier569));
+				}
+
+				// The total is stored only after it is fully computed, so a throw above leaves the
+				// previous cache entry untouched.
+				this.cachedSizeId = sizeCacheId;
+				this.cachedSize = size;
+				return size;
+			}
+			#endregion
+		}
+
+		/// <summary>
+		/// A Recaptcha challenge response message. Message name is 'RequestRecaptchaChallengeReply'.
+		/// </summary>
+		public class identifier570 : PlayerIOClient.Internal.MPB.identifier800
+		{
+			#region Properties
+			private string captchaKey;
+			public string identifier571
+			{
+				get { return captchaKey; }
+				set { captchaKey = value; }
+			}
+
+			private string captchaImageUrl;
+			public string identifier572
+			{
+				get { return captchaImageUrl; }
+				set { captchaImageUrl = value; }
+			}
+			#endregion
+
+			#region Implementation of IPBMessage
+			public void Serialize(PlayerIOClient.Internal.MPB.identifier823 writer, System.Object sizeCacheId)
+			{
+				if (identifier571 != null) {
+					writer.WriteTag(1, PlayerIOClient.Internal.MPB.identifier813.LengthDelimited);
+					writer.WriteString(identifier571);
+				}
+
+				if (identifier572 != null) {
+					writer.WriteTag(2, PlayerIOClient.Internal.MPB.identifier813.LengthDelimited);
+					writer.WriteString(identifier572);
+				}
+			}
+
+			public void Deserialize(PlayerIOClient.Internal.MPB.identifier824 reader)
+			{
+				int number;
+				PlayerIOClient.Internal.MPB.identifier813 type;
+
+				while (reader.ReadHeader(out number, out type)) {
+					switch (number) {
+						case 1:
+							if (type == PlayerIOClient.Internal.MPB.identifier813.LengthDelimited) {
+								identifier571 = reader.ReadString();
+							} else {
+								throw new PlayerIOClient.Internal.MPB.identifier801.identifier802(1, "CaptchaKey");
+							}
+							break;
+
+						case 2:
+							if (type == PlayerIOClient.Internal.MPB.identifier813.LengthDelimited) {
+								identifier572 = reader.ReadString();
+							} else {
+								throw new PlayerIOClient.Internal.MPB.identifier801.identifier802(2, "CaptchaImageUrl");
+							}
+							break;
+
+						default:
+							reader.Skip(number,type);//For better forward compatibility with added fields.
+							break;
+					}
+				}
+			}
+
+			private System.Object cachedSizeId = null;
+			private int cachedSize = 0;
+			public int CalculateSize(System.Object sizeCacheId)
+			{
+				if (this.cachedSizeId == sizeCacheId) {//Message and wrappers (singular and repeated) are not cached.
+					return this.cachedSize;
+				}
+
+				int size = 0;
+				if (identifier571 != null) {
+					size += (PlayerIOClient.Internal.MPB.identifier809.GetTagSize(1) + PlayerIOClient.Internal.MPB.identifier809.GetStringSize(identifier571));
+				}
+
+				if (identifier572 != null) {
+					size += (PlayerIOClient.Internal.MPB.identifier809.GetTagSize(2) + PlayerIOClient.Internal.MPB.identifier809.GetStringSize(identifier572));
+				}
+
+				this.cachedSizeId = sizeCacheId;
+				this.cachedSize = size;
+				return size;
+			}
+			#endregion
+		}
+
+		/// <summary>
+		/// Generic base-class for ConnectPlayerIO commands.
+		/// </summary>
+		/// <typeparam name="T">Return type of 'Call' method.</typeparam>
+		public abstract class identifier573<T>
+		{
+			private bool inUse;
+			
+			public identifier103 Channel;
+
+			private Callback<T> onSuccess;
+
+			public string GameId;
+
+			public int Width;
+
+			public int Height;
+
+			/// <summary>
+			/// Each subclass maps the raw reply to the value that Call returns and that CallAsync
+			/// passes to onSuccess.
+			/// </summary>
+			public abstract T Convert(identifier570 output);
+
+			/// <summary>
+			/// Call the method. Method your UI-thread if you do this.
+			/// </summary>
+			/// <returns>The return value from the method.</returns>
+			/// <exception cref="PlayerIOError">if an error occurred during execution of the method.</exception>
+			public T Call()
+			{
+				// Width and Height are sent as given. A value of zero is omitted from the message,
+				// as the Serialize methods show.
+				return Convert(Channel.Call<identifier566,identifier570,PlayerIOError>(415,new identifier566
+				{
+					identifier567 = GameId,
+					identifier568 = Width,
+					identifier569 = Height,
+				}));
+			}
+
+			/// <summary>
+			/// Calls the method.
+			/// </summary>
+			/// <param name="onSuccess">Called upon successfull execution with the return value of the method.</param>
+			/// <param name="onError">Called if an error occured and the method could not be executed.</param>
+			public void CallAsync(Callback<T> onSuccess,Callback<PlayerIOError> onError)
+			{
+				// The same single-use rule applies here as for the login command: inUse is set
+				// once and never cleared in this class.
+				if(inUse == false)
+				{
+					inUse = true;
+					this.onSuccess = onSuccess;
+					Channel.Call<identifier566,identifier570,PlayerIOError>(415,new identifier566
+					{
+						identifier567 = GameId,
+						identifier568 = Width,
+						identifier569 = Height,
+					},success,onError);
+				}
+				else throw new System.Exception("Caller already in use");
+			}
+
+			/// <summary>
+			/// This runs on whatever thread the channel uses for callbacks. Convert and onSuccess
+			/// must be safe on that thread.
+			/// </summary>
+			private void success(identifier570 output)
+			{
+				T result = Convert(output);
+				if(onSuccess!=null)
+					onSuccess(result);
+			}
+		}
+
+		/// <summary>
+		/// A login message. Message name is 'Login'.
+		/// </summary>
+		public class identifier574 : PlayerIOClient.Internal.MPB.identifier800
+		{
+			#region Properties
+			private string gameId;
+			public string identifier575
+			{
+				get { return gameId; }
+				set { gameId = value; }
+			}
+
+			private string username;
+			public string identifier576
+			{
+				get { return username; }
+				set { username = value; }
+			}
+
+			private string password;
+			public string identifier577
+			{
+				get { return password; }
+				set { password = value; }
+			}
+
+			private string email;
+			public string identifier578
+			{
+				get { return email; }
+				set { email = value; }
+			}
+
+			private string captchaKey;
+			public string identifier579
+			{
+				get { return captchaKey; }
+				set { captchaKey = value; }
+			}
+
+			private string captchaValue;
+			public string identifier580
+			{
+				get { return captchaValue; }
+				set { captchaValue = value; }
+			}
+
+			private System.Collections.Generic.List<identifier103.identifier119> extraData;
+			public System.Collections.Generic.List<identifier103.identifier119> identifier581
+			{
+				get { return extraData; }
+				set { extraData = value; }
+			}
+
+			private string partnerId;
+			public string identifier582 { // PartnerId
+				get { return partnerId; }
+				set { partnerId = value; }
+			}
+
+			private System.Collections.Generic.List<string> playerInsightSegments;
+			public System.Collections.Generic.List<string> identifier583
+			{
+				get { return playerInsightSegments; }
+				set { playerInsightSegments = value; }
+			}
+
+			private string clientAPI;
+			public string identifier584
+			{
+				get { return clientAPI; }
+				set { clientAPI = value; }
+			}
+
+			private System.Collections.Generic.List<identifier103.identifier119> clientInfo;
+			public System.Collections.Generic.List<identifier103.identifier119> identifier585
+			{
+				get { return clientInfo; }
+				set { clientInfo = value; }
+			}
+			#endregion
+
+			#region Implementation of IPBMessage
+			/// <summary>
+			/// Tags are written in the order 1-4, 6, 7, 5, 8-11. Decoding dispatches on field
+			/// number, so the order does not affect the reader, but CalculateSize must still count
+			/// the same fields.
+			/// </summary>
+			public void Serialize(PlayerIOClient.Internal.MPB.identifier823 writer, System.Object sizeCacheId)
+			{
+				if (identifier575 != null) {
+					writer.WriteTag(1, PlayerIOClient.Internal.MPB.identifier813.LengthDelimited);
+					writer.WriteString(identifier575);
+				}
+
+				if (identifier576 != null) {
+					writer.WriteTag(2, PlayerIOClient.Internal.MPB.identifier813.LengthDelimited);
+					writer.WriteString(identifier576);
+				}
+
+				if (identifier577 != null) {
+					writer.WriteTag(3, PlayerIOClient.Internal.MPB.identifier813.LengthDelimited);
+					writer.WriteString(identifier577);
+				}
+
+				if (identifier578 != null) {
+					writer.WriteTag(4, PlayerIOClient.Internal.MPB.identifier813.LengthDelimited);
+					writer.WriteString(identifier578);
+				}
+
+				if (identifier579 != null) {
+					writer.WriteTag(6, PlayerIOClient.Internal.MPB.identifier813.LengthDelimited);
+					writer.WriteString(identifier579);
+				}
+
+				if (identifier580 != null) {
+					writer.WriteTag(7, PlayerIOClient.Internal.MPB.identifier813.LengthDelimited);
+					writer.WriteString(identifier580);
+				}
+
+				// Each list element becomes its own tag-plus-message entry. Null elements are
+				// skipped in both Serialize and CalculateSize, so the two stay in step.
+				if (identifier581 != null && identifier581.Count > 0) {
+					identifier103.identifier119 element;
+					foreach (identifier103.identifier119 element_loopVar in identifier581) {
+						element = element_loopVar;
+						if (element != null) {
+							writer.WriteTag(5, PlayerIOClient.Internal.MPB.identifier813.LengthDelimited);
+							// The same sizeCacheId is passed down so that each nested message
+							// reuses the size it computed during CalculateSize.
+							writer.WriteMessage(element, sizeCacheId);
+						}
+					}
+				}
+
+				if (identifier582 != null) {
+					writer.WriteTag(8, PlayerIOClient.Internal.MPB.identifier813.LengthDelimited);
+					writer.WriteString(identifier582);
+				}
+
+				// An empty list writes nothing. On decoding, the property then stays null instead
+				// of becoming an empty list.
+				if (identifier583 != null && identifier583.Count > 0) {
+					string element;
+					foreach (string element_loopVar in identifier583) {
+						element = element_loopVar;
+						if (element != null) {
+							writer.WriteTag(9, PlayerIOClient.Internal.MPB.identifier813.LengthDelimited);
+							writer.WriteString(element);
+						}
+					}
+				}
+
+				if (identifier584 != null) {
+					writer.WriteTag(10, PlayerIOClient.Internal.MPB.identifier813.LengthDelimited);
+					writer.WriteString(identifier584);
+				}
+
+				if (identifier585 != null && identifier585.Count > 0) {
+					identifier103.identifier119 element;
+					foreach (identifier103.identifier119 element_loopVar in identifier585) {
+						element = element_loopVar;
+						if (element != null) {
+							writer.WriteTag(11, PlayerIOClient.Internal.MPB.identifier813.LengthDelimited);
+							writer.WriteMessage(element, sizeCacheId);
+						}
+					}
+				}
+			}
+
+			public void Deserialize(PlayerIOClient.Internal.MPB.identifier824 reader)
+			{
+				int number;
+				PlayerIOClient.Internal.MPB.identifier813 type;
+
+				while (reader.ReadHeader(out number, out type)) {
+					switch (number) {
+						case 1:
+							if (type == PlayerIOClient.Internal.MPB.identifier813.LengthDelimited) {
+								identifier575 = reader.ReadString();
+							} else {
+								throw new PlayerIOClient.Internal.MPB.identifier801.identifier802(1, "GameId");
+							}
+							break;
+
+						case 2:
+							if (type == PlayerIOClient.Internal.MPB.identifier813.LengthDelimited) {
+								identifier576 = reader.ReadString();
+							} else {
+								throw new PlayerIOClient.Internal.MPB.identifier801.identifier802(2, "Username");
+							}
+							break;
+
+						case 3:
+							if (type == PlayerIOClient.Internal.MPB.identifier813.LengthDelimited) {
+								identifier577 = reader.ReadString();
+							} else {
+								throw new PlayerIOClient.Internal.MPB.identifier801.identifier802(3, "Password");
+							}
+							break;
+
+						case 4:
+							if (type == PlayerIOClient.Internal.MPB.identifier813.LengthDelimited) {
+								identifier578 = reader.ReadString();
+							} else {
+								throw new PlayerIOClient.Internal.MPB.identifier801.identifier802(4, "Email");
+							}
+							break;
+
+						case 6:
+							if (type == PlayerIOClient.Internal.MPB.identifier813.LengthDelimited) {
+								identifier579 = reader.ReadString();
+							} else {
+								throw new PlayerIOClient.Internal.MPB.identifier801.identifier802(6, "CaptchaKey");
+							}
+							break;
+
+						case 7:
+							if (type == PlayerIOClient.Internal.MPB.identifier813.LengthDelimited) {
+								identifier580 = reader.ReadString();
+							} else {
+								throw new PlayerIOClient.Internal.MPB.identifier801.identifier802(7, "CaptchaValue");
+							}
+							break;
+
+						case 5:
+							if (type == PlayerIOClient.Internal.MPB.identifier813.LengthDelimited) {
+								// The list is created lazily on the first element, so a message
+								// without this field decodes with a null list.
+								if (identifier581 == null) {
+									identifier581 = new System.Collections.Generic.List<identifier103.identifier119>();
+								}
+								// A fresh instance is used for every element, so entries never
+								// share state.
+								identifier581.Add(reader.ReadMessage<identifier103.identifier119>(new identifier103.identifier119()));
+							} else {
+								throw new PlayerIOClient.Internal.MPB.identifier801.identifier802(5, "ExtraData");
+							}
+							break;
+
+						case 8:
+							if (type == PlayerIOClient.Internal.MPB.identifier813.LengthDelimited) {
+								identifier582 = reader.ReadString();
+							} else {
+								throw new PlayerIOClient.Internal.MPB.identifier801.identifier802(8, "PartnerId");
+							}
+							break;
+
+						case 9:
+							if (type == PlayerIOClient.Internal.MPB.identifier813.LengthDelimited) {
+								if (identifier583 == null) {
+									identifier583 = new System.Collections.Generic.List<string>();
+								}
+								// Each occurrence of field 9 appends a string, so repeated entries
+								// are kept in order, duplicates included.
+								identifier583.Add(reader.ReadString());
+							} else {
+								throw new PlayerIOClient.Internal.MPB.identifier801.identifier802(9, "PlayerInsightSegments");
+							}
+							break;
+
+						case 10:
+							if (type == PlayerIOClient.Internal.MPB.identifier813.LengthDelimited) {
+								identifier584 = reader.ReadString();
+							} else {
+								throw new PlayerIOClient.Internal.MPB.identifier801.identifier802(10, "ClientAPI");
+							}
+							break;
+
+						case 11:
+							if (type == PlayerIOClient.Internal.MPB.identifier813.LengthDelimited) {
+								if (identifier585 == null) {
+									identifier585 = new System.Collections.Generic.List<identifier103.identifier119>();
+								}
+								identifier585.Add(reader.ReadMessage<identifier103.identifier119>(new identifier103.identifier119()));
+							} else {
+								throw new PlayerIOClient.Internal.MPB.identifier801.identifier802(11, "ClientInfo");
+							}
+							break;
+
+						default:
+							reader.Skip(number,type);//For better forward compatibility with added fields.
+							break;
+					}
+				}
+			}
+
+			private System.Object cachedSizeId = null;
+			private int cachedSize = 0;
+			public int CalculateSize(System.Object sizeCacheId)
+			{
+				// The size cache works as in the captcha request message. A change to any list
+				// after sizing, under the same id, gives a stale total.
+				if (this.cachedSizeId == sizeCacheId) {//Message and wrappers (singular and repeated) are not cached.
+					return this.cachedSize;
+				}
+
+				int size = 0;
+				if (identifier575 != null) {
+					size += (PlayerIOClient.Internal.MPB.identifier809.GetTagSize(1) + PlayerIOClient.Internal.MPB.identifier809.GetStringSize(identifier575));
+				}
+
+				if (identifier576 != null) {
+					size += (PlayerIOClient.Internal.MPB.identifier809.GetTagSize(2) + PlayerIOClient.Internal.MPB.identifier809.GetStringSize(identifier576));
+				}
+
+				if (identifier577 != null) {
+					size += (PlayerIOClient.Internal.MPB.identifier809.GetTagSize(3) + PlayerIOClient.Internal.MPB.identifier809.GetStringSize(identifier577));
+				}
+
+				if (identifier578 != null) {
+					size += (PlayerIOClient.Internal.MPB.identifier809.GetTagSize(4) + PlayerIOClient.Internal.MPB.identifier809.GetStringSize(identifier578));
+				}
+
+				if (identifier579 != null) {
+					size += (PlayerIOClient.Internal.MPB.identifier809.GetTagSize(6) + PlayerIOClient.Internal.MPB.identifier809.GetStringSize(identifier579));
+				}
+
+				if (identifier580 != null) {
+					size += (PlayerIOClient.Internal.MPB.identifier809.GetTagSize(7) + PlayerIOClient.Internal.MPB.identifier809.GetStringSize(identifier580));
+				}
+
+				if (identifier581 != null && identifier581.Count > 0) {
+					identifier103.identifier119 element;
+					foreach (identifier103.identifier119 element_loopVar in identifier581) {
+						element = element_loopVar;
+						if (element != null) {
+							// The nested size includes its own length prefix in the standard
+							// encoding. A nested message of 10 bytes then adds 1 (tag) + 1
+							// (length) + 10 = 12.
+							size += (PlayerIOClient.Internal.MPB.identifier809.GetTagSize(5) + PlayerIOClient.Internal.MPB.identifier809.GetMessageSize(element, sizeCacheId));
+						}
+					}
+				}
+
+				if (identifier582 != null) {
+					size += (PlayerIOClient.Internal.MPB.identifier809.GetTagSize(8) + PlayerIOClient.Internal.MPB.identifier809.GetStringSize(identifier582));
+				}
+
+				if (identifier583 != null && identifier583.Count > 0) {
+					string element;
+					foreach (string element_loopVar in identifier583) {
+						element = element_loopVar;
+						if (element != null) {
+							size += (PlayerIOClient.Internal.MPB.identifier809.GetTagSize(9) + PlayerIOClient.Internal.MPB.identifier809.GetStringSize(element));
+						}
+					}
+				}
+
+				if (identifier584 != null) {
+					size += (PlayerIOClient.Internal.MPB.identifier809.GetTagSize(10) + PlayerIOClient.Internal.MPB.identifier809.GetStringSize(identifier584));
+				}
+
+				if (identifier585 != null && identifier585.Count > 0) {
+					identifier103.identifier119 element;
+					foreach (identifier103.identifier119 element_loopVar in identifier585) {
+						element = element_loopVar;
+						if (element != null) {
+							size += (PlayerIOClient.Internal.MPB.identifier809.GetTagSize(11) + PlayerIOClient.Internal.MPB.identifier809.GetMessageSize(element, sizeCacheId));
+						}
+					}
+				}
+
+				this.cachedSizeId = sizeCacheId;
+				this.cachedSize = size;
+				return size;
+			}
+			#endregion
+		}
+
+		/// <summary>
+		/// A login feedback message. Message name is 'LoginReply'.
+		/// </summary>
+		public class identifier586 : PlayerIOClient.Internal.MPB.identifier800
+		{
+			#region Properties
+			private string token;
+			public string identifier587
+			{
+				get { return token; }
+				set { token = value; }
+			}
+
+			private string userId;
+			public string identifier588
+			{
+				get { return userId; }
+				set { userId = value; }
+			}
+
+			private bool showBranding;
+			public bool identifier589
+			{
+				get { return showBranding; }
+				set { showBranding = value; }
+			}
+
+			private string gameFSRedirectMap;
+			public string identifier590
+			{
+				get { return gameFSRedirectMap; }
+				set { gameFSRedirectMap = value; }
+			}
+
+			private string partnerId;
+			public string identifier591
+			{
+				get { return partnerId; }
+				set { partnerId = value; }
+			}
+
+			private identifier103.identifier129 playerInsightState;
+			public identifier103.identifier129 identifier592
+			{
+				get { return playerInsightState; }
+				set { playerInsightState = value; }
+			}
+			#endregion
+
+			#region Implementation of IPBMessage
+			public void Serialize(PlayerIOClient.Internal.MPB.identifier823 writer, System.Object sizeCacheId)
+			{
+				if (identifier587 != null) {
+					writer.WriteTag(1, PlayerIOClient.Internal.MPB.identifier813.LengthDelimited);
+					writer.WriteString(identifier587);
+				}
+
+				if (identifier588 != null) {
+					writer.WriteTag(2, PlayerIOClient.Internal.MPB.identifier813.LengthDelimited);
+					writer.WriteString(identifier588);
+				}
+
+				// A false value is the default and is not sent, so only true appears on the wire.
+				if (identifier589 != false) {
+					// A bool is written as a one-byte varint, making the field 2 bytes with its
+					// tag.
+					writer.WriteTag(3, PlayerIOClient.Internal.MPB.identifier813.Varint);
+					writer.WriteBool(identifier589);
+				}
+
+				if (identifier590 != null) {
+					writer.WriteTag(4, PlayerIOClient.Internal.MPB.identifier813.LengthDelimited);
+					writer.WriteString(identifier590);
+				}
+
+				if (identifier591 != null) {
+					writer.WriteTag(5, PlayerIOClient.Internal.MPB.identifier813.LengthDelimited);
+					writer.WriteString(identifier591);
+				}
+
+				// A nested message is written only when present. When it is absent, the reader
+				// leaves the property null.
+				if (identifier592 != null) {
+					writer.WriteTag(6, PlayerIOClient.Internal.MPB.identifier813.LengthDelimited);
+					writer.WriteMessage(identifier592, sizeCacheId);
+				}
+			}
+
+			public void Deserialize(PlayerIOClient.Internal.MPB.identifier824 reader)
+			{
+				int number;
+				PlayerIOClient.Internal.MPB.identifier813 type;
+
+				while (reader.ReadHeader(out number, out type)) {
+					switch (number) {
+						case 1:
+							if (type == PlayerIOClient.Internal.MPB.identifier813.LengthDelimited) {
+								identifier587 = reader.ReadString();
+							} else {
+								throw new PlayerIOClient.Internal.MPB.identifier801.identifier802(1, "Token");
+							}
+							break;
+
+						case 2:
+							if (type == PlayerIOClient.Internal.MPB.identifier813.LengthDelimited) {
+								identifier588 = reader.ReadString();
+							} else {
+								throw new PlayerIOClient.Internal.MPB.identifier801.identifier802(2, "UserId");
+							}
+							break;
+
+						case 3:
+							if (type == PlayerIOClient.Internal.MPB.identifier813.Varint) {
+								identifier589 = reader.ReadBool();
+							} else {
+								throw new PlayerIOClient.Internal.MPB.identifier801.identifier802(3, "ShowBranding");
+							}
+							break;
+
+						case 4:
+							if (type == PlayerIOClient.Internal.MPB.identifier813.LengthDelimited) {
+								identifier590 = reader.ReadString();
+							} else {
+								throw new PlayerIOClient.Internal.MPB.identifier801.identifier802(4, "GameFSRedirectMap");
+							}
+							break;
+
+						case 5:
+							if (type == PlayerIOClient.Internal.MPB.identifier813.LengthDelimited) {
+								identifier591 = reader.ReadString();
+							} else {
+								throw new PlayerIOClient.Internal.MPB.identifier801.identifier802(5, "PartnerId");
+							}
+							break;
+
+						case 6:
+							if (type == PlayerIOClient.Internal.MPB.identifier813.LengthDelimited) {
+								// If field 6 occurs more than once, the last occurrence replaces
+								// the earlier one instead of merging with it.
+								identifier592 = reader.ReadMessage<identifier103.identifier129>(new identifier103.identifier129());
+							} else {
+								throw new PlayerIOClient.Internal.MPB.identifier801.identifier802(6, "PlayerInsightState");
+							}
+							break;
+
+						default:
+							reader.Skip(number,type);//For better forward compatibility with added fields.
+							break;
+					}
+				}
+			}
+
+			private System.Object cachedSizeId = null;
+			private int cachedSize = 0;
+			public int CalculateSize(System.Object sizeCacheId)
+			{
+				if (this.cachedSizeId == sizeCacheId) {//Message and wrappers (singular and repeated) are not cached.
+					return this.cachedSize;
+				}
+
+				int size = 0;
+				if (identifier587 != null) {
+					size += (PlayerIOClient.Internal.MPB.identifier809.GetTagSize(1) + PlayerIOClient.Internal.MPB.identifier809.GetStringSize(identifier587));
+				}
+
+				if (identifier588 != null) {
+					size += (PlayerIOClient.Internal.MPB.identifier809.GetTagSize(2) + PlayerIOClient.Internal.MPB.identifier809.GetStringSize(identifier588));
+				}
+
+				if (identifier589 != false) {
+					// This condition must stay identical to the one in Serialize, or the computed
+					// length will be off by the 2 bytes of this field.
+					size += (PlayerIOClient.Internal.MPB.identifier809.GetTagSize(3) + PlayerIOClient.Internal.MPB.identifier809.GetBoolSize(identifier589));
+				}
+
+				if (identifier590 != null) {
+					size += (PlayerIOClient.Internal.MPB.identifier809.GetTagSize(4) + PlayerIOClient.Internal.MPB.identifier809.GetStringSize(identifier590));
+				}
+
+				if (identifier591 != null) {
+					size += (PlayerIOClient.Internal.MPB.identifier809.GetTagSize(5) + PlayerIOClient.Internal.MPB.identifier809.GetStringSize(identifier591));
+				}
+
+				if (identifier592 != null) {
+					size += (PlayerIOClient.Internal.MPB.identifier809.GetTagSize(6) + PlayerIOClient.Internal.MPB.identifier809.GetMessageSize(identifier592, sizeCacheId));
+				}
+
+				this.cachedSizeId = sizeCacheId;
+				this.cachedSize = size;
+				return size;
+			}
+			#endregion
+		}
+
+		/// <summary>
+		/// Holds some PlayerInsight information. Message name is 'PlayerInsightState'.
+		/// </summary>
+		public partial class identifier593 : PlayerIOClient.Internal.MPB.identifier800
+		{
+			#region Properties
+			private int qj;
+			public int identifier594
+			{
+				get { return qj; }
+				set { qj = value; }
+			}
+
+			private string qk;
+			public string identifier595
+			{
+				get { return qk; }
+				set { qk = value; }
+			}
+
+			private string ql;
+			public string identifier596
+			{
+				get { return ql; }
+				set { ql = value; }
+			}
+
+			private string qm;
+			public string identifier597
+			{
+				get { return qm; }
+				set { qm = value; }
+			}
+
+			private string qn;
+			public string identifier598
+			{
+				get { return qn; }
+				set { qn = value; }
+			}
+
+			private string qo;
+
+			#endregion
+		}
+	}
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+using System;
+
+/// <summary>
+/// Serialized wrapper holding the array of achievement list entries.
+/// </summary>
+[Serializable]
+public class AchievementsData
+{
+	public Achievements[] entries;
+}

@@ -1,0 +1,11 @@
+using System;
+
+/// <summary>
+/// Serialized list of challenge references.
+/// </summary>
+[Serializable]
+public class ChallengesListData
+{
+	[RequireType(typeof(ChallengeEntry))]
+	public ManagedEntryRef[] entries;
+}

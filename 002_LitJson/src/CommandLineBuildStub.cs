@@ -1,0 +1,4 @@
+/// <summary>
+/// Type with no members.
+/// </summary>
+internal class CommandLineBuildStub {}

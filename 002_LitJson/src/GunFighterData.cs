@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// Serialized container for the fighter entries.
+/// </summary>
+[System.Serializable]
+public class GunFighterData
+{
+    public GunFighter[] entries;
+}
