@@ -1,0 +1,314 @@
+// Stands in for the Unity 4 engine (UnityEngine): Application, Debug, PlayerPrefs, Screen, Input, SystemInfo, the Android Java bridge and the runtime enums.
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Runtime.InteropServices;
+using System.Security.Cryptography;
+using System.Text;
+
+namespace UnityEngine
+{
+	public enum LogType { Error = 0, Assert = 1, Warning = 2, Log = 3, Exception = 4 }
+	public enum RuntimePlatform
+	{
+		OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, OSXWebPlayer = 3, OSXDashboardPlayer = 4, WindowsWebPlayer = 5,
+		WindowsEditor = 7, IPhonePlayer = 8, Android = 11, NaCl = 12, LinuxPlayer = 13, FlashPlayer = 15
+	}
+	public enum SystemLanguage
+	{
+		Afrikaans = 0, Arabic, Basque, Belarusian, Bulgarian, Catalan, Chinese, Czech, Danish, Dutch, English, Estonian, Faroese,
+		Finnish, French, German, Greek, Hebrew, Hungarian, Icelandic, Indonesian, Italian, Japanese, Korean, Latvian, Lithuanian,
+		Norwegian, Polish, Portuguese, Romanian, Russian, SerboCroatian, Slovak, Slovenian, Spanish, Swedish, Thai, Turkish,
+		Ukrainian, Vietnamese, ChineseSimplified, ChineseTraditional, Unknown,
+		/// <summary>Unity 4's spelling of Hungarian.</summary>
+		Hugarian = Hungarian
+	}
+	public enum NetworkReachability { NotReachable = 0, ReachableViaCarrierDataNetwork = 1, ReachableViaLocalAreaNetwork = 2 }
+	public enum TouchPhase { Began = 0, Moved = 1, Stationary = 2, Ended = 3, Canceled = 4 }
+	public enum ScreenOrientation { Unknown = 0, Portrait = 1, PortraitUpsideDown = 2, LandscapeLeft = 3, LandscapeRight = 4, AutoRotation = 5, Landscape = 3 }
+	public enum KeyCode
+	{
+		None = 0, Backspace = 8, Tab = 9, Clear = 12, Return = 13, Pause = 19, Escape = 27, Space = 32,
+		Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
+		A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z, Delete = 127,
+		UpArrow = 273, DownArrow, RightArrow, LeftArrow, Insert, Home, End, PageUp, PageDown,
+		F1 = 282, F2, F3, F4, F5, F6, F7, F8, F9, F10, F11, F12,
+		RightShift = 303, LeftShift, RightControl, LeftControl, RightAlt, LeftAlt, Menu = 319,
+		Mouse0 = 323, Mouse1, Mouse2
+	}
+
+	public sealed class Application
+	{
+		public delegate void LogCallback(string condition, string stackTrace, LogType type);
+		static LogCallback logCallback;
+		static readonly string root = Path.Combine(Path.GetTempPath(), "unity-standin-" + Environment.ProcessId);
+		Application() { }
+
+		public static bool isEditor { get { return false; } }
+		public static bool isPlaying { get { return true; } }
+		public static bool isWebPlayer { get { return false; } }
+		/// <summary>Android, the game's platform: its Android paths run against the stand-ins.</summary>
+		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
+		public static SystemLanguage systemLanguage { get { return SystemLanguage.English; } }
+		public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
+		public static string unityVersion { get { return "4.2.2f1"; } }
+		public static bool runInBackground { get; set; }
+		public static int targetFrameRate { get; set; }
+		/// <summary>Folders under the temp folder, one set per process.</summary>
+		public static string dataPath { get { return Folder("Data"); } }
+		public static string streamingAssetsPath { get { return Folder("Data/StreamingAssets"); } }
+		public static string persistentDataPath { get { return Folder("persistent"); } }
+		public static string temporaryCachePath { get { return Folder("cache"); } }
+		static string Folder(string sub) { string p = Path.Combine(root, sub); Directory.CreateDirectory(p); return p; }
+
+		public static bool isLoadingLevel { get { return EngineLoop.isLoading; } }
+		public static string loadedLevelName { get; internal set; }
+		public static int loadedLevel { get { return 0; } }
+		public static int levelCount { get { return 1; } }
+		/// <summary>Done at the end of the current frame (or at the next frame when called between frames).</summary>
+		public static void LoadLevel(string name) { EngineLoop.Load(name, false, false, null); }
+		public static void LoadLevelAdditive(string name) { EngineLoop.Load(name, true, false, null); }
+		/// <summary>The load happens at the next frame; the operation is then done.</summary>
+		public static AsyncOperation LoadLevelAsync(string name) { var op = new AsyncOperation(); EngineLoop.Load(name, false, true, op); return op; }
+		public static AsyncOperation LoadLevelAdditiveAsync(string name) { var op = new AsyncOperation(); EngineLoop.Load(name, true, true, op); return op; }
+		public static bool CanStreamedLevelBeLoaded(string name) { return true; }
+		public static bool CanStreamedLevelBeLoaded(int index) { return true; }
+		public static float GetStreamProgressForLevel(string name) { return 1f; }
+		public static float GetStreamProgressForLevel(int index) { return 1f; }
+		public static void OpenURL(string url) { Console.WriteLine("Application.OpenURL: " + url); }
+		/// <summary>Prints; the process goes on.</summary>
+		public static void Quit() { Console.WriteLine("Application.Quit"); }
+		public static void RegisterLogCallback(LogCallback handler) { logCallback = handler; }
+		public static void RegisterLogCallbackThreaded(LogCallback handler) { logCallback = handler; }
+
+		internal static void Log(string condition, string stackTrace, LogType type)
+		{
+			LogCallback cb = logCallback;
+			if (cb == null) return;
+			try { cb(condition, stackTrace, type); }
+			catch (Exception e) { Console.WriteLine("Exception in the log callback: " + e); }
+		}
+		internal static bool hasLogCallback { get { return logCallback != null; } }
+		internal static void ResetState() { logCallback = null; loadedLevelName = null; targetFrameRate = 0; }
+	}
+
+	public sealed class Debug
+	{
+		Debug() { }
+		public static bool isDebugBuild { get { return true; } }
+		public static void Log(object message) { Write(message, LogType.Log, ""); }
+		public static void Log(object message, Object context) { Log(message); }
+		public static void LogWarning(object message) { Write(message, LogType.Warning, "Warning: "); }
+		public static void LogWarning(object message, Object context) { LogWarning(message); }
+		public static void LogError(object message) { Write(message, LogType.Error, "Error: "); }
+		public static void LogError(object message, Object context) { LogError(message); }
+		/// <summary>As Unity logs a script's uncaught exception: "Type: message" with the exception's stack, LogType.Exception.</summary>
+		public static void LogException(Exception e)
+		{
+			Console.WriteLine("Exception: " + e);
+			Application.Log(e.GetType().Name + ": " + e.Message, e.StackTrace ?? "", LogType.Exception);
+		}
+		public static void LogException(Exception e, Object context) { LogException(e); }
+		static void Write(object message, LogType type, string prefix)
+		{
+			string text = message == null ? "Null" : message.ToString();
+			Console.WriteLine(prefix + text);
+			if (Application.hasLogCallback) Application.Log(text, new StackTrace(2, false).ToString(), type);
+		}
+		public static void DrawLine(Vector3 start, Vector3 end) { }
+		public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
+		public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { }
+		public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration, bool depthTest) { }
+		public static void DrawRay(Vector3 start, Vector3 dir) { }
+		public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
+		public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration) { }
+		public static void Break() { }
+	}
+
+	/// <summary>In memory for the run (EngineLoop.Reset clears it).</summary>
+	public sealed class PlayerPrefs
+	{
+		static readonly Dictionary<string, object> values = new Dictionary<string, object>();
+		PlayerPrefs() { }
+		static T Get<T>(string key, T defaultValue)
+		{
+			lock (values) { object v; return values.TryGetValue(key, out v) && v is T ? (T)v : defaultValue; }
+		}
+		static void Set(string key, object value) { lock (values) values[key] = value; }
+		public static int GetInt(string key) { return Get(key, 0); }
+		public static int GetInt(string key, int defaultValue) { return Get(key, defaultValue); }
+		public static void SetInt(string key, int value) { Set(key, value); }
+		public static float GetFloat(string key) { return Get(key, 0f); }
+		public static float GetFloat(string key, float defaultValue) { return Get(key, defaultValue); }
+		public static void SetFloat(string key, float value) { Set(key, value); }
+		public static string GetString(string key) { return Get(key, ""); }
+		public static string GetString(string key, string defaultValue) { return Get(key, defaultValue); }
+		public static void SetString(string key, string value) { Set(key, value ?? ""); }
+		public static bool HasKey(string key) { lock (values) return values.ContainsKey(key); }
+		public static void DeleteKey(string key) { lock (values) values.Remove(key); }
+		public static void DeleteAll() { lock (values) values.Clear(); }
+		public static void Save() { }
+	}
+
+	public sealed class SleepTimeout
+	{
+		public const int NeverSleep = -1;
+		public const int SystemSetting = -2;
+	}
+
+	public sealed class Screen
+	{
+		Screen() { }
+		public static int width { get { return 1280; } }
+		public static int height { get { return 720; } }
+		public static float dpi { get { return 0f; } }
+		public static int sleepTimeout { get; set; }
+		public static ScreenOrientation orientation { get; set; }
+		public static bool autorotateToPortrait { get; set; }
+		public static bool autorotateToPortraitUpsideDown { get; set; }
+		public static bool autorotateToLandscapeLeft { get; set; }
+		public static bool autorotateToLandscapeRight { get; set; }
+		public static bool fullScreen { get; set; }
+		public static bool showCursor { get; set; }
+	}
+
+	/// <summary>A finger on the screen; the properties are settable so that tests can pass touches to Input.SimulateTouches.</summary>
+	public struct Touch
+	{
+		public int fingerId { get; set; }
+		public Vector2 position { get; set; }
+		public Vector2 deltaPosition { get; set; }
+		public float deltaTime { get; set; }
+		public int tapCount { get; set; }
+		public TouchPhase phase { get; set; }
+	}
+
+	/// <summary>Input as the frame sees it. The host and tests drive it with the Simulate* methods (not Unity API):
+	/// what they set is what the next frame sees.</summary>
+	public sealed class Input
+	{
+		static Vector3 mouse, pendingMouse;
+		static bool down, prevDown, pendingDown;
+		static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>(), pendingKeys = new HashSet<KeyCode>();
+		static Touch[] frameTouches = new Touch[0], pendingTouches = new Touch[0];
+		Input() { }
+
+		/// <summary>Mouse button 0 at position, held down or not, from the next frame on until called again
+		/// (GetMouseButtonDown/Up are true in the frame where the state changes).</summary>
+		public static void SimulateMouse(Vector3 position, bool isDown) { pendingMouse = position; pendingDown = isDown; }
+		/// <summary>The key reads as pressed (GetKeyDown, GetKey) in the next frame only.</summary>
+		public static void SimulateKeyDown(KeyCode key) { pendingKeys.Add(key); }
+		/// <summary>The touches of the next frame only (each frame's touches are given anew).</summary>
+		public static void SimulateTouches(params Touch[] touches) { pendingTouches = touches ?? new Touch[0]; }
+
+		internal static void BeginFrame()
+		{
+			mouse = pendingMouse;
+			prevDown = down; down = pendingDown;
+			keys.Clear(); keys.UnionWith(pendingKeys); pendingKeys.Clear();
+			frameTouches = pendingTouches; pendingTouches = new Touch[0];
+		}
+		internal static void ResetState()
+		{
+			mouse = pendingMouse = Vector3.zero;
+			down = prevDown = pendingDown = false;
+			keys.Clear(); pendingKeys.Clear();
+			frameTouches = pendingTouches = new Touch[0];
+		}
+
+		public static Vector3 mousePosition { get { return mouse; } }
+		public static bool GetMouseButton(int button) { return button == 0 && down; }
+		public static bool GetMouseButtonDown(int button) { return button == 0 && down && !prevDown; }
+		public static bool GetMouseButtonUp(int button) { return button == 0 && !down && prevDown; }
+		public static bool GetKeyDown(KeyCode key) { return keys.Contains(key); }
+		public static bool GetKey(KeyCode key) { return keys.Contains(key); }
+		public static bool GetKeyUp(KeyCode key) { return false; }
+		public static bool anyKeyDown { get { return keys.Count > 0 || GetMouseButtonDown(0); } }
+		public static bool anyKey { get { return keys.Count > 0 || down; } }
+		public static bool multiTouchEnabled { get; set; }
+		public static int touchCount { get { return frameTouches.Length; } }
+		public static Touch[] touches { get { return (Touch[])frameTouches.Clone(); } }
+		public static Touch GetTouch(int index) { return frameTouches[index]; }
+		public static Vector3 acceleration { get { return Vector3.zero; } }
+		static Input() { multiTouchEnabled = true; }
+	}
+
+	/// <summary>Values read from the machine the run is on; there is no graphics device.</summary>
+	public sealed class SystemInfo
+	{
+		SystemInfo() { }
+		/// <summary>Stable per machine: a SHA-1 of the machine name, as 40 hex digits like Unity's.</summary>
+		public static string deviceUniqueIdentifier {
+			get {
+				using (SHA1 sha = SHA1.Create()) {
+					var sb = new StringBuilder();
+					foreach (byte b in sha.ComputeHash(Encoding.UTF8.GetBytes(Environment.MachineName))) sb.Append(b.ToString("x2"));
+					return sb.ToString();
+				}
+			}
+		}
+		public static string deviceName { get { return Environment.MachineName; } }
+		public static string deviceModel { get { return ReadLine("/sys/devices/virtual/dmi/id/product_name") ?? RuntimeInformation.OSArchitecture + " PC"; } }
+		public static string operatingSystem { get { return RuntimeInformation.OSDescription; } }
+		public static int processorCount { get { return Environment.ProcessorCount; } }
+		public static string processorType {
+			get {
+				try {
+					foreach (string l in File.ReadLines("/proc/cpuinfo"))
+						if (l.StartsWith("model name")) return l.Substring(l.IndexOf(':') + 1).Trim();
+				} catch (Exception) { }
+				return RuntimeInformation.ProcessArchitecture.ToString();
+			}
+		}
+		public static int systemMemorySize { get { return (int)(GC.GetGCMemoryInfo().TotalAvailableMemoryBytes / (1024 * 1024)); } }
+		public static int graphicsMemorySize { get { return 0; } }
+		public static string graphicsDeviceName { get { return "Null Device"; } }
+		public static string graphicsDeviceVendor { get { return "Unknown"; } }
+		public static int graphicsDeviceID { get { return 0; } }
+		public static int graphicsDeviceVendorID { get { return 0; } }
+		public static string graphicsDeviceVersion { get { return "NULL 1.0 [1.0]"; } }
+		public static int graphicsShaderLevel { get { return 0; } }
+		public static int graphicsPixelFillrate { get { return -1; } }
+		public static bool supportsShadows { get { return false; } }
+		public static bool supportsRenderTextures { get { return false; } }
+		public static bool supportsImageEffects { get { return false; } }
+		public static bool supportsVertexPrograms { get { return false; } }
+		static string ReadLine(string path)
+		{
+			try { string s = File.ReadAllText(path).Trim(); return s.Length > 0 ? s : null; } catch (Exception) { return null; }
+		}
+	}
+
+	/// <summary>The Android Java bridge. There is no Java VM: calls return default values, except that strings come
+	/// back empty and Java objects come back as usable (empty) objects; Set/SetStatic values are kept.</summary>
+	public class AndroidJavaObject : IDisposable
+	{
+		readonly Dictionary<string, object> fields = new Dictionary<string, object>();
+		static readonly Dictionary<string, object> statics = new Dictionary<string, object>();
+		readonly string className;
+		public AndroidJavaObject(string className, params object[] args) { this.className = className; }
+		static T Answer<T>()
+		{
+			if (typeof(T) == typeof(string)) return (T)(object)"";
+			if (typeof(T) == typeof(AndroidJavaClass)) return (T)(object)new AndroidJavaClass("java.lang.Object");
+			if (typeof(T) == typeof(AndroidJavaObject)) return (T)(object)new AndroidJavaObject("java.lang.Object");
+			return default(T);
+		}
+		static T Read<T>(Dictionary<string, object> d, string key) { object v; return d.TryGetValue(key, out v) && v is T ? (T)v : Answer<T>(); }
+		public void Call(string methodName, params object[] args) { }
+		public T Call<T>(string methodName, params object[] args) { return Answer<T>(); }
+		public void CallStatic(string methodName, params object[] args) { }
+		public T CallStatic<T>(string methodName, params object[] args) { return Answer<T>(); }
+		public T Get<T>(string fieldName) { return Read<T>(fields, fieldName); }
+		public void Set<T>(string fieldName, T value) { fields[fieldName] = value; }
+		public T GetStatic<T>(string fieldName) { lock (statics) return Read<T>(statics, className + "." + fieldName); }
+		public void SetStatic<T>(string fieldName, T value) { lock (statics) statics[className + "." + fieldName] = value; }
+		public IntPtr GetRawObject() { return IntPtr.Zero; }
+		public void Dispose() { }
+	}
+	public class AndroidJavaClass : AndroidJavaObject
+	{
+		public AndroidJavaClass(string className) : base(className) { }
+	}
+}

@@ -1,0 +1,165 @@
+// Stands in for the Unity 4 engine (UnityEngine): WWW (real HTTP through HttpClient, file:// reads), AssetBundle and Caching.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Net.Http;
+using System.Text;
+using System.Threading.Tasks;
+
+namespace UnityEngine
+{
+	/// <summary>Starts its request at construction on a background task: POST when there is post data, else GET.
+	/// error is null on success, the status ("403 Forbidden") on a non-2xx answer, the message on a transport failure.
+	/// responseHeaders has upper-case names and the status line under "STATUS", as Unity 4.</summary>
+	public sealed class WWW : IDisposable
+	{
+		static readonly HttpClient http = new HttpClient();
+		readonly string requestUrl;
+		volatile bool done;
+		string err;
+		byte[] data = new byte[0];
+		Dictionary<string, string> headers = new Dictionary<string, string>();
+		Texture2D tex;
+		AssetBundle bundle;
+
+		public WWW(string url) : this(url, null, (Hashtable)null) { }
+		public WWW(string url, byte[] postData) : this(url, postData, (Hashtable)null) { }
+		public WWW(string url, byte[] postData, Hashtable headers)
+		{
+			requestUrl = url;
+			var h = new List<KeyValuePair<string, string>>();
+			if (headers != null) foreach (DictionaryEntry e in headers) h.Add(new KeyValuePair<string, string>(e.Key.ToString(), e.Value == null ? "" : e.Value.ToString()));
+			Task.Run(() => Fetch(url, postData, h));
+		}
+		public WWW(string url, byte[] postData, Dictionary<string, string> headers) : this(url, postData, ToHashtable(headers)) { }
+		static Hashtable ToHashtable(Dictionary<string, string> d)
+		{
+			var h = new Hashtable();
+			if (d != null) foreach (var p in d) h[p.Key] = p.Value;
+			return h;
+		}
+
+		async Task Fetch(string url, byte[] postData, List<KeyValuePair<string, string>> requestHeaders)
+		{
+			var got = new Dictionary<string, string>();
+			try {
+				if (url.StartsWith("file://", StringComparison.OrdinalIgnoreCase)) {
+					string path = Uri.UnescapeDataString(url.Substring(7));
+					if (File.Exists(path)) data = File.ReadAllBytes(path);
+					else err = "Couldn't open file " + path;
+					return;
+				}
+				using (var req = new HttpRequestMessage(postData != null ? HttpMethod.Post : HttpMethod.Get, url)) {
+					if (postData != null) {
+						req.Content = new ByteArrayContent(postData);
+						req.Content.Headers.TryAddWithoutValidation("Content-Type", "application/x-www-form-urlencoded");
+					}
+					foreach (var p in requestHeaders) {
+						if (req.Content != null && p.Key.StartsWith("Content-", StringComparison.OrdinalIgnoreCase)) {
+							req.Content.Headers.Remove(p.Key);
+							req.Content.Headers.TryAddWithoutValidation(p.Key, p.Value);
+						} else req.Headers.TryAddWithoutValidation(p.Key, p.Value);
+					}
+					using (HttpResponseMessage res = await http.SendAsync(req).ConfigureAwait(false)) {
+						string status = (int)res.StatusCode + " " + res.ReasonPhrase;
+						got["STATUS"] = "HTTP/" + res.Version + " " + status;
+						foreach (var p in res.Headers) got[p.Key.ToUpperInvariant()] = string.Join(", ", p.Value);
+						foreach (var p in res.Content.Headers) got[p.Key.ToUpperInvariant()] = string.Join(", ", p.Value);
+						data = await res.Content.ReadAsByteArrayAsync().ConfigureAwait(false);
+						if (!res.IsSuccessStatusCode) err = status;
+					}
+				}
+			} catch (Exception e) {
+				Exception inner = e;
+				while (inner.InnerException != null) inner = inner.InnerException;
+				err = inner.Message;
+			} finally {
+				headers = got;
+				done = true;
+			}
+		}
+
+		public string url { get { return requestUrl; } }
+		public bool isDone { get { return done; } }
+		public float progress { get { return done ? 1f : 0f; } }
+		public float uploadProgress { get { return done ? 1f : 0f; } }
+		public string error { get { return done ? err : null; } }
+		public byte[] bytes { get { return done ? data : new byte[0]; } }
+		public string text {
+			get {
+				byte[] b = bytes;
+				int skip = b.Length >= 3 && b[0] == 0xEF && b[1] == 0xBB && b[2] == 0xBF ? 3 : 0;
+				return Encoding.UTF8.GetString(b, skip, b.Length - skip);
+			}
+		}
+		public Dictionary<string, string> responseHeaders { get { return done ? headers : new Dictionary<string, string>(); } }
+		/// <summary>A blank texture (images are not decoded).</summary>
+		public Texture2D texture { get { return tex ?? (tex = new Texture2D(8, 8)); } }
+		public Texture2D textureNonReadable { get { return texture; } }
+		public void LoadImageIntoTexture(Texture2D t) { }
+		/// <summary>An AssetBundle over the bytes when the download succeeded, else null.</summary>
+		public AssetBundle assetBundle {
+			get {
+				if (!done || err != null) return null;
+				return bundle ?? (bundle = new AssetBundle(requestUrl, data));
+			}
+		}
+		public void Dispose() { }
+		public static WWW LoadFromCacheOrDownload(string url, int version) { return new WWW(url); }
+		public static WWW LoadFromCacheOrDownload(string url, int version, uint crc) { return new WWW(url); }
+		public static string EscapeURL(string s) { return Uri.EscapeDataString(s); }
+		public static string UnEscapeURL(string s) { return Uri.UnescapeDataString(s); }
+	}
+
+	/// <summary>Holds no real assets: its main asset is the resource registered (EngineLoop.RegisterResource) under the
+	/// bundle's url or its file name without extension; Load(name) gives the resource registered under name;
+	/// LoadAll gives the main asset and the resources registered under "&lt;bundle name&gt;/...".</summary>
+	public sealed class AssetBundle : Object
+	{
+		readonly string bundleName, bundleUrl;
+		public readonly byte[] bytes;
+		internal AssetBundle(string url, byte[] data)
+		{
+			bundleUrl = url; bytes = data;
+			string file = url;
+			int q = file.IndexOf('?');
+			if (q >= 0) file = file.Substring(0, q);
+			bundleName = Path.GetFileNameWithoutExtension(file);
+			name = bundleName;
+		}
+		public Object mainAsset { get { return Resources.Load(bundleUrl) ?? Resources.Load(bundleName); } }
+		public bool Contains(string name) { return Resources.Load(name) != null; }
+		public Object Load(string name) { return Resources.Load(name); }
+		public Object Load(string name, Type type) { return Resources.Load(name, type); }
+		public Object[] LoadAll() { return LoadAll(typeof(Object)); }
+		public Object[] LoadAll(Type type)
+		{
+			var list = new List<Object>();
+			Object main = mainAsset;
+			if (main != null && type.IsInstanceOfType(main)) list.Add(main);
+			foreach (Object o in Resources.LoadAll(bundleName + "/")) if (type.IsInstanceOfType(o) && !list.Contains(o)) list.Add(o);
+			return TypedArray(list, type);
+		}
+		public AssetBundleRequest LoadAsync(string name, Type type) { return new AssetBundleRequest(Load(name, type)); }
+		public void Unload(bool unloadAllLoadedObjects) { DestroyImmediate(this); }
+	}
+	public sealed class AssetBundleRequest : AsyncOperation
+	{
+		readonly Object loaded;
+		internal AssetBundleRequest(Object asset) { loaded = asset; Finish(); }
+		public Object asset { get { return loaded; } }
+	}
+
+	/// <summary>There is no cache: nothing is ever cached.</summary>
+	public sealed class Caching
+	{
+		Caching() { }
+		public static bool IsVersionCached(string url, int version) { return false; }
+		public static bool CleanCache() { return true; }
+		public static bool enabled { get { return true; } }
+		public static bool ready { get { return true; } }
+		public static long spaceFree { get { return long.MaxValue; } }
+		public static long spaceOccupied { get { return 0; } }
+	}
+}
