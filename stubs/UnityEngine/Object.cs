@@ -160,7 +160,7 @@ namespace UnityEngine
 			list = new List<FieldInfo>();
 			for (Type t = type; t != null && t != typeof(Object) && t != typeof(Component) && t != typeof(Behaviour) && t != typeof(MonoBehaviour) && t != typeof(object); t = t.BaseType) {
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
-					if ((f.Attributes & FieldAttributes.NotSerialized) != 0 || f.IsInitOnly && f.DeclaringType.Assembly == typeof(Object).Assembly || typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
+					if (f.IsDefined(typeof(NonSerializedAttribute), false) || f.IsInitOnly && f.DeclaringType.Assembly == typeof(Object).Assembly || typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
 					list.Add(f);
 				}
 			}
@@ -194,7 +194,7 @@ namespace UnityEngine
 				foreach (object e in src) l.Add(Copy(e, map, depth + 1));
 				return l;
 			}
-			if ((type.Attributes & TypeAttributes.Serializable) != 0 && type.Assembly != typeof(object).Assembly && !type.FullName.StartsWith("System.")) {
+			if (type.IsDefined(typeof(SerializableAttribute), false) && type.Assembly != typeof(object).Assembly && !type.FullName.StartsWith("System.")) {
 				object c = RuntimeHelpers.GetUninitializedObject(type);
 				foreach (FieldInfo f in Fields(type)) f.SetValue(c, Copy(f.GetValue(v), map, depth + 1));
 				return c;
@@ -281,7 +281,7 @@ namespace UnityEngine
 	/// <summary>Unity accepts it on classes too (the game puts one on a class).</summary>
 	[AttributeUsage(AttributeTargets.Field | AttributeTargets.Class)]
 	public sealed class SerializeField : Attribute { }
-	[AttributeUsage(AttributeTargets.Class)]
+	/// <summary>Unity 4 puts no target limit on it (the game puts one on an enum).</summary>
 	public sealed class ExecuteInEditMode : Attribute { }
 	[AttributeUsage(AttributeTargets.Field, Inherited = true, AllowMultiple = false)]
 	public abstract class PropertyAttribute : Attribute { }
