@@ -8,15 +8,12 @@ namespace UnityEngine
 	public enum WrapMode { Default = 0, Once = 1, Clamp = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
 	public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
 	public enum QueueMode { CompleteOthers = 0, PlayNow = 2 }
-	public enum AnimationBlendMode { Blend = 0, Additive = 1 }
 
 	public sealed class AnimationEvent
 	{
 		public float time, floatParameter;
 		public string functionName, stringParameter;
 		public int intParameter;
-		public Object objectReferenceParameter;
-		public AnimationState animationState { get; internal set; }
 	}
 
 	/// <summary>Has no curves: its length is set by whoever makes it (a stand-in extension).</summary>
@@ -24,12 +21,9 @@ namespace UnityEngine
 	{
 		internal List<AnimationEvent> eventList = new List<AnimationEvent>();
 		public float length { get; set; }
-		public float frameRate = 60f;
 		public WrapMode wrapMode;
-		public Bounds localBounds;
 		public void AddEvent(AnimationEvent e) { eventList.Add(e); eventList.Sort((a, b) => a.time.CompareTo(b.time)); }
 		public AnimationEvent[] events { get { return eventList.ToArray(); } set { eventList.Clear(); foreach (AnimationEvent e in value) AddEvent(e); } }
-		public void ClearCurves() { }
 		internal override Object CloneObject()
 		{
 			AnimationClip c = (AnimationClip)base.CloneObject();
@@ -50,7 +44,6 @@ namespace UnityEngine
 		public float speed = 1f, weight;
 		public int layer;
 		public WrapMode wrapMode;
-		public AnimationBlendMode blendMode;
 		public string name { get; set; }
 		internal AnimationState(Animation owner, AnimationClip clip, string name)
 		{
@@ -61,10 +54,7 @@ namespace UnityEngine
 		public float length { get { return clipField.length; } }
 		public float time { get { return t; } set { t = value; } }
 		public float normalizedTime { get { return length > 0f ? t / length : 0f; } set { if (length > 0f) t = value * length; } }
-		public float normalizedSpeed { get { return length > 0f ? speed / length : 0f; } set { speed = value * length; } }
-		public void AddMixingTransform(Transform mix) { AddMixingTransform(mix, true); }
-		public void AddMixingTransform(Transform mix, bool recursive) { mixing.Add(mix); }
-		public void RemoveMixingTransform(Transform mix) { mixing.Remove(mix); }
+		public void AddMixingTransform(Transform mix, bool recursive = true) { mixing.Add(mix); }
 
 		internal void Advance(float dt)
 		{
@@ -96,7 +86,7 @@ namespace UnityEngine
 			foreach (AnimationEvent e in clipField.eventList.ToArray()) {
 				bool hit = from <= to ? (e.time > from || first && e.time == from) && e.time <= to
 					: (e.time < from || first && e.time == from) && e.time >= to;
-				if (hit) { e.animationState = this; owner.Fire(e); }
+				if (hit) owner.Fire(e);
 			}
 		}
 	}
@@ -106,7 +96,7 @@ namespace UnityEngine
 	public sealed class Animation : Behaviour, IEnumerable
 	{
 		public AnimationClip clip;
-		public bool playAutomatically = true, animatePhysics;
+		public bool playAutomatically = true;
 		public WrapMode wrapMode;
 		public List<AnimationClip> clips = new List<AnimationClip>();
 		[SerializeField] List<string> clipNames = new List<string>();
@@ -137,25 +127,12 @@ namespace UnityEngine
 			while (clipNames.Count < clips.Count) clipNames.Add(null);
 			clips.Add(clip); clipNames.Add(newName);
 		}
-		public void RemoveClip(string clipName)
-		{
-			States();
-			states.RemoveAll(s => s.name == clipName);
-			for (int i = clips.Count - 1; i >= 0; i--) {
-				string n = i < clipNames.Count && clipNames[i] != null ? clipNames[i] : clips[i] != null ? clips[i].name : null;
-				if (n == clipName) { clips.RemoveAt(i); if (i < clipNames.Count) clipNames.RemoveAt(i); }
-			}
-		}
-		public AnimationClip GetClip(string name) { AnimationState s = this[name]; return s != null ? s.clip : null; }
-		public int GetClipCount() { return States().Count; }
 		public bool isPlaying { get { foreach (AnimationState s in States()) if (s.enabled) return true; return false; } }
 		public bool IsPlaying(string name) { AnimationState s = this[name]; return s != null && s.enabled; }
 
-		public bool Play() { return Play(PlayMode.StopSameLayer); }
-		public bool Play(PlayMode mode) { return clip != null && Play(clip.name, mode); }
-		public bool Play(string animation) { return Play(animation, PlayMode.StopSameLayer); }
+		public bool Play() { return clip != null && Play(clip.name); }
 		/// <summary>Stops the others (of the layer, or all); a state already playing is not rewound.</summary>
-		public bool Play(string animation, PlayMode mode)
+		public bool Play(string animation, PlayMode mode = PlayMode.StopSameLayer)
 		{
 			AnimationState s = this[animation];
 			if (s == null) { Debug.LogWarning("The animation state " + animation + " could not be played because it couldn't be found!"); return false; }
@@ -165,22 +142,9 @@ namespace UnityEngine
 			s.weight = 1f;
 			return true;
 		}
-		public void CrossFade(string animation) { CrossFade(animation, 0.3f, PlayMode.StopSameLayer); }
-		public void CrossFade(string animation, float fadeLength) { CrossFade(animation, fadeLength, PlayMode.StopSameLayer); }
-		public void CrossFade(string animation, float fadeLength, PlayMode mode) { Play(animation, mode); }
-		public void Blend(string animation, float targetWeight = 1f, float fadeLength = 0.3f)
-		{
-			AnimationState s = this[animation];
-			if (s == null) return;
-			if (!s.enabled) { s.enabled = true; s.fresh = true; }
-			s.weight = targetWeight;
-		}
-		public AnimationState CrossFadeQueued(string animation) { return CrossFadeQueued(animation, 0.3f, QueueMode.CompleteOthers, PlayMode.StopSameLayer); }
-		public AnimationState CrossFadeQueued(string animation, float fadeLength) { return CrossFadeQueued(animation, fadeLength, QueueMode.CompleteOthers, PlayMode.StopSameLayer); }
-		public AnimationState CrossFadeQueued(string animation, float fadeLength, QueueMode queue) { return CrossFadeQueued(animation, fadeLength, queue, PlayMode.StopSameLayer); }
-		public AnimationState CrossFadeQueued(string animation, float fadeLength, QueueMode queue, PlayMode mode) { return PlayQueued(animation, queue, mode); }
+		public void CrossFade(string animation, float fadeLength = 0.3f, PlayMode mode = PlayMode.StopSameLayer) { Play(animation, mode); }
 		/// <summary>Plays the state once the others of its layer have ended (at once with PlayNow or when none plays).</summary>
-		public AnimationState PlayQueued(string animation, QueueMode queue = QueueMode.CompleteOthers, PlayMode mode = PlayMode.StopSameLayer)
+		public AnimationState CrossFadeQueued(string animation, float fadeLength = 0.3f, QueueMode queue = QueueMode.CompleteOthers, PlayMode mode = PlayMode.StopSameLayer)
 		{
 			AnimationState s = this[animation];
 			if (s == null) return null;
@@ -191,8 +155,6 @@ namespace UnityEngine
 		bool LayerPlaying(int layer) { foreach (AnimationState s in States()) if (s.enabled && s.layer == layer) return true; return false; }
 		public void Stop() { foreach (AnimationState s in States()) { s.enabled = false; s.time = 0f; } queued.Clear(); }
 		public void Stop(string name) { AnimationState s = this[name]; if (s != null) { s.enabled = false; s.time = 0f; } }
-		public void Rewind() { foreach (AnimationState s in States()) s.time = 0f; }
-		public void Rewind(string name) { AnimationState s = this[name]; if (s != null) s.time = 0f; }
 		public void Sample() { }
 		public IEnumerator GetEnumerator() { return States().ToArray().GetEnumerator(); }
 
@@ -215,7 +177,7 @@ namespace UnityEngine
 				received = true;
 				Type p = Messages.ParamType(b, e.functionName);
 				object arg = p == null ? null : p == typeof(string) ? e.stringParameter : p == typeof(int) ? e.intParameter
-					: p == typeof(float) ? e.floatParameter : p == typeof(AnimationEvent) ? e : (object)e.objectReferenceParameter;
+					: p == typeof(float) ? e.floatParameter : p == typeof(AnimationEvent) ? e : null;
 				Messages.Send(b, e.functionName, arg, p != null);
 			}
 			if (!received) Debug.LogError("AnimationEvent '" + e.functionName + "' has no receiver! Are you missing a component?");
@@ -226,18 +188,14 @@ namespace UnityEngine
 	public sealed class AudioClip : Object
 	{
 		public float length { get; set; }
-		public int frequency = 44100, channels = 1;
-		public int samples { get { return (int)(length * frequency); } }
-		public bool isReadyToPlay { get { return true; } }
 	}
 
 	/// <summary>Plays nothing: it keeps its settings, counts as playing for the clip's length, and records PlayOneShot clips in oneShotsPlayed.</summary>
 	public sealed class AudioSource : Behaviour
 	{
 		public AudioClip clip;
-		public float volume = 1f, pitch = 1f, panLevel = 1f, minDistance = 1f, maxDistance = 500f;
-		public bool loop, mute, playOnAwake = true, ignoreListenerVolume;
-		public int priority = 128;
+		public float volume = 1f, pitch = 1f;
+		public bool loop, playOnAwake = true;
 		/// <summary>The clips given to PlayOneShot, in order (not Unity API).</summary>
 		public readonly List<AudioClip> oneShotsPlayed = new List<AudioClip>();
 		[NonSerialized] float startedAt = float.NaN;
@@ -247,17 +205,12 @@ namespace UnityEngine
 				return loop || Time.time - startedAt < clip.length / Math.Max(Math.Abs(pitch), 0.01f);
 			}
 		}
-		public float time { get { return isPlaying ? Time.time - startedAt : 0f; } set { } }
 		internal override void Turned(bool on) { if (on && playOnAwake && clip != null) Play(); }
 		public void Play() { startedAt = Time.time; }
-		public void Play(ulong delay) { Play(); }
 		public void Stop() { startedAt = float.NaN; }
-		public void Pause() { startedAt = float.NaN; }
-		public void PlayOneShot(AudioClip clip) { PlayOneShot(clip, 1f); }
-		public void PlayOneShot(AudioClip clip, float volumeScale) { oneShotsPlayed.Add(clip); }
+		public void PlayOneShot(AudioClip clip, float volumeScale = 1f) { oneShotsPlayed.Add(clip); }
 		/// <summary>As Unity: a temporary "One shot audio" object that plays the clip and goes away after it.</summary>
-		public static void PlayClipAtPoint(AudioClip clip, Vector3 position) { PlayClipAtPoint(clip, position, 1f); }
-		public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume)
+		public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume = 1f)
 		{
 			GameObject go = new GameObject("One shot audio");
 			go.transform.position = position;
@@ -269,11 +222,6 @@ namespace UnityEngine
 	}
 	public sealed class AudioLowPassFilter : Behaviour
 	{
-		public float cutoffFrequency = 5000f, lowpassResonaceQ = 1f;
-	}
-	public sealed class AudioListener : Behaviour
-	{
-		public static float volume = 1f;
-		public static bool pause;
+		public float cutoffFrequency = 5000f;
 	}
 }

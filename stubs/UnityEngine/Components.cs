@@ -35,8 +35,6 @@ namespace UnityEngine
 		internal bool isAsset { get { return tf.root.gameObject.assetRoot; } }
 		internal bool ActiveChain { get { return activeSelfField && (tf.parent == null || tf.parent.gameObject.ActiveChain); } }
 		public bool activeInHierarchy { get { return !destroyed && !dying && ActiveChain && !isAsset; } }
-		[Obsolete("Unity 3 name; use activeSelf/SetActive")]
-		public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
 
 		/// <summary>Turning a tree on wakes its scripts (Awake, OnEnable); turning it off sends OnDisable and stops their coroutines.</summary>
 		public void SetActive(bool value)
@@ -81,21 +79,12 @@ namespace UnityEngine
 		public Component AddComponent(Type componentType)
 		{
 			foreach (RequireComponent r in componentType.GetCustomAttributes(typeof(RequireComponent), true))
-				foreach (Type t in new[] { r.m_Type0, r.m_Type1, r.m_Type2 })
-					if (t != null && GetComponent(t) == null) AddComponent(t);
+				if (r.m_Type0 != null && GetComponent(r.m_Type0) == null) AddComponent(r.m_Type0);
 			Component c = CreateComponent(componentType);
 			c.Refresh();
 			return c;
 		}
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
-		public Component AddComponent(string className)
-		{
-			foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies()) {
-				Type t = a.GetType(className);
-				if (t != null) return AddComponent(t);
-			}
-			return null;
-		}
 
 		public Component GetComponent(Type type)
 		{
@@ -103,40 +92,21 @@ namespace UnityEngine
 			return null;
 		}
 		public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
-		public Component GetComponent(string type)
-		{
-			foreach (Component c in components) if (c.GetType().Name == type && !c.destroyed) return c;
-			return null;
-		}
-		public Component[] GetComponents(Type type)
-		{
-			var list = new List<Object>();
-			foreach (Component c in components) if (type.IsInstanceOfType(c) && !c.destroyed) list.Add(c);
-			return (Component[])TypedArray(list, type);
-		}
-		public T[] GetComponents<T>() { return Collect<T>(false, false); }
 		/// <summary>The first match on this object or below, among active objects (Unity 4).</summary>
-		public Component GetComponentInChildren(Type type)
+		internal Component GetComponentInChildren(Type type)
 		{
 			foreach (GameObject go in Subtree())
 				if (go.ActiveChain) foreach (Component c in go.components) if (type.IsInstanceOfType(c) && !c.destroyed) return c;
 			return null;
 		}
 		public T GetComponentInChildren<T>() { return (T)(object)GetComponentInChildren(typeof(T)); }
-		public T[] GetComponentsInChildren<T>() { return Collect<T>(true, false); }
-		public T[] GetComponentsInChildren<T>(bool includeInactive) { return Collect<T>(true, includeInactive); }
-		public Component[] GetComponentsInChildren(Type type, bool includeInactive = false)
-		{
-			var list = new List<Object>();
-			foreach (GameObject go in Subtree())
-				if (includeInactive || go.ActiveChain) foreach (Component c in go.components) if (type.IsInstanceOfType(c) && !c.destroyed) list.Add(c);
-			return (Component[])TypedArray(list, typeof(Component).IsAssignableFrom(type) ? type : typeof(Component));
-		}
-		T[] Collect<T>(bool children, bool includeInactive)
+		public T[] GetComponentsInChildren<T>() { return Collect<T>(false); }
+		public T[] GetComponentsInChildren<T>(bool includeInactive) { return Collect<T>(includeInactive); }
+		T[] Collect<T>(bool includeInactive)
 		{
 			var list = new List<T>();
-			foreach (GameObject go in children ? Subtree() : new List<GameObject> { this })
-				if (!children || includeInactive || go.ActiveChain)
+			foreach (GameObject go in Subtree())
+				if (includeInactive || go.ActiveChain)
 					foreach (Component c in go.components) if (c is T && !c.destroyed) list.Add((T)(object)c);
 			return list.ToArray();
 		}
@@ -147,32 +117,6 @@ namespace UnityEngine
 		public Light light { get { return GetComponent<Light>(); } }
 		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
-		public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
-		public bool CompareTag(string t) { return tag == t; }
-
-		public static GameObject Find(string name)
-		{
-			foreach (Object o in EngineLoop.objects.Values) {
-				GameObject go = o as GameObject;
-				if (go != null && go.activeInHierarchy && go.name == name) return go;
-			}
-			return null;
-		}
-		public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-		public static GameObject FindGameObjectWithTag(string tag)
-		{
-			GameObject[] all = FindGameObjectsWithTag(tag);
-			return all.Length > 0 ? all[0] : null;
-		}
-		public static GameObject[] FindGameObjectsWithTag(string tag)
-		{
-			var list = new List<GameObject>();
-			foreach (Object o in EngineLoop.objects.Values) {
-				GameObject go = o as GameObject;
-				if (go != null && go.activeInHierarchy && go.tag == tag) list.Add(go);
-			}
-			return list.ToArray();
-		}
 
 		/// <summary>OnDisable for the whole tree, then OnDestroy, then the objects are gone.</summary>
 		internal override void DestroyNow()
@@ -205,7 +149,6 @@ namespace UnityEngine
 		public Transform transform { get { return owner != null ? owner.transform : null; } }
 		public override string name { get { return owner != null ? owner.name : base.name; } set { if (owner != null) owner.name = value; else base.name = value; } }
 		public string tag { get { return owner.tag; } set { owner.tag = value; } }
-		public bool CompareTag(string t) { return owner.tag == t; }
 
 		public Animation animation { get { return owner.animation; } }
 		public Collider collider { get { return owner.collider; } }
@@ -213,18 +156,12 @@ namespace UnityEngine
 		public Light light { get { return owner.light; } }
 		public AudioSource audio { get { return owner.audio; } }
 		public Renderer renderer { get { return owner.renderer; } }
-		public ParticleSystem particleSystem { get { return owner.particleSystem; } }
 
 		public Component GetComponent(Type type) { return owner.GetComponent(type); }
 		public T GetComponent<T>() { return owner.GetComponent<T>(); }
-		public Component GetComponent(string type) { return owner.GetComponent(type); }
-		public Component[] GetComponents(Type type) { return owner.GetComponents(type); }
-		public T[] GetComponents<T>() { return owner.GetComponents<T>(); }
-		public Component GetComponentInChildren(Type type) { return owner.GetComponentInChildren(type); }
 		public T GetComponentInChildren<T>() { return owner.GetComponentInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>() { return owner.GetComponentsInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) { return owner.GetComponentsInChildren<T>(includeInactive); }
-		public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) { return owner.GetComponentsInChildren(type, includeInactive); }
 
 		/// <summary>Brings the component's messages in line with its object's state (see Behaviour, MonoBehaviour).</summary>
 		internal virtual void Refresh() { }
@@ -269,7 +206,6 @@ namespace UnityEngine
 	public class MonoBehaviour : Behaviour
 	{
 		[NonSerialized] internal bool awoken, started;
-		public bool useGUILayout = true;
 
 		internal override void Refresh()
 		{
@@ -294,10 +230,7 @@ namespace UnityEngine
 			if (routine == null) { Debug.LogError("Coroutine '" + methodName + "' couldn't be started!"); return null; }
 			return EngineLoop.StartCoroutine(this, routine, methodName);
 		}
-		public Coroutine StartCoroutine_Auto(IEnumerator routine) { return StartCoroutine(routine); }
 		public void StopCoroutine(string methodName) { EngineLoop.StopCoroutines(this, methodName); }
-		public void StopAllCoroutines() { EngineLoop.StopCoroutines(this, null); }
-		public static void print(object message) { Debug.Log(message); }
 	}
 
 	/// <summary>Script messages, found by name on the script's class and its bases, whatever their access, as Unity does.</summary>
@@ -368,7 +301,6 @@ namespace UnityEngine
 		public Vector3 localPosition { get { return lp; } set { lp = value; } }
 		public Quaternion localRotation { get { return lr; } set { lr = value; } }
 		public Vector3 localScale { get { return ls; } set { ls = value; } }
-		public Vector3 localEulerAngles { get { return lr.eulerAngles; } set { lr = Quaternion.Euler(value); } }
 		public Vector3 position {
 			get { return par == null ? lp : par.TransformPoint(lp); }
 			set { lp = par == null ? value : par.InverseTransformPoint(value); }
@@ -377,46 +309,29 @@ namespace UnityEngine
 			get { return par == null ? lr : par.rotation * lr; }
 			set { lr = par == null ? value : Quaternion.Inverse(par.rotation) * value; }
 		}
-		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-		public Vector3 lossyScale { get { return par == null ? ls : Vector3.Scale(par.lossyScale, ls); } }
-		public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value); } }
-		public Vector3 right { get { return rotation * Vector3.right; } set { rotation = Quaternion.FromToRotation(Vector3.right, value); } }
-		public Vector3 up { get { return rotation * Vector3.up; } set { rotation = Quaternion.FromToRotation(Vector3.up, value); } }
+		internal Vector3 lossyScale { get { return par == null ? ls : Vector3.Scale(par.lossyScale, ls); } }
+		public Vector3 forward { get { return rotation * Vector3.forward; } }
+		public Vector3 right { get { return rotation * Vector3.right; } }
+		public Vector3 up { get { return rotation * Vector3.up; } }
 
 		public Vector3 TransformPoint(Vector3 p)
 		{
 			Vector3 w = lr * Vector3.Scale(ls, p) + lp;
 			return par == null ? w : par.TransformPoint(w);
 		}
-		public Vector3 TransformPoint(float x, float y, float z) { return TransformPoint(new Vector3(x, y, z)); }
 		public Vector3 InverseTransformPoint(Vector3 p)
 		{
 			if (par != null) p = par.InverseTransformPoint(p);
 			Vector3 v = Quaternion.Inverse(lr) * (p - lp);
 			return new Vector3(Div(v.x, ls.x), Div(v.y, ls.y), Div(v.z, ls.z));
 		}
-		public Vector3 InverseTransformPoint(float x, float y, float z) { return InverseTransformPoint(new Vector3(x, y, z)); }
 		static float Div(float a, float b) { return b == 0f ? 0f : a / b; }
 		public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
-		public Vector3 TransformDirection(float x, float y, float z) { return TransformDirection(new Vector3(x, y, z)); }
 		public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
-		public Vector3 InverseTransformDirection(float x, float y, float z) { return InverseTransformDirection(new Vector3(x, y, z)); }
 
-		public void Translate(Vector3 t) { position += TransformDirection(t); }
-		public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
-		public void Rotate(Vector3 eulerAngles) { lr = lr * Quaternion.Euler(eulerAngles); }
-		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
-		public void Rotate(Vector3 axis, float angle) { lr = lr * Quaternion.AngleAxis(angle, axis); }
-		public void RotateAround(Vector3 point, Vector3 axis, float angle)
-		{
-			Quaternion q = Quaternion.AngleAxis(angle, axis);
-			position = point + q * (position - point);
-			rotation = q * rotation;
-		}
+		public void Rotate(Vector3 eulerAngles) { lr = lr * Quaternion.Euler(eulerAngles.x, eulerAngles.y, eulerAngles.z); }
 		public void LookAt(Vector3 worldPosition) { LookAt(worldPosition, Vector3.up); }
 		public void LookAt(Vector3 worldPosition, Vector3 worldUp) { Vector3 d = worldPosition - position; if (d.sqrMagnitude > 0f) rotation = Quaternion.LookRotation(d, worldUp); }
-		public void LookAt(Transform target) { LookAt(target.position, Vector3.up); }
-		public void LookAt(Transform target, Vector3 worldUp) { LookAt(target.position, worldUp); }
 
 		/// <summary>Like Unity 4's parent setter, the world position, rotation and scale are kept.</summary>
 		public Transform parent {
@@ -440,21 +355,6 @@ namespace UnityEngine
 		public Transform root { get { Transform t = this; while (t.par != null) t = t.par; return t; } }
 		public int childCount { get { return children.Count; } }
 		public Transform GetChild(int index) { return children[index]; }
-		public bool IsChildOf(Transform p) { for (Transform t = this; t != null; t = t.par) if (ReferenceEquals(t, p)) return true; return false; }
-		public void DetachChildren() { foreach (Transform c in children.ToArray()) c.parent = null; }
-		/// <summary>A child by name, or a path of names separated by '/'.</summary>
-		public Transform Find(string name)
-		{
-			Transform t = this;
-			foreach (string part in name.Split('/')) {
-				Transform next = null;
-				foreach (Transform c in t.children) if (c.name == part) { next = c; break; }
-				if (next == null) return null;
-				t = next;
-			}
-			return t;
-		}
-		public Transform FindChild(string name) { return Find(name); }
 		/// <summary>Enumerates the children as they were when the loop began.</summary>
 		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 	}

@@ -172,7 +172,6 @@ namespace UnityEngine
 					}
 				}
 				Application.loadedLevelName = scene;
-				Time.LevelLoaded();
 				if (SceneLoader != null) SceneLoader(scene, additive);
 				else Debug.LogWarning("EngineLoop.SceneLoader is not set: level '" + scene + "' loads empty");
 				if (op != null) op.Finish();
@@ -252,49 +251,39 @@ namespace UnityEngine
 		internal readonly float seconds;
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
-	public sealed class WaitForEndOfFrame : YieldInstruction { }
-	public sealed class WaitForFixedUpdate : YieldInstruction { }
 
 	public class AsyncOperation : YieldInstruction
 	{
 		volatile bool finished;
 		public bool isDone { get { return finished; } }
 		public float progress { get { return finished ? 1f : 0f; } }
-		public int priority { get; set; }
-		public bool allowSceneActivation { get; set; }
-		internal AsyncOperation() { allowSceneActivation = true; }
+		internal AsyncOperation() { }
 		internal void Finish() { finished = true; }
 		internal static AsyncOperation Done() { var op = new AsyncOperation(); op.Finish(); return op; }
 	}
 
 	public static class Time
 	{
-		static float t, dt, scale = 1f, levelStart;
+		static float t, dt, scale = 1f;
 		static int frames;
 		static double realStart;
 		public static float time { get { return t; } }
 		public static float deltaTime { get { return dt; } }
-		public static float smoothDeltaTime { get { return dt; } }
-		public static float unscaledDeltaTime { get { return scale > 0f ? dt / scale : dt; } }
-		public static float timeSinceLevelLoad { get { return t - levelStart; } }
 		public static float timeScale { get { return scale; } set { scale = Math.Max(0f, value); } }
 		public static float fixedDeltaTime { get; set; }
-		public static float fixedTime { get { return t; } }
-		public static float maximumDeltaTime { get; set; }
 		public static int frameCount { get { return frames; } }
 		/// <summary>The real clock, from the start of the run (or the last EngineLoop.Reset).</summary>
 		public static float realtimeSinceStartup { get { return (float)(EngineLoop.clock.Elapsed.TotalSeconds - realStart); } }
-		static Time() { fixedDeltaTime = 0.02f; maximumDeltaTime = 1f / 3f; }
+		static Time() { fixedDeltaTime = 0.02f; }
 		internal static void Advance(float delta)
 		{
 			dt = delta * scale;
 			t += dt;
 			frames++;
 		}
-		internal static void LevelLoaded() { levelStart = t; }
 		internal static void ResetState()
 		{
-			t = dt = levelStart = 0f; scale = 1f; frames = 0;
+			t = dt = 0f; scale = 1f; frames = 0;
 			fixedDeltaTime = 0.02f;
 			realStart = EngineLoop.clock.Elapsed.TotalSeconds;
 		}

@@ -22,7 +22,6 @@ namespace UnityEngine
 		public Object() { EngineLoop.objects[id] = this; }
 
 		public virtual string name { get { return objName; } set { objName = value ?? ""; } }
-		public int GetInstanceID() { return id; }
 		public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 		public override int GetHashCode() { return id; }
 		public override bool Equals(object o) { return o is Object ? this == (Object)o : o == null && destroyed; }
@@ -84,8 +83,6 @@ namespace UnityEngine
 			foreach (Object o in EngineLoop.objects.Values) if (type.IsInstanceOfType(o) && IsFound(o)) list.Add(o);
 			return TypedArray(list, type);
 		}
-		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
-		public static T[] FindObjectsOfType<T>() where T : Object { return (T[])FindObjectsOfType(typeof(T)); }
 		static bool IsFound(Object o)
 		{
 			if (o.destroyed) return false;
@@ -248,8 +245,7 @@ namespace UnityEngine
 			GameObject go = o as GameObject;
 			return go != null && typeof(Component).IsAssignableFrom(type) ? go.GetComponent(type) : null;
 		}
-		public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
-		public static Object[] LoadAll(string path)
+		internal static Object[] LoadAll(string path)
 		{
 			var list = new List<Object>();
 			foreach (var pair in assets) if (pair.Key.StartsWith(path ?? "") && pair.Value != null) list.Add(pair.Value);
@@ -263,7 +259,6 @@ namespace UnityEngine
 			return Object.TypedArray(list, type);
 		}
 		public static AsyncOperation UnloadUnusedAssets() { return AsyncOperation.Done(); }
-		public static void UnloadAsset(Object asset) { }
 	}
 
 	[AttributeUsage(AttributeTargets.Class)]
@@ -271,10 +266,8 @@ namespace UnityEngine
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
 	public sealed class RequireComponent : Attribute
 	{
-		public Type m_Type0, m_Type1, m_Type2;
+		public Type m_Type0;
 		public RequireComponent(Type t) { m_Type0 = t; }
-		public RequireComponent(Type t, Type t1) { m_Type0 = t; m_Type1 = t1; }
-		public RequireComponent(Type t, Type t1, Type t2) { m_Type0 = t; m_Type1 = t1; m_Type2 = t2; }
 	}
 	[AttributeUsage(AttributeTargets.Field)]
 	public sealed class HideInInspector : Attribute { }

@@ -5,38 +5,30 @@ using System.Collections.Generic;
 namespace UnityEngine
 {
 	public enum RenderingPath { UsePlayerSettings = -1, VertexLit = 0, Forward = 1, DeferredLighting = 2 }
-	public enum CameraClearFlags { Skybox = 1, Color = 2, SolidColor = 2, Depth = 3, Nothing = 4 }
 	public enum TextAlignment { Left = 0, Center = 1, Right = 2 }
 	public enum FilterMode { Point = 0, Bilinear = 1, Trilinear = 2 }
-	public enum TextureWrapMode { Repeat = 0, Clamp = 1 }
 	public enum TextureFormat { Alpha8 = 1, ARGB4444 = 2, RGB24 = 3, RGBA32 = 4, ARGB32 = 5, RGB565 = 7, DXT1 = 10, DXT5 = 12, RGBA4444 = 13, BGRA32 = 14 }
 	public enum CubemapFace { PositiveX = 0, NegativeX = 1, PositiveY = 2, NegativeY = 3, PositiveZ = 4, NegativeZ = 5 }
 	public enum LightType { Spot = 0, Directional = 1, Point = 2, Area = 3 }
-	public enum LightShadows { None = 0, Hard = 1, Soft = 2 }
 
 	public sealed class Camera : Behaviour
 	{
-		public float fieldOfView = 60f, nearClipPlane = 0.3f, farClipPlane = 1000f, depth, orthographicSize = 5f;
-		public bool orthographic;
+		public float fieldOfView = 60f, nearClipPlane = 0.3f, farClipPlane = 1000f, depth;
 		public int cullingMask = -1;
 		public RenderingPath renderingPath = RenderingPath.UsePlayerSettings;
-		public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
-		public Color backgroundColor = new Color(0.19f, 0.3f, 0.47f, 0f);
-		public Rect rect = new Rect(0, 0, 1, 1);
 		public int pixelWidth { get { return Screen.width; } }
 		public int pixelHeight { get { return Screen.height; } }
 		internal static readonly List<Camera> all = new List<Camera>();
 		public Camera() { all.Add(this); }
 		internal override void Destroying() { all.RemoveAll(x => ReferenceEquals(x, this)); }
-		public Rect pixelRect { get { return new Rect(0, 0, pixelWidth, pixelHeight); } }
-		public float aspect { get { return (float)pixelWidth / pixelHeight; } }
+		float aspect { get { return (float)pixelWidth / pixelHeight; } }
 
 		/// <summary>The first enabled, active camera tagged "MainCamera", else the first enabled, active camera.</summary>
 		public static Camera main {
 			get {
 				Camera first = null;
 				foreach (Camera c in allCameras) {
-					if (c.CompareTag("MainCamera")) return c;
+					if (c.gameObject.tag == "MainCamera") return c;
 					if (first == null) first = c;
 				}
 				return first;
@@ -50,12 +42,10 @@ namespace UnityEngine
 				return list.ToArray();
 			}
 		}
-		public static int allCamerasCount { get { return allCameras.Length; } }
 
-		/// <summary>Half-extents of the view at distance 1 (perspective) or at any distance (orthographic).</summary>
+		/// <summary>Half-extents of the (perspective) view at distance z.</summary>
 		Vector2 Half(float z)
 		{
-			if (orthographic) return new Vector2(orthographicSize * aspect, orthographicSize);
 			float h = (float)Math.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad) * z;
 			return new Vector2(h * aspect, h);
 		}
@@ -74,10 +64,6 @@ namespace UnityEngine
 			if (half.x == 0f || half.y == 0f) return new Vector3(pixelWidth / 2f, pixelHeight / 2f, local.z);
 			return new Vector3((local.x / half.x + 1f) * 0.5f * pixelWidth, (local.y / half.y + 1f) * 0.5f * pixelHeight, local.z);
 		}
-		public Vector3 ViewportToWorldPoint(Vector3 p) { return ScreenToWorldPoint(new Vector3(p.x * pixelWidth, p.y * pixelHeight, p.z)); }
-		public Vector3 WorldToViewportPoint(Vector3 p) { Vector3 s = WorldToScreenPoint(p); return new Vector3(s.x / pixelWidth, s.y / pixelHeight, s.z); }
-		public Vector3 ScreenToViewportPoint(Vector3 p) { return new Vector3(p.x / pixelWidth, p.y / pixelHeight, p.z); }
-		public Vector3 ViewportToScreenPoint(Vector3 p) { return new Vector3(p.x * pixelWidth, p.y * pixelHeight, p.z); }
 		/// <summary>From the near plane through the screen point.</summary>
 		public Ray ScreenPointToRay(Vector3 p)
 		{
@@ -85,8 +71,6 @@ namespace UnityEngine
 			Vector3 far = ScreenToWorldPoint(new Vector3(p.x, p.y, nearClipPlane + 1f));
 			return new Ray(near, far - near);
 		}
-		public Ray ViewportPointToRay(Vector3 p) { return ScreenPointToRay(new Vector3(p.x * pixelWidth, p.y * pixelHeight, p.z)); }
-		public void Render() { }
 	}
 
 	public struct RaycastHit
@@ -101,9 +85,8 @@ namespace UnityEngine
 	/// <summary>Raycasts test the world bounds of the enabled colliders of active objects and give the nearest hit.</summary>
 	public sealed class Physics
 	{
-		public const int IgnoreRaycastLayer = 4, DefaultRaycastLayers = -5, AllLayers = -1;
+		public const int DefaultRaycastLayers = -5, AllLayers = -1;
 		Physics() { }
-		public static Vector3 gravity = new Vector3(0, -9.81f, 0);
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
 		{
 			hitInfo = new RaycastHit();
@@ -112,10 +95,6 @@ namespace UnityEngine
 				if (!any || h.distance < hitInfo.distance) { hitInfo = h; any = true; }
 			return any;
 		}
-		public static bool Raycast(Ray ray, float distance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers) { RaycastHit h; return Raycast(ray, out h, distance, layerMask); }
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers) { return Raycast(new Ray(origin, direction), out hitInfo, distance, layerMask); }
-		public static bool Raycast(Vector3 origin, Vector3 direction, float distance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers) { return Raycast(new Ray(origin, direction), distance, layerMask); }
-		public static RaycastHit[] RaycastAll(Ray ray, float distance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers) { return Hits(ray, distance, layerMask).ToArray(); }
 		static List<RaycastHit> Hits(Ray ray, float distance, int layerMask)
 		{
 			var hits = new List<RaycastHit>();
@@ -129,7 +108,7 @@ namespace UnityEngine
 		}
 	}
 
-	/// <summary>Its bounds are the world bounds it is hit by: settable on a plain Collider (a stand-in extension), computed by BoxCollider and SphereCollider unless set.</summary>
+	/// <summary>Its bounds are the world bounds it is hit by: settable (a stand-in extension), else computed (BoxCollider) or empty.</summary>
 	public class Collider : Component
 	{
 		internal static readonly List<Collider> all = new List<Collider>();
@@ -152,31 +131,16 @@ namespace UnityEngine
 				b.Encapsulate(transform.TransformPoint(center + Vector3.Scale(size * 0.5f, new Vector3((i & 1) == 0 ? -1 : 1, (i & 2) == 0 ? -1 : 1, (i & 4) == 0 ? -1 : 1))));
 			return b;
 		}
-		public bool Raycast(Ray ray, out RaycastHit hitInfo, float distance)
-		{
-			float d;
-			hitInfo = new RaycastHit();
-			if (!bounds.IntersectRay(ray, out d) || d > distance) return false;
-			hitInfo = new RaycastHit { collider = this, distance = d, point = ray.GetPoint(d), normal = -ray.direction };
-			return true;
-		}
 	}
 	public class BoxCollider : Collider
 	{
 		public Vector3 center, size = Vector3.one;
 		internal override Bounds WorldBounds() { return Around(center, size); }
 	}
-	public class SphereCollider : Collider
-	{
-		public Vector3 center;
-		public float radius = 0.5f;
-		internal override Bounds WorldBounds() { return Around(center, Vector3.one * radius * 2f); }
-	}
 
 	public class Renderer : Component
 	{
-		public bool enabled = true, castShadows = true, receiveShadows = true;
-		public int lightmapIndex = -1, sortingOrder;
+		public bool enabled = true;
 		Material shared;
 		[NonSerialized] bool ownsMaterial;
 		public Material sharedMaterial { get { return shared; } set { shared = value; ownsMaterial = false; } }
@@ -189,18 +153,13 @@ namespace UnityEngine
 			}
 			set { shared = value; ownsMaterial = true; }
 		}
-		public Material[] sharedMaterials { get { return shared != null ? new[] { shared } : new Material[0]; } set { sharedMaterial = value != null && value.Length > 0 ? value[0] : null; } }
-		public Material[] materials { get { Material m = material; return m != null ? new[] { m } : new Material[0]; } set { material = value != null && value.Length > 0 ? value[0] : null; } }
-		public bool isVisible { get { return enabled && gameObject.activeInHierarchy; } }
-		public Bounds bounds { get { return new Bounds(transform.position, transform.lossyScale); } }
 	}
 	public class MeshRenderer : Renderer { }
-	public class SkinnedMeshRenderer : Renderer { }
+	public sealed class Mesh : Object { }
 
 	public sealed class LineRenderer : Renderer
 	{
 		Vector3[] positions = new Vector3[0];
-		public bool useWorldSpace = true;
 		public Color startColor = Color.white, endColor = Color.white;
 		public float startWidth = 1f, endWidth = 1f;
 		public void SetVertexCount(int count) { Array.Resize(ref positions, Math.Max(0, count)); }
@@ -210,37 +169,15 @@ namespace UnityEngine
 	}
 	public sealed class TrailRenderer : Renderer
 	{
-		public float time = 5f, startWidth = 1f, endWidth = 1f;
-		public bool autodestruct;
+		public float time = 5f;
 	}
 
-	public sealed class Mesh : Object
-	{
-		public Vector3[] vertices = new Vector3[0], normals = new Vector3[0];
-		public Vector2[] uv = new Vector2[0];
-		public Color[] colors = new Color[0];
-		public int[] triangles = new int[0];
-		public Bounds bounds;
-		public int vertexCount { get { return vertices.Length; } }
-		public void Clear() { vertices = new Vector3[0]; normals = new Vector3[0]; uv = new Vector2[0]; colors = new Color[0]; triangles = new int[0]; }
-		public void RecalculateBounds()
-		{
-			if (vertices.Length == 0) { bounds = new Bounds(); return; }
-			Bounds b = new Bounds(vertices[0], Vector3.zero);
-			foreach (Vector3 v in vertices) b.Encapsulate(v);
-			bounds = b;
-		}
-		public void RecalculateNormals() { }
-	}
-	public sealed class MeshFilter : Component { public Mesh mesh, sharedMesh; }
 
 	public sealed class Shader : Object
 	{
 		static readonly Dictionary<string, Shader> byName = new Dictionary<string, Shader>();
 		static readonly Dictionary<string, Texture> globalTextures = new Dictionary<string, Texture>();
 		public static int globalMaximumLOD { get; set; }
-		public int maximumLOD { get; set; }
-		public bool isSupported { get { return true; } }
 		Shader() { }
 		/// <summary>Every name finds a shader (there are no shader files); the same name gives the same shader.</summary>
 		public static Shader Find(string name)
@@ -260,39 +197,31 @@ namespace UnityEngine
 		Dictionary<string, Color> colors = new Dictionary<string, Color>();
 		Dictionary<string, float> floats = new Dictionary<string, float>();
 		Dictionary<string, Texture> textures = new Dictionary<string, Texture>();
-		Dictionary<string, Vector2> offsets = new Dictionary<string, Vector2>(), scales = new Dictionary<string, Vector2>();
+		Dictionary<string, Vector2> offsets = new Dictionary<string, Vector2>();
 		public Shader shader;
 		int queue = -1;
 		public Material(Shader shader) { this.shader = shader; name = shader != null ? shader.name : ""; }
-		public Material(string contents) { shader = Shader.Find("Custom"); }
 		public Material(Material source)
 		{
 			name = source.name; shader = source.shader; queue = source.queue;
 			CopyPropertiesFromMaterial(source);
 		}
-		public void CopyPropertiesFromMaterial(Material m)
+		void CopyPropertiesFromMaterial(Material m)
 		{
 			colors = new Dictionary<string, Color>(m.colors); floats = new Dictionary<string, float>(m.floats);
 			textures = new Dictionary<string, Texture>(m.textures);
-			offsets = new Dictionary<string, Vector2>(m.offsets); scales = new Dictionary<string, Vector2>(m.scales);
+			offsets = new Dictionary<string, Vector2>(m.offsets);
 		}
 		internal override Object CloneObject() { Material m = (Material)base.CloneObject(); m.CopyPropertiesFromMaterial(this); return m; }
 		public int renderQueue { get { return queue >= 0 ? queue : 2000; } set { queue = value; } }
 		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
 		public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
-		public Vector2 mainTextureOffset { get { return GetTextureOffset("_MainTex"); } set { SetTextureOffset("_MainTex", value); } }
-		public Vector2 mainTextureScale { get { return GetTextureScale("_MainTex"); } set { SetTextureScale("_MainTex", value); } }
-		public bool HasProperty(string p) { return colors.ContainsKey(p) || floats.ContainsKey(p) || textures.ContainsKey(p); }
 		public void SetColor(string p, Color c) { colors[p] = c; }
 		public Color GetColor(string p) { Color c; return colors.TryGetValue(p, out c) ? c : Color.white; }
 		public void SetFloat(string p, float f) { floats[p] = f; }
-		public float GetFloat(string p) { float f; return floats.TryGetValue(p, out f) ? f : 0f; }
 		public void SetTexture(string p, Texture t) { textures[p] = t; }
 		public Texture GetTexture(string p) { Texture t; return textures.TryGetValue(p, out t) ? t : null; }
 		public void SetTextureOffset(string p, Vector2 o) { offsets[p] = o; }
-		public Vector2 GetTextureOffset(string p) { Vector2 v; return offsets.TryGetValue(p, out v) ? v : Vector2.zero; }
-		public void SetTextureScale(string p, Vector2 s) { scales[p] = s; }
-		public Vector2 GetTextureScale(string p) { Vector2 v; return scales.TryGetValue(p, out v) ? v : Vector2.one; }
 	}
 
 	public class Texture : Object
@@ -301,9 +230,6 @@ namespace UnityEngine
 		public virtual int width { get { return w; } set { w = value; } }
 		public virtual int height { get { return h; } set { h = value; } }
 		public FilterMode filterMode = FilterMode.Bilinear;
-		public TextureWrapMode wrapMode;
-		public int anisoLevel = 1;
-		public float mipMapBias;
 	}
 
 	/// <summary>Pixel arrays per mip level, kept as set; Apply(true) rebuilds the smaller levels by averaging.</summary>
@@ -318,18 +244,9 @@ namespace UnityEngine
 			levels = Pixels.Levels(width, height, mipmap);
 		}
 		internal override Object CloneObject() { Texture2D t = (Texture2D)base.CloneObject(); t.levels = Pixels.Copy(levels); return t; }
-		public int mipmapCount { get { return levels.Length; } }
-		public Color[] GetPixels() { return GetPixels(0); }
-		public Color[] GetPixels(int miplevel) { return (Color[])levels[miplevel].Clone(); }
-		public void SetPixels(Color[] colors) { SetPixels(colors, 0); }
-		public void SetPixels(Color[] colors, int miplevel) { Pixels.Set(levels[miplevel], colors); }
-		public Color GetPixel(int x, int y) { return levels[0][Mathf.Clamp(y, 0, h - 1) * w + Mathf.Clamp(x, 0, w - 1)]; }
-		public void SetPixel(int x, int y, Color c) { if (x >= 0 && y >= 0 && x < w && y < h) levels[0][y * w + x] = c; }
-		public void Apply() { Apply(true, false); }
-		public void Apply(bool updateMipmaps) { Apply(updateMipmaps, false); }
-		public void Apply(bool updateMipmaps, bool makeNoLongerReadable) { if (updateMipmaps) Pixels.Mipmaps(levels, w, h); }
-		public bool Resize(int width, int height) { w = width; h = height; levels = Pixels.Levels(width, height, levels.Length > 1); return true; }
-		public bool LoadImage(byte[] data) { return data != null && data.Length > 0; }
+		public Color[] GetPixels(int miplevel = 0) { return (Color[])levels[miplevel].Clone(); }
+		public void SetPixels(Color[] colors, int miplevel = 0) { Pixels.Set(levels[miplevel], colors); }
+		public void Apply(bool updateMipmaps = true, bool makeNoLongerReadable = false) { if (updateMipmaps) Pixels.Mipmaps(levels, w, h); }
 	}
 
 	public sealed class Cubemap : Texture
@@ -341,13 +258,9 @@ namespace UnityEngine
 			w = h = size; this.format = format;
 			for (int f = 0; f < 6; f++) faces[f] = Pixels.Levels(size, size, mipmap);
 		}
-		public Color[] GetPixels(CubemapFace face) { return GetPixels(face, 0); }
-		public Color[] GetPixels(CubemapFace face, int miplevel) { return (Color[])faces[(int)face][miplevel].Clone(); }
-		public void SetPixels(Color[] colors, CubemapFace face) { SetPixels(colors, face, 0); }
-		public void SetPixels(Color[] colors, CubemapFace face, int miplevel) { Pixels.Set(faces[(int)face][miplevel], colors); }
-		public void Apply() { Apply(true, false); }
-		public void Apply(bool updateMipmaps) { Apply(updateMipmaps, false); }
-		public void Apply(bool updateMipmaps, bool makeNoLongerReadable) { if (updateMipmaps) foreach (Color[][] f in faces) Pixels.Mipmaps(f, w, h); }
+		public Color[] GetPixels(CubemapFace face, int miplevel = 0) { return (Color[])faces[(int)face][miplevel].Clone(); }
+		public void SetPixels(Color[] colors, CubemapFace face, int miplevel = 0) { Pixels.Set(faces[(int)face][miplevel], colors); }
+		public void Apply(bool updateMipmaps = true, bool makeNoLongerReadable = false) { if (updateMipmaps) foreach (Color[][] f in faces) Pixels.Mipmaps(f, w, h); }
 	}
 
 	static class Pixels
@@ -389,34 +302,19 @@ namespace UnityEngine
 	public sealed class Light : Behaviour
 	{
 		public LightType type = LightType.Point;
-		public Color color = Color.white;
-		public float intensity = 1f, range = 10f, spotAngle = 30f, shadowStrength = 1f;
-		public LightShadows shadows;
+		public float intensity = 1f, shadowStrength = 1f;
 		public Flare flare;
-		public int cullingMask = -1;
 	}
 
-	/// <summary>Play/Stop/Pause/Clear keep their state; no particles are simulated.</summary>
+
+	/// <summary>Play/Stop keep their state; no particles are simulated.</summary>
 	public sealed class ParticleSystem : Component
 	{
-		public bool playOnAwake = true, loop = true, enableEmission = true;
-		public float duration = 5f, startSize = 1f, startSpeed = 5f, startLifetime = 5f, emissionRate = 10f, playbackSpeed = 1f, time;
-		public Color startColor = Color.white;
-		[NonSerialized] bool playing, paused;
+		[NonSerialized] bool playing;
 		public bool isPlaying { get { return playing; } }
-		public bool isPaused { get { return paused; } }
-		public bool isStopped { get { return !playing && !paused; } }
-		public int particleCount { get { return 0; } }
-		public void Play() { Play(true); }
-		public void Play(bool withChildren) { Each(withChildren, p => { p.playing = true; p.paused = false; }); }
-		public void Stop() { Stop(true); }
-		public void Stop(bool withChildren) { Each(withChildren, p => { p.playing = false; p.paused = false; }); }
-		public void Pause() { Pause(true); }
-		public void Pause(bool withChildren) { Each(withChildren, p => { if (p.playing) { p.playing = false; p.paused = true; } }); }
-		public void Clear() { Clear(true); }
-		public void Clear(bool withChildren) { Each(withChildren, p => p.time = 0f); }
-		public void Emit(int count) { }
-		public void Simulate(float t) { time += t; }
+		public void Play(bool withChildren = true) { Each(withChildren, p => p.playing = true); }
+		public void Stop(bool withChildren = true) { Each(withChildren, p => p.playing = false); }
+		public void Clear(bool withChildren = true) { }
 		void Each(bool withChildren, Action<ParticleSystem> a)
 		{
 			if (!withChildren) { a(this); return; }
@@ -428,10 +326,6 @@ namespace UnityEngine
 	{
 		RenderSettings() { }
 		public static Color ambientLight = new Color(0.2f, 0.2f, 0.2f);
-		public static bool fog;
-		public static Color fogColor = Color.gray;
-		public static float fogDensity;
-		public static Material skybox;
 	}
 
 	/// <summary>Draws nothing (there is no editor).</summary>
@@ -440,13 +334,9 @@ namespace UnityEngine
 		Gizmos() { }
 		public static Color color { get; set; }
 		public static void DrawLine(Vector3 from, Vector3 to) { }
-		public static void DrawRay(Vector3 from, Vector3 direction) { }
 		public static void DrawWireCube(Vector3 center, Vector3 size) { }
-		public static void DrawCube(Vector3 center, Vector3 size) { }
 		public static void DrawWireSphere(Vector3 center, float radius) { }
-		public static void DrawSphere(Vector3 center, float radius) { }
 		public static void DrawIcon(Vector3 center, string name) { }
-		public static void DrawIcon(Vector3 center, string name, bool allowScaling) { }
 	}
 
 	public sealed class GUILayoutOption { }
@@ -454,6 +344,5 @@ namespace UnityEngine
 	public class GUILayout
 	{
 		public static bool Button(string text, params GUILayoutOption[] options) { return false; }
-		public static void Label(string text, params GUILayoutOption[] options) { }
 	}
 }

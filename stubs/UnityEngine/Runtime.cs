@@ -26,7 +26,6 @@ namespace UnityEngine
 	}
 	public enum NetworkReachability { NotReachable = 0, ReachableViaCarrierDataNetwork = 1, ReachableViaLocalAreaNetwork = 2 }
 	public enum TouchPhase { Began = 0, Moved = 1, Stationary = 2, Ended = 3, Canceled = 4 }
-	public enum ScreenOrientation { Unknown = 0, Portrait = 1, PortraitUpsideDown = 2, LandscapeLeft = 3, LandscapeRight = 4, AutoRotation = 5, Landscape = 3 }
 	public enum KeyCode
 	{
 		None = 0, Backspace = 8, Tab = 9, Clear = 12, Return = 13, Pause = 19, Escape = 27, Space = 32,
@@ -52,20 +51,15 @@ namespace UnityEngine
 		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
 		public static SystemLanguage systemLanguage { get { return SystemLanguage.English; } }
 		public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
-		public static string unityVersion { get { return "4.2.2f1"; } }
-		public static bool runInBackground { get; set; }
 		public static int targetFrameRate { get; set; }
 		/// <summary>Folders under the temp folder, one set per process.</summary>
 		public static string dataPath { get { return Folder("Data"); } }
 		public static string streamingAssetsPath { get { return Folder("Data/StreamingAssets"); } }
 		public static string persistentDataPath { get { return Folder("persistent"); } }
-		public static string temporaryCachePath { get { return Folder("cache"); } }
 		static string Folder(string sub) { string p = Path.Combine(root, sub); Directory.CreateDirectory(p); return p; }
 
 		public static bool isLoadingLevel { get { return EngineLoop.isLoading; } }
 		public static string loadedLevelName { get; internal set; }
-		public static int loadedLevel { get { return 0; } }
-		public static int levelCount { get { return 1; } }
 		/// <summary>Done at the end of the current frame (or at the next frame when called between frames).</summary>
 		public static void LoadLevel(string name) { EngineLoop.Load(name, false, false, null); }
 		public static void LoadLevelAdditive(string name) { EngineLoop.Load(name, true, false, null); }
@@ -73,14 +67,11 @@ namespace UnityEngine
 		public static AsyncOperation LoadLevelAsync(string name) { var op = new AsyncOperation(); EngineLoop.Load(name, false, true, op); return op; }
 		public static AsyncOperation LoadLevelAdditiveAsync(string name) { var op = new AsyncOperation(); EngineLoop.Load(name, true, true, op); return op; }
 		public static bool CanStreamedLevelBeLoaded(string name) { return true; }
-		public static bool CanStreamedLevelBeLoaded(int index) { return true; }
 		public static float GetStreamProgressForLevel(string name) { return 1f; }
-		public static float GetStreamProgressForLevel(int index) { return 1f; }
 		public static void OpenURL(string url) { Console.WriteLine("Application.OpenURL: " + url); }
 		/// <summary>Prints; the process goes on.</summary>
 		public static void Quit() { Console.WriteLine("Application.Quit"); }
 		public static void RegisterLogCallback(LogCallback handler) { logCallback = handler; }
-		public static void RegisterLogCallbackThreaded(LogCallback handler) { logCallback = handler; }
 
 		internal static void Log(string condition, string stackTrace, LogType type)
 		{
@@ -96,34 +87,23 @@ namespace UnityEngine
 	public sealed class Debug
 	{
 		Debug() { }
-		public static bool isDebugBuild { get { return true; } }
 		public static void Log(object message) { Write(message, LogType.Log, ""); }
-		public static void Log(object message, Object context) { Log(message); }
 		public static void LogWarning(object message) { Write(message, LogType.Warning, "Warning: "); }
-		public static void LogWarning(object message, Object context) { LogWarning(message); }
 		public static void LogError(object message) { Write(message, LogType.Error, "Error: "); }
-		public static void LogError(object message, Object context) { LogError(message); }
 		/// <summary>As Unity logs a script's uncaught exception: "Type: message" with the exception's stack, LogType.Exception.</summary>
 		public static void LogException(Exception e)
 		{
 			Console.WriteLine("Exception: " + e);
 			Application.Log(e.GetType().Name + ": " + e.Message, e.StackTrace ?? "", LogType.Exception);
 		}
-		public static void LogException(Exception e, Object context) { LogException(e); }
 		static void Write(object message, LogType type, string prefix)
 		{
 			string text = message == null ? "Null" : message.ToString();
 			Console.WriteLine(prefix + text);
 			if (Application.hasLogCallback) Application.Log(text, new StackTrace(2, false).ToString(), type);
 		}
-		public static void DrawLine(Vector3 start, Vector3 end) { }
 		public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
 		public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { }
-		public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration, bool depthTest) { }
-		public static void DrawRay(Vector3 start, Vector3 dir) { }
-		public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
-		public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration) { }
-		public static void Break() { }
 	}
 
 	/// <summary>In memory for the run (EngineLoop.Reset clears it).</summary>
@@ -151,26 +131,12 @@ namespace UnityEngine
 		public static void Save() { }
 	}
 
-	public sealed class SleepTimeout
-	{
-		public const int NeverSleep = -1;
-		public const int SystemSetting = -2;
-	}
-
 	public sealed class Screen
 	{
 		Screen() { }
 		public static int width { get { return 1280; } }
 		public static int height { get { return 720; } }
-		public static float dpi { get { return 0f; } }
 		public static int sleepTimeout { get; set; }
-		public static ScreenOrientation orientation { get; set; }
-		public static bool autorotateToPortrait { get; set; }
-		public static bool autorotateToPortraitUpsideDown { get; set; }
-		public static bool autorotateToLandscapeLeft { get; set; }
-		public static bool autorotateToLandscapeRight { get; set; }
-		public static bool fullScreen { get; set; }
-		public static bool showCursor { get; set; }
 	}
 
 	/// <summary>A finger on the screen; the properties are settable so that tests can pass touches to Input.SimulateTouches.</summary>
@@ -178,9 +144,6 @@ namespace UnityEngine
 	{
 		public int fingerId { get; set; }
 		public Vector2 position { get; set; }
-		public Vector2 deltaPosition { get; set; }
-		public float deltaTime { get; set; }
-		public int tapCount { get; set; }
 		public TouchPhase phase { get; set; }
 	}
 
@@ -197,7 +160,7 @@ namespace UnityEngine
 		/// <summary>Mouse button 0 at position, held down or not, from the next frame on until called again
 		/// (GetMouseButtonDown/Up are true in the frame where the state changes).</summary>
 		public static void SimulateMouse(Vector3 position, bool isDown) { pendingMouse = position; pendingDown = isDown; }
-		/// <summary>The key reads as pressed (GetKeyDown, GetKey) in the next frame only.</summary>
+		/// <summary>The key reads as pressed (GetKeyDown) in the next frame only.</summary>
 		public static void SimulateKeyDown(KeyCode key) { pendingKeys.Add(key); }
 		/// <summary>The touches of the next frame only (each frame's touches are given anew).</summary>
 		public static void SimulateTouches(params Touch[] touches) { pendingTouches = touches ?? new Touch[0]; }
@@ -222,15 +185,9 @@ namespace UnityEngine
 		public static bool GetMouseButtonDown(int button) { return button == 0 && down && !prevDown; }
 		public static bool GetMouseButtonUp(int button) { return button == 0 && !down && prevDown; }
 		public static bool GetKeyDown(KeyCode key) { return keys.Contains(key); }
-		public static bool GetKey(KeyCode key) { return keys.Contains(key); }
-		public static bool GetKeyUp(KeyCode key) { return false; }
-		public static bool anyKeyDown { get { return keys.Count > 0 || GetMouseButtonDown(0); } }
-		public static bool anyKey { get { return keys.Count > 0 || down; } }
 		public static bool multiTouchEnabled { get; set; }
 		public static int touchCount { get { return frameTouches.Length; } }
-		public static Touch[] touches { get { return (Touch[])frameTouches.Clone(); } }
 		public static Touch GetTouch(int index) { return frameTouches[index]; }
-		public static Vector3 acceleration { get { return Vector3.zero; } }
 		static Input() { multiTouchEnabled = true; }
 	}
 
@@ -280,14 +237,11 @@ namespace UnityEngine
 		}
 	}
 
-	/// <summary>The Android Java bridge. There is no Java VM: calls return default values, except that strings come
-	/// back empty and Java objects come back as usable (empty) objects; Set/SetStatic values are kept.</summary>
+	/// <summary>The Android Java bridge. There is no Java VM: calls and fields give default values, except that
+	/// strings come back empty and Java objects come back as usable (empty) objects.</summary>
 	public class AndroidJavaObject : IDisposable
 	{
-		readonly Dictionary<string, object> fields = new Dictionary<string, object>();
-		static readonly Dictionary<string, object> statics = new Dictionary<string, object>();
-		readonly string className;
-		public AndroidJavaObject(string className, params object[] args) { this.className = className; }
+		public AndroidJavaObject(string className, params object[] args) { }
 		static T Answer<T>()
 		{
 			if (typeof(T) == typeof(string)) return (T)(object)"";
@@ -295,16 +249,12 @@ namespace UnityEngine
 			if (typeof(T) == typeof(AndroidJavaObject)) return (T)(object)new AndroidJavaObject("java.lang.Object");
 			return default(T);
 		}
-		static T Read<T>(Dictionary<string, object> d, string key) { object v; return d.TryGetValue(key, out v) && v is T ? (T)v : Answer<T>(); }
 		public void Call(string methodName, params object[] args) { }
 		public T Call<T>(string methodName, params object[] args) { return Answer<T>(); }
 		public void CallStatic(string methodName, params object[] args) { }
 		public T CallStatic<T>(string methodName, params object[] args) { return Answer<T>(); }
-		public T Get<T>(string fieldName) { return Read<T>(fields, fieldName); }
-		public void Set<T>(string fieldName, T value) { fields[fieldName] = value; }
-		public T GetStatic<T>(string fieldName) { lock (statics) return Read<T>(statics, className + "." + fieldName); }
-		public void SetStatic<T>(string fieldName, T value) { lock (statics) statics[className + "." + fieldName] = value; }
-		public IntPtr GetRawObject() { return IntPtr.Zero; }
+		public T Get<T>(string fieldName) { return Answer<T>(); }
+		public T GetStatic<T>(string fieldName) { return Answer<T>(); }
 		public void Dispose() { }
 	}
 	public class AndroidJavaClass : AndroidJavaObject

@@ -24,20 +24,12 @@ namespace UnityEngine
 		AssetBundle bundle;
 
 		public WWW(string url) : this(url, null, (Hashtable)null) { }
-		public WWW(string url, byte[] postData) : this(url, postData, (Hashtable)null) { }
 		public WWW(string url, byte[] postData, Hashtable headers)
 		{
 			requestUrl = url;
 			var h = new List<KeyValuePair<string, string>>();
 			if (headers != null) foreach (DictionaryEntry e in headers) h.Add(new KeyValuePair<string, string>(e.Key.ToString(), e.Value == null ? "" : e.Value.ToString()));
 			Task.Run(() => Fetch(url, postData, h));
-		}
-		public WWW(string url, byte[] postData, Dictionary<string, string> headers) : this(url, postData, ToHashtable(headers)) { }
-		static Hashtable ToHashtable(Dictionary<string, string> d)
-		{
-			var h = new Hashtable();
-			if (d != null) foreach (var p in d) h[p.Key] = p.Value;
-			return h;
 		}
 
 		async Task Fetch(string url, byte[] postData, List<KeyValuePair<string, string>> requestHeaders)
@@ -83,7 +75,6 @@ namespace UnityEngine
 		public string url { get { return requestUrl; } }
 		public bool isDone { get { return done; } }
 		public float progress { get { return done ? 1f : 0f; } }
-		public float uploadProgress { get { return done ? 1f : 0f; } }
 		public string error { get { return done ? err : null; } }
 		public byte[] bytes { get { return done ? data : new byte[0]; } }
 		public string text {
@@ -97,7 +88,6 @@ namespace UnityEngine
 		/// <summary>A blank texture (images are not decoded).</summary>
 		public Texture2D texture { get { return tex ?? (tex = new Texture2D(8, 8)); } }
 		public Texture2D textureNonReadable { get { return texture; } }
-		public void LoadImageIntoTexture(Texture2D t) { }
 		/// <summary>An AssetBundle over the bytes when the download succeeded, else null.</summary>
 		public AssetBundle assetBundle {
 			get {
@@ -107,9 +97,6 @@ namespace UnityEngine
 		}
 		public void Dispose() { }
 		public static WWW LoadFromCacheOrDownload(string url, int version) { return new WWW(url); }
-		public static WWW LoadFromCacheOrDownload(string url, int version, uint crc) { return new WWW(url); }
-		public static string EscapeURL(string s) { return Uri.EscapeDataString(s); }
-		public static string UnEscapeURL(string s) { return Uri.UnescapeDataString(s); }
 	}
 
 	/// <summary>Holds no real assets: its main asset is the resource registered (EngineLoop.RegisterResource) under the
@@ -118,7 +105,7 @@ namespace UnityEngine
 	public sealed class AssetBundle : Object
 	{
 		readonly string bundleName, bundleUrl;
-		public readonly byte[] bytes;
+		internal readonly byte[] bytes;
 		internal AssetBundle(string url, byte[] data)
 		{
 			bundleUrl = url; bytes = data;
@@ -129,26 +116,17 @@ namespace UnityEngine
 			name = bundleName;
 		}
 		public Object mainAsset { get { return Resources.Load(bundleUrl) ?? Resources.Load(bundleName); } }
-		public bool Contains(string name) { return Resources.Load(name) != null; }
-		public Object Load(string name) { return Resources.Load(name); }
 		public Object Load(string name, Type type) { return Resources.Load(name, type); }
-		public Object[] LoadAll() { return LoadAll(typeof(Object)); }
-		public Object[] LoadAll(Type type)
+		public Object[] LoadAll()
 		{
+			Type type = typeof(Object);
 			var list = new List<Object>();
 			Object main = mainAsset;
 			if (main != null && type.IsInstanceOfType(main)) list.Add(main);
 			foreach (Object o in Resources.LoadAll(bundleName + "/")) if (type.IsInstanceOfType(o) && !list.Contains(o)) list.Add(o);
 			return TypedArray(list, type);
 		}
-		public AssetBundleRequest LoadAsync(string name, Type type) { return new AssetBundleRequest(Load(name, type)); }
 		public void Unload(bool unloadAllLoadedObjects) { DestroyImmediate(this); }
-	}
-	public sealed class AssetBundleRequest : AsyncOperation
-	{
-		readonly Object loaded;
-		internal AssetBundleRequest(Object asset) { loaded = asset; Finish(); }
-		public Object asset { get { return loaded; } }
 	}
 
 	/// <summary>There is no cache: nothing is ever cached.</summary>
@@ -156,10 +134,5 @@ namespace UnityEngine
 	{
 		Caching() { }
 		public static bool IsVersionCached(string url, int version) { return false; }
-		public static bool CleanCache() { return true; }
-		public static bool enabled { get { return true; } }
-		public static bool ready { get { return true; } }
-		public static long spaceFree { get { return long.MaxValue; } }
-		public static long spaceOccupied { get { return 0; } }
 	}
 }
