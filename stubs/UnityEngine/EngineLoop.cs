@@ -82,7 +82,8 @@ namespace UnityEngine
 			while (loads.Count > 0) {
 				Action a = loads[0];
 				loads.RemoveAt(0);
-				a();
+				try { a(); }
+				catch (Exception e) { Debug.LogException(e); }
 			}
 		}
 

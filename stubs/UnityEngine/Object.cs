@@ -12,7 +12,7 @@ namespace UnityEngine
 	public class Object
 	{
 		static int nextId;
-		readonly int id = ++nextId;
+		int id = ++nextId;
 		string objName = "";
 		/// <summary>Set once the object is destroyed: from then on it equals null.</summary>
 		internal bool destroyed;
@@ -66,7 +66,7 @@ namespace UnityEngine
 		internal virtual Object CloneObject()
 		{
 			Object o = (Object)MemberwiseClone();
-			Cloner.SetId(o, ++nextId);
+			o.id = ++nextId;
 			EngineLoop.objects[o.id] = o;
 			return o;
 		}
@@ -103,9 +103,6 @@ namespace UnityEngine
 	/// <summary>Instantiate: copies a GameObject tree with its components' fields, remapping references inside the copy.</summary>
 	static class Cloner
 	{
-		static readonly FieldInfo idField = typeof(Object).GetField("id", BindingFlags.Instance | BindingFlags.NonPublic);
-		internal static void SetId(Object o, int id) { idField.SetValue(o, id); }
-
 		internal static Object Instantiate(Object original, Vector3? position, Quaternion rotation)
 		{
 			if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
@@ -176,7 +173,7 @@ namespace UnityEngine
 		{
 			if (v == null) return null;
 			Object o = v as Object;
-			if (o != null) { Object m; return map.TryGetValue(o, out m) ? m : o; }
+			if ((object)o != null) { Object m; return map.TryGetValue(o, out m) ? m : o; }
 			Type type = v.GetType();
 			if (type.IsValueType || v is string || depth > 7) return v;
 			if (type.IsArray) {

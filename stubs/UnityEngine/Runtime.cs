@@ -59,7 +59,7 @@ namespace UnityEngine
 		static string Folder(string sub) { string p = Path.Combine(root, sub); Directory.CreateDirectory(p); return p; }
 
 		public static bool isLoadingLevel { get { return EngineLoop.isLoading; } }
-		public static string loadedLevelName { get; internal set; }
+		public static string loadedLevelName { get; internal set; } = "";
 		/// <summary>Done at the end of the current frame (or at the next frame when called between frames).</summary>
 		public static void LoadLevel(string name) { EngineLoop.Load(name, false, false, null); }
 		public static void LoadLevelAdditive(string name) { EngineLoop.Load(name, true, false, null); }
@@ -81,7 +81,7 @@ namespace UnityEngine
 			catch (Exception e) { Console.WriteLine("Exception in the log callback: " + e); }
 		}
 		internal static bool hasLogCallback { get { return logCallback != null; } }
-		internal static void ResetState() { logCallback = null; loadedLevelName = null; targetFrameRate = 0; }
+		internal static void ResetState() { logCallback = null; loadedLevelName = ""; targetFrameRate = 0; }
 	}
 
 	public sealed class Debug
