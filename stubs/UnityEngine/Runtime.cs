@@ -52,9 +52,9 @@ namespace UnityEngine
 		public static SystemLanguage systemLanguage { get { return SystemLanguage.English; } }
 		public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
 		public static int targetFrameRate { get; set; }
-		/// <summary>Folders under the temp folder, one set per process.</summary>
-		public static string dataPath { get { return Folder("Data"); } }
-		public static string streamingAssetsPath { get { return Folder("Data/StreamingAssets"); } }
+		/// <summary>The game's Assets folder is the one copied beside the program (its data files lie under it); the other folders are under the temp folder, one set per process.</summary>
+		public static string dataPath { get { return Path.Combine(AppContext.BaseDirectory, "Assets"); } }
+		public static string streamingAssetsPath { get { return Folder("StreamingAssets"); } }
 		public static string persistentDataPath { get { return Folder("persistent"); } }
 		static string Folder(string sub) { string p = Path.Combine(root, sub); Directory.CreateDirectory(p); return p; }
 
