@@ -237,7 +237,7 @@ public class Analytics
         LogThrottler[logString] = 1;
         logCount++;
 
-        if (DialogManager.instance != null && GeneratedBuildData.instance.type != BuildType.Release) // log to player device
+        if (DialogManager.instance != null && GeneratedBuildData.instance.type != BuildMode.release) // log to player device
         {
             // Not shown on release builds. In the editor only exceptions get a dialog; on devices
             // every reported error does.

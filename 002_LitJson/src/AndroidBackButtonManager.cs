@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Diagnostics;
+using Debug = UnityEngine.Debug;
 using System.Collections.Generic;
 
 //This is used to send key events to the GUI - it keeps track of all the gui objects that need callbacks on key presses

@@ -3,12 +3,6 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Text;
 using UnityEngine;
-public enum TextVAlignment
-{
-    Top = 1,
-    Bottom = 2,
-    Center = 0
-}
 [Serializable]
 public class BitmapText
 {

@@ -91,7 +91,7 @@ public class BuildSetting : ManagedEntry
 				GeneratedPlugin.DebugLogError("debugLocalyticsID is not set");
 			}
 
-			if(GeneratedBuildData.instance.type == BuildType.FinalGame) 
+			if(GeneratedBuildData.instance.type == BuildMode.final) 
 			{
 				return localyticsID;
 			}
@@ -118,7 +118,7 @@ public class BuildSetting : ManagedEntry
 				GeneratedPlugin.DebugLogError("debugLocalyticsID is not set");
 			}
 
-			if(GeneratedBuildData.instance.type == BuildType.FinalGame) 
+			if(GeneratedBuildData.instance.type == BuildMode.final) 
 			{
 				return flurryID;
 			}

@@ -111,7 +111,7 @@ public class ChallengeManager : Saveable
 	/// Sets every active challenge in the category. With a spawner, only those whose CheckScoring
 	/// accepts it are set.
 	/// </summary>
-	public void SetCategoryScore(ChallengeCategory category, int newScore, EnemySpawner spawner)
+	public void SetCategoryScore(ChallengeCategory category, int newScore, EnemySpawner spawner = null)
 	{
 		if (!isInitialized) return;
 		

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using GunfighterBB.Facebook;
 using UnityEngine;
 
 /// <summary>
@@ -30,7 +29,7 @@ public class PurchasableCountEntry : SimplePurchasableData {
     public int amount = 1;
 
     protected override Transform CreateIfValid() {
-        return (Transform)Instantiate(AssetManager.GetAsset<Transform>("StoreEntry"));
+        return (Transform)UnityEngine.Object.Instantiate(AssetManager.GetAsset<Transform>("StoreEntry"));
     }
 
     /// <summary>
@@ -344,7 +343,7 @@ public class RealCurrencyPurchaseEntry : InGamePurchasableData {
     }
 
     protected override Transform CreateIfValid() {
-        return (Transform)Instantiate(AssetManager.GetAsset<Transform>("StoreEntry"));
+        return (Transform)UnityEngine.Object.Instantiate(AssetManager.GetAsset<Transform>("StoreEntry"));
     }
 
     public void Refresh(Transform t, int i) {

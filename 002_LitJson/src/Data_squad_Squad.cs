@@ -122,7 +122,7 @@ public class Squad : ListEntryData {
     }
 
     protected override Transform CreateIfValid() {
-        return (Transform)Instantiate(AssetManager.GetAsset<Transform>("Squad"));
+        return (Transform)UnityEngine.Object.Instantiate(AssetManager.GetAsset<Transform>("Squad"));
     }
 
     public void RefreshCollection(Transform t) {

@@ -22,7 +22,7 @@ public class StoreEntry : ListEntryData {
     }
 
     protected override Transform CreateIfValid() {
-        return (Transform)Instantiate(AssetManager.GetAsset<Transform>("StoreEntry"));
+        return (Transform)UnityEngine.Object.Instantiate(AssetManager.GetAsset<Transform>("StoreEntry"));
     }
 
     public override void Refresh(Transform t) {

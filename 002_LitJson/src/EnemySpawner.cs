@@ -372,7 +372,7 @@ public class EnemySpawner : MonoBehaviour
 
         if (endlessMode)
         {
-            Level.current.ActivateChallenges(ChallengeCategory.EndlessLevelGoal, true);
+            Level.current.ActivateChallenges(3, true);
         }
         else
         {
@@ -396,7 +396,7 @@ public class EnemySpawner : MonoBehaviour
 		{
 			Debug.Log("challenge " + entry.displayName + " complete");
 			entry.active = false;
-			Level.current.ActivateChallenges(ChallengeCategory.EndlessLevelGoal, false);
+			Level.current.ActivateChallenges(3, false);
 			var prnt = "active challenges: ";
 			
 			for(int i = 0; i < Level.current.goals.Length; i++)
@@ -487,7 +487,7 @@ public class EnemySpawner : MonoBehaviour
         {
             // The post-increment passes the count from before this switch to the challenge, then
             // advances it.
-            ChallengeManager.instance.SetCategoryScore(ChallengeCategory.EndlessWaveCount, GunThrower.instance.waveCount++);
+            ChallengeManager.instance.SetCategoryScore(ChallengeCategory.WavesCompleted, GunThrower.instance.waveCount++);
         }
 
         if (prev.endlessLoopPoint)
@@ -1783,7 +1783,7 @@ public class EnemySpawner : MonoBehaviour
         {
             TournamentManager.instance.ticketCount--;
 
-            ChallengeManager.instance.SetCategoryScore(ChallengeCategory.EndlessTournamentCount, ++GameData.instance.tournamentsPlayed);
+            ChallengeManager.instance.SetCategoryScore(ChallengeCategory.TournamentsPlayed, ++GameData.instance.tournamentsPlayed);
         }
 
         ticketSpent = true;

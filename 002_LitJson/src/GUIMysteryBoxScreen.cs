@@ -361,7 +361,7 @@ public class GUIMysteryBoxScreen : GUIScreenBase
 				{
 					Pool.Destroy(spawnedObj.transform);
 					spawnedObj = null;
-					ChallengeManager.instance.SetCategoryScore(ChallengeCategory.GetItem, ++GameData.instance.totalBoxesOpened);
+					ChallengeManager.instance.SetCategoryScore(ChallengeCategory.MysteryBoxesOpened, ++GameData.instance.totalBoxesOpened);
 					totalBoxesRemaning--;
 				}
 

@@ -375,7 +375,7 @@ public class GUIRelayProfile: GUIScreenBase
 			// only to paid relays.
 			++relayCount;
 			
-			ChallengeManager.instance.SetCategoryScore(ChallengeCategory.RELAYS_MADE, ++GameData.instance.relaysUsed);
+			ChallengeManager.instance.SetCategoryScore(ChallengeCategory.RelaysUsed, ++GameData.instance.relaysUsed);
 		}
 		else
 		{

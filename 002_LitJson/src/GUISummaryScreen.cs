@@ -5,16 +5,11 @@ using System.Collections.Generic;
 using UnityEngine;
 
 using PlayerIOClient;
-using Clarity.Rush.PlayerIO;
 
 #if UNITY_WEBPLAYER || UNITY_WEBGL
 using FacebookGraph;
 #endif
 
-using GooglePlayGames;
-
-using app = Clarity.Rush.App;
-using Clarity.GunfightReloaded;
 
 public class GUISummaryScreen : GUIScreenBase
 {
@@ -304,20 +299,20 @@ public class GUISummaryScreen : GUIScreenBase
 	
 	private void OnFacebookButtonClicked(MUIElement elem)
 	{
-		GunfightReloaded.GeneratedPlugin.DebugLog("Facebook summary button Clicked");
+		GeneratedPlugin.DebugLog("Facebook summary button Clicked");
 		
 		Util.DoReplacements(transform, Replacements.GETTING_LEADERBOARDS_TOGGLE, true);
 		
 		DALVEROFacebookBinding.LogIn(String.Empty, () =>
 		{
-			GunfightReloaded.GeneratedPlugin.DebugLog("Facebook Successful on summary");
+			GeneratedPlugin.DebugLog("Facebook Successful on summary");
 			
 			Util.DoReplacements(transform, Replacements.CONNECT_TO_FACEBOOK_TOGGLE, false);
 			
 			UpdateLeaderboard();
 		}, () => 
 		{
-			GunfightReloaded.GeneratedPlugin.DebugLog("Facebook login failed on summary.");
+			GeneratedPlugin.DebugLog("Facebook login failed on summary.");
 			
 			Util.DoReplacements(transform, Replacements.GETTING_LEADERBOARDS_TOGGLE, false);
 		});
@@ -673,7 +668,7 @@ public class GUISummaryScreen : GUIScreenBase
 
 							GUIHintManager.instance.Show(Prefabs.instance.hints.characterUnlocked, gunFighterEntry.UnlockedReplace);
 
-							GunfightReloaded.GeneratedPlugin.DebugLog("You unlocked " + gunFighterEntry.displayName + "!");
+							GeneratedPlugin.DebugLog("You unlocked " + gunFighterEntry.displayName + "!");
 							SaveDataInterface.Save();
 							
 #if UNITY_WEBPLAYER || UNITY_WEBGL
@@ -1108,7 +1103,7 @@ public class GUISummaryScreen : GUIScreenBase
 		
 		string level = currentLevel.playerIOLeaderBoardId;
 		
-		DateTime today = app.ClientBigDBManager.Today;
+		DateTime today = ClientBigDBManager.Today;
 
 		if (lastSubmittedLevel == level)
 		{
@@ -1319,14 +1314,14 @@ public class GUISummaryScreen : GUIScreenBase
 
 		friendLeaderboardScores = result.scores;
 		
-		GunfightReloaded.GeneratedPlugin.DebugLog("GUI SUMMARY LOADED " + result.scores.Count);
+		GeneratedPlugin.DebugLog("GUI SUMMARY LOADED " + result.scores.Count);
 		
 		for (int i = 0; i < result.scores.Count; i++)
 		{
 			LeaderboardScore score = result.scores[i];
 			
 			if (i < createFriends.Length || score.isCurrentPlayer)
-				GunfightReloaded.GeneratedPlugin.DebugLog("GUI Score " + score.name + " (" + score.id + ") " + score.score);
+				GeneratedPlugin.DebugLog("GUI Score " + score.name + " (" + score.id + ") " + score.score);
 		}
 
 		if (Prefabs.instance.friendElement != null)
@@ -1395,13 +1390,13 @@ public class GUISummaryScreen : GUIScreenBase
 							friend.picInUse = true;
 							if (friend.picTexture != null)
 							{
-								GunfightReloaded.GeneratedPlugin.DebugLog("setting pic for " + result.scores[faceIndex].name + " - " + friend.pic);
+								GeneratedPlugin.DebugLog("setting pic for " + result.scores[faceIndex].name + " - " + friend.pic);
 								replacements[Replacements.IMAGE] = friend.picTexture;
 								break;
 							}
 							else
 							{
-								replacements[Replacements.IMAGE] = app.ClientBigDBManager.instance.facebookEmptyPic;
+								replacements[Replacements.IMAGE] = ClientBigDBManager.instance.facebookEmptyPic;
 							}
 						}
 					}
@@ -1488,8 +1483,8 @@ public class GUISummaryScreen : GUIScreenBase
 		
 		if (globalLeaderboardOtherRankings.Count == 7)
 		{
-			TournamentReward[] rankEntries = TournamentManager.instance.GetTournamentForDay(app.ClientBigDBManager.Today).rankEntries;
-			TournamentReward[] percentileEntries = TournamentManager.instance.GetTournamentForDay(app.ClientBigDBManager.Today).percentileEntries;
+			TournamentReward[] rankEntries = TournamentManager.instance.GetTournamentForDay(ClientBigDBManager.Today).rankEntries;
+			TournamentReward[] percentileEntries = TournamentManager.instance.GetTournamentForDay(ClientBigDBManager.Today).percentileEntries;
 
 			Util.DoReplacements(globalLeaderboardOtherRankings[0], "You_toggle", result.playerRanking >= rankEntries[4].rank && result.playerRanking < rankEntries[5].rank);
 			Util.DoReplacements(globalLeaderboardOtherRankings[1], "You_toggle", result.playerRanking >= rankEntries[5].rank && result.playerRanking <= 100);

@@ -145,7 +145,8 @@ public enum GunCategory
 {
 	Normal,
 	Machinegun,
-	Shotgun
+	Shotgun,
+	Ballistic
 }
 
 public enum HintTiming
@@ -243,6 +244,7 @@ public enum Rarity
 
 internal enum RemoteSyncManagerState
 {
+	None,
 	Downloading,
 	Ready,
 	Applied,

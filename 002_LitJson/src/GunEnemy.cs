@@ -900,7 +900,7 @@ public class GunEnemy : MonoBehaviour, IShootable
 			UnityEngine.Debug.Log("need a squad power to use the squad power");
 			return;
 		}
-		if(GunThrower.instance.squadPowers[index].effect == SquadPowerEffect.None)
+		if(GunThrower.instance.squadPowers[index].effect == SquadPowerEffect.Nothing)
 		{
 			return;
 		}
@@ -962,7 +962,7 @@ public class GunEnemy : MonoBehaviour, IShootable
 			}
 		}
 
-		ChallengeManager.instance.SetCategoryScore(ChallengeCategory.CharSpecial, ++GameData.instance.abilityUses, null);
+		ChallengeManager.instance.SetCategoryScore(ChallengeCategory.AbilitiesUsed, ++GameData.instance.abilityUses, null);
 	}
 
 	public float ActivePowerEffectiveness(SquadPowerEffect effect)

@@ -139,7 +139,7 @@ public class MasterObject : MonoBehaviour
 		}
 		
 		// Log forwarding to analytics is skipped in development builds.
-		if (GeneratedBuildData.instance.type != BuildMode.development)
+		if (GeneratedBuildData.instance.type != BuildMode.debug)
 		{
 			Application.RegisterLogCallback(Analytics.HandleLog);
 		}

@@ -22,7 +22,7 @@ public class NetworkManager : MonoBehaviour
 	/// <summary>
 	/// Returns whatever id the dialog call returns.
 	/// </summary>
-	public int DisplayInternetUnreachable(MUICallback doneCallback)
+	public int DisplayInternetUnreachable(MUICallback doneCallback = null)
 	{
             return DialogManager.instance.DoOneButtonDialog(Util.GetLocalizedString(internetUnreachableMessage),
 				Util.GetLocalizedString(internetUnreachableTitle),

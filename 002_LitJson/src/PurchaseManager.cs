@@ -127,7 +127,7 @@ public class PurchaseManager : MonoBehaviour
 
     private string verifyReceiptServer {
         get {
-            if (GeneratedBuildData.instance.type == BuildData.BuildType.Production) {
+            if (GeneratedBuildData.instance.type == BuildMode.final) {
                 if (string.IsNullOrEmpty(MasterObject.build.receiptVerifierProd))
                     return null;
                 return MasterObject.build.receiptVerifierProd;
