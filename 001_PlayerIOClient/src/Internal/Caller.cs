@@ -4,7 +4,8 @@ using System.Collections.Generic;
 using PlayerIOClient.Internal.MPB;
 
 namespace PlayerIOClient.Internal {
-  public abstract partial class Caller {
+  using ServerEndpoint = identifier103.identifier183;
+  public abstract partial class identifier103 {
 
     /// <summary>
     /// Arguments of the setup call
@@ -350,7 +351,7 @@ namespace PlayerIOClient.Internal {
           }
         }
     }
-      public void Deserialize(PlayerIOClient.Internal.MPB.PacketReader reader) {
+      public void Deserialize(PacketReader reader) {
         int fieldId;
       WireType wireType;
 
@@ -509,7 +510,7 @@ namespace PlayerIOClient.Internal {
     /// Callable wrapper
     /// </summary>
     public abstract class Setup<T> {
-      public Caller Channel;
+      public identifier103 Channel;
       private Callback<T> onSuccess;
       public string ClusterAccessKey;
       public bool IsDevelopmentServer;
@@ -573,42 +574,42 @@ namespace PlayerIOClient.Internal {
       private bool inUse = false;
     }
 
-    public partial class StatusArguments : Serializable {
-      public string TextA { get; set; }
+    public partial class identifier243 : Serializable {
+      public string identifier244 { get; set; }
 
-      public string TextB { get; set; }
+      public string identifier245 { get; set; }
 
-      public int NumberA { get; set; }
+      public int identifier246 { get; set; }
 
-      public int NumberB { get; set; }
+      public int identifier247 { get; set; }
 
-      public int NumberC { get; set; }
+      public int identifier248 { get; set; }
 
-      public int NumberD { get; set; }
+      public int identifier249 { get; set; }
 
-      public int NumberE { get; set; }
+      public int identifier250 { get; set; }
 
-      public int NumberF { get; set; }
+      public int identifier251 { get; set; }
 
-      public int NumberG { get; set; }
+      public int identifier252 { get; set; }
 
-      public List<StatusEntry> EntriesA { get; set; }
+      public List<identifier262> identifier253 { get; set; }
 
-      public List<StatusDetail> EntriesB { get; set; }
+      public List<identifier268> identifier254 { get; set; }
 
-      public uint CounterA { get; set; }
+      public uint identifier255 { get; set; }
 
-      public uint CounterB { get; set; }
+      public uint identifier256 { get; set; }
 
-      public uint CounterC { get; set; }
+      public uint identifier257 { get; set; }
 
-      public uint CounterD { get; set; }
+      public uint identifier258 { get; set; }
 
-      public uint CounterE { get; set; }
+      public uint identifier259 { get; set; }
 
-      public uint CounterF { get; set; }
+      public uint identifier260 { get; set; }
 
-      public long LongValue { get; set; }
+      public long identifier261 { get; set; }
     }
   }
 }

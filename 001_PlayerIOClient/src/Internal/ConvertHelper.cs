@@ -9,7 +9,7 @@ namespace PlayerIOClient.Internal{
 	/// Conversion helpers that treat a null input as empty, so callers never have to check for null
 	/// before converting.
 	/// </summary>
-	internal class ConvertHelper
+	internal static class ConvertHelper
 	{
 		internal static List<O> ConvertAll<T, O>(List<T> list, Converter<T, O> converter)
 		{
@@ -30,7 +30,7 @@ namespace PlayerIOClient.Internal{
 			return list;
 		}
 		
-		internal static O[] ConvertToArray<T, O>(List<T> list, Converter<T, O> converter)
+		internal static O[] ConvertToArray<T, O>(this List<T> list, Converter<T, O> converter)
 		{
 			if (list==null) return new O[0];
 			O[] array = new O[list.Count];

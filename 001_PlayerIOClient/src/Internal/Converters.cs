@@ -1,27 +1,27 @@
 using System.Collections.Generic;
-using Generated = PlayerIO.PlayerIOClient.generated;
+using Generated = PlayerIOClient.Internal.identifier103;
 using System;
 
 namespace PlayerIOClient.Internal
 {
-	class Converters
+	class identifier726
 	{
 		/// <summary>
 		/// Builds each RoomInfo's property map through the Property-list overload below.
 		/// </summary>
-		static Converter<Generated.RoomInfo, RoomInfo> roomInfoConverter = (Generated.RoomInfo r) => new RoomInfo(r.name, r.key, r.online, Convert(r.roomData));
+		static Converter<Generated.identifier195, RoomInfo> roomInfoConverter = (Generated.identifier195 r) => new RoomInfo(r.identifier196, r.identifier197, r.identifier198, Convert(r.identifier199));
 
 		/// <summary>
 		/// A null dictionary gives an empty list, not null.
 		/// </summary>
-		public static List<Generated.Property> Convert(Dictionary<string, string> dict)
+		public static List<Generated.identifier119> Convert(Dictionary<string, string> dict)
 		{
-			List<Generated.Property> listOfProperties = new List<PlayerIO.PlayerIOClient.generated.Property>();
+			List<Generated.identifier119> listOfProperties = new List<Generated.identifier119>();
 			if (dict != null)
 			{
 				foreach (KeyValuePair<string, string> keyVal in dict)
 				{
-					listOfProperties.Add(new Generated.Property { key = keyVal.Key, value = keyVal.Value });
+					listOfProperties.Add(new Generated.identifier119 { Key = keyVal.Key, Value = keyVal.Value });
 				}
 			}
 			return listOfProperties;
@@ -30,28 +30,28 @@ namespace PlayerIOClient.Internal
 		/// <summary>
 		/// When a key repeats in the list, the later entry wins.
 		/// </summary>
-		public static Dictionary<string, string> Convert(List<Generated.Property> kvs)
+		public static Dictionary<string, string> Convert(List<Generated.identifier119> kvs)
 		{
 			var dict = new Dictionary<string, string>();
 			if (kvs != null)
 			{
 				foreach (var prop in kvs)
 				{
-					dict[prop.key] = prop.value;
+					dict[prop.Key] = prop.Value;
 				}
 			}
 			return dict;
 		}
 
-		internal static ServerEndpoint Convert(Generated.ServerEndpoint serverEndpoint)
+		internal static ServerEndpoint Convert(Generated.identifier183 serverEndpoint)
 		{
-			return new ServerEndpoint(serverEndpoint.address, serverEndpoint.port);
+			return new ServerEndpoint(serverEndpoint.identifier184, serverEndpoint.identifier185);
 		}
 
 		/// <summary>
 		/// A null list gives an empty array, so callers never get null.
 		/// </summary>
-		internal static RoomInfo[] Convert(List<Generated.RoomInfo> roomInfo)
+		internal static RoomInfo[] Convert(List<Generated.identifier195> roomInfo)
 		{
 			return (roomInfo==null?
 			        new RoomInfo[]{} :

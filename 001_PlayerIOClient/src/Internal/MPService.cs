@@ -1,10 +1,14 @@
 using System;
 using System.Collections.Generic;
 using PlayerIOClient.Internal.MPB;
+using MPService = PlayerIOClient.Internal.identifier103;
+using Profile = PlayerIOClient.Internal.identifier103.identifier453;
+using GetRequestResultsArgs = PlayerIOClient.Internal.identifier103.identifier416;
+using GetRequestResultsOutput = PlayerIOClient.Internal.identifier103.identifier418;
 
 namespace PlayerIOClient.Internal {
-public abstract partial class MPService {
-    public abstract partial class GetRequestResultsCaller<T> {
+public abstract partial class identifier103 {
+    public abstract partial class identifier421<T> {
         /// <summary>
         /// Each caller instance serves one asynchronous call only; the flag is set and never
         /// cleared, so a second CallAsync on the same instance throws rather than overwriting the
@@ -15,7 +19,7 @@ public abstract partial class MPService {
             if (inUse) throw new Exception("Caller already in use");
             inUse = true;
             this.onSuccess = onSuccess;
-            Channel.Call<GetRequestResultsArgs, GetRequestResultsOutput, PlayerIOError>(247, new GetRequestResultsArgs(){RequestIds = RequestIds}, success, onError);
+            Channel.Call<GetRequestResultsArgs, GetRequestResultsOutput, PlayerIOError>(247, new GetRequestResultsArgs(){identifier417 = RequestIds}, success, onError);
         }
         /// <summary>
         /// Runs when the channel reports success; the raw output is converted first, so an
@@ -731,7 +735,7 @@ public abstract partial class MPService {
     /// <summary>
     /// Empty request; the server identifies the player without any arguments.
     /// </summary>
-    public class GetFriendsArgs:IMessage {
+    public class identifier448:IMessage {
         public void Serialize(Writer writer, object sizeCacheId) {}
         public void Deserialize(Reader reader) {
             int fieldId;
@@ -749,7 +753,7 @@ public abstract partial class MPService {
             return size;
         }}
 
-    public partial class GetFriendsOutput:IMessage {private Profile myProfile;
+    public partial class identifier449:IMessage {private Profile myProfile;
         public Profile MyProfile {
             get {
                 return this.myProfile;
@@ -814,7 +818,7 @@ public abstract partial class MPService {
                             throw new SerializationException.InvalidWireType(1, "MyProfile");
                         // A repeated field 1 replaces MyProfile, so only the last profile received
                         // is kept.
-                        MyProfile = reader.ReadMessage<PlayerIOClient.Internal.MPService.Profile>(new PlayerIOClient.Internal.MPService.Profile());
+                        MyProfile = reader.ReadMessage<Profile>(new Profile());
                         break;
                     }
                     case 2:
@@ -827,7 +831,7 @@ public abstract partial class MPService {
                             Friends = new List<Profile>();
                         // Each field 2 entry appends a new Profile, so friends keep wire order and
                         // duplicates are preserved.
-                        Friends.Add(reader.ReadMessage<PlayerIOClient.Internal.MPService.Profile>(new PlayerIOClient.Internal.MPService.Profile()));
+                        Friends.Add(reader.ReadMessage<Profile>(new Profile()));
                         break;
                     }
                     case 3:

@@ -4,19 +4,19 @@ namespace PlayerIOClient.Internal
 	using System;
 	
 	
-	public abstract partial class MessageIdentifiers
+	public abstract partial class identifier103
 	{
 		
 		/// <summary>
 		/// There are no comments for ObjectWriteRequest.
 		/// </summary>
-		public partial class ObjectWriteRequest : PlayerIOClient.Internal.MPB.MessageBase
+		public partial class ObjectWriteRequest : MessageBase
 		{
 			
 			/// <summary>
 			/// There are no comments for Objects in the schema.
 			/// </summary>
-			public System.Collections.Generic.List<PlayerIOClient.Internal.MessageIdentifiers.ObjectNew> Objects
+			public System.Collections.Generic.List<MessageIdentifiers.ObjectNew> Objects
 			{
 				get
 				{
@@ -46,7 +46,7 @@ namespace PlayerIOClient.Internal
 			/// <summary>
 			/// There are no comments for Serialize.
 			/// </summary>
-			public void Serialize(PlayerIOClient.Internal.MPB.MessageWriter writer, object sizeCacheId)
+			public void Serialize(MessageWriter writer, object sizeCacheId)
 			{
 				if ((this.Objects != null))
 				{
@@ -55,7 +55,7 @@ namespace PlayerIOClient.Internal
 						int i = 0;
 						for (; (i < this.Objects.Count); i = (i + 1))
 						{
-							PlayerIOClient.Internal.MessageIdentifiers.ObjectNew item = this.nk[i];
+							MessageIdentifiers.ObjectNew item = this.nk[i];
 							if ((item != null))
 							{
 								writer.WriteTag(1, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
@@ -74,7 +74,7 @@ namespace PlayerIOClient.Internal
 			/// <summary>
 			/// There are no comments for Deserialize.
 			/// </summary>
-			public void Deserialize(PlayerIOClient.Internal.MPB.MessageReader reader)
+			public void Deserialize(MessageReader reader)
 			{
 				int fieldSid;
 				PlayerIOClient.Internal.MPB.WireType wireType;
@@ -88,9 +88,9 @@ namespace PlayerIOClient.Internal
 							{
 								if ((this.Objects == null))
 								{
-									this.Objects = new System.Collections.Generic.List<PlayerIOClient.Internal.MessageIdentifiers.ObjectNew>();
+									this.Objects = new System.Collections.Generic.List<MessageIdentifiers.ObjectNew>();
 								}
-								this.nk.Add(reader.ReadMessage<PlayerIOClient.Internal.MessageIdentifiers.ObjectNew>(new PlayerIOClient.Internal.MessageIdentifiers.ObjectNew()));
+								this.nk.Add(reader.ReadMessage<MessageIdentifiers.ObjectNew>(new MessageIdentifiers.ObjectNew()));
 							}
 							else
 							{
@@ -140,7 +140,7 @@ namespace PlayerIOClient.Internal
 						int i = 0;
 						for (; (i < this.Objects.Count); i = (i + 1))
 						{
-							PlayerIOClient.Internal.MessageIdentifiers.ObjectNew item = this.nk[i];
+							MessageIdentifiers.ObjectNew item = this.nk[i];
 							if ((item != null))
 							{
 								size = (size + (PlayerIOClient.Internal.MPB.CodedMessage.GetTagSize(1) + PlayerIOClient.Internal.MPB.CodedMessage.GetMessageSize(item, sizeCacheId)));
@@ -161,14 +161,14 @@ namespace PlayerIOClient.Internal
 		/// <summary>
 		/// There are no comments for ObjectNew.
 		/// </summary>
-		public partial class ObjectNew : PlayerIOClient.Internal.MPB.MessageBase
+		public partial class ObjectNew : MessageBase
 		{
 			
 			private string _table;
 			
 			private string _key;
 			
-			private System.Collections.Generic.List<MessageIdentifiers.PropertyBag> _properties;
+			private System.Collections.Generic.List<MessageIdentifiers.PropertyUpdate> _properties;
 			
 			/// <summary>
 			/// There are no comments for Table in the schema.
@@ -203,7 +203,7 @@ namespace PlayerIOClient.Internal
 			/// <summary>
 			/// There are no comments for Properties in the schema.
 			/// </summary>
-			public System.Collections.Generic.List<MessageIdentifiers.PropertyBag> Properties
+			public System.Collections.Generic.List<MessageIdentifiers.PropertyUpdate> Properties
 			{
 				get
 				{
@@ -218,7 +218,7 @@ namespace PlayerIOClient.Internal
 			/// <summary>
 			/// There are no comments for Serialize.
 			/// </summary>
-			public void Serialize(PlayerIOClient.Internal.MPB.MessageWriter writer, object sizeCacheId)
+			public void Serialize(MessageWriter writer, object sizeCacheId)
 			{
 				if ((this.Table != null))
 				{
@@ -237,7 +237,7 @@ namespace PlayerIOClient.Internal
 						int i = 0;
 						for (; (i < this.Properties.Count); i = (i + 1))
 						{
-							MessageIdentifiers.PropertyBag item = this._properties[i];
+							MessageIdentifiers.PropertyUpdate item = this._properties[i];
 							if ((item != null))
 							{
 								writer.WriteTag(3, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
@@ -251,7 +251,7 @@ namespace PlayerIOClient.Internal
 			/// <summary>
 			/// There are no comments for Deserialize.
 			/// </summary>
-			public void Deserialize(PlayerIOClient.Internal.MPB.MessageReader reader)
+			public void Deserialize(MessageReader reader)
 			{
 				int fieldSid;
 				PlayerIOClient.Internal.MPB.WireType wireType;
@@ -289,9 +289,9 @@ namespace PlayerIOClient.Internal
 							{
 								if ((this.Properties == null))
 								{
-									this.Properties = new System.Collections.Generic.List<MessageIdentifiers.PropertyBag>();
+									this.Properties = new System.Collections.Generic.List<MessageIdentifiers.PropertyUpdate>();
 								}
-								this._properties.Add(reader.ReadMessage<MessageIdentifiers.PropertyBag>(new MessageIdentifiers.PropertyBag()));
+								this._properties.Add(reader.ReadMessage<MessageIdentifiers.PropertyUpdate>(new MessageIdentifiers.PropertyUpdate()));
 							}
 							else
 							{
@@ -337,7 +337,7 @@ namespace PlayerIOClient.Internal
 						int i = 0;
 						for (; (i < this.Properties.Count); i = (i + 1))
 						{
-							MessageIdentifiers.PropertyBag item = this._properties[i];
+							MessageIdentifiers.PropertyUpdate item = this._properties[i];
 							if ((item != null))
 							{
 								size = (size + (PlayerIOClient.Internal.MPB.CodedMessage.GetTagSize(3) + PlayerIOClient.Internal.MPB.CodedMessage.GetMessageSize(item, sizeCacheId)));
@@ -354,7 +354,7 @@ namespace PlayerIOClient.Internal
 		/// <summary>
 		/// There are no comments for ObjectWriteResponse.
 		/// </summary>
-		public partial class ObjectWriteResponse : PlayerIOClient.Internal.MPB.MessageBase
+		public partial class ObjectWriteResponse : MessageBase
 		{
 			
 			private System.Collections.Generic.List<MessageIdentifiers.ObjectItem> _objects;
@@ -377,7 +377,7 @@ namespace PlayerIOClient.Internal
 			/// <summary>
 			/// There are no comments for Serialize.
 			/// </summary>
-			public void Serialize(PlayerIOClient.Internal.MPB.MessageWriter writer, object sizeCacheId)
+			public void Serialize(MessageWriter writer, object sizeCacheId)
 			{
 				if ((this.Objects != null))
 				{
@@ -400,7 +400,7 @@ namespace PlayerIOClient.Internal
 			/// <summary>
 			/// There are no comments for Deserialize.
 			/// </summary>
-			public void Deserialize(PlayerIOClient.Internal.MPB.MessageReader reader)
+			public void Deserialize(MessageReader reader)
 			{
 				int fieldSid;
 				PlayerIOClient.Internal.MPB.WireType wireType;
@@ -477,12 +477,12 @@ namespace PlayerIOClient.Internal
 			/// <summary>
 			/// There are no comments for Channel.
 			/// </summary>
-			public PlayerIOClient.Internal.MessageIdentifiers Channel;
+			public MessageIdentifiers Channel;
 
 			/// <summary>
 			/// There are no comments for Objects.
 			/// </summary>
-			public System.Collections.Generic.List<PlayerIOClient.Internal.MessageIdentifiers.ObjectNew> Objects;
+			public System.Collections.Generic.List<MessageIdentifiers.ObjectNew> Objects;
 
 			/// <summary>
 			/// There are no comments for LoadExisting.
@@ -501,7 +501,7 @@ namespace PlayerIOClient.Internal
 			/// </summary>
 			public T Call()
 			{
-				return this.Convert(this.Channel.Call<MessageIdentifiers.ObjectWriteRequest, MessageIdentifiers.ObjectWriteResponse, PlayerIOError>(82, new PlayerIOClient.Internal.MessageIdentifiers.ObjectWriteRequest() { Objects = this.Objects, LoadExisting = this.LoadExisting }));
+				return this.Convert(this.Channel.Call<MessageIdentifiers.ObjectWriteRequest, MessageIdentifiers.ObjectWriteResponse, PlayerIOError>(82, new MessageIdentifiers.ObjectWriteRequest() { Objects = this.Objects, LoadExisting = this.LoadExisting }));
 			}
 
 			/// <summary>
@@ -513,7 +513,7 @@ namespace PlayerIOClient.Internal
 				{
 					this.inUse = true;
 					this.onSuccess = onSuccess;
-					this.Channel.Call<MessageIdentifiers.ObjectWriteRequest, MessageIdentifiers.ObjectWriteResponse, PlayerIOError>(82, new PlayerIOClient.Internal.MessageIdentifiers.ObjectWriteRequest() { Objects = this.Objects, LoadExisting = this.LoadExisting }, this.success, onError);
+					this.Channel.Call<MessageIdentifiers.ObjectWriteRequest, MessageIdentifiers.ObjectWriteResponse, PlayerIOError>(82, new MessageIdentifiers.ObjectWriteRequest() { Objects = this.Objects, LoadExisting = this.LoadExisting }, this.success, onError);
 				}
 				else
 				{
@@ -537,7 +537,7 @@ namespace PlayerIOClient.Internal
 		/// <summary>
 		/// There are no comments for ObjectGetRequest.
 		/// </summary>
-		public partial class ObjectGetRequest : PlayerIOClient.Internal.MPB.MessageBase
+		public partial class ObjectGetRequest : MessageBase
 		{
 			
 			private System.Collections.Generic.List<MessageIdentifiers.ObjectId> _objectIds;
@@ -560,7 +560,7 @@ namespace PlayerIOClient.Internal
 			/// <summary>
 			/// There are no comments for Serialize.
 			/// </summary>
-			public void Serialize(PlayerIOClient.Internal.MPB.MessageWriter writer, object sizeCacheId)
+			public void Serialize(MessageWriter writer, object sizeCacheId)
 			{
 				if ((this.ObjectIds != null))
 				{
@@ -583,7 +583,7 @@ namespace PlayerIOClient.Internal
 			/// <summary>
 			/// There are no comments for Deserialize.
 			/// </summary>
-			public void Deserialize(PlayerIOClient.Internal.MPB.MessageReader reader)
+			public void Deserialize(MessageReader reader)
 			{
 				int fieldSid;
 				PlayerIOClient.Internal.MPB.WireType wireType;
@@ -654,7 +654,7 @@ namespace PlayerIOClient.Internal
 		/// <summary>
 		/// There are no comments for ObjectId.
 		/// </summary>
-		public partial class ObjectId : PlayerIOClient.Internal.MPB.MessageBase
+		public partial class ObjectId : MessageBase
 		{
 			
 			private string _table;
@@ -694,7 +694,7 @@ namespace PlayerIOClient.Internal
 			/// <summary>
 			/// There are no comments for Serialize.
 			/// </summary>
-			public void Serialize(PlayerIOClient.Internal.MPB.MessageWriter writer, object sizeCacheId)
+			public void Serialize(MessageWriter writer, object sizeCacheId)
 			{
 				if ((this.Table != null))
 				{
@@ -719,7 +719,7 @@ namespace PlayerIOClient.Internal
 			/// <summary>
 			/// There are no comments for Deserialize.
 			/// </summary>
-			public void Deserialize(PlayerIOClient.Internal.MPB.MessageReader reader)
+			public void Deserialize(MessageReader reader)
 			{
 				int fieldSid;
 				PlayerIOClient.Internal.MPB.WireType wireType;
@@ -803,7 +803,7 @@ namespace PlayerIOClient.Internal
 		/// <summary>
 		/// There are no comments for ObjectGetResponse.
 		/// </summary>
-		public partial class ObjectGetResponse : PlayerIOClient.Internal.MPB.MessageBase
+		public partial class ObjectGetResponse : MessageBase
 		{
 			
 			private System.Collections.Generic.List<MessageIdentifiers.ObjectItem> _objects;
@@ -826,7 +826,7 @@ namespace PlayerIOClient.Internal
 			/// <summary>
 			/// There are no comments for Serialize.
 			/// </summary>
-			public void Serialize(PlayerIOClient.Internal.MPB.MessageWriter writer, object sizeCacheId)
+			public void Serialize(MessageWriter writer, object sizeCacheId)
 			{
 				if ((this.Objects != null))
 				{
@@ -849,7 +849,7 @@ namespace PlayerIOClient.Internal
 			/// <summary>
 			/// There are no comments for Deserialize.
 			/// </summary>
-			public void Deserialize(PlayerIOClient.Internal.MPB.MessageReader reader)
+			public void Deserialize(MessageReader reader)
 			{
 				int fieldSid;
 				PlayerIOClient.Internal.MPB.WireType wireType;
@@ -920,12 +920,12 @@ namespace PlayerIOClient.Internal
 		/// <summary>
 		/// There are no comments for ObjectItem.
 		/// </summary>
-		public partial class ObjectItem : PlayerIOClient.Internal.MPB.MessageBase
+		public partial class ObjectItem : MessageBase
 		{
     		
 			private string _key;
 			
-			private System.Collections.Generic.List<MessageIdentifiers.PropertyBag> _properties;
+			private System.Collections.Generic.List<MessageIdentifiers.PropertyUpdate> _properties;
 			
 			private string _version;
 			
@@ -964,7 +964,7 @@ namespace PlayerIOClient.Internal
 			/// <summary>
 			/// There are no comments for Properties in the schema.
 			/// </summary>
-			public System.Collections.Generic.List<MessageIdentifiers.PropertyBag> Properties
+			public System.Collections.Generic.List<MessageIdentifiers.PropertyUpdate> Properties
 			{
 				get
 				{
@@ -994,7 +994,7 @@ namespace PlayerIOClient.Internal
 			/// <summary>
 			/// There are no comments for Serialize.
 			/// </summary>
-			public void Serialize(PlayerIOClient.Internal.MPB.MessageWriter writer, object sizeCacheId)
+			public void Serialize(MessageWriter writer, object sizeCacheId)
 			{
 				if ((this.Key != null))
 				{
@@ -1013,7 +1013,7 @@ namespace PlayerIOClient.Internal
 						int i = 0;
 						for (; (i < this.Properties.Count); i = (i + 1))
 						{
-							MessageIdentifiers.PropertyBag item = this._properties[i];
+							MessageIdentifiers.PropertyUpdate item = this._properties[i];
 							if ((item != null))
 							{
 								writer.WriteTag(3, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
@@ -1032,7 +1032,7 @@ namespace PlayerIOClient.Internal
 			/// <summary>
 			/// There are no comments for Deserialize.
 			/// </summary>
-			public void Deserialize(PlayerIOClient.Internal.MPB.MessageReader reader)
+			public void Deserialize(MessageReader reader)
 			{
 				int fieldSid;
 				PlayerIOClient.Internal.MPB.WireType wireType;
@@ -1070,9 +1070,9 @@ namespace PlayerIOClient.Internal
 							{
 								if ((this.Properties == null))
 								{
-									this.Properties = new System.Collections.Generic.List<MessageIdentifiers.PropertyBag>();
+									this.Properties = new System.Collections.Generic.List<MessageIdentifiers.PropertyUpdate>();
 								}
-								this._properties.Add(reader.ReadMessage<MessageIdentifiers.PropertyBag>(new MessageIdentifiers.PropertyBag()));
+								this._properties.Add(reader.ReadMessage<MessageIdentifiers.PropertyUpdate>(new MessageIdentifiers.PropertyUpdate()));
 							}
 							else
 							{
@@ -1130,7 +1130,7 @@ namespace PlayerIOClient.Internal
 						int i = 0;
 						for (; (i < this.Properties.Count); i = (i + 1))
 						{
-							MessageIdentifiers.PropertyBag item = this._properties[i];
+							MessageIdentifiers.PropertyUpdate item = this._properties[i];
 							if ((item != null))
 							{
 								size = (size + (PlayerIOClient.Internal.MPB.CodedMessage.GetTagSize(3) + PlayerIOClient.Internal.MPB.CodedMessage.GetMessageSize(item, sizeCacheId)));
@@ -1157,12 +1157,12 @@ namespace PlayerIOClient.Internal
 			/// <summary>
 			/// There are no comments for Channel.
 			/// </summary>
-			public PlayerIOClient.Internal.MessageIdentifiers Channel;
+			public MessageIdentifiers Channel;
 
 			/// <summary>
 			/// There are no comments for ObjectIds.
 			/// </summary>
-			public System.Collections.Generic.List<PlayerIOClient.Internal.MessageIdentifiers.ObjectId> ObjectIds;
+			public System.Collections.Generic.List<MessageIdentifiers.ObjectId> ObjectIds;
 
 			/// <summary>
 			/// There are no comments for Convert.
@@ -1174,7 +1174,7 @@ namespace PlayerIOClient.Internal
 			/// </summary>
 			public T Call()
 			{
-				return this.Convert(this.Channel.Call<MessageIdentifiers.ObjectGetRequest, MessageIdentifiers.ObjectGetResponse, PlayerIOError>(85, new PlayerIOClient.Internal.MessageIdentifiers.ObjectGetRequest() { ObjectIds = this.ObjectIds }));
+				return this.Convert(this.Channel.Call<MessageIdentifiers.ObjectGetRequest, MessageIdentifiers.ObjectGetResponse, PlayerIOError>(85, new MessageIdentifiers.ObjectGetRequest() { ObjectIds = this.ObjectIds }));
 			}
 
 			/// <summary>
@@ -1186,7 +1186,7 @@ namespace PlayerIOClient.Internal
 				{
 					this.inUse = true;
 					this.onSuccess = onSuccess;
-					this.Channel.Call<MessageIdentifiers.ObjectGetRequest, MessageIdentifiers.ObjectGetResponse, PlayerIOError>(85, new PlayerIOClient.Internal.MessageIdentifiers.ObjectGetRequest() { ObjectIds = this.ObjectIds }, this.success, onError);
+					this.Channel.Call<MessageIdentifiers.ObjectGetRequest, MessageIdentifiers.ObjectGetResponse, PlayerIOError>(85, new MessageIdentifiers.ObjectGetRequest() { ObjectIds = this.ObjectIds }, this.success, onError);
 				}
 				else
 				{
@@ -1210,7 +1210,7 @@ namespace PlayerIOClient.Internal
 		/// <summary>
 		/// There are no comments for ObjectBulkRequest.
 		/// </summary>
-		public partial class ObjectBulkRequest : PlayerIOClient.Internal.MPB.MessageBase
+		public partial class ObjectBulkRequest : MessageBase
 		{
 			
 			private LockType _lockType;
@@ -1267,7 +1267,7 @@ namespace PlayerIOClient.Internal
 			/// <summary>
 			/// There are no comments for Serialize.
 			/// </summary>
-			public void Serialize(PlayerIOClient.Internal.MPB.MessageWriter writer, object sizeCacheId)
+			public void Serialize(MessageWriter writer, object sizeCacheId)
 			{
 				if ((this.LockType != MessageIdentifiers.LockType.NoLocks))
 				{
@@ -1300,7 +1300,7 @@ namespace PlayerIOClient.Internal
 			/// <summary>
 			/// There are no comments for Deserialize.
 			/// </summary>
-			public void Deserialize(PlayerIOClient.Internal.MPB.MessageReader reader)
+			public void Deserialize(MessageReader reader)
 			{
 				int fieldSid;
 				PlayerIOClient.Internal.MPB.WireType wireType;
@@ -1403,7 +1403,7 @@ namespace PlayerIOClient.Internal
 		/// <summary>
 		/// There are no comments for ObjectChanges.
 		/// </summary>
-		public partial class ObjectChanges : PlayerIOClient.Internal.MPB.MessageBase
+		public partial class ObjectChanges : MessageBase
 		{
 			
 			private string _table;
@@ -1412,7 +1412,7 @@ namespace PlayerIOClient.Internal
 			
 			private string _onlyIfVersion;
 			
-			private System.Collections.Generic.List<MessageIdentifiers.PropertyBag> _changes;
+			private System.Collections.Generic.List<MessageIdentifiers.PropertyUpdate> _changes;
 			
 			private bool _fullOverwrite;
 			

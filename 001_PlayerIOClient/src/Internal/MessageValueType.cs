@@ -3,10 +3,11 @@ using PlayerIOClient.Internal;
 
 namespace PlayerIOClient.Internal
 {
+    public abstract partial class identifier103 {
     /// <summary>
     /// Explicit int codes, so changing or reusing a number changes how existing values are tagged.
     /// </summary>
-    public enum MessageValueType : int
+    public enum PropertyType : int
     {
         String = 0,
         Int = 1,
@@ -19,5 +20,6 @@ namespace PlayerIOClient.Internal
         DateTime = 8,
         Array = 9,
         Obj = 10,
+    }
     }
 }

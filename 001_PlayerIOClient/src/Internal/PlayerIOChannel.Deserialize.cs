@@ -5,7 +5,8 @@ using PlayerIOClient.Internal.MPB;
 
 namespace PlayerIOClient.Internal
 {
-    public abstract partial class PlayerIOChannel
+    using Message = MPB.identifier800;
+    public abstract partial class identifier103
     {
         public partial class msgAuthWithFacebookOAuth : Message
         {

@@ -4,8 +4,9 @@ using System.Text;
 
 namespace PlayerIOClient.Internal {
 	using MPB;
+	using Message = MPB.identifier800;
 	
-	public abstract partial class PlayerIOChannel {
+	public abstract partial class identifier103 {
 		public partial class PayVaultDebitArgs : Message { 
 			/// <summary>
 			/// Fields equal to their default are left out, so an Amount of 0 or a null Reason puts
@@ -832,24 +833,24 @@ namespace PlayerIOClient.Internal {
 				}
 			}
 		}
-		public partial class PayVaultUsePaymentInfoArgs : Message { 
+		public partial class identifier392 : Message { 
 			/// <summary>
 			/// This type is partial. Its fields use the same numbering as the payment info request,
-			/// with Provider as 1 and arguments as 2.
+			/// with identifier393 as 1 and arguments as 2.
 			/// </summary>
 			string provider_ = default(string);
 			List<KeyValueItem> providerArguments_ = default(List<KeyValueItem>);
 			
-			public string Provider { get { return provider_; } set { provider_ = value; } }
-			public List<KeyValueItem> ProviderArguments { get { return providerArguments_; } set { providerArguments_ = value; } }
+			public string identifier393 { get { return provider_; } set { provider_ = value; } }
+			public List<KeyValueItem> identifier394 { get { return providerArguments_; } set { providerArguments_ = value; } }
 			
 			public void Serialize(Writer writer, object sizeCacheId) {
-				if (this.Provider != default(string)) {
+				if (this.identifier393 != default(string)) {
 					writer.WriteTag(1, WireType.LengthDelimited);
-					writer.WriteString(this.Provider);
+					writer.WriteString(this.identifier393);
 				}
-				if (this.ProviderArguments != null && this.ProviderArguments.Count > 0) {
-					foreach (KeyValueItem m in this.ProviderArguments) {
+				if (this.identifier394 != null && this.identifier394.Count > 0) {
+					foreach (KeyValueItem m in this.identifier394) {
 						// Null arguments are skipped, so the server only receives the entries that
 						// are present.
 						if (m != null) {

@@ -3,9 +3,9 @@ using System.Collections.Generic;
 using PlayerIOClient.Internal.MPB;
 namespace PlayerIOClient.Internal
 {
-	public abstract partial class Reflection
+	public abstract partial class identifier103
 	{
-		public partial class RegistrationError : MPB.IMessage
+		public partial class RegistrationError : IMessage
 		{
 			public string CaptchaError { get { return qo; } set { qo = value; } }
 			
@@ -15,7 +15,7 @@ namespace PlayerIOClient.Internal
 			/// as the default. Field numbers 1 to 6 must stay in step with Deserialize and
 			/// CalculateSize.
 			/// </summary>
-			public void Serialize(MPB.MessageWriter writer, object sizeCacheId)
+			public void Serialize(MessageWriter writer, object sizeCacheId)
 			{
 				if (identifier594 != 0)
 				{
@@ -53,7 +53,7 @@ namespace PlayerIOClient.Internal
 			/// arrive with its expected wire type or an InvalidProtocolBufferNetException naming
 			/// that field is thrown. A field seen twice keeps the last value.
 			/// </summary>
-			public void Deserialize(MPB.MessageReader reader)
+			public void Deserialize(MessageReader reader)
 			{
 				int fieldId;
 				MPB.WireType wireType;
@@ -195,7 +195,7 @@ namespace PlayerIOClient.Internal
 			public List<string> PlayerInsightSegments;
 			public Dictionary<string, string> ClientInfo;
 			private Callback<T> onSuccess;
-			public abstract T Convert(Reflection.CreateLoginResponse output);
+			public abstract T Convert(identifier586 output);
 			/// <summary>
 			/// The synchronous form does not check or set inUse, so it can be repeated on the same
 			/// instance. The async form cannot.
@@ -204,7 +204,7 @@ namespace PlayerIOClient.Internal
 			{
 				// Both dictionaries pass through Helper.Convert before being placed in the
 				// request, while PlayerInsightSegments is handed over as the same list reference.
-				return Convert(Channel.Call<Reflection.UserOrEmailExistsRequest, Reflection.CreateLoginResponse, PlayerIORegistrationError>(403, new Reflection.UserOrEmailExistsRequest { GameId = this.GameId, Username = this.Username, Password = this.Password, Email = this.Email, CaptchaKey = this.CaptchaKey, CaptchaValue = this.CaptchaValue, ExtraData = PlayerIOClient.Internal.Helper.Convert(this.ExtraData), PartnerId = this.PartnerId, PlayerInsightSegments = this.PlayerInsightSegments, ClientAPI = this.ClientAPI, ClientInfo = PlayerIOClient.Internal.Helper.Convert(this.ClientInfo) }));
+				return Convert(Channel.Call<identifier574, identifier586, PlayerIORegistrationError>(403, new identifier574 { identifier575 = this.GameId, identifier576 = this.Username, identifier577 = this.Password, identifier578 = this.Email, identifier579 = this.CaptchaKey, identifier580 = this.CaptchaValue, identifier581 = Helper.Convert(this.ExtraData), identifier582 = this.PartnerId, identifier583 = this.PlayerInsightSegments, identifier584 = this.ClientAPI, identifier585 = Helper.Convert(this.ClientInfo) }));
 			}
 			/// <summary>
 			/// Single use: the first call sets inUse and nothing here clears it, so a second
@@ -217,7 +217,7 @@ namespace PlayerIOClient.Internal
 				{
 					inUse = true;
 					this.onSuccess = onSuccess;
-					Channel.Call<Reflection.UserOrEmailExistsRequest, Reflection.CreateLoginResponse, PlayerIORegistrationError >(403, new Reflection.UserOrEmailExistsRequest { GameId = this.GameId, Username = this.Username, Password = this.Password, Email = this.Email, CaptchaKey = this.CaptchaKey, CaptchaValue = this.CaptchaValue, ExtraData = PlayerIOClient.Internal.Helper.Convert(this.ExtraData), PartnerId = this.PartnerId, PlayerInsightSegments = this.PlayerInsightSegments, ClientAPI = this.ClientAPI, ClientInfo = PlayerIOClient.Internal.Helper.Convert(this.ClientInfo) }, new Callback<Reflection.CreateLoginResponse >(success), onError);
+					Channel.Call<identifier574, identifier586, PlayerIORegistrationError >(403, new identifier574 { identifier575 = this.GameId, identifier576 = this.Username, identifier577 = this.Password, identifier578 = this.Email, identifier579 = this.CaptchaKey, identifier580 = this.CaptchaValue, identifier581 = Helper.Convert(this.ExtraData), identifier582 = this.PartnerId, identifier583 = this.PlayerInsightSegments, identifier584 = this.ClientAPI, identifier585 = Helper.Convert(this.ClientInfo) }, new Callback<identifier586 >(success), onError);
 				}
 				else
 				{
@@ -229,7 +229,7 @@ namespace PlayerIOClient.Internal
 			/// onSuccess is never called. A null onSuccess is allowed and the response is then
 			/// dropped after conversion.
 			/// </summary>
-			private void success(Reflection.CreateLoginResponse output)
+			private void success(identifier586 output)
 			{
 				T result = Convert(output);
 				if (onSuccess != null) { onSuccess(result); }
@@ -239,7 +239,7 @@ namespace PlayerIOClient.Internal
 		/// Request for RPC method 406. Both fields are optional on the wire. When one is null it is
 		/// simply left out, not sent as empty.
 		/// </summary>
-		public class SendPasswordResetMailRequest : MPB.IMessage
+		public class SendPasswordResetMailRequest : IMessage
 		{
 			private string gameId;
 			private string usernameOrEmail;
@@ -247,7 +247,7 @@ namespace PlayerIOClient.Internal
 			
 			public string UsernameOrEmail { get { return usernameOrEmail; } set { usernameOrEmail = value; } }
 			
-			public void Serialize(MPB.MessageWriter writer, object sizeCacheId)
+			public void Serialize(MessageWriter writer, object sizeCacheId)
 			{
 				if (GameId != null)
 				{
@@ -260,7 +260,7 @@ namespace PlayerIOClient.Internal
 					writer.WriteString(UsernameOrEmail);
 				}
 			}
-			public void Deserialize(MPB.MessageReader reader)
+			public void Deserialize(MessageReader reader)
 			{
 				int fieldId;
 				MPB.WireType wireType;
@@ -317,12 +317,12 @@ namespace PlayerIOClient.Internal
 		/// This response has no fields. Deserialize still drains and skips everything so that any
 		/// fields the server adds are consumed without error, and CalculateSize is always 0.
 		/// </summary>
-		public class SendPasswordResetMailResponse : MPB.IMessage
+		public class SendPasswordResetMailResponse : IMessage
 		{
-			public void Serialize(MPB.MessageWriter writer, object sizeCacheId)
+			public void Serialize(MessageWriter writer, object sizeCacheId)
 			{
 			}
-			public void Deserialize(MPB.MessageReader reader)
+			public void Deserialize(MessageReader reader)
 			{
 				int fieldId;
 				MPB.WireType wireType;
@@ -387,14 +387,14 @@ namespace PlayerIOClient.Internal
 		/// Request for RPC method 412. Fields 4 and 6 are repeated: each list element gets its own
 		/// tag, and an empty or null list writes nothing at all.
 		/// </summary>
-		public class CreateLoginMessage : MPB.IMessage
+		public class CreateLoginMessage : IMessage
 		{
 			private string gameId;
 			private string userId;
 			private string gameAuthToken;
 			private List<string> playerInsightSegments;
 			private string clientAPI;
-			private List<Reflection.KeyValuePair> clientInfo;
+			private List<identifier119> clientInfo;
 			public string GameId { get { return gameId; } set { gameId = value; } }
 			
 			public string UserId { get { return userId; } set { userId = value; } }
@@ -405,9 +405,9 @@ namespace PlayerIOClient.Internal
 			
 			public string ClientAPI { get { return clientAPI; } set { clientAPI = value; } }
 			
-			public List<Reflection.KeyValuePair> ClientInfo { get { return clientInfo; } set { clientInfo = value; } }
+			public List<identifier119> ClientInfo { get { return clientInfo; } set { clientInfo = value; } }
 			
-			public void Serialize(MPB.MessageWriter writer, object sizeCacheId)
+			public void Serialize(MessageWriter writer, object sizeCacheId)
 			{
 				if (GameId != null)
 				{
@@ -444,7 +444,7 @@ namespace PlayerIOClient.Internal
 				}
 				if (ClientInfo != null && ClientInfo.Count > 0)
 				{
-					foreach (Reflection.KeyValuePair element in ClientInfo)
+					foreach (identifier119 element in ClientInfo)
 					{
 						if (element != null)
 						{
@@ -456,7 +456,7 @@ namespace PlayerIOClient.Internal
 					}
 				}
 			}
-			public void Deserialize(MPB.MessageReader reader)
+			public void Deserialize(MessageReader reader)
 			{
 				int fieldId;
 				MPB.WireType wireType;
@@ -521,10 +521,10 @@ namespace PlayerIOClient.Internal
 						case 6:
 							if (wireType == MPB.WireType.LengthDelimited)
 							{
-								if (clientInfo == null) { clientInfo = new List<Reflection.KeyValuePair>(); }
+								if (clientInfo == null) { clientInfo = new List<identifier119>(); }
 								// Each entry is decoded into a new KeyValuePair instance, so
 								// entries never share state.
-								clientInfo.Add(reader.ReadMessage<Reflection.KeyValuePair>(new Reflection.KeyValuePair()));
+								clientInfo.Add(reader.ReadMessage<identifier119>(new identifier119()));
 							}
 							else
 							{
@@ -573,7 +573,7 @@ namespace PlayerIOClient.Internal
 				}
 				if (ClientInfo != null && ClientInfo.Count > 0)
 				{
-					foreach (Reflection.KeyValuePair element in ClientInfo)
+					foreach (identifier119 element in ClientInfo)
 					{
 						if (element != null)
 						{
@@ -590,13 +590,13 @@ namespace PlayerIOClient.Internal
 		/// Response of RPC method 412. The fields are the session token, user id, branding flag,
 		/// redirect map and analytics state.
 		/// </summary>
-		public class CreateLoginFromLoginTokenResponse : MPB.IMessage
+		public class CreateLoginFromLoginTokenResponse : IMessage
 		{
 			private string token;
 			private string userId;
 			private bool showBranding;
 			private string gameFSRedirectMap;
-			private Reflection.PlayerInsight playerInsightState;
+			private PlayerInsightState playerInsightState;
 			public string Token { get { return token; } set { token = value; } }
 			
 			public string UserId { get { return userId; } set { userId = value; } }
@@ -605,9 +605,9 @@ namespace PlayerIOClient.Internal
 			
 			public string GameFSRedirectMap { get { return gameFSRedirectMap; } set { gameFSRedirectMap = value; } }
 			
-			public Reflection.PlayerInsight PlayerInsightState { get { return playerInsightState; } set { playerInsightState = value; } }
+			public PlayerInsightState PlayerInsightState { get { return playerInsightState; } set { playerInsightState = value; } }
 			
-			public void Serialize(MPB.MessageWriter writer, object sizeCacheId)
+			public void Serialize(MessageWriter writer, object sizeCacheId)
 			{
 				if (Token != null)
 				{
@@ -639,7 +639,7 @@ namespace PlayerIOClient.Internal
 					writer.WriteMessage(PlayerInsightState, sizeCacheId);
 				}
 			}
-			public void Deserialize(MPB.MessageReader reader)
+			public void Deserialize(MessageReader reader)
 			{
 				int fieldId;
 				MPB.WireType wireType;
@@ -692,7 +692,7 @@ namespace PlayerIOClient.Internal
 							{
 								// A repeated field 5 replaces the earlier message rather than
 								// merging into it.
-								playerInsightState = reader.ReadMessage<Reflection.PlayerInsight>(new Reflection.PlayerInsight());
+								playerInsightState = reader.ReadMessage<PlayerInsightState>(new PlayerInsightState());
 							}
 							else
 							{
@@ -754,7 +754,7 @@ namespace PlayerIOClient.Internal
 			public abstract T Convert(Reflection.CreateLoginFromLoginTokenResponse output);
 			public T Call()
 			{
-				return Convert(Channel.Call<Reflection.CreateLoginMessage, Reflection.CreateLoginFromLoginTokenResponse, PlayerIOError>(412, new Reflection.CreateLoginMessage { GameId = this.GameId, UserId = this.UserId, GameAuthToken = this.GameAuthToken, PlayerInsightSegments = this.PlayerInsightSegments, ClientAPI = this.ClientAPI, ClientInfo = PlayerIOClient.Internal.Helper.Convert(this.ClientInfo) }));
+				return Convert(Channel.Call<Reflection.CreateLoginMessage, Reflection.CreateLoginFromLoginTokenResponse, PlayerIOError>(412, new Reflection.CreateLoginMessage { GameId = this.GameId, UserId = this.UserId, GameAuthToken = this.GameAuthToken, PlayerInsightSegments = this.PlayerInsightSegments, ClientAPI = this.ClientAPI, ClientInfo = Helper.Convert(this.ClientInfo) }));
 			}
 			/// <summary>
 			/// The inUse flag is set before the request is issued and never cleared, so even a
@@ -766,7 +766,7 @@ namespace PlayerIOClient.Internal
 				{
 					inUse = true;
 					this.onSuccess = onSuccess;
-					Channel.Call<Reflection.CreateLoginMessage, Reflection.CreateLoginFromLoginTokenResponse, PlayerIOError >(412, new Reflection.CreateLoginMessage { GameId = this.GameId, UserId = this.UserId, GameAuthToken = this.GameAuthToken, PlayerInsightSegments = this.PlayerInsightSegments, ClientAPI = this.ClientAPI, ClientInfo = PlayerIOClient.Internal.Helper.Convert(this.ClientInfo) }, new Callback<Reflection.CreateLoginFromLoginTokenResponse >(success), onError);
+					Channel.Call<Reflection.CreateLoginMessage, Reflection.CreateLoginFromLoginTokenResponse, PlayerIOError >(412, new Reflection.CreateLoginMessage { GameId = this.GameId, UserId = this.UserId, GameAuthToken = this.GameAuthToken, PlayerInsightSegments = this.PlayerInsightSegments, ClientAPI = this.ClientAPI, ClientInfo = Helper.Convert(this.ClientInfo) }, new Callback<Reflection.CreateLoginFromLoginTokenResponse >(success), onError);
 				}
 				else
 				{
@@ -783,14 +783,14 @@ namespace PlayerIOClient.Internal
 				if (onSuccess != null) { onSuccess(result); }
 			}
 		}
-		public partial class GameLoginMessage : MPB.IMessage
+		public partial class GameLoginMessage : IMessage
 		{
 			private string gameId;
 			private string userId;
 			private string token;
 			private List<string> playerInsightSegments;
 			private string clientAPI;
-			private List<Reflection.KeyValuePair> clientInfo;
+			private List<identifier119> clientInfo;
 			public string GameId { get { return gameId; } set { gameId = value; } }
 			
 			public string UserId { get { return userId; } set { userId = value; } }
@@ -801,9 +801,9 @@ namespace PlayerIOClient.Internal
 			
 			public string ClientAPI { get { return clientAPI; } set { clientAPI = value; } }
 			
-			public List<Reflection.KeyValuePair> ClientInfo { get { return clientInfo; } set { clientInfo = value; } }
+			public List<identifier119> ClientInfo { get { return clientInfo; } set { clientInfo = value; } }
 			
-			public void Serialize(MPB.MessageWriter writer, object sizeCacheId)
+			public void Serialize(MessageWriter writer, object sizeCacheId)
 			{
 				if (GameId != null)
 				{
@@ -838,7 +838,7 @@ namespace PlayerIOClient.Internal
 				}
 				if (ClientInfo != null && ClientInfo.Count > 0)
 				{
-					foreach (Reflection.KeyValuePair element in ClientInfo)
+					foreach (identifier119 element in ClientInfo)
 					{
 						if (element != null)
 						{

@@ -11,11 +11,11 @@ namespace PlayerIOClient.Internal {
       public int CalculateSize(object sizeCacheId) {
         if (cachedSizeId == sizeCacheId) return cachedSize;
         int num = 0;
-        if (identifier450 != null) {
-          num += pb.identifier809.GetTagSize(1) + pb.identifier809.GetMessageSize(identifier450, sizeCacheId);
+        if (MyProfile != null) {
+          num += pb.identifier809.GetTagSize(1) + pb.identifier809.GetMessageSize(MyProfile, sizeCacheId);
         }
-        if (identifier451 != null && identifier451.Count != 0) {
-          scg::IEnumerator<identifier103.identifier453> enumerator1 = identifier451.GetEnumerator();
+        if (Friends != null && Friends.Count != 0) {
+          scg::IEnumerator<identifier103.identifier453> enumerator1 = Friends.GetEnumerator();
           try {
             while (enumerator1.MoveNext()) {
               identifier103.identifier453 value = enumerator1.Current;
@@ -28,8 +28,8 @@ namespace PlayerIOClient.Internal {
             enumerator1.Dispose();
           }
         }
-        if (identifier452 != null && identifier452.Count != 0) {
-          scg::IEnumerator<string> enumerator2 = identifier452.GetEnumerator();
+        if (Ignored != null && Ignored.Count != 0) {
+          scg::IEnumerator<string> enumerator2 = Ignored.GetEnumerator();
           try {
             while (enumerator2.MoveNext()) {
               string text1 = enumerator2.Current;
@@ -860,8 +860,8 @@ namespace PlayerIOClient.Internal {
       }
     }
 
-    public partial class identifier482:pb.identifier800 {
-      private scg::List<identifier103.identifier485> nk;
+    public partial class ObjectWriteRequest:pb.identifier800 {
+      private scg::List<identifier103.ObjectNew> nk;
       private bool nl;
     }
   #endregion

@@ -5,35 +5,35 @@ using PlayerIOClient.Internal.MPB;
 
 namespace PlayerIOClient.Internal {
 	public abstract partial class identifier103 {
-		public partial class identifier509 : identifier800 {
+		public partial class ObjectChanges : identifier800 {
 			/// <summary>
 			/// Fields 1 and 2 are declared in another part of this partial class; Serialize,
 			/// Deserialize and CalculateSize cover fields 1 to 5 together.
 			/// </summary>
-			public string identifier512 { get; set; }
-			public List<identifier333> identifier513 { get; set; }
-			public bool identifier514 { get; set; }
+			public string OnlyIfVersion { get; set; }
+			public List<identifier333> Changes { get; set; }
+			public bool FullOverwrite { get; set; }
 			/// <summary>
 			/// Writes fields in tag order, and a null string, null or empty list, or false flag
 			/// writes nothing, so an unset field and its default look the same on the wire.
 			/// </summary>
 			public void Serialize(identifier823 writer, object sizeCacheId) {
-				if (identifier510 != null) {
+				if (Table != null) {
 					writer.WriteTag(1, identifier813.LengthDelimited);
-					writer.WriteString(identifier510);
+					writer.WriteString(Table);
 				}
-				if (identifier511 != null) {
+				if (Key != null) {
 					writer.WriteTag(2, identifier813.LengthDelimited);
-					writer.WriteString(identifier511);
+					writer.WriteString(Key);
 				}
-				if (identifier512 != null) {
+				if (OnlyIfVersion != null) {
 					writer.WriteTag(3, identifier813.LengthDelimited);
-					writer.WriteString(identifier512);
+					writer.WriteString(OnlyIfVersion);
 				}
 				// Each non-null change is written as its own repeated field 4 entry; null entries
 				// are dropped, so the receiver can see fewer entries than the list holds.
-				if (identifier513 != null && identifier513.Count > 0) {
-					foreach (identifier333 identifier in identifier513) {
+				if (Changes != null && Changes.Count > 0) {
+					foreach (identifier333 identifier in Changes) {
 						if (identifier != null) {
 							writer.WriteTag(4, identifier813.LengthDelimited);
 							writer.WriteMessage(identifier, sizeCacheId);
@@ -42,9 +42,9 @@ namespace PlayerIOClient.Internal {
 				}
 				// False is never written, so a reader that finds no field 5 keeps the default of
 				// false.
-				if (identifier514) {
+				if (FullOverwrite) {
 					writer.WriteTag(5, identifier813.Varint);
-					writer.WriteBool(identifier514);
+					writer.WriteBool(FullOverwrite);
 				}
 			}
 			/// <summary>
@@ -55,16 +55,16 @@ namespace PlayerIOClient.Internal {
 				int tag;
 				identifier813 type;
 				while (reader.ReadHeader(out tag, out type)) switch (tag) {
-					case 1: { if (type == identifier813.LengthDelimited) { identifier510 = reader.ReadString(); } else { throw new identifier801.identifier802(1, "Table"); } break; }
-					case 2: { if (type == identifier813.LengthDelimited) { identifier511 = reader.ReadString(); } else { throw new identifier801.identifier802(2, "Key"); } break; }
-					case 3: { if (type == identifier813.LengthDelimited) { identifier512 = reader.ReadString(); } else { throw new identifier801.identifier802(3, "OnlyIfVersion"); } break; }
+					case 1: { if (type == identifier813.LengthDelimited) { Table = reader.ReadString(); } else { throw new identifier801.identifier802(1, "Table"); } break; }
+					case 2: { if (type == identifier813.LengthDelimited) { Key = reader.ReadString(); } else { throw new identifier801.identifier802(2, "Key"); } break; }
+					case 3: { if (type == identifier813.LengthDelimited) { OnlyIfVersion = reader.ReadString(); } else { throw new identifier801.identifier802(3, "OnlyIfVersion"); } break; }
 					case 4: { if (type == identifier813.LengthDelimited) {
 							// Repeated entries are appended, so deserializing into an instance
 							// whose list is already filled adds to it rather than replacing it.
-							if (identifier513 == null) { identifier513 = new List<identifier333>(); }
-							identifier513.Add(reader.ReadMessage<identifier333>(new identifier333()));
+							if (Changes == null) { Changes = new List<identifier333>(); }
+							Changes.Add(reader.ReadMessage<identifier333>(new identifier333()));
 						} else { throw new identifier801.identifier802(4, "Changes"); } break; }
-					case 5: { if (type == identifier813.Varint) { identifier514 = reader.ReadBool(); } else { throw new identifier801.identifier802(5, "FullOverwrite"); } break; }
+					case 5: { if (type == identifier813.Varint) { FullOverwrite = reader.ReadBool(); } else { throw new identifier801.identifier802(5, "FullOverwrite"); } break; }
 					default: { reader.Skip(tag, type); break; } }
 			}
 			
@@ -78,17 +78,17 @@ namespace PlayerIOClient.Internal {
 				// without computing anything.
 				if (cachedSizeId == sizeCacheId) { return cachedSize; }
 				Int32 size = 0;
-				if (identifier510 != null) { size += identifier809.GetTagSize(1) + identifier809.GetStringSize(identifier510); }
-				if (identifier511 != null) { size += identifier809.GetTagSize(2) + identifier809.GetStringSize(identifier511); }
-				if (identifier512 != null) { size += identifier809.GetTagSize(3) + identifier809.GetStringSize(identifier512); }
-				if (identifier513 != null && identifier513.Count > 0) {
-					foreach (identifier333 identifier in identifier513) {
+				if (Table != null) { size += identifier809.GetTagSize(1) + identifier809.GetStringSize(Table); }
+				if (Key != null) { size += identifier809.GetTagSize(2) + identifier809.GetStringSize(Key); }
+				if (OnlyIfVersion != null) { size += identifier809.GetTagSize(3) + identifier809.GetStringSize(OnlyIfVersion); }
+				if (Changes != null && Changes.Count > 0) {
+					foreach (identifier333 identifier in Changes) {
 						// Must skip exactly the same null entries that Serialize skips, or the
 						// length prefix will not match the bytes written.
 						if (identifier != null) { size += identifier809.GetTagSize(4) + identifier809.GetMessageSize(identifier, sizeCacheId); }
 					}
 				}
-				if (identifier514) { size += identifier809.GetTagSize(5) + identifier809.GetBoolSize(identifier514); }
+				if (FullOverwrite) { size += identifier809.GetTagSize(5) + identifier809.GetBoolSize(FullOverwrite); }
 				cachedSizeId = sizeCacheId; cachedSize = size;
 				return size;
 			}
@@ -147,9 +147,9 @@ namespace PlayerIOClient.Internal {
 			/// </summary>
 			public T Call() {
 				return Convert(Channel.Call<identifier505, identifier515, PlayerIOError>(88, new identifier505 {
-					identifier506 = LockType,
-					identifier507 = Changesets,
-					identifier508 = CreateIfMissing,
+					LockType = LockType,
+					Changesets = Changesets,
+					CreateIfMissing = CreateIfMissing,
 				}));
 			}
 			
@@ -163,9 +163,9 @@ namespace PlayerIOClient.Internal {
 					inUse = true;
 					this.onSuccess = onSuccess;
 					Channel.Call<identifier505, identifier515, PlayerIOError>(88, new identifier505 {
-						identifier506 = LockType,
-						identifier507 = Changesets,
-						identifier508 = CreateIfMissing,
+						LockType = LockType,
+						Changesets = Changesets,
+						CreateIfMissing = CreateIfMissing,
 					}, success, onError);
 				}
 				else { throw new Exception("Caller already in use"); }

@@ -791,8 +791,8 @@ namespace PlayerIOClient.Internal
 				set { partnerId = value; }
 			}
 
-			private identifier103.identifier129 playerInsightState;
-			public identifier103.identifier129 identifier592
+			private identifier103.PlayerInsightState playerInsightState;
+			public identifier103.PlayerInsightState identifier592
 			{
 				get { return playerInsightState; }
 				set { playerInsightState = value; }
@@ -889,7 +889,7 @@ namespace PlayerIOClient.Internal
 							if (type == PlayerIOClient.Internal.MPB.identifier813.LengthDelimited) {
 								// If field 6 occurs more than once, the last occurrence replaces
 								// the earlier one instead of merging with it.
-								identifier592 = reader.ReadMessage<identifier103.identifier129>(new identifier103.identifier129());
+								identifier592 = reader.ReadMessage<identifier103.PlayerInsightState>(new identifier103.PlayerInsightState());
 							} else {
 								throw new PlayerIOClient.Internal.MPB.identifier801.identifier802(6, "PlayerInsightState");
 							}
@@ -945,9 +945,9 @@ namespace PlayerIOClient.Internal
 		}
 
 		/// <summary>
-		/// Holds some PlayerInsight information. Message name is 'PlayerInsightState'.
+		/// The error of SimpleRegister (403): a code, a message and one message per refused field.
 		/// </summary>
-		public partial class identifier593 : PlayerIOClient.Internal.MPB.identifier800
+		public partial class RegistrationError : PlayerIOClient.Internal.MPB.identifier800
 		{
 			#region Properties
 			private int qj;

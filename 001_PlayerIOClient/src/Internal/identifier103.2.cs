@@ -10,6 +10,12 @@ namespace PlayerIOClient.Internal
 	{
 		public partial class identifier136 : identifier800
 		{
+			public string identifier137 { get; set; }
+			public string identifier138 { get; set; }
+			public List<identifier119> identifier139 { get; set; }
+			public List<String> identifier140 { get; set; }
+			public string identifier141 { get; set; }
+			public List<identifier119> identifier142 { get; set; }
 			/// <summary>
 			/// Writes fields in ascending field-number order. Null strings, null or empty lists and
 			/// null list elements are left out entirely, so a reader sees them as absent rather

@@ -555,92 +555,92 @@ namespace PlayerIOClient.Internal {
             }
         }
 
-        public partial class identifier213 : identifier800 {
-            public string identifier214{ get; set; }
-            public bool identifier215{ get; set; }
-            public List<int> identifier216{ get; set; }
-            public string identifier217{ get; set; }
-            public string identifier218{ get; set; }
-            public string identifier219{ get; set; }
-            public string identifier220{ get; set; }
-            public string identifier221{ get; set; }
-            public uint identifier222{ get; set; }
-            public uint identifier223{ get; set; }
-            public uint identifier224{ get; set; }
-            public uint identifier225{ get; set; }
-            public uint identifier226{ get; set; }
-            public uint identifier227{ get; set; }
+        public partial class SetupArguments : identifier800 {
+            public string ClusterAccessKey{ get; set; }
+            public bool IsDevelopmentServer{ get; set; }
+            public List<int> Ports{ get; set; }
+            public string MachineName{ get; set; }
+            public string Version{ get; set; }
+            public string MachineId{ get; set; }
+            public string os{ get; set; }
+            public string cpu{ get; set; }
+            public uint cpuCores{ get; set; }
+            public uint cpuLogicalCores{ get; set; }
+            public uint cpuAddressWidth{ get; set; }
+            public uint cpuMaxClockSpeed{ get; set; }
+            public uint ramMegabytes{ get; set; }
+            public uint ramSpeed{ get; set; }
             public void Serialize(identifier823 writer, object sizeCacheId) {
-                if (identifier214 != null) {
+                if (ClusterAccessKey != null) {
                     writer.WriteTag(1, identifier813.LengthDelimited);
-                    writer.WriteString(identifier214);
+                    writer.WriteString(ClusterAccessKey);
                 }
-                if (identifier215 != false) {
+                if (IsDevelopmentServer != false) {
                     writer.WriteTag(2, identifier813.Varint);
-                    writer.WriteBool(identifier215);
+                    writer.WriteBool(IsDevelopmentServer);
                 }
                 // Each integer is written with its own tag, one tag per element rather than a
                 // single length-prefixed block. A null list writes nothing, while an empty list
                 // also writes nothing.
-                if (this.identifier216 != null) {
+                if (this.Ports != null) {
                     int __i = 0;
-                    int length = this.identifier216.Count;
+                    int length = this.Ports.Count;
                     while (__i < length) {
-                        int element = this.identifier216[__i];
+                        int element = this.Ports[__i];
                         writer.WriteTag(3, identifier813.Varint);
                         writer.WriteInt32(element);
                         ++__i;
                     }
                 }
-                if (identifier217 != null) {
+                if (MachineName != null) {
                     writer.WriteTag(4, identifier813.LengthDelimited);
-                    writer.WriteString(identifier217);
+                    writer.WriteString(MachineName);
                 }
-                if (identifier218 != null) {
+                if (Version != null) {
                     writer.WriteTag(5, identifier813.LengthDelimited);
-                    writer.WriteString(identifier218);
+                    writer.WriteString(Version);
                 }
                 // Field numbers jump from 5 to 10. These numbers are part of the wire contract and
                 // must not be renumbered to close the gap.
-                if (identifier219 != null) {
+                if (MachineId != null) {
                     writer.WriteTag(10, identifier813.LengthDelimited);
-                    writer.WriteString(identifier219);
+                    writer.WriteString(MachineId);
                 }
-                if (identifier220 != null) {
+                if (os != null) {
                     writer.WriteTag(11, identifier813.LengthDelimited);
-                    writer.WriteString(identifier220);
+                    writer.WriteString(os);
                 }
-                if (identifier221 != null) {
+                if (cpu != null) {
                     writer.WriteTag(12, identifier813.LengthDelimited);
-                    writer.WriteString(identifier221);
+                    writer.WriteString(cpu);
                 }
                 // Zero is the unsent default for every unsigned field below, so a reader sees an
                 // explicit 0 and an unset value alike.
-                if (identifier222 != (uint) 0) {
+                if (cpuCores != (uint) 0) {
                     writer.WriteTag(13, identifier813.Varint);
-                    writer.WriteUInt32(identifier222);
+                    writer.WriteUInt32(cpuCores);
                 }
-                if (identifier223 != (uint) 0) {
+                if (cpuLogicalCores != (uint) 0) {
                     writer.WriteTag(14, identifier813.Varint);
-                    writer.WriteUInt32(identifier223);
+                    writer.WriteUInt32(cpuLogicalCores);
                 }
-                if (identifier224 != (uint) 0) {
+                if (cpuAddressWidth != (uint) 0) {
                     writer.WriteTag(15, identifier813.Varint);
-                    writer.WriteUInt32(identifier224);
+                    writer.WriteUInt32(cpuAddressWidth);
                 }
                 // Field numbers from 16 upward no longer fit a one-byte tag. Any size count for
                 // this message cannot assume a single tag byte for these fields.
-                if (identifier225 != (uint) 0) {
+                if (cpuMaxClockSpeed != (uint) 0) {
                     writer.WriteTag(16, identifier813.Varint);
-                    writer.WriteUInt32(identifier225);
+                    writer.WriteUInt32(cpuMaxClockSpeed);
                 }
-                if (identifier226 != (uint) 0) {
+                if (ramMegabytes != (uint) 0) {
                     writer.WriteTag(17, identifier813.Varint);
-                    writer.WriteUInt32(identifier226);
+                    writer.WriteUInt32(ramMegabytes);
                 }
-                if (identifier227 != (uint) 0) {
+                if (ramSpeed != (uint) 0) {
                     writer.WriteTag(18, identifier813.Varint);
-                    writer.WriteUInt32(identifier227);
+                    writer.WriteUInt32(ramSpeed);
                 }
             }
         }

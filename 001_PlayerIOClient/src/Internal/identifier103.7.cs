@@ -1012,7 +1012,7 @@ namespace PlayerIOClient.Internal
 			private string id;
 			private string itemKey;
 			private long purchaseDate;
-			private System.Collections.Generic.List<identifier103.identifier333> properties;
+			private System.Collections.Generic.List<identifier103.PropertyUpdate> properties;
 			public string identifier329
 			{
 				get
@@ -1052,7 +1052,7 @@ namespace PlayerIOClient.Internal
 				}
 			}
 
-			public System.Collections.Generic.List<identifier103.identifier333> identifier332
+			public System.Collections.Generic.List<identifier103.PropertyUpdate> identifier332
 			{
 				get
 				{
@@ -1152,10 +1152,10 @@ namespace PlayerIOClient.Internal
 									// reading twice into one instance duplicates them.
 									if (identifier332 == null)
 									{
-										identifier332 = new System.Collections.Generic.List<identifier103.identifier333>();
+										identifier332 = new System.Collections.Generic.List<identifier103.PropertyUpdate>();
 									}
 
-									identifier332.Add(reader.ReadMessage<identifier103.identifier333>(new identifier103.identifier333()));
+									identifier332.Add(reader.ReadMessage<identifier103.PropertyUpdate>(new identifier103.PropertyUpdate()));
 								}
 								else
 								{
@@ -1217,11 +1217,11 @@ namespace PlayerIOClient.Internal
 			object cachedSizeId = null;
 			int cachedSize = 0;
 		}
-		public partial class identifier333 : PlayerIOClient.Internal.MPB.identifier800
+		public partial class PropertyUpdate : PlayerIOClient.Internal.MPB.identifier800
 		{
 
 			private string name;
-			private identifier103.identifier336 propertyValue;
+			private identifier103.Value propertyValue;
 			public string identifier334
 			{
 				get
@@ -1235,7 +1235,7 @@ namespace PlayerIOClient.Internal
 				}
 			}
 
-			public identifier103.identifier336 identifier335
+			public identifier103.Value identifier335
 			{
 				get
 				{
@@ -1293,7 +1293,7 @@ namespace PlayerIOClient.Internal
 								// A new value object is created for every field 2 read, so a
 								// repeated field 2 replaces the earlier value rather than merging
 								// into it.
-								identifier335 = reader.ReadMessage<identifier103.identifier336>(new identifier103.identifier336());
+								identifier335 = reader.ReadMessage<identifier103.Value>(new identifier103.Value());
 							}
 							else
 							{

@@ -10,7 +10,7 @@ using PlayerIOClient.Internal.MPB;
 namespace PlayerIOClient.Internal {
     public abstract partial class identifier103
     {
-        public partial class identifier333 : IMessage
+        public partial class PropertyUpdate : IMessage
         {
             private object cachedSizeId = null;
             private int cachedSize = 0;
@@ -43,9 +43,9 @@ namespace PlayerIOClient.Internal {
         /// carries the data. Every field is optional on the wire, and a zero, false or null field
         /// is not sent.
         /// </summary>
-        public class ValueObject : IMessage
+        public class Value : IMessage
         {
-            public identifier103.identifier352 ValueType { get; set; }
+            public identifier103.PropertyType ValueType { get; set; }
             public string String { get; set; }
 
             public int Int { get; set; }
@@ -64,9 +64,9 @@ namespace PlayerIOClient.Internal {
 
             public long DateTime { get; set; }
 
-            public List<identifier103.ArrayProperty> ArrayProperties { get; set; }
+            public List<identifier103.ArrayUpdate> ArrayProperties { get; set; }
 
-            public List<identifier103.identifier333> ObjectProperties { get; set; }
+            public List<identifier103.PropertyUpdate> ObjectProperties { get; set; }
 
             /// <summary>
             /// The skip conditions here must match CalculateSize exactly. Otherwise the length
@@ -77,7 +77,7 @@ namespace PlayerIOClient.Internal {
                 // String is the one ValueType that is never sent. A reader that finds no field 1
                 // leaves ValueType at its default, so both sides must treat that default as
                 // String.
-                if (ValueType != identifier103.identifier352.String)
+                if (ValueType != identifier103.PropertyType.String)
                 {
                     writer.WriteTag(1, WireType.Varint);
                     writer.WriteInt32((int)ValueType);
@@ -169,7 +169,7 @@ namespace PlayerIOClient.Internal {
                             // instead of being skipped, so a type change on one side breaks
                             // decoding of the whole message.
                             if (wire == WireType.Varint)
-                                ValueType = (identifier103.identifier352)reader.ReadInt32();
+                                ValueType = (identifier103.PropertyType)reader.ReadInt32();
                             else
                                 throw new MessageProtocol.InvalidProtocolDataException(1, "ValueType");
                             break;
@@ -233,10 +233,10 @@ namespace PlayerIOClient.Internal {
                                 // The list is created only when the first entry arrives. A message
                                 // with no field 11 leaves ArrayProperties null, not empty.
                                 if (ArrayProperties == null)
-                                    ArrayProperties = new List<identifier103.ArrayProperty>();
+                                    ArrayProperties = new List<identifier103.ArrayUpdate>();
                                 // Entries are appended in wire order, so the order of several
                                 // field 11 entries is kept.
-                                ArrayProperties.Add(reader.ReadMessage<identifier103.ArrayProperty>(new identifier103.ArrayProperty()));
+                                ArrayProperties.Add(reader.ReadMessage<identifier103.ArrayUpdate>(new identifier103.ArrayUpdate()));
                             }
                             else
                                 throw new MessageProtocol.InvalidProtocolDataException(11, "ArrayProperties");
@@ -245,8 +245,8 @@ namespace PlayerIOClient.Internal {
                             if (wire == WireType.LengthDelimited)
                             {
                                 if (ObjectProperties == null)
-                                    ObjectProperties = new List<identifier103.identifier333>();
-                                ObjectProperties.Add(reader.ReadMessage<identifier103.identifier333>(new identifier103.identifier333()));
+                                    ObjectProperties = new List<identifier103.PropertyUpdate>();
+                                ObjectProperties.Add(reader.ReadMessage<identifier103.PropertyUpdate>(new identifier103.PropertyUpdate()));
                             }
                             else
                                 throw new MessageProtocol.InvalidProtocolDataException(12, "ObjectProperties");
@@ -271,7 +271,7 @@ namespace PlayerIOClient.Internal {
                 // Each term is tag size plus payload size. For example, Int = 300 costs 1 tag byte
                 // plus 2 varint bytes, which is 3 bytes.
                 int size = 0;
-                if (ValueType != identifier103.identifier352.String)
+                if (ValueType != identifier103.PropertyType.String)
                     size += ProtocolParser.GetTagSize(1) + ProtocolParser.GetInt32Size((int)ValueType);
                 if (String != null)
                     size += ProtocolParser.GetTagSize(2) + ProtocolParser.GetStringSize(String);
@@ -313,11 +313,11 @@ namespace PlayerIOClient.Internal {
         /// One element of an array value. Index travels with each entry, so the receiver does not
         /// need to rely on the order of entries.
         /// </summary>
-        public class ArrayProperty : IMessage
+        public class ArrayUpdate : IMessage
         {
             public int Index { get; set; }
 
-            public identifier103.ValueObject Value { get; set; }
+            public identifier103.Value Value { get; set; }
 
             public void Serialize(IWriter writer, object sizeCacheId)
             {
@@ -351,7 +351,7 @@ namespace PlayerIOClient.Internal {
                             break;
                         case 2:
                             if (wire == WireType.LengthDelimited)
-                                Value = reader.ReadMessage<identifier103.ValueObject>(new identifier103.ValueObject());
+                                Value = reader.ReadMessage<identifier103.Value>(new identifier103.Value());
                             else
                                 throw new MessageProtocol.InvalidProtocolDataException(2, "Value");
                             break;
@@ -770,7 +770,7 @@ namespace PlayerIOClient.Internal {
             }
 		}
 
-        public partial class identifier365 : IMessage
+        public partial class PayVaultDebitArgs : IMessage
         {
             public uint Amount { get; set; }
 

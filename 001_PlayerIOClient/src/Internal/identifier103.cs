@@ -17,8 +17,8 @@ namespace PlayerIOClient.Internal {
 		/// field is handed back to the caller.
 		/// </summary>
 		public identifier129 PlayerInsightSetSegments(List<string> segments) {
-			identifier428 result = Call<identifier426, identifier428, PlayerIOError>(304, new identifier426 { identifier427 = segments });
-			return result.identifier429;
+			identifier428 result = Call<identifier426, identifier428, PlayerIOError>(304, new identifier426 { Segments = segments });
+			return result.State;
 		}
 
 		public void PlayerInsightSetSegments(List<string> segments, Callback<identifier129> onSuccess, Callback<PlayerIOError> onError) {
@@ -26,12 +26,12 @@ namespace PlayerIOClient.Internal {
 			// result field. A null success is passed on as null, so the response is then ignored
 			// rather than parsed.
 			Callback<identifier428> success = null;
-			if (onSuccess != null) success = result => onSuccess(result.identifier429);
-			Call<identifier426, identifier428, PlayerIOError>(304, new identifier426 { identifier427 = segments }, success, onError);
+			if (onSuccess != null) success = result => onSuccess(result.State);
+			Call<identifier426, identifier428, PlayerIOError>(304, new identifier426 { Segments = segments }, success, onError);
 		}
 
 		public void PlayerInsightTrackInvitedBy(string invitingUserId, string invitationChannel) {
-			Call<identifier431, identifier434, PlayerIOError>(307, new identifier431 { identifier432 = invitingUserId, identifier433 = invitationChannel });
+			Call<identifier431, identifier434, PlayerIOError>(307, new identifier431 { InvitingUserId = invitingUserId, InvitationChannel = invitationChannel });
 		}
 
 		public void PlayerInsightTrackInvitedBy(string invitingUserId, string invitationChannel, Callback onSuccess, Callback<PlayerIOError> onError) {
@@ -39,27 +39,27 @@ namespace PlayerIOClient.Internal {
 			// These operations return no data. The response message is received and parsed, but
 			// only completion is reported.
 			if (onSuccess != null) success = result => onSuccess();
-			Call<identifier431, identifier434, PlayerIOError>(307, new identifier431 { identifier432 = invitingUserId, identifier433 = invitationChannel }, success, onError);
+			Call<identifier431, identifier434, PlayerIOError>(307, new identifier431 { InvitingUserId = invitingUserId, InvitationChannel = invitationChannel }, success, onError);
 		}
 
 		public void PlayerInsightTrackEvents(List<identifier438> events) {
-			Call<identifier436, identifier441, PlayerIOError>(311, new identifier436 { identifier437 = events });
+			Call<identifier436, identifier441, PlayerIOError>(311, new identifier436 { Events = events });
 		}
 
 		public void PlayerInsightTrackEvents(List<identifier438> events, Callback onSuccess, Callback<PlayerIOError> onError) {
 			Callback<identifier441> success = null;
 			if (onSuccess != null) success = result => onSuccess();
-			Call<identifier436, identifier441, PlayerIOError>(311, new identifier436 { identifier437 = events }, success, onError);
+			Call<identifier436, identifier441, PlayerIOError>(311, new identifier436 { Events = events }, success, onError);
 		}
 
 		public void PlayerInsightTrackExternalPayment(string currency, int amount) {
-			Call<identifier443, identifier446, PlayerIOError>(314, new identifier443 { identifier444 = currency, identifier445 = amount });
+			Call<identifier443, identifier446, PlayerIOError>(314, new identifier443 { Currency = currency, Amount = amount });
 		}
 
 		public void PlayerInsightTrackExternalPayment(string currency, int amount, Callback onSuccess, Callback<PlayerIOError> onError) {
 			Callback<identifier446> success = null;
 			if (onSuccess != null) success = result => onSuccess();
-			Call<identifier443, identifier446, PlayerIOError>(314, new identifier443 { identifier444 = currency, identifier445 = amount }, success, onError);
+			Call<identifier443, identifier446, PlayerIOError>(314, new identifier443 { Currency = currency, Amount = amount }, success, onError);
 		}
 
 		public identifier449 SocialRefresh() {
@@ -118,36 +118,36 @@ namespace PlayerIOClient.Internal {
 		}
 
 		public List<identifier491> CreateObjects(List<identifier485> objects, bool loadExisting) {
-			identifier489 result = Call<identifier482, identifier489, PlayerIOError>(82, new identifier482 { identifier483 = objects, identifier484 = loadExisting });
-			return result.identifier490;
+			identifier489 result = Call<identifier482, identifier489, PlayerIOError>(82, new identifier482 { Objects = objects, LoadExisting = loadExisting });
+			return result.Objects;
 		}
 
 		public void CreateObjects(List<identifier485> objects, bool loadExisting, Callback<List<identifier491>> onSuccess, Callback<PlayerIOError> onError) {
 			Callback<identifier489> success = null;
-			if (onSuccess != null) success = result => onSuccess(result.identifier490);
-			Call<identifier482, identifier489, PlayerIOError>(82, new identifier482 { identifier483 = objects, identifier484 = loadExisting }, success, onError);
+			if (onSuccess != null) success = result => onSuccess(result.Objects);
+			Call<identifier482, identifier489, PlayerIOError>(82, new identifier482 { Objects = objects, LoadExisting = loadExisting }, success, onError);
 		}
 
 		public List<identifier491> LoadObjects(List<identifier499> objectIds) {
-			identifier502 result = Call<identifier497, identifier502, PlayerIOError>(85, new identifier497 { identifier498 = objectIds });
-			return result.identifier503;
+			identifier502 result = Call<identifier497, identifier502, PlayerIOError>(85, new identifier497 { ObjectIds = objectIds });
+			return result.Objects;
 		}
 
 		public void LoadObjects(List<identifier499> objectIds, Callback<List<identifier491>> onSuccess, Callback<PlayerIOError> onError) {
 			Callback<identifier502> success = null;
-			if (onSuccess != null) success = result => onSuccess(result.identifier503);
-			Call<identifier497, identifier502, PlayerIOError>(85, new identifier497 { identifier498 = objectIds }, success, onError);
+			if (onSuccess != null) success = result => onSuccess(result.Objects);
+			Call<identifier497, identifier502, PlayerIOError>(85, new identifier497 { ObjectIds = objectIds }, success, onError);
 		}
 
 		public List<string> SaveObjectChanges(identifier517 lockType, List<identifier509> changesets, bool createIfMissing) {
-			identifier515 result = Call<identifier505, identifier515, PlayerIOError>(88, new identifier505 { identifier506 = lockType, identifier507 = changesets, identifier508 = createIfMissing });
+			identifier515 result = Call<identifier505, identifier515, PlayerIOError>(88, new identifier505 { LockType = lockType, Changesets = changesets, CreateIfMissing = createIfMissing });
 			return result.identifier516;
 		}
 
 		public void SaveObjectChanges(identifier517 lockType, List<identifier509> changesets, bool createIfMissing, Callback<List<string>> onSuccess, Callback<PlayerIOError> onError) {
 			Callback<identifier515> success = null;
 			if (onSuccess != null) success = result => onSuccess(result.identifier516);
-			Call<identifier505, identifier515, PlayerIOError>(88, new identifier505 { identifier506 = lockType, identifier507 = changesets, identifier508 = createIfMissing }, success, onError);
+			Call<identifier505, identifier515, PlayerIOError>(88, new identifier505 { LockType = lockType, Changesets = changesets, CreateIfMissing = createIfMissing }, success, onError);
 		}
 
 		public void DeleteObjects(List<identifier499> objectIds) {
@@ -237,43 +237,43 @@ namespace PlayerIOClient.Internal {
 		}
 
 		public void SimpleRecoverPassword(string gameId, string usernameOrEmail) {
-			Call<identifier601, identifier604, PlayerIOError>(406, new identifier601 { identifier602 = gameId, identifier603 = usernameOrEmail });
+			Call<identifier601, identifier604, PlayerIOError>(406, new identifier601 { GameId = gameId, UsernameOrEmail = usernameOrEmail });
 		}
 
 		public void SimpleRecoverPassword(string gameId, string usernameOrEmail, Callback onSuccess, Callback<PlayerIOError> onError) {
 			Callback<identifier604> success = null;
 			if (onSuccess != null) success = result => onSuccess();
-			Call<identifier601, identifier604, PlayerIOError>(406, new identifier601 { identifier602 = gameId, identifier603 = usernameOrEmail }, success, onError);
+			Call<identifier601, identifier604, PlayerIOError>(406, new identifier601 { GameId = gameId, UsernameOrEmail = usernameOrEmail }, success, onError);
 		}
 
 		public identifier613 KongregateConnect(string gameId, string userId, string gameAuthToken, List<string> playerInsightSegments, string clientAPI, Dictionary<string, string> clientInfo) {
-			return Call<identifier606, identifier613, PlayerIOError>(412, new identifier606 { identifier607 = gameId, identifier608 = userId, identifier609 = gameAuthToken, identifier610 = playerInsightSegments, identifier611 = clientAPI, identifier612 = identifier726.Convert(clientInfo) });
+			return Call<identifier606, identifier613, PlayerIOError>(412, new identifier606 { GameId = gameId, UserId = userId, GameAuthToken = gameAuthToken, PlayerInsightSegments = playerInsightSegments, ClientAPI = clientAPI, ClientInfo = identifier726.Convert(clientInfo) });
 		}
 
 		public void KongregateConnect(string gameId, string userId, string gameAuthToken, List<string> playerInsightSegments, string clientAPI, Dictionary<string, string> clientInfo, Callback<identifier613> onSuccess, Callback<PlayerIOError> onError) {
 			Callback<identifier613> success = null;
 			if (onSuccess != null) success = result => onSuccess(result);
-			Call<identifier606, identifier613, PlayerIOError>(412, new identifier606 { identifier607 = gameId, identifier608 = userId, identifier609 = gameAuthToken, identifier610 = playerInsightSegments, identifier611 = clientAPI, identifier612 = identifier726.Convert(clientInfo) }, success, onError);
+			Call<identifier606, identifier613, PlayerIOError>(412, new identifier606 { GameId = gameId, UserId = userId, GameAuthToken = gameAuthToken, PlayerInsightSegments = playerInsightSegments, ClientAPI = clientAPI, ClientInfo = identifier726.Convert(clientInfo) }, success, onError);
 		}
 
 		public identifier627 FacebookOAuthConnect(string gameId, string accessToken, string partnerId, List<string> playerInsightSegments, string clientAPI, Dictionary<string, string> clientInfo) {
-			return Call<identifier620, identifier627, PlayerIOError>(418, new identifier620 { identifier621 = gameId, identifier622 = accessToken, identifier623 = partnerId, identifier624 = playerInsightSegments, identifier625 = clientAPI, identifier626 = identifier726.Convert(clientInfo) });
+			return Call<identifier620, identifier627, PlayerIOError>(418, new identifier620 { GameId = gameId, AccessToken = accessToken, PartnerId = partnerId, PlayerInsightSegments = playerInsightSegments, ClientAPI = clientAPI, ClientInfo = identifier726.Convert(clientInfo) });
 		}
 
 		public void FacebookOAuthConnect(string gameId, string accessToken, string partnerId, List<string> playerInsightSegments, string clientAPI, Dictionary<string, string> clientInfo, Callback<identifier627> onSuccess, Callback<PlayerIOError> onError) {
 			Callback<identifier627> success = null;
 			if (onSuccess != null) success = result => onSuccess(result);
-			Call<identifier620, identifier627, PlayerIOError>(418, new identifier620 { identifier621 = gameId, identifier622 = accessToken, identifier623 = partnerId, identifier624 = playerInsightSegments, identifier625 = clientAPI, identifier626 = identifier726.Convert(clientInfo) }, success, onError);
+			Call<identifier620, identifier627, PlayerIOError>(418, new identifier620 { GameId = gameId, AccessToken = accessToken, PartnerId = partnerId, PlayerInsightSegments = playerInsightSegments, ClientAPI = clientAPI, ClientInfo = identifier726.Convert(clientInfo) }, success, onError);
 		}
 
 		public identifier643 SteamConnect(string gameId, string steamAppId, string steamSessionTicket, List<string> playerInsightSegments, string clientAPI, Dictionary<string, string> clientInfo) {
-			return Call<identifier636, identifier643, PlayerIOError>(421, new identifier636 { identifier637 = gameId, identifier638 = steamAppId, identifier639 = steamSessionTicket, identifier640 = playerInsightSegments, identifier641 = clientAPI, identifier642 = identifier726.Convert(clientInfo) });
+			return Call<identifier636, identifier643, PlayerIOError>(421, new identifier636 { GameId = gameId, SteamAppId = steamAppId, SteamSessionTicket = steamSessionTicket, PlayerInsightSegments = playerInsightSegments, ClientAPI = clientAPI, ClientInfo = identifier726.Convert(clientInfo) });
 		}
 
 		public void SteamConnect(string gameId, string steamAppId, string steamSessionTicket, List<string> playerInsightSegments, string clientAPI, Dictionary<string, string> clientInfo, Callback<identifier643> onSuccess, Callback<PlayerIOError> onError) {
 			Callback<identifier643> success = null;
 			if (onSuccess != null) success = result => onSuccess(result);
-			Call<identifier636, identifier643, PlayerIOError>(421, new identifier636 { identifier637 = gameId, identifier638 = steamAppId, identifier639 = steamSessionTicket, identifier640 = playerInsightSegments, identifier641 = clientAPI, identifier642 = identifier726.Convert(clientInfo) }, success, onError);
+			Call<identifier636, identifier643, PlayerIOError>(421, new identifier636 { GameId = gameId, SteamAppId = steamAppId, SteamSessionTicket = steamSessionTicket, PlayerInsightSegments = playerInsightSegments, ClientAPI = clientAPI, ClientInfo = identifier726.Convert(clientInfo) }, success, onError);
 		}
 
 		protected identifier103() {
@@ -289,8 +289,10 @@ namespace PlayerIOClient.Internal {
 			public identifier105(string endpointUrl) {
 				this.endpointUrl = endpointUrl;
 			}
+
+			public override string DeviceId { get; set; }
 			
-			public override string identifier104 {
+			public override string Token {
 				// This getter reads from the table the setter creates, so it expects the token to
 				// have been set at least once.
 				get { return headers["playertoken"] as string; }
@@ -394,7 +396,7 @@ namespace PlayerIOClient.Internal {
 					// The server can renew the token on any response. Assigning through the
 					// property replaces the whole header table, so the next request carries the
 					// new token.
-					identifier104 = Encoding.UTF8.GetString(headerData, 0, headerData.Length);
+					Token = Encoding.UTF8.GetString(headerData, 0, headerData.Length);
 				}
 				// A 1 means the remaining bytes deserialize as the output type. Any other value,
 				// including -1 at end of stream, sends the caller down the error path.

@@ -3,7 +3,7 @@ using System.IO;
 
 namespace PlayerIOClient.Internal.MPB
 {
-    internal class Serializer
+    internal class Serializer : BytesSizeExtensions
     {
         /// <summary>
         /// Reads length-prefixed entries until input ends. The field number and wire type of each

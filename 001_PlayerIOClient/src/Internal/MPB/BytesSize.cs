@@ -8,8 +8,16 @@ namespace PlayerIOClient.Internal.MPB
     /// Size helpers over CodedOutputStream. Apart from GetTagSize and GetMessageSize, each result
     /// is the encoded value alone, without the field's tag.
     /// </summary>
-    static class BytesSizeExtensions
+    class BytesSizeExtensions
     {
+
+        /// <summary>
+        /// Makes a field key: the field number above the three wire-type bits.
+        /// </summary>
+        public static uint MakeTag(int fieldNumber, WireType wireType)
+        {
+            return ((uint)fieldNumber << 3) | (uint)wireType;
+        }
 
         /// <summary>
         /// Gets the computed size of a tag in bytes.

@@ -14,6 +14,16 @@ namespace PlayerIOClient.Internal.MPB {
 			/// </summary>
 			public InvalidWireTypeException(int fieldNumber, String messageType) : base("Unable to read message; Tag " + fieldNumber + " was of wrong wiretype. Are you sure you can deserialize the stream as a " + messageType + "?") {}
 		}
+		/// <summary>
+		/// Other names of InvalidWireTypeException that the messages throw.
+		/// </summary>
+		public class identifier802: InvalidWireTypeException { public identifier802(int fieldNumber, String messageType) : base(fieldNumber, messageType) {} }
+		public class ProtocolBufferException: InvalidWireTypeException { public ProtocolBufferException(int fieldNumber, String messageType) : base(fieldNumber, messageType) {} }
+		public class InvalidProtocolBufferNetException: InvalidWireTypeException { public InvalidProtocolBufferNetException(int fieldNumber, String messageType) : base(fieldNumber, messageType) {} }
+		public class ValueDeserializationException: InvalidWireTypeException { public ValueDeserializationException(int fieldNumber, String messageType) : base(fieldNumber, messageType) {} }
+		public class FieldCorruptInvalidTypeException: InvalidWireTypeException { public FieldCorruptInvalidTypeException(int fieldNumber, String messageType) : base(fieldNumber, messageType) {} }
+		public class InvalidWireType: InvalidWireTypeException { public InvalidWireType(int fieldNumber, String messageType) : base(fieldNumber, messageType) {} }
+		public class InvalidProtocolDataException: InvalidWireTypeException { public InvalidProtocolDataException(int fieldNumber, String messageType) : base(fieldNumber, messageType) {} }
 		public class InvalidMessageException: MessageStreamException {
 			public InvalidMessageException(String message) : base(message) {}
 		}

@@ -1,0 +1,6 @@
+namespace PlayerIOClient {
+	/// <summary>
+	/// Called when an operation without a result has finished.
+	/// </summary>
+	public delegate void Callback();
+}

@@ -1,0 +1,12 @@
+namespace PlayerIOClient.Internal {
+	public abstract partial class identifier103 {
+		/// <summary>
+		/// How SaveObjectChanges (88) locks the objects it changes; field 1 of ObjectBulkRequest,
+		/// sent as an int32 and left out for NoLocks, so NoLocks is 0.
+		/// </summary>
+		public enum LockType {
+			NoLocks = 0,
+			LockAll = 1
+		}
+	}
+}
