@@ -41,10 +41,16 @@ namespace PlayerIOClient.Internal.MPB {
 		}
 
 		/// <summary>
-		/// True at the current limit or at the end of the source.
+		/// True at the current limit, or at the end of the source when no limit is set; a source
+		/// that ends before the limit of a nested message is truncated.
 		/// </summary>
 		private bool atEnd {
-			get { return position >= currentLimit || (bufferPos == bufferSize && !refill()); }
+			get {
+				if (position >= currentLimit) return true;
+				if (bufferPos < bufferSize || refill()) return false;
+				if (currentLimit != int.MaxValue) throw truncated();
+				return true;
+			}
 		}
 
 		private bool refill() {
