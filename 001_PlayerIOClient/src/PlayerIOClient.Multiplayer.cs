@@ -32,11 +32,11 @@ namespace PlayerIOClient
 			}
 			public override void JoinRoom(string roomId, Dictionary<string, string> joinData, Callback<Connection> successCallback, Callback<PlayerIOError> errorCallback)
 			{
-				channel.JoinRoom(roomId, joinData, DevelopmentServer != null, delegate(RPCChannel.JoinRoomResult result) {
+				channel.JoinRoom(roomId, joinData, DevelopmentServer != null, delegate(RPCChannel.identifier180 result) {
 					// Without a success callback no connection is attempted, although the backend
 					// has already handled the join.
 					if (successCallback != null) {
-						connect(filterEndpoints(result.Endpoints), result.JoinKey, joinData, successCallback, errorCallback);
+						connect(filterEndpoints(result.identifier182), result.identifier181, joinData, successCallback, errorCallback);
 					}
 				}, errorCallback);
 			}
@@ -51,14 +51,14 @@ namespace PlayerIOClient
 			}
 			public override void CreateJoinRoom(string roomId, string roomType, bool visible, Dictionary<string, string> roomData, Dictionary<string, string> joinData, Callback<Connection> successCallback, Callback<PlayerIOError> errorCallback)
 			{
-				channel.CreateJoinRoom(roomId, roomType, visible, roomData, joinData, DevelopmentServer != null, delegate(RPCChannel.CreateJoinRoomResult result) {
+				channel.CreateJoinRoom(roomId, roomType, visible, roomData, joinData, DevelopmentServer != null, delegate(RPCChannel.identifier208 result) {
 					if (successCallback != null) {
-						connect(filterEndpoints(result.Endpoints), result.JoinKey, joinData, successCallback, errorCallback);
+						connect(filterEndpoints(result.identifier211), result.identifier210, joinData, successCallback, errorCallback);
 					}
 				}, errorCallback);
 			}
 
-			private Connection syncConnect(List<RPCChannel.JoinInfo> endpoints, string joinKey, Dictionary<string, string> joinData)
+			private Connection syncConnect(List<RPCChannel.identifier183> endpoints, string joinKey, Dictionary<string, string> joinData)
 			{
 				ManualResetEvent evt = new ManualResetEvent(false);
 				PlayerIOError resultError = null;
@@ -74,7 +74,7 @@ namespace PlayerIOClient
 				if (resultConnection != null) return resultConnection;
 				else throw resultError;
 			}
-			private void connect(List<RPCChannel.JoinInfo> endpoints, string joinKey, Dictionary<string, string> joinData, Callback<Connection> successCallback, Callback<PlayerIOError> errorCallback)
+			private void connect(List<RPCChannel.identifier183> endpoints, string joinKey, Dictionary<string, string> joinData, Callback<Connection> successCallback, Callback<PlayerIOError> errorCallback)
 			{
 				if(debugChannel != null) debugChannel("Connecting to: " + endpoints[0].address + ":" + endpoints[0].port);
 				if (endpoints == null) {
@@ -87,7 +87,7 @@ namespace PlayerIOClient
 				}
 
 				new Connection(
-					PlayerIOClient.JoinInfo.Convert(endpoints[0]),
+					identifier726.Convert(endpoints[0]),
 					joinKey,
 					joinData,
 					delegate(Connection connection) {
@@ -123,13 +123,13 @@ namespace PlayerIOClient
 				ThreadSafeQueue.Enqueue(new ThreadSafeCallback<T> {Callback = callback, Value = value}, background);
 			}
 
-			private List<RPCChannel.JoinInfo> filterEndpoints(List<RPCChannel.JoinInfo> endpoints)
+			private List<RPCChannel.identifier183> filterEndpoints(List<RPCChannel.identifier183> endpoints)
 			{
 				if(DevelopmentServer != null) {
 					// With a development server set, the backend's addresses are discarded and
 					// only this single address is tried.
-					endpoints = new List<RPCChannel.JoinInfo>();
-					endpoints.Add(new RPCChannel.JoinInfo() {address = DevelopmentServer.Address, port = DevelopmentServer.Port});
+					endpoints = new List<RPCChannel.identifier183>();
+					endpoints.Add(new RPCChannel.identifier183() {identifier184 = DevelopmentServer.Address, identifier185 = DevelopmentServer.Port});
 				}
 				return endpoints;
 			}

@@ -31,8 +31,8 @@ namespace Game.Tests
 					new identifier103.ArrayUpdate { Index = 3, Value = new identifier103.Value { ValueType = identifier103.PropertyType.Int, Int = 7 } }
 				},
 				ObjectProperties = new List<identifier103.PropertyUpdate> {
-					new identifier103.PropertyUpdate { identifier334 = "name", identifier335 = new identifier103.Value { String = "inner" } },
-					new identifier103.PropertyUpdate { identifier334 = "empty" }
+					new identifier103.PropertyUpdate { Name = "name", Value = new identifier103.Value { String = "inner" } },
+					new identifier103.PropertyUpdate { Name = "empty" }
 				}
 			};
 		}
@@ -56,8 +56,8 @@ namespace Game.Tests
 			Assert.Equal(3, back.ArrayProperties[0].Index);
 			Assert.Equal(7, back.ArrayProperties[0].Value.Int);
 			Assert.Equal(2, back.ObjectProperties.Count);
-			Assert.Equal("inner", back.ObjectProperties[0].identifier335.String);
-			Assert.Null(back.ObjectProperties[1].identifier335);
+			Assert.Equal("inner", back.ObjectProperties[0].Value.String);
+			Assert.Null(back.ObjectProperties[1].Value);
 			// The size the length prefixes rely on equals the bytes written.
 			Assert.Equal(sample().CalculateSize(new object()), bytes.Length);
 		}

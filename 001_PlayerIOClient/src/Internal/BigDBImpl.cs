@@ -4,6 +4,7 @@ using System.Threading;
 
 namespace PlayerIOClient.Internal
 {
+    using Connection = identifier103;
     internal class BigDBImpl : BigDB
     {
         #region Private variables
@@ -36,9 +37,9 @@ namespace PlayerIOClient.Internal
                 Owner = this,
                 Table = table,
                 Properties = props,
-                Objects = new List<Connection.CreateObjectInfo>(1)
+                Objects = new List<Connection.ObjectNew>(1)
                 {
-                    new Connection.CreateObjectInfo
+                    new Connection.ObjectNew
                     {
                         Table = table,
                         Key = key,
@@ -101,7 +102,7 @@ namespace PlayerIOClient.Internal
                 Channel = channel,
                 LoadExisting = true,
                 Table = table,
-                Objects = ListHelper.ConvertAll<string, Connection.CreateObjectInfo>(keys, k => new Connection.CreateObjectInfo { Key = k, Table = table })
+                Objects = ListHelper.ConvertAll<string, Connection.ObjectNew>(keys, k => new Connection.ObjectNew { Key = k, Table = table })
             };
         }
 
@@ -150,7 +151,7 @@ namespace PlayerIOClient.Internal
             {
                 Owner = this,
                 Objects = new List<DatabaseObject>(objects.Length),
-                TargetState = new List<Connection.CreateChanges>(objects.Length),
+                TargetState = new List<Connection.ObjectChanges>(objects.Length),
                 FullOverwrite = fullOverwrite,
                 UseOptimisticLocks = useOptimisticLocks,
                 CreateIfMissing = createIfMissing,
@@ -164,7 +165,7 @@ namespace PlayerIOClient.Internal
                 if (obj == null || !obj.ExistsInDatabase)
                     throw new PlayerIOError(ErrorCode.GeneralError, "You can only save database objects that exists in the database");
                 save.Objects.Add(obj);
-                save.TargetState.Add(new Connection.CreateChanges()
+                save.TargetState.Add(new Connection.ObjectChanges()
                 {
                     Changes = getAllProperties(obj),
                     Key = obj.Key,
@@ -273,11 +274,11 @@ namespace PlayerIOClient.Internal
 
         public override void DeleteKeys(string table, string[] keys, Callback successCallback, Callback<PlayerIOError> errorCallback)
         {
-            new Connection.DeleteObjectsCall
+            new Connection.identifier522
             {
                 Channel = channel,
-                ObjectIds = new List<Connection.BigDBObjectId>(1) {
-                    new Connection.BigDBObjectId {
+                ObjectIds = new List<Connection.ObjectId>(1) {
+                    new Connection.ObjectId {
                         Table = table,
                         Keys = new List<string>(keys)
                     }
@@ -287,7 +288,7 @@ namespace PlayerIOClient.Internal
 
         public override void DeleteRange(string table, string index, object[] indexPath, object start, object stop, Callback successCallback, Callback<PlayerIOError> errorCallback)
         {
-            new Connection.DeleteIndexRangeCall
+            new Connection.identifier550
             {
                 Channel = channel,
                 Table = table,
@@ -322,21 +323,21 @@ namespace PlayerIOClient.Internal
             {
                 Type t = value.GetType();
                 if (t == typeof(string))
-                    return new Connection.Value { ValueType = Connection.PropertyType.String, StringValue = (string)value };
+                    return new Connection.Value { ValueType = Connection.PropertyType.String, String = (string)value };
                 else if (t == typeof(int))
-                    return new Connection.Value { ValueType = Connection.PropertyType.Int, IntValue = (int)value };
+                    return new Connection.Value { ValueType = Connection.PropertyType.Int, Int = (int)value };
                 else if (t == typeof(uint))
-                    return new Connection.Value { ValueType = Connection.PropertyType.UInt, UIntValue = (uint)value };
+                    return new Connection.Value { ValueType = Connection.PropertyType.UInt, UInt = (uint)value };
                 else if (t == typeof(long))
-                    return new Connection.Value { ValueType = Connection.PropertyType.Long, LongValue = (long)value };
+                    return new Connection.Value { ValueType = Connection.PropertyType.Long, Long = (long)value };
                 else if (t == typeof(float))
-                    return new Connection.Value { ValueType = Connection.PropertyType.Float, FloatValue = (float)value };
+                    return new Connection.Value { ValueType = Connection.PropertyType.Float, Float = (float)value };
                 else if (t == typeof(bool))
-                    return new Connection.Value { ValueType = Connection.PropertyType.Bool, BoolValue = (bool)value };
+                    return new Connection.Value { ValueType = Connection.PropertyType.Bool, Bool = (bool)value };
                 else if (t == typeof(double))
-                    return new Connection.Value { ValueType = Connection.PropertyType.Double, DoubleValue = (double)value };
+                    return new Connection.Value { ValueType = Connection.PropertyType.Double, Double = (double)value };
                 else if (t == typeof(DateTime))
-                    return new Connection.Value { ValueType = Connection.PropertyType.DateTime, DateTimeValue = (long)(((DateTime)value) - (new DateTime(1970, 1, 1))).TotalMilliseconds };
+                    return new Connection.Value { ValueType = Connection.PropertyType.DateTime, DateTime = (long)(((DateTime)value) - (new DateTime(1970, 1, 1))).TotalMilliseconds };
                 else
                     throw new PlayerIOError(ErrorCode.InternalError, "You cannot use the type " + t.Name + " in an index value");
             });
@@ -429,23 +430,23 @@ namespace PlayerIOClient.Internal
                                 break;
                             }
                         case Connection.PropertyType.String:
-                            if (obj.StringValue != updatedProp.Value.StringValue) changes.Add(updatedProp); break;
+                            if (obj.String != updatedProp.Value.String) changes.Add(updatedProp); break;
                         case Connection.PropertyType.Int:
-                            if (obj.IntValue != updatedProp.Value.IntValue) changes.Add(updatedProp); break;
+                            if (obj.Int != updatedProp.Value.Int) changes.Add(updatedProp); break;
                         case Connection.PropertyType.UInt:
-                            if (obj.UIntValue != updatedProp.Value.UIntValue) changes.Add(updatedProp); break;
+                            if (obj.UInt != updatedProp.Value.UInt) changes.Add(updatedProp); break;
                         case Connection.PropertyType.Long:
-                            if (obj.LongValue != updatedProp.Value.LongValue) changes.Add(updatedProp); break;
+                            if (obj.Long != updatedProp.Value.Long) changes.Add(updatedProp); break;
                         case Connection.PropertyType.Bool:
-                            if (obj.BoolValue != updatedProp.Value.BoolValue) changes.Add(updatedProp); break;
+                            if (obj.Bool != updatedProp.Value.Bool) changes.Add(updatedProp); break;
                         case Connection.PropertyType.Float:
-                            if (obj.FloatValue != updatedProp.Value.FloatValue) changes.Add(updatedProp); break;
+                            if (obj.Float != updatedProp.Value.Float) changes.Add(updatedProp); break;
                         case Connection.PropertyType.Double:
-                            if (obj.DoubleValue != updatedProp.Value.DoubleValue) changes.Add(updatedProp); break;
+                            if (obj.Double != updatedProp.Value.Double) changes.Add(updatedProp); break;
                         case Connection.PropertyType.ByteArray:
-                            if (!equal(obj.ByteArrayValue, updatedProp.Value.ByteArrayValue)) changes.Add(updatedProp); break;
+                            if (!equal(obj.ByteArray, updatedProp.Value.ByteArray)) changes.Add(updatedProp); break;
                         case Connection.PropertyType.DateTime:
-                            if (obj.DateTimeValue != updatedProp.Value.DateTimeValue) changes.Add(updatedProp); break;
+                            if (obj.DateTime != updatedProp.Value.DateTime) changes.Add(updatedProp); break;
                     }
                 }
             }
@@ -531,23 +532,23 @@ namespace PlayerIOClient.Internal
                                 break;
                             }
                         case Connection.PropertyType.String:
-                            if (obj.StringValue != updatedProp.Value.StringValue) changes.Add(updatedProp); break;
+                            if (obj.String != updatedProp.Value.String) changes.Add(updatedProp); break;
                         case Connection.PropertyType.Int:
-                            if (obj.IntValue != updatedProp.Value.IntValue) changes.Add(updatedProp); break;
+                            if (obj.Int != updatedProp.Value.Int) changes.Add(updatedProp); break;
                         case Connection.PropertyType.UInt:
-                            if (obj.UIntValue != updatedProp.Value.UIntValue) changes.Add(updatedProp); break;
+                            if (obj.UInt != updatedProp.Value.UInt) changes.Add(updatedProp); break;
                         case Connection.PropertyType.Long:
-                            if (obj.LongValue != updatedProp.Value.LongValue) changes.Add(updatedProp); break;
+                            if (obj.Long != updatedProp.Value.Long) changes.Add(updatedProp); break;
                         case Connection.PropertyType.Bool:
-                            if (obj.BoolValue != updatedProp.Value.BoolValue) changes.Add(updatedProp); break;
+                            if (obj.Bool != updatedProp.Value.Bool) changes.Add(updatedProp); break;
                         case Connection.PropertyType.Float:
-                            if (obj.FloatValue != updatedProp.Value.FloatValue) changes.Add(updatedProp); break;
+                            if (obj.Float != updatedProp.Value.Float) changes.Add(updatedProp); break;
                         case Connection.PropertyType.Double:
-                            if (obj.DoubleValue != updatedProp.Value.DoubleValue) changes.Add(updatedProp); break;
+                            if (obj.Double != updatedProp.Value.Double) changes.Add(updatedProp); break;
                         case Connection.PropertyType.ByteArray:
-                            if (!equal(obj.ByteArrayValue, updatedProp.Value.ByteArrayValue)) changes.Add(updatedProp); break;
+                            if (!equal(obj.ByteArray, updatedProp.Value.ByteArray)) changes.Add(updatedProp); break;
                         case Connection.PropertyType.DateTime:
-                            if (obj.DateTimeValue != updatedProp.Value.DateTimeValue) changes.Add(updatedProp); break;
+                            if (obj.DateTime != updatedProp.Value.DateTime) changes.Add(updatedProp); break;
                     }
                 }
             }
@@ -699,43 +700,43 @@ namespace PlayerIOClient.Internal
                     return new Connection.Value
                     {
                         ValueType = Connection.PropertyType.String,
-                        StringValue = value.GetString()
+                        String = value.GetString()
                     };
                 case DbValueType.Int:
                     return new Connection.Value
                     {
                         ValueType = Connection.PropertyType.Int,
-                        IntValue = value.GetInt()
+                        Int = value.GetInt()
                     };
                 case DbValueType.UInt:
                     return new Connection.Value
                     {
                         ValueType = Connection.PropertyType.UInt,
-                        UIntValue = value.GetUInt()
+                        UInt = value.GetUInt()
                     };
                 case DbValueType.Long:
                     return new Connection.Value
                     {
                         ValueType = Connection.PropertyType.Long,
-                        LongValue = value.GetLong()
+                        Long = value.GetLong()
                     };
                 case DbValueType.Bool:
                     return new Connection.Value
                     {
                         ValueType = Connection.PropertyType.Bool,
-                        BoolValue = value.GetBool()
+                        Bool = value.GetBool()
                     };
                 case DbValueType.Float:
                     return new Connection.Value
                     {
                         ValueType = Connection.PropertyType.Float,
-                        FloatValue = value.GetFloat()
+                        Float = value.GetFloat()
                     };
                 case DbValueType.Double:
                     return new Connection.Value
                     {
                         ValueType = Connection.PropertyType.Double,
-                        DoubleValue = value.GetDouble()
+                        Double = value.GetDouble()
                     };
                 case DbValueType.ByteArray:
                     byte[] arr = value.GetBytes();
@@ -744,13 +745,13 @@ namespace PlayerIOClient.Internal
                     return new Connection.Value
                     {
                         ValueType = Connection.PropertyType.ByteArray,
-                        ByteArrayValue = arr2
+                        ByteArray = arr2
                     };
                 case DbValueType.DateTime:
                     return new Connection.Value
                     {
                         ValueType = Connection.PropertyType.DateTime,
-                        DateTimeValue = (long)(value.GetDateTime() - (new DateTime(1970, 1, 1))).TotalMilliseconds
+                        DateTime = (long)(value.GetDateTime() - (new DateTime(1970, 1, 1))).TotalMilliseconds
                     };
                 case DbValueType.Obj:
                     IDictionary<string, DatabaseProp> objProps = getCore(value.GetObject()).Properties;
@@ -792,30 +793,30 @@ namespace PlayerIOClient.Internal
 
         #region Messages
 
-        public class CreateObjectMessage : Connection.CreateObjectsCall<DatabaseObject>
+        public class CreateObjectMessage : Connection.ObjectNewBase<DatabaseObject>
         {
             public BigDB Owner;
             public string Table;
             public List<Connection.PropertyUpdate> Properties;
 
-            public override DatabaseObject Convert(Connection.CreateObjectsOutput output)
+            public override DatabaseObject Convert(Connection.ObjectWriteResponse output)
             {
                 return new DatabaseObjectImpl(Owner, Table, output.Objects[0].Key, output.Objects[0].Version, Properties, false);
             }
         }
 
-        public class LoadMyPlayerObjectMessage : Connection.LoadMyPlayerObjectCall<DatabaseObject>
+        public class LoadMyPlayerObjectMessage : Connection.identifier526<DatabaseObject>
         {
             public BigDB Owner;
 
-            public override DatabaseObject Convert(Connection.LoadMyPlayerObjectOutput output)
+            public override DatabaseObject Convert(Connection.identifier524 output)
             {
                 // The player object is always placed in the table named PlayerObjects.
-                return new DatabaseObjectImpl(Owner, "PlayerObjects", output.PlayerObject.Key, output.PlayerObject.Version, output.PlayerObject.Properties, true);
+                return new DatabaseObjectImpl(Owner, "PlayerObjects", output.identifier525.Key, output.identifier525.Version, output.identifier525.Properties, true);
             }
         }
 
-        public class LoadKeysMessage : Connection.LoadObjectsCall<DatabaseObject[]>
+        public class LoadKeysMessage : Connection.ObjectGetBase<DatabaseObject[]>
         {
             public BigDB Owner;
             public string Table;
@@ -830,14 +831,14 @@ namespace PlayerIOClient.Internal
                 Owner = owner;
                 Table = table;
                 Keys = keys;
-                ObjectIds = new List<Connection.BigDBObjectId>(1) { new Connection.BigDBObjectId { Table = table, Keys = new List<string>(keys) } };
+                ObjectIds = new List<Connection.ObjectId>(1) { new Connection.ObjectId { Table = table, Keys = new List<string>(keys) } };
             }
 
             /// <summary>
             /// The results follow the order of the requested keys. Keys that were not found give
             /// null slots.
             /// </summary>
-            public override DatabaseObject[] Convert(Connection.LoadObjectsOutput output)
+            public override DatabaseObject[] Convert(Connection.ObjectGetResponse output)
             {
                 DatabaseObject[] objs = new DatabaseObject[Keys.Length];
                 for (int i = 0; i != Keys.Length; i++)
@@ -845,44 +846,44 @@ namespace PlayerIOClient.Internal
                     string key = Keys[i];
                     // The captured key is a local copy made on each pass, so the lambda compares
                     // against the current key.
-                    Connection.LoadedObject obj = output.Objects == null ? null : output.Objects.Find(o => o.Key == key);
+                    Connection.ObjectItem obj = output.Objects == null ? null : output.Objects.Find(o => o.Key == key);
                     objs[i] = obj != null ? new DatabaseObjectImpl(Owner, Table, obj.Key, obj.Version, obj.Properties, false) : null;
                 }
                 return objs;
             }
         }
 
-        private class LoadKeysOrCreateMessage : Connection.CreateObjectsCall<DatabaseObject[]>
+        private class LoadKeysOrCreateMessage : Connection.ObjectNewBase<DatabaseObject[]>
         {
             public BigDB Owner;
             public string Table;
 
-            public override DatabaseObject[] Convert(Connection.CreateObjectsOutput output)
+            public override DatabaseObject[] Convert(Connection.ObjectWriteResponse output)
             {
                 if (output.Objects == null) return new DatabaseObject[0];
-                return ListHelper.ConvertToArray<Connection.LoadedObject, DatabaseObjectImpl>(output.Objects, obj => new DatabaseObjectImpl(Owner, Table, obj.Key, obj.Version, obj.Properties, false));
+                return ListHelper.ConvertToArray<Connection.ObjectItem, DatabaseObjectImpl>(output.Objects, obj => new DatabaseObjectImpl(Owner, Table, obj.Key, obj.Version, obj.Properties, false));
             }
         }
 
-        public class LoadSingleMessage : Connection.LoadMatchingObjectsCall<DatabaseObject>
+        public class LoadSingleMessage : Connection.identifier534<DatabaseObject>
         {
             public BigDB Owner;
 
-            public override DatabaseObject Convert(Connection.LoadMatchingObjectsOutput output)
+            public override DatabaseObject Convert(Connection.identifier532 output)
             {
                 // Assumes a non-null result list holds at least one object; when the list is null
                 // the result is null.
-                return output.Objects != null ? new DatabaseObjectImpl(Owner, Table, output.Objects[0].Key, output.Objects[0].Version, output.Objects[0].Properties, false) : null;
+                return output.identifier533 != null ? new DatabaseObjectImpl(Owner, Table, output.identifier533[0].Key, output.identifier533[0].Version, output.identifier533[0].Properties, false) : null;
             }
         }
 
-        public class LoadRangeMessage : Connection.LoadIndexRangeCall<DatabaseObject[]>
+        public class LoadRangeMessage : Connection.identifier543<DatabaseObject[]>
         {
             public BigDB Owner;
 
-            public override DatabaseObject[] Convert(Connection.LoadIndexRangeOutput output)
+            public override DatabaseObject[] Convert(Connection.identifier541 output)
             {
-                return ListHelper.ConvertToArray<Connection.LoadedObject, DatabaseObjectImpl>(output.Objects, o => new DatabaseObjectImpl(Owner, Table, o.Key, o.Version, o.Properties, false));
+                return ListHelper.ConvertToArray<Connection.ObjectItem, DatabaseObjectImpl>(output.identifier542, o => new DatabaseObjectImpl(Owner, Table, o.Key, o.Version, o.Properties, false));
             }
         }
 
@@ -892,7 +893,7 @@ namespace PlayerIOClient.Internal
         {
             public BigDBImpl Owner;
             public List<DatabaseObject> Objects;
-            public List<Connection.CreateChanges> TargetState;
+            public List<Connection.ObjectChanges> TargetState;
             public bool FullOverwrite;
             public bool UseOptimisticLocks;
             public bool CreateIfMissing;
@@ -958,7 +959,7 @@ namespace PlayerIOClient.Internal
             /// </summary>
             public void Execute()
             {
-                List<Connection.CreateChanges> changes = new List<Connection.CreateChanges>();
+                List<Connection.ObjectChanges> changes = new List<Connection.ObjectChanges>();
                 for (int i = 0; i != TargetState.Count; i++)
                 {
                     List<Connection.PropertyUpdate> serverState = BigDBImpl.getCore(Objects[i]).ServerState as List<Connection.PropertyUpdate>;
@@ -969,7 +970,7 @@ namespace PlayerIOClient.Internal
                     // anything that is stored on the server but not listed.
                     if (changesForThis.Count > 0 || TargetState[i].FullOverwrite) // need to send ChangeObjectMessage
                     {
-                        changes.Add(new Connection.CreateChanges
+                        changes.Add(new Connection.ObjectChanges
                         {
                             Changes = changesForThis,
                             FullOverwrite = TargetState[i].FullOverwrite,

@@ -10,8 +10,8 @@ namespace PlayerIOClient.Internal {
 	/// name.
 	/// </summary>
 	internal class ObjectPropertyProvider : InitialValueProvider<string> {
-		private List<PlayerIOChannel.ObjectProperty> properties;
-		public ObjectPropertyProvider(List<PlayerIOChannel.ObjectProperty> properties) {
+		private List<PlayerIOChannel.PropertyUpdate> properties;
+		public ObjectPropertyProvider(List<PlayerIOChannel.PropertyUpdate> properties) {
 			// Marks these values as belonging to an object graph received from the channel.
 			InObjectGraph = true;
 			this.properties = properties;
@@ -23,7 +23,7 @@ namespace PlayerIOClient.Internal {
 		public override void AddInitialValues(IDictionary<string,DbValue> dict) {
 			if (properties != null) {
 				foreach (var kv in properties) {
-					dict[kv.Key] = new ChannelValue(kv.Value);
+					dict[kv.Name] = new ChannelValue(kv.Value);
 				}
 			}
 		}
@@ -40,8 +40,8 @@ namespace PlayerIOClient.Internal {
 	/// Supplies the initial elements of an array read from the channel, keyed by index.
 	/// </summary>
 	internal class ArrayPropertyProvider : InitialValueProvider<int> {
-		private List<PlayerIOChannel.ArrayProperty> properties;
-		public ArrayPropertyProvider(List<PlayerIOChannel.ArrayProperty> properties) {
+		private List<PlayerIOChannel.ArrayUpdate> properties;
+		public ArrayPropertyProvider(List<PlayerIOChannel.ArrayUpdate> properties) {
 			InObjectGraph = true;
 			this.properties = properties;
 		}
@@ -52,7 +52,7 @@ namespace PlayerIOClient.Internal {
 		public override void AddInitialValues(IDictionary<int, DbValue> dict) {
 			if (properties != null) {
 				foreach (var kv in properties) {
-					dict[kv.Key] = new ChannelValue(kv.Value);
+					dict[kv.Index] = new ChannelValue(kv.Value);
 				}
 			}
 		}
@@ -263,79 +263,79 @@ namespace PlayerIOClient.Internal {
 	/// Represents a dynamic value in the database, read from a value received over the channel.
 	/// </summary>
 	internal class ChannelValue : DbValue {
-		PlayerIOChannel.ValueObject value;
+		PlayerIOChannel.Value value;
 		private byte[] clone;
 		private DatabaseObject obj;
 		private DatabaseArray array;
 
-		public ChannelValue(PlayerIOChannel.ValueObject value) { this.value = value; }
+		public ChannelValue(PlayerIOChannel.Value value) { this.value = value; }
 
 		/// <summary>
 		/// Gets the type of the current value
 		/// </summary>
 		public override DbValueType Type {
 			get {
-				switch (value.Type) {
-					case PlayerIOChannel.ValueType.String: return DbValueType.String;
-					case PlayerIOChannel.ValueType.Int: return DbValueType.Int;
-					case PlayerIOChannel.ValueType.UInt: return DbValueType.UInt;
-					case PlayerIOChannel.ValueType.Long: return DbValueType.Long;
-					case PlayerIOChannel.ValueType.Bool: return DbValueType.Bool;
-					case PlayerIOChannel.ValueType.Float: return DbValueType.Float;
-					case PlayerIOChannel.ValueType.Double: return DbValueType.Double;
-					case PlayerIOChannel.ValueType.ByteArray: return DbValueType.ByteArray;
-					case PlayerIOChannel.ValueType.DateTime: return DbValueType.DateTime;
-					case PlayerIOChannel.ValueType.Obj: return DbValueType.Obj;
-					case PlayerIOChannel.ValueType.Array: return DbValueType.Array;
+				switch (value.ValueType) {
+					case PlayerIOChannel.PropertyType.String: return DbValueType.String;
+					case PlayerIOChannel.PropertyType.Int: return DbValueType.Int;
+					case PlayerIOChannel.PropertyType.UInt: return DbValueType.UInt;
+					case PlayerIOChannel.PropertyType.Long: return DbValueType.Long;
+					case PlayerIOChannel.PropertyType.Bool: return DbValueType.Bool;
+					case PlayerIOChannel.PropertyType.Float: return DbValueType.Float;
+					case PlayerIOChannel.PropertyType.Double: return DbValueType.Double;
+					case PlayerIOChannel.PropertyType.ByteArray: return DbValueType.ByteArray;
+					case PlayerIOChannel.PropertyType.DateTime: return DbValueType.DateTime;
+					case PlayerIOChannel.PropertyType.Obj: return DbValueType.Obj;
+					case PlayerIOChannel.PropertyType.Array: return DbValueType.Array;
 					// Unlike the base class, this throws a plain Exception rather than a
 					// PlayerIOError.
-					default: throw new Exception("Unexpected PlayerIOChannel.ValueType:" + value.Type);
+					default: throw new Exception("Unexpected PlayerIOChannel.PropertyType:" + value.ValueType);
 				}
 			}
 		}
 
 		public override string GetString() {
-			if (value.Type == PlayerIOChannel.ValueType.String) return value.StringValue;
+			if (value.ValueType == PlayerIOChannel.PropertyType.String) return value.String;
 			throw WrongType("a string");
 		}
 
 		public override int GetInt() {
-			if (value.Type == PlayerIOChannel.ValueType.Int) return value.IntValue;
+			if (value.ValueType == PlayerIOChannel.PropertyType.Int) return value.Int;
 			throw WrongType("an integer");
 		}
 
 		public override uint GetUInt() {
-			if (value.Type == PlayerIOChannel.ValueType.UInt) return value.UintValue;
+			if (value.ValueType == PlayerIOChannel.PropertyType.UInt) return value.UInt;
 			throw WrongType("an uint");
 		}
 
 		public override long GetLong() {
-			if (value.Type == PlayerIOChannel.ValueType.Long) return value.LongValue;
+			if (value.ValueType == PlayerIOChannel.PropertyType.Long) return value.Long;
 			throw WrongType("a long");
 		}
 
 		public override bool GetBool() {
-			if (value.Type == PlayerIOChannel.ValueType.Bool) return value.BoolValue;
+			if (value.ValueType == PlayerIOChannel.PropertyType.Bool) return value.Bool;
 			throw WrongType("a boolean");
 		}
 
 		public override float GetFloat() {
-			if (value.Type == PlayerIOChannel.ValueType.Float) return value.FloatValue;
+			if (value.ValueType == PlayerIOChannel.PropertyType.Float) return value.Float;
 			throw WrongType("a float");
 		}
 
 		public override double GetDouble() {
-			if (value.Type == PlayerIOChannel.ValueType.Double) return value.DoubleValue;
+			if (value.ValueType == PlayerIOChannel.PropertyType.Double) return value.Double;
 			throw WrongType("a double");
 		}
 
 		public override byte[] GetBytes() {
-			if (value.Type == PlayerIOChannel.ValueType.ByteArray) {
+			if (value.ValueType == PlayerIOChannel.PropertyType.ByteArray) {
 				// Copies the bytes once, on the first call, and returns the same copy afterwards.
-				// Changes made through the returned array therefore never reach value.BytesValue,
+				// Changes made through the returned array therefore never reach value.ByteArray,
 				// but later callers do see them.
 				if (clone == null) {
-					byte[] byteBuf = value.BytesValue;
+					byte[] byteBuf = value.ByteArray;
 					clone = new byte[byteBuf.Length];
 					Array.Copy(byteBuf, clone, byteBuf.Length);
 				}
@@ -347,20 +347,20 @@ namespace PlayerIOClient.Internal {
 		public override DateTime GetDateTime() {
 			// The stored number counts milliseconds since 1970-01-01. For example, 86400000 gives
 			// 1970-01-02. The result's Kind is Unspecified.
-			if (value.Type == PlayerIOChannel.ValueType.DateTime) return new DateTime(1970,1,1).AddMilliseconds(value.DateTimeValue);
+			if (value.ValueType == PlayerIOChannel.PropertyType.DateTime) return new DateTime(1970,1,1).AddMilliseconds(value.DateTime);
 			throw WrongType("a datetime");
 		}
 
 		public override DatabaseObject GetObject() {
 			// Built on the first call and cached, so repeated calls return the same instance,
 			// along with any changes made to it.
-			if (value.Type == PlayerIOChannel.ValueType.Obj) return obj ?? (obj = new LoadedDatabaseObject(new ObjectPropertyProvider(value.ObjectValue)));
+			if (value.ValueType == PlayerIOChannel.PropertyType.Obj) return obj ?? (obj = new LoadedDatabaseObject(new ObjectPropertyProvider(value.ObjectProperties)));
 			throw WrongType("an object");
 		}
 
 		public override DatabaseArray GetArray() {
 			// Cached the same way as GetObject, so every call shares one array instance.
-			if (value.Type == PlayerIOChannel.ValueType.Array) return array ?? (array = new LoadedDatabaseArray(new ArrayPropertyProvider(value.ArrayValue)));
+			if (value.ValueType == PlayerIOChannel.PropertyType.Array) return array ?? (array = new LoadedDatabaseArray(new ArrayPropertyProvider(value.ArrayProperties)));
 			throw WrongType("an array");
 		}
 	}

@@ -58,7 +58,6 @@ global using PlayerProfile = PlayerIOClient.Internal.identifier103.PlayerInsight
 global using identifier336 = PlayerIOClient.Internal.identifier103.Value;
 global using identifier333 = PlayerIOClient.Internal.identifier103.PropertyUpdate;
 global using ObjectProperty = PlayerIOClient.Internal.identifier103.PropertyUpdate;
-global using identifier352 = PlayerIOClient.Internal.identifier103.PropertyType;
 global using identifier438 = PlayerIOClient.Internal.identifier103.IngestMetricEvent;
 global using identifier482 = PlayerIOClient.Internal.identifier103.ObjectWriteRequest;
 global using identifier485 = PlayerIOClient.Internal.identifier103.ObjectNew;
@@ -70,12 +69,6 @@ global using identifier502 = PlayerIOClient.Internal.identifier103.ObjectGetResp
 global using identifier505 = PlayerIOClient.Internal.identifier103.ObjectBulkRequest;
 global using identifier509 = PlayerIOClient.Internal.identifier103.ObjectChanges;
 global using identifier517 = PlayerIOClient.Internal.identifier103.LockType;
-global using identifier593 = PlayerIOClient.Internal.identifier103.RegistrationError;
-global using identifier365 = PlayerIOClient.Internal.identifier103.PayVaultDebitArgs;
-global using identifier213 = PlayerIOClient.Internal.identifier103.SetupArguments;
-global using StatusArguments = PlayerIOClient.Internal.identifier103.identifier243;
-global using PayVaultUsePaymentInfoArgs = PlayerIOClient.Internal.identifier103.identifier392;
-global using GetFriendsOutput = PlayerIOClient.Internal.identifier103.identifier449;
 global using identifier601 = PlayerIOClient.Internal.identifier103.SendPasswordResetMailRequest;
 global using identifier604 = PlayerIOClient.Internal.identifier103.SendPasswordResetMailResponse;
 global using identifier606 = PlayerIOClient.Internal.identifier103.CreateLoginMessage;
@@ -92,7 +85,6 @@ global using identifier436 = PlayerIOClient.Internal.identifier103.TrackEventsAr
 global using identifier441 = PlayerIOClient.Internal.identifier103.TrackEventsOutput;
 global using identifier443 = PlayerIOClient.Internal.identifier103.CurrencyAmountArgs;
 global using identifier446 = PlayerIOClient.Internal.identifier103.CurrencyAmountOutput;
-global using GetFriendsArgs = PlayerIOClient.Internal.identifier103.identifier448;
 
 // The key/value converter
 global using DictionaryStringString = PlayerIOClient.Internal.identifier726;
@@ -110,3 +102,6 @@ global using PayVaultContents = PlayerIOClient.Internal.identifier103.identifier
 
 // The coroutine pump that runs the HTTP channel's calls
 global using identifier19 = PlayerIOClient.Internal.Unity3dMessagePump;
+global using Channel = PlayerIOClient.Internal.identifier103;
+global using RPCChannel = PlayerIOClient.Internal.identifier103;
+global using ListHelper = PlayerIOClient.Internal.ConvertHelper;

@@ -67,15 +67,15 @@ namespace PlayerIOClient.Internal
         /// A null content leaves the previous version, coins and items untouched. Otherwise all
         /// three are replaced together.
         /// </summary>
-        private void readContent(PlayerIOChannel.PayVaultContent payVaultContents)
+        private void readContent(PlayerIOChannel.identifier324 payVaultContents)
         {
             if (payVaultContents != null)
             {
-                currentVersion = payVaultContents.Version;
-                coins = payVaultContents.Coins;
+                currentVersion = payVaultContents.identifier325;
+                coins = payVaultContents.identifier326;
                 // Purchase times arrive as milliseconds since the Unix epoch in UTC, for example
                 // 1000 becomes 1970-01-01 00:00:01 UTC.
-                items = ConvertHelper.ConvertToArray(payVaultContents.Items, (PlayerIOChannel.PayVaultItem i) => new VaultItem_InternalImplementation(i.Id, i.ItemKey, FromMilliUnixTime(i.Purchased), new CoreData(i.Data)));
+                items = ConvertHelper.ConvertToArray(payVaultContents.identifier327, (PlayerIOChannel.identifier328 i) => new VaultItem_InternalImplementation(i.identifier329, i.identifier330, FromMilliUnixTime(i.identifier331), new CoreData(i.identifier332)));
             }
         }
 
@@ -96,7 +96,7 @@ namespace PlayerIOClient.Internal
         {
             // Sends the cached version, which is null before the first load. The received content
             // then overwrites the local state before the success callback runs.
-            Channel.PayVaultRefresh(currentVersion, delegate(PlayerIOChannel.PayVaultContent content)
+            Channel.PayVaultRefresh(currentVersion, delegate(PlayerIOChannel.identifier324 content)
             {
                 readContent(content);
                 if (successCallback != null)
@@ -109,18 +109,18 @@ namespace PlayerIOClient.Internal
         public override void ReadHistory(uint page, uint pageSize, Callback<PayVaultHistoryEntry[]> successCallback, Callback<PlayerIOError> errorCallback)
         {
             // A null entries list becomes an empty array, so the callback never receives null.
-            Channel.PayVaultReadHistory(page, pageSize, delegate(List<PlayerIOChannel.History> entries)
+            Channel.PayVaultReadHistory(page, pageSize, delegate(List<PlayerIOChannel.identifier311> entries)
             {
                 if (successCallback != null)
                 {
-                    successCallback(ConvertHelper.ConvertToArray(entries, (PlayerIOChannel.History h) => new PayVaultHistoryEntry_InternalImplementation(h)));
+                    successCallback(ConvertHelper.ConvertToArray(entries, (PlayerIOChannel.identifier311 h) => new PayVaultHistoryEntry_InternalImplementation(h)));
                 }
             }, errorCallback);
         }
 
         public override void Credit(uint coinAmount, string reason, Callback successCallback, Callback<PlayerIOError> errorCallback)
         {
-            Channel.PayVaultCredit(coinAmount, reason, delegate(PlayerIOChannel.PayVaultContent content)
+            Channel.PayVaultCredit(coinAmount, reason, delegate(PlayerIOChannel.identifier324 content)
             {
                 readContent(content);
                 if (successCallback != null)
@@ -132,7 +132,7 @@ namespace PlayerIOClient.Internal
 
         public override void Debit(uint coinAmount, string reason, Callback successCallback, Callback<PlayerIOError> errorCallback)
         {
-            Channel.PayVaultDebit(coinAmount, reason, delegate(PlayerIOChannel.PayVaultContent content)
+            Channel.PayVaultDebit(coinAmount, reason, delegate(PlayerIOChannel.identifier324 content)
             {
                 readContent(content);
                 if (successCallback != null)
@@ -147,7 +147,7 @@ namespace PlayerIOClient.Internal
         /// </summary>
         public override void Consume(VaultItem[] items, Callback successCallback, Callback<PlayerIOError> errorCallback)
         {
-            Channel.PayVaultConsume(convert(items), delegate(PlayerIOChannel.PayVaultContent content)
+            Channel.PayVaultConsume(convert(items), delegate(PlayerIOChannel.identifier324 content)
             {
                 readContent(content);
                 if (successCallback != null)
@@ -166,7 +166,7 @@ namespace PlayerIOClient.Internal
         {
             // Each BuyItemInfo is sent as its key plus the properties Helpers.GetProperties
             // extracts from it.
-            Channel.PayVaultBuy(convert(items), storeItems, delegate(PlayerIOChannel.PayVaultContent content)
+            Channel.PayVaultBuy(convert(items), storeItems, delegate(PlayerIOChannel.identifier324 content)
             {
                 readContent(content);
                 if (successCallback != null)
@@ -176,14 +176,14 @@ namespace PlayerIOClient.Internal
             }, errorCallback);
         }
 
-        private List<PlayerIOChannel.BuyItemInfo> convert(BuyItemInfo[] items)
+        private List<PlayerIOChannel.PayVaultBuyItemInfo> convert(BuyItemInfo[] items)
         {
-            return ConvertHelper.ConvertAll(items, (BuyItemInfo i) => new PlayerIOChannel.BuyItemInfo { ItemKey = i.ItemKey, ItemProperties = Helpers.GetProperties(i)});
+            return ConvertHelper.ConvertAll(items, (BuyItemInfo i) => new PlayerIOChannel.PayVaultBuyItemInfo { ItemKey = i.ItemKey, Payload = Helpers.GetProperties(i)});
         }
 
         public override void Give(BuyItemInfo[] items, Callback successCallback, Callback<PlayerIOError> errorCallback)
         {
-            Channel.PayVaultGive(convert(items), delegate(PlayerIOChannel.PayVaultContent content)
+            Channel.PayVaultGive(convert(items), delegate(PlayerIOChannel.identifier324 content)
             {
                 readContent(content);
                 if (successCallback != null)
@@ -207,13 +207,13 @@ namespace PlayerIOClient.Internal
 
         public override void UseBuyInfo(string provider, Dictionary<string, string> providerArguments, Callback<Dictionary<string, string>> successCallback, Callback<PlayerIOError> errorCallback)
         {
-            // Updates the local vault from output.Vault before the success callback, so the
+            // Updates the local vault from output.identifier397 before the success callback, so the
             // callback sees the new balance.
-            Channel.PayVaultUsePaymentInfo(provider, providerArguments, delegate(PlayerIOChannel.DynamicProvider output)
+            Channel.PayVaultUsePaymentInfo(provider, providerArguments, delegate(PlayerIOChannel.identifier395 output)
             {
-                readContent(output.Vault);
+                readContent(output.identifier397);
                 if (successCallback != null) {
-                    successCallback(DictionaryConverter.Convert(output.Output));
+                    successCallback(DictionaryConverter.Convert(output.identifier396));
                 }
             }, errorCallback);
         }
@@ -232,45 +232,45 @@ namespace PlayerIOClient.Internal
 		/// Every property reads straight from this entry. Timestamp converts Unix milliseconds on
 		/// each access, and ItemKeys returns a new array each time.
 		/// </summary>
-		PlayerIOChannel.History entry;
+		PlayerIOChannel.identifier311 entry;
 		
 		public override string Type { 
 			get { 
-				return entry.EntryType; 
+				return entry.identifier313; 
 			}
 		}
 		public override int Amount { 
 			get { 
-				return entry.Amount; 
+				return entry.identifier312; 
 			}
 		}
 		public override DateTime Timestamp { 
 			get { 
-				return PayVault_InternalImplementation.FromMilliUnixTime(entry.UnixTimestamp); 
+				return PayVault_InternalImplementation.FromMilliUnixTime(entry.identifier314); 
 			}
 		}
 		public override string[] ItemKeys { 
 			get { 
-				return entry.ItemKeys.ToArray(); 
+				return entry.identifier315.ToArray(); 
 			}
 		}
 		public override string Reason { 
 			get { 
-				return entry.Reason; 
+				return entry.identifier316; 
 			}
 		}
 		public override string ProviderTransactionId { 
 			get { 
-				return entry.ProviderTransactionId; 
+				return entry.identifier317; 
 			}
 		}
 		public override string ProviderPrice { 
 			get { 
-				return entry.ProviderPrice; 
+				return entry.identifier318; 
 			}
 		}
 
-        public PayVaultHistoryEntry_InternalImplementation(PlayerIOChannel.History entry)
+        public PayVaultHistoryEntry_InternalImplementation(PlayerIOChannel.identifier311 entry)
         {
             this.entry = entry;
         }

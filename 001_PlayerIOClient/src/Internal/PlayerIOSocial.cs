@@ -3,6 +3,7 @@ using PlayerIOClient.Internal;
 
 namespace PlayerIOClient.Internal
 {
+    using Connection = identifier103;
     /// <summary>
     /// Keeps the connection for requests. The current user's profile stays unset until Refreshed
     /// supplies it.
@@ -126,13 +127,13 @@ namespace PlayerIOClient.Internal
 
         #endregion YahooProfile
 
-        internal YahooProfileImpl(Connection.PlayerIOProfile profile)
+        internal YahooProfileImpl(Connection.identifier453 profile)
         {
-            this.userId = profile._Id;
-            this.displayName = profile.DisplayName;
-            this.avatarUrl = profile.AvatarUrl;
-            this.lastOnline = fromMilliUnixTime(profile.LastOnline);
-            this.countryCode = profile.CountryCode;
+            this.userId = profile.identifier454;
+            this.displayName = profile.identifier455;
+            this.avatarUrl = profile.identifier456;
+            this.lastOnline = fromMilliUnixTime(profile.identifier457);
+            this.countryCode = profile.identifier458;
         }
 
         /// <summary>

@@ -34,10 +34,10 @@ namespace PlayerIOClient.Internal
 				get {
 					// -1 marks a connection without read rights, so reading the property throws
 					// AccessDenied instead of returning -1 as a count.
-					if (state.playersOnline == -1) {
+					if (state.PlayersOnline == -1) {
 						throw new PlayerIOError(ErrorCode.AccessDenied, "The current connection does not have the rights required to read the playersonline variable.");
 					} else {
-						return state.playersOnline;
+						return state.PlayersOnline;
 					}
 				}
 			}
@@ -45,10 +45,10 @@ namespace PlayerIOClient.Internal
 			public override string GetSegment(string segmentGroup) {
 				// Returns the name of the first entry whose group matches. Returns null when no
 				// segments were received or none match.
-				if (state.segments != null) {
-					foreach (Channel.PlayerInsightSegmentState input in state.segments) {
-						if(input.segmentGroup == segmentGroup) {
-							return input.segmentName;
+				if (state.Segments != null) {
+					foreach (Channel.identifier119 input in state.Segments) {
+						if(input.Key == segmentGroup) {
+							return input.Value;
 						}
 					}
 				}
@@ -75,8 +75,8 @@ namespace PlayerIOClient.Internal
 			}
 			
 			public override void TrackEvent(string eventType, int value, Callback successCallback, Callback<PlayerIOError> errorCallback) {	
-				Channel.PlayerInsightTrackEvents(new List<Channel.PlayerInsightTrackEventsInputEvent> {
-					new Channel.PlayerInsightTrackEventsInputEvent { type=eventType, value=value }
+				Channel.PlayerInsightTrackEvents(new List<Channel.IngestMetricEvent> {
+					new Channel.IngestMetricEvent { EventType=eventType, Value=value }
 				}, 
 				successCallback, errorCallback);
 			}

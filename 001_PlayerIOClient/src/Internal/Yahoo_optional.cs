@@ -50,7 +50,7 @@ namespace PlayerIOClient.Internal
         /// </summary>
         public override void Refresh(Callback successCallback, Callback<PlayerIOError> errorCallback)
         {
-            Channel.SocialRefresh(delegate(Channel.SocialRefreshResult content)
+            Channel.SocialRefresh(delegate(Channel.identifier449 content)
             {
                 refreshed(content);
                 if (successCallback != null)
@@ -60,7 +60,7 @@ namespace PlayerIOClient.Internal
             }, errorCallback);
         }
 
-        void refreshed(Channel.SocialRefreshResult content)
+        void refreshed(Channel.identifier449 content)
         {
             profiles.Refreshed(new YahooProfile_Impl(content.MyProfile));
             relations.Refreshed(content);

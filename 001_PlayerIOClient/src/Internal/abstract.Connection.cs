@@ -6,7 +6,7 @@ namespace PlayerIOClient.Internal
     /// <summary>
     /// Counts received messages and hands them to GotMessage.
     /// </summary>
-    internal abstract class Connection :Context
+    internal abstract class ServerConnection :Context
     {
 
         #region On some important message

@@ -10,7 +10,7 @@ namespace PlayerIOClient.Internal
 	/// <summary>
 	/// Manages the actual connection object which can be Sockets or WebSockets.
 	/// </summary>
-	internal abstract class Connection_optional :Connection
+	internal abstract class Connection_optional :ServerConnection
 	{
         Protocol _protocol = Protocol.Auto;
         /// <summary>

@@ -9,6 +9,6 @@ namespace PlayerIOClient.Internal
         /// An exception thrown here makes the binary and websocket receive path log it and
         /// disconnect.
         /// </summary>
-        public abstract void Deserialize(byte[] bytes, int start, int count, Connection messageHandler);
+        public abstract void Deserialize(byte[] bytes, int start, int count, ServerConnection messageHandler);
     }
 }

@@ -1222,7 +1222,7 @@ namespace PlayerIOClient.Internal
 
 			private string name;
 			private identifier103.Value propertyValue;
-			public string identifier334
+			public string Name
 			{
 				get
 				{
@@ -1235,7 +1235,7 @@ namespace PlayerIOClient.Internal
 				}
 			}
 
-			public identifier103.Value identifier335
+			public identifier103.Value Value
 			{
 				get
 				{
@@ -1254,16 +1254,16 @@ namespace PlayerIOClient.Internal
 			/// </summary>
 			public void Serialize(PlayerIOClient.Internal.MPB.identifier823 writer, object sizeCacheId)
 			{
-				if (identifier334 != null)
+				if (Name != null)
 				{
 					writer.WriteTag(1, PlayerIOClient.Internal.MPB.identifier813.LengthDelimited);
-					writer.WriteString(identifier334);
+					writer.WriteString(Name);
 				}
 
-				if (identifier335 != null)
+				if (Value != null)
 				{
 					writer.WriteTag(2, PlayerIOClient.Internal.MPB.identifier813.LengthDelimited);
-					writer.WriteMessage(identifier335, sizeCacheId);
+					writer.WriteMessage(Value, sizeCacheId);
 				}
 
 			}
@@ -1279,7 +1279,7 @@ namespace PlayerIOClient.Internal
 						case 1:
 							if (wireType == PlayerIOClient.Internal.MPB.identifier813.LengthDelimited)
 							{
-								identifier334 = reader.ReadString();
+								Name = reader.ReadString();
 							}
 							else
 							{
@@ -1293,7 +1293,7 @@ namespace PlayerIOClient.Internal
 								// A new value object is created for every field 2 read, so a
 								// repeated field 2 replaces the earlier value rather than merging
 								// into it.
-								identifier335 = reader.ReadMessage<identifier103.Value>(new identifier103.Value());
+								Value = reader.ReadMessage<identifier103.Value>(new identifier103.Value());
 							}
 							else
 							{

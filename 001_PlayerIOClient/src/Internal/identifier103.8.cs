@@ -24,10 +24,10 @@ namespace PlayerIOClient.Internal {
                     return cachedSize;
 
                 int size = 0;
-                if (identifier334 != null)
-                    size += ProtocolParser.GetTagSize(1) + ProtocolParser.GetStringSize(identifier334);
-                if (identifier335 != null)
-                    size += ProtocolParser.GetTagSize(2) + ProtocolParser.GetMessageSize(identifier335, sizeCacheId);
+                if (Name != null)
+                    size += ProtocolParser.GetTagSize(1) + ProtocolParser.GetStringSize(Name);
+                if (Value != null)
+                    size += ProtocolParser.GetTagSize(2) + ProtocolParser.GetMessageSize(Value, sizeCacheId);
 
                 // The size is stored only after it is fully computed, so a call that throws
                 // partway leaves the previous cache entry in place.
