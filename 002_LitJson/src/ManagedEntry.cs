@@ -30,6 +30,20 @@ public class ManagedEntryRef {
 		id = idIn;
 	}
 	
+	/// <summary>
+	/// A reference to the entry with this id.
+	/// </summary>
+	public static ManagedEntryRef FromDatabaseID(int idIn) {
+		return new ManagedEntryRef(idIn);
+	}
+	
+	/// <summary>
+	/// A reference to no entry (id 0); a new object each time, so no caller can change it for the others.
+	/// </summary>
+	public static ManagedEntryRef NULL {
+		get { return new ManagedEntryRef(0); }
+	}
+	
 	//very important - makes using this as a Dictionary key work
 	public override bool Equals(object obj) {
 		if(obj == null || obj.GetType() != typeof(ManagedEntryRef)) {
