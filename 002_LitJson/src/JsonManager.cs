@@ -256,7 +256,7 @@ public static class JsonManager
 			foreach (string key in json.Keys)
 			{
 				FieldInfo field = type.GetField(key, BindingFlags.Public | BindingFlags.Instance);
-				if (field == null || field.IsNotSerialized)
+				if (field == null || field.IsDefined(typeof(NonSerializedAttribute), false))
 				{
 					throw new FormatException(type.Name + " has no field " + key);
 				}
