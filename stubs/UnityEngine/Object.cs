@@ -12,7 +12,7 @@ namespace UnityEngine
 	public class Object
 	{
 		static int nextId;
-		readonly int id = ++nextId;
+		int id = ++nextId;
 		string objName = "";
 		/// <summary>Set once the object is destroyed: from then on it equals null.</summary>
 		internal bool destroyed;
@@ -22,7 +22,6 @@ namespace UnityEngine
 		public Object() { EngineLoop.objects[id] = this; }
 
 		public virtual string name { get { return objName; } set { objName = value ?? ""; } }
-		public int GetInstanceID() { return id; }
 		public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 		public override int GetHashCode() { return id; }
 		public override bool Equals(object o) { return o is Object ? this == (Object)o : o == null && destroyed; }
@@ -67,7 +66,7 @@ namespace UnityEngine
 		internal virtual Object CloneObject()
 		{
 			Object o = (Object)MemberwiseClone();
-			Cloner.SetId(o, ++nextId);
+			o.id = ++nextId;
 			EngineLoop.objects[o.id] = o;
 			return o;
 		}
@@ -84,8 +83,6 @@ namespace UnityEngine
 			foreach (Object o in EngineLoop.objects.Values) if (type.IsInstanceOfType(o) && IsFound(o)) list.Add(o);
 			return TypedArray(list, type);
 		}
-		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
-		public static T[] FindObjectsOfType<T>() where T : Object { return (T[])FindObjectsOfType(typeof(T)); }
 		static bool IsFound(Object o)
 		{
 			if (o.destroyed) return false;
@@ -106,9 +103,6 @@ namespace UnityEngine
 	/// <summary>Instantiate: copies a GameObject tree with its components' fields, remapping references inside the copy.</summary>
 	static class Cloner
 	{
-		static readonly FieldInfo idField = typeof(Object).GetField("id", BindingFlags.Instance | BindingFlags.NonPublic);
-		internal static void SetId(Object o, int id) { idField.SetValue(o, id); }
-
 		internal static Object Instantiate(Object original, Vector3? position, Quaternion rotation)
 		{
 			if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
@@ -179,7 +173,7 @@ namespace UnityEngine
 		{
 			if (v == null) return null;
 			Object o = v as Object;
-			if (o != null) { Object m; return map.TryGetValue(o, out m) ? m : o; }
+			if ((object)o != null) { Object m; return map.TryGetValue(o, out m) ? m : o; }
 			Type type = v.GetType();
 			if (type.IsValueType || v is string || depth > 7) return v;
 			if (type.IsArray) {
@@ -248,8 +242,7 @@ namespace UnityEngine
 			GameObject go = o as GameObject;
 			return go != null && typeof(Component).IsAssignableFrom(type) ? go.GetComponent(type) : null;
 		}
-		public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
-		public static Object[] LoadAll(string path)
+		internal static Object[] LoadAll(string path)
 		{
 			var list = new List<Object>();
 			foreach (var pair in assets) if (pair.Key.StartsWith(path ?? "") && pair.Value != null) list.Add(pair.Value);
@@ -263,7 +256,6 @@ namespace UnityEngine
 			return Object.TypedArray(list, type);
 		}
 		public static AsyncOperation UnloadUnusedAssets() { return AsyncOperation.Done(); }
-		public static void UnloadAsset(Object asset) { }
 	}
 
 	[AttributeUsage(AttributeTargets.Class)]
@@ -271,10 +263,8 @@ namespace UnityEngine
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
 	public sealed class RequireComponent : Attribute
 	{
-		public Type m_Type0, m_Type1, m_Type2;
+		public Type m_Type0;
 		public RequireComponent(Type t) { m_Type0 = t; }
-		public RequireComponent(Type t, Type t1) { m_Type0 = t; m_Type1 = t1; }
-		public RequireComponent(Type t, Type t1, Type t2) { m_Type0 = t; m_Type1 = t1; m_Type2 = t2; }
 	}
 	[AttributeUsage(AttributeTargets.Field)]
 	public sealed class HideInInspector : Attribute { }
