@@ -56,7 +56,7 @@ public class MUIMultiBounds : MonoBehaviour
 			Update();
 			start = vertical ? new Vector3(start.x, bounds.center.y - bounds.extents.y, start.z)
 			                 : new Vector3(bounds.center.x + bounds.extents.x, start.y, start.z);
-			start += (vertical ? Vector3.up * b.extents.y : Vector3.left * b.extents.x) * 2f * overlapPercent;
+			start += (vertical ? Vector3.up * b.extents.y : -Vector3.right * b.extents.x) * 2f * overlapPercent;
 		}
 
 		// Move the element so that its near edge sits on start, centred across the list.
@@ -76,7 +76,7 @@ public class MUIMultiBounds : MonoBehaviour
 	public void RemoveBoundsObjectAt(int index, bool vertical)
 	{
 		Vector3 size = boundsObjectExtents[index] * 2f;
-		Vector3 shift = vertical ? Vector3.up * size.y : Vector3.left * size.x;
+		Vector3 shift = vertical ? Vector3.up * size.y : -Vector3.right * size.x;
 		for (int i = index + 1; i < boundsObjects.Count; i++)
 		{
 			if (boundsObjects[i] != null)

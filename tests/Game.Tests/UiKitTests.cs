@@ -54,7 +54,7 @@ public class UiKitTests
 	{
 		EngineLoop.Reset();
 		GameObject ui = new GameObject("ui");
-		ui.AddComponent<Camera>().orthographic = true;
+		ui.AddComponent<Camera>();
 		ui.AddComponent<MUISystem>();
 		GameObject go = new GameObject("button");
 		go.transform.position = new Vector3(0f, 0f, 5f);
