@@ -52,18 +52,27 @@ public static class JsonManager
 		Clear();
 		loaded = true;
 
-		string root = Path.Combine(Path.GetDirectoryName(Application.dataPath), JsonFolder.JSON_ROOT_FOLDER);
-		if (!Directory.Exists(root))
-		{
-			GeneratedPlugin.DebugLogError("no data folder " + root);
-			return;
-		}
-
+		// Every entry type of every data class gets a table, empty when no file has such entries.
 		Dictionary<string, Type> dataTypes = new Dictionary<string, Type>();
 		foreach (Type wrapper in GeneratedJsonTypes.types)
 		{
 			Type dataType = wrapper.GetField("data").FieldType;
 			dataTypes[dataType.Name] = dataType;
+			foreach (FieldInfo field in dataType.GetFields(BindingFlags.Public | BindingFlags.Instance))
+			{
+				Type elementType = field.FieldType.IsArray ? field.FieldType.GetElementType() : null;
+				for (Type t = elementType; t != null && typeof(ManagedEntry).IsAssignableFrom(t); t = t.BaseType)
+				{
+					TableOf(t);
+				}
+			}
+		}
+
+		string root = Path.Combine(Path.GetDirectoryName(Application.dataPath), JsonFolder.JSON_ROOT_FOLDER);
+		if (!Directory.Exists(root))
+		{
+			GeneratedPlugin.DebugLogError("no data folder " + root);
+			return;
 		}
 
 		string[] files = Directory.GetFiles(root, "*.json", SearchOption.AllDirectories);
@@ -175,12 +184,7 @@ public static class JsonManager
 				}
 				for (Type t = entry.GetType(); typeof(ManagedEntry).IsAssignableFrom(t); t = t.BaseType)
 				{
-					Dictionary<int, ManagedEntry> byId;
-					if (!managedEntries.TryGetValue(t, out byId))
-					{
-						byId = new Dictionary<int, ManagedEntry>();
-						managedEntries[t] = byId;
-					}
+					Dictionary<int, ManagedEntry> byId = TableOf(t);
 					if (t == typeof(ManagedEntry) && byId.ContainsKey(entry.id))
 					{
 						GeneratedPlugin.DebugLogWarning("two entries with id " + entry.id + ": " + byId[entry.id].GetType().Name + " and " + entry.GetType().Name);
@@ -189,6 +193,17 @@ public static class JsonManager
 				}
 			}
 		}
+	}
+
+	private static Dictionary<int, ManagedEntry> TableOf(Type type)
+	{
+		Dictionary<int, ManagedEntry> byId;
+		if (!managedEntries.TryGetValue(type, out byId))
+		{
+			byId = new Dictionary<int, ManagedEntry>();
+			managedEntries[type] = byId;
+		}
+		return byId;
 	}
 
 	/// <summary>
