@@ -17,7 +17,8 @@ public static class Util
 	/// button of the node named by the rest of the key; ButtonReplacementData sets the node's
 	/// button click callback and custom data; ManagedEntryRef sets the localized string as its
 	/// text; AssetManagerRef, MUITextureAsset or Texture2D sets its image; anything else (string,
-	/// numbers, null) sets its text.
+	/// numbers, null) sets its text. The button, text (BitmapTextRenderer, else MUITextField) or
+	/// image is the node's own, else the first one below it.
 	/// </summary>
 	public static void DoReplacements(Transform t, Dictionary<string, object> replacements)
 	{
@@ -72,7 +73,7 @@ public static class Util
 		{
 			if (setDisabled)
 			{
-				MUIButton button = node.GetComponent<MUIButton>();
+				MUIButton button = OnNode<MUIButton>(node);
 				if (button != null)
 				{
 					button.SetDisabled((bool)val);
@@ -84,7 +85,7 @@ public static class Util
 			}
 			else if (val is MUIButton.ButtonReplacementData)
 			{
-				MUIButton button = node.GetComponent<MUIButton>();
+				MUIButton button = OnNode<MUIButton>(node);
 				if (button != null)
 				{
 					MUIButton.ButtonReplacementData data = (MUIButton.ButtonReplacementData)val;
