@@ -15,6 +15,9 @@ namespace UnityEngine
 	{
 		public float fieldOfView = 60f, nearClipPlane = 0.3f, farClipPlane = 1000f, depth;
 		public int cullingMask = -1;
+		/// <summary>An orthographic camera (the UI's) sees orthographicSize world units up from its centre, at any distance.</summary>
+		public bool orthographic;
+		public float orthographicSize = 5f;
 		public RenderingPath renderingPath = RenderingPath.UsePlayerSettings;
 		public int pixelWidth { get { return Screen.width; } }
 		public int pixelHeight { get { return Screen.height; } }
@@ -43,9 +46,10 @@ namespace UnityEngine
 			}
 		}
 
-		/// <summary>Half-extents of the (perspective) view at distance z.</summary>
+		/// <summary>Half-extents of the view at distance z.</summary>
 		Vector2 Half(float z)
 		{
+			if (orthographic) return new Vector2(orthographicSize * aspect, orthographicSize);
 			float h = (float)Math.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad) * z;
 			return new Vector2(h * aspect, h);
 		}
@@ -67,6 +71,7 @@ namespace UnityEngine
 		/// <summary>From the near plane through the screen point.</summary>
 		public Ray ScreenPointToRay(Vector3 p)
 		{
+			if (orthographic) return new Ray(ScreenToWorldPoint(new Vector3(p.x, p.y, nearClipPlane)), transform.forward);
 			Vector3 near = ScreenToWorldPoint(new Vector3(p.x, p.y, nearClipPlane));
 			Vector3 far = ScreenToWorldPoint(new Vector3(p.x, p.y, nearClipPlane + 1f));
 			return new Ray(near, far - near);
