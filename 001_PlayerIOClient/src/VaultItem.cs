@@ -12,13 +12,13 @@ namespace PlayerIOClient
     public abstract class VaultItem : IEnumerable<KeyValuePair<string, object>>
     {
 
-        internal ObjectCore<string> Core;
+        internal DatabaseCore<string> Core;
 
         public string Id { get; private set; }
         public string ItemKey { get; private set; }
         public DateTime PurchaseDate { get; private set; }
 
-        protected VaultItem(string id, string itemKey, DateTime purchaseDate, ObjectCore<string> core)
+        protected VaultItem(string id, string itemKey, DateTime purchaseDate, DatabaseCore<string> core)
         {
             Id = id;
             ItemKey = itemKey;

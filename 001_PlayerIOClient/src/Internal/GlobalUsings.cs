@@ -105,3 +105,18 @@ global using identifier19 = PlayerIOClient.Internal.Unity3dMessagePump;
 global using Channel = PlayerIOClient.Internal.identifier103;
 global using RPCChannel = PlayerIOClient.Internal.identifier103;
 global using ListHelper = PlayerIOClient.Internal.ConvertHelper;
+
+// The database value model under its other names (DatabaseObject.cs, BigDBImpl.cs, Shared.cs, VaultItem.cs)
+global using DbValueType = PlayerIOClient.Internal.identifier103.PropertyType;
+global using MessageValueType = PlayerIOClient.Internal.identifier103.PropertyType;
+global using DeepOperation = PlayerIOClient.Internal.PropertyOperation;
+global using DatabaseProp = PlayerIOClient.Internal.DbValue;
+global using ValueMapper = PlayerIOClient.Internal.DbValue;
+global using Helpers = PlayerIOClient.Internal.BigDBImpl;
+
+// The façade's helpers under the names their callers use
+global using PlayerInsightManager = PlayerIOClient.Internal.identifier103;
+global using PlayerIODialogs = PlayerIOClient.Internal.Yahoo_optional;
+global using CrypterOutputStream = PlayerIOClient.Internal.DictionarySerializer;
+global using YahooProfiles_Impl = PlayerIOClient.Internal.YahooImpl;
+global using YahooProfile_Impl = PlayerIOClient.Internal.YahooProfileImpl;

@@ -221,7 +221,7 @@ namespace PlayerIOClient.Internal
 
     class VaultItem_InternalImplementation : VaultItem
     {
-        public VaultItem_InternalImplementation(string id, string itemKey, DateTime purchaseDate, ICore<string> core) : 
+        public VaultItem_InternalImplementation(string id, string itemKey, DateTime purchaseDate, DatabaseCore<string> core) : 
             base(id, itemKey, purchaseDate, core)
         {}
     }

@@ -4,6 +4,7 @@ using PlayerIOClient.Internal;
 namespace PlayerIOClient.Internal
 {
     using Connection = identifier103;
+    using PlayerIO = Yahoo_optional;
     /// <summary>
     /// Keeps the connection for requests. The current user's profile stays unset until Refreshed
     /// supplies it.

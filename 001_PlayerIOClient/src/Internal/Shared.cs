@@ -3,7 +3,7 @@ using System.Collections;
 
 namespace PlayerIOClient.Internal
 {
-	class KeyBuilderStr : KeyBuilder<string>
+	class KeyBuilderStr : InitialValueProvider<string>
 	{
 		public override string MakeKey(string value)
 		{
@@ -20,7 +20,7 @@ namespace PlayerIOClient.Internal
 	/// <summary>
 	/// Any string that is not an int maps to -1, so all such strings share one key.
 	/// </summary>
-	class KeyBuilderInt : KeyBuilder<int>
+	class KeyBuilderInt : InitialValueProvider<int>
 	{
 		public override int MakeKey(string value)
 		{

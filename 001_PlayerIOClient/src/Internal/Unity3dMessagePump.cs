@@ -16,7 +16,12 @@ namespace PlayerIOClient.Internal
 	    /// guards the started flag.
 	    /// </summary>
 	    static LinkedList<UnityEvent> unityEvents = new LinkedList<UnityEvent>();
-	    static bool unityMessagePumpStarted = false;
+	    /// <summary>
+	    /// "Started" means the pump's coroutine runs on a live Unity3dMonoJoe; once that object is
+	    /// destroyed (it compares equal to null then), the next Enqueue starts the pump again.
+	    /// </summary>
+	    static Unity3dMonoJoe pumpHost;
+	    static bool unityMessagePumpStarted { get { return pumpHost != null; } set { pumpHost = value ? Unity3dMonoJoe.Get() : null; } }
 
 		internal abstract class UnityEvent
 		{
