@@ -76,7 +76,7 @@ namespace PlayerIOClient
 			}
 			private void connect(List<RPCChannel.identifier183> endpoints, string joinKey, Dictionary<string, string> joinData, Callback<Connection> successCallback, Callback<PlayerIOError> errorCallback)
 			{
-				if(debugChannel != null) debugChannel("Connecting to: " + endpoints[0].address + ":" + endpoints[0].port);
+				if(debugChannel != null) debugChannel("Connecting to: " + endpoints[0].identifier184 + ":" + endpoints[0].identifier185);
 				if (endpoints == null) {
 					if (errorCallback != null) { fireCallback(errorCallback, new PlayerIOError(ErrorCode.GeneralError, "No endpoints to multiplayer server given.")); return; }
 					else throw new PlayerIOError(ErrorCode.GeneralError, "Zero endpoints to multiplayer server given.");
@@ -94,7 +94,7 @@ namespace PlayerIOClient
 						fireCallback(successCallback, connection);
 					},
 					delegate(PlayerIOError error) {
-						if (debugChannel != null) debugChannel("Error connecting to: " + endpoints[0].address + ":" + endpoints[0].port);
+						if (debugChannel != null) debugChannel("Error connecting to: " + endpoints[0].identifier184 + ":" + endpoints[0].identifier185);
 						// Only the last address's error reaches errorCallback; earlier failures
 						// show up only on debugChannel.
 						if (endpoints.Count > 1) {
@@ -134,7 +134,7 @@ namespace PlayerIOClient
 				return endpoints;
 			}
 
-			private class ThreadSafeCallback<T> : ThreadSafeQueue.ThreadSafeQueueItem {
+			private class ThreadSafeCallback<T> : ThreadSafeQueue.UnityEvent {
 				public Callback<T> Callback;
 				public T Value;
 				public override void Execute()

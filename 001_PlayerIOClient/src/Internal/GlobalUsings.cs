@@ -120,3 +120,7 @@ global using PlayerIODialogs = PlayerIOClient.Internal.Yahoo_optional;
 global using CrypterOutputStream = PlayerIOClient.Internal.DictionarySerializer;
 global using YahooProfiles_Impl = PlayerIOClient.Internal.YahooImpl;
 global using YahooProfile_Impl = PlayerIOClient.Internal.YahooProfileImpl;
+
+// The room socket code under its other names (abstract_optional.Connection.cs, PlayerIOClient.Multiplayer.cs)
+global using Protocol = PlayerIOClient.Internal.ConnectionType;
+global using ThreadSafeQueue = PlayerIOClient.Internal.Unity3dMessagePump;

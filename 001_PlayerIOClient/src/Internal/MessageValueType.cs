@@ -20,6 +20,10 @@ namespace PlayerIOClient.Internal
         DateTime = 8,
         Array = 9,
         Obj = 10,
+        /// <summary>
+        /// Only in room messages (Message.Add(ulong)); database values have no ulong.
+        /// </summary>
+        ULong = 11,
     }
     }
 }

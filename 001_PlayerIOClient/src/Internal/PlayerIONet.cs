@@ -42,11 +42,15 @@ namespace PlayerIOClient.Internal
             }
             try
             {
-                // Where this control is not implemented, the socket is left unchanged. Other
-                // exceptions propagate.
+                // Where this control is not implemented or not supported (it is Windows-only:
+                // Linux and macOS refuse it), the socket is left unchanged. Other exceptions
+                // propagate.
                 socket.IOControl(IOControlCode.KeepAliveValues, keepAliveValues, null);
             }
             catch (NotImplementedException)
+            {
+            }
+            catch (PlatformNotSupportedException)
             {
             }
 

@@ -4,6 +4,7 @@ using System.Text;
 using System.Security.Cryptography;
 using System.Globalization;
 using System.IO;
+using PlayerIOClient.Internal.Binary;
 
 namespace PlayerIOClient.Internal
 {
@@ -248,7 +249,7 @@ namespace PlayerIOClient.Internal
 							else
 							{
 								//Http GET request!
-								Http.Reply reply = GetHttpReply(httpRequest);
+								HttpResult reply = GetHttpReply(httpRequest);
 								if (reply != null)
 								{
 									using (var memory = new MemoryStream(2048))
@@ -314,7 +315,7 @@ namespace PlayerIOClient.Internal
         {
         }
 
-        public virtual Http.Reply GetHttpReply(Http.Request request)
+        public virtual HttpResult GetHttpReply(Http.Request request)
         {
             return null;
         }
