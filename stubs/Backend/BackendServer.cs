@@ -10,6 +10,7 @@ using System.Net;
 using System.Text;
 using PlayerIOClient;
 using PlayerIOClient.Internal.MPB;
+using SharedGameData;
 using Ch = PlayerIOClient.Internal.identifier103;
 using IMessage = PlayerIOClient.Internal.MPB.identifier800;
 
@@ -27,7 +28,7 @@ namespace Backend
 		/// port.
 		/// </summary>
 		public const string Setting = "PLAYERIO_API_URL";
-		public const string DefaultUrl = "http://127.0.0.1:8180/api";
+		public const string DefaultUrl = "http://127.0.0.1:18650/api";
 
 		public int Port { get; private set; }
 		readonly HttpListener listener = new HttpListener();
@@ -199,9 +200,11 @@ namespace Backend
 		/// </summary>
 		internal class Account
 		{
-			public string Id;
-			public string Username;
-			public string Password;
+			public string Id { get { return Private.playerId; } }
+			/// <summary>
+			/// The user's id and, for simple users, user name and password.
+			/// </summary>
+			public PrivateData Private;
 			public string Email;
 			public string Name;
 			public string PartnerId;
@@ -217,7 +220,7 @@ namespace Backend
 
 		Account Register(string username, string password, string email, string name)
 		{
-			var account = new Account { Id = "simple" + username, Username = username, Password = password, Email = email, Name = name ?? username };
+			var account = new Account { Private = new PrivateData { playerId = "simple" + username, username = username, password = password }, Email = email, Name = name ?? username };
 			accounts[account.Id] = account;
 			return account;
 		}
@@ -225,7 +228,7 @@ namespace Backend
 		Account FindSimple(string usernameOrEmail)
 		{
 			foreach (var account in accounts.Values)
-				if (account.Username != null && (string.Equals(account.Username, usernameOrEmail, StringComparison.OrdinalIgnoreCase) || account.Email != null && string.Equals(account.Email, usernameOrEmail, StringComparison.OrdinalIgnoreCase)))
+				if (account.Private.username != "" && string.Equals(account.Private.username, usernameOrEmail, StringComparison.OrdinalIgnoreCase) || account.Email != null && string.Equals(account.Email, usernameOrEmail, StringComparison.OrdinalIgnoreCase))
 					return account;
 			return null;
 		}
@@ -237,7 +240,7 @@ namespace Backend
 		{
 			Account account;
 			if (!accounts.TryGetValue(id, out account))
-				accounts[id] = account = new Account { Id = id, Name = name ?? id };
+				accounts[id] = account = new Account { Private = new PrivateData { playerId = id }, Name = name ?? id };
 			return account;
 		}
 
@@ -310,7 +313,7 @@ namespace Backend
 				var user = FindSimple(a.identifier553);
 				if (user == null)
 					throw Refused.With(ErrorCode.UnknownUser, "Unknown user: " + a.identifier553);
-				if (user.Password != a.identifier554)
+				if (user.Private.password != a.identifier554)
 					throw Refused.With(ErrorCode.InvalidPassword, "Invalid password for " + a.identifier553);
 				return new Ch.identifier558 { identifier559 = Login(call, user, null, a.identifier555), identifier560 = user.Id, identifier563 = user.PartnerId, identifier564 = Insight(user) };
 			});
@@ -336,7 +339,7 @@ namespace Backend
 					throw Refused.With(ErrorCode.UnknownUser, "Unknown user: " + a.UsernameOrEmail);
 				if (string.IsNullOrEmpty(user.Email))
 					throw Refused.With(ErrorCode.InvalidArgument, "The user has no email address");
-				Console.WriteLine("backend: password recovery mail for " + user.Username + " to " + user.Email + " (not sent: stand-in)");
+				Console.WriteLine("backend: password recovery mail for " + user.Private.username + " to " + user.Email + " (not sent: stand-in)");
 				return new Ch.SendPasswordResetMailResponse();
 			});
 			On<Ch.CreateLoginMessage>(412, (call, a) => {

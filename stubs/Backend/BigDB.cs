@@ -3,6 +3,8 @@
 using System;
 using System.Collections.Generic;
 using PlayerIOClient;
+using PlayerIOClient.Internal;
+using SharedGameData;
 using Ch = PlayerIOClient.Internal.identifier103;
 
 namespace Backend
@@ -36,8 +38,8 @@ namespace Backend
 		/// level, and the newest percentile ranges of a level.
 		/// </summary>
 		static readonly Dictionary<string, IndexDefinition> indexes = new Dictionary<string, IndexDefinition> {
-			{ "PercentileLeaderboard/ByLevelByDateByScore", new IndexDefinition { Properties = new[] { "level", "date", "score" }, Descending = new[] { false, true, true } } },
-			{ "PercentileRanges/ByLevelByDate", new IndexDefinition { Properties = new[] { "level", "date" }, Descending = new[] { false, true } } },
+			{ Constants.TABLE_NAME_PERCENTILE_LEADERBOARD + "/" + Constants.INDEX_NAME_PERCENTILE_LEADERBOARD_LEVEL_HIGH_SCORES, new IndexDefinition { Properties = new[] { "level", "date", "score" }, Descending = new[] { false, true, true } } },
+			{ Constants.TABLE_NAME_PERCENTILE_RANGES + "/" + Constants.INDEX_NAME_PERCENTILE_RANGE_LOOKUP, new IndexDefinition { Properties = new[] { "level", "date" }, Descending = new[] { false, true } } },
 		};
 
 		internal Dictionary<string, StoredObject> Table(string name)
@@ -64,6 +66,79 @@ namespace Backend
 			return obj;
 		}
 
+		/// <summary>
+		/// Stores an object made with the client library's DatabaseObject (converted by the
+		/// library's own code) under table and key, replacing what was there.
+		/// </summary>
+		internal void Put(string table, string key, DatabaseObject obj)
+		{
+			var properties = BigDBImpl.GetProperties(new BuyItemInfo(key) { Core = obj.Core });
+			var stored = Find(table, key);
+			if (stored == null) {
+				Create(table, key, properties);
+			} else {
+				stored.Version++;
+				stored.Properties = properties;
+			}
+		}
+
+		/// <summary>
+		/// A record of 003_SharedGameData as a DatabaseObject (its Save).
+		/// </summary>
+		internal static DatabaseObject Saved(BaseData record)
+		{
+			var obj = new DatabaseObject();
+			record.SaveToDatabaseObject(obj);
+			return obj;
+		}
+
+		/// <summary>
+		/// The stored object under table and key as a DatabaseObject, or null.
+		/// </summary>
+		internal DatabaseObject Get(string table, string key)
+		{
+			var stored = Find(table, key);
+			return stored == null ? null : new LoadedDatabaseObject(new ObjectPropertyProvider(stored.Properties));
+		}
+
+		/// <summary>
+		/// A stored record of 003_SharedGameData (its Load), or null.
+		/// </summary>
+		internal T Get<T>(string table, string key) where T : BaseData, new()
+		{
+			var obj = Get(table, key);
+			if (obj == null)
+				return null;
+			var record = new T();
+			record.LoadFromDatabaseObject(obj);
+			return record;
+		}
+
+		/// <summary>
+		/// The game's tuning objects, read at login (EVTALIALogin): "GameSettings" holds the
+		/// settings (GameSettingsServerData's defaults) in its first child; no sales and no events.
+		/// </summary>
+		void TuningData()
+		{
+			Put(Constants.TABLE_NAME_TUNING_DATA, Constants.TABLE_KEY_GAMESETTINGS_DATA, new DatabaseObject().Set("Default", Saved(new GameSettingsServerData())));
+			Put(Constants.TABLE_NAME_TUNING_DATA, "AllSales", new DatabaseObject());
+			Put(Constants.TABLE_NAME_TUNING_DATA, "AllEvents", new DatabaseObject());
+		}
+
+		/// <summary>
+		/// The game settings as the game reads them: the first child of TuningData/GameSettings.
+		/// </summary>
+		GameSettingsServerData GameSettings()
+		{
+			var settings = new GameSettingsServerData();
+			var obj = Get(Constants.TABLE_NAME_TUNING_DATA, Constants.TABLE_KEY_GAMESETTINGS_DATA);
+			foreach (var child in obj ?? new DatabaseObject()) {
+				settings.LoadFromDatabaseObject((DatabaseObject)child.Value);
+				break;
+			}
+			return settings;
+		}
+
 		static Ch.ObjectItem Item(StoredObject obj)
 		{
 			return new Ch.ObjectItem { Key = obj.Key, Version = obj.Version.ToString(), Properties = obj.Properties };
@@ -75,6 +150,7 @@ namespace Backend
 		/// </summary>
 		void BigDBMethods()
 		{
+			TuningData();
 			On<Ch.ObjectWriteRequest>(82, (call, a) => {
 				var created = new List<Ch.ObjectItem>();
 				foreach (var o in a.Objects ?? new List<Ch.ObjectNew>()) {
