@@ -23,13 +23,6 @@ namespace Backend
 	/// </summary>
 	public partial class BackendServer
 	{
-		/// <summary>
-		/// The client's API address setting (an environment variable), read by the stand-in for its
-		/// port.
-		/// </summary>
-		public const string Setting = "PLAYERIO_API_URL";
-		public const string DefaultUrl = "http://127.0.0.1:18650/api";
-
 		public int Port { get; private set; }
 		readonly HttpListener listener = new HttpListener();
 		readonly object gate = new object();
@@ -40,12 +33,12 @@ namespace Backend
 		readonly Random random = new Random();
 
 		/// <summary>
-		/// The port of the address in the setting (or of the default address).
+		/// The port of the client's API address (the setting PlayerIO.ApiUrlVariable, or its
+		/// default address).
 		/// </summary>
 		public static int PortFromSetting()
 		{
-			string url = Environment.GetEnvironmentVariable(Setting);
-			return new Uri(string.IsNullOrEmpty(url) ? DefaultUrl : url).Port;
+			return new Uri(PlayerIO.ApiUrl).Port;
 		}
 
 		public BackendServer(int port)

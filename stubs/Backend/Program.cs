@@ -3,6 +3,7 @@
 // port, until it is killed.
 using System;
 using System.Threading;
+using PlayerIOClient;
 
 namespace Backend
 {
@@ -12,7 +13,7 @@ namespace Backend
 		{
 			var server = new BackendServer(BackendServer.PortFromSetting()).Start();
 			Console.WriteLine("Backend stand-in: HTTP API on http://127.0.0.1:" + server.Port + "/ (POST <api>/<method id>), room sockets on 127.0.0.1:" + server.RoomPort);
-			Console.WriteLine("Setting " + BackendServer.Setting + " (default " + BackendServer.DefaultUrl + ") gives the port. Stop it with Ctrl+C.");
+			Console.WriteLine("The setting " + PlayerIO.ApiUrlVariable + " (default " + PlayerIO.DefaultApiUrl + ") gives the port. Stop it with Ctrl+C.");
 			Thread.Sleep(Timeout.Infinite);
 		}
 	}

@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.Net;
 using System.Net.Sockets;
 using PlayerIOClient;
+using PlayerIOClient.Internal;
 using Ch = PlayerIOClient.Internal.identifier103;
 
 namespace Backend
@@ -26,17 +27,42 @@ namespace Backend
 			public string Type;
 			public bool Visible;
 			public List<Ch.identifier119> Data = new List<Ch.identifier119>();
-			public List<object> Users = new List<object>();
+			public List<RoomUser> Users = new List<RoomUser>();
 		}
 
 		/// <summary>
-		/// What a join key lets its holder into: a room, as a user, with join data.
+		/// What a join key lets its holder into: a room, as a user.
 		/// </summary>
 		internal class JoinTicket
 		{
 			public Room Room;
 			public Account User;
-			public List<Ch.identifier119> JoinData;
+		}
+
+		/// <summary>
+		/// The server end of a room socket (the client library's own server-side socket code):
+		/// a user in a room once its join message has been accepted.
+		/// </summary>
+		internal class RoomUser : Connection_optional
+		{
+			readonly BackendServer server;
+			public Account User;
+			public Room Room;
+
+			public RoomUser(BackendServer server)
+			{
+				this.server = server;
+			}
+
+			public override void GotMessage(Message message)
+			{
+				server.Received(this, message);
+			}
+
+			protected override void OnDisconnected(string reason)
+			{
+				server.Left(this);
+			}
 		}
 
 		readonly Dictionary<string, Room> rooms = new Dictionary<string, Room>();
@@ -60,10 +86,10 @@ namespace Backend
 			return room;
 		}
 
-		string JoinKey(Room room, Account user, List<Ch.identifier119> joinData)
+		string JoinKey(Room room, Account user)
 		{
 			string key = NewKey(24);
-			joinKeys[key] = new JoinTicket { Room = room, User = user, JoinData = joinData };
+			joinKeys[key] = new JoinTicket { Room = room, User = user };
 			return key;
 		}
 
@@ -86,14 +112,14 @@ namespace Backend
 				Room room;
 				if (a.identifier177 == null || !rooms.TryGetValue(a.identifier177, out room))
 					throw Refused.With(ErrorCode.InvalidArgument, "No room with the id " + a.identifier177);
-				return new Ch.identifier180 { identifier181 = JoinKey(room, call.User, a.identifier178), identifier182 = Endpoints() };
+				return new Ch.identifier180 { identifier181 = JoinKey(room, call.User), identifier182 = Endpoints() };
 			});
 			On<Ch.identifier201>(27, (call, a) => {
 				var user = call.User;
 				Room room;
 				if (a.identifier202 == null || !rooms.TryGetValue(a.identifier202, out room))
 					room = CreateRoom(a.identifier202, a.identifier203, a.identifier204, a.identifier205);
-				return new Ch.identifier208 { identifier209 = room.Id, identifier210 = JoinKey(room, user, a.identifier206), identifier211 = Endpoints() };
+				return new Ch.identifier208 { identifier209 = room.Id, identifier210 = JoinKey(room, user), identifier211 = Endpoints() };
 			});
 			On<Ch.identifier187>(30, (call, a) => {
 				_ = call.User;
@@ -129,16 +155,84 @@ namespace Backend
 				methods[id] = call => throw Refused.With(ErrorCode.AccessDenied, "No development servers join this stand-in");
 		}
 
+		/// <summary>
+		/// A message on a room socket: first the join ("join", join key, join data...), answered
+		/// with "playerio.joinresult"; then, in the registration room, the reply to each message;
+		/// in any other room, each message goes to everyone in it.
+		/// </summary>
+		void Received(RoomUser user, Message message)
+		{
+			lock (gate) {
+				if (user.Room == null) {
+					JoinTicket ticket;
+					string key = message.Type == "join" && message.Count > 0 ? message[0] as string : null;
+					if (key == null || !joinKeys.TryGetValue(key, out ticket)) {
+						user.Send(Message.Create("playerio.joinresult", false, (int)ErrorCode.AccessDenied, "Unknown join key"));
+						return;
+					}
+					joinKeys.Remove(key);
+					user.Room = ticket.Room;
+					user.User = ticket.User;
+					rooms[ticket.Room.Id] = ticket.Room;
+					ticket.Room.Users.Add(user);
+					user.Send(Message.Create("playerio.joinresult", true));
+				} else if (user.Room.Type.StartsWith("Registration")) {
+					var values = new object[message.Count];
+					for (uint i = 0; i < message.Count; i++)
+						values[i] = message[i];
+					object[] reply = Registration(user.User, message.Type, values);
+					user.Send(Message.Create((string)reply[0], reply.AsSpan(1).ToArray()));
+				} else {
+					foreach (var other in user.Room.Users.ToArray())
+						other.Send(message);
+				}
+			}
+		}
+
+		/// <summary>
+		/// A room socket has closed: its user leaves the room, and an empty room closes.
+		/// </summary>
+		void Left(RoomUser user)
+		{
+			lock (gate) {
+				if (user.Room == null)
+					return;
+				user.Room.Users.Remove(user);
+				user.User.LastOnline = UnixMillis(DateTime.UtcNow);
+				if (user.Room.Users.Count == 0)
+					rooms.Remove(user.Room.Id);
+			}
+		}
+
 		void StartRooms()
 		{
 			roomListener = new TcpListener(IPAddress.Loopback, 0);
 			roomListener.Start();
 			RoomPort = ((IPEndPoint)roomListener.LocalEndpoint).Port;
+			roomListener.BeginAcceptSocket(AcceptRoomUser, null);
+		}
+
+		void AcceptRoomUser(IAsyncResult result)
+		{
+			Socket socket;
+			try {
+				socket = roomListener.EndAcceptSocket(result);
+				roomListener.BeginAcceptSocket(AcceptRoomUser, null);
+			} catch (Exception) {
+				return; // stopped
+			}
+			new RoomUser(this).Start(socket);
 		}
 
 		void StopRooms()
 		{
 			roomListener.Stop();
+			var users = new List<RoomUser>();
+			lock (gate)
+				foreach (var room in rooms.Values)
+					users.AddRange(room.Users);
+			foreach (var user in users)
+				user.Disconnect("The server stopped");
 		}
 	}
 }
