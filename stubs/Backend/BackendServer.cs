@@ -119,6 +119,9 @@ namespace Backend
 			} catch (Refused refused) {
 				output = refused.Error;
 				ok = false;
+			} catch (Exception e) {
+				output = Refused.With(ErrorCode.InternalError, e.Message).Error;
+				ok = false;
 			}
 			var reply = new MemoryStream();
 			if (call.NewToken != null) {
