@@ -150,14 +150,18 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void L3_TheRegistrationRoomAnswersInitialization()
+		public void L3_TheGamesRegistrationRoomAnswersInitialization()
 		{
 			var client = Register("ivy");
-			var room = Get<Connection>((ok, fail) => client.Multiplayer.CreateJoinRoom(null, "Registration13", false, null, null, ok, fail));
 			Message reply = null;
-			room.OnMessage += (sender, m) => reply = m;
-			room.Send(Message.Create("Initialization", "ivy", "secret", "", "Ivy V"));
-			Wait(() => reply != null);
+			Action<Message> got = m => reply = m;
+			RegistrationManager.ReceiveResponse += got;
+			try {
+				RegistrationManager.Send(client, "Initialization", "ivy", "secret", "", "Ivy V");
+				Wait(() => reply != null);
+			} finally {
+				RegistrationManager.ReceiveResponse -= got;
+			}
 			Assert.Equal("Initialized", reply.Type);
 			Assert.Equal("Ivy V", reply.GetString(0));
 			Assert.True(Math.Abs((DateTime.FromBinary(reply.GetLong(1)) - DateTime.UtcNow).TotalMinutes) < 1);
