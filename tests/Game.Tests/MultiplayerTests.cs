@@ -89,8 +89,8 @@ namespace Game.Tests
 							e.Send(ok ? PlayerIOClient.Message.Create("playerio.joinresult", true) : PlayerIOClient.Message.Create("playerio.joinresult", false, (int)ErrorCode.AccessDenied, "bad join"));
 						} else e.Send(PlayerIOClient.Message.Create("echo", m.GetInt(0) + 1));
 					} };
-					end.Start(listener.AcceptSocket());
 					server = end;
+					end.Start(listener.AcceptSocket());
 				}
 			});
 			try {
