@@ -369,6 +369,7 @@ public class EnemySpawner : MonoBehaviour
         {
             Level.current = JsonManager.GetItem<Level>((int)GameData.instance.curLevelDataRef);
         }
+        flow = Level.current.flow;
 
         if (endlessMode)
         {
@@ -434,6 +435,7 @@ public class EnemySpawner : MonoBehaviour
         this.player = prev.player;
         allPlayers = prev.allPlayers;
         currentPlayers = prev.currentPlayers;
+        flow = prev.flow;
         GunThrower.instance.spawner = this;
         for (int i = 0; i < currentPlayers.Count; i++)
         {

@@ -46,6 +46,11 @@ public class Level : ManagedEntry
 
 	public HintTiming hintTiming = HintTiming.none;
 
+	/// <summary>
+	/// Enemy substitutions for this level; the spawner takes it when the level starts.
+	/// </summary>
+	public LevelFlow flow = new LevelFlow();
+
 	NonStaticLevelData nonStaticData
 	{
 		get
