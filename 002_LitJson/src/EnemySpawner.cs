@@ -373,7 +373,7 @@ public class EnemySpawner : MonoBehaviour
 
         if (endlessMode)
         {
-            Level.current.ActivateChallenges(ChallengeCategory.EndlessLevelGoal, true);
+            Level.current.ActivateChallenges(3, true);
         }
         else
         {
@@ -397,7 +397,7 @@ public class EnemySpawner : MonoBehaviour
 		{
 			Debug.Log("challenge " + entry.displayName + " complete");
 			entry.active = false;
-			Level.current.ActivateChallenges(ChallengeCategory.EndlessLevelGoal, false);
+			Level.current.ActivateChallenges(3, false);
 			var prnt = "active challenges: ";
 			
 			for(int i = 0; i < Level.current.goals.Length; i++)
@@ -489,7 +489,7 @@ public class EnemySpawner : MonoBehaviour
         {
             // The post-increment passes the count from before this switch to the challenge, then
             // advances it.
-            ChallengeManager.instance.SetCategoryScore(ChallengeCategory.EndlessWaveCount, GunThrower.instance.waveCount++);
+            ChallengeManager.instance.SetCategoryScore(ChallengeCategory.WavesCompleted, GunThrower.instance.waveCount++);
         }
 
         if (prev.endlessLoopPoint)
@@ -1785,7 +1785,7 @@ public class EnemySpawner : MonoBehaviour
         {
             TournamentManager.instance.ticketCount--;
 
-            ChallengeManager.instance.SetCategoryScore(ChallengeCategory.EndlessTournamentCount, ++GameData.instance.tournamentsPlayed);
+            ChallengeManager.instance.SetCategoryScore(ChallengeCategory.TournamentsPlayed, ++GameData.instance.tournamentsPlayed);
         }
 
         ticketSpent = true;
