@@ -1,0 +1,508 @@
+// The start: what Unity's scenes and prefabs would hold, built as plain objects (art is blank).
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Reflection;
+using UnityEngine;
+using Object = UnityEngine.Object;
+
+namespace Host
+{
+	/// <summary>
+	/// Builds the first scene and answers the scene-load hook (EngineLoop.SceneLoader) with the
+	/// objects of the scene loaded: "Unloader", "Shell", "UI_Shell", "UI_InGame", and a level scene
+	/// (named after its zone). A screen is its script on a root with named child nodes (see Node):
+	/// the ones its replacement keys name, and one for each public object field of the script left
+	/// unset (named after the field). Inspector values (ids set in the editor) come from the table
+	/// inspector. The assets the game asks AssetManager for by name are the element prefabs below
+	/// and, for each asset name the data files hold, a blank asset of the type its field requires.
+	/// </summary>
+	public static class Scenes
+	{
+		/// <summary>Screens that GUIManager instantiates at its start (the permanent ones).</summary>
+		static readonly Dictionary<Type, string> permanent = new Dictionary<Type, string> {
+			{ typeof(GUILoadingScreen), "text_toggle(text)" },
+			{ typeof(GUIHintManager), "name text icon#" },
+			{ typeof(GUINewCharacter), "name next*" },
+			{ typeof(GUINewCharacterSquad), "name next* landingPoints{n}" },
+			{ typeof(GUIBackground), "achievements_button* achievements_marker_toggle coin premium store* mystery_box_button* mystery_box_marker_toggle console_toggle back* text" },
+			{ typeof(GUIStoreScreen), "list@StoreList" },
+			{ typeof(GUIStoreCategoryScreen), "button{n}* back_button*" },
+			{ typeof(GUISummaryScreen), "ok_button* cancel_button* goalList@ leaderboardList@ globalLeaderboardEntries{n}(Name Rank Score You_toggle) globalLeaderboardOtherRankings{n}(your_rank You_toggle) star_effects_toggle " + SummaryNodes() },
+			{ typeof(GUISquadSelectScreen), "list@SquadList Premium_Icon_toggle revive_time revive_time_toggle boxDropAnimation(play_button*(play_button_glow_toggle) revive_button* revive_all_price)" },
+			{ typeof(GUIProfile), "Body Coin_Icon_toggle Premium_Icon_toggle back_button* buy_button* buy_toggle coin cost locked_text locked_toggle name portrait# premium relay_button* revive_button* revive_button_toggle revive_price revive_text revive_text_toggle weapon weapon_image# gun_machine_toggle gun_normal_toggle gun_shotgun_toggle"
+				+ " button_ammo* ammo_price ammo_price_toggle ammo_coin_toggle ammo_premium_toggle ammo_max_toggle ammo_flash ammodes ammodes_toggle"
+				+ " button_damage* damage_price damage_price_toggle damage_coin_toggle damage_premium_toggle damage_max_toggle damage_flash damagedes damagedes_toggle"
+				+ " button_gun* gun_price gun_price_toggle gun_coin_toggle gun_premium_toggle gun_max_toggle gun_flash gundes gundes_toggle"
+				+ " button_heart* health_price health_price_toggle health_coin_toggle health_premium_toggle health_max_toggle health_flash heartdes heartdes_toggle"
+				+ " button_reload* reload_price reload_price_toggle reload_coin_toggle reload_premium_toggle reload_max_toggle reload_flash reloaddes reloaddes_toggle" },
+			{ typeof(GUIMysteryBoxScreen), "back* box_count box_count_toggle item_description mystery_box_button* name no_boxes_toggle open_button* prize_button* text" },
+			{ typeof(GUIMysteryContentsScreen), "back_button* commonElements{n}# rareElements{n}# specialElements{n}# superRareElements{n}#" },
+			{ typeof(GUITournamentPrizeScreen), "list@" },
+			{ typeof(GUILoginScreen), "" },
+			{ typeof(GUITransferChoiceScreen), "" },
+			{ typeof(GUITransferEntryScreen), "" },
+			{ typeof(GUIAchievementsScreen), "list@AchievementsList" },
+		};
+
+		/// <summary>The screens of the UI_Shell scene.</summary>
+		static readonly Dictionary<Type, string> shell = new Dictionary<Type, string> {
+			{ typeof(GUIMainScreen), "quit_button* playbutton* storebutton* settingsbutton* tournamentbutton_toggle(tournamentbutton*) infobutton* collectionbutton* mailbutton* freestarsbutton_toggle(freestarsbutton*) version main_title# login_toggle(username) alert_toggle" },
+			{ typeof(GUILevelSelectScreen), "list@ZoneList DownloadProgress GoButton*" },
+			{ typeof(GUISettingsScreen), "list@" },
+			{ typeof(GUITournamentResultsScreen), "back_button* results_text" },
+			{ typeof(GUIAnnouncementScreen), "base_toggle button* buy_button* contents_toggle description header icon# item_toggle premium_toggle price" },
+			{ typeof(GUIDailyRewards), "list@DailyRewardsList button*" },
+			{ typeof(GUIInfoScreen), "list@" },
+			{ typeof(GUICollectionScreen), "list@" },
+			{ typeof(GUILottoMainScreen), "1_button* 2_button* console_toggle free_loot_button* ok_button* prizes_button*" },
+			{ typeof(GUILottoFreeLootScreen), "button*" },
+		};
+
+		/// <summary>The screens of the UI_InGame scene.</summary>
+		static readonly Dictionary<Type, string> inGame = new Dictionary<Type, string> {
+			{ typeof(GunfightHud), "boxes coins points quit_button* reload_button* wave_toggle(wave) victory_toggle failure_toggle 2nd_to_final_wave_toggle final_wave_toggle healthIcons{n} ammo_clipIcons{n}" },
+			{ typeof(GUIRelayProfile), "back_button* box_toggle countdown failure_toggle no_box_toggle relay_button* relay_coin_icon_toggle relay_cost relay_no_toggle relay_premium_icon_toggle relay_yes_toggle revive_button* revive_coin_icon_toggle revive_cost revive_premium_icon_toggle" },
+		};
+
+		/// <summary>The prefabs the game asks AssetManager for by name (list rows and the like).</summary>
+		static readonly Dictionary<string, string> elements = new Dictionary<string, string> {
+			{ "StoreEntry", "store_{n}_toggle blank_{n}_toggle multiple_{n}_toggle single_{n}_toggle mi_{n}_toggle button_{n}* icon_{n}# header_{n} description_{n} description_{n}_toggle description_long_{n} description_long_{n}_toggle price_{n} cost_{n} premium_{n}_toggle base_{n}_toggle deal_{n}_toggle count_{n} sold_out{n}_toggle prize_button_{n}_toggle prize_button_{n}* buy_{n}_toggle buy_{n}" },
+			{ "Squad", "name bonusIcon# bonus_button* portrait{n}# portrait{n}_toggle portrait{n}_gray button{n}* button{n}_hold* info{n}* info{n}_toggle dead{n}_toggle selected{n}_toggle locked{n}_toggle newlyUnlocked{n}_toggle Coin_Icon{n}_toggle Premium_Icon{n}_toggle price{n} price{n}_toggle affordable{n}_toggle revive_text{n} tier_{n}1_toggle tier_{n}2_toggle tier_{n}3_toggle" },
+			{ "Powers", "power{n}* power{n}_hold* power{n}_toggle icon{n}# icon{n}_gray background{n}_gray info{n}*" },
+			{ "Rewards", "number{n} check{n}_toggle collect{n}_toggle collect{n}* name{n} icon{n}#" },
+			{ "Achievements", "achievement{n}_toggle goalTitle_{n} GoalStatus_{n} GoalIcon_{n}# PrizeDescription_{n} PrizeIcon_{n}# collect{n}_toggle collect{n}* check{n}_toggle" },
+			{ "UpgradableItemEntry", "button* description header icon# money_icon# price upgrade{n}" },
+			{ "EquippableEntry", "button* description header icon# money_icon# price" },
+			{ "PurchasableCountEntry", "base{n}_toggle button{n}* count{n} description{n} header{n} icon{n}# premium{n}_toggle price{n} prize_button{n}_toggle prize_button{n}*" },
+			{ "HeadingEntry", "heading" },
+			{ "Info", "button* icon# title" },
+			{ "Zone", "image# background#" },
+			{ "ZoneLevels", "levels{n}" },
+			{ "Level", "levelbutton* locked* star_count stars{n} icon~" },
+		};
+
+		/// <summary>The element prefabs of the Prefabs object, by field.</summary>
+		static readonly Dictionary<string, string> prefabElements = new Dictionary<string, string> {
+			{ "goal", "goalTitle GoalDescription GoalIcon# GoalStar_toggle star_effects_toggle" },
+			{ "collectionElement", "name bonusIcon# bonus_button* portrait{n}# portrait{n}_gray button{n}_hold* info{n}* info{n}_toggle locked{n}_toggle newlyUnlocked{n}_toggle Coin_Icon{n}_toggle Premium_Icon{n}_toggle price{n} price{n}_toggle affordable{n}_toggle tier_{n}1_toggle tier_{n}2_toggle tier_{n}3_toggle" },
+			{ "friendElement", "Name Rank Score image# You_toggle facebook_active facebook_active_toggle" },
+			{ "tournamentPrizeElement", "rank description collect* collect_toggle icon{n}# icon{n}_toggle" },
+			{ "optionElement", "button*(button_text)" },
+			{ "scrollPage", "back_button* text" },
+			{ "tournamentResults", "back_button* results_text" },
+		};
+
+		/// <summary>Inspector values: per script, "field=value" (ids; "a,b" for a list).</summary>
+		static readonly Dictionary<Type, string> inspector = new Dictionary<Type, string> {
+			{ typeof(GameData), "firstPowerSlotID=1500011 secondPowerSlotID=1500012 ticketTitleID=920001 ticketBodyID=920002 senderNameID=920003" },
+			{ typeof(NetworkManager), "internetUnreachableMessage=920004 internetUnreachableTitle=920005 internetUnreachableQuery=920006 internetUnreachableWaitMessage=920007" },
+			{ typeof(TournamentManager), "tournamentUnavailableMessage=920008 tournamentUnavailableTitle=920009 rewardString=920010 rankResultsString=920011 percentResultsString=920012 didntPlaceString=920013 facebookDialogMessage=920014" },
+			{ typeof(SimpleBundleManager), "bundleFailedToDownload=920015" },
+			{ typeof(GUIStoreCategoryScreen), "IDs=1800001,1800002,1800003,1800004 boxesID=1800002 coinsID=1800003 starsID=1800004" },
+			{ typeof(GUILevel), "lockedHeaderTextID=920016 lockedBodyTextID=920017" },
+			{ typeof(GUILevelSelectScreen), "downloadingText=920018" },
+		};
+
+		/// <summary>Builds the first scene and sets the scene-load hook.</summary>
+		public static void BuildFirstScene()
+		{
+			EngineLoop.SceneLoader = Load;
+			GeneratedBuildData buildData = ScriptableObject.CreateInstance<GeneratedBuildData>();
+			buildData.name = "GeneratedBuildData";
+			buildData.build = new ManagedEntryRef(1);
+			EngineLoop.RegisterResource("GeneratedBuildData", buildData);
+
+			// The managers: MasterObject with the others below it (SaveDataInterface finds the
+			// Saveables among its children).
+			GameObject master = Root("MasterObject");
+			master.AddComponent<MasterObject>();
+			master.AddComponent<AssetManager>().allAssets = Assets();
+			Child(master, "PrefabSpawner").AddComponent<PrefabSpawner>().prefabs = new AssetManagerRef[0];
+			foreach (Type t in new[] { typeof(EVTALIALogin), typeof(SystemIdentifier), typeof(NetworkManager), typeof(ClientBigDBManager), typeof(GUIRewardsManager) })
+			{
+				Script(Child(master, t.Name), t, "");
+			}
+			Script<AndroidBackButtonManager>(Child(master, "AndroidBackButtonManager"), "").dialog = Prefab("QuitDialog", null, "message title ok_button* cancel_button*").transform;
+			Prefabs prefabs = Script<Prefabs>(Child(master, "Prefabs"), "");
+			prefabs.hints = Hints();
+			foreach (KeyValuePair<string, string> element in prefabElements)
+			{
+				typeof(Prefabs).GetField(element.Key).SetValue(prefabs, Prefab(element.Key, null, element.Value).transform);
+			}
+			GameObject save = Child(master, "SaveData");
+			save.AddComponent<SaveDataInterface>();
+			foreach (Type t in new[] { typeof(GameData), typeof(AnalyticsManager), typeof(InventoryManager), typeof(EquipmentManager), typeof(TournamentManager), typeof(SimpleBundleManager), typeof(LocalNotificationManager), typeof(ReviewManager) })
+			{
+				Script(Child(save, t.Name), t, "");
+			}
+			Script<ChallengeManager>(Child(save, "ChallengeManager"), "popUp(title description icon#)").popUp.gameObject.SetActive(false);
+			DialogManager dialogs = Child(master, "DialogManager").AddComponent<DialogManager>();
+			dialogs.additionalDialogPrefabs = new[] {
+				Prefab(DialogManager.ONE_BUTTON_DIALOG, null, "message title ok_button* ok_button_text").transform,
+				Prefab(DialogManager.TWO_BUTTON_DIALOG, null, "message title ok_button* ok_button_text cancel_button* cancel_button_text").transform,
+				Prefab(DialogManager.STATUS_DIALOG, null, "message").transform,
+			};
+			GunfighterDialog gunfighterDialog = Child(master, "GunfighterDialog").AddComponent<GunfighterDialog>();
+			gunfighterDialog.YesNoDialogPrefab = Prefab("YesNoDialog", null, "message ok_button* cancel_button*").transform;
+			gunfighterDialog.AskForReviewPrefab = Prefab("AskForReviewDialog", null, "message ok_button* cancel_button* later_button*").transform;
+			master.SetActive(true);
+
+			// The GUI: the UI camera with the UI kit, and the permanent screens (as prefabs).
+			GameObject gui = Root("GUIManager");
+			GUIManager manager = gui.AddComponent<GUIManager>();
+			GameObject uiCamera = Child(gui, "UICamera");
+			Camera camera = uiCamera.AddComponent<Camera>();
+			camera.orthographic = true;
+			camera.orthographicSize = 5f;
+			uiCamera.AddComponent<MUISystem>();
+			uiCamera.AddComponent<AudioSource>();
+			uiCamera.AddComponent<MUISounds>();
+			foreach (KeyValuePair<Type, string> screen in permanent)
+			{
+				manager.permanentScreens.Add(Prefab(screen.Key.Name, screen.Key, screen.Value).transform);
+			}
+			gui.SetActive(true);
+
+			// The Preloader: one splash screen, then the "touch the screen" button.
+			BitmapFonts fonts = ScriptableObject.CreateInstance<BitmapFonts>();
+			BitmapFont font = ScriptableObject.CreateInstance<BitmapFont>();
+			font.name = "Font";
+			font.lineSpacing = 24;
+			font.fontSize = 20f;
+			font.maxHeight = 20f;
+			fonts.fonts.Add(font);
+			GameObject root = Root("Preloader");
+			Preloader preloader = Script<Preloader>(root, "splash button*(touchTheScreenText) loading(loadingText)");
+			preloader.splashScreens.Add(new SplashScreen { transform = Find(root, "splash"), timer = 1f });
+			preloader.bitmapFonts = fonts;
+			preloader.bitmapFontRefs.Add(font);
+			preloader.localizedloadingText = JsonManager.GetItem<LocalizedStringEntry>(preloader.localizedloadingTextID);
+			preloader.localizedTouchTheScreenText = JsonManager.GetItem<LocalizedStringEntry>(preloader.localizedTouchTheScreenTextID);
+			root.SetActive(true);
+		}
+
+		/// <summary>Touches the screen: presses the Preloader's button if it shows; false if it doesn't.</summary>
+		public static bool Touch()
+		{
+			Preloader preloader = Preloader.instance;
+			if (preloader == null || !preloader.button.gameObject.activeInHierarchy || preloader.button.GetDisabled())
+			{
+				return false;
+			}
+			return preloader.button.DoEvent(MUIEvent.Click);
+		}
+
+		/// <summary>The scene-load hook: builds the objects of the scene loaded.</summary>
+		public static void Load(string scene, bool additive)
+		{
+			switch (scene)
+			{
+				case "Unloader":
+					Root("Unloader").AddComponent<Unloader>().gameObject.SetActive(true);
+					break;
+				case "Shell":
+					break;
+				case "UI_Shell":
+					Screens("UI_Shell", shell);
+					break;
+				case "UI_InGame":
+					Screens("UI_InGame", inGame);
+					break;
+				default:
+					Debug.LogWarning("Host: no scene named " + scene);
+					break;
+			}
+		}
+
+		/// <summary>A UI scene: a GUIInitializer with the scene's screens below it.</summary>
+		static void Screens(string name, Dictionary<Type, string> screens)
+		{
+			GameObject root = Root(name);
+			root.AddComponent<GUIInitializer>();
+			foreach (KeyValuePair<Type, string> screen in screens)
+			{
+				Script(Child(root, screen.Key.Name), screen.Key, screen.Value);
+			}
+			root.SetActive(true);
+		}
+
+		/// <summary>The summary screen's nodes: one per Replacements key.</summary>
+		static string SummaryNodes()
+		{
+			string nodes = "";
+			foreach (FieldInfo f in typeof(Replacements).GetFields())
+			{
+				string key = (string)f.GetValue(null);
+				nodes += key.EndsWith("_set_disabled") ? "" : key.EndsWith("_button") ? " " + key + "*" : key == Replacements.IMAGE ? " " + key + "#" : " " + key;
+			}
+			return nodes;
+		}
+
+		/// <summary>
+		/// The named assets for AssetManager: the element prefabs, then a blank asset for each asset
+		/// name in the data (a MUITextureAsset, Texture2D, Material or AudioClip, else an empty prefab).
+		/// </summary>
+		static List<Object> Assets()
+		{
+			Dictionary<string, Object> assets = new Dictionary<string, Object>();
+			foreach (KeyValuePair<string, string> element in elements)
+			{
+				assets[element.Key.ToLower()] = Prefab(element.Key, element.Key == "ZoneLevels" ? typeof(GUIZoneScreen) : element.Key == "Level" ? typeof(GUILevel) : null, element.Value);
+			}
+			foreach (object data in JsonManager.JsonData.Values)
+			{
+				DataAssets(data, assets);
+			}
+			return new List<Object>(assets.Values);
+		}
+
+		static void DataAssets(object o, Dictionary<string, Object> assets)
+		{
+			foreach (FieldInfo f in o.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
+			{
+				object v = f.GetValue(o);
+				RequireTypeAttribute require = (RequireTypeAttribute)Attribute.GetCustomAttribute(f, typeof(RequireTypeAttribute));
+				foreach (object e in v is IEnumerable && !(v is string) ? (IEnumerable)v : new[] { v })
+				{
+					AssetManagerRef asset = e as AssetManagerRef;
+					if ((object)asset != null && !string.IsNullOrEmpty(asset.name) && !assets.ContainsKey(asset.name.ToLower()))
+					{
+						Type type = require != null ? require.type : typeof(GameObject);
+						Object blank = type == typeof(MUITextureAsset) ? ScriptableObject.CreateInstance<MUITextureAsset>()
+							: type == typeof(Texture2D) ? new Texture2D(1, 1)
+							: type == typeof(Material) ? new Material((Shader)null)
+							: type == typeof(AudioClip) ? new AudioClip { length = 1f }
+							: (Object)EngineLoop.MakePrefab(new GameObject());
+						blank.name = asset.name;
+						assets[asset.name.ToLower()] = blank;
+					}
+					else if (e != null && !(e is ManagedEntryRef) && e.GetType().IsClass && e.GetType().Assembly == typeof(ManagedEntry).Assembly)
+					{
+						DataAssets(e, assets);
+					}
+				}
+			}
+		}
+
+		/// <summary>Each hint of Hints: a prefab named after its field, one part with a "button".</summary>
+		static Hints Hints()
+		{
+			Hints hints = new Hints();
+			foreach (FieldInfo f in typeof(Hints).GetFields())
+			{
+				GameObject hint = Prefab(f.Name, null, "part(button*)");
+				hint.AddComponent<GUIHint>().transforms.Add(Find(hint, "part"));
+				f.SetValue(hints, hint.transform);
+			}
+			return hints;
+		}
+
+		/// <summary>A new root object, off until its parts are set (as a scene's objects wake only once loaded).</summary>
+		static GameObject Root(string name)
+		{
+			GameObject go = new GameObject(name);
+			go.SetActive(false);
+			return go;
+		}
+
+		static GameObject Child(GameObject parent, string name)
+		{
+			GameObject go = new GameObject(name);
+			go.transform.parent = parent.transform;
+			return go;
+		}
+
+		/// <summary>The node of that name anywhere below go, or null.</summary>
+		static Transform Find(GameObject go, string name)
+		{
+			foreach (Transform t in go.GetComponentsInChildren<Transform>(true))
+			{
+				if (t.name == name && t != go.transform)
+				{
+					return t;
+				}
+			}
+			return null;
+		}
+
+		/// <summary>A prefab (an asset: Instantiate makes live copies) holding the script (if any) and the nodes.</summary>
+		static GameObject Prefab(string name, Type script, string nodes)
+		{
+			GameObject go = EngineLoop.MakePrefab(new GameObject(name));
+			if (script != null)
+			{
+				Script(go, script, nodes);
+			}
+			else
+			{
+				Nodes(go, nodes);
+			}
+			return go;
+		}
+
+		/// <summary>
+		/// A script on go with its nodes, as the editor would have set it up: inspector values from
+		/// the table; each unset object field a node named after it (a list or array of them the
+		/// nodes named after it plus a number); other arrays and lists empty rather than null.
+		/// </summary>
+		static T Script<T>(GameObject go, string nodes) where T : Component
+		{
+			return (T)Script(go, typeof(T), nodes);
+		}
+
+		static Component Script(GameObject go, Type script, string nodes)
+		{
+			Nodes(go, nodes);
+			if (script.IsSubclassOf(typeof(GUIScreenBase)))
+			{
+				Animate(go);
+			}
+			Component c = go.AddComponent(script);
+			string values;
+			if (inspector.TryGetValue(script, out values))
+			{
+				foreach (string value in values.Split(' '))
+				{
+					string[] pair = value.Split('=');
+					FieldInfo f = script.GetField(pair[0]);
+					List<ManagedEntryRef> ids = new List<ManagedEntryRef>();
+					foreach (string id in pair[1].Split(','))
+					{
+						ids.Add(new ManagedEntryRef(int.Parse(id, CultureInfo.InvariantCulture)));
+					}
+					f.SetValue(c, f.FieldType == typeof(ManagedEntryRef) ? (object)ids[0] : ids);
+				}
+			}
+			for (Type t = script; t != typeof(MonoBehaviour); t = t.BaseType)
+			{
+				foreach (FieldInfo f in t.GetFields(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly))
+				{
+					Type type = f.FieldType, element = type.IsArray ? type.GetElementType() : type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>) ? type.GetGenericArguments()[0] : null;
+					object v = f.GetValue(c);
+					if (element != null && (v == null || typeof(Component).IsAssignableFrom(element) && ((ICollection)v).Count == 0))
+					{
+						IList list = (IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(element));
+						for (int i = 0; typeof(Component).IsAssignableFrom(element) && Find(go, f.Name + i) != null; i++)
+						{
+							list.Add(Part(Find(go, f.Name + i), element));
+						}
+						if (type.IsArray)
+						{
+							Array array = Array.CreateInstance(element, list.Count);
+							list.CopyTo(array, 0);
+							f.SetValue(c, array);
+						}
+						else
+						{
+							f.SetValue(c, list);
+						}
+					}
+					else if (v as Object == null && type == typeof(AudioClip))
+					{
+						f.SetValue(c, new AudioClip { name = f.Name });
+					}
+					else if (v as Object == null && typeof(Component).IsAssignableFrom(type))
+					{
+						f.SetValue(c, Part(Find(go, f.Name) ?? Find(go, SnakeCase(f.Name)) ?? Node(go, f.Name).transform, type));
+					}
+				}
+			}
+			return c;
+		}
+
+		/// <summary>An Animation with one blank clip, a quarter second long (a screen's show and hide), played when the code plays it.</summary>
+		static void Animate(GameObject go)
+		{
+			Animation animation = go.AddComponent<Animation>();
+			animation.playAutomatically = false;
+			animation.clip = new AnimationClip { name = go.name, length = 0.25f };
+			animation.clips.Add(animation.clip);
+		}
+
+		/// <summary>"playButton" as "play_button".</summary>
+		static string SnakeCase(string name)
+		{
+			string snake = "";
+			foreach (char ch in name)
+			{
+				snake += char.IsUpper(ch) ? "_" + char.ToLower(ch) : ch.ToString();
+			}
+			return snake;
+		}
+
+		/// <summary>The node itself (for a Transform) or its component of the type, added if missing.</summary>
+		static Component Part(Transform node, Type type)
+		{
+			return type == typeof(Transform) ? node : node.GetComponent(type) ?? node.gameObject.AddComponent(type);
+		}
+
+		/// <summary>Adds the nodes of a space-separated list (see Node); {n} in a name makes four, numbered 0 to 3.</summary>
+		static void Nodes(GameObject parent, string nodes)
+		{
+			int depth = 0, start = 0;
+			for (int i = 0; i <= nodes.Length; i++)
+			{
+				char c = i < nodes.Length ? nodes[i] : ' ';
+				depth += c == '(' ? 1 : c == ')' ? -1 : 0;
+				if (c == ' ' && depth == 0)
+				{
+					string spec = nodes.Substring(start, i - start);
+					for (int n = 0; n < (spec.Contains("{n}") ? 4 : spec.Length > 0 ? 1 : 0); n++)
+					{
+						Node(parent, spec.Replace("{n}", n.ToString(CultureInfo.InvariantCulture)));
+					}
+					start = i + 1;
+				}
+			}
+		}
+
+		/// <summary>
+		/// A node named after the spec: "name*" a button (MUIButton with a box collider), "name#"
+		/// an image, "name~" an animated node (see Animate), "name@" a list (MUIList; "name@File" fills it from RemoteSync/ListData/File.json),
+		/// a name ending in _toggle a plain node, any other a text (BitmapTextRenderer);
+		/// "name(a b)" has the nodes a and b below it.
+		/// </summary>
+		static GameObject Node(GameObject parent, string spec)
+		{
+			int open = spec.IndexOf('(');
+			string name = open < 0 ? spec : spec.Substring(0, open);
+			int list = name.IndexOf('@');
+			char kind = list >= 0 ? '@' : name[name.Length - 1];
+			string file = list >= 0 ? name.Substring(list + 1) : "";
+			name = list >= 0 ? name.Substring(0, list) : name.TrimEnd('*', '#', '~');
+			GameObject go = Child(parent, name);
+			if (kind == '*')
+			{
+				go.AddComponent<BoxCollider>();
+				go.AddComponent<MUIButton>();
+			}
+			else if (kind == '#')
+			{
+				go.AddComponent<MUIImage>();
+			}
+			else if (kind == '~')
+			{
+				Animate(go);
+			}
+			else if (kind == '@')
+			{
+				go.AddComponent<MUIList>();
+				if (file.Length > 0)
+				{
+					go.AddComponent<ListInitializer>().listDataPath = JsonFolder.JSON_ROOT_FOLDER + "/RemoteSync/ListData/" + file + ".json";
+				}
+			}
+			else if (!name.EndsWith("_toggle") && open < 0)
+			{
+				go.AddComponent<BitmapTextRenderer>();
+			}
+			if (open >= 0)
+			{
+				Nodes(go, spec.Substring(open + 1, spec.Length - open - 2));
+			}
+			return go;
+		}
+	}
+}
