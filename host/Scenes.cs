@@ -103,6 +103,11 @@ namespace Host
 			{ typeof(GUIStoreCategoryScreen), "IDs=1800001,1800002,1800003,1800004 boxesID=1800002 coinsID=1800003 starsID=1800004" },
 			{ typeof(GUILevel), "lockedHeaderTextID=920016 lockedBodyTextID=920017" },
 			{ typeof(GUILevelSelectScreen), "downloadingText=920018" },
+			{ typeof(GUIMysteryBoxScreen), "youGotCoinsText=920200 youGotStarsText=920201 youNeedMoreToUnlockText=920202 youHaveAlreadyUnlockedText=920203 youNowHaveItemsText=920204 boxesLeftText=920205" },
+			{ typeof(GUIProfile), "healthDescription=920210 ammoDescription=920211 damageDescription=920212 reloadDescription=920213 pistolDescription=920214 machinegunDescription=920215 shotgunDescription=920216 reviveTime=920217" },
+			{ typeof(GUISettingsScreen), "customerSupportText=920019 aboutUsText=920024 syncText=920025" },
+			{ typeof(GUITournamentResultsScreen), "text=920220" },
+			{ typeof(GunfightHud), "quitID=920221" },
 		};
 
 		/// <summary>Builds the first scene and sets the scene-load hook.</summary>
@@ -211,9 +216,73 @@ namespace Host
 					Screens("UI_InGame", inGame);
 					break;
 				default:
-					Debug.LogWarning("Host: no scene named " + scene);
+					Level(scene);
 					break;
 			}
+		}
+
+		/// <summary>
+		/// A level scene (named after its zone): the camera, the tuning, the GunThrower with its
+		/// PowerupHandler, and an EnemySpawner with the player's spawn points, one zone of play and
+		/// one wave of outlaws.
+		/// </summary>
+		static void Level(string scene)
+		{
+			bool isZone = false;
+			foreach (ManagedEntry zone in JsonManager.ManagedEntriesDictionary[typeof(ZoneLevel)].Values)
+			{
+				isZone |= zone.displayName == scene;
+			}
+			if (!isZone)
+			{
+				Debug.LogWarning("Host: no scene named " + scene);
+				return;
+			}
+			GameObject root = Root(scene);
+			Camera camera = Child(root, "Main Camera").AddComponent<Camera>();
+			camera.transform.position = new Vector3(0f, 5f, -10f);
+			Script<GameTuningParameters>(Child(root, "GameTuningParameters"), "");
+			GameObject thrower = Child(root, "GunThrower");
+			Script<GunThrower>(thrower, "").powerups = Script<PowerupHandler>(thrower, "");
+			EnemySpawner spawner = Script<EnemySpawner>(Child(root, "EnemySpawner"), "playerSpawn extraPlayerSpawns{n} swapInLoc");
+			spawner.camera = camera;
+			spawner.zones.Add(new Zone { nearLeft = new Vector2(-10f, 0f), farRight = new Vector2(10f, 20f), fromPlane = spawner.playerSpawn });
+			EnemySetup wave = Script<EnemySetup>(Child(spawner.gameObject, "wave"), "");
+			spawner.setups.Add(wave);
+			wave.enemiesAtOnce = 2;
+			wave.spawns.Add(new EnemySpawn { enemyRef = "Outlaw", destination = spawner.playerSpawn, nextAnims = new string[0] });
+			root.SetActive(true);
+		}
+
+		/// <summary>
+		/// A gunfighter (the squad's fighters and the outlaws): GunEnemy, with its model's Animation
+		/// holding a blank clip for each animation its PlayerAnimList names, and the model's bones
+		/// GunEnemy looks for (physics roots, prop bones).
+		/// </summary>
+		static GameObject Fighter(string name)
+		{
+			GameObject go = EngineLoop.MakePrefab(new GameObject(name));
+			GameObject model = Node(go, "model(SD_Root(SD_Pelvis(SD_PropBoneR SD_PropBoneL)))");
+			PlayerAnimList anims = model.AddComponent<PlayerAnimList>();
+			Animation animation = model.AddComponent<Animation>();
+			foreach (FieldInfo f in typeof(PlayerAnimList).GetFields(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly))
+			{
+				if (f.FieldType == typeof(string))
+				{
+					f.SetValue(anims, f.Name.Replace("Anim", ""));
+					animation.AddClip(new AnimationClip { name = f.Name.Replace("Anim", ""), length = 1f }, f.Name.Replace("Anim", ""));
+				}
+				else
+				{
+					f.SetValue(anims, new string[0]);
+				}
+			}
+			foreach (string clip in new[] { "shoot", "shoot1", "shoot1_air", "shoot1_air_fast", "insta_shoot", "throw", "throw_air", "hit_flipB", "hit_flipF", "hit_react1", "hit_spinL", "hit_spinR" })
+			{
+				animation.AddClip(new AnimationClip { name = clip, length = 1f }, clip);
+			}
+			Script<GunEnemy>(go, "").anims = anims;
+			return go;
 		}
 
 		/// <summary>A UI scene: a GUIInitializer with the scene's screens below it.</summary>
@@ -251,6 +320,16 @@ namespace Host
 			{
 				assets[element.Key.ToLower()] = Prefab(element.Key, element.Key == "ZoneLevels" ? typeof(GUIZoneScreen) : element.Key == "Level" ? typeof(GUILevel) : null, element.Value);
 			}
+			foreach (ManagedEntry entry in JsonManager.ManagedEntriesDictionary[typeof(GunFighter)].Values)
+			{
+				assets[((GunFighter)entry).prefab.name.ToLower()] = Fighter(((GunFighter)entry).prefab.name);
+			}
+			foreach (ManagedEntry entry in JsonManager.ManagedEntriesDictionary[typeof(GunEntry)].Values)
+			{
+				assets[((GunEntry)entry).prefab.name.ToLower()] = Prefab(((GunEntry)entry).prefab.name, typeof(Gun), "model(FX_node) model2(FX_node) trail(trail_renderer)");
+				Find((GameObject)assets[((GunEntry)entry).prefab.name.ToLower()], "trail_renderer").gameObject.AddComponent<TrailRenderer>();
+			}
+			assets["outlaw"] = Fighter("Outlaw");
 			foreach (object data in JsonManager.JsonData.Values)
 			{
 				DataAssets(data, assets);
@@ -344,8 +423,11 @@ namespace Host
 
 		/// <summary>
 		/// A script on go with its nodes, as the editor would have set it up: inspector values from
-		/// the table; each unset object field a node named after it (a list or array of them the
-		/// nodes named after it plus a number); other arrays and lists empty rather than null.
+		/// the table; each unset field of a node's type (Transform, UI element, text, Animation,
+		/// renderer) the node named after it (camelCase or snake_case; for a screen, made if
+		/// missing), a list or array of them the nodes named after it plus a number; an unset
+		/// AudioClip a blank one; other arrays and lists empty, and [Serializable] classes a new
+		/// instance, rather than null (as Unity's serializer leaves them).
 		/// </summary>
 		static T Script<T>(GameObject go, string nodes) where T : Component
 		{
@@ -355,7 +437,8 @@ namespace Host
 		static Component Script(GameObject go, Type script, string nodes)
 		{
 			Nodes(go, nodes);
-			if (script.IsSubclassOf(typeof(GUIScreenBase)))
+			bool screen = script.IsSubclassOf(typeof(GUIScreenBase));
+			if (screen)
 			{
 				Animate(go);
 			}
@@ -399,13 +482,21 @@ namespace Host
 							f.SetValue(c, list);
 						}
 					}
+					else if (v == null && type.IsClass && type.IsDefined(typeof(SerializableAttribute), false) && !typeof(Object).IsAssignableFrom(type) && type.GetConstructor(Type.EmptyTypes) != null)
+					{
+						f.SetValue(c, Activator.CreateInstance(type));
+					}
 					else if (v as Object == null && type == typeof(AudioClip))
 					{
 						f.SetValue(c, new AudioClip { name = f.Name });
 					}
-					else if (v as Object == null && typeof(Component).IsAssignableFrom(type))
+					else if (v as Object == null && (type == typeof(Transform) || typeof(MUIElement).IsAssignableFrom(type) || type == typeof(BitmapTextRenderer) || type == typeof(Animation) || typeof(Renderer).IsAssignableFrom(type)))
 					{
-						f.SetValue(c, Part(Find(go, f.Name) ?? Find(go, SnakeCase(f.Name)) ?? Node(go, f.Name).transform, type));
+						Transform node = Find(go, f.Name) ?? Find(go, SnakeCase(f.Name));
+						if (node != null || screen)
+						{
+							f.SetValue(c, Part(node ?? Node(go, f.Name).transform, type));
+						}
 					}
 				}
 			}

@@ -277,9 +277,41 @@ public static class JsonManager
 				}
 				field.SetValue(o, ToValue(json[key], field.FieldType));
 			}
+			Defaults(o, 0);
 			return o;
 		}
 		throw new FormatException("can't read " + json.ToJson() + " as " + type.Name);
+	}
+
+	/// <summary>
+	/// As Unity's serializer leaves no serialized field null: a field the file leaves out that is
+	/// still null gets an empty array or list, or a new instance of its [Serializable] class (to
+	/// Unity's depth of 7).
+	/// </summary>
+	private static void Defaults(object o, int depth)
+	{
+		foreach (FieldInfo field in o.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
+		{
+			Type type = field.FieldType;
+			if (field.GetValue(o) != null || field.IsInitOnly || field.IsDefined(typeof(NonSerializedAttribute), false) || depth >= 7)
+			{
+				continue;
+			}
+			if (type.IsArray)
+			{
+				field.SetValue(o, Array.CreateInstance(type.GetElementType(), 0));
+			}
+			else if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
+			{
+				field.SetValue(o, Activator.CreateInstance(type));
+			}
+			else if (type.IsClass && !type.IsAbstract && type.IsDefined(typeof(SerializableAttribute), false) && !typeof(UnityEngine.Object).IsAssignableFrom(type) && type.GetConstructor(Type.EmptyTypes) != null)
+			{
+				object value = Activator.CreateInstance(type);
+				field.SetValue(o, value);
+				Defaults(value, depth + 1);
+			}
+		}
 	}
 
 	private static object Number(JsonData json)
