@@ -23,13 +23,13 @@ namespace Host
 		/// <summary>Screens that GUIManager instantiates at its start (the permanent ones).</summary>
 		static readonly Dictionary<Type, string> permanent = new Dictionary<Type, string> {
 			{ typeof(GUILoadingScreen), "text_toggle(text)" },
-			{ typeof(GUIHintManager), "name text icon#" },
+			{ typeof(GUIHintManager), "" },
 			{ typeof(GUINewCharacter), "name next*" },
-			{ typeof(GUINewCharacterSquad), "name next* landingPoints{n}" },
+			{ typeof(GUINewCharacterSquad), "name next* landingPoints{4}" },
 			{ typeof(GUIBackground), "achievements_button* achievements_marker_toggle coin premium store* mystery_box_button* mystery_box_marker_toggle console_toggle back* text" },
 			{ typeof(GUIStoreScreen), "list@StoreList" },
-			{ typeof(GUIStoreCategoryScreen), "button{n}* back_button*" },
-			{ typeof(GUISummaryScreen), "ok_button* cancel_button* goalList@ leaderboardList@ globalLeaderboardEntries{n}(Name Rank Score You_toggle) globalLeaderboardOtherRankings{n}(your_rank You_toggle) star_effects_toggle " + SummaryNodes() },
+			{ typeof(GUIStoreCategoryScreen), "button{4}* back_button*" },
+			{ typeof(GUISummaryScreen), "ok_button* cancel_button* goalList@ leaderboardList@ globalLeaderboardEntries{5}(Name Rank Score You_toggle) globalLeaderboardOtherRankings{7}(your_rank You_toggle) star_effects_toggle " + SummaryNodes() },
 			{ typeof(GUISquadSelectScreen), "list@SquadList Premium_Icon_toggle revive_time revive_time_toggle boxDropAnimation(play_button*(play_button_glow_toggle) revive_button* revive_all_price)" },
 			{ typeof(GUIProfile), "Body Coin_Icon_toggle Premium_Icon_toggle back_button* buy_button* buy_toggle coin cost locked_text locked_toggle name portrait# premium relay_button* revive_button* revive_button_toggle revive_price revive_text revive_text_toggle weapon weapon_image# gun_machine_toggle gun_normal_toggle gun_shotgun_toggle"
 				+ " button_ammo* ammo_price ammo_price_toggle ammo_coin_toggle ammo_premium_toggle ammo_max_toggle ammo_flash ammodes ammodes_toggle"
@@ -38,7 +38,7 @@ namespace Host
 				+ " button_heart* health_price health_price_toggle health_coin_toggle health_premium_toggle health_max_toggle health_flash heartdes heartdes_toggle"
 				+ " button_reload* reload_price reload_price_toggle reload_coin_toggle reload_premium_toggle reload_max_toggle reload_flash reloaddes reloaddes_toggle" },
 			{ typeof(GUIMysteryBoxScreen), "back* box_count box_count_toggle item_description mystery_box_button* name no_boxes_toggle open_button* prize_button* text" },
-			{ typeof(GUIMysteryContentsScreen), "back_button* commonElements{n}# rareElements{n}# specialElements{n}# superRareElements{n}#" },
+			{ typeof(GUIMysteryContentsScreen), "back_button* commonElements{4}# rareElements{4}# specialElements{4}# superRareElements{4}#" },
 			{ typeof(GUITournamentPrizeScreen), "list@" },
 			{ typeof(GUILoginScreen), "" },
 			{ typeof(GUITransferChoiceScreen), "" },
@@ -62,33 +62,33 @@ namespace Host
 
 		/// <summary>The screens of the UI_InGame scene.</summary>
 		static readonly Dictionary<Type, string> inGame = new Dictionary<Type, string> {
-			{ typeof(GunfightHud), "boxes coins points quit_button* reload_button* wave_toggle(wave) victory_toggle failure_toggle 2nd_to_final_wave_toggle final_wave_toggle healthIcons{n} ammo_clipIcons{n}" },
+			{ typeof(GunfightHud), "boxes coins points quit_button* reload_button* wave_toggle(wave) victory_toggle failure_toggle 2nd_to_final_wave_toggle final_wave_toggle healthIcons{4} ammo_clipIcons{4}" },
 			{ typeof(GUIRelayProfile), "back_button* box_toggle countdown failure_toggle no_box_toggle relay_button* relay_coin_icon_toggle relay_cost relay_no_toggle relay_premium_icon_toggle relay_yes_toggle revive_button* revive_coin_icon_toggle revive_cost revive_premium_icon_toggle" },
 		};
 
 		/// <summary>The prefabs the game asks AssetManager for by name (list rows and the like).</summary>
 		static readonly Dictionary<string, string> elements = new Dictionary<string, string> {
-			{ "StoreEntry", "store_{n}_toggle blank_{n}_toggle multiple_{n}_toggle single_{n}_toggle mi_{n}_toggle button_{n}* icon_{n}# header_{n} description_{n} description_{n}_toggle description_long_{n} description_long_{n}_toggle price_{n} cost_{n} premium_{n}_toggle base_{n}_toggle deal_{n}_toggle count_{n} sold_out{n}_toggle prize_button_{n}_toggle prize_button_{n}* buy_{n}_toggle buy_{n}" },
-			{ "Squad", "name bonusIcon# bonus_button* portrait{n}# portrait{n}_toggle portrait{n}_gray button{n}* button{n}_hold* info{n}* info{n}_toggle dead{n}_toggle selected{n}_toggle locked{n}_toggle newlyUnlocked{n}_toggle Coin_Icon{n}_toggle Premium_Icon{n}_toggle price{n} price{n}_toggle affordable{n}_toggle revive_text{n} tier_{n}1_toggle tier_{n}2_toggle tier_{n}3_toggle" },
-			{ "Powers", "power{n}* power{n}_hold* power{n}_toggle icon{n}# icon{n}_gray background{n}_gray info{n}*" },
-			{ "Rewards", "number{n} check{n}_toggle collect{n}_toggle collect{n}* name{n} icon{n}#" },
-			{ "Achievements", "achievement{n}_toggle goalTitle_{n} GoalStatus_{n} GoalIcon_{n}# PrizeDescription_{n} PrizeIcon_{n}# collect{n}_toggle collect{n}* check{n}_toggle" },
-			{ "UpgradableItemEntry", "button* description header icon# money_icon# price upgrade{n}" },
+			{ "StoreEntry", "store_{4}_toggle blank_{4}_toggle multiple_{4}_toggle single_{4}_toggle mi_{4}_toggle button_{4}* icon_{4}# header_{4} description_{4} description_{4}_toggle description_long_{4} description_long_{4}_toggle price_{4} cost_{4} premium_{4}_toggle base_{4}_toggle deal_{4}_toggle count_{4} sold_out{4}_toggle prize_button_{4}_toggle prize_button_{4}* buy_{4}_toggle buy_{4}" },
+			{ "Squad", "name bonusIcon# bonus_button* portrait{4}# portrait{4}_toggle portrait{4}_gray button{4}* button{4}_hold* info{4}* info{4}_toggle dead{4}_toggle selected{4}_toggle locked{4}_toggle newlyUnlocked{4}_toggle Coin_Icon{4}_toggle Premium_Icon{4}_toggle price{4} price{4}_toggle affordable{4}_toggle revive_text{4} tier_{4}1_toggle tier_{4}2_toggle tier_{4}3_toggle" },
+			{ "Powers", "power{4}* power{4}_hold* power{4}_toggle icon{4}# icon{4}_gray background{4}_gray info{4}*" },
+			{ "Rewards", "number{4} check{4}_toggle collect{4}_toggle collect{4}* name{4} icon{4}#" },
+			{ "Achievements", "achievement{4}_toggle goalTitle_{4} GoalStatus_{4} GoalIcon_{4}# PrizeDescription_{4} PrizeIcon_{4}# collect{4}_toggle collect{4}* check{4}_toggle" },
+			{ "UpgradableItemEntry", "button* description header icon# money_icon# price upgrade{4}" },
 			{ "EquippableEntry", "button* description header icon# money_icon# price" },
-			{ "PurchasableCountEntry", "base{n}_toggle button{n}* count{n} description{n} header{n} icon{n}# premium{n}_toggle price{n} prize_button{n}_toggle prize_button{n}*" },
+			{ "PurchasableCountEntry", "base{4}_toggle button{4}* count{4} description{4} header{4} icon{4}# premium{4}_toggle price{4} prize_button{4}_toggle prize_button{4}*" },
 			{ "HeadingEntry", "heading" },
 			{ "Info", "button* icon# title" },
 			{ "Zone", "image# background#" },
-			{ "ZoneLevels", "levels{n}" },
-			{ "Level", "levelbutton* locked* star_count stars{n} icon~" },
+			{ "ZoneLevels", "levels{4}" },
+			{ "Level", "levelbutton* locked* star_count stars{4} icon~" },
 		};
 
 		/// <summary>The element prefabs of the Prefabs object, by field.</summary>
 		static readonly Dictionary<string, string> prefabElements = new Dictionary<string, string> {
 			{ "goal", "goalTitle GoalDescription GoalIcon# GoalStar_toggle star_effects_toggle" },
-			{ "collectionElement", "name bonusIcon# bonus_button* portrait{n}# portrait{n}_gray button{n}_hold* info{n}* info{n}_toggle locked{n}_toggle newlyUnlocked{n}_toggle Coin_Icon{n}_toggle Premium_Icon{n}_toggle price{n} price{n}_toggle affordable{n}_toggle tier_{n}1_toggle tier_{n}2_toggle tier_{n}3_toggle" },
+			{ "collectionElement", "name bonusIcon# bonus_button* portrait{4}# portrait{4}_gray button{4}_hold* info{4}* info{4}_toggle locked{4}_toggle newlyUnlocked{4}_toggle Coin_Icon{4}_toggle Premium_Icon{4}_toggle price{4} price{4}_toggle affordable{4}_toggle tier_{4}1_toggle tier_{4}2_toggle tier_{4}3_toggle" },
 			{ "friendElement", "Name Rank Score image# You_toggle facebook_active facebook_active_toggle" },
-			{ "tournamentPrizeElement", "rank description collect* collect_toggle icon{n}# icon{n}_toggle" },
+			{ "tournamentPrizeElement", "rank description collect* collect_toggle icon{4}# icon{4}_toggle" },
 			{ "optionElement", "button*(button_text)" },
 			{ "scrollPage", "back_button* text" },
 			{ "tournamentResults", "back_button* results_text" },
@@ -244,7 +244,7 @@ namespace Host
 			Script<GameTuningParameters>(Child(root, "GameTuningParameters"), "");
 			GameObject thrower = Child(root, "GunThrower");
 			Script<GunThrower>(thrower, "").powerups = Script<PowerupHandler>(thrower, "");
-			EnemySpawner spawner = Script<EnemySpawner>(Child(root, "EnemySpawner"), "playerSpawn extraPlayerSpawns{n} swapInLoc");
+			EnemySpawner spawner = Script<EnemySpawner>(Child(root, "EnemySpawner"), "playerSpawn extraPlayerSpawns{4} swapInLoc");
 			spawner.camera = camera;
 			spawner.zones.Add(new Zone { nearLeft = new Vector2(-10f, 0f), farRight = new Vector2(10f, 20f), fromPlane = spawner.playerSpawn });
 			EnemySetup wave = Script<EnemySetup>(Child(spawner.gameObject, "wave"), "");
@@ -304,7 +304,7 @@ namespace Host
 			foreach (FieldInfo f in typeof(Replacements).GetFields())
 			{
 				string key = (string)f.GetValue(null);
-				nodes += key.EndsWith("_set_disabled") ? "" : key.EndsWith("_button") ? " " + key + "*" : key == Replacements.IMAGE ? " " + key + "#" : " " + key;
+				nodes += key.EndsWith("_set_disabled") ? "" : key.EndsWith("_button") || key == Replacements.CONNECT_TO_FACEBOOK ? " " + key + "*" : key == Replacements.IMAGE ? " " + key + "#" : " " + key;
 			}
 			return nodes;
 		}
@@ -365,13 +365,13 @@ namespace Host
 			}
 		}
 
-		/// <summary>Each hint of Hints: a prefab named after its field, one part with a "button".</summary>
+		/// <summary>Each hint of Hints: a prefab named after its field, one part with a "button" and the texts and icon that reward hints fill.</summary>
 		static Hints Hints()
 		{
 			Hints hints = new Hints();
 			foreach (FieldInfo f in typeof(Hints).GetFields())
 			{
-				GameObject hint = Prefab(f.Name, null, "part(button*)");
+				GameObject hint = Prefab(f.Name, null, "part(button* name title text description icon#)");
 				hint.AddComponent<GUIHint>().transforms.Add(Find(hint, "part"));
 				f.SetValue(hints, hint.transform);
 			}
@@ -529,7 +529,7 @@ namespace Host
 			return type == typeof(Transform) ? node : node.GetComponent(type) ?? node.gameObject.AddComponent(type);
 		}
 
-		/// <summary>Adds the nodes of a space-separated list (see Node); {n} in a name makes four, numbered 0 to 3.</summary>
+		/// <summary>Adds the nodes of a space-separated list (see Node); {4} in a name makes four, numbered 0 to 3.</summary>
 		static void Nodes(GameObject parent, string nodes)
 		{
 			int depth = 0, start = 0;
@@ -540,9 +540,10 @@ namespace Host
 				if (c == ' ' && depth == 0)
 				{
 					string spec = nodes.Substring(start, i - start);
-					for (int n = 0; n < (spec.Contains("{n}") ? 4 : spec.Length > 0 ? 1 : 0); n++)
+					int brace = spec.IndexOf('{'), count = brace < 0 ? spec.Length > 0 ? 1 : 0 : spec[brace + 1] - '0';
+					for (int n = 0; n < count; n++)
 					{
-						Node(parent, spec.Replace("{n}", n.ToString(CultureInfo.InvariantCulture)));
+						Node(parent, brace < 0 ? spec : spec.Replace(spec.Substring(brace, 3), n.ToString(CultureInfo.InvariantCulture)));
 					}
 					start = i + 1;
 				}
