@@ -1,0 +1,106 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Runtime.CompilerServices;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using PlayerIOClient;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// A fresh run of the game for a job test: the backend stand-in on a free loopback port (the API
+/// setting points at it), the game's and the plug-ins' statics back to their first values (in Unity
+/// they live as long as the process), the host's first scene, and the loop run to the main screen.
+/// Dispose stops it all and puts the statics back again for the tests that follow.
+/// </summary>
+public sealed class GameRun : IDisposable
+{
+	public readonly Backend.BackendServer server;
+
+	public GameRun(bool toMainScreen = true)
+	{
+		EngineLoop.Reset();
+		ResetStatics();
+		var free = new TcpListener(IPAddress.Loopback, 0);
+		free.Start();
+		int port = ((IPEndPoint)free.LocalEndpoint).Port;
+		free.Stop();
+		server = new Backend.BackendServer(port).Start();
+		Environment.SetEnvironmentVariable(PlayerIO.ApiUrlVariable, "http://127.0.0.1:" + port + "/api");
+		Host.Scenes.BuildFirstScene();
+		if (toMainScreen)
+		{
+			Wait(() => EVTALIALogin.loggedIn);
+			Wait(Host.Scenes.Touch);
+			Wait(() => Shows(GUIMainScreen.instance) && !Shows(GUILoadingScreen.instance));
+		}
+	}
+
+	/// <summary>Runs frames until done, failing the test after 20 s.</summary>
+	public static void Wait(Func<bool> done)
+	{
+		Assert.True(EngineLoop.RunUntil(done, 20));
+	}
+
+	public static bool Shows(Component screen)
+	{
+		return screen != null && screen.gameObject.activeInHierarchy;
+	}
+
+	/// <summary>
+	/// The first values of every static field of the game's and the plug-ins' non-generic types,
+	/// taken when the tests load, before any test runs (collections with a copy of their items).
+	/// </summary>
+	static readonly Dictionary<FieldInfo, object> first = new Dictionary<FieldInfo, object>();
+
+	[ModuleInitializer]
+	internal static void TakeFirstValues()
+	{
+		foreach (Assembly assembly in new[] { typeof(MasterObject).Assembly, typeof(FB).Assembly })
+			foreach (Type type in assembly.GetTypes())
+			{
+				if (type.IsGenericTypeDefinition || type.IsInterface) continue;
+				RuntimeHelpers.RunClassConstructor(type.TypeHandle);
+				foreach (FieldInfo f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				{
+					if (f.IsLiteral) continue;
+					object value = f.GetValue(null);
+					first[f] = value is IList || value is IDictionary ? Copy(value) : value;
+				}
+			}
+	}
+
+	static object Copy(object collection)
+	{
+		var items = new ArrayList();
+		if (collection is IDictionary) foreach (DictionaryEntry e in (IDictionary)collection) items.Add(e);
+		else items.AddRange((IList)collection);
+		return new KeyValuePair<object, ArrayList>(collection, items);
+	}
+
+	/// <summary>Every static field back to its first value; a first collection gets its first items back.</summary>
+	static void ResetStatics()
+	{
+		foreach (KeyValuePair<FieldInfo, object> f in first)
+		{
+			if (f.Value is KeyValuePair<object, ArrayList>)
+			{
+				var kept = (KeyValuePair<object, ArrayList>)f.Value;
+				if (kept.Key is IDictionary) { var d = (IDictionary)kept.Key; d.Clear(); foreach (DictionaryEntry e in kept.Value) d[e.Key] = e.Value; }
+				else if (!((IList)kept.Key).IsFixedSize) { var l = (IList)kept.Key; l.Clear(); foreach (object o in kept.Value) l.Add(o); }
+				if (!f.Key.IsInitOnly) f.Key.SetValue(null, kept.Key);
+			}
+			else if (!f.Key.IsInitOnly) f.Key.SetValue(null, f.Value);
+		}
+	}
+
+	public void Dispose()
+	{
+		server.Stop();
+		Environment.SetEnvironmentVariable(PlayerIO.ApiUrlVariable, null);
+		EngineLoop.Reset();
+		ResetStatics();
+	}
+}
