@@ -38,7 +38,7 @@ namespace Host
 				+ " button_heart* health_price health_price_toggle health_coin_toggle health_premium_toggle health_max_toggle health_flash heartdes heartdes_toggle"
 				+ " button_reload* reload_price reload_price_toggle reload_coin_toggle reload_premium_toggle reload_max_toggle reload_flash reloaddes reloaddes_toggle" },
 			{ typeof(GUIMysteryBoxScreen), "back* box_count box_count_toggle item_description mystery_box_button* name no_boxes_toggle open_button* prize_button* text" },
-			{ typeof(GUIMysteryContentsScreen), "back_button* commonElements{4}# rareElements{4}# specialElements{4}# superRareElements{4}#" },
+			{ typeof(GUIMysteryContentsScreen), "back_button* commonElements{4}#(name) rareElements{4}#(name) specialElements{4}#(name) superRareElements{4}#(name)" },
 			{ typeof(GUITournamentPrizeScreen), "list@" },
 			{ typeof(GUILoginScreen), "" },
 			{ typeof(GUITransferChoiceScreen), "" },
@@ -129,6 +129,7 @@ namespace Host
 			{
 				Script(Child(master, t.Name), t, "");
 			}
+			Script<PurchaseManager>(Child(master, "PurchaseManager"), "");
 			Script<AndroidBackButtonManager>(Child(master, "AndroidBackButtonManager"), "").dialog = Prefab("QuitDialog", null, "message title ok_button* cancel_button*").transform;
 			Prefabs prefabs = Script<Prefabs>(Child(master, "Prefabs"), "");
 			prefabs.hints = Hints();
@@ -168,6 +169,8 @@ namespace Host
 			{
 				manager.permanentScreens.Add(Prefab(screen.Key.Name, screen.Key, screen.Value).transform);
 			}
+			// The store's pages lie side by side (its categories scroll the list to a page).
+			manager.permanentScreens.Find(t => t.name == "GUIStoreScreen").GetComponentInChildren<MUIList>().scrollDirection = MUIListDirection.Horizontal;
 			gui.SetActive(true);
 
 			// The Preloader: one splash screen, then the "touch the screen" button.
@@ -365,13 +368,14 @@ namespace Host
 			}
 		}
 
-		/// <summary>Each hint of Hints: a prefab named after its field, one part with a "button" and the texts and icon that reward hints fill.</summary>
+		/// <summary>Each hint of Hints: a prefab named after its field, one part with a "button" and the texts and icon that reward hints fill; the part's clip plays when it shows (a hint ends when its last part's clips have played).</summary>
 		static Hints Hints()
 		{
 			Hints hints = new Hints();
 			foreach (FieldInfo f in typeof(Hints).GetFields())
 			{
-				GameObject hint = Prefab(f.Name, null, "part(button* name title text description icon#)");
+				GameObject hint = Prefab(f.Name, null, "part~(button* name title text description icon#)");
+				Find(hint, "part").GetComponent<Animation>().playAutomatically = true;
 				hint.AddComponent<GUIHint>().transforms.Add(Find(hint, "part"));
 				f.SetValue(hints, hint.transform);
 			}

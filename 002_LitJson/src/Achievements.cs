@@ -78,7 +78,7 @@ public class Achievements : ListEntryData
 				// The collect button is shown and enabled only while the challenge is complete and
 				// not yet rewarded.
 				replacements["collect" + i + "_toggle"] = (complete && !challenge.rewarded);
-				replacements["collect" + i + "set_disabled"] = (!complete || challenge.rewarded);
+				replacements["collect" + i + "_set_disabled"] = (!complete || challenge.rewarded);
 				replacements["collect" + i] = new MUIButton.ButtonReplacementData(CollectButtonClicked, challenge);
 				replacements["check" + i + "_toggle"] = challenge.rewarded;
 				

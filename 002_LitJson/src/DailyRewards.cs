@@ -47,7 +47,7 @@ public class DailyRewards : ListEntryData
 			replacements["check" + i + "_toggle"] = (firstDayOfSequence + i + 1 < GameData.instance.daysPlayedInARow ||
 				(firstDayOfSequence + i + 1 == GameData.instance.daysPlayedInARow && GUIDailyRewards.instance.rewarded));
 			replacements["collect" + i + "_toggle"] = (firstDayOfSequence + i + 1 == GameData.instance.daysPlayedInARow && !GUIDailyRewards.instance.rewarded);
-				replacements["collect" + i + "set_disabled"] = (firstDayOfSequence + i + 1 != GameData.instance.daysPlayedInARow || GUIDailyRewards.instance.rewarded);
+				replacements["collect" + i + "_set_disabled"] = (firstDayOfSequence + i + 1 != GameData.instance.daysPlayedInARow || GUIDailyRewards.instance.rewarded);
 			replacements["collect" + i] = new MUIButton.ButtonReplacementData(CollectButtonClicked, rewards[i]);
 			Util.DoReplacements(t, replacements);
 			// Tries each item type in turn; the first lookup that matches fills the name and icon.

@@ -94,6 +94,11 @@ namespace Backend
 			if (path.Contains("/captcha/")) {
 				lock (gate) reply = Encoding.UTF8.GetBytes(captchas.TryGetValue(last, out var text) ? text : "");
 				context.Response.ContentType = "text/plain";
+			} else if (path == ReceiptPath) {
+				var body = new MemoryStream();
+				context.Request.InputStream.CopyTo(body);
+				lock (gate) context.Response.StatusCode = VerifyReceipt(body.ToArray());
+				return;
 			} else if (int.TryParse(last, out method) && methods.ContainsKey(method)) {
 				var body = new MemoryStream();
 				context.Request.InputStream.CopyTo(body);

@@ -1,0 +1,287 @@
+using System;
+using System.Text;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The store and the rewards (G9-G13), each from its screen's buttons on a fresh game run: buying
+/// with coins and stars, real-money purchases (paid only when a test says so, granted only when
+/// the receipt verifier accepts), mystery boxes, the daily reward, challenges and achievements.
+/// </summary>
+[Collection("Engine")]
+public class StoreAndRewardsTests
+{
+	const int Dice = 1300021, Box = 1300041, StarterPack = 1300091, Holster1 = 1300071, Holster2 = 1300072, RedHat = 1300062, HatSlot = 1400001, Jack = 1300003;
+
+	static InventoryManager Inventory { get { return InventoryManager.instance; } }
+
+	static Transform Node(Component root, string name)
+	{
+		foreach (Transform t in root.GetComponentsInChildren<Transform>(true))
+			if (t.name == name) return t;
+		throw new Xunit.Sdk.XunitException("no node " + name + " under " + root.name);
+	}
+
+	static MUIButton Button(Component root, string name) { return Node(root, name).GetComponent<MUIButton>(); }
+
+	static string Text(Component root, string name) { return Node(root, name).GetComponent<BitmapTextRenderer>().text; }
+
+	/// <summary>Clicks a button that shows and is enabled.</summary>
+	static void Press(Component root, string name)
+	{
+		Assert.True(Node(root, name).gameObject.activeInHierarchy, name + " shows");
+		Assert.True(Button(root, name).DoEvent(MUIEvent.Click), name + " is enabled");
+	}
+
+	static Transform Row(MUIList list, int i) { return list.GetDynamicElement(i).transform; }
+
+	/// <summary>The dialog showing this message (a dialog's root holds its message and buttons).</summary>
+	static Transform Dialog(string message)
+	{
+		foreach (BitmapTextRenderer text in DialogManager.instance.GetComponentsInChildren<BitmapTextRenderer>(false))
+			if (text.name == "message" && text.text.StartsWith(message, StringComparison.Ordinal)) return text.transform.parent;
+		return null;
+	}
+
+	/// <summary>The store from the main screen's button, on the page of the category button pressed.</summary>
+	static MUIList OpenStore(string category)
+	{
+		Press(GUIMainScreen.instance, "storebutton");
+		GameRun.Wait(() => GameRun.Shows(GUIStoreCategoryScreen.instance) && !GameRun.Shows(GUILoadingScreen.instance));
+		Press(GUIStoreCategoryScreen.instance, category);
+		GameRun.Wait(() => !GameRun.Shows(GUIStoreCategoryScreen.instance));
+		return GUIStoreScreen.instance.list;
+	}
+
+	[Fact]
+	public void G9_StoreRowsBuyWithStarsAndCoins()
+	{
+		using (new GameRun())
+		{
+			MUIList list = OpenStore("button0");
+			Assert.Equal(0, list.GetPage());
+			Press(Row(list, 0), "button_0");   // a die for 5 stars
+			Assert.Equal(15, Inventory.premiumCurrency);
+			Assert.Equal(2, Inventory.GetItemCount(Dice));
+			Assert.Equal("002", Text(Row(list, 0), "count_0"));
+
+			Press(Row(list, 2), "button");   // the red hat for 800 coins, worn at once
+			Assert.Equal(200, Inventory.baseCurrency);
+			Assert.Equal(1, Inventory.GetItemCount(RedHat));
+			Assert.Equal(RedHat, EquipmentManager.instance.equipmentSlots[HatSlot].Get().id);
+
+			Press(Row(list, 4), "button_1");   // 1000 coins for 10 stars
+			Assert.Equal(1200, Inventory.baseCurrency);
+			Assert.Equal(5, Inventory.premiumCurrency);
+			Assert.Equal("001200", Text(GUIBackground.instance, "coin"));
+		}
+	}
+
+	[Fact]
+	public void G9_AnUpgradeBuysTheNextStepOnly()
+	{
+		using (new GameRun())
+		{
+			Inventory.baseCurrency = 5000;
+			Transform holster = Row(OpenStore("button0"), 1);
+			Press(holster, "button");
+			Assert.Equal(1, Inventory.GetItemCount(Holster1));
+			Assert.Equal(0, Inventory.GetItemCount(Holster2));
+			Assert.Equal(4000, Inventory.baseCurrency);
+			Press(holster, "button");
+			Assert.Equal(1, Inventory.GetItemCount(Holster1));
+			Assert.Equal(1, Inventory.GetItemCount(Holster2));
+			Assert.Equal(1000, Inventory.baseCurrency);
+			Press(holster, "button");   // fully upgraded: nothing more to buy
+			Assert.Equal(1000, Inventory.baseCurrency);
+			Assert.Equal("Fastest holster in the west.", Text(holster, "description"));
+		}
+	}
+
+	[Fact]
+	public void G9_AOnePerPlayerItemIsBoughtOnce()
+	{
+		using (new GameRun())
+		{
+			Inventory.premiumCurrency = 30;
+			Transform boxes = Row(OpenStore("button1"), 3);
+			Press(boxes, "button_1");   // the starter pack: 500 coins and two dice for 10 stars
+			Assert.Equal(1, Inventory.GetItemCount(StarterPack));
+			Assert.Equal(1500, Inventory.baseCurrency);
+			Assert.Equal(3, Inventory.GetItemCount(Dice));
+			Assert.Equal(20, Inventory.premiumCurrency);
+			Assert.True(Node(boxes, "sold_out1_toggle").gameObject.activeSelf);
+			Assert.False(Button(boxes, "button_1").DoEvent(MUIEvent.Click));
+			Assert.Equal(1, Inventory.GetItemCount(StarterPack));
+			Assert.Equal(20, Inventory.premiumCurrency);
+		}
+	}
+
+	[Fact]
+	public void G9_TooFewCoinsAreRefusedWithTheGamesDialog()
+	{
+		using (new GameRun())
+		{
+			Inventory.baseCurrency = 100;
+			MUIList list = OpenStore("button0");
+			Press(Row(list, 0), "button_2");   // endless ammo for 500 coins
+			Assert.Equal(100, Inventory.baseCurrency);
+			Assert.Equal(0, Inventory.GetItemCount(1300023));
+			Transform dialog = Dialog("You don't have enough money.\nVisit the store?");
+			Assert.NotNull(dialog);
+
+			Press(dialog, "ok_button");   // yes: to the coins page, and back once the coins are there
+			GameRun.Wait(() => list.GetPage() == 4);
+			Inventory.baseCurrency = 600;
+			GameRun.Wait(() => list.GetPage() == 0);
+		}
+	}
+
+	/// <summary>Opens the store's coins page with the build's receipt verifier on this run's backend stand-in.</summary>
+	static Transform CoinsRow(GameRun run)
+	{
+		MasterObject.build.receiptVerifierDev = "http://127.0.0.1:" + run.server.Port + Backend.BackendServer.ReceiptPath;
+		return Row(OpenStore("button2"), 4);
+	}
+
+	[Fact]
+	public void G10_ARealMoneyPurchaseIsGrantedOnlyOncePaidAndVerified()
+	{
+		using (GameRun run = new GameRun())
+		{
+			Transform coins = CoinsRow(run);
+			Press(coins, "button_0");   // 5000 coins: the billing stand-in is not paid
+			GameRun.Wait(() => Dialog("We're sorry") != null);
+			Assert.Equal(1000, Inventory.baseCurrency);
+
+			GoogleIAB.TestSetNextPurchaseSucceeds(true);
+			Press(coins, "button_0");
+			GameRun.Wait(() => Dialog("You have successfully purchased") != null);
+			Assert.Equal(6000, Inventory.baseCurrency);
+		}
+	}
+
+	[Fact]
+	public void G10_APurchaseTheVerifierRejectsGrantsNothing()
+	{
+		using (GameRun run = new GameRun())
+		{
+			Transform coins = CoinsRow(run);
+			// The order the billing stand-in will give (local.1) was verified before: a replay.
+			WWW used = new WWW(MasterObject.build.receiptVerifierDev, Encoding.ASCII.GetBytes("{\"orderId\": \"local.1\", \"productId\": \"coins_5000\"}"), new System.Collections.Hashtable());
+			GameRun.Wait(() => used.isDone);
+			Assert.Null(used.error);
+
+			GoogleIAB.TestSetNextPurchaseSucceeds(true);
+			Press(coins, "button_0");
+			GameRun.Wait(() => Dialog("We're sorry") != null);
+			Assert.Equal(1000, Inventory.baseCurrency);
+			Assert.Equal(PurchaseState.Failure, PurchaseManager.instance.state);
+		}
+	}
+
+	[Fact]
+	public void G11_AMysteryBoxOpensAndItsContentsPreviewByRarity()
+	{
+		using (new GameRun())
+		{
+			Press(Row(OpenStore("button1"), 3), "button_0");   // a box for 20 stars
+			Assert.Equal(1, Inventory.GetItemCount(Box));
+			Press(GUIBackground.instance, "mystery_box_button");
+			GameRun.Wait(() => GameRun.Shows(GUIMysteryBoxScreen.instance) && !GameRun.Shows(GUILoadingScreen.instance) && !GameRun.Shows(GUIHintManager.instance));
+			int coins = Inventory.baseCurrency, stars = Inventory.premiumCurrency, dice = Inventory.GetItemCount(Dice);
+
+			Press(GUIMysteryBoxScreen.instance, "open_button");
+			GameRun.Wait(() => Inventory.GetItemCount(Box) == 0 && GUIMysteryBoxScreen.instance.doneAnimating);
+			int prizes = (Inventory.baseCurrency == coins + 250 ? 1 : 0) + (Inventory.GetItemCount(Dice) == dice + 1 ? 1 : 0)
+				+ (Inventory.premiumCurrency == stars + 10 ? 1 : 0) + (Inventory.GetItemCount(Jack) == 1 ? 1 : 0);
+			Assert.Equal(1, prizes);
+			Assert.Equal(1, GameData.instance.totalBoxesOpened);
+
+			Press(GUIMysteryBoxScreen.instance, "prize_button");
+			GameRun.Wait(() => GameRun.Shows(GUIMysteryContentsScreen.instance));
+			GUIMysteryContentsScreen contents = GUIMysteryContentsScreen.instance;
+			Assert.Equal("250 Coins", Text(contents.commonElements[0], "name"));
+			Assert.Equal("Lucky Dice", Text(contents.rareElements[0], "name"));
+			Assert.Equal("10 Stars", Text(contents.specialElements[0], "name"));
+			Assert.Equal("Jack", Text(contents.superRareElements[0], "name"));
+			Assert.False(contents.commonElements[1].gameObject.activeSelf);
+		}
+	}
+
+	[Fact]
+	public void G12_TheDailyRewardIsCollectedOnceADay()
+	{
+		using (new GameRun(false))
+		{
+			GameRun.Wait(() => MasterObject.initialized);
+			GameData.instance.firstTimePlayed = false;   // a player who played on the 1st comes back on the 2nd
+			SyncTime.UtcNow = new DateTime(2024, 3, 1, 12, 0, 0);
+			Assert.Equal(0, GameData.instance.daysPlayedInARow);
+			SyncTime.UtcNow = new DateTime(2024, 3, 2, 12, 0, 0);
+			GameRun.Wait(() => EVTALIALogin.loggedIn);
+			GameRun.Wait(Host.Scenes.Touch);
+			GameRun.Wait(() => GameRun.Shows(GUIDailyRewards.instance) && !GameRun.Shows(GUILoadingScreen.instance));
+
+			GameRun.Wait(() => GUIDailyRewards.instance.list.GetDynamicLength() == 2);
+			Transform days = Row(GUIDailyRewards.instance.list, 0);
+			Assert.True(Button(days, "collect1").GetDisabled());   // day 2 is tomorrow
+			Assert.True(Button(GUIDailyRewards.instance, "button").GetDisabled());
+			Press(days, "collect0");   // day 1: 100 coins
+			Assert.Equal(1100, Inventory.baseCurrency);
+			Assert.True(Node(days, "check0_toggle").gameObject.activeSelf);
+			Assert.False(Button(days, "collect0").DoEvent(MUIEvent.Click));
+			Assert.Equal(1100, Inventory.baseCurrency);
+			Press(GUIDailyRewards.instance, "button");
+			GameRun.Wait(() => !GameRun.Shows(GUIDailyRewards.instance));
+
+			Assert.True(GameData.instance.hideDailyRewards);   // not again today
+			SyncTime.UtcNow = new DateTime(2024, 3, 3, 12, 0, 0);
+			Assert.False(GameData.instance.hideDailyRewards);
+			Assert.Equal(2, GameData.instance.daysPlayedInARow);
+		}
+	}
+
+	[Fact]
+	public void G13_AnAchievementIsRewardedOnce()
+	{
+		using (new GameRun())
+		{
+			GameData.instance.baseCurrency += 5000;   // coins earned count towards "Earn 5,000 coins"
+			Assert.Equal("Earn 5,000 coins", Text(ChallengeManager.instance, "title"));
+			Assert.True(ChallengeManager.instance.popUp.gameObject.activeSelf);
+			GameRun.Wait(() => Node(GUIBackground.instance, "achievements_marker_toggle").gameObject.activeSelf);
+
+			Press(GUIBackground.instance, "achievements_button");
+			GameRun.Wait(() => GameRun.Shows(GUIAchievementsScreen.instance) && !GameRun.Shows(GUILoadingScreen.instance));
+			Transform row = Row(GUIAchievementsScreen.instance.list, 0);
+			Assert.True(Button(row, "collect0").GetDisabled());   // "Own 3 gunfighters": not yet
+			Press(row, "collect1");   // 5 stars
+			Assert.Equal(25, Inventory.premiumCurrency);
+			Assert.True(Node(row, "check1_toggle").gameObject.activeSelf);
+			Assert.False(Button(row, "collect1").DoEvent(MUIEvent.Click));
+			Assert.Equal(25, Inventory.premiumCurrency);
+			Assert.False(Node(GUIBackground.instance, "achievements_marker_toggle").gameObject.activeSelf);
+		}
+	}
+
+	[Fact]
+	public void G13_ACategoryScoreCompletesTheCurrentLevelsGoalOnly()
+	{
+		using (new GameRun())
+		{
+			Level dusk = JsonManager.GetItem<Level>(1101);
+			dusk.SetCurrent();
+			ChallengeManager.instance.SetAllLevelGoals();
+			ChallengeManager.instance.SetCategoryScore(ChallengeCategory.Score, 1200);
+			ChallengeManager.instance.SetCategoryScore(ChallengeCategory.Kills, 4);
+			ChallengeManager.instance.SaveCompletedLevelGoals();
+
+			Assert.True(ChallengeManager.instance.ChallengeIsComplete(2500001));    // Dusk: score 1000
+			Assert.False(ChallengeManager.instance.ChallengeIsComplete(2500002));   // Dusk: 10 kills
+			Assert.False(ChallengeManager.instance.ChallengeIsComplete(2500003));   // the Saloon's score goal
+			Assert.Equal(1, dusk.stars);
+			Assert.Equal(21, Inventory.premiumCurrency);
+		}
+	}
+}
