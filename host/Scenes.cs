@@ -368,7 +368,11 @@ namespace Host
 			}
 		}
 
-		/// <summary>Each hint of Hints: a prefab named after its field, one part with a "button" and the texts and icon that reward hints fill; the part's clip plays when it shows (a hint ends when its last part's clips have played).</summary>
+		/// <summary>
+		/// Each hint of Hints: a prefab named after its field, one part with a "button" and the
+		/// texts and icon that reward hints fill; the part's animation plays when it shows, and the
+		/// hint closes when it ends.
+		/// </summary>
 		static Hints Hints()
 		{
 			Hints hints = new Hints();
