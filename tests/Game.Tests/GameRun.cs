@@ -18,17 +18,20 @@ using Xunit;
 public sealed class GameRun : IDisposable
 {
 	public readonly Backend.BackendServer server;
+	readonly bool ownServer;
 
-	public GameRun(bool toMainScreen = true)
+	/// <summary>backend: a stand-in already running (another device, a restart), which Dispose leaves running.</summary>
+	public GameRun(bool toMainScreen = true, Backend.BackendServer backend = null)
 	{
 		EngineLoop.Reset();
 		ResetStatics();
+		ownServer = backend == null;
 		var free = new TcpListener(IPAddress.Loopback, 0);
 		free.Start();
 		int port = ((IPEndPoint)free.LocalEndpoint).Port;
 		free.Stop();
-		server = new Backend.BackendServer(port).Start();
-		Environment.SetEnvironmentVariable(PlayerIO.ApiUrlVariable, "http://127.0.0.1:" + port + "/api");
+		server = backend ?? new Backend.BackendServer(port).Start();
+		Environment.SetEnvironmentVariable(PlayerIO.ApiUrlVariable, "http://127.0.0.1:" + server.Port + "/api");
 		Host.Scenes.BuildFirstScene();
 		if (toMainScreen)
 		{
@@ -98,7 +101,7 @@ public sealed class GameRun : IDisposable
 
 	public void Dispose()
 	{
-		server.Stop();
+		if (ownServer) server.Stop();
 		Environment.SetEnvironmentVariable(PlayerIO.ApiUrlVariable, null);
 		EngineLoop.Reset();
 		ResetStatics();
