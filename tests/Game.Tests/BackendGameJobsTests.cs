@@ -11,21 +11,34 @@ using Xunit;
 [Collection("Engine")]
 public class BackendGameJobsTests
 {
-	/// <summary>Presses the button node of that name under the screen.</summary>
+	/// <summary>Presses the button node of that name under the screen, a frame after it shows (once the screen has started).</summary>
 	static void Press(Component screen, string button)
 	{
+		EngineLoop.Frame();
 		foreach (MUIButton b in screen.GetComponentsInChildren<MUIButton>(true))
 			if (b.name == button) { Assert.True(b.DoEvent(MUIEvent.Click)); return; }
 		Assert.Fail("no button " + button);
+	}
+
+	/// <summary>Opens the screen as its openers do, and runs a frame so that it starts.</summary>
+	static void Open(GUIScreenBase screen)
+	{
+		screen.gameObject.SetActive(true);
+		EngineLoop.Frame();
 	}
 
 	/// <summary>The message of the one-button dialog while it shows, else null.</summary>
 	static string Dialog()
 	{
 		Transform dialog = DialogManager.instance.GetPrefabInstance(DialogManager.ONE_BUTTON_DIALOG);
-		if (!dialog.gameObject.activeInHierarchy) return null;
-		foreach (BitmapTextRenderer text in dialog.GetComponentsInChildren<BitmapTextRenderer>())
-			if (text.name == "message") return text.text;
+		return dialog.gameObject.activeInHierarchy ? Text(dialog, "message") : null;
+	}
+
+	/// <summary>The text of the text node of that name under the object.</summary>
+	static string Text(Component under, string node)
+	{
+		foreach (BitmapTextRenderer text in under.GetComponentsInChildren<BitmapTextRenderer>(true))
+			if (text.name == node) return text.text;
 		return null;
 	}
 
@@ -35,13 +48,40 @@ public class BackendGameJobsTests
 		GameRun.Wait(() => EVTALIALogin.loggedIn && !EVTALIALogin.IsAnonymousUser);
 	}
 
+	/// <summary>
+	/// A restart of the device: a new run on the same backend, keeping the device's saved login
+	/// (its PlayerPrefs), run until the login is through.
+	/// </summary>
+	static GameRun Restart(GameRun before)
+	{
+		string name = DALVEROAccountManager.SavedSimpleAccountName, password = DALVEROAccountManager.SavedSimpleAccountPassword;
+		LoginType type = LoginManager.LastAccountType;
+		GameRun run = new GameRun(false, before.server);
+		DALVEROAccountManager.SavedSimpleAccountName = name;
+		DALVEROAccountManager.SavedSimpleAccountPassword = password;
+		LoginManager.LastAccountType = type;
+		GameRun.Wait(() => EVTALIALogin.loggedIn && EVTALIALogin.MyGameSettings != null);
+		return run;
+	}
+
+	/// <summary>Stores the values as children of the TuningData object of that key.</summary>
+	static void Publish(string key, params DatabaseObject[] children)
+	{
+		DatabaseObject[] found = null;
+		EVTALIALogin.MyClient.BigDB.LoadKeys("TuningData", new[] { key }, o => found = o);
+		GameRun.Wait(() => found != null);
+		for (int i = 0; i < children.Length; i++) found[0].Set(key + i, children[i]);
+		bool saved = false;
+		found[0].Save(() => saved = true, null);
+		GameRun.Wait(() => saved);
+	}
+
 	[Fact]
 	public void G2_RegisterLogsInAsANewUserWithItsPlayerObject()
 	{
 		using (new GameRun())
 		{
-			GUILoginScreen.instance.gameObject.SetActive(true);
-			GameRun.Wait(() => GameRun.Shows(GUILoginScreen.instance));
+			Open(GUILoginScreen.instance);
 			Press(GUILoginScreen.instance, "registerButton");
 			Assert.False(LoginManager.IsActive());   // an empty name is refused
 			GUILoginScreen.instance.nameEntry.SetText("Kid");
@@ -60,7 +100,7 @@ public class BackendGameJobsTests
 	{
 		using (new GameRun())
 		{
-			GUILoginScreen.instance.gameObject.SetActive(true);
+			Open(GUILoginScreen.instance);
 			GUILoginScreen.instance.nameEntry.SetText("Kid");
 			Press(GUILoginScreen.instance, "facebookButton");
 			GameRun.Wait(() => EVTALIALogin.loggedIn && !EVTALIALogin.IsAnonymousUser);
@@ -81,14 +121,18 @@ public class BackendGameJobsTests
 	{
 		using (new GameRun())
 		{
-			EVTALIALogin.instance.RegisterSimple("Kid");
-			GameRun.Wait(() => EVTALIALogin.loggedIn && !EVTALIALogin.IsAnonymousUser);
+			Register("Kid");
+			string user = EVTALIALogin.MyUserId;
 			Assert.False(EVTALIALogin.facebookConnected);
 			GameRun.Wait(() => GameRun.Shows(GUIMainScreen.instance.button_facebook));
 			Press(GUIMainScreen.instance, "button_facebook");
 			GameRun.Wait(() => EVTALIALogin.facebookConnected);
 			Assert.Equal(LoginType.Facebook, LoginManager.LastAccountType);
 			GameRun.Wait(() => !GameRun.Shows(GUIMainScreen.instance.button_facebook));
+
+			EVTALIALogin.ResetToFacebookLogin(null);   // the Facebook login now finds this account
+			GameRun.Wait(() => EVTALIALogin.loggedIn);
+			Assert.Equal(user, EVTALIALogin.MyUserId);
 		}
 	}
 
@@ -99,7 +143,7 @@ public class BackendGameJobsTests
 		{
 			Register("Kid");
 			string user = EVTALIALogin.MyUserId;
-			GUITransferChoiceScreen.instance.gameObject.SetActive(true);
+			Open(GUITransferChoiceScreen.instance);
 			Press(GUITransferChoiceScreen.instance, "transferFromButton");
 			GameRun.Wait(() => Dialog() != null);
 			string code = Dialog().Substring(Dialog().LastIndexOf('\n') + 1);
@@ -108,8 +152,7 @@ public class BackendGameJobsTests
 			{
 				Assert.True(EVTALIALogin.IsAnonymousUser);
 				GUITransferEntryScreen entry = GUITransferEntryScreen.instance;
-				entry.gameObject.SetActive(true);
-				GameRun.Wait(() => GameRun.Shows(entry));
+				Open(entry);
 				entry.codeEntry.SetText("WRONG" + code);
 				Press(entry, "useCodeButton");
 				GameRun.Wait(() => Dialog() == Util.GetLocalizedString(entry.wrongCodeTextID));
@@ -120,6 +163,60 @@ public class BackendGameJobsTests
 				GameRun.Wait(() => EVTALIALogin.loggedIn && !EVTALIALogin.IsAnonymousUser);
 				Assert.Equal(user, EVTALIALogin.MyUserId);
 				GameRun.Wait(() => !GameRun.Shows(entry));
+			}
+		}
+	}
+
+	[Fact]
+	public void G5_SavedDataComesBackAfterARestartAndTheAnonymousPlayerSavesNothing()
+	{
+		using (GameRun first = new GameRun())
+		{
+			InventoryManager.instance.baseCurrency += 50;
+			SaveDataInterface.Save();
+			Assert.False(SaveDataInterface.playerSaveInProgress);
+			Assert.Null(EVTALIALogin.MyPlayerObject);
+
+			Register("Kid");   // a new registration uploads the local data
+			InventoryManager.instance.baseCurrency += 25;
+			int coins = InventoryManager.instance.baseCurrency;
+			SaveDataInterface.Save();
+			Assert.True(SaveDataInterface.playerSaveInProgress);
+			GameRun.Wait(() => !SaveDataInterface.playerSaveInProgress);
+			using (Restart(first))
+			{
+				Assert.False(EVTALIALogin.IsAnonymousUser);
+				Assert.Equal(coins, InventoryManager.instance.baseCurrency);
+			}
+		}
+	}
+
+	[Fact]
+	public void G6_ASaleInItsWindowChangesAPriceAndAnEventShowsAtTheNextStart()
+	{
+		using (GameRun first = new GameRun())
+		{
+			Register("Kid");
+			GameData.instance.firstTimePlayed = false;
+			SaveDataInterface.Save();
+			GameRun.Wait(() => !SaveDataInterface.playerSaveInProgress);
+			DateTime now = DateTime.UtcNow;
+			Publish("AllSales",
+				new DatabaseObject().Set("Item", 24).Set("Price", "300$").Set("Start", now.AddHours(-1)).Set("End", now.AddHours(1)),
+				new DatabaseObject().Set("Item", 22).Set("Price", "1*").Set("Start", now.AddHours(-2)).Set("End", now.AddHours(-1)));
+			Publish("AllEvents", new DatabaseObject().Set("English", "Showdown at noon").Set("Start", now.AddHours(-1)));
+
+			using (Restart(first))
+			{
+				PurchasableCountEntry ammo = JsonManager.GetItem<PurchasableCountEntry>(24), dice = JsonManager.GetItem<PurchasableCountEntry>(22);
+				Assert.Equal(300, ammo.baseCost);
+				Assert.Equal(5, dice.premiumCost);
+
+				GameRun.Wait(Host.Scenes.Touch);
+				GameRun.Wait(() => GameRun.Shows(GUIDailyRewards.instance));   // the daily rewards first, then the event
+				Press(GUIDailyRewards.instance, "button");
+				GameRun.Wait(() => GameRun.Shows(GUIAnnouncementScreen.instance));
+				Assert.Equal("Showdown at noon", Text(GUIAnnouncementScreen.instance, "description"));
 			}
 		}
 	}
