@@ -109,7 +109,7 @@ public class GUITournamentPrizeScreen : GUIScreenBase
         replacements["collect_toggle"] = TournamentManager.instance.rewardResult != null && (playerRank == rank || playerPercent == percent )  && TournamentManager.instance.showRewards;
         // Kept the reverse of the toggle logic in the other cases, so a shown button is enabled
         // only before collection.
-        replacements["collect_set_disabled"] = TournamentManager.instance.rewardResult == null || (playerRank != rank && playerPercent != percent) || TournamentManager.instance.showRewards;
+        replacements["collect_set_disabled"] = TournamentManager.instance.rewardResult == null || (playerRank != rank && playerPercent != percent) || !TournamentManager.instance.showRewards;
         replacements["collect"] = new MUIButton.ButtonReplacementData(CollectButtonClicked);
 
         multipleItems = JsonManager.GetItem<MultipleItems>(mer);
