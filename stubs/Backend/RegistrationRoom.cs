@@ -87,7 +87,7 @@ namespace Backend
 		/// <summary>
 		/// Keeps the user's best score of the leaderboard day on the level (PercentileLeaderboard),
 		/// renews that day's percentile ranges (PercentileRanges) from all its scores, and gives
-		/// the stored score.
+		/// the stored score; a negative score stores nothing.
 		/// </summary>
 		int SetPercentileScore(Account user, string level, int score)
 		{
@@ -96,6 +96,8 @@ namespace Backend
 			string dayKey = "-" + day.ToString("yyyyMMdd");
 			string key = LeaderboardEntry.GetKey(level, user.Id) + dayKey;
 			var entry = Get<LeaderboardEntry>(Constants.TABLE_NAME_PERCENTILE_LEADERBOARD, key);
+			if (score < 0)   // no score: the game sends -1 when it only reads the board (GUISummaryScreen.UpdateLeaderboard)
+				return entry == null ? score : entry.score;
 			if (entry == null || entry.score < score) {
 				entry = new LeaderboardEntry { date = day, level = level, playerId = user.Id, playerName = user.Name, score = score };
 				Put(Constants.TABLE_NAME_PERCENTILE_LEADERBOARD, key, Saved(entry));
