@@ -11,11 +11,11 @@ using Xunit;
 [Collection("Engine")]
 public class BackendGameJobsTests
 {
-	/// <summary>Presses the button node of that name under the screen, a frame after it shows (once the screen has started).</summary>
+	/// <summary>Presses the shown button of that name under the screen, a frame after it shows (once the screen has started).</summary>
 	static void Press(Component screen, string button)
 	{
 		EngineLoop.Frame();
-		foreach (MUIButton b in screen.GetComponentsInChildren<MUIButton>(true))
+		foreach (MUIButton b in screen.GetComponentsInChildren<MUIButton>())
 			if (b.name == button) { Assert.True(b.DoEvent(MUIEvent.Click)); return; }
 		Assert.Fail("no button " + button);
 	}
@@ -74,6 +74,16 @@ public class BackendGameJobsTests
 		bool saved = false;
 		found[0].Save(() => saved = true, null);
 		GameRun.Wait(() => saved);
+	}
+
+	/// <summary>The stored object of that key, read by the game's client (null when there is none).</summary>
+	static DatabaseObject Stored(string table, string key)
+	{
+		DatabaseObject found = null;
+		bool done = false;
+		EVTALIALogin.MyClient.BigDB.Load(table, key, o => { found = o; done = true; });
+		GameRun.Wait(() => done);
+		return found;
 	}
 
 	[Fact]
@@ -217,6 +227,101 @@ public class BackendGameJobsTests
 				Press(GUIDailyRewards.instance, "button");
 				GameRun.Wait(() => GameRun.Shows(GUIAnnouncementScreen.instance));
 				Assert.Equal("Showdown at noon", Text(GUIAnnouncementScreen.instance, "description"));
+			}
+		}
+	}
+
+	[Fact]
+	public void G14_TournamentTicketScoreAndTheRewardADayLater()
+	{
+		using (new GameRun(false))
+		{
+			GameRun.Wait(() => EVTALIALogin.loggedIn && GUIMainScreen.instance != null);   // the shell loaded, before the touch
+			Register("Kid");
+			JsonManager.GetItem<Level>(1102).SetCurrent();        // the zone's last level played to its goal, as a level does:
+			ChallengeManager.instance.SetAllLevelGoals();
+			ChallengeManager.instance.SetScore(2500003, 2000);
+			ChallengeManager.instance.SaveCompletedLevelGoals(); // the daily tournament opens
+			foreach (int score in new[] { 5000, 100 })           // two other players' scores of the day
+			{
+				DatabaseObject entry = new DatabaseObject();
+				new SharedGameData.LeaderboardEntry { date = ClientBigDBManager.Today, level = "LastStand", playerId = "other" + score, playerName = "Other", score = score }.SaveToDatabaseObject(entry);
+				bool stored = false;
+				EVTALIALogin.MyClient.BigDB.CreateObject("PercentileLeaderboard", null, entry, o => stored = true);
+				GameRun.Wait(() => stored);
+			}
+			Assert.Equal(3, TournamentManager.instance.ticketCount);
+			GameRun.Wait(Host.Scenes.Touch);
+			GameRun.Wait(() => GameRun.Shows(GUIMainScreen.instance) && !GameRun.Shows(GUILoadingScreen.instance));
+
+			Press(GUIMainScreen.instance, "tournamentbutton");
+			GameRun.Wait(() => GameRun.Shows(GUISummaryScreen.instance) && !GameRun.Shows(GUILoadingScreen.instance));
+			Assert.Equal(1103, Level.current.id);
+			Assert.Equal("5000", Text(GUISummaryScreen.instance.globalLeaderboardEntries[0], "Score"));   // the day's board, read from the backend
+			int submitted = -2;
+			RegistrationManager.ReceiveResponse += m => submitted = m.Type == "PercentileScoreSet" ? m.GetInt(0) : submitted;
+			TournamentManager.instance.ticketCount--;                  // the level starts (EnemySpawner.HideGoals)
+			GUISummaryScreen.SubmitScoreAndUpdateLeaderboard(1234);   // and ends (EnemySpawner's game over)
+			GameRun.Wait(() => submitted == 1234);
+			Assert.Equal(2, TournamentManager.instance.ticketCount);
+			Assert.InRange(TournamentManager.instance.nextTicketInSeconds, 240 * 60 - 60, 240 * 60);
+			Assert.False(TournamentManager.instance.TournamentResultsAreAvailable());
+
+			Press(GUISummaryScreen.instance, "cancel_button");
+			GameRun.Wait(() => !GameRun.Shows(GUISummaryScreen.instance));
+			ClientBigDBManager.instance.debugDateOffset = 1;           // a day later
+			Assert.True(TournamentManager.instance.TournamentResultsAreAvailable());
+			int stars = InventoryManager.instance.premiumCurrency;
+			Press(GUIMainScreen.instance, "tournamentbutton");
+			GameRun.Wait(() => GameRun.Shows(GUISummaryScreen.instance) && !GameRun.Shows(GUILoadingScreen.instance));
+			Assert.Equal(2, TournamentManager.instance.rewardResult.playerRanking);
+			Press(GUISummaryScreen.instance, "prize_button");
+			GameRun.Wait(() => GameRun.Shows(GUITournamentPrizeScreen.instance) && !GameRun.Shows(GUILoadingScreen.instance));
+			Press(GUITournamentPrizeScreen.instance, "collect");
+			Assert.Equal(stars + 50, InventoryManager.instance.premiumCurrency);   // the second rank's prize
+			Assert.False(TournamentManager.instance.TournamentResultsAreAvailable());
+		}
+	}
+
+	[Fact]
+	public void G15_TheAllTimeScoreIsSavedAndTheFriendsBoardShowsIt()
+	{
+		using (new GameRun())
+		{
+			EVTALIALogin.instance.RegisterFacebook("Kid", string.Empty);
+			GameRun.Wait(() => EVTALIALogin.loggedIn && EVTALIALogin.facebookConnected);
+			JsonManager.GetItem<Level>(1101).ClickCallback(null);     // the level's button: the summary before it
+			GameRun.Wait(() => GameRun.Shows(GUISummaryScreen.instance));
+			GUISummaryScreen.SubmitScoreAndUpdateLeaderboard(700);    // the level's end
+			string key = SharedGameData.LeaderboardEntry.GetKey("Dusk", "fb100001");
+			GameRun.Wait(() => Stored("AllTimeLeaderboard", key) != null);
+			Assert.Equal(700, Stored("AllTimeLeaderboard", key).GetInt("score"));
+			Transform row = Array.Find(GUISummaryScreen.instance.leaderboardList.GetComponentsInChildren<Transform>(), t => t.name == "friendElement(Clone)");
+			Assert.Equal("700", Text(row, "points_count"));
+			Assert.Equal("Local P.", Text(row, "name"));
+		}
+	}
+
+	[Fact]
+	public void G16_AGiftIsClearedThenCreditedWhenTheMainScreenStarts()
+	{
+		using (GameRun first = new GameRun())
+		{
+			Register("Kid");
+			string key = EVTALIALogin.MyUserId.Substring("simple".Length);
+			bool stored = false;
+			EVTALIALogin.MyClient.BigDB.CreateObject("GiftData", key, new DatabaseObject().Set("stars", 7).Set("items", "2x22"), o => stored = true);
+			GameRun.Wait(() => stored);
+
+			using (Restart(first))
+			{
+				int stars = InventoryManager.instance.premiumCurrency, dice = InventoryManager.instance.GetItemCount(1300021);
+				GameRun.Wait(Host.Scenes.Touch);
+				GameRun.Wait(() => InventoryManager.instance.premiumCurrency == stars + 7);
+				Assert.Equal(dice + 2, InventoryManager.instance.GetItemCount(1300021));
+				DatabaseObject gift = Stored("GiftData", key);
+				Assert.Equal(0, gift.GetInt("stars"));
+				Assert.Equal("", gift.GetString("items"));
 			}
 		}
 	}
