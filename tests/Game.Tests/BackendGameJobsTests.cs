@@ -269,8 +269,8 @@ public class BackendGameJobsTests
 
 			Press(GUISummaryScreen.instance, "cancel_button");
 			GameRun.Wait(() => !GameRun.Shows(GUISummaryScreen.instance));
-			ClientBigDBManager.instance.debugDateOffset = 1;           // a day later
-			Assert.True(TournamentManager.instance.TournamentResultsAreAvailable());
+			ClientBigDBManager.instance.debugDateOffset = 1;           // a day later: the results' alert shows
+			GameRun.Wait(() => Array.Exists(GUIMainScreen.instance.GetComponentsInChildren<Transform>(), t => t.name == "alert_toggle"));
 			int stars = InventoryManager.instance.premiumCurrency;
 			Press(GUIMainScreen.instance, "tournamentbutton");
 			GameRun.Wait(() => GameRun.Shows(GUISummaryScreen.instance) && !GameRun.Shows(GUILoadingScreen.instance));
