@@ -1,0 +1,328 @@
+using System;
+using PlayerIOClient;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The game jobs that go through the backend (G2-G6, G14-G16): each from its screen's button or
+/// its caller, through the game's screens and managers on the player loop, to the backend
+/// stand-in and back.
+/// </summary>
+[Collection("Engine")]
+public class BackendGameJobsTests
+{
+	/// <summary>Presses the shown button of that name under the screen, a frame after it shows (once the screen has started).</summary>
+	static void Press(Component screen, string button)
+	{
+		EngineLoop.Frame();
+		foreach (MUIButton b in screen.GetComponentsInChildren<MUIButton>())
+			if (b.name == button) { Assert.True(b.DoEvent(MUIEvent.Click)); return; }
+		Assert.Fail("no button " + button);
+	}
+
+	/// <summary>Opens the screen as its openers do, and runs a frame so that it starts.</summary>
+	static void Open(GUIScreenBase screen)
+	{
+		screen.gameObject.SetActive(true);
+		EngineLoop.Frame();
+	}
+
+	/// <summary>The message of the one-button dialog while it shows, else null.</summary>
+	static string Dialog()
+	{
+		Transform dialog = DialogManager.instance.GetPrefabInstance(DialogManager.ONE_BUTTON_DIALOG);
+		return dialog.gameObject.activeInHierarchy ? Text(dialog, "message") : null;
+	}
+
+	/// <summary>The text of the text node of that name under the object.</summary>
+	static string Text(Component under, string node)
+	{
+		foreach (BitmapTextRenderer text in under.GetComponentsInChildren<BitmapTextRenderer>(true))
+			if (text.name == node) return text.text;
+		return null;
+	}
+
+	static void Register(string name)
+	{
+		EVTALIALogin.instance.RegisterSimple(name);
+		GameRun.Wait(() => EVTALIALogin.loggedIn && !EVTALIALogin.IsAnonymousUser);
+	}
+
+	/// <summary>
+	/// A restart of the device: a new run on the same backend, keeping the device's saved login
+	/// (its PlayerPrefs), run until the login is through.
+	/// </summary>
+	static GameRun Restart(GameRun before)
+	{
+		string name = DALVEROAccountManager.SavedSimpleAccountName, password = DALVEROAccountManager.SavedSimpleAccountPassword;
+		LoginType type = LoginManager.LastAccountType;
+		GameRun run = new GameRun(false, before.server);
+		DALVEROAccountManager.SavedSimpleAccountName = name;
+		DALVEROAccountManager.SavedSimpleAccountPassword = password;
+		LoginManager.LastAccountType = type;
+		GameRun.Wait(() => EVTALIALogin.loggedIn && EVTALIALogin.MyGameSettings != null);
+		return run;
+	}
+
+	/// <summary>Stores the values as children of the TuningData object of that key.</summary>
+	static void Publish(string key, params DatabaseObject[] children)
+	{
+		DatabaseObject[] found = null;
+		EVTALIALogin.MyClient.BigDB.LoadKeys("TuningData", new[] { key }, o => found = o);
+		GameRun.Wait(() => found != null);
+		for (int i = 0; i < children.Length; i++) found[0].Set(key + i, children[i]);
+		bool saved = false;
+		found[0].Save(() => saved = true, null);
+		GameRun.Wait(() => saved);
+	}
+
+	/// <summary>The stored object of that key, read by the game's client (null when there is none).</summary>
+	static DatabaseObject Stored(string table, string key)
+	{
+		DatabaseObject found = null;
+		bool done = false;
+		EVTALIALogin.MyClient.BigDB.Load(table, key, o => { found = o; done = true; });
+		GameRun.Wait(() => done);
+		return found;
+	}
+
+	[Fact]
+	public void G2_RegisterLogsInAsANewUserWithItsPlayerObject()
+	{
+		using (new GameRun())
+		{
+			Open(GUILoginScreen.instance);
+			Press(GUILoginScreen.instance, "registerButton");
+			Assert.False(LoginManager.IsActive());   // an empty name is refused
+			GUILoginScreen.instance.nameEntry.SetText("Kid");
+			Press(GUILoginScreen.instance, "registerButton");
+			GameRun.Wait(() => EVTALIALogin.loggedIn && !EVTALIALogin.IsAnonymousUser);
+			Assert.Equal("Kid", EVTALIALogin.instance.displayName);
+			Assert.True(SyncTime.IsSynced);
+			Assert.NotNull(EVTALIALogin.MyPlayerObject);
+			Assert.StartsWith("Kid-", DALVEROAccountManager.SavedSimpleAccountName);
+			GameRun.Wait(() => !GameRun.Shows(GUILoginScreen.instance));
+		}
+	}
+
+	[Fact]
+	public void G3_FacebookRegisterThenAutoLoginFindsTheLinkedAccount()
+	{
+		using (new GameRun())
+		{
+			Open(GUILoginScreen.instance);
+			GUILoginScreen.instance.nameEntry.SetText("Kid");
+			Press(GUILoginScreen.instance, "facebookButton");
+			GameRun.Wait(() => EVTALIALogin.loggedIn && !EVTALIALogin.IsAnonymousUser);
+			Assert.True(EVTALIALogin.facebookConnected);
+			string user = EVTALIALogin.MyUserId;
+
+			EVTALIALogin.ResetToFacebookLogin(null);
+			Assert.False(EVTALIALogin.loggedIn);
+			GameRun.Wait(() => EVTALIALogin.loggedIn);
+			Assert.Equal(LoginType.Facebook, LoginManager.LastAccountType);
+			Assert.Equal(user, EVTALIALogin.MyUserId);
+			Assert.False(EVTALIALogin.IsAnonymousUser);
+		}
+	}
+
+	[Fact]
+	public void G3_MainScreenFacebookButtonAttachesFacebookToTheAccount()
+	{
+		using (new GameRun())
+		{
+			Register("Kid");
+			string user = EVTALIALogin.MyUserId;
+			Assert.False(EVTALIALogin.facebookConnected);
+			GameRun.Wait(() => GameRun.Shows(GUIMainScreen.instance.button_facebook));
+			Press(GUIMainScreen.instance, "button_facebook");
+			GameRun.Wait(() => EVTALIALogin.facebookConnected);
+			Assert.Equal(LoginType.Facebook, LoginManager.LastAccountType);
+			GameRun.Wait(() => !GameRun.Shows(GUIMainScreen.instance.button_facebook));
+
+			EVTALIALogin.ResetToFacebookLogin(null);   // the Facebook login now finds this account
+			GameRun.Wait(() => EVTALIALogin.loggedIn);
+			Assert.Equal(user, EVTALIALogin.MyUserId);
+		}
+	}
+
+	[Fact]
+	public void G4_AShareCodeMovesTheAccountToAnotherDevice()
+	{
+		using (GameRun first = new GameRun())
+		{
+			Register("Kid");
+			string user = EVTALIALogin.MyUserId;
+			Open(GUITransferChoiceScreen.instance);
+			Press(GUITransferChoiceScreen.instance, "transferFromButton");
+			GameRun.Wait(() => Dialog() != null);
+			string code = Dialog().Substring(Dialog().LastIndexOf('\n') + 1);
+
+			using (new GameRun(true, first.server))
+			{
+				Assert.True(EVTALIALogin.IsAnonymousUser);
+				GUITransferEntryScreen entry = GUITransferEntryScreen.instance;
+				Open(entry);
+				entry.codeEntry.SetText("WRONG" + code);
+				Press(entry, "useCodeButton");
+				GameRun.Wait(() => Dialog() == Util.GetLocalizedString(entry.wrongCodeTextID));
+				Assert.True(EVTALIALogin.IsAnonymousUser);
+
+				entry.codeEntry.SetText(code);
+				Press(entry, "useCodeButton");
+				GameRun.Wait(() => EVTALIALogin.loggedIn && !EVTALIALogin.IsAnonymousUser);
+				Assert.Equal(user, EVTALIALogin.MyUserId);
+				GameRun.Wait(() => !GameRun.Shows(entry));
+			}
+		}
+	}
+
+	[Fact]
+	public void G5_SavedDataComesBackAfterARestartAndTheAnonymousPlayerSavesNothing()
+	{
+		using (GameRun first = new GameRun())
+		{
+			InventoryManager.instance.baseCurrency += 50;
+			SaveDataInterface.Save();
+			Assert.False(SaveDataInterface.playerSaveInProgress);
+			Assert.Null(EVTALIALogin.MyPlayerObject);
+
+			Register("Kid");   // a new registration uploads the local data
+			InventoryManager.instance.baseCurrency += 25;
+			int coins = InventoryManager.instance.baseCurrency;
+			SaveDataInterface.Save();
+			Assert.True(SaveDataInterface.playerSaveInProgress);
+			GameRun.Wait(() => !SaveDataInterface.playerSaveInProgress);
+			using (Restart(first))
+			{
+				Assert.False(EVTALIALogin.IsAnonymousUser);
+				Assert.Equal(coins, InventoryManager.instance.baseCurrency);
+			}
+		}
+	}
+
+	[Fact]
+	public void G6_ASaleInItsWindowChangesAPriceAndAnEventShowsAtTheNextStart()
+	{
+		using (GameRun first = new GameRun())
+		{
+			Register("Kid");
+			GameData.instance.firstTimePlayed = false;
+			SaveDataInterface.Save();
+			GameRun.Wait(() => !SaveDataInterface.playerSaveInProgress);
+			DateTime now = DateTime.UtcNow;
+			Publish("AllSales",
+				new DatabaseObject().Set("Item", 24).Set("Price", "300$").Set("Start", now.AddHours(-1)).Set("End", now.AddHours(1)),
+				new DatabaseObject().Set("Item", 22).Set("Price", "1*").Set("Start", now.AddHours(-2)).Set("End", now.AddHours(-1)));
+			Publish("AllEvents", new DatabaseObject().Set("English", "Showdown at noon").Set("Start", now.AddHours(-1)));
+
+			using (Restart(first))
+			{
+				PurchasableCountEntry ammo = JsonManager.GetItem<PurchasableCountEntry>(24), dice = JsonManager.GetItem<PurchasableCountEntry>(22);
+				Assert.Equal(300, ammo.baseCost);
+				Assert.Equal(5, dice.premiumCost);
+
+				GameRun.Wait(Host.Scenes.Touch);
+				GameRun.Wait(() => GameRun.Shows(GUIDailyRewards.instance));   // the daily rewards first, then the event
+				Press(GUIDailyRewards.instance, "button");
+				GameRun.Wait(() => GameRun.Shows(GUIAnnouncementScreen.instance));
+				Assert.Equal("Showdown at noon", Text(GUIAnnouncementScreen.instance, "description"));
+			}
+		}
+	}
+
+	[Fact]
+	public void G14_TournamentTicketScoreAndTheRewardADayLater()
+	{
+		using (new GameRun(false))
+		{
+			GameRun.Wait(() => EVTALIALogin.loggedIn && GUIMainScreen.instance != null);   // the shell loaded, before the touch
+			Register("Kid");
+			JsonManager.GetItem<Level>(1102).SetCurrent();        // the zone's last level played to its goal, as a level does:
+			ChallengeManager.instance.SetAllLevelGoals();
+			ChallengeManager.instance.SetScore(2500003, 2000);
+			ChallengeManager.instance.SaveCompletedLevelGoals(); // the daily tournament opens
+			foreach (int score in new[] { 5000, 100 })           // two other players' scores of the day
+			{
+				DatabaseObject entry = new DatabaseObject();
+				new SharedGameData.LeaderboardEntry { date = ClientBigDBManager.Today, level = "LastStand", playerId = "other" + score, playerName = "Other", score = score }.SaveToDatabaseObject(entry);
+				bool stored = false;
+				EVTALIALogin.MyClient.BigDB.CreateObject("PercentileLeaderboard", null, entry, o => stored = true);
+				GameRun.Wait(() => stored);
+			}
+			Assert.Equal(3, TournamentManager.instance.ticketCount);
+			GameRun.Wait(Host.Scenes.Touch);
+			GameRun.Wait(() => GameRun.Shows(GUIMainScreen.instance) && !GameRun.Shows(GUILoadingScreen.instance));
+
+			Press(GUIMainScreen.instance, "tournamentbutton");
+			GameRun.Wait(() => GameRun.Shows(GUISummaryScreen.instance) && !GameRun.Shows(GUILoadingScreen.instance));
+			Assert.Equal(1103, Level.current.id);
+			Assert.Equal("5000", Text(GUISummaryScreen.instance.globalLeaderboardEntries[0], "Score"));   // the day's board, read from the backend
+			int submitted = -2;
+			RegistrationManager.ReceiveResponse += m => submitted = m.Type == "PercentileScoreSet" ? m.GetInt(0) : submitted;
+			TournamentManager.instance.ticketCount--;                  // the level starts (EnemySpawner.HideGoals)
+			GUISummaryScreen.SubmitScoreAndUpdateLeaderboard(1234);   // and ends (EnemySpawner's game over)
+			GameRun.Wait(() => submitted == 1234);
+			Assert.Equal(2, TournamentManager.instance.ticketCount);
+			Assert.InRange(TournamentManager.instance.nextTicketInSeconds, 240 * 60 - 60, 240 * 60);
+			Assert.False(TournamentManager.instance.TournamentResultsAreAvailable());
+
+			Press(GUISummaryScreen.instance, "cancel_button");
+			GameRun.Wait(() => !GameRun.Shows(GUISummaryScreen.instance));
+			ClientBigDBManager.instance.debugDateOffset = 1;           // a day later: the results' alert shows
+			GameRun.Wait(() => Array.Exists(GUIMainScreen.instance.GetComponentsInChildren<Transform>(), t => t.name == "alert_toggle"));
+			int stars = InventoryManager.instance.premiumCurrency;
+			Press(GUIMainScreen.instance, "tournamentbutton");
+			GameRun.Wait(() => GameRun.Shows(GUISummaryScreen.instance) && !GameRun.Shows(GUILoadingScreen.instance));
+			Assert.Equal(2, TournamentManager.instance.rewardResult.playerRanking);
+			Press(GUISummaryScreen.instance, "prize_button");
+			GameRun.Wait(() => GameRun.Shows(GUITournamentPrizeScreen.instance) && !GameRun.Shows(GUILoadingScreen.instance));
+			Press(GUITournamentPrizeScreen.instance, "collect");
+			Assert.Equal(stars + 50, InventoryManager.instance.premiumCurrency);   // the second rank's prize
+			Assert.False(TournamentManager.instance.TournamentResultsAreAvailable());
+		}
+	}
+
+	[Fact]
+	public void G15_TheAllTimeScoreIsSavedAndTheFriendsBoardShowsIt()
+	{
+		using (new GameRun())
+		{
+			EVTALIALogin.instance.RegisterFacebook("Kid", string.Empty);
+			GameRun.Wait(() => EVTALIALogin.loggedIn && EVTALIALogin.facebookConnected);
+			JsonManager.GetItem<Level>(1101).ClickCallback(null);     // the level's button: the summary before it
+			GameRun.Wait(() => GameRun.Shows(GUISummaryScreen.instance));
+			GUISummaryScreen.SubmitScoreAndUpdateLeaderboard(700);    // the level's end
+			string key = SharedGameData.LeaderboardEntry.GetKey("Dusk", "fb100001");
+			GameRun.Wait(() => Stored("AllTimeLeaderboard", key) != null);
+			Assert.Equal(700, Stored("AllTimeLeaderboard", key).GetInt("score"));
+			Transform row = Array.Find(GUISummaryScreen.instance.leaderboardList.GetComponentsInChildren<Transform>(), t => t.name == "friendElement(Clone)");
+			Assert.Equal("700", Text(row, "points_count"));
+			Assert.Equal("Local P.", Text(row, "name"));
+		}
+	}
+
+	[Fact]
+	public void G16_AGiftIsClearedThenCreditedWhenTheMainScreenStarts()
+	{
+		using (GameRun first = new GameRun())
+		{
+			Register("Kid");
+			string key = EVTALIALogin.MyUserId.Substring("simple".Length);
+			bool stored = false;
+			EVTALIALogin.MyClient.BigDB.CreateObject("GiftData", key, new DatabaseObject().Set("stars", 7).Set("items", "2x22"), o => stored = true);
+			GameRun.Wait(() => stored);
+
+			using (Restart(first))
+			{
+				int stars = InventoryManager.instance.premiumCurrency, dice = InventoryManager.instance.GetItemCount(1300021);
+				GameRun.Wait(Host.Scenes.Touch);
+				GameRun.Wait(() => InventoryManager.instance.premiumCurrency == stars + 7);
+				Assert.Equal(dice + 2, InventoryManager.instance.GetItemCount(1300021));
+				DatabaseObject gift = Stored("GiftData", key);
+				Assert.Equal(0, gift.GetInt("stars"));
+				Assert.Equal("", gift.GetString("items"));
+			}
+		}
+	}
+}
