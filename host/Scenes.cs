@@ -3,6 +3,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using Object = UnityEngine.Object;
@@ -30,7 +31,7 @@ namespace Host
 			{ typeof(GUIStoreScreen), "list@StoreList" },
 			{ typeof(GUIStoreCategoryScreen), "button{4}* back_button*" },
 			{ typeof(GUISummaryScreen), "ok_button* cancel_button* goalList@ leaderboardList@ globalLeaderboardEntries{5}(Name Rank Score You_toggle) globalLeaderboardOtherRankings{7}(your_rank You_toggle) star_effects_toggle " + SummaryNodes() },
-			{ typeof(GUISquadSelectScreen), "list@SquadList Premium_Icon_toggle revive_time revive_time_toggle boxDropAnimation(play_button*(play_button_glow_toggle) revive_button* revive_all_price)" },
+			{ typeof(GUISquadSelectScreen), "list@SquadList Premium_Icon_toggle revive_time revive_time_toggle boxDropAnimation(play_button*~%(play_button_glow_toggle) revive_button* revive_all_price)" },
 			{ typeof(GUIProfile), "Body Coin_Icon_toggle Premium_Icon_toggle back_button* buy_button* buy_toggle coin cost locked_text locked_toggle name portrait# premium relay_button* revive_button* revive_button_toggle revive_price revive_text revive_text_toggle weapon weapon_image# gun_machine_toggle gun_normal_toggle gun_shotgun_toggle"
 				+ " button_ammo* ammo_price ammo_price_toggle ammo_coin_toggle ammo_premium_toggle ammo_max_toggle ammo_flash ammodes ammodes_toggle"
 				+ " button_damage* damage_price damage_price_toggle damage_coin_toggle damage_premium_toggle damage_max_toggle damage_flash damagedes damagedes_toggle"
@@ -62,7 +63,8 @@ namespace Host
 
 		/// <summary>The screens of the UI_InGame scene.</summary>
 		static readonly Dictionary<Type, string> inGame = new Dictionary<Type, string> {
-			{ typeof(GunfightHud), "boxes coins points quit_button* reload_button* wave_toggle(wave) victory_toggle failure_toggle 2nd_to_final_wave_toggle final_wave_toggle healthIcons{4} ammo_clipIcons{4}" },
+			{ typeof(GunfightHud), "boxes coins points quit_button* reload_button* wave_toggle(wave) victory_toggle failure_toggle 2nd_to_final_wave_toggle final_wave_toggle healthIcons{4} ammo_clipIcons{4} story(skip* next_toggle(next*) click_anywhere_toggle)"
+				+ " ingameHud(consumable_{3}*(consumable_{3}_count) power_{2}_toggle(power_{2}*(power_{2}_icon#)) portrait_{3}_toggle(portrait_{3}*(portrait_{3}_icon# portrait_{3}_active_toggle portrait_{3}_dead_toggle portrait_{3}_dice_success_toggle portrait_{3}_dice_failure_toggle portrait_{3}_reload_toggle portrait_{3}_heal_toggle)))" },
 			{ typeof(GUIRelayProfile), "back_button* box_toggle countdown failure_toggle no_box_toggle relay_button* relay_coin_icon_toggle relay_cost relay_no_toggle relay_premium_icon_toggle relay_yes_toggle revive_button* revive_coin_icon_toggle revive_cost revive_premium_icon_toggle" },
 		};
 
@@ -109,6 +111,26 @@ namespace Host
 			{ typeof(GUITournamentResultsScreen), "text=920220" },
 			{ typeof(GunfightHud), "quitID=920221" },
 		};
+
+		/// <summary>The level scene's consumable power-ups (PowerupHandler.powerups): item id, effect, seconds.</summary>
+		static readonly object[][] powerups = {
+			new object[] { 1300021, PowerupEffect.Dice, 0f },
+			new object[] { 1300022, PowerupEffect.Invincible, 8f },
+			new object[] { 1300023, PowerupEffect.Infinity, 8f },
+		};
+
+		/// <summary>The fighters' dodge clips (PlayerAnimList.moveAnims), and the animation events of their clips: clip, time, function.</summary>
+		static readonly string[] dodges = { "dodge_left", "dodge_right" };
+		static readonly string[] clipEvents = { "shoot1 0.2 ShootGun", "dodge_left 0 StartInvulnerability", "dodge_left 0.9 EndInvulnerability", "dodge_right 0 StartInvulnerability", "dodge_right 0.9 EndInvulnerability" };
+
+		/// <summary>The pickups the loot tables drop: prefab name, type, quantity.</summary>
+		static readonly object[][] pickups = {
+			new object[] { "CoinPickup", PickupType.Money, 10 },
+			new object[] { "HeartPickup", PickupType.Luck, 1 },
+		};
+
+		/// <summary>The guns that fire bullets (the outlaws'); the others hit at once.</summary>
+		static readonly string[] bulletGuns = { "OutlawRevolver" };
 
 		/// <summary>Builds the first scene and sets the scene-load hook.</summary>
 		public static void BuildFirstScene()
@@ -213,7 +235,7 @@ namespace Host
 					Screens("UI_Shell", shell);
 					break;
 				case "UI_InGame":
-					Screens("UI_InGame", inGame);
+					Find(Screens("UI_InGame", inGame), "story").gameObject.SetActive(false);   // shown when a level has story panels
 					break;
 				default:
 					Level(scene);
@@ -222,9 +244,10 @@ namespace Host
 		}
 
 		/// <summary>
-		/// A level scene (named after its zone): the camera, the tuning, the GunThrower with its
-		/// PowerupHandler, and an EnemySpawner with the player's spawn points, one zone of play and
-		/// one wave of outlaws.
+		/// A level scene (named after its zone): the main camera, the tuning, the GunThrower (taps,
+		/// drags) with its PowerupHandler, and an EnemySpawner with the player's spawn points, one
+		/// zone of play and one wave of two outlaws (the level ends after it), which shows the
+		/// level's goals once the intro is over.
 		/// </summary>
 		static void Level(string scene)
 		{
@@ -240,17 +263,32 @@ namespace Host
 			}
 			GameObject root = Root(scene);
 			Camera camera = Child(root, "Main Camera").AddComponent<Camera>();
+			camera.gameObject.tag = "MainCamera";
 			camera.transform.position = new Vector3(0f, 5f, -10f);
 			Script<GameTuningParameters>(Child(root, "GameTuningParameters"), "");
 			GameObject thrower = Child(root, "GunThrower");
-			Script<GunThrower>(thrower, "").powerups = Script<PowerupHandler>(thrower, "");
-			EnemySpawner spawner = Script<EnemySpawner>(Child(root, "EnemySpawner"), "playerSpawn extraPlayerSpawns{4} swapInLoc");
+			GunThrower gunThrower = Script<GunThrower>(thrower, "");
+			gunThrower.gesturesToCheck = new List<Gesture> { Gesture.Touch, Gesture.Drag };
+			gunThrower.powerups = Script<PowerupHandler>(thrower, "");
+			gunThrower.powerups.powerups = new List<PowerupStats>();
+			foreach (object[] powerup in powerups)
+			{
+				gunThrower.powerups.powerups.Add(new PowerupStats { inventoryItem = (int)powerup[0], effect = (PowerupEffect)powerup[1], duration = (float)powerup[2] });
+			}
+			EnemySpawner spawner = Script<EnemySpawner>(Child(root, "EnemySpawner"), "playerSpawn extraPlayerSpawns{4} swapInLoc spot{2}_toggle");
 			spawner.camera = camera;
+			spawner.showGoals = true;
+			spawner.numberOfWavesToSwitchAfter = 1;
 			spawner.zones.Add(new Zone { nearLeft = new Vector2(-10f, 0f), farRight = new Vector2(10f, 20f), fromPlane = spawner.playerSpawn });
 			EnemySetup wave = Script<EnemySetup>(Child(spawner.gameObject, "wave"), "");
 			spawner.setups.Add(wave);
 			wave.enemiesAtOnce = 2;
-			wave.spawns.Add(new EnemySpawn { enemyRef = "Outlaw", destination = spawner.playerSpawn, nextAnims = new string[0] });
+			for (int i = 0; i < 2; i++)
+			{
+				Transform spot = Find(spawner.gameObject, "spot" + i + "_toggle");
+				spot.position = new Vector3(i == 0 ? -3f : 3f, 0f, 10f);
+				wave.spawns.Add(new EnemySpawn { enemyRef = "Outlaw", destination = spot, moveType = EnemyMoveType.Appear, nextAnims = new string[0], exitAnim = "" });
+			}
 			root.SetActive(true);
 		}
 
@@ -265,6 +303,8 @@ namespace Host
 			GameObject model = Node(go, "model(SD_Root(SD_Pelvis(SD_PropBoneR SD_PropBoneL)))");
 			PlayerAnimList anims = model.AddComponent<PlayerAnimList>();
 			Animation animation = model.AddComponent<Animation>();
+			model.AddComponent<GunAnimEvents>();
+			Find(go, "SD_Pelvis").gameObject.AddComponent<Target>();
 			foreach (FieldInfo f in typeof(PlayerAnimList).GetFields(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly))
 			{
 				if (f.FieldType == typeof(string))
@@ -274,19 +314,24 @@ namespace Host
 				}
 				else
 				{
-					f.SetValue(anims, new string[0]);
+					f.SetValue(anims, f.Name == "moveAnims" ? dodges : new string[0]);
 				}
 			}
-			foreach (string clip in new[] { "shoot", "shoot1", "shoot1_air", "shoot1_air_fast", "insta_shoot", "throw", "throw_air", "hit_flipB", "hit_flipF", "hit_react1", "hit_spinL", "hit_spinR" })
+			foreach (string clip in new[] { "shoot", "shoot1", "shoot2", "shoot1_air", "shoot2_air", "shoot1_air_fast", "insta_shoot", "throw", "throw_air", "hit_flipB", "hit_flipF", "hit_react1", "hit_spinL", "hit_spinR" }.Concat(dodges))
 			{
 				animation.AddClip(new AnimationClip { name = clip, length = 1f }, clip);
+			}
+			foreach (string clipEvent in clipEvents)
+			{
+				string[] e = clipEvent.Split(' ');
+				animation[e[0]].clip.AddEvent(new AnimationEvent { functionName = e[2], time = float.Parse(e[1], CultureInfo.InvariantCulture) });
 			}
 			Script<GunEnemy>(go, "").anims = anims;
 			return go;
 		}
 
 		/// <summary>A UI scene: a GUIInitializer with the scene's screens below it.</summary>
-		static void Screens(string name, Dictionary<Type, string> screens)
+		static GameObject Screens(string name, Dictionary<Type, string> screens)
 		{
 			GameObject root = Root(name);
 			root.AddComponent<GUIInitializer>();
@@ -295,6 +340,7 @@ namespace Host
 				Script(Child(root, screen.Key.Name), screen.Key, screen.Value);
 			}
 			root.SetActive(true);
+			return root;
 		}
 
 		/// <summary>The summary screen's nodes: one per Replacements key.</summary>
@@ -326,8 +372,28 @@ namespace Host
 			}
 			foreach (ManagedEntry entry in JsonManager.ManagedEntriesDictionary[typeof(GunEntry)].Values)
 			{
-				assets[((GunEntry)entry).prefab.name.ToLower()] = Prefab(((GunEntry)entry).prefab.name, typeof(Gun), "model(FX_node) model2(FX_node) trail(trail_renderer)");
-				Find((GameObject)assets[((GunEntry)entry).prefab.name.ToLower()], "trail_renderer").gameObject.AddComponent<TrailRenderer>();
+				GameObject gun = Prefab(((GunEntry)entry).prefab.name, typeof(Gun), "model(FX_node) model2(FX_node) trail(trail_renderer)");
+				assets[gun.name.ToLower()] = gun;
+				Find(gun, "trail_renderer").gameObject.AddComponent<TrailRenderer>();
+				if (Array.IndexOf(bulletGuns, gun.name) >= 0)
+				{
+					GameObject bullet = Child(gun, "bullet");
+					bullet.AddComponent<Target>();
+					Bullet b = bullet.AddComponent<Bullet>();
+					b.speed = 8f;
+					b.minTime = 0.5f;
+					b.dumbFire = true;
+					b.pointsForDodge = 50;
+					gun.GetComponent<Gun>().bullet = bullet.transform;
+				}
+			}
+			foreach (object[] pickup in pickups)
+			{
+				GameObject go = Prefab((string)pickup[0], typeof(Pickup), "");
+				go.AddComponent<Target>();
+				go.GetComponent<Pickup>().type = (PickupType)pickup[1];
+				go.GetComponent<Pickup>().quantity = (int)pickup[2];
+				assets[go.name.ToLower()] = go;
 			}
 			assets["outlaw"] = Fighter("Outlaw");
 			foreach (object data in JsonManager.JsonData.Values)
@@ -365,13 +431,18 @@ namespace Host
 			}
 		}
 
-		/// <summary>Each hint of Hints: a prefab named after its field, one part with a "button" and the texts and icon that reward hints fill.</summary>
+		/// <summary>
+		/// Each hint of Hints: a prefab named after its field, one part with a "button" and the
+		/// texts and icon that reward hints fill; the part's animation plays when it shows, and the
+		/// hint closes when it ends.
+		/// </summary>
 		static Hints Hints()
 		{
 			Hints hints = new Hints();
 			foreach (FieldInfo f in typeof(Hints).GetFields())
 			{
-				GameObject hint = Prefab(f.Name, null, "part(button* name title text description icon#)");
+				GameObject hint = Prefab(f.Name, null, "part~(button* name title text description icon#)");
+				Find(hint, "part").GetComponent<Animation>().playAutomatically = true;
 				hint.AddComponent<GUIHint>().transforms.Add(Find(hint, "part"));
 				f.SetValue(hints, hint.transform);
 			}
@@ -552,7 +623,8 @@ namespace Host
 
 		/// <summary>
 		/// A node named after the spec: "name*" a button (MUIButton with a box collider), "name#"
-		/// an image, "name~" an animated node (see Animate), "name@" a list (MUIList; "name@File" fills it from RemoteSync/ListData/File.json),
+		/// an image, "name~" an animated node (see Animate), "name%" a particle system (the marks
+		/// combine: "name*~"), "name@" a list (MUIList; "name@File" fills it from RemoteSync/ListData/File.json),
 		/// a name ending in _toggle a plain node, any other a text (BitmapTextRenderer);
 		/// "name(a b)" has the nodes a and b below it.
 		/// </summary>
@@ -561,24 +633,28 @@ namespace Host
 			int open = spec.IndexOf('(');
 			string name = open < 0 ? spec : spec.Substring(0, open);
 			int list = name.IndexOf('@');
-			char kind = list >= 0 ? '@' : name[name.Length - 1];
 			string file = list >= 0 ? name.Substring(list + 1) : "";
-			name = list >= 0 ? name.Substring(0, list) : name.TrimEnd('*', '#', '~');
+			string kinds = list >= 0 ? "@" : name.Substring(name.TrimEnd('*', '#', '~', '%').Length);
+			name = list >= 0 ? name.Substring(0, list) : name.TrimEnd('*', '#', '~', '%');
 			GameObject go = Child(parent, name);
-			if (kind == '*')
+			if (kinds.Contains('*'))
 			{
 				go.AddComponent<BoxCollider>();
 				go.AddComponent<MUIButton>();
 			}
-			else if (kind == '#')
+			if (kinds.Contains('#'))
 			{
 				go.AddComponent<MUIImage>();
 			}
-			else if (kind == '~')
+			if (kinds.Contains('~'))
 			{
 				Animate(go);
 			}
-			else if (kind == '@')
+			if (kinds.Contains('%'))
+			{
+				go.AddComponent<ParticleSystem>();
+			}
+			if (kinds == "@")
 			{
 				go.AddComponent<MUIList>();
 				if (file.Length > 0)
@@ -586,7 +662,7 @@ namespace Host
 					go.AddComponent<ListInitializer>().listDataPath = JsonFolder.JSON_ROOT_FOLDER + "/RemoteSync/ListData/" + file + ".json";
 				}
 			}
-			else if (!name.EndsWith("_toggle") && open < 0)
+			else if (kinds.Length == 0 && !name.EndsWith("_toggle") && open < 0)
 			{
 				go.AddComponent<BitmapTextRenderer>();
 			}

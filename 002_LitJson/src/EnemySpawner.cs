@@ -321,13 +321,6 @@ public class EnemySpawner : MonoBehaviour
             player.spawner = this;
             player.zone = GetZoneForPoint(loc);
 
-            // Only the first fighter stays on screen. The others are flagged to despawn once their
-            // entry animation ends.
-            if (i > 0)
-            {
-                player.despawnAfterAnim = true;
-            }
-
             // Data is matched by index. If prefabs were skipped above, later fighters can line up
             // with the wrong squad entry or with none.
             if (i < squadGunFighters.Count && squadGunFighters[i] != null)
@@ -337,6 +330,13 @@ public class EnemySpawner : MonoBehaviour
             else
             {
                 Debug.LogError(player.name + " gunFighter is null.");
+            }
+
+            // Only the first fighter stays on screen. The others are flagged to despawn once their
+            // entry animation ends (after ApplyGunFighterData, which clears the flag).
+            if (i > 0)
+            {
+                player.despawnAfterAnim = true;
             }
         }
         // The first spawned fighter is the one the player controls. This line fails if no prefab

@@ -462,7 +462,8 @@ public class GunEnemy : MonoBehaviour, IShootable
 		doShootEffect = -1;
 		physics = false;
 		ballistic = false;
-		despawnAfterAnim = false;
+		// A squad fighter keeps the flag FinishStarting gave it: it leaves after its intro.
+		despawnAfterAnim = despawnAfterAnim && !isEnemy;
 		swappingOut = false;
 		
 		if(!animTransitioned)

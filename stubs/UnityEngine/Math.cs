@@ -324,6 +324,9 @@ namespace UnityEngine
 	public static class Random
 	{
 		static System.Random rng = new System.Random();
+		static int seedValue;
+		/// <summary>Setting it restarts the sequence, so a run repeats.</summary>
+		public static int seed { get { return seedValue; } set { seedValue = value; rng = new System.Random(value); } }
 		/// <summary>[0, 1], both ends included.</summary>
 		public static float value { get { return (float)(rng.Next(0, 16777217) / 16777216.0); } }
 		/// <summary>Float range: both ends included.</summary>
