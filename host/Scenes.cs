@@ -244,10 +244,10 @@ namespace Host
 		}
 
 		/// <summary>
-		/// A level scene (named after its zone): the main camera, the tuning, the GunThrower (taps,
-		/// drags) with its PowerupHandler, and an EnemySpawner with the player's spawn points, one
-		/// zone of play and one wave of two outlaws (the level ends after it), which shows the
-		/// level's goals once the intro is over.
+		/// A level scene (named after its zone): the main camera, the tuning, the GunThrower (holds,
+		/// taps, drags) with its PowerupHandler, and an EnemySpawner with the player's spawn points,
+		/// one zone of play and one wave of two outlaws, who first shoot 4 and 6 s after they appear
+		/// (the level ends after the wave); it shows the level's goals once the intro is over.
 		/// </summary>
 		static void Level(string scene)
 		{
@@ -268,14 +268,14 @@ namespace Host
 			Script<GameTuningParameters>(Child(root, "GameTuningParameters"), "");
 			GameObject thrower = Child(root, "GunThrower");
 			GunThrower gunThrower = Script<GunThrower>(thrower, "");
-			gunThrower.gesturesToCheck = new List<Gesture> { Gesture.Touch, Gesture.Drag };
+			gunThrower.gesturesToCheck = new List<Gesture> { Gesture.Hold, Gesture.Touch, Gesture.Drag };
 			gunThrower.powerups = Script<PowerupHandler>(thrower, "");
 			gunThrower.powerups.powerups = new List<PowerupStats>();
 			foreach (object[] powerup in powerups)
 			{
 				gunThrower.powerups.powerups.Add(new PowerupStats { inventoryItem = (int)powerup[0], effect = (PowerupEffect)powerup[1], duration = (float)powerup[2] });
 			}
-			EnemySpawner spawner = Script<EnemySpawner>(Child(root, "EnemySpawner"), "playerSpawn extraPlayerSpawns{4} swapInLoc spot{2}_toggle");
+			EnemySpawner spawner = Script<EnemySpawner>(Child(root, "EnemySpawner"), "playerSpawn extraPlayerSpawns{4} swapInLoc");
 			spawner.camera = camera;
 			spawner.showGoals = true;
 			spawner.numberOfWavesToSwitchAfter = 1;
@@ -285,9 +285,9 @@ namespace Host
 			wave.enemiesAtOnce = 2;
 			for (int i = 0; i < 2; i++)
 			{
-				Transform spot = Find(spawner.gameObject, "spot" + i + "_toggle");
+				Transform spot = Child(spawner.gameObject, "spot" + i).transform;
 				spot.position = new Vector3(i == 0 ? -3f : 3f, 0f, 10f);
-				wave.spawns.Add(new EnemySpawn { enemyRef = "Outlaw", destination = spot, moveType = EnemyMoveType.Appear, nextAnims = new string[0], exitAnim = "" });
+				wave.spawns.Add(new EnemySpawn { enemyRef = "Outlaw", destination = spot, moveType = EnemyMoveType.Appear, nextAnims = new string[0], exitAnim = "", shootTime = 4f + 2f * i });
 			}
 			root.SetActive(true);
 		}

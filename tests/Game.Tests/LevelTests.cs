@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
+using Object = UnityEngine.Object;
 using Xunit;
 
 /// <summary>
@@ -32,11 +33,39 @@ public class LevelTests
 	/// <summary>A press and release where the world point shows on the screen.</summary>
 	static void Tap(Vector3 world)
 	{
-		Vector3 screen = Camera.main.WorldToScreenPoint(world);
-		Input.SimulateMouse(screen, true);
-		EngineLoop.Frame(Step);
-		Input.SimulateMouse(screen, false);
-		EngineLoop.Frame(Step);
+		Drag(Camera.main.WorldToScreenPoint(world));
+	}
+
+	/// <summary>
+	/// A press at the first screen point, moved through the others a frame each, released, and
+	/// the finger kept off the screen for a fifth of a second (a press that follows at once is
+	/// lost while the game lets go of the last aim).
+	/// </summary>
+	static void Drag(params Vector3[] screen)
+	{
+		foreach (Vector3 point in screen)
+		{
+			Input.SimulateMouse(point, true);
+			EngineLoop.Frame(Step);
+		}
+		Input.SimulateMouse(screen[screen.Length - 1], false);
+		for (int i = 0; i < 7; i++)
+		{
+			EngineLoop.Frame(Step);
+		}
+	}
+
+	static Vector3 OnScreen(GunEnemy fighter)
+	{
+		return Camera.main.WorldToScreenPoint(fighter.Target.transform.position);
+	}
+
+	/// <summary>Frames until an outlaw's bullet flies; the bullet.</summary>
+	static Bullet BulletInFlight()
+	{
+		Bullet bullet = null;
+		Play(() => (bullet = (Bullet)Object.FindObjectOfType(typeof(Bullet))) != null);
+		return bullet;
 	}
 
 	/// <summary>
@@ -65,7 +94,9 @@ public class LevelTests
 		Play(() => GunThrower.instance != null && GunThrower.instance.spawner != null && GameRun.Shows(GUISummaryScreen.instance));
 		Assert.Equal(level, Level.current.id);
 		Press(GUISummaryScreen.instance, "ok_button");
-		return GunThrower.instance.spawner;
+		EnemySpawner spawner = GunThrower.instance.spawner;
+		Play(() => spawner.livingEnemies.Count == 2 && spawner.livingEnemies.All(e => e.targets != null));
+		return spawner;
 	}
 
 	[Fact]
@@ -76,10 +107,9 @@ public class LevelTests
 			UnityEngine.Random.seed = 7;
 			int coins = GameData.instance.baseCurrency;
 			EnemySpawner spawner = StartLevel(Dusk, Slim);
-			Play(() => spawner.livingEnemies.Count == 2 && spawner.livingEnemies.All(e => e.targets != null));
 			foreach (GunEnemy outlaw in spawner.livingEnemies.ToArray())
 			{
-				Tap(outlaw.GetCenterPoint());
+				Tap(outlaw.Target.transform.position);
 				Play(() => outlaw.curHitPoints <= 0);
 			}
 			// the coins they dropped, picked up by tapping them
@@ -98,6 +128,102 @@ public class LevelTests
 			Assert.Equal(coins + money, GameData.instance.baseCurrency);
 			Press(GUISummaryScreen.instance, "ok_button");
 			Play(() => GameRun.Shows(GUILevelSelectScreen.instance) && !GameRun.Shows(GUILoadingScreen.instance));
+		}
+	}
+
+	[Fact]
+	public void G8_TheHudsConsumableSquadPowerAndPortraitsActInTheLevel()
+	{
+		using (new GameRun())
+		{
+			UnityEngine.Random.seed = 8;
+			const int Shield = 1300022, PowerSlot = 1300051, QuickReload = 2200001;
+			InventoryManager.instance.SetItemCount(Shield, 2);
+			InventoryManager.instance.SetItemCount(PowerSlot, 1);
+			Powers.current = new[] { QuickReload, 0 };
+			EnemySpawner spawner = StartLevel(Dusk, Slim, Rosa);
+			GunEnemy slim = spawner.player, rosa = spawner.currentPlayers[1], later = spawner.livingEnemies[1];
+
+			// a squad power: the quick reload refills the clip after a shot, then cools down
+			Tap(later.Target.transform.position);
+			Play(() => later.curHitPoints <= 0);
+			Assert.True(slim.ammo < slim.ammoPickupSize);
+			Press(GunfightHud.instance, "power_0");
+			Assert.Equal(slim.ammoPickupSize, slim.ammo);
+			Assert.True(GunThrower.instance.squadPowers[0].cooldownTimer > 0f);
+
+			// the other outlaw's shot takes a heart; the portrait swaps in the second fighter
+			Play(() => slim.curHitPoints < slim.MaxHitPoints);
+			Press(GunfightHud.instance, "portrait_1");
+			Assert.Same(rosa, spawner.player);
+
+			// a consumable: one shield used up, and the next shot takes nothing
+			Press(GunfightHud.instance, "consumable_1");
+			Assert.Equal(1, InventoryManager.instance.GetItemCount(Shield));
+			Assert.True(GunThrower.instance.powerups.EffectActive(PowerupEffect.Invincible));
+			Bullet bullet = BulletInFlight();
+			Play(() => !bullet.gameObject.activeSelf);
+			Assert.Equal(rosa.MaxHitPoints, rosa.curHitPoints);
+			Play(() => GunfightHud.instance.GetComponentsInChildren<BitmapTextRenderer>(true).First(t => t.name == "consumable_1_count").text == "1");
+
+			// the benched fighter heals
+			Play(() => slim.curHitPoints == slim.MaxHitPoints);
+		}
+	}
+
+	[Fact]
+	public void ADragAcrossBothOutlawsSettlesTheirKillsAsOneCombo()
+	{
+		using (new GameRun())
+		{
+			UnityEngine.Random.seed = 9;
+			EnemySpawner spawner = StartLevel(Dusk, Slim);
+			Vector3 a = OnScreen(spawner.livingEnemies[0]), b = OnScreen(spawner.livingEnemies[1]);
+			Drag(a, Vector3.Lerp(a, b, 0.33f), Vector3.Lerp(a, b, 0.67f), b);
+			Play(() => spawner.GetTotalKills() == 2);
+			Assert.Equal(1, spawner.GetTotalCombos(2));
+			Assert.Equal(100 + 2 * 100, spawner.GetTotalScore());
+		}
+	}
+
+	[Fact]
+	public void ASwipeAcrossTheFighterDodgesAnOutlawsBullet()
+	{
+		using (new GameRun())
+		{
+			UnityEngine.Random.seed = 10;
+			EnemySpawner spawner = StartLevel(Dusk, Slim);
+			GunEnemy slim = spawner.player;
+			Bullet bullet = BulletInFlight();
+			Play(() => bullet.curTime >= bullet.dodgeTime - 0.8f);   // 0.6 s before it would hit
+			Vector3 at = OnScreen(slim);
+			Drag(at - new Vector3(40f, 0f, 0f), at + new Vector3(40f, 0f, 0f));
+			Play(() => !bullet.gameObject.activeSelf);
+			Assert.Equal(slim.MaxHitPoints, slim.curHitPoints);
+			Assert.Equal(1, spawner.GetTotalBulletsDodged());
+			Assert.Equal(bullet.pointsForDodge, spawner.GetTotalScore());
+		}
+	}
+
+	[Fact]
+	public void TheSquadsDeathEndsTheLevelOnTheRelayScreenWhereARevivePlaysOn()
+	{
+		using (new GameRun())
+		{
+			UnityEngine.Random.seed = 11;
+			EnemySpawner spawner = StartLevel(Dusk, Slim);
+			GunEnemy slim = spawner.player;
+			Play(() => spawner.gameOver);
+			Assert.True(slim.gunFighter.dead);
+			Play(() => GameRun.Shows(GUIRelayProfile.instance));
+			Assert.False(GameRun.Shows(GUISummaryScreen.instance));
+
+			int stars = GameData.instance.premiumCurrency;
+			Press(GUIRelayProfile.instance, "revive_button");
+			Assert.Equal(stars - 2, GameData.instance.premiumCurrency);
+			Assert.False(spawner.gameOver);
+			Assert.False(slim.gunFighter.dead);
+			Assert.Equal(slim.MaxHitPoints, slim.curHitPoints);
 		}
 	}
 }
