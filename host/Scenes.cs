@@ -87,7 +87,7 @@ namespace Host
 
 		/// <summary>The element prefabs of the Prefabs object, by field.</summary>
 		static readonly Dictionary<string, string> prefabElements = new Dictionary<string, string> {
-			{ "goal", "goalTitle GoalDescription GoalIcon# GoalStar_toggle star_effects_toggle" },
+			{ "goal", "goalTitle GoalDescription GoalIcon# GoalStar_toggle~ star_effects_toggle" },
 			{ "collectionElement", "name bonusIcon# bonus_button* portrait{4}# portrait{4}_gray button{4}_hold* info{4}* info{4}_toggle locked{4}_toggle newlyUnlocked{4}_toggle Coin_Icon{4}_toggle Premium_Icon{4}_toggle price{4} price{4}_toggle affordable{4}_toggle tier_{4}1_toggle tier_{4}2_toggle tier_{4}3_toggle" },
 			{ "friendElement", "Name Rank Score image# You_toggle facebook_active facebook_active_toggle" },
 			{ "tournamentPrizeElement", "rank description collect* collect_toggle icon{4}# icon{4}_toggle" },

@@ -126,6 +126,7 @@ public class LevelTests
 			Assert.Equal(score, GameData.instance.totalScore);
 			Assert.Equal(money, GameData.instance.totalMoney);
 			Assert.Equal(coins + money, GameData.instance.baseCurrency);
+			Assert.True(Level.current.completed);   // its score goal reached: a win
 			Press(GUISummaryScreen.instance, "ok_button");
 			Play(() => GameRun.Shows(GUILevelSelectScreen.instance) && !GameRun.Shows(GUILoadingScreen.instance));
 		}
