@@ -1,0 +1,230 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Object = UnityEngine.Object;
+using Xunit;
+
+/// <summary>
+/// Playing a level (G7, G8): from level select through squad select into the host's level scene,
+/// played by scripted taps and drags on the player loop with a fixed game-time step, to the
+/// summary; the HUD's consumables; and the rules the level rests on.
+/// </summary>
+[Collection("Engine")]
+public class LevelTests
+{
+	const int Slim = 2100001, Rosa = 2100002, Dusk = 1101;
+	const float Step = 1 / 30f;
+
+	/// <summary>Frames of Step game time until done (fails after 20 s of real time).</summary>
+	static void Play(Func<bool> done)
+	{
+		Assert.True(EngineLoop.RunUntil(done, 20, Step));
+	}
+
+	/// <summary>Waits until the node's button shows and is enabled, then presses it.</summary>
+	static void Press(Component screen, string node)
+	{
+		MUIButton button = screen.GetComponentsInChildren<MUIButton>(true).First(b => b.name == node);
+		Play(() => button.gameObject.activeInHierarchy && !button.GetDisabled());
+		Assert.True(button.DoEvent(MUIEvent.Click));
+	}
+
+	/// <summary>A press and release where the world point shows on the screen.</summary>
+	static void Tap(Vector3 world)
+	{
+		Drag(Camera.main.WorldToScreenPoint(world));
+	}
+
+	/// <summary>
+	/// A press at the first screen point, moved through the others a frame each, released, and
+	/// the finger kept off the screen for a fifth of a second (a press that follows at once is
+	/// lost while the game lets go of the last aim).
+	/// </summary>
+	static void Drag(params Vector3[] screen)
+	{
+		foreach (Vector3 point in screen)
+		{
+			Input.SimulateMouse(point, true);
+			EngineLoop.Frame(Step);
+		}
+		Input.SimulateMouse(screen[screen.Length - 1], false);
+		for (int i = 0; i < 7; i++)
+		{
+			EngineLoop.Frame(Step);
+		}
+	}
+
+	static Vector3 OnScreen(GunEnemy fighter)
+	{
+		return Camera.main.WorldToScreenPoint(fighter.Target.transform.position);
+	}
+
+	/// <summary>Frames until an outlaw's bullet flies; the bullet.</summary>
+	static Bullet BulletInFlight()
+	{
+		Bullet bullet = null;
+		Play(() => (bullet = (Bullet)Object.FindObjectOfType(typeof(Bullet))) != null);
+		return bullet;
+	}
+
+	/// <summary>
+	/// From the main screen: level select's button of the level, the pre-level summary's OK, the
+	/// squad put together and squad select's Play, the level's intro, and its goals popup closed.
+	/// The hints count as seen before.
+	/// </summary>
+	static EnemySpawner StartLevel(int level, params int[] squad)
+	{
+		foreach (FieldInfo f in typeof(Hints).GetFields())
+		{
+			GUIHintManager.hintsViewed.Add(f.Name);
+		}
+		GameData.instance.firstTimePlayed = false;
+		Press(GUIMainScreen.instance, "playbutton");
+		Play(() => GameRun.Shows(GUILevelSelectScreen.instance) && !GameRun.Shows(GUILoadingScreen.instance));
+		Press(GUILevelSelectScreen.instance.screens[0].guiLevels.First(l => l.level.id == level), "levelbutton");
+		Press(GUISummaryScreen.instance, "ok_button");
+		Play(() => GameRun.Shows(GUISquadSelectScreen.instance) && !GameRun.Shows(GUILoadingScreen.instance));
+		foreach (int fighter in squad)
+		{
+			InventoryManager.instance.SetItemCount(JsonManager.GetItem<GunFighter>(fighter).item.id, 1);
+		}
+		Squad.current = new[] { squad[0], squad.Length > 1 ? squad[1] : 0, 0 };
+		Press(GUISquadSelectScreen.instance, "play_button");
+		Play(() => GunThrower.instance != null && GunThrower.instance.spawner != null && GameRun.Shows(GUISummaryScreen.instance));
+		Assert.Equal(level, Level.current.id);
+		Press(GUISummaryScreen.instance, "ok_button");
+		EnemySpawner spawner = GunThrower.instance.spawner;
+		Play(() => spawner.livingEnemies.Count == 2 && spawner.livingEnemies.All(e => e.targets != null));
+		return spawner;
+	}
+
+	[Fact]
+	public void G7_ALevelPlayedByTapsEndsOnTheSummaryWithItsTotalsAdded()
+	{
+		using (new GameRun())
+		{
+			UnityEngine.Random.seed = 7;
+			int coins = GameData.instance.baseCurrency;
+			EnemySpawner spawner = StartLevel(Dusk, Slim);
+			foreach (GunEnemy outlaw in spawner.livingEnemies.ToArray())
+			{
+				Tap(outlaw.Target.transform.position);
+				Play(() => outlaw.curHitPoints <= 0);
+			}
+			// the coins they dropped, picked up by tapping them
+			Play(() => {
+				Pickup coin = spawner.activePickups.FirstOrDefault(p => p.Touchable);
+				if (coin != null) Tap(coin.transform.position);
+				return spawner.gameOver;
+			});
+			Assert.Equal(2, spawner.GetTotalKills());
+			Play(() => GameRun.Shows(GUISummaryScreen.instance));
+			Play(() => GameData.instance.totalScore > 0);
+			int score = spawner.GetTotalScore(), money = spawner.GetTotalMoney();
+			Assert.True(score > 0 && money > 0);
+			Assert.Equal(score, GameData.instance.totalScore);
+			Assert.Equal(money, GameData.instance.totalMoney);
+			Assert.Equal(coins + money, GameData.instance.baseCurrency);
+			Assert.True(Level.current.completed);   // its score goal reached: a win
+			Press(GUISummaryScreen.instance, "ok_button");
+			Play(() => GameRun.Shows(GUILevelSelectScreen.instance) && !GameRun.Shows(GUILoadingScreen.instance));
+		}
+	}
+
+	[Fact]
+	public void G8_TheHudsConsumableSquadPowerAndPortraitsActInTheLevel()
+	{
+		using (new GameRun())
+		{
+			UnityEngine.Random.seed = 8;
+			const int Shield = 1300022, PowerSlot = 1300051, QuickReload = 2200001;
+			InventoryManager.instance.SetItemCount(Shield, 2);
+			InventoryManager.instance.SetItemCount(PowerSlot, 1);
+			Powers.current = new[] { QuickReload, 0 };
+			EnemySpawner spawner = StartLevel(Dusk, Slim, Rosa);
+			GunEnemy slim = spawner.player, rosa = spawner.currentPlayers[1], later = spawner.livingEnemies[1];
+
+			// a squad power: the quick reload refills the clip after a shot, then cools down
+			Tap(later.Target.transform.position);
+			Play(() => later.curHitPoints <= 0);
+			Assert.True(slim.ammo < slim.ammoPickupSize);
+			Press(GunfightHud.instance, "power_0");
+			Assert.Equal(slim.ammoPickupSize, slim.ammo);
+			Assert.True(GunThrower.instance.squadPowers[0].cooldownTimer > 0f);
+
+			// the other outlaw's shot takes a heart; the portrait swaps in the second fighter
+			Play(() => slim.curHitPoints < slim.MaxHitPoints);
+			Press(GunfightHud.instance, "portrait_1");
+			Assert.Same(rosa, spawner.player);
+
+			// a consumable: one shield used up, and the next shot takes nothing
+			Press(GunfightHud.instance, "consumable_1");
+			Assert.Equal(1, InventoryManager.instance.GetItemCount(Shield));
+			Assert.True(GunThrower.instance.powerups.EffectActive(PowerupEffect.Invincible));
+			Bullet bullet = BulletInFlight();
+			Play(() => !bullet.gameObject.activeSelf);
+			Assert.Equal(rosa.MaxHitPoints, rosa.curHitPoints);
+			Play(() => GunfightHud.instance.GetComponentsInChildren<BitmapTextRenderer>(true).First(t => t.name == "consumable_1_count").text == "1");
+
+			// the benched fighter heals
+			Play(() => slim.curHitPoints == slim.MaxHitPoints);
+		}
+	}
+
+	[Fact]
+	public void ADragAcrossBothOutlawsSettlesTheirKillsAsOneCombo()
+	{
+		using (new GameRun())
+		{
+			UnityEngine.Random.seed = 9;
+			EnemySpawner spawner = StartLevel(Dusk, Slim);
+			Vector3 a = OnScreen(spawner.livingEnemies[0]), b = OnScreen(spawner.livingEnemies[1]);
+			Drag(a, Vector3.Lerp(a, b, 0.33f), Vector3.Lerp(a, b, 0.67f), b);
+			Play(() => spawner.GetTotalKills() == 2);
+			Assert.Equal(1, spawner.GetTotalCombos(2));
+			Assert.Equal(100 + 2 * 100, spawner.GetTotalScore());
+		}
+	}
+
+	[Fact]
+	public void ASwipeAcrossTheFighterDodgesAnOutlawsBullet()
+	{
+		using (new GameRun())
+		{
+			UnityEngine.Random.seed = 10;
+			EnemySpawner spawner = StartLevel(Dusk, Slim);
+			GunEnemy slim = spawner.player;
+			Bullet bullet = BulletInFlight();
+			Play(() => bullet.curTime >= bullet.dodgeTime - 0.8f);   // 0.6 s before it would hit
+			Vector3 at = OnScreen(slim);
+			Drag(at - new Vector3(40f, 0f, 0f), at + new Vector3(40f, 0f, 0f));
+			Play(() => !bullet.gameObject.activeSelf);
+			Assert.Equal(slim.MaxHitPoints, slim.curHitPoints);
+			Assert.Equal(1, spawner.GetTotalBulletsDodged());
+			Assert.Equal(bullet.pointsForDodge, spawner.GetTotalScore());
+		}
+	}
+
+	[Fact]
+	public void TheSquadsDeathEndsTheLevelOnTheRelayScreenWhereARevivePlaysOn()
+	{
+		using (new GameRun())
+		{
+			UnityEngine.Random.seed = 11;
+			EnemySpawner spawner = StartLevel(Dusk, Slim);
+			GunEnemy slim = spawner.player;
+			Play(() => spawner.gameOver);
+			Assert.True(slim.gunFighter.dead);
+			Play(() => GameRun.Shows(GUIRelayProfile.instance));
+			Assert.False(GameRun.Shows(GUISummaryScreen.instance));
+
+			int stars = GameData.instance.premiumCurrency;
+			Press(GUIRelayProfile.instance, "revive_button");
+			Assert.Equal(stars - 2, GameData.instance.premiumCurrency);
+			Assert.False(spawner.gameOver);
+			Assert.False(slim.gunFighter.dead);
+			Assert.Equal(slim.MaxHitPoints, slim.curHitPoints);
+		}
+	}
+}
