@@ -90,7 +90,7 @@ namespace Host
 			{ "friendElement", "Name Rank Score image# You_toggle facebook_active facebook_active_toggle" },
 			{ "tournamentPrizeElement", "rank description collect* collect_toggle icon{4}# icon{4}_toggle" },
 			{ "optionElement", "button*(button_text)" },
-			{ "scrollPage", "back_button* text" },
+			{ "scrollPage", "back_button* text header description" },
 			{ "tournamentResults", "back_button* results_text" },
 		};
 

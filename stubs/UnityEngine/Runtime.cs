@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 using System.Runtime.InteropServices;
 using System.Security.Cryptography;
@@ -49,7 +50,15 @@ namespace UnityEngine
 		public static bool isWebPlayer { get { return false; } }
 		/// <summary>Android, the game's platform: its Android paths run against the stand-ins.</summary>
 		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
-		public static SystemLanguage systemLanguage { get { return SystemLanguage.English; } }
+		/// <summary>The language of the machine's user interface culture (LANG on Linux), by its English name; English when the culture names none.</summary>
+		public static SystemLanguage systemLanguage {
+			get {
+				CultureInfo ui = CultureInfo.CurrentUICulture;
+				if (ui.Name.Length == 0) return SystemLanguage.English;
+				SystemLanguage language;
+				return Enum.TryParse(CultureInfo.GetCultureInfo(ui.TwoLetterISOLanguageName).EnglishName.Split(' ')[0], out language) ? language : SystemLanguage.Unknown;
+			}
+		}
 		public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
 		public static int targetFrameRate { get; set; }
 		/// <summary>The game's Assets folder is the one copied beside the program (its data files lie under it); the other folders are under the temp folder, one set per process.</summary>

@@ -49,6 +49,26 @@ public sealed class GameRun : IDisposable
 		return screen != null && screen.gameObject.activeInHierarchy;
 	}
 
+	/// <summary>Clicks the button node of that name below root (shown or not).</summary>
+	public static void Press(Component root, string name)
+	{
+		Assert.True(Node<MUIButton>(root, name).DoEvent(MUIEvent.Click), name + " took no click");
+	}
+
+	/// <summary>The component T of the node of that name below root (shown or not).</summary>
+	public static T Node<T>(Component root, string name) where T : Component
+	{
+		foreach (T c in root.GetComponentsInChildren<T>(true))
+			if (c.name == name) return c;
+		throw new Xunit.Sdk.XunitException("no " + typeof(T).Name + " " + name + " below " + root.name);
+	}
+
+	/// <summary>Runs frames until the screen shows and the loading screen is gone.</summary>
+	public static void Opens(Component screen)
+	{
+		Wait(() => Shows(screen) && !Shows(GUILoadingScreen.instance));
+	}
+
 	/// <summary>
 	/// The first values of every static field of the game's and the plug-ins' non-generic types,
 	/// taken when the tests load, before any test runs (collections with a copy of their items).

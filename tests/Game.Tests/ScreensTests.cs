@@ -1,0 +1,75 @@
+using System.Globalization;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The shell's side screens (G17 settings...), each from its button through the game's own code,
+/// on the player loop of a fresh game run.
+/// </summary>
+[Collection("Engine")]
+public class ScreensTests
+{
+	/// <summary>The option of the settings list whose button shows this text.</summary>
+	static Transform Option(string text)
+	{
+		return GUISettingsScreen.instance.GetComponentsInChildren<BitmapTextRenderer>(true).First(t => t.name == "button_text" && t.text == text).transform.parent;
+	}
+
+	[Fact]
+	public void G17_SettingsKeepTheSwitchesAndReachReviewSupportAndMail()
+	{
+		using (new GameRun())
+		{
+			GameRun.Press(GUIMainScreen.instance, "mailbutton");
+			Assert.Contains("showEmailComposer: : Come and play with me!", EtceteraAndroid.requests);
+
+			GameRun.Press(GUIMainScreen.instance, "settingsbutton");
+			GameRun.Opens(GUISettingsScreen.instance);
+			GUISettingsScreen settings = GUISettingsScreen.instance;
+			settings.music.DoEvent(MUIEvent.Click);
+			settings.sound.DoEvent(MUIEvent.Click);
+			settings.notifications.DoEvent(MUIEvent.Click);
+			Assert.Equal(0f, PlayerPrefs.GetFloat(MusicManager.MUSIC_VOLUME_KEY, -1f));
+			Assert.Equal(0f, PlayerPrefs.GetFloat(SoundManager.SFX_VOLUME_KEY, -1f));
+			Assert.Equal(0, PlayerPrefs.GetInt("showNotifications", -1));
+			Assert.False(RalratiaBinding.notificationsOn);
+			settings.music.DoEvent(MUIEvent.Click);
+			Assert.Equal(1f, PlayerPrefs.GetFloat(MusicManager.MUSIC_VOLUME_KEY, -1f));
+
+			GameRun.Press(Option("Rate this game"), "button");
+			Assert.Contains("openReviewPageInPlayStore", EtceteraAndroid.requests);
+			GameRun.Press(Option("Support"), "button");
+			Assert.Equal("Write to us with this code: " + UnityToAndroid.getUUID() + " (1.0)", GameRun.Node<BitmapTextRenderer>(settings, "description").text);
+			Assert.True(GameRun.Shows(GameRun.Node<BitmapTextRenderer>(settings, "description")));
+
+			GameRun.Press(GUIBackground.instance, "back");
+			GameRun.Opens(GUIMainScreen.instance);
+			Assert.False(GameRun.Shows(settings));
+			Assert.Equal(0f, SoundManager.GetSFXVolume());
+			Assert.False(GameData.showNotifications);
+		}
+	}
+
+	[Fact]
+	public void G18_TheMachinesLanguagePicksTheTextsWithEnglishWhereOneLacks()
+	{
+		CultureInfo before = CultureInfo.CurrentUICulture;
+		CultureInfo.CurrentUICulture = new CultureInfo("fr-FR");
+		try
+		{
+			using (new GameRun())
+			{
+				Assert.Equal(SystemLanguage.French, MasterObject.GetLanguage());
+				GameRun.Press(GUIMainScreen.instance, "settingsbutton");
+				GameRun.Opens(GUISettingsScreen.instance);
+				Assert.NotNull(Option("Noter ce jeu"));
+				Assert.NotNull(Option("Support"));
+			}
+		}
+		finally
+		{
+			CultureInfo.CurrentUICulture = before;
+		}
+	}
+}
