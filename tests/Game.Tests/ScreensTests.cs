@@ -72,4 +72,35 @@ public class ScreensTests
 			CultureInfo.CurrentUICulture = before;
 		}
 	}
+
+	[Fact]
+	public void G19_AnalyticsReachTheirStandInsAndPauseSchedulesRemindersThatResumeCancels()
+	{
+		using (new GameRun())
+		{
+			Assert.Contains("Application.Start", FlurryAndroid.events);
+			GameRun.Press(GUIMainScreen.instance, "settingsbutton");
+			GameRun.Opens(GUISettingsScreen.instance);
+			Assert.Contains("screen Settings", LocalyticsAndroid.events);
+
+			TournamentManager.instance.ticketCount--;   // a ticket spent, as the goals screen's OK does (EnemySpawner.cs:1786)
+			LocalNotificationManager.NotificationCreators += () => LocalNotificationManager.instance.CreateNotification("Come back", "We miss you", 3600f);
+			EngineLoop.Pause(true);
+			Assert.Contains("P(1), IG(0), $(0) {Device=" + SystemInfo.deviceModel + ", Completion=Application Pause}", FlurryAndroid.events);
+			Assert.Equal("endSession", LocalyticsAndroid.events.Last());
+			Assert.InRange(UnityToAndroid.notifications.Single(n => n.id == 2).secondsFromNow, 239 * 60, 240 * 60);
+			Assert.Equal("Come back", EtceteraAndroid.notifications.Single().title);
+
+			EngineLoop.Pause(false);
+			Assert.Empty(EtceteraAndroid.notifications);
+			Assert.Contains("Application.Resume", FlurryAndroid.events);
+
+			// With the settings' notification switch off, a pause schedules no reminder.
+			UnityToAndroid.notifications.Clear();
+			GameData.showNotifications = false;
+			EngineLoop.Pause(true);
+			Assert.Empty(UnityToAndroid.notifications);
+			Assert.False(RalratiaBinding.notificationsOn);
+		}
+	}
 }
