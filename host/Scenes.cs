@@ -49,7 +49,7 @@ namespace Host
 		/// <summary>The screens of the UI_Shell scene.</summary>
 		static readonly Dictionary<Type, string> shell = new Dictionary<Type, string> {
 			{ typeof(GUIMainScreen), "quit_button* playbutton* storebutton* settingsbutton* tournamentbutton_toggle(tournamentbutton*) infobutton* collectionbutton* mailbutton* freestarsbutton_toggle(freestarsbutton*) version main_title# login_toggle(username) alert_toggle" },
-			{ typeof(GUILevelSelectScreen), "list@ZoneList DownloadProgress GoButton*" },
+			{ typeof(GUILevelSelectScreen), "list@ZoneList downloadLockScreenPrefab(DownloadProgress GoButton*)" },
 			{ typeof(GUISettingsScreen), "list@" },
 			{ typeof(GUITournamentResultsScreen), "back_button* results_text" },
 			{ typeof(GUIAnnouncementScreen), "base_toggle button* buy_button* contents_toggle description header icon# item_toggle premium_toggle price" },
@@ -114,6 +114,7 @@ namespace Host
 		public static void BuildFirstScene()
 		{
 			EngineLoop.SceneLoader = Load;
+			EngineLoop.SceneInBuild = InBuild;
 			GeneratedBuildData buildData = ScriptableObject.CreateInstance<GeneratedBuildData>();
 			buildData.name = "GeneratedBuildData";
 			buildData.build = new ManagedEntryRef(1);
@@ -197,6 +198,19 @@ namespace Host
 				return false;
 			}
 			return preloader.button.DoEvent(MUIEvent.Click);
+		}
+
+		/// <summary>Whether a scene ships in the build: all but those SceneToBuildData marks as bundles (their download brings them).</summary>
+		static bool InBuild(string scene)
+		{
+			foreach (ManagedEntry entry in JsonManager.ManagedEntriesDictionary[typeof(SceneToBuildEntry)].Values)
+			{
+				if (((SceneToBuildEntry)entry).bundle && System.IO.Path.GetFileNameWithoutExtension(((SceneToBuildEntry)entry).path) == scene)
+				{
+					return false;
+				}
+			}
+			return true;
 		}
 
 		/// <summary>The scene-load hook: builds the objects of the scene loaded.</summary>
@@ -425,7 +439,8 @@ namespace Host
 		/// A script on go with its nodes, as the editor would have set it up: inspector values from
 		/// the table; each unset field of a node's type (Transform, UI element, text, Animation,
 		/// renderer) the node named after it (camelCase or snake_case; for a screen, made if
-		/// missing), a list or array of them the nodes named after it plus a number; an unset
+		/// missing; a Transform field named ...Prefab whose node the table lists gets that node as a
+		/// prefab), a list or array of them the nodes named after it plus a number; an unset
 		/// AudioClip a blank one; other arrays and lists empty, and [Serializable] classes a new
 		/// instance, rather than null (as Unity's serializer leaves them).
 		/// </summary>
@@ -493,6 +508,10 @@ namespace Host
 					else if (v as Object == null && (type == typeof(Transform) || typeof(MUIElement).IsAssignableFrom(type) || type == typeof(BitmapTextRenderer) || type == typeof(Animation) || typeof(Renderer).IsAssignableFrom(type)))
 					{
 						Transform node = Find(go, f.Name) ?? Find(go, SnakeCase(f.Name));
+						if (node != null && type == typeof(Transform) && f.Name.EndsWith("Prefab"))
+						{
+							EngineLoop.MakePrefab(node.gameObject);   // a prefab field: its node in the table is the prefab
+						}
 						if (node != null || screen)
 						{
 							f.SetValue(c, Part(node ?? Node(go, f.Name).transform, type));

@@ -25,6 +25,8 @@ namespace UnityEngine
 
 		/// <summary>Hook for Application.LoadLevel*: (sceneName, additive); the host builds that scene's objects in it.</summary>
 		public static Action<string, bool> SceneLoader;
+		/// <summary>Hook for Application.CanStreamedLevelBeLoaded: whether the scene ships in the build (null: every scene does).</summary>
+		public static Func<string, bool> SceneInBuild;
 
 		/// <summary>One frame; Time.deltaTime = real time since the last frame, clamped to [0.001, 1/3] s.</summary>
 		public static void Frame()
@@ -122,6 +124,7 @@ namespace UnityEngine
 			Resources.assets.Clear();
 			Application.ResetState();
 			Shader.ResetState();
+			Caching.ResetState();
 			Input.ResetState();
 			Time.ResetState();
 			lastFrameReal = clock.Elapsed.TotalSeconds;

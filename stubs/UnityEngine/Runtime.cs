@@ -75,7 +75,8 @@ namespace UnityEngine
 		/// <summary>The load happens at the next frame; the operation is then done.</summary>
 		public static AsyncOperation LoadLevelAsync(string name) { var op = new AsyncOperation(); EngineLoop.Load(name, false, true, op); return op; }
 		public static AsyncOperation LoadLevelAdditiveAsync(string name) { var op = new AsyncOperation(); EngineLoop.Load(name, true, true, op); return op; }
-		public static bool CanStreamedLevelBeLoaded(string name) { return true; }
+		/// <summary>A scene in the build can be loaded (EngineLoop.SceneInBuild says which are).</summary>
+		public static bool CanStreamedLevelBeLoaded(string name) { return EngineLoop.SceneInBuild == null || EngineLoop.SceneInBuild(name); }
 		public static float GetStreamProgressForLevel(string name) { return 1f; }
 		public static void OpenURL(string url) { Console.WriteLine("Application.OpenURL: " + url); }
 		/// <summary>Prints; the process goes on.</summary>

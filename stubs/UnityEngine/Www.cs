@@ -1,4 +1,4 @@
-// Stands in for the Unity 4 engine (UnityEngine): WWW (real HTTP through HttpClient, file:// reads), AssetBundle and Caching.
+// Stands in for the Unity 4 engine (UnityEngine): WWW (real HTTP through HttpClient, file:// reads), AssetBundle and Caching (of the run's downloads).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -24,9 +24,11 @@ namespace UnityEngine
 		AssetBundle bundle;
 
 		public WWW(string url) : this(url, null, (Hashtable)null) { }
-		public WWW(string url, byte[] postData, Hashtable headers)
+		public WWW(string url, byte[] postData, Hashtable headers) : this(url, postData, headers, -1) { }
+		WWW(string url, byte[] postData, Hashtable headers, int cacheVersion)
 		{
 			requestUrl = url;
+			this.cacheVersion = cacheVersion;
 			var h = new List<KeyValuePair<string, string>>();
 			if (headers != null) foreach (DictionaryEntry e in headers) h.Add(new KeyValuePair<string, string>(e.Key.ToString(), e.Value == null ? "" : e.Value.ToString()));
 			Task.Run(() => Fetch(url, postData, h));
@@ -68,6 +70,7 @@ namespace UnityEngine
 				err = inner.Message;
 			} finally {
 				headers = got;
+				if (err == null && cacheVersion >= 0) Caching.Add(url, cacheVersion);
 				done = true;
 			}
 		}
@@ -96,7 +99,9 @@ namespace UnityEngine
 			}
 		}
 		public void Dispose() { }
-		public static WWW LoadFromCacheOrDownload(string url, int version) { return new WWW(url); }
+		/// <summary>From the cache when cached (the bytes are fetched again: the cache keeps no copy); a successful download is cached.</summary>
+		public static WWW LoadFromCacheOrDownload(string url, int version) { return new WWW(url, null, null, version); }
+		readonly int cacheVersion;
 	}
 
 	/// <summary>Holds no real assets: its main asset is the resource registered (EngineLoop.RegisterResource) under the
@@ -129,10 +134,13 @@ namespace UnityEngine
 		public void Unload(bool unloadAllLoadedObjects) { DestroyImmediate(this); }
 	}
 
-	/// <summary>There is no cache: nothing is ever cached.</summary>
+	/// <summary>The cache of WWW.LoadFromCacheOrDownload: a url and version are cached once their download succeeded (for the run).</summary>
 	public sealed class Caching
 	{
+		static readonly HashSet<string> cached = new HashSet<string>();
 		Caching() { }
-		public static bool IsVersionCached(string url, int version) { return false; }
+		public static bool IsVersionCached(string url, int version) { lock (cached) return cached.Contains(version + " " + url); }
+		internal static void Add(string url, int version) { lock (cached) cached.Add(version + " " + url); }
+		internal static void ResetState() { lock (cached) cached.Clear(); }
 	}
 }

@@ -32,10 +32,16 @@ public sealed class GameRun : IDisposable
 		Host.Scenes.BuildFirstScene();
 		if (toMainScreen)
 		{
-			Wait(() => EVTALIALogin.loggedIn);
-			Wait(Host.Scenes.Touch);
-			Wait(() => Shows(GUIMainScreen.instance) && !Shows(GUILoadingScreen.instance));
+			ToMainScreen();
 		}
+	}
+
+	/// <summary>Runs the loop from the start to the main screen (login, touch).</summary>
+	public void ToMainScreen()
+	{
+		Wait(() => EVTALIALogin.loggedIn);
+		Wait(Host.Scenes.Touch);
+		Wait(() => Shows(GUIMainScreen.instance) && !Shows(GUILoadingScreen.instance));
 	}
 
 	/// <summary>Runs frames until done, failing the test after 20 s.</summary>
