@@ -26,7 +26,7 @@ namespace Host
 			{ typeof(GUIHintManager), "" },
 			{ typeof(GUINewCharacter), "name next*" },
 			{ typeof(GUINewCharacterSquad), "name next* landingPoints{4}" },
-			{ typeof(GUIBackground), "achievements_button* achievements_marker_toggle coin premium store* mystery_box_button* mystery_box_marker_toggle console_toggle back* text" },
+			{ typeof(GUIBackground), "achievements_button* achievements_marker_toggle coin premium store* mystery_box_button* mystery_box_marker_toggle console_toggle(back* text)" },
 			{ typeof(GUIStoreScreen), "list@StoreList" },
 			{ typeof(GUIStoreCategoryScreen), "button{4}* back_button*" },
 			{ typeof(GUISummaryScreen), "ok_button* cancel_button* goalList@ leaderboardList@ globalLeaderboardEntries{5}(Name Rank Score You_toggle) globalLeaderboardOtherRankings{7}(your_rank You_toggle) star_effects_toggle " + SummaryNodes() },
@@ -130,7 +130,7 @@ namespace Host
 			{
 				Script(Child(master, t.Name), t, "");
 			}
-			Script<AndroidBackButtonManager>(Child(master, "AndroidBackButtonManager"), "").dialog = Prefab("QuitDialog", null, "message title ok_button* cancel_button*").transform;
+			Script<AndroidBackButtonManager>(Child(master, "AndroidBackButtonManager"), "").dialog = Dialog("QuitDialog", "message title ok_button* cancel_button*").transform;
 			Prefabs prefabs = Script<Prefabs>(Child(master, "Prefabs"), "");
 			prefabs.hints = Hints();
 			foreach (KeyValuePair<string, string> element in prefabElements)
@@ -146,19 +146,20 @@ namespace Host
 			Script<ChallengeManager>(Child(save, "ChallengeManager"), "popUp(title description icon#)").popUp.gameObject.SetActive(false);
 			DialogManager dialogs = Child(master, "DialogManager").AddComponent<DialogManager>();
 			dialogs.additionalDialogPrefabs = new[] {
-				Prefab(DialogManager.ONE_BUTTON_DIALOG, null, "message title ok_button* ok_button_text").transform,
-				Prefab(DialogManager.TWO_BUTTON_DIALOG, null, "message title ok_button* ok_button_text cancel_button* cancel_button_text").transform,
-				Prefab(DialogManager.STATUS_DIALOG, null, "message").transform,
+				Dialog(DialogManager.ONE_BUTTON_DIALOG, "message title ok_button* ok_button_text").transform,
+				Dialog(DialogManager.TWO_BUTTON_DIALOG, "message title ok_button* ok_button_text cancel_button* cancel_button_text").transform,
+				Dialog(DialogManager.STATUS_DIALOG, "message").transform,
 			};
 			GunfighterDialog gunfighterDialog = Child(master, "GunfighterDialog").AddComponent<GunfighterDialog>();
-			gunfighterDialog.YesNoDialogPrefab = Prefab("YesNoDialog", null, "message ok_button* cancel_button*").transform;
-			gunfighterDialog.AskForReviewPrefab = Prefab("AskForReviewDialog", null, "message ok_button* cancel_button* later_button*").transform;
+			gunfighterDialog.YesNoDialogPrefab = Dialog("YesNoDialog", "message ok_button* cancel_button*").transform;
+			gunfighterDialog.AskForReviewPrefab = Dialog("AskForReviewDialog", "message ok_button* cancel_button* later_button*").transform;
 			master.SetActive(true);
 
 			// The GUI: the UI camera with the UI kit, and the permanent screens (as prefabs).
 			GameObject gui = Root("GUIManager");
 			GUIManager manager = gui.AddComponent<GUIManager>();
 			GameObject uiCamera = Child(gui, "UICamera");
+			uiCamera.transform.position = new Vector3(0f, 0f, -10f);   // before the screens, which lie at z 0
 			Camera camera = uiCamera.AddComponent<Camera>();
 			camera.orthographic = true;
 			camera.orthographicSize = 5f;
@@ -392,6 +393,23 @@ namespace Host
 			return hints;
 		}
 
+		/// <summary>
+		/// A dialog prefab: nearer the UI camera than the screens, its nodes side by side before a
+		/// collider that covers the screen, so that no button under it is hit (AndroidBackButton.isEnabled).
+		/// </summary>
+		static GameObject Dialog(string name, string nodes)
+		{
+			GameObject go = Prefab(name, null, nodes);
+			int i = 0;
+			foreach (Transform node in go.transform)
+			{
+				node.localPosition = new Vector3(1.5f * i++, 0f, -1f);   // side by side
+			}
+			Child(go, "cover").AddComponent<BoxCollider>().size = new Vector3(100f, 100f, 1f);
+			go.transform.position = new Vector3(0f, 0f, -2f);
+			return go;
+		}
+
 		/// <summary>A new root object, off until its parts are set (as a scene's objects wake only once loaded).</summary>
 		static GameObject Root(string name)
 		{
@@ -570,7 +588,8 @@ namespace Host
 		}
 
 		/// <summary>
-		/// A node named after the spec: "name*" a button (MUIButton with a box collider), "name#"
+		/// A node named after the spec: "name*" a button (MUIButton with a box collider; back, back_button,
+		/// quit_button and cancel_button also take the Android back key, AndroidBackButton), "name#"
 		/// an image, "name~" an animated node (see Animate), "name@" a list (MUIList; "name@File" fills it from RemoteSync/ListData/File.json),
 		/// a name ending in _toggle a plain node, any other a text (BitmapTextRenderer);
 		/// "name(a b)" has the nodes a and b below it.
@@ -588,6 +607,11 @@ namespace Host
 			{
 				go.AddComponent<BoxCollider>();
 				go.AddComponent<MUIButton>();
+				if (name == "back" || name == "back_button" || name == "quit_button" || name == "cancel_button")
+				{
+					go.AddComponent<AndroidBackButton>();
+					go.transform.localPosition = new Vector3(0f, 0f, -0.25f);   // before the other buttons of its screen
+				}
 			}
 			else if (kind == '#')
 			{

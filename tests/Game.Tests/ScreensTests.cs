@@ -103,4 +103,61 @@ public class ScreensTests
 			Assert.False(RalratiaBinding.notificationsOn);
 		}
 	}
+
+	/// <summary>Presses the Android back key (Escape) for one frame.</summary>
+	static void Escape()
+	{
+		Input.SimulateKeyDown(KeyCode.Escape);
+		EngineLoop.Frame();
+	}
+
+	[Fact]
+	public void G21_EscapeGoesToTheFirstEnabledBackButtonOrTheQuitDialog()
+	{
+		using (new GameRun())
+		{
+			Escape();   // the main screen's quit button
+			Assert.True(AndroidBackButtonManager.dialogActive);
+			Transform quit = GameRun.Node<AndroidBackButtonManager>(AndroidBackButtonManager.instance, "AndroidBackButtonManager").transform;
+			Assert.Equal("Exit the game?", GameRun.Node<BitmapTextRenderer>(quit, "title").text);
+			Assert.True(GameData.instance.paused);
+			Escape();   // the dialog's cancel button: the dialog covers the screen's buttons
+			Assert.False(AndroidBackButtonManager.dialogActive);
+			Assert.False(GameData.instance.paused);
+
+			GameRun.Press(GUIMainScreen.instance, "settingsbutton");
+			GameRun.Opens(GUISettingsScreen.instance);
+			Escape();   // the top bar's back button
+			GameRun.Opens(GUIMainScreen.instance);
+			Assert.False(GameRun.Shows(GUISettingsScreen.instance));
+			Assert.False(AndroidBackButtonManager.dialogActive);
+		}
+	}
+
+	[Fact]
+	public void G21_DialogManagerShowsTheLastDialogFirstAndEachButtonClosesItsDialog()
+	{
+		using (new GameRun())
+		{
+			new GameObject("DialogTester").AddComponent<DialogTester>();   // the game's own dialog test
+			Transform status = DialogManager.instance.GetPrefabInstance(DialogManager.STATUS_DIALOG);
+			GameRun.Wait(() => status.gameObject.activeSelf);
+			Assert.Equal("Status test", GameRun.Node<BitmapTextRenderer>(status, "message").text);
+			GameRun.Wait(() => !status.gameObject.activeSelf);
+
+			string[] expected = { "two:OKK:NOOO", "two:OK:Cancel", "Custom one button:OKAAY", "Solo one button:OK" };
+			for (int i = 0; i < 8; i++)
+			{
+				Transform one = DialogManager.instance.GetPrefabInstance(DialogManager.ONE_BUTTON_DIALOG), two = DialogManager.instance.GetPrefabInstance(DialogManager.TWO_BUTTON_DIALOG);
+				Assert.True(one.gameObject.activeSelf != two.gameObject.activeSelf);
+				Transform shown = one.gameObject.activeSelf ? one : two;
+				string text = shown == two
+					? GameRun.Node<BitmapTextRenderer>(shown, "title").text + ":" + GameRun.Node<BitmapTextRenderer>(shown, "ok_button_text").text + ":" + GameRun.Node<BitmapTextRenderer>(shown, "cancel_button_text").text
+					: GameRun.Node<BitmapTextRenderer>(shown, "message").text + ":" + GameRun.Node<BitmapTextRenderer>(shown, "ok_button_text").text;
+				Assert.Equal(expected[i % 4], text);
+				GameRun.Press(shown, i % 4 == 0 ? "cancel_button" : "ok_button");
+			}
+			Assert.False(DialogManager.instance.IsDialogActive());
+		}
+	}
 }
