@@ -24,7 +24,7 @@ namespace Host
 		static readonly Dictionary<Type, string> permanent = new Dictionary<Type, string> {
 			{ typeof(GUILoadingScreen), "text_toggle(text)" },
 			{ typeof(GUIHintManager), "" },
-			{ typeof(GUINewCharacter), "name next*" },
+			{ typeof(GUINewCharacter), "name next* landingPoint() camera()" },
 			{ typeof(GUINewCharacterSquad), "name next* landingPoints{4}" },
 			{ typeof(GUIBackground), "achievements_button* achievements_marker_toggle coin premium store* mystery_box_button* mystery_box_marker_toggle console_toggle(back* text)" },
 			{ typeof(GUIStoreScreen), "list@StoreList" },
@@ -54,7 +54,7 @@ namespace Host
 			{ typeof(GUITournamentResultsScreen), "back_button* results_text" },
 			{ typeof(GUIAnnouncementScreen), "base_toggle button* buy_button* contents_toggle description header icon# item_toggle premium_toggle price" },
 			{ typeof(GUIDailyRewards), "list@DailyRewardsList button*" },
-			{ typeof(GUIInfoScreen), "list@" },
+			{ typeof(GUIInfoScreen), "list@InfoList" },
 			{ typeof(GUICollectionScreen), "list@" },
 			{ typeof(GUILottoMainScreen), "1_button* 2_button* console_toggle free_loot_button* ok_button* prizes_button*" },
 			{ typeof(GUILottoFreeLootScreen), "button*" },
@@ -223,6 +223,9 @@ namespace Host
 					Root("Unloader").AddComponent<Unloader>().gameObject.SetActive(true);
 					break;
 				case "Shell":
+					GameObject tuning = Root("Shell");
+					Script<GameTuningParameters>(tuning, "");   // the shell's screens read it too (GUIProfile)
+					tuning.SetActive(true);
 					break;
 				case "UI_Shell":
 					Screens("UI_Shell", shell);
@@ -292,7 +295,7 @@ namespace Host
 					f.SetValue(anims, new string[0]);
 				}
 			}
-			foreach (string clip in new[] { "shoot", "shoot1", "shoot1_air", "shoot1_air_fast", "insta_shoot", "throw", "throw_air", "hit_flipB", "hit_flipF", "hit_react1", "hit_spinL", "hit_spinR" })
+			foreach (string clip in new[] { "character_purchase_01", "bonusCharacter_assaultrifle", "bonusCharacter_singlepistol", "bonusCharacter_shotgun2", "shoot", "shoot1", "shoot1_air", "shoot1_air_fast", "insta_shoot", "throw", "throw_air", "hit_flipB", "hit_flipF", "hit_react1", "hit_spinL", "hit_spinR" })
 			{
 				animation.AddClip(new AnimationClip { name = clip, length = 1f }, clip);
 			}
@@ -326,7 +329,8 @@ namespace Host
 
 		/// <summary>
 		/// The named assets for AssetManager: the element prefabs, then a blank asset for each asset
-		/// name in the data (a MUITextureAsset, Texture2D, Material or AudioClip, else an empty prefab).
+		/// name in the data (a hint for a field named hint, a MUITextureAsset, Texture2D, Material or
+		/// AudioClip, else an empty prefab).
 		/// </summary>
 		static List<Object> Assets()
 		{
@@ -364,7 +368,8 @@ namespace Host
 					if ((object)asset != null && !string.IsNullOrEmpty(asset.name) && !assets.ContainsKey(asset.name.ToLower()))
 					{
 						Type type = require != null ? require.type : typeof(GameObject);
-						Object blank = type == typeof(MUITextureAsset) ? ScriptableObject.CreateInstance<MUITextureAsset>()
+						Object blank = f.Name == "hint" ? Hint(asset.name)
+							: type == typeof(MUITextureAsset) ? ScriptableObject.CreateInstance<MUITextureAsset>()
 							: type == typeof(Texture2D) ? new Texture2D(1, 1)
 							: type == typeof(Material) ? new Material((Shader)null)
 							: type == typeof(AudioClip) ? new AudioClip { length = 1f }
@@ -380,17 +385,26 @@ namespace Host
 			}
 		}
 
-		/// <summary>Each hint of Hints: a prefab named after its field, one part with a "button" and the texts and icon that reward hints fill.</summary>
+		/// <summary>Each hint of Hints: a hint prefab named after its field.</summary>
 		static Hints Hints()
 		{
 			Hints hints = new Hints();
 			foreach (FieldInfo f in typeof(Hints).GetFields())
 			{
-				GameObject hint = Prefab(f.Name, null, "part(button* name title text description icon#)");
-				hint.AddComponent<GUIHint>().transforms.Add(Find(hint, "part"));
-				f.SetValue(hints, hint.transform);
+				f.SetValue(hints, Hint(f.Name).transform);
 			}
 			return hints;
+		}
+
+		/// <summary>A hint prefab: one part with a "button" and the texts and icon that reward hints fill, animated for a second once shown.</summary>
+		static GameObject Hint(string name)
+		{
+			GameObject hint = Prefab(name, null, "part(button* name title text description icon#)");
+			hint.AddComponent<GUIHint>().transforms.Add(Find(hint, "part"));
+			Animation animation = Find(hint, "part").gameObject.AddComponent<Animation>();   // plays when the part shows
+			animation.clip = new AnimationClip { name = name, length = 1f };
+			animation.clips.Add(animation.clip);
+			return hint;
 		}
 
 		/// <summary>
@@ -523,7 +537,7 @@ namespace Host
 					{
 						f.SetValue(c, new AudioClip { name = f.Name });
 					}
-					else if (v as Object == null && (type == typeof(Transform) || typeof(MUIElement).IsAssignableFrom(type) || type == typeof(BitmapTextRenderer) || type == typeof(Animation) || typeof(Renderer).IsAssignableFrom(type)))
+					else if (v as Object == null && (type == typeof(Transform) || typeof(MUIElement).IsAssignableFrom(type) || type == typeof(BitmapTextRenderer) || type == typeof(Animation) || typeof(Renderer).IsAssignableFrom(type) || type == typeof(Camera)))
 					{
 						Transform node = Find(go, f.Name) ?? Find(go, SnakeCase(f.Name));
 						if (node != null && type == typeof(Transform) && f.Name.EndsWith("Prefab"))

@@ -69,10 +69,11 @@ public sealed class GameRun : IDisposable
 		throw new Xunit.Sdk.XunitException("no " + typeof(T).Name + " " + name + " below " + root.name);
 	}
 
-	/// <summary>Runs frames until the screen shows and the loading screen is gone.</summary>
+	/// <summary>Runs frames until the screen shows and the loading screen is gone, and one more (a popup starts on the frame after it shows).</summary>
 	public static void Opens(Component screen)
 	{
 		Wait(() => Shows(screen) && !Shows(GUILoadingScreen.instance));
+		EngineLoop.Frame();
 	}
 
 	/// <summary>

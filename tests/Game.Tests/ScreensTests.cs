@@ -160,4 +160,106 @@ public class ScreensTests
 			Assert.False(DialogManager.instance.IsDialogActive());
 		}
 	}
+
+	const int Slim = 2100001, Rosa = 2100002;
+
+	/// <summary>The element of the collection's list for the squad of that name.</summary>
+	static Transform Squad(string name)
+	{
+		return GUICollectionScreen.instance.GetComponentsInChildren<Transform>(true).First(t => t.name == name);
+	}
+
+	static string Text(Component root, string node)
+	{
+		return GameRun.Node<BitmapTextRenderer>(root, node).text;
+	}
+
+	[Fact]
+	public void G22_AHintShowsOnceForItsAnimation()
+	{
+		using (new GameRun())
+		{
+			JsonManager.GetItem<GunFighter>(Rosa).locked = false;   // unlocked, as finishing her level does (GUISummaryScreen.cs:667)
+			GameRun.Press(GUIMainScreen.instance, "collectionbutton");
+			GameRun.Opens(GUICollectionScreen.instance);
+			GameRun.Press(Squad("Outlaws"), "button1_hold");   // a fighter to buy: the hint of her gun
+			GameRun.Opens(GUIProfile.instance);
+			GameRun.Wait(() => GUIHintManager.instance.hint != null);
+			Assert.Equal("shotgunProfile(Clone)", GUIHintManager.instance.hint.name);
+			GameRun.Wait(() => GUIHintManager.instance.hint == null);
+			Assert.False(GameRun.Shows(GUIHintManager.instance));
+
+			GameRun.Press(GUIProfile.instance, "back_button");
+			GameRun.Wait(() => !GameRun.Shows(GUIProfile.instance));
+			GameRun.Press(Squad("Outlaws"), "button1_hold");
+			GameRun.Opens(GUIProfile.instance);
+			EngineLoop.RunUntil(() => false, 0.3f);
+			Assert.False(GameRun.Shows(GUIHintManager.instance));
+		}
+	}
+
+	[Fact]
+	public void G24_TheCollectionOpensProfilesThatUpgradeAndBuyAFighterShownInHerShowcase()
+	{
+		using (new GameRun())
+		{
+			GameData.instance.baseCurrency += 5000;   // coins earned
+			GunFighter slim = JsonManager.GetItem<GunFighter>(Slim), rosa = JsonManager.GetItem<GunFighter>(Rosa);
+			rosa.locked = false;   // unlocked, as finishing her level does
+			GameRun.Press(GUIMainScreen.instance, "collectionbutton");
+			GameRun.Opens(GUICollectionScreen.instance);
+			Assert.Equal("Lawmen", Text(Squad("Lawmen"), "name"));
+
+			GameRun.Press(Squad("Outlaws"), "info0");
+			GameRun.Opens(GUIProfile.instance);
+			Assert.Equal("Slim", Text(GUIProfile.instance, "name"));
+			Assert.Equal("1,500", Text(GUIProfile.instance, "health_price"));
+			GameRun.Press(GUIProfile.instance, "button_heart");
+			Assert.Equal(1, slim.healthBoost);
+			Assert.Equal("004500", Text(GUIProfile.instance, "coin"));
+			Assert.Equal("10", Text(GUIProfile.instance, "health_price"));   // the next step only
+			GameRun.Press(GUIProfile.instance, "back_button");
+			GameRun.Wait(() => !GameRun.Shows(GUIProfile.instance));
+
+			GameRun.Press(Squad("Outlaws"), "button1_hold");
+			GameRun.Opens(GUIProfile.instance);
+			Assert.Equal("2000", Text(GUIProfile.instance, "cost"));
+			Camera ui = MUISystem.instance.camera;
+			GameRun.Press(GUIProfile.instance, "buy_button");
+			Assert.True(rosa.owned);
+			Assert.Equal(2500, GameData.instance.baseCurrency);
+			Assert.True(GameRun.Shows(GUINewCharacter.instance));
+			Assert.Equal("Rosa", Text(GUINewCharacter.instance, "name"));
+			Assert.Contains(Object.FindObjectsOfType(typeof(GunEnemy)), e => e.name == "Rosa(Clone)");   // her avatar
+			Assert.False(ui.gameObject.activeSelf);   // the showcase's own camera instead
+
+			GameRun.Press(GUINewCharacter.instance, "next");
+			Assert.True(GameRun.Shows(GUINewCharacterSquad.instance));
+			Assert.Equal("Outlaws", Text(GUINewCharacterSquad.instance, "name"));
+			GameRun.Press(GUINewCharacterSquad.instance, "next");
+			Assert.False(GameRun.Shows(GUINewCharacterSquad.instance));
+			Assert.True(ui.gameObject.activeSelf);
+			Assert.True(GameRun.Shows(GUICollectionScreen.instance));
+		}
+	}
+
+	[Fact]
+	public void G24_TheInfoScreenListsItsEntriesAndEachOpensItsHintEveryTime()
+	{
+		using (new GameRun())
+		{
+			GameRun.Press(GUIMainScreen.instance, "infobutton");
+			GameRun.Opens(GUIInfoScreen.instance);
+			BitmapTextRenderer[] titles = GUIInfoScreen.instance.GetComponentsInChildren<BitmapTextRenderer>(true).Where(t => t.name == "title").ToArray();
+			Assert.Equal(new[] { "How to shoot", "How to dodge" }, titles.Select(t => t.text));
+			for (int i = 0; i < 2; i++)
+			{
+				GameRun.Press(titles[1].transform.parent, "button");
+				GameRun.Wait(() => GUIHintManager.instance.hint != null);
+				Assert.Equal("info_dodge(Clone)", GUIHintManager.instance.hint.name);
+				GameRun.Wait(() => GUIHintManager.instance.hint == null);
+			}
+			Assert.DoesNotContain("info_dodge", GUIHintManager.hintsViewed);
+		}
+	}
 }
