@@ -94,7 +94,7 @@ namespace Host
 			{ "tournamentResults", "back_button* results_text" },
 		};
 
-		/// <summary>Inspector values: per script, "field=value" (ids; "a,b" for a list).</summary>
+		/// <summary>Inspector values: per script, "field=value" (ids, as a ManagedEntryRef or an int; "a,b" for a list).</summary>
 		static readonly Dictionary<Type, string> inspector = new Dictionary<Type, string> {
 			{ typeof(GameData), "firstPowerSlotID=1500011 secondPowerSlotID=1500012 ticketTitleID=920001 ticketBodyID=920002 senderNameID=920003" },
 			{ typeof(NetworkManager), "internetUnreachableMessage=920004 internetUnreachableTitle=920005 internetUnreachableQuery=920006 internetUnreachableWaitMessage=920007" },
@@ -108,6 +108,7 @@ namespace Host
 			{ typeof(GUISettingsScreen), "customerSupportText=920019 aboutUsText=920024 syncText=920025" },
 			{ typeof(GUITournamentResultsScreen), "text=920220" },
 			{ typeof(GunfightHud), "quitID=920221" },
+			{ typeof(GUILottoMainScreen), "level=1102 levelTwo=1201 gunFighter=2100002 gunFighterTwo=2100003" },
 		};
 
 		/// <summary>Builds the first scene and sets the scene-load hook.</summary>
@@ -502,7 +503,7 @@ namespace Host
 					{
 						ids.Add(new ManagedEntryRef(int.Parse(id, CultureInfo.InvariantCulture)));
 					}
-					f.SetValue(c, f.FieldType == typeof(ManagedEntryRef) ? (object)ids[0] : ids);
+					f.SetValue(c, f.FieldType == typeof(ManagedEntryRef) ? (object)ids[0] : f.FieldType == typeof(int) ? (object)ids[0].id : ids);
 				}
 			}
 			for (Type t = script; t != typeof(MonoBehaviour); t = t.BaseType)

@@ -164,7 +164,7 @@ public class ScreensTests
 	const int Slim = 2100001, Rosa = 2100002;
 
 	/// <summary>The element of the collection's list for the squad of that name.</summary>
-	static Transform Squad(string name)
+	static Transform SquadElement(string name)
 	{
 		return GUICollectionScreen.instance.GetComponentsInChildren<Transform>(true).First(t => t.name == name);
 	}
@@ -182,7 +182,7 @@ public class ScreensTests
 			JsonManager.GetItem<GunFighter>(Rosa).locked = false;   // unlocked, as finishing her level does (GUISummaryScreen.cs:667)
 			GameRun.Press(GUIMainScreen.instance, "collectionbutton");
 			GameRun.Opens(GUICollectionScreen.instance);
-			GameRun.Press(Squad("Outlaws"), "button1_hold");   // a fighter to buy: the hint of her gun
+			GameRun.Press(SquadElement("Outlaws"), "button1_hold");   // a fighter to buy: the hint of her gun
 			GameRun.Opens(GUIProfile.instance);
 			GameRun.Wait(() => GUIHintManager.instance.hint != null);
 			Assert.Equal("shotgunProfile(Clone)", GUIHintManager.instance.hint.name);
@@ -191,7 +191,7 @@ public class ScreensTests
 
 			GameRun.Press(GUIProfile.instance, "back_button");
 			GameRun.Wait(() => !GameRun.Shows(GUIProfile.instance));
-			GameRun.Press(Squad("Outlaws"), "button1_hold");
+			GameRun.Press(SquadElement("Outlaws"), "button1_hold");
 			GameRun.Opens(GUIProfile.instance);
 			EngineLoop.RunUntil(() => false, 0.3f);
 			Assert.False(GameRun.Shows(GUIHintManager.instance));
@@ -208,9 +208,9 @@ public class ScreensTests
 			rosa.locked = false;   // unlocked, as finishing her level does
 			GameRun.Press(GUIMainScreen.instance, "collectionbutton");
 			GameRun.Opens(GUICollectionScreen.instance);
-			Assert.Equal("Lawmen", Text(Squad("Lawmen"), "name"));
+			Assert.Equal("Lawmen", Text(SquadElement("Lawmen"), "name"));
 
-			GameRun.Press(Squad("Outlaws"), "info0");
+			GameRun.Press(SquadElement("Outlaws"), "info0");
 			GameRun.Opens(GUIProfile.instance);
 			Assert.Equal("Slim", Text(GUIProfile.instance, "name"));
 			Assert.Equal("1,500", Text(GUIProfile.instance, "health_price"));
@@ -221,7 +221,7 @@ public class ScreensTests
 			GameRun.Press(GUIProfile.instance, "back_button");
 			GameRun.Wait(() => !GameRun.Shows(GUIProfile.instance));
 
-			GameRun.Press(Squad("Outlaws"), "button1_hold");
+			GameRun.Press(SquadElement("Outlaws"), "button1_hold");
 			GameRun.Opens(GUIProfile.instance);
 			Assert.Equal("2000", Text(GUIProfile.instance, "cost"));
 			Camera ui = MUISystem.instance.camera;
@@ -260,6 +260,48 @@ public class ScreensTests
 				GameRun.Wait(() => GUIHintManager.instance.hint == null);
 			}
 			Assert.DoesNotContain("info_dodge", GUIHintManager.hintsViewed);
+		}
+	}
+
+	/// <summary>From a level's HUD, quit (yes) back to the shell, which opens on the lotto screen.</summary>
+	static void QuitToLotto()
+	{
+		GameRun.Wait(() => GameRun.Shows(GunfightHud.instance) && !GameRun.Shows(GUILoadingScreen.instance));
+		EngineLoop.Frame();
+		GameRun.Press(GunfightHud.instance, "quit_button");
+		GameRun.Press(GunfighterDialog.instance.YesNoDialogPrefabInstance, "ok_button");
+		GameRun.Wait(() => GameRun.Shows(GUILottoMainScreen.instance) && !GameRun.Shows(GUILoadingScreen.instance));
+		EngineLoop.Frame();
+	}
+
+	[Fact]
+	public void G23_InLottoModeTheShellOpensOnTheLottoScreenWhoseButtonsPlayTheirLevelAndFighter()
+	{
+		using (GameRun run = new GameRun(false))
+		{
+			new GameObject("DebugSettings").AddComponent<DebugSettings>().lottoMode = true;   // a developer build's switch
+			run.ToMainScreen();
+			GameRun.Press(GUIMainScreen.instance, "playbutton");
+			QuitToLotto();
+			Assert.False(GameRun.Shows(GUIMainScreen.instance));
+
+			GameRun.Press(GUILottoMainScreen.instance, "free_loot_button");
+			GameRun.Opens(GUILottoFreeLootScreen.instance);
+			Assert.False(GameRun.Shows(GUILottoMainScreen.instance));
+			GameRun.Press(GUILottoFreeLootScreen.instance, "button");
+			Assert.True(GameRun.Shows(GUILottoMainScreen.instance));
+
+			GameRun.Press(GUILottoMainScreen.instance, "1_button");
+			GameRun.Wait(() => GameRun.Shows(GunfightHud.instance) && !GameRun.Shows(GUILoadingScreen.instance));
+			Assert.Equal("Desert", ((EnemySpawner)Object.FindObjectOfType(typeof(EnemySpawner))).transform.root.name);   // the zone's scene
+			Assert.Equal("Saloon", Level.current.displayName);
+			Assert.Equal(new[] { Rosa, 0, 0 }, Squad.current);
+			QuitToLotto();
+			GameRun.Press(GUILottoMainScreen.instance, "2_button");
+			GameRun.Wait(() => GameRun.Shows(GunfightHud.instance) && !GameRun.Shows(GUILoadingScreen.instance));
+			Assert.Equal("Canyon", ((EnemySpawner)Object.FindObjectOfType(typeof(EnemySpawner))).transform.root.name);   // the zone's scene
+			Assert.Equal("Bridge", Level.current.displayName);
+			Assert.Equal(new[] { 2100003, 0, 0 }, Squad.current);
 		}
 	}
 }
