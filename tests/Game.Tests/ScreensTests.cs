@@ -74,6 +74,25 @@ public class ScreensTests
 	}
 
 	[Fact]
+	public void ATaiwaneseCulturePicksTraditionalChinese()
+	{
+		CultureInfo before = CultureInfo.CurrentCulture, beforeUi = CultureInfo.CurrentUICulture;
+		CultureInfo.CurrentCulture = CultureInfo.CurrentUICulture = new CultureInfo("zh-TW");
+		try
+		{
+			using (new GameRun(false))
+			{
+				Assert.Equal(SystemLanguage.ChineseTraditional, MasterObject.GetLanguage());
+			}
+		}
+		finally
+		{
+			CultureInfo.CurrentCulture = before;
+			CultureInfo.CurrentUICulture = beforeUi;
+		}
+	}
+
+	[Fact]
 	public void G19_AnalyticsReachTheirStandInsAndPauseSchedulesRemindersThatResumeCancels()
 	{
 		using (new GameRun())
