@@ -25,9 +25,9 @@ namespace Host
 		static readonly Dictionary<Type, string> permanent = new Dictionary<Type, string> {
 			{ typeof(GUILoadingScreen), "text_toggle(text)" },
 			{ typeof(GUIHintManager), "" },
-			{ typeof(GUINewCharacter), "name next*" },
+			{ typeof(GUINewCharacter), "name next* landingPoint() camera()" },
 			{ typeof(GUINewCharacterSquad), "name next* landingPoints{4}" },
-			{ typeof(GUIBackground), "achievements_button* achievements_marker_toggle coin premium store* mystery_box_button* mystery_box_marker_toggle console_toggle back* text" },
+			{ typeof(GUIBackground), "achievements_button* achievements_marker_toggle coin premium store* mystery_box_button* mystery_box_marker_toggle console_toggle(back* text)" },
 			{ typeof(GUIStoreScreen), "list@StoreList" },
 			{ typeof(GUIStoreCategoryScreen), "button{4}* back_button*" },
 			{ typeof(GUISummaryScreen), "ok_button* cancel_button* goalList@ leaderboardList@ globalLeaderboardEntries{5}(Name Rank Score You_toggle) globalLeaderboardOtherRankings{7}(your_rank You_toggle) star_effects_toggle " + SummaryNodes() },
@@ -50,12 +50,12 @@ namespace Host
 		/// <summary>The screens of the UI_Shell scene.</summary>
 		static readonly Dictionary<Type, string> shell = new Dictionary<Type, string> {
 			{ typeof(GUIMainScreen), "quit_button* playbutton* storebutton* settingsbutton* tournamentbutton_toggle(tournamentbutton*) infobutton* collectionbutton* mailbutton* freestarsbutton_toggle(freestarsbutton*) version main_title# login_toggle(username) alert_toggle" },
-			{ typeof(GUILevelSelectScreen), "list@ZoneList DownloadProgress GoButton*" },
+			{ typeof(GUILevelSelectScreen), "list@ZoneList downloadLockScreenPrefab(DownloadProgress GoButton*)" },
 			{ typeof(GUISettingsScreen), "list@" },
 			{ typeof(GUITournamentResultsScreen), "back_button* results_text" },
 			{ typeof(GUIAnnouncementScreen), "base_toggle button* buy_button* contents_toggle description header icon# item_toggle premium_toggle price" },
 			{ typeof(GUIDailyRewards), "list@DailyRewardsList button*" },
-			{ typeof(GUIInfoScreen), "list@" },
+			{ typeof(GUIInfoScreen), "list@InfoList" },
 			{ typeof(GUICollectionScreen), "list@" },
 			{ typeof(GUILottoMainScreen), "1_button* 2_button* console_toggle free_loot_button* ok_button* prizes_button*" },
 			{ typeof(GUILottoFreeLootScreen), "button*" },
@@ -92,11 +92,11 @@ namespace Host
 			{ "friendElement", "name rank points_count image# You_toggle facebook_active facebook_active_toggle" },
 			{ "tournamentPrizeElement", "rank description collect_toggle(collect*) icon{4}# icon{4}_toggle" },
 			{ "optionElement", "button*(button_text)" },
-			{ "scrollPage", "back_button* text" },
+			{ "scrollPage", "back_button* text header description" },
 			{ "tournamentResults", "back_button* results_text" },
 		};
 
-		/// <summary>Inspector values: per script, "field=value" (ids; "a,b" for a list).</summary>
+		/// <summary>Inspector values: per script, "field=value" (ids, as a ManagedEntryRef or an int; "a,b" for a list).</summary>
 		static readonly Dictionary<Type, string> inspector = new Dictionary<Type, string> {
 			{ typeof(GameData), "firstPowerSlotID=1500011 secondPowerSlotID=1500012 ticketTitleID=920001 ticketBodyID=920002 senderNameID=920003" },
 			{ typeof(NetworkManager), "internetUnreachableMessage=920004 internetUnreachableTitle=920005 internetUnreachableQuery=920006 internetUnreachableWaitMessage=920007" },
@@ -110,6 +110,7 @@ namespace Host
 			{ typeof(GUISettingsScreen), "customerSupportText=920019 aboutUsText=920024 syncText=920025" },
 			{ typeof(GUITournamentResultsScreen), "text=920220" },
 			{ typeof(GunfightHud), "quitID=920221" },
+			{ typeof(GUILottoMainScreen), "level=1102 levelTwo=1201 gunFighter=2100002 gunFighterTwo=2100003" },
 		};
 
 		/// <summary>The level scene's consumable power-ups (PowerupHandler.powerups): item id, effect, seconds.</summary>
@@ -136,6 +137,7 @@ namespace Host
 		public static void BuildFirstScene()
 		{
 			EngineLoop.SceneLoader = Load;
+			EngineLoop.SceneInBuild = InBuild;
 			GeneratedBuildData buildData = ScriptableObject.CreateInstance<GeneratedBuildData>();
 			buildData.name = "GeneratedBuildData";
 			buildData.build = new ManagedEntryRef(1);
@@ -152,7 +154,7 @@ namespace Host
 				Script(Child(master, t.Name), t, "");
 			}
 			Script<PurchaseManager>(Child(master, "PurchaseManager"), "");
-			Script<AndroidBackButtonManager>(Child(master, "AndroidBackButtonManager"), "").dialog = Prefab("QuitDialog", null, "message title ok_button* cancel_button*").transform;
+			Script<AndroidBackButtonManager>(Child(master, "AndroidBackButtonManager"), "").dialog = Dialog("QuitDialog", "message title ok_button* cancel_button*").transform;
 			Prefabs prefabs = Script<Prefabs>(Child(master, "Prefabs"), "");
 			prefabs.hints = Hints();
 			foreach (KeyValuePair<string, string> element in prefabElements)
@@ -168,19 +170,20 @@ namespace Host
 			Script<ChallengeManager>(Child(save, "ChallengeManager"), "popUp(title description icon#)").popUp.gameObject.SetActive(false);
 			DialogManager dialogs = Child(master, "DialogManager").AddComponent<DialogManager>();
 			dialogs.additionalDialogPrefabs = new[] {
-				Prefab(DialogManager.ONE_BUTTON_DIALOG, null, "message title ok_button* ok_button_text").transform,
-				Prefab(DialogManager.TWO_BUTTON_DIALOG, null, "message title ok_button* ok_button_text cancel_button* cancel_button_text").transform,
-				Prefab(DialogManager.STATUS_DIALOG, null, "message").transform,
+				Dialog(DialogManager.ONE_BUTTON_DIALOG, "message title ok_button* ok_button_text").transform,
+				Dialog(DialogManager.TWO_BUTTON_DIALOG, "message title ok_button* ok_button_text cancel_button* cancel_button_text").transform,
+				Dialog(DialogManager.STATUS_DIALOG, "message").transform,
 			};
 			GunfighterDialog gunfighterDialog = Child(master, "GunfighterDialog").AddComponent<GunfighterDialog>();
-			gunfighterDialog.YesNoDialogPrefab = Prefab("YesNoDialog", null, "message ok_button* cancel_button*").transform;
-			gunfighterDialog.AskForReviewPrefab = Prefab("AskForReviewDialog", null, "message ok_button* cancel_button* later_button*").transform;
+			gunfighterDialog.YesNoDialogPrefab = Dialog("YesNoDialog", "message ok_button* cancel_button*").transform;
+			gunfighterDialog.AskForReviewPrefab = Dialog("AskForReviewDialog", "message ok_button* cancel_button* later_button*").transform;
 			master.SetActive(true);
 
 			// The GUI: the UI camera with the UI kit, and the permanent screens (as prefabs).
 			GameObject gui = Root("GUIManager");
 			GUIManager manager = gui.AddComponent<GUIManager>();
 			GameObject uiCamera = Child(gui, "UICamera");
+			uiCamera.transform.position = new Vector3(0f, 0f, -10f);   // before the screens, which lie at z 0
 			Camera camera = uiCamera.AddComponent<Camera>();
 			camera.orthographic = true;
 			camera.orthographicSize = 5f;
@@ -224,6 +227,19 @@ namespace Host
 			return preloader.button.DoEvent(MUIEvent.Click);
 		}
 
+		/// <summary>Whether a scene ships in the build: all but those SceneToBuildData marks as bundles (their download brings them).</summary>
+		static bool InBuild(string scene)
+		{
+			foreach (ManagedEntry entry in JsonManager.ManagedEntriesDictionary[typeof(SceneToBuildEntry)].Values)
+			{
+				if (((SceneToBuildEntry)entry).bundle && System.IO.Path.GetFileNameWithoutExtension(((SceneToBuildEntry)entry).path) == scene)
+				{
+					return false;
+				}
+			}
+			return true;
+		}
+
 		/// <summary>The scene-load hook: builds the objects of the scene loaded.</summary>
 		public static void Load(string scene, bool additive)
 		{
@@ -233,6 +249,9 @@ namespace Host
 					Root("Unloader").AddComponent<Unloader>().gameObject.SetActive(true);
 					break;
 				case "Shell":
+					GameObject tuning = Root("Shell");
+					Script<GameTuningParameters>(tuning, "");   // the shell's screens read it too (GUIProfile)
+					tuning.SetActive(true);
 					break;
 				case "UI_Shell":
 					Screens("UI_Shell", shell);
@@ -320,7 +339,7 @@ namespace Host
 					f.SetValue(anims, f.Name == "moveAnims" ? dodges : new string[0]);
 				}
 			}
-			foreach (string clip in new[] { "shoot", "shoot1", "shoot2", "shoot1_air", "shoot2_air", "shoot1_air_fast", "insta_shoot", "throw", "throw_air", "hit_flipB", "hit_flipF", "hit_react1", "hit_spinL", "hit_spinR" }.Concat(dodges))
+			foreach (string clip in new[] { "character_purchase_01", "bonusCharacter_assaultrifle", "bonusCharacter_singlepistol", "bonusCharacter_shotgun2", "shoot", "shoot1", "shoot2", "shoot1_air", "shoot2_air", "shoot1_air_fast", "insta_shoot", "throw", "throw_air", "hit_flipB", "hit_flipF", "hit_react1", "hit_spinL", "hit_spinR" }.Concat(dodges))
 			{
 				animation.AddClip(new AnimationClip { name = clip, length = 1f }, clip);
 			}
@@ -360,7 +379,8 @@ namespace Host
 
 		/// <summary>
 		/// The named assets for AssetManager: the element prefabs, then a blank asset for each asset
-		/// name in the data (a MUITextureAsset, Texture2D, Material or AudioClip, else an empty prefab).
+		/// name in the data (a hint for a field named hint, a MUITextureAsset, Texture2D, Material or
+		/// AudioClip, else an empty prefab).
 		/// </summary>
 		static List<Object> Assets()
 		{
@@ -418,7 +438,8 @@ namespace Host
 					if ((object)asset != null && !string.IsNullOrEmpty(asset.name) && !assets.ContainsKey(asset.name.ToLower()))
 					{
 						Type type = require != null ? require.type : typeof(GameObject);
-						Object blank = type == typeof(MUITextureAsset) ? ScriptableObject.CreateInstance<MUITextureAsset>()
+						Object blank = f.Name == "hint" ? Hint(asset.name)
+							: type == typeof(MUITextureAsset) ? ScriptableObject.CreateInstance<MUITextureAsset>()
 							: type == typeof(Texture2D) ? new Texture2D(1, 1)
 							: type == typeof(Material) ? new Material((Shader)null)
 							: type == typeof(AudioClip) ? new AudioClip { length = 1f }
@@ -444,12 +465,37 @@ namespace Host
 			Hints hints = new Hints();
 			foreach (FieldInfo f in typeof(Hints).GetFields())
 			{
-				GameObject hint = Prefab(f.Name, null, "part~(button* name title text description icon#)");
-				Find(hint, "part").GetComponent<Animation>().playAutomatically = true;
-				hint.AddComponent<GUIHint>().transforms.Add(Find(hint, "part"));
-				f.SetValue(hints, hint.transform);
+				f.SetValue(hints, Hint(f.Name).transform);
 			}
 			return hints;
+		}
+
+		/// <summary>A hint prefab: one part with a "button" and the texts and icon that reward hints fill, animated for a second once shown.</summary>
+		static GameObject Hint(string name)
+		{
+			GameObject hint = Prefab(name, null, "part(button* name title text description icon#)");
+			hint.AddComponent<GUIHint>().transforms.Add(Find(hint, "part"));
+			Animation animation = Find(hint, "part").gameObject.AddComponent<Animation>();   // plays when the part shows
+			animation.clip = new AnimationClip { name = name, length = 1f };
+			animation.clips.Add(animation.clip);
+			return hint;
+		}
+
+		/// <summary>
+		/// A dialog prefab: nearer the UI camera than the screens, its nodes side by side before a
+		/// collider that covers the screen, so that no button under it is hit (AndroidBackButton.isEnabled).
+		/// </summary>
+		static GameObject Dialog(string name, string nodes)
+		{
+			GameObject go = Prefab(name, null, nodes);
+			int i = 0;
+			foreach (Transform node in go.transform)
+			{
+				node.localPosition = new Vector3(1.5f * i++, 0f, -1f);   // side by side
+			}
+			Child(go, "cover").AddComponent<BoxCollider>().size = new Vector3(100f, 100f, 1f);
+			go.transform.position = new Vector3(0f, 0f, -2f);
+			return go;
 		}
 
 		/// <summary>A new root object, off until its parts are set (as a scene's objects wake only once loaded).</summary>
@@ -499,7 +545,8 @@ namespace Host
 		/// A script on go with its nodes, as the editor would have set it up: inspector values from
 		/// the table; each unset field of a node's type (Transform, UI element, text, Animation,
 		/// renderer) the node named after it (camelCase or snake_case; for a screen, made if
-		/// missing), a list or array of them the nodes named after it plus a number; an unset
+		/// missing; a Transform field named ...Prefab whose node the table lists gets that node as a
+		/// prefab), a list or array of them the nodes named after it plus a number; an unset
 		/// AudioClip a blank one; other arrays and lists empty, and [Serializable] classes a new
 		/// instance, rather than null (as Unity's serializer leaves them).
 		/// </summary>
@@ -529,7 +576,7 @@ namespace Host
 					{
 						ids.Add(new ManagedEntryRef(int.Parse(id, CultureInfo.InvariantCulture)));
 					}
-					f.SetValue(c, f.FieldType == typeof(ManagedEntryRef) ? (object)ids[0] : ids);
+					f.SetValue(c, f.FieldType == typeof(ManagedEntryRef) ? (object)ids[0] : f.FieldType == typeof(int) ? (object)ids[0].id : ids);
 				}
 			}
 			for (Type t = script; t != typeof(MonoBehaviour); t = t.BaseType)
@@ -564,9 +611,13 @@ namespace Host
 					{
 						f.SetValue(c, new AudioClip { name = f.Name });
 					}
-					else if (v as Object == null && (type == typeof(Transform) || typeof(MUIElement).IsAssignableFrom(type) || type == typeof(BitmapTextRenderer) || type == typeof(Animation) || typeof(Renderer).IsAssignableFrom(type)))
+					else if (v as Object == null && (type == typeof(Transform) || typeof(MUIElement).IsAssignableFrom(type) || type == typeof(BitmapTextRenderer) || type == typeof(Animation) || typeof(Renderer).IsAssignableFrom(type) || type == typeof(Camera)))
 					{
 						Transform node = Find(go, f.Name) ?? Find(go, SnakeCase(f.Name));
+						if (node != null && type == typeof(Transform) && f.Name.EndsWith("Prefab"))
+						{
+							EngineLoop.MakePrefab(node.gameObject);   // a prefab field: its node in the table is the prefab
+						}
 						if (node != null || screen)
 						{
 							f.SetValue(c, Part(node ?? Node(go, f.Name).transform, type));
@@ -625,7 +676,8 @@ namespace Host
 		}
 
 		/// <summary>
-		/// A node named after the spec: "name*" a button (MUIButton with a box collider), "name#"
+		/// A node named after the spec: "name*" a button (MUIButton with a box collider; back, back_button,
+		/// quit_button and cancel_button also take the Android back key, AndroidBackButton), "name#"
 		/// an image, "name~" an animated node (see Animate), "name%" a particle system (the marks
 		/// combine: "name*~"), "name@" a list (MUIList; "name@File" fills it from RemoteSync/ListData/File.json),
 		/// a name ending in _toggle a plain node, any other a text (BitmapTextRenderer);
@@ -644,6 +696,11 @@ namespace Host
 			{
 				go.AddComponent<BoxCollider>();
 				go.AddComponent<MUIButton>();
+				if (name == "back" || name == "back_button" || name == "quit_button" || name == "cancel_button")
+				{
+					go.AddComponent<AndroidBackButton>();
+					go.transform.localPosition = new Vector3(0f, 0f, -0.25f);   // before the other buttons of its screen
+				}
 			}
 			if (kinds.Contains('#'))
 			{

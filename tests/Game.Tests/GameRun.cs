@@ -35,10 +35,16 @@ public sealed class GameRun : IDisposable
 		Host.Scenes.BuildFirstScene();
 		if (toMainScreen)
 		{
-			Wait(() => EVTALIALogin.loggedIn);
-			Wait(Host.Scenes.Touch);
-			Wait(() => Shows(GUIMainScreen.instance) && !Shows(GUILoadingScreen.instance));
+			ToMainScreen();
 		}
+	}
+
+	/// <summary>Runs the loop from the start to the main screen (login, touch).</summary>
+	public void ToMainScreen()
+	{
+		Wait(() => EVTALIALogin.loggedIn);
+		Wait(Host.Scenes.Touch);
+		Wait(() => Shows(GUIMainScreen.instance) && !Shows(GUILoadingScreen.instance));
 	}
 
 	/// <summary>Runs frames until done, failing the test after 20 s.</summary>
@@ -50,6 +56,27 @@ public sealed class GameRun : IDisposable
 	public static bool Shows(Component screen)
 	{
 		return screen != null && screen.gameObject.activeInHierarchy;
+	}
+
+	/// <summary>Clicks the button node of that name below root (shown or not).</summary>
+	public static void Press(Component root, string name)
+	{
+		Assert.True(Node<MUIButton>(root, name).DoEvent(MUIEvent.Click), name + " took no click");
+	}
+
+	/// <summary>The component T of the node of that name below root (shown or not).</summary>
+	public static T Node<T>(Component root, string name) where T : Component
+	{
+		foreach (T c in root.GetComponentsInChildren<T>(true))
+			if (c.name == name) return c;
+		throw new Xunit.Sdk.XunitException("no " + typeof(T).Name + " " + name + " below " + root.name);
+	}
+
+	/// <summary>Runs frames until the screen shows and the loading screen is gone, and one more (a popup starts on the frame after it shows).</summary>
+	public static void Opens(Component screen)
+	{
+		Wait(() => Shows(screen) && !Shows(GUILoadingScreen.instance));
+		EngineLoop.Frame();
 	}
 
 	/// <summary>

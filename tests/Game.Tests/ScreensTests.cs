@@ -1,0 +1,326 @@
+using System.Globalization;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The shell's side screens (G17 settings...), each from its button through the game's own code,
+/// on the player loop of a fresh game run.
+/// </summary>
+[Collection("Engine")]
+public class ScreensTests
+{
+	/// <summary>The option of the settings list whose button shows this text.</summary>
+	static Transform Option(string text)
+	{
+		return GUISettingsScreen.instance.GetComponentsInChildren<BitmapTextRenderer>(true).First(t => t.name == "button_text" && t.text == text).transform.parent;
+	}
+
+	[Fact]
+	public void G17_SettingsKeepTheSwitchesAndReachReviewSupportAndMail()
+	{
+		using (new GameRun())
+		{
+			GameRun.Press(GUIMainScreen.instance, "mailbutton");
+			Assert.Contains("showEmailComposer: : Come and play with me!", EtceteraAndroid.requests);
+
+			GameRun.Press(GUIMainScreen.instance, "settingsbutton");
+			GameRun.Opens(GUISettingsScreen.instance);
+			GUISettingsScreen settings = GUISettingsScreen.instance;
+			settings.music.DoEvent(MUIEvent.Click);
+			settings.sound.DoEvent(MUIEvent.Click);
+			settings.notifications.DoEvent(MUIEvent.Click);
+			Assert.Equal(0f, PlayerPrefs.GetFloat(MusicManager.MUSIC_VOLUME_KEY, -1f));
+			Assert.Equal(0f, PlayerPrefs.GetFloat(SoundManager.SFX_VOLUME_KEY, -1f));
+			Assert.Equal(0, PlayerPrefs.GetInt("showNotifications", -1));
+			Assert.False(RalratiaBinding.notificationsOn);
+			settings.music.DoEvent(MUIEvent.Click);
+			Assert.Equal(1f, PlayerPrefs.GetFloat(MusicManager.MUSIC_VOLUME_KEY, -1f));
+
+			GameRun.Press(Option("Rate this game"), "button");
+			Assert.Contains("openReviewPageInPlayStore", EtceteraAndroid.requests);
+			GameRun.Press(Option("Support"), "button");
+			Assert.Equal("Write to us with this code: " + UnityToAndroid.getUUID() + " (1.0)", GameRun.Node<BitmapTextRenderer>(settings, "description").text);
+			Assert.True(GameRun.Shows(GameRun.Node<BitmapTextRenderer>(settings, "description")));
+
+			GameRun.Press(GUIBackground.instance, "back");
+			GameRun.Opens(GUIMainScreen.instance);
+			Assert.False(GameRun.Shows(settings));
+			Assert.Equal(0f, SoundManager.GetSFXVolume());
+			Assert.False(GameData.showNotifications);
+		}
+	}
+
+	[Fact]
+	public void G18_TheMachinesLanguagePicksTheTextsWithEnglishWhereOneLacks()
+	{
+		CultureInfo before = CultureInfo.CurrentUICulture;
+		CultureInfo.CurrentUICulture = new CultureInfo("fr-FR");
+		try
+		{
+			using (new GameRun())
+			{
+				Assert.Equal(SystemLanguage.French, MasterObject.GetLanguage());
+				GameRun.Press(GUIMainScreen.instance, "settingsbutton");
+				GameRun.Opens(GUISettingsScreen.instance);
+				Assert.NotNull(Option("Noter ce jeu"));
+				Assert.NotNull(Option("Support"));
+			}
+		}
+		finally
+		{
+			CultureInfo.CurrentUICulture = before;
+		}
+	}
+
+	[Fact]
+	public void ATaiwaneseCulturePicksTraditionalChinese()
+	{
+		CultureInfo before = CultureInfo.CurrentCulture, beforeUi = CultureInfo.CurrentUICulture;
+		CultureInfo.CurrentCulture = CultureInfo.CurrentUICulture = new CultureInfo("zh-TW");
+		try
+		{
+			using (new GameRun(false))
+			{
+				Assert.Equal(SystemLanguage.ChineseTraditional, MasterObject.GetLanguage());
+			}
+		}
+		finally
+		{
+			CultureInfo.CurrentCulture = before;
+			CultureInfo.CurrentUICulture = beforeUi;
+		}
+	}
+
+	[Fact]
+	public void G19_AnalyticsReachTheirStandInsAndPauseSchedulesRemindersThatResumeCancels()
+	{
+		using (new GameRun())
+		{
+			Assert.Contains("Application.Start", FlurryAndroid.events);
+			GameRun.Press(GUIMainScreen.instance, "settingsbutton");
+			GameRun.Opens(GUISettingsScreen.instance);
+			Assert.Contains("screen Settings", LocalyticsAndroid.events);
+
+			TournamentManager.instance.ticketCount--;   // a ticket spent, as the goals screen's OK does (EnemySpawner.cs:1786)
+			LocalNotificationManager.NotificationCreators += () => LocalNotificationManager.instance.CreateNotification("Come back", "We miss you", 3600f);
+			EngineLoop.Pause(true);
+			Assert.Contains("P(1), IG(0), $(0) {Device=" + SystemInfo.deviceModel + ", Completion=Application Pause}", FlurryAndroid.events);
+			Assert.Equal("endSession", LocalyticsAndroid.events.Last());
+			Assert.InRange(UnityToAndroid.notifications.Single(n => n.id == 2).secondsFromNow, 239 * 60, 240 * 60);
+			Assert.Equal("Come back", EtceteraAndroid.notifications.Single().title);
+
+			EngineLoop.Pause(false);
+			Assert.Empty(EtceteraAndroid.notifications);
+			Assert.Contains("Application.Resume", FlurryAndroid.events);
+
+			// With the settings' notification switch off, a pause schedules no reminder.
+			UnityToAndroid.notifications.Clear();
+			GameData.showNotifications = false;
+			EngineLoop.Pause(true);
+			Assert.Empty(UnityToAndroid.notifications);
+			Assert.False(RalratiaBinding.notificationsOn);
+		}
+	}
+
+	/// <summary>Presses the Android back key (Escape) for one frame.</summary>
+	static void Escape()
+	{
+		Input.SimulateKeyDown(KeyCode.Escape);
+		EngineLoop.Frame();
+	}
+
+	[Fact]
+	public void G21_EscapeGoesToTheFirstEnabledBackButtonOrTheQuitDialog()
+	{
+		using (new GameRun())
+		{
+			Escape();   // the main screen's quit button
+			Assert.True(AndroidBackButtonManager.dialogActive);
+			Transform quit = GameRun.Node<AndroidBackButtonManager>(AndroidBackButtonManager.instance, "AndroidBackButtonManager").transform;
+			Assert.Equal("Exit the game?", GameRun.Node<BitmapTextRenderer>(quit, "title").text);
+			Assert.True(GameData.instance.paused);
+			Escape();   // the dialog's cancel button: the dialog covers the screen's buttons
+			Assert.False(AndroidBackButtonManager.dialogActive);
+			Assert.False(GameData.instance.paused);
+
+			GameRun.Press(GUIMainScreen.instance, "settingsbutton");
+			GameRun.Opens(GUISettingsScreen.instance);
+			Escape();   // the top bar's back button
+			GameRun.Opens(GUIMainScreen.instance);
+			Assert.False(GameRun.Shows(GUISettingsScreen.instance));
+			Assert.False(AndroidBackButtonManager.dialogActive);
+		}
+	}
+
+	[Fact]
+	public void G21_DialogManagerShowsTheLastDialogFirstAndEachButtonClosesItsDialog()
+	{
+		using (new GameRun())
+		{
+			new GameObject("DialogTester").AddComponent<DialogTester>();   // the game's own dialog test
+			Transform status = DialogManager.instance.GetPrefabInstance(DialogManager.STATUS_DIALOG);
+			GameRun.Wait(() => status.gameObject.activeSelf);
+			Assert.Equal("Status test", GameRun.Node<BitmapTextRenderer>(status, "message").text);
+			GameRun.Wait(() => !status.gameObject.activeSelf);
+
+			string[] expected = { "two:OKK:NOOO", "two:OK:Cancel", "Custom one button:OKAAY", "Solo one button:OK" };
+			for (int i = 0; i < 8; i++)
+			{
+				Transform one = DialogManager.instance.GetPrefabInstance(DialogManager.ONE_BUTTON_DIALOG), two = DialogManager.instance.GetPrefabInstance(DialogManager.TWO_BUTTON_DIALOG);
+				Assert.True(one.gameObject.activeSelf != two.gameObject.activeSelf);
+				Transform shown = one.gameObject.activeSelf ? one : two;
+				string text = shown == two
+					? GameRun.Node<BitmapTextRenderer>(shown, "title").text + ":" + GameRun.Node<BitmapTextRenderer>(shown, "ok_button_text").text + ":" + GameRun.Node<BitmapTextRenderer>(shown, "cancel_button_text").text
+					: GameRun.Node<BitmapTextRenderer>(shown, "message").text + ":" + GameRun.Node<BitmapTextRenderer>(shown, "ok_button_text").text;
+				Assert.Equal(expected[i % 4], text);
+				GameRun.Press(shown, i % 4 == 0 ? "cancel_button" : "ok_button");
+			}
+			Assert.False(DialogManager.instance.IsDialogActive());
+		}
+	}
+
+	const int Slim = 2100001, Rosa = 2100002;
+
+	/// <summary>The element of the collection's list for the squad of that name.</summary>
+	static Transform SquadElement(string name)
+	{
+		return GUICollectionScreen.instance.GetComponentsInChildren<Transform>(true).First(t => t.name == name);
+	}
+
+	static string Text(Component root, string node)
+	{
+		return GameRun.Node<BitmapTextRenderer>(root, node).text;
+	}
+
+	[Fact]
+	public void G22_AHintShowsOnceForItsAnimation()
+	{
+		using (new GameRun())
+		{
+			JsonManager.GetItem<GunFighter>(Rosa).locked = false;   // unlocked, as finishing her level does (GUISummaryScreen.cs:667)
+			GameRun.Press(GUIMainScreen.instance, "collectionbutton");
+			GameRun.Opens(GUICollectionScreen.instance);
+			GameRun.Press(SquadElement("Outlaws"), "button1_hold");   // a fighter to buy: the hint of her gun
+			GameRun.Opens(GUIProfile.instance);
+			GameRun.Wait(() => GUIHintManager.instance.hint != null);
+			Assert.Equal("shotgunProfile(Clone)", GUIHintManager.instance.hint.name);
+			GameRun.Wait(() => GUIHintManager.instance.hint == null);
+			Assert.False(GameRun.Shows(GUIHintManager.instance));
+
+			GameRun.Press(GUIProfile.instance, "back_button");
+			GameRun.Wait(() => !GameRun.Shows(GUIProfile.instance));
+			GameRun.Press(SquadElement("Outlaws"), "button1_hold");
+			GameRun.Opens(GUIProfile.instance);
+			EngineLoop.RunUntil(() => false, 0.3f);
+			Assert.False(GameRun.Shows(GUIHintManager.instance));
+		}
+	}
+
+	[Fact]
+	public void G24_TheCollectionOpensProfilesThatUpgradeAndBuyAFighterShownInHerShowcase()
+	{
+		using (new GameRun())
+		{
+			GameData.instance.baseCurrency += 5000;   // coins earned
+			GunFighter slim = JsonManager.GetItem<GunFighter>(Slim), rosa = JsonManager.GetItem<GunFighter>(Rosa);
+			rosa.locked = false;   // unlocked, as finishing her level does
+			GameRun.Press(GUIMainScreen.instance, "collectionbutton");
+			GameRun.Opens(GUICollectionScreen.instance);
+			Assert.Equal("Lawmen", Text(SquadElement("Lawmen"), "name"));
+
+			GameRun.Press(SquadElement("Outlaws"), "info0");
+			GameRun.Opens(GUIProfile.instance);
+			Assert.Equal("Slim", Text(GUIProfile.instance, "name"));
+			Assert.Equal("1,500", Text(GUIProfile.instance, "health_price"));
+			GameRun.Press(GUIProfile.instance, "button_heart");
+			Assert.Equal(1, slim.healthBoost);
+			Assert.Equal("004500", Text(GUIProfile.instance, "coin"));
+			Assert.Equal("10", Text(GUIProfile.instance, "health_price"));   // the next step only
+			GameRun.Press(GUIProfile.instance, "back_button");
+			GameRun.Wait(() => !GameRun.Shows(GUIProfile.instance));
+
+			GameRun.Press(SquadElement("Outlaws"), "button1_hold");
+			GameRun.Opens(GUIProfile.instance);
+			Assert.Equal("2000", Text(GUIProfile.instance, "cost"));
+			Camera ui = MUISystem.instance.camera;
+			GameRun.Press(GUIProfile.instance, "buy_button");
+			Assert.True(rosa.owned);
+			Assert.Equal(2500, GameData.instance.baseCurrency);
+			Assert.True(GameRun.Shows(GUINewCharacter.instance));
+			Assert.Equal("Rosa", Text(GUINewCharacter.instance, "name"));
+			Assert.Contains(Object.FindObjectsOfType(typeof(GunEnemy)), e => e.name == "Rosa(Clone)");   // her avatar
+			Assert.False(ui.gameObject.activeSelf);   // the showcase's own camera instead
+
+			GameRun.Press(GUINewCharacter.instance, "next");
+			Assert.True(GameRun.Shows(GUINewCharacterSquad.instance));
+			Assert.Equal("Outlaws", Text(GUINewCharacterSquad.instance, "name"));
+			GameRun.Press(GUINewCharacterSquad.instance, "next");
+			Assert.False(GameRun.Shows(GUINewCharacterSquad.instance));
+			Assert.True(ui.gameObject.activeSelf);
+			Assert.True(GameRun.Shows(GUICollectionScreen.instance));
+		}
+	}
+
+	[Fact]
+	public void G24_TheInfoScreenListsItsEntriesAndEachOpensItsHintEveryTime()
+	{
+		using (new GameRun())
+		{
+			GameRun.Press(GUIMainScreen.instance, "infobutton");
+			GameRun.Opens(GUIInfoScreen.instance);
+			BitmapTextRenderer[] titles = GUIInfoScreen.instance.GetComponentsInChildren<BitmapTextRenderer>(true).Where(t => t.name == "title").ToArray();
+			Assert.Equal(new[] { "How to shoot", "How to dodge" }, titles.Select(t => t.text));
+			for (int i = 0; i < 2; i++)
+			{
+				GameRun.Press(titles[1].transform.parent, "button");
+				GameRun.Wait(() => GUIHintManager.instance.hint != null);
+				Assert.Equal("info_dodge(Clone)", GUIHintManager.instance.hint.name);
+				GameRun.Wait(() => GUIHintManager.instance.hint == null);
+			}
+			Assert.DoesNotContain("info_dodge", GUIHintManager.hintsViewed);
+		}
+	}
+
+	/// <summary>From a level's HUD, quit (yes) back to the shell, which opens on the lotto screen.</summary>
+	static void QuitToLotto()
+	{
+		GameRun.Wait(() => GameRun.Shows(GunfightHud.instance) && !GameRun.Shows(GUILoadingScreen.instance));
+		EngineLoop.Frame();
+		GameRun.Press(GunfightHud.instance, "quit_button");
+		GameRun.Press(GunfighterDialog.instance.YesNoDialogPrefabInstance, "ok_button");
+		GameRun.Wait(() => GameRun.Shows(GUILottoMainScreen.instance) && !GameRun.Shows(GUILoadingScreen.instance));
+		EngineLoop.Frame();
+	}
+
+	[Fact]
+	public void G23_InLottoModeTheShellOpensOnTheLottoScreenWhoseButtonsPlayTheirLevelAndFighter()
+	{
+		using (GameRun run = new GameRun(false))
+		{
+			new GameObject("DebugSettings").AddComponent<DebugSettings>().lottoMode = true;   // a developer build's switch
+			run.ToMainScreen();
+			GameRun.Press(GUIMainScreen.instance, "playbutton");
+			QuitToLotto();
+			Assert.False(GameRun.Shows(GUIMainScreen.instance));
+
+			GameRun.Press(GUILottoMainScreen.instance, "free_loot_button");
+			GameRun.Opens(GUILottoFreeLootScreen.instance);
+			Assert.False(GameRun.Shows(GUILottoMainScreen.instance));
+			GameRun.Press(GUILottoFreeLootScreen.instance, "button");
+			Assert.True(GameRun.Shows(GUILottoMainScreen.instance));
+
+			GameRun.Press(GUILottoMainScreen.instance, "1_button");
+			GameRun.Wait(() => GameRun.Shows(GunfightHud.instance) && !GameRun.Shows(GUILoadingScreen.instance));
+			Assert.Equal("Desert", ((EnemySpawner)Object.FindObjectOfType(typeof(EnemySpawner))).transform.root.name);   // the zone's scene
+			Assert.Equal("Saloon", Level.current.displayName);
+			Assert.Equal(new[] { Rosa, 0, 0 }, Squad.current);
+			QuitToLotto();
+			GameRun.Press(GUILottoMainScreen.instance, "2_button");
+			GameRun.Wait(() => GameRun.Shows(GunfightHud.instance) && !GameRun.Shows(GUILoadingScreen.instance));
+			Assert.Equal("Canyon", ((EnemySpawner)Object.FindObjectOfType(typeof(EnemySpawner))).transform.root.name);   // the zone's scene
+			Assert.Equal("Bridge", Level.current.displayName);
+			Assert.Equal(new[] { 2100003, 0, 0 }, Squad.current);
+		}
+	}
+}
