@@ -11,15 +11,6 @@ using Xunit;
 [Collection("Engine")]
 public class BackendGameJobsTests
 {
-	/// <summary>Presses the shown button of that name under the screen, a frame after it shows (once the screen has started).</summary>
-	static void Press(Component screen, string button)
-	{
-		EngineLoop.Frame();
-		foreach (MUIButton b in screen.GetComponentsInChildren<MUIButton>())
-			if (b.name == button) { Assert.True(b.DoEvent(MUIEvent.Click)); return; }
-		Assert.Fail("no button " + button);
-	}
-
 	/// <summary>Opens the screen as its openers do, and runs a frame so that it starts.</summary>
 	static void Open(GUIScreenBase screen)
 	{
@@ -31,15 +22,7 @@ public class BackendGameJobsTests
 	static string Dialog()
 	{
 		Transform dialog = DialogManager.instance.GetPrefabInstance(DialogManager.ONE_BUTTON_DIALOG);
-		return dialog.gameObject.activeInHierarchy ? Text(dialog, "message") : null;
-	}
-
-	/// <summary>The text of the text node of that name under the object.</summary>
-	static string Text(Component under, string node)
-	{
-		foreach (BitmapTextRenderer text in under.GetComponentsInChildren<BitmapTextRenderer>(true))
-			if (text.name == node) return text.text;
-		return null;
+		return dialog.gameObject.activeInHierarchy ? GameRun.Text(dialog, "message") : null;
 	}
 
 	static void Register(string name)
@@ -92,10 +75,10 @@ public class BackendGameJobsTests
 		using (new GameRun())
 		{
 			Open(GUILoginScreen.instance);
-			Press(GUILoginScreen.instance, "registerButton");
+			GameRun.Press(GUILoginScreen.instance, "registerButton");
 			Assert.False(LoginManager.IsActive());   // an empty name is refused
 			GUILoginScreen.instance.nameEntry.SetText("Kid");
-			Press(GUILoginScreen.instance, "registerButton");
+			GameRun.Press(GUILoginScreen.instance, "registerButton");
 			GameRun.Wait(() => EVTALIALogin.loggedIn && !EVTALIALogin.IsAnonymousUser);
 			Assert.Equal("Kid", EVTALIALogin.instance.displayName);
 			Assert.True(SyncTime.IsSynced);
@@ -112,7 +95,7 @@ public class BackendGameJobsTests
 		{
 			Open(GUILoginScreen.instance);
 			GUILoginScreen.instance.nameEntry.SetText("Kid");
-			Press(GUILoginScreen.instance, "facebookButton");
+			GameRun.Press(GUILoginScreen.instance, "facebookButton");
 			GameRun.Wait(() => EVTALIALogin.loggedIn && !EVTALIALogin.IsAnonymousUser);
 			Assert.True(EVTALIALogin.facebookConnected);
 			string user = EVTALIALogin.MyUserId;
@@ -135,7 +118,7 @@ public class BackendGameJobsTests
 			string user = EVTALIALogin.MyUserId;
 			Assert.False(EVTALIALogin.facebookConnected);
 			GameRun.Wait(() => GameRun.Shows(GUIMainScreen.instance.button_facebook));
-			Press(GUIMainScreen.instance, "button_facebook");
+			GameRun.Press(GUIMainScreen.instance, "button_facebook");
 			GameRun.Wait(() => EVTALIALogin.facebookConnected);
 			Assert.Equal(LoginType.Facebook, LoginManager.LastAccountType);
 			GameRun.Wait(() => !GameRun.Shows(GUIMainScreen.instance.button_facebook));
@@ -154,7 +137,7 @@ public class BackendGameJobsTests
 			Register("Kid");
 			string user = EVTALIALogin.MyUserId;
 			Open(GUITransferChoiceScreen.instance);
-			Press(GUITransferChoiceScreen.instance, "transferFromButton");
+			GameRun.Press(GUITransferChoiceScreen.instance, "transferFromButton");
 			GameRun.Wait(() => Dialog() != null);
 			string code = Dialog().Substring(Dialog().LastIndexOf('\n') + 1);
 
@@ -164,12 +147,12 @@ public class BackendGameJobsTests
 				GUITransferEntryScreen entry = GUITransferEntryScreen.instance;
 				Open(entry);
 				entry.codeEntry.SetText("WRONG" + code);
-				Press(entry, "useCodeButton");
+				GameRun.Press(entry, "useCodeButton");
 				GameRun.Wait(() => Dialog() == Util.GetLocalizedString(entry.wrongCodeTextID));
 				Assert.True(EVTALIALogin.IsAnonymousUser);
 
 				entry.codeEntry.SetText(code);
-				Press(entry, "useCodeButton");
+				GameRun.Press(entry, "useCodeButton");
 				GameRun.Wait(() => EVTALIALogin.loggedIn && !EVTALIALogin.IsAnonymousUser);
 				Assert.Equal(user, EVTALIALogin.MyUserId);
 				GameRun.Wait(() => !GameRun.Shows(entry));
@@ -223,10 +206,10 @@ public class BackendGameJobsTests
 				Assert.Equal(5, dice.premiumCost);
 
 				GameRun.Wait(Host.Scenes.Touch);
-				GameRun.Wait(() => GameRun.Shows(GUIDailyRewards.instance));   // the daily rewards first, then the event
-				Press(GUIDailyRewards.instance, "button");
+				GameRun.Opens(GUIDailyRewards.instance);   // the daily rewards first, then the event
+				GameRun.Press(GUIDailyRewards.instance, "button");
 				GameRun.Wait(() => GameRun.Shows(GUIAnnouncementScreen.instance));
-				Assert.Equal("Showdown at noon", Text(GUIAnnouncementScreen.instance, "description"));
+				Assert.Equal("Showdown at noon", GameRun.Text(GUIAnnouncementScreen.instance, "description"));
 			}
 		}
 	}
@@ -254,10 +237,10 @@ public class BackendGameJobsTests
 			GameRun.Wait(Host.Scenes.Touch);
 			GameRun.Wait(() => GameRun.Shows(GUIMainScreen.instance) && !GameRun.Shows(GUILoadingScreen.instance));
 
-			Press(GUIMainScreen.instance, "tournamentbutton");
+			GameRun.Press(GUIMainScreen.instance, "tournamentbutton");
 			GameRun.Wait(() => GameRun.Shows(GUISummaryScreen.instance) && !GameRun.Shows(GUILoadingScreen.instance));
 			Assert.Equal(1103, Level.current.id);
-			Assert.Equal("5000", Text(GUISummaryScreen.instance.globalLeaderboardEntries[0], "Score"));   // the day's board, read from the backend
+			Assert.Equal("5000", GameRun.Text(GUISummaryScreen.instance.globalLeaderboardEntries[0], "Score"));   // the day's board, read from the backend
 			int submitted = -2;
 			RegistrationManager.ReceiveResponse += m => submitted = m.Type == "PercentileScoreSet" ? m.GetInt(0) : submitted;
 			TournamentManager.instance.ticketCount--;                  // the level starts (EnemySpawner.HideGoals)
@@ -267,17 +250,17 @@ public class BackendGameJobsTests
 			Assert.InRange(TournamentManager.instance.nextTicketInSeconds, 240 * 60 - 60, 240 * 60);
 			Assert.False(TournamentManager.instance.TournamentResultsAreAvailable());
 
-			Press(GUISummaryScreen.instance, "cancel_button");
+			GameRun.Press(GUISummaryScreen.instance, "cancel_button");
 			GameRun.Wait(() => !GameRun.Shows(GUISummaryScreen.instance));
 			ClientBigDBManager.instance.debugDateOffset = 1;           // a day later: the results' alert shows
 			GameRun.Wait(() => Array.Exists(GUIMainScreen.instance.GetComponentsInChildren<Transform>(), t => t.name == "alert_toggle"));
 			int stars = InventoryManager.instance.premiumCurrency;
-			Press(GUIMainScreen.instance, "tournamentbutton");
+			GameRun.Press(GUIMainScreen.instance, "tournamentbutton");
 			GameRun.Wait(() => GameRun.Shows(GUISummaryScreen.instance) && !GameRun.Shows(GUILoadingScreen.instance));
 			Assert.Equal(2, TournamentManager.instance.rewardResult.playerRanking);
-			Press(GUISummaryScreen.instance, "prize_button");
-			GameRun.Wait(() => GameRun.Shows(GUITournamentPrizeScreen.instance) && !GameRun.Shows(GUILoadingScreen.instance));
-			Press(GUITournamentPrizeScreen.instance, "collect");
+			GameRun.Press(GUISummaryScreen.instance, "prize_button");
+			GameRun.Opens(GUITournamentPrizeScreen.instance);
+			GameRun.Press(GUITournamentPrizeScreen.instance, "collect");
 			Assert.Equal(stars + 50, InventoryManager.instance.premiumCurrency);   // the second rank's prize
 			Assert.False(TournamentManager.instance.TournamentResultsAreAvailable());
 		}
@@ -297,8 +280,8 @@ public class BackendGameJobsTests
 			GameRun.Wait(() => Stored("AllTimeLeaderboard", key) != null);
 			Assert.Equal(700, Stored("AllTimeLeaderboard", key).GetInt("score"));
 			Transform row = Array.Find(GUISummaryScreen.instance.leaderboardList.GetComponentsInChildren<Transform>(), t => t.name == "friendElement(Clone)");
-			Assert.Equal("700", Text(row, "points_count"));
-			Assert.Equal("Local P.", Text(row, "name"));
+			Assert.Equal("700", GameRun.Text(row, "points_count"));
+			Assert.Equal("Local P.", GameRun.Text(row, "name"));
 		}
 	}
 

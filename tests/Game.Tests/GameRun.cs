@@ -58,10 +58,16 @@ public sealed class GameRun : IDisposable
 		return screen != null && screen.gameObject.activeInHierarchy;
 	}
 
-	/// <summary>Clicks the button node of that name below root (shown or not).</summary>
-	public static void Press(Component root, string name)
+	/// <summary>
+	/// Runs frames until a button node of that name below root shows and is enabled (frames of
+	/// step game time if given, else real time; fails after 20 s), then clicks it.
+	/// </summary>
+	public static void Press(Component root, string name, float step = -1f)
 	{
-		Assert.True(Node<MUIButton>(root, name).DoEvent(MUIEvent.Click), name + " took no click");
+		Node<MUIButton>(root, name);   // none at all fails at once
+		MUIButton button = null;
+		Assert.True(EngineLoop.RunUntil(() => (button = Array.Find(root.GetComponentsInChildren<MUIButton>(), b => b.name == name && !b.GetDisabled())) != null, 20, step), name + " never showed enabled");
+		Assert.True(button.DoEvent(MUIEvent.Click), name + " took no click");
 	}
 
 	/// <summary>The component T of the node of that name below root (shown or not).</summary>
@@ -70,6 +76,12 @@ public sealed class GameRun : IDisposable
 		foreach (T c in root.GetComponentsInChildren<T>(true))
 			if (c.name == name) return c;
 		throw new Xunit.Sdk.XunitException("no " + typeof(T).Name + " " + name + " below " + root.name);
+	}
+
+	/// <summary>The text of the text node of that name below root (shown or not).</summary>
+	public static string Text(Component root, string name)
+	{
+		return Node<BitmapTextRenderer>(root, name).text;
 	}
 
 	/// <summary>Runs frames until the screen shows and the loading screen is gone, and one more (a popup starts on the frame after it shows).</summary>

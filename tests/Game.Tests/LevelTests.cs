@@ -14,20 +14,12 @@ using Xunit;
 public class LevelTests
 {
 	const int Slim = 2100001, Rosa = 2100002, Dusk = 1101;
-	const float Step = 1 / 30f;
+	internal const float Step = 1 / 30f;
 
 	/// <summary>Frames of Step game time until done (fails after 20 s of real time).</summary>
-	static void Play(Func<bool> done)
+	internal static void Play(Func<bool> done)
 	{
 		Assert.True(EngineLoop.RunUntil(done, 20, Step));
-	}
-
-	/// <summary>Waits until the node's button shows and is enabled, then presses it.</summary>
-	static void Press(Component screen, string node)
-	{
-		MUIButton button = screen.GetComponentsInChildren<MUIButton>(true).First(b => b.name == node);
-		Play(() => button.gameObject.activeInHierarchy && !button.GetDisabled());
-		Assert.True(button.DoEvent(MUIEvent.Click));
 	}
 
 	/// <summary>A press and release where the world point shows on the screen.</summary>
@@ -61,7 +53,7 @@ public class LevelTests
 	}
 
 	/// <summary>Frames until an outlaw's bullet flies; the bullet.</summary>
-	static Bullet BulletInFlight()
+	internal static Bullet BulletInFlight()
 	{
 		Bullet bullet = null;
 		Play(() => (bullet = (Bullet)Object.FindObjectOfType(typeof(Bullet))) != null);
@@ -73,27 +65,27 @@ public class LevelTests
 	/// squad put together and squad select's Play, the level's intro, and its goals popup closed.
 	/// The hints count as seen before.
 	/// </summary>
-	static EnemySpawner StartLevel(int level, params int[] squad)
+	internal static EnemySpawner StartLevel(int level, params int[] squad)
 	{
 		foreach (FieldInfo f in typeof(Hints).GetFields())
 		{
 			GUIHintManager.hintsViewed.Add(f.Name);
 		}
 		GameData.instance.firstTimePlayed = false;
-		Press(GUIMainScreen.instance, "playbutton");
+		GameRun.Press(GUIMainScreen.instance, "playbutton", Step);
 		Play(() => GameRun.Shows(GUILevelSelectScreen.instance) && !GameRun.Shows(GUILoadingScreen.instance));
-		Press(GUILevelSelectScreen.instance.screens[0].guiLevels.First(l => l.level.id == level), "levelbutton");
-		Press(GUISummaryScreen.instance, "ok_button");
+		GameRun.Press(GUILevelSelectScreen.instance.screens[0].guiLevels.First(l => l.level.id == level), "levelbutton", Step);
+		GameRun.Press(GUISummaryScreen.instance, "ok_button", Step);
 		Play(() => GameRun.Shows(GUISquadSelectScreen.instance) && !GameRun.Shows(GUILoadingScreen.instance));
 		foreach (int fighter in squad)
 		{
 			InventoryManager.instance.SetItemCount(JsonManager.GetItem<GunFighter>(fighter).item.id, 1);
 		}
 		Squad.current = new[] { squad[0], squad.Length > 1 ? squad[1] : 0, 0 };
-		Press(GUISquadSelectScreen.instance, "play_button");
+		GameRun.Press(GUISquadSelectScreen.instance, "play_button", Step);
 		Play(() => GunThrower.instance != null && GunThrower.instance.spawner != null && GameRun.Shows(GUISummaryScreen.instance));
 		Assert.Equal(level, Level.current.id);
-		Press(GUISummaryScreen.instance, "ok_button");
+		GameRun.Press(GUISummaryScreen.instance, "ok_button", Step);
 		EnemySpawner spawner = GunThrower.instance.spawner;
 		Play(() => spawner.livingEnemies.Count == 2 && spawner.livingEnemies.All(e => e.targets != null));
 		return spawner;
@@ -127,7 +119,7 @@ public class LevelTests
 			Assert.Equal(money, GameData.instance.totalMoney);
 			Assert.Equal(coins + money, GameData.instance.baseCurrency);
 			Assert.True(Level.current.completed);   // its score goal reached: a win
-			Press(GUISummaryScreen.instance, "ok_button");
+			GameRun.Press(GUISummaryScreen.instance, "ok_button", Step);
 			Play(() => GameRun.Shows(GUILevelSelectScreen.instance) && !GameRun.Shows(GUILoadingScreen.instance));
 		}
 	}
@@ -149,23 +141,23 @@ public class LevelTests
 			Tap(later.Target.transform.position);
 			Play(() => later.curHitPoints <= 0);
 			Assert.True(slim.ammo < slim.ammoPickupSize);
-			Press(GunfightHud.instance, "power_0");
+			GameRun.Press(GunfightHud.instance, "power_0", Step);
 			Assert.Equal(slim.ammoPickupSize, slim.ammo);
 			Assert.True(GunThrower.instance.squadPowers[0].cooldownTimer > 0f);
 
 			// the other outlaw's shot takes a heart; the portrait swaps in the second fighter
 			Play(() => slim.curHitPoints < slim.MaxHitPoints);
-			Press(GunfightHud.instance, "portrait_1");
+			GameRun.Press(GunfightHud.instance, "portrait_1", Step);
 			Assert.Same(rosa, spawner.player);
 
 			// a consumable: one shield used up, and the next shot takes nothing
-			Press(GunfightHud.instance, "consumable_1");
+			GameRun.Press(GunfightHud.instance, "consumable_1", Step);
 			Assert.Equal(1, InventoryManager.instance.GetItemCount(Shield));
 			Assert.True(GunThrower.instance.powerups.EffectActive(PowerupEffect.Invincible));
 			Bullet bullet = BulletInFlight();
 			Play(() => !bullet.gameObject.activeSelf);
 			Assert.Equal(rosa.MaxHitPoints, rosa.curHitPoints);
-			Play(() => GunfightHud.instance.GetComponentsInChildren<BitmapTextRenderer>(true).First(t => t.name == "consumable_1_count").text == "1");
+			Play(() => GameRun.Text(GunfightHud.instance, "consumable_1_count") == "1");
 
 			// the benched fighter heals
 			Play(() => slim.curHitPoints == slim.MaxHitPoints);
@@ -220,7 +212,7 @@ public class LevelTests
 			Assert.False(GameRun.Shows(GUISummaryScreen.instance));
 
 			int stars = GameData.instance.premiumCurrency;
-			Press(GUIRelayProfile.instance, "revive_button");
+			GameRun.Press(GUIRelayProfile.instance, "revive_button", Step);
 			Assert.Equal(stars - 2, GameData.instance.premiumCurrency);
 			Assert.False(spawner.gameOver);
 			Assert.False(slim.gunFighter.dead);

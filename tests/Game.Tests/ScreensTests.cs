@@ -40,7 +40,7 @@ public class ScreensTests
 			GameRun.Press(Option("Rate this game"), "button");
 			Assert.Contains("openReviewPageInPlayStore", EtceteraAndroid.requests);
 			GameRun.Press(Option("Support"), "button");
-			Assert.Equal("Write to us with this code: " + UnityToAndroid.getUUID() + " (1.0)", GameRun.Node<BitmapTextRenderer>(settings, "description").text);
+			Assert.Equal("Write to us with this code: " + UnityToAndroid.getUUID() + " (1.0)", GameRun.Text(settings, "description"));
 			Assert.True(GameRun.Shows(GameRun.Node<BitmapTextRenderer>(settings, "description")));
 
 			GameRun.Press(GUIBackground.instance, "back");
@@ -138,7 +138,7 @@ public class ScreensTests
 			Escape();   // the main screen's quit button
 			Assert.True(AndroidBackButtonManager.dialogActive);
 			Transform quit = GameRun.Node<AndroidBackButtonManager>(AndroidBackButtonManager.instance, "AndroidBackButtonManager").transform;
-			Assert.Equal("Exit the game?", GameRun.Node<BitmapTextRenderer>(quit, "title").text);
+			Assert.Equal("Exit the game?", GameRun.Text(quit, "title"));
 			Assert.True(GameData.instance.paused);
 			Escape();   // the dialog's cancel button: the dialog covers the screen's buttons
 			Assert.False(AndroidBackButtonManager.dialogActive);
@@ -161,7 +161,7 @@ public class ScreensTests
 			new GameObject("DialogTester").AddComponent<DialogTester>();   // the game's own dialog test
 			Transform status = DialogManager.instance.GetPrefabInstance(DialogManager.STATUS_DIALOG);
 			GameRun.Wait(() => status.gameObject.activeSelf);
-			Assert.Equal("Status test", GameRun.Node<BitmapTextRenderer>(status, "message").text);
+			Assert.Equal("Status test", GameRun.Text(status, "message"));
 			GameRun.Wait(() => !status.gameObject.activeSelf);
 
 			string[] expected = { "two:OKK:NOOO", "two:OK:Cancel", "Custom one button:OKAAY", "Solo one button:OK" };
@@ -171,8 +171,8 @@ public class ScreensTests
 				Assert.True(one.gameObject.activeSelf != two.gameObject.activeSelf);
 				Transform shown = one.gameObject.activeSelf ? one : two;
 				string text = shown == two
-					? GameRun.Node<BitmapTextRenderer>(shown, "title").text + ":" + GameRun.Node<BitmapTextRenderer>(shown, "ok_button_text").text + ":" + GameRun.Node<BitmapTextRenderer>(shown, "cancel_button_text").text
-					: GameRun.Node<BitmapTextRenderer>(shown, "message").text + ":" + GameRun.Node<BitmapTextRenderer>(shown, "ok_button_text").text;
+					? GameRun.Text(shown, "title") + ":" + GameRun.Text(shown, "ok_button_text") + ":" + GameRun.Text(shown, "cancel_button_text")
+					: GameRun.Text(shown, "message") + ":" + GameRun.Text(shown, "ok_button_text");
 				Assert.Equal(expected[i % 4], text);
 				GameRun.Press(shown, i % 4 == 0 ? "cancel_button" : "ok_button");
 			}
@@ -186,11 +186,6 @@ public class ScreensTests
 	static Transform SquadElement(string name)
 	{
 		return GUICollectionScreen.instance.GetComponentsInChildren<Transform>(true).First(t => t.name == name);
-	}
-
-	static string Text(Component root, string node)
-	{
-		return GameRun.Node<BitmapTextRenderer>(root, node).text;
 	}
 
 	[Fact]
@@ -218,6 +213,29 @@ public class ScreensTests
 	}
 
 	[Fact]
+	public void G22_AHintInALevelPausesThePlayUntilItEnds()
+	{
+		using (new GameRun())
+		{
+			UnityEngine.Random.seed = 12;
+			LevelTests.StartLevel(1101, Slim, Rosa);
+			GUIHintManager.hintsViewed.Remove("shotgun");   // Rosa's gun: its hint shows when she swaps in
+			Bullet bullet = LevelTests.BulletInFlight();
+			GameRun.Press(GunfightHud.instance, "portrait_1", LevelTests.Step);
+			LevelTests.Play(() => GUIHintManager.instance.hint != null);
+			Assert.Equal("shotgun(Clone)", GUIHintManager.instance.hint.name);
+			Assert.True(GameData.instance.paused);
+			float flown = bullet.curTime;
+			for (int i = 0; i < 10; i++) EngineLoop.Frame(LevelTests.Step);
+			Assert.Equal(flown, bullet.curTime);   // the outlaw's bullet holds still in the air
+			Assert.True(bullet.gameObject.activeSelf);
+			LevelTests.Play(() => GUIHintManager.instance.hint == null);
+			Assert.False(GameData.instance.paused);
+			LevelTests.Play(() => bullet.curTime > flown || !bullet.gameObject.activeSelf);
+		}
+	}
+
+	[Fact]
 	public void G24_TheCollectionOpensProfilesThatUpgradeAndBuyAFighterShownInHerShowcase()
 	{
 		using (new GameRun())
@@ -227,34 +245,34 @@ public class ScreensTests
 			rosa.locked = false;   // unlocked, as finishing her level does
 			GameRun.Press(GUIMainScreen.instance, "collectionbutton");
 			GameRun.Opens(GUICollectionScreen.instance);
-			Assert.Equal("Lawmen", Text(SquadElement("Lawmen"), "name"));
+			Assert.Equal("Lawmen", GameRun.Text(SquadElement("Lawmen"), "name"));
 
 			GameRun.Press(SquadElement("Outlaws"), "info0");
 			GameRun.Opens(GUIProfile.instance);
-			Assert.Equal("Slim", Text(GUIProfile.instance, "name"));
-			Assert.Equal("1,500", Text(GUIProfile.instance, "health_price"));
+			Assert.Equal("Slim", GameRun.Text(GUIProfile.instance, "name"));
+			Assert.Equal("1,500", GameRun.Text(GUIProfile.instance, "health_price"));
 			GameRun.Press(GUIProfile.instance, "button_heart");
 			Assert.Equal(1, slim.healthBoost);
-			Assert.Equal("004500", Text(GUIProfile.instance, "coin"));
-			Assert.Equal("10", Text(GUIProfile.instance, "health_price"));   // the next step only
+			Assert.Equal("004500", GameRun.Text(GUIProfile.instance, "coin"));
+			Assert.Equal("10", GameRun.Text(GUIProfile.instance, "health_price"));   // the next step only
 			GameRun.Press(GUIProfile.instance, "back_button");
 			GameRun.Wait(() => !GameRun.Shows(GUIProfile.instance));
 
 			GameRun.Press(SquadElement("Outlaws"), "button1_hold");
 			GameRun.Opens(GUIProfile.instance);
-			Assert.Equal("2000", Text(GUIProfile.instance, "cost"));
+			Assert.Equal("2000", GameRun.Text(GUIProfile.instance, "cost"));
 			Camera ui = MUISystem.instance.camera;
 			GameRun.Press(GUIProfile.instance, "buy_button");
 			Assert.True(rosa.owned);
 			Assert.Equal(2500, GameData.instance.baseCurrency);
 			Assert.True(GameRun.Shows(GUINewCharacter.instance));
-			Assert.Equal("Rosa", Text(GUINewCharacter.instance, "name"));
+			Assert.Equal("Rosa", GameRun.Text(GUINewCharacter.instance, "name"));
 			Assert.Contains(Object.FindObjectsOfType(typeof(GunEnemy)), e => e.name == "Rosa(Clone)");   // her avatar
 			Assert.False(ui.gameObject.activeSelf);   // the showcase's own camera instead
 
 			GameRun.Press(GUINewCharacter.instance, "next");
 			Assert.True(GameRun.Shows(GUINewCharacterSquad.instance));
-			Assert.Equal("Outlaws", Text(GUINewCharacterSquad.instance, "name"));
+			Assert.Equal("Outlaws", GameRun.Text(GUINewCharacterSquad.instance, "name"));
 			GameRun.Press(GUINewCharacterSquad.instance, "next");
 			Assert.False(GameRun.Shows(GUINewCharacterSquad.instance));
 			Assert.True(ui.gameObject.activeSelf);

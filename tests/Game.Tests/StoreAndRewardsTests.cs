@@ -15,24 +15,6 @@ public class StoreAndRewardsTests
 
 	static InventoryManager Inventory { get { return InventoryManager.instance; } }
 
-	static Transform Node(Component root, string name)
-	{
-		foreach (Transform t in root.GetComponentsInChildren<Transform>(true))
-			if (t.name == name) return t;
-		throw new Xunit.Sdk.XunitException("no node " + name + " under " + root.name);
-	}
-
-	static MUIButton Button(Component root, string name) { return Node(root, name).GetComponent<MUIButton>(); }
-
-	static string Text(Component root, string name) { return Node(root, name).GetComponent<BitmapTextRenderer>().text; }
-
-	/// <summary>Clicks a button that shows and is enabled.</summary>
-	static void Press(Component root, string name)
-	{
-		Assert.True(Node(root, name).gameObject.activeInHierarchy, name + " shows");
-		Assert.True(Button(root, name).DoEvent(MUIEvent.Click), name + " is enabled");
-	}
-
 	static Transform Row(MUIList list, int i) { return list.GetDynamicElement(i).transform; }
 
 	/// <summary>The dialog showing this message (a dialog's root holds its message and buttons).</summary>
@@ -46,9 +28,9 @@ public class StoreAndRewardsTests
 	/// <summary>The store from the main screen's button, on the page of the category button pressed.</summary>
 	static MUIList OpenStore(string category)
 	{
-		Press(GUIMainScreen.instance, "storebutton");
+		GameRun.Press(GUIMainScreen.instance, "storebutton");
 		GameRun.Wait(() => GameRun.Shows(GUIStoreCategoryScreen.instance) && !GameRun.Shows(GUILoadingScreen.instance));
-		Press(GUIStoreCategoryScreen.instance, category);
+		GameRun.Press(GUIStoreCategoryScreen.instance, category);
 		GameRun.Wait(() => !GameRun.Shows(GUIStoreCategoryScreen.instance));
 		return GUIStoreScreen.instance.list;
 	}
@@ -60,20 +42,20 @@ public class StoreAndRewardsTests
 		{
 			MUIList list = OpenStore("button0");
 			Assert.Equal(0, list.GetPage());
-			Press(Row(list, 0), "button_0");   // a die for 5 stars
+			GameRun.Press(Row(list, 0), "button_0");   // a die for 5 stars
 			Assert.Equal(15, Inventory.premiumCurrency);
 			Assert.Equal(2, Inventory.GetItemCount(Dice));
-			Assert.Equal("002", Text(Row(list, 0), "count_0"));
+			Assert.Equal("002", GameRun.Text(Row(list, 0), "count_0"));
 
-			Press(Row(list, 2), "button");   // the red hat for 800 coins, worn at once
+			GameRun.Press(Row(list, 2), "button");   // the red hat for 800 coins, worn at once
 			Assert.Equal(200, Inventory.baseCurrency);
 			Assert.Equal(1, Inventory.GetItemCount(RedHat));
 			Assert.Equal(RedHat, EquipmentManager.instance.equipmentSlots[HatSlot].Get().id);
 
-			Press(Row(list, 4), "button_1");   // 1000 coins for 10 stars
+			GameRun.Press(Row(list, 4), "button_1");   // 1000 coins for 10 stars
 			Assert.Equal(1200, Inventory.baseCurrency);
 			Assert.Equal(5, Inventory.premiumCurrency);
-			Assert.Equal("001200", Text(GUIBackground.instance, "coin"));
+			Assert.Equal("001200", GameRun.Text(GUIBackground.instance, "coin"));
 		}
 	}
 
@@ -84,17 +66,17 @@ public class StoreAndRewardsTests
 		{
 			Inventory.baseCurrency = 5000;
 			Transform holster = Row(OpenStore("button0"), 1);
-			Press(holster, "button");
+			GameRun.Press(holster, "button");
 			Assert.Equal(1, Inventory.GetItemCount(Holster1));
 			Assert.Equal(0, Inventory.GetItemCount(Holster2));
 			Assert.Equal(4000, Inventory.baseCurrency);
-			Press(holster, "button");
+			GameRun.Press(holster, "button");
 			Assert.Equal(1, Inventory.GetItemCount(Holster1));
 			Assert.Equal(1, Inventory.GetItemCount(Holster2));
 			Assert.Equal(1000, Inventory.baseCurrency);
-			Press(holster, "button");   // fully upgraded: nothing more to buy
+			GameRun.Press(holster, "button");   // fully upgraded: nothing more to buy
 			Assert.Equal(1000, Inventory.baseCurrency);
-			Assert.Equal("Fastest holster in the west.", Text(holster, "description"));
+			Assert.Equal("Fastest holster in the west.", GameRun.Text(holster, "description"));
 		}
 	}
 
@@ -105,13 +87,13 @@ public class StoreAndRewardsTests
 		{
 			Inventory.premiumCurrency = 30;
 			Transform boxes = Row(OpenStore("button1"), 3);
-			Press(boxes, "button_1");   // the starter pack: 500 coins and two dice for 10 stars
+			GameRun.Press(boxes, "button_1");   // the starter pack: 500 coins and two dice for 10 stars
 			Assert.Equal(1, Inventory.GetItemCount(StarterPack));
 			Assert.Equal(1500, Inventory.baseCurrency);
 			Assert.Equal(3, Inventory.GetItemCount(Dice));
 			Assert.Equal(20, Inventory.premiumCurrency);
-			Assert.True(Node(boxes, "sold_out1_toggle").gameObject.activeSelf);
-			Assert.False(Button(boxes, "button_1").DoEvent(MUIEvent.Click));
+			Assert.True(GameRun.Node<Transform>(boxes, "sold_out1_toggle").gameObject.activeSelf);
+			Assert.False(GameRun.Node<MUIButton>(boxes, "button_1").DoEvent(MUIEvent.Click));
 			Assert.Equal(1, Inventory.GetItemCount(StarterPack));
 			Assert.Equal(20, Inventory.premiumCurrency);
 		}
@@ -124,13 +106,13 @@ public class StoreAndRewardsTests
 		{
 			Inventory.baseCurrency = 100;
 			MUIList list = OpenStore("button0");
-			Press(Row(list, 0), "button_2");   // endless ammo for 500 coins
+			GameRun.Press(Row(list, 0), "button_2");   // endless ammo for 500 coins
 			Assert.Equal(100, Inventory.baseCurrency);
 			Assert.Equal(0, Inventory.GetItemCount(1300023));
 			Transform dialog = Dialog("You don't have enough money.\nVisit the store?");
 			Assert.NotNull(dialog);
 
-			Press(dialog, "ok_button");   // yes: to the coins page, and back once the coins are there
+			GameRun.Press(dialog, "ok_button");   // yes: to the coins page, and back once the coins are there
 			GameRun.Wait(() => list.GetPage() == 4);
 			Inventory.baseCurrency = 600;
 			GameRun.Wait(() => list.GetPage() == 0);
@@ -150,12 +132,12 @@ public class StoreAndRewardsTests
 		using (GameRun run = new GameRun())
 		{
 			Transform coins = CoinsRow(run);
-			Press(coins, "button_0");   // 5000 coins: the billing stand-in is not paid
+			GameRun.Press(coins, "button_0");   // 5000 coins: the billing stand-in is not paid
 			GameRun.Wait(() => Dialog("We're sorry") != null);
 			Assert.Equal(1000, Inventory.baseCurrency);
 
 			GoogleIAB.TestSetNextPurchaseSucceeds(true);
-			Press(coins, "button_0");
+			GameRun.Press(coins, "button_0");
 			GameRun.Wait(() => Dialog("You have successfully purchased") != null);
 			Assert.Equal(6000, Inventory.baseCurrency);
 		}
@@ -173,7 +155,7 @@ public class StoreAndRewardsTests
 			Assert.Null(used.error);
 
 			GoogleIAB.TestSetNextPurchaseSucceeds(true);
-			Press(coins, "button_0");
+			GameRun.Press(coins, "button_0");
 			GameRun.Wait(() => Dialog("We're sorry") != null);
 			Assert.Equal(1000, Inventory.baseCurrency);
 			Assert.Equal(PurchaseState.Failure, PurchaseManager.instance.state);
@@ -185,26 +167,26 @@ public class StoreAndRewardsTests
 	{
 		using (new GameRun())
 		{
-			Press(Row(OpenStore("button1"), 3), "button_0");   // a box for 20 stars
+			GameRun.Press(Row(OpenStore("button1"), 3), "button_0");   // a box for 20 stars
 			Assert.Equal(1, Inventory.GetItemCount(Box));
-			Press(GUIBackground.instance, "mystery_box_button");
+			GameRun.Press(GUIBackground.instance, "mystery_box_button");
 			GameRun.Wait(() => GameRun.Shows(GUIMysteryBoxScreen.instance) && !GameRun.Shows(GUILoadingScreen.instance) && !GameRun.Shows(GUIHintManager.instance));
 			int coins = Inventory.baseCurrency, stars = Inventory.premiumCurrency, dice = Inventory.GetItemCount(Dice);
 
-			Press(GUIMysteryBoxScreen.instance, "open_button");
+			GameRun.Press(GUIMysteryBoxScreen.instance, "open_button");
 			GameRun.Wait(() => Inventory.GetItemCount(Box) == 0 && GUIMysteryBoxScreen.instance.doneAnimating);
 			int prizes = (Inventory.baseCurrency == coins + 250 ? 1 : 0) + (Inventory.GetItemCount(Dice) == dice + 1 ? 1 : 0)
 				+ (Inventory.premiumCurrency == stars + 10 ? 1 : 0) + (Inventory.GetItemCount(Jack) == 1 ? 1 : 0);
 			Assert.Equal(1, prizes);
 			Assert.Equal(1, GameData.instance.totalBoxesOpened);
 
-			Press(GUIMysteryBoxScreen.instance, "prize_button");
+			GameRun.Press(GUIMysteryBoxScreen.instance, "prize_button");
 			GameRun.Wait(() => GameRun.Shows(GUIMysteryContentsScreen.instance));
 			GUIMysteryContentsScreen contents = GUIMysteryContentsScreen.instance;
-			Assert.Equal("250 Coins", Text(contents.commonElements[0], "name"));
-			Assert.Equal("Lucky Dice", Text(contents.rareElements[0], "name"));
-			Assert.Equal("10 Stars", Text(contents.specialElements[0], "name"));
-			Assert.Equal("Jack", Text(contents.superRareElements[0], "name"));
+			Assert.Equal("250 Coins", GameRun.Text(contents.commonElements[0], "name"));
+			Assert.Equal("Lucky Dice", GameRun.Text(contents.rareElements[0], "name"));
+			Assert.Equal("10 Stars", GameRun.Text(contents.specialElements[0], "name"));
+			Assert.Equal("Jack", GameRun.Text(contents.superRareElements[0], "name"));
 			Assert.False(contents.commonElements[1].gameObject.activeSelf);
 		}
 	}
@@ -225,14 +207,14 @@ public class StoreAndRewardsTests
 
 			GameRun.Wait(() => GUIDailyRewards.instance.list.GetDynamicLength() == 2);
 			Transform days = Row(GUIDailyRewards.instance.list, 0);
-			Assert.True(Button(days, "collect1").GetDisabled());   // day 2 is tomorrow
-			Assert.True(Button(GUIDailyRewards.instance, "button").GetDisabled());
-			Press(days, "collect0");   // day 1: 100 coins
+			Assert.True(GameRun.Node<MUIButton>(days, "collect1").GetDisabled());   // day 2 is tomorrow
+			Assert.True(GameRun.Node<MUIButton>(GUIDailyRewards.instance, "button").GetDisabled());
+			GameRun.Press(days, "collect0");   // day 1: 100 coins
 			Assert.Equal(1100, Inventory.baseCurrency);
-			Assert.True(Node(days, "check0_toggle").gameObject.activeSelf);
-			Assert.False(Button(days, "collect0").DoEvent(MUIEvent.Click));
+			Assert.True(GameRun.Node<Transform>(days, "check0_toggle").gameObject.activeSelf);
+			Assert.False(GameRun.Node<MUIButton>(days, "collect0").DoEvent(MUIEvent.Click));
 			Assert.Equal(1100, Inventory.baseCurrency);
-			Press(GUIDailyRewards.instance, "button");
+			GameRun.Press(GUIDailyRewards.instance, "button");
 			GameRun.Wait(() => !GameRun.Shows(GUIDailyRewards.instance));
 
 			Assert.True(GameData.instance.hideDailyRewards);   // not again today
@@ -248,20 +230,20 @@ public class StoreAndRewardsTests
 		using (new GameRun())
 		{
 			GameData.instance.baseCurrency += 5000;   // coins earned count towards "Earn 5,000 coins"
-			Assert.Equal("Earn 5,000 coins", Text(ChallengeManager.instance, "title"));
+			Assert.Equal("Earn 5,000 coins", GameRun.Text(ChallengeManager.instance, "title"));
 			Assert.True(ChallengeManager.instance.popUp.gameObject.activeSelf);
-			GameRun.Wait(() => Node(GUIBackground.instance, "achievements_marker_toggle").gameObject.activeSelf);
+			GameRun.Wait(() => GameRun.Node<Transform>(GUIBackground.instance, "achievements_marker_toggle").gameObject.activeSelf);
 
-			Press(GUIBackground.instance, "achievements_button");
+			GameRun.Press(GUIBackground.instance, "achievements_button");
 			GameRun.Wait(() => GameRun.Shows(GUIAchievementsScreen.instance) && !GameRun.Shows(GUILoadingScreen.instance));
 			Transform row = Row(GUIAchievementsScreen.instance.list, 0);
-			Assert.True(Button(row, "collect0").GetDisabled());   // "Own 3 gunfighters": not yet
-			Press(row, "collect1");   // 5 stars
+			Assert.True(GameRun.Node<MUIButton>(row, "collect0").GetDisabled());   // "Own 3 gunfighters": not yet
+			GameRun.Press(row, "collect1");   // 5 stars
 			Assert.Equal(25, Inventory.premiumCurrency);
-			Assert.True(Node(row, "check1_toggle").gameObject.activeSelf);
-			Assert.False(Button(row, "collect1").DoEvent(MUIEvent.Click));
+			Assert.True(GameRun.Node<Transform>(row, "check1_toggle").gameObject.activeSelf);
+			Assert.False(GameRun.Node<MUIButton>(row, "collect1").DoEvent(MUIEvent.Click));
 			Assert.Equal(25, Inventory.premiumCurrency);
-			Assert.False(Node(GUIBackground.instance, "achievements_marker_toggle").gameObject.activeSelf);
+			Assert.False(GameRun.Node<Transform>(GUIBackground.instance, "achievements_marker_toggle").gameObject.activeSelf);
 		}
 	}
 
