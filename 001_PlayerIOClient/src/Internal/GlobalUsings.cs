@@ -98,13 +98,15 @@ global using DictionaryConverter = PlayerIOClient.Internal.identifier726;
 global using PlayerIOChannel = PlayerIOClient.Internal.identifier103;
 global using MessageIdentifiers = PlayerIOClient.Internal.identifier103;
 global using Reflection = PlayerIOClient.Internal.identifier103;
+global using Channel = PlayerIOClient.Internal.identifier103;
+global using RPCChannel = PlayerIOClient.Internal.identifier103;
 global using PayVaultContents = PlayerIOClient.Internal.identifier103.identifier324;
+
+// The list conversions under their other name
+global using ListHelper = PlayerIOClient.Internal.ConvertHelper;
 
 // The coroutine pump that runs the HTTP channel's calls
 global using identifier19 = PlayerIOClient.Internal.Unity3dMessagePump;
-global using Channel = PlayerIOClient.Internal.identifier103;
-global using RPCChannel = PlayerIOClient.Internal.identifier103;
-global using ListHelper = PlayerIOClient.Internal.ConvertHelper;
 
 // The database value model under its other names (DatabaseObject.cs, BigDBImpl.cs, Shared.cs, VaultItem.cs)
 global using DbValueType = PlayerIOClient.Internal.identifier103.PropertyType;
