@@ -41,6 +41,29 @@ namespace Backend
 			return new Uri(PlayerIO.ApiUrl).Port;
 		}
 
+		/// <summary>
+		/// The name of the environment variable that holds the folder of the game's files, which
+		/// the server hands out as GameFS under GameFSPath. Default: the folder "gamefs" in the
+		/// working folder.
+		/// </summary>
+		public const string GameFSFolderVariable = "BACKEND_GAMEFS_FOLDER";
+		public const string GameFSPath = "/gamefs";
+
+		public static string GameFSFolder {
+			get { return Environment.GetEnvironmentVariable(GameFSFolderVariable) is string folder && folder != "" ? folder : "gamefs"; }
+		}
+
+		/// <summary>
+		/// The GameFS redirect map of the connect answers: every path goes to this server's
+		/// GameFSPath.
+		/// </summary>
+		string GameFSMap {
+			get {
+				string root = "http://127.0.0.1:" + Port + GameFSPath;
+				return "alltoredirect|" + root + "|alltoredirectsecure|" + root;
+			}
+		}
+
 		public BackendServer(int port)
 		{
 			Port = port;
@@ -94,6 +117,13 @@ namespace Backend
 			if (path.Contains("/captcha/")) {
 				lock (gate) reply = Encoding.UTF8.GetBytes(captchas.TryGetValue(last, out var text) ? text : "");
 				context.Response.ContentType = "text/plain";
+			} else if (path.StartsWith(GameFSPath + "/")) {
+				string file = Path.Combine(GameFSFolder, path.Substring(GameFSPath.Length + 1));
+				if (!File.Exists(file)) {
+					context.Response.StatusCode = 404;
+					return;
+				}
+				reply = File.ReadAllBytes(file);
 			} else if (path == ReceiptPath) {
 				var body = new MemoryStream();
 				context.Request.InputStream.CopyTo(body);
@@ -298,7 +328,7 @@ namespace Backend
 		{
 			On<Ch.CachedHeaders>(10, (call, a) => {
 				var user = Known(a.UserId, null);
-				return new Ch.RenewedHeaders { Token = Login(call, user, a.PartnerId, a.PlayerInsightSegments), UserId = user.Id, PartnerId = user.PartnerId, PlayerInsightState = Insight(user) };
+				return new Ch.RenewedHeaders { Token = Login(call, user, a.PartnerId, a.PlayerInsightSegments), UserId = user.Id, PartnerId = user.PartnerId, PlayerInsightState = Insight(user), GameFSRedirectMap = GameFSMap };
 			});
 			On<Ch.identifier136>(13, (call, a) => {
 				string id = null;
@@ -308,7 +338,7 @@ namespace Backend
 				if (string.IsNullOrEmpty(id))
 					throw Refused.With(ErrorCode.InvalidAuth, "Authenticate needs a userId argument");
 				var user = Known(id, null);
-				return new Ch.identifier143 { identifier144 = Login(call, user, null, a.identifier140), identifier145 = user.Id, identifier148 = Insight(user) };
+				return new Ch.identifier143 { identifier144 = Login(call, user, null, a.identifier140), identifier145 = user.Id, identifier148 = Insight(user), identifier147 = GameFSMap };
 			});
 			On<Ch.identifier551>(400, (call, a) => {
 				var user = FindSimple(a.identifier553);
@@ -316,7 +346,7 @@ namespace Backend
 					throw Refused.With(ErrorCode.UnknownUser, "Unknown user: " + a.identifier553);
 				if (user.Private.password != a.identifier554)
 					throw Refused.With(ErrorCode.InvalidPassword, "Invalid password for " + a.identifier553);
-				return new Ch.identifier558 { identifier559 = Login(call, user, null, a.identifier555), identifier560 = user.Id, identifier563 = user.PartnerId, identifier564 = Insight(user) };
+				return new Ch.identifier558 { identifier559 = Login(call, user, null, a.identifier555), identifier560 = user.Id, identifier563 = user.PartnerId, identifier564 = Insight(user), identifier562 = GameFSMap };
 			});
 			On<Ch.identifier574>(403, (call, a) => {
 				string username = a.identifier576, password = a.identifier577, email = a.identifier578;
@@ -332,7 +362,7 @@ namespace Backend
 					if (kv.Key == "name")
 						name = kv.Value;
 				var user = Register(username, password, email, name);
-				return new Ch.identifier586 { identifier587 = Login(call, user, a.identifier582, a.identifier583), identifier588 = user.Id, identifier591 = user.PartnerId, identifier592 = Insight(user) };
+				return new Ch.identifier586 { identifier587 = Login(call, user, a.identifier582, a.identifier583), identifier588 = user.Id, identifier591 = user.PartnerId, identifier592 = Insight(user), identifier590 = GameFSMap };
 			});
 			On<Ch.SendPasswordResetMailRequest>(406, (call, a) => {
 				var user = FindSimple(a.UsernameOrEmail);
@@ -347,7 +377,7 @@ namespace Backend
 				if (string.IsNullOrEmpty(a.UserId) || string.IsNullOrEmpty(a.GameAuthToken))
 					throw Refused.With(ErrorCode.InvalidAuth, "Kongregate login needs a user id and a game auth token");
 				var user = Known("kong" + a.UserId, null);
-				return new Ch.CreateLoginFromLoginTokenResponse { Token = Login(call, user, null, a.PlayerInsightSegments), UserId = user.Id, PlayerInsightState = Insight(user) };
+				return new Ch.CreateLoginFromLoginTokenResponse { Token = Login(call, user, null, a.PlayerInsightSegments), UserId = user.Id, PlayerInsightState = Insight(user), GameFSRedirectMap = GameFSMap };
 			});
 			On<Ch.identifier566>(415, (call, a) => {
 				string key = NewKey(16);
@@ -359,13 +389,13 @@ namespace Backend
 				if (!ReadFacebookToken(a.AccessToken, out facebookId, out name))
 					throw Refused.With(ErrorCode.InvalidAuth, "Unknown Facebook access token");
 				var user = Known("fb" + facebookId, name);
-				return new Ch.msgAuthWithFacebookOAuthOutput { Token = Login(call, user, a.PartnerId, a.PlayerInsightSegments), UserId = user.Id, FacebookUserId = facebookId, PartnerId = user.PartnerId, PlayerInsightState = Insight(user) };
+				return new Ch.msgAuthWithFacebookOAuthOutput { Token = Login(call, user, a.PartnerId, a.PlayerInsightSegments), UserId = user.Id, FacebookUserId = facebookId, PartnerId = user.PartnerId, PlayerInsightState = Insight(user), GameFSRedirectMap = GameFSMap };
 			});
 			On<Ch.msgAuthWithSteam>(421, (call, a) => {
 				if (string.IsNullOrEmpty(a.SteamSessionTicket))
 					throw Refused.With(ErrorCode.InvalidAuth, "Steam login needs a session ticket");
 				var user = Known("steam" + a.SteamSessionTicket, null);
-				return new Ch.msgAuthWithSteamOutput { Token = Login(call, user, null, a.PlayerInsightSegments), UserId = user.Id, PlayerInsightState = Insight(user) };
+				return new Ch.msgAuthWithSteamOutput { Token = Login(call, user, null, a.PlayerInsightSegments), UserId = user.Id, PlayerInsightState = Insight(user), GameFSRedirectMap = GameFSMap };
 			});
 		}
 

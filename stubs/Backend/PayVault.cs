@@ -73,10 +73,15 @@ namespace Backend
 			On<Ch.identifier320>(163, (call, a) => new Ch.identifier322 { identifier323 = Vault(call.User) });
 			On<Ch.IdsArgs>(166, (call, a) => {
 				var user = call.User;
-				foreach (string id in a.Ids ?? new List<string>())
-					if (user.Items.RemoveAll(i => i.identifier329 == id) == 0)
+				var keys = new List<string>();
+				foreach (string id in a.Ids ?? new List<string>()) {
+					var item = user.Items.Find(i => i.identifier329 == id);
+					if (item == null)
 						throw Refused.With(ErrorCode.InvalidArgument, "No item " + id + " in the vault");
-				return new Ch.IdsOutput { VaultContents = Changed(user, "consume", 0, a.Ids, null) };
+					user.Items.Remove(item);
+					keys.Add(item.identifier330);
+				}
+				return new Ch.IdsOutput { VaultContents = Changed(user, "consume", 0, keys, null) };
 			});
 			On<Ch.AmountReasonArgs>(169, (call, a) => {
 				var user = call.User;

@@ -31,6 +31,9 @@ namespace Backend
 					}
 					if (Arg(args, 3) != "")
 						user.Name = Arg(args, 3);
+					// The game reads the name from the player object (displayName).
+					var player = Get(Constants.TABLE_NAME_PLAYER_OBJECTS, user.Id) ?? new PlayerIOClient.DatabaseObject();
+					Put(Constants.TABLE_NAME_PLAYER_OBJECTS, user.Id, player.Set("displayName", user.Name));
 					return new object[] { "Initialized", user.Name, DateTime.UtcNow.ToBinary() };
 				}
 				case "CreateShareCode": {

@@ -9,7 +9,6 @@ using UnityEngine;
 public class AmazonIAP
 {
 	static bool nextPurchaseSucceeds;
-	static int receiptCount;
 
 	/// <summary>
 	/// For tests only: whether the next purchase succeeds (once; later ones fail again).
@@ -40,7 +39,7 @@ public class AmazonIAP
 			NextFrame.Run(() => AmazonIAPManager.RaisePurchaseFailed("Payment declined: no billing service here"));
 			return;
 		}
-		AmazonReceipt receipt = new AmazonReceipt(sku, "local." + (++receiptCount));
+		AmazonReceipt receipt = new AmazonReceipt(sku, "local." + Guid.NewGuid().ToString("N"));
 		NextFrame.Run(() => AmazonIAPManager.RaisePurchaseSuccessful(receipt));
 	}
 }

@@ -1,7 +1,8 @@
 // Stand-in for the Facebook SDK for Unity (FB, FBResult, Facebook.InitDelegate,
 // Facebook.HideUnityDelegate, Facebook.HttpMethod). It signs in as a local user taken from the
 // settings GAME_FACEBOOK_USER_ID and GAME_FACEBOOK_USER_NAME (environment variables), and its Graph
-// API answers "/me" and "/me/friends" for that user (who has no friends here).
+// API answers "/me" and "/me/friends" for that user (the friends named by the setting
+// GAME_FACEBOOK_FRIENDS, "id:name,id:name"; none by default).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -83,8 +84,8 @@ public class FB
 	}
 
 	/// <summary>
-	/// "/me" answers the fields asked for in formData["fields"] (id, name, last_name, picture: the
-	/// user has no picture, so it is a silhouette); "/me/friends" answers an empty data array.
+	/// "/me" answers the fields asked for in formData["fields"]; "/me/friends" answers those of
+	/// each friend of the setting GAME_FACEBOOK_FRIENDS.
 	/// </summary>
 	public static void API(string query, Facebook.HttpMethod method, Action<FBResult> callback, Dictionary<string, string> formData)
 	{
@@ -93,33 +94,48 @@ public class FB
 			Answer(callback, null, "Not logged in");
 			return;
 		}
+		string fields;
+		if (formData == null || !formData.TryGetValue("fields", out fields))
+			fields = "id,name";
 		if (query == "/me")
 		{
-			string fields;
-			if (formData == null || !formData.TryGetValue("fields", out fields))
-				fields = "id,name";
-			Hashtable me = new Hashtable();
-			foreach (string field in fields.Split(','))
-			{
-				if (field == "id")
-					me["id"] = UserId;
-				else if (field == "name")
-					me["name"] = userName;
-				else if (field == "last_name" && userName.Trim().Contains(" "))
-					me["last_name"] = userName.Trim().Substring(userName.Trim().LastIndexOf(' ') + 1);
-				else if (field == "picture")
-					me["picture"] = new Hashtable { { "data", new Hashtable { { "is_silhouette", true } } } };
-			}
-			Answer(callback, MiniJSON.jsonEncode(me), null);
+			Answer(callback, MiniJSON.jsonEncode(Person(UserId, userName, fields)), null);
 		}
 		else if (query == "/me/friends")
 		{
-			Answer(callback, MiniJSON.jsonEncode(new Hashtable { { "data", new ArrayList() } }), null);
+			ArrayList friends = new ArrayList();
+			foreach (string friend in Setting("GAME_FACEBOOK_FRIENDS", "").Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
+			{
+				string[] idAndName = friend.Split(new[] { ':' }, 2);
+				friends.Add(Person(idAndName[0].Trim(), idAndName.Length > 1 ? idAndName[1].Trim() : idAndName[0].Trim(), fields));
+			}
+			Answer(callback, MiniJSON.jsonEncode(new Hashtable { { "data", friends } }), null);
 		}
 		else
 		{
 			Answer(callback, null, "Unsupported Graph API path: " + query);
 		}
+	}
+
+	/// <summary>
+	/// A user's Graph API fields (id, name, last_name, picture: nobody has a picture here, so it
+	/// is a silhouette).
+	/// </summary>
+	static Hashtable Person(string id, string name, string fields)
+	{
+		Hashtable person = new Hashtable();
+		foreach (string field in fields.Split(','))
+		{
+			if (field == "id")
+				person["id"] = id;
+			else if (field == "name")
+				person["name"] = name;
+			else if (field == "last_name" && name.Trim().Contains(" "))
+				person["last_name"] = name.Trim().Substring(name.Trim().LastIndexOf(' ') + 1);
+			else if (field == "picture")
+				person["picture"] = new Hashtable { { "data", new Hashtable { { "is_silhouette", true } } } };
+		}
+		return person;
 	}
 
 	static void Answer(Action<FBResult> callback, string text, string error)

@@ -9,7 +9,6 @@ using UnityEngine;
 public class GoogleIAB
 {
 	static bool nextPurchaseSucceeds;
-	static int orderCount;
 	static readonly Dictionary<string, GooglePurchase> owned = new Dictionary<string, GooglePurchase>();
 
 	/// <summary>
@@ -55,7 +54,7 @@ public class GoogleIAB
 			NextFrame.Run(() => GoogleIABManager.RaisePurchaseFailed(error));
 			return;
 		}
-		GooglePurchase purchase = new GooglePurchase(sku, "local." + (++orderCount));
+		GooglePurchase purchase = new GooglePurchase(sku, "local." + Guid.NewGuid().ToString("N"));
 		owned[sku] = purchase;
 		NextFrame.Run(() => GoogleIABManager.RaisePurchaseSucceeded(purchase));
 	}

@@ -81,6 +81,7 @@ public class BackendGameJobsTests
 			GameRun.Press(GUILoginScreen.instance, "registerButton");
 			GameRun.Wait(() => EVTALIALogin.loggedIn && !EVTALIALogin.IsAnonymousUser);
 			Assert.Equal("Kid", EVTALIALogin.instance.displayName);
+			Assert.Equal("Kid", EVTALIALogin.MyUserName);   // the player object's displayName, which the server wrote
 			Assert.True(SyncTime.IsSynced);
 			Assert.NotNull(EVTALIALogin.MyPlayerObject);
 			Assert.StartsWith("Kid-", DALVEROAccountManager.SavedSimpleAccountName);
@@ -269,20 +270,40 @@ public class BackendGameJobsTests
 	[Fact]
 	public void G15_TheAllTimeScoreIsSavedAndTheFriendsBoardShowsIt()
 	{
+		Environment.SetEnvironmentVariable("GAME_FACEBOOK_FRIENDS", "100002:Ann Lee");
+		try
+		{
 		using (new GameRun())
 		{
+			var friend = new SharedGameData.LeaderboardEntry { level = "Dusk", playerId = "fb100002", playerName = "Ann Lee", score = 500 };
 			EVTALIALogin.instance.RegisterFacebook("Kid", string.Empty);
 			GameRun.Wait(() => EVTALIALogin.loggedIn && EVTALIALogin.facebookConnected);
 			JsonManager.GetItem<Level>(1101).ClickCallback(null);     // the level's button: the summary before it
 			GameRun.Wait(() => GameRun.Shows(GUISummaryScreen.instance));
+			bool played = false;   // the friend played on another device
+			EVTALIALogin.MyClient.BigDB.CreateObject("AllTimeLeaderboard", SharedGameData.LeaderboardEntry.GetKey("Dusk", "fb100002"), Record(friend), o => played = true);
+			GameRun.Wait(() => played);
 			GUISummaryScreen.SubmitScoreAndUpdateLeaderboard(700);    // the level's end
 			string key = SharedGameData.LeaderboardEntry.GetKey("Dusk", "fb100001");
 			GameRun.Wait(() => Stored("AllTimeLeaderboard", key) != null);
 			Assert.Equal(700, Stored("AllTimeLeaderboard", key).GetInt("score"));
-			Transform row = Array.Find(GUISummaryScreen.instance.leaderboardList.GetComponentsInChildren<Transform>(), t => t.name == "friendElement(Clone)");
-			Assert.Equal("700", GameRun.Text(row, "points_count"));
-			Assert.Equal("Local P.", GameRun.Text(row, "name"));
+			Transform[] rows = null;
+			GameRun.Wait(() => (rows = Array.FindAll(GUISummaryScreen.instance.leaderboardList.GetComponentsInChildren<Transform>(), t => t.name == "friendElement(Clone)")).Length == 2);
+			Assert.Equal(new[] { "700", "500" }, Array.ConvertAll(rows, r => GameRun.Text(r, "points_count")));
+			Assert.Equal(new[] { "Local P.", "Ann L." }, Array.ConvertAll(rows, r => GameRun.Text(r, "name")));
 		}
+		}
+		finally
+		{
+			Environment.SetEnvironmentVariable("GAME_FACEBOOK_FRIENDS", null);
+		}
+	}
+
+	static DatabaseObject Record(SharedGameData.BaseData record)
+	{
+		var obj = new DatabaseObject();
+		record.SaveToDatabaseObject(obj);
+		return obj;
 	}
 
 	[Fact]

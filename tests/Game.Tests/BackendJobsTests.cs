@@ -119,6 +119,21 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void L2_ASaveOfSeveralObjectsVersionsTheChangedOnesAndLaterSavesGoThrough()
+		{
+			var db = Register("bea").BigDB;
+			var same = Get<DatabaseObject>((ok, fail) => db.CreateObject("Items", "a", new DatabaseObject().Set("n", 1), ok, fail));
+			var changed = Get<DatabaseObject>((ok, fail) => db.CreateObject("Items", "b", new DatabaseObject().Set("n", 1), ok, fail));
+			changed.Set("n", 2);
+			Assert.Null(Run((ok, fail) => db.SaveChanges(true, false, new[] { same, changed }, ok, fail)));
+			changed.Set("n", 3);   // its new version was applied to it, not to the unchanged one
+			same.Set("n", 4);
+			Assert.Null(Run((ok, fail) => db.SaveChanges(true, false, new[] { same, changed }, ok, fail)));
+			Assert.Equal(3, Get<DatabaseObject>((ok, fail) => db.Load("Items", "b", ok, fail)).GetInt("n"));
+			Assert.Equal(4, Get<DatabaseObject>((ok, fail) => db.Load("Items", "a", ok, fail)).GetInt("n"));
+		}
+
+		[Fact]
 		public void L3_RoomsAreJoinedTalkedInListedAndLeft()
 		{
 			var carol = Register("carol");
@@ -183,9 +198,32 @@ namespace Game.Tests
 			Assert.NotNull(Run((ok, fail) => vault.Debit(71, "too much", ok, fail)));
 			Assert.Null(Run((ok, fail) => vault.Refresh(ok, fail)));
 			Assert.Equal(70, vault.Coins);
+			Assert.Null(Run((ok, fail) => vault.Consume(vault.Items, ok, fail)));
+			Assert.Empty(vault.Items);
 			var history = Get<PayVaultHistoryEntry[]>((ok, fail) => vault.ReadHistory(0, 10, ok, fail));
-			Assert.Equal(new[] { "buy", "credit" }, history.Select(h => h.Type));
+			Assert.Equal(new[] { "consume", "buy", "credit" }, history.Select(h => h.Type));
 			Assert.Equal(new[] { "sword" }, history[0].ItemKeys);
+			Assert.Equal(new[] { "sword" }, history[1].ItemKeys);
+			Assert.Empty(history[2].ItemKeys);
+		}
+
+		[Fact]
+		public void L5_GameFSGivesTheAddressWhereTheServerServesTheFile()
+		{
+			string folder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "gamefs-" + Guid.NewGuid().ToString("N"));
+			System.IO.Directory.CreateDirectory(System.IO.Path.Combine(folder, "maps"));
+			System.IO.File.WriteAllText(System.IO.Path.Combine(folder, "maps", "a.png"), "map a");
+			Environment.SetEnvironmentVariable(Backend.BackendServer.GameFSFolderVariable, folder);
+			try {
+				string url = Register("liz").GameFS.GetUrl("/maps/a.png");
+				Assert.StartsWith("http://127.0.0.1:" + server.Port + "/", url);
+				var file = new WWW(url);
+				Wait(() => file.isDone);
+				Assert.Equal("map a", file.text);
+			} finally {
+				Environment.SetEnvironmentVariable(Backend.BackendServer.GameFSFolderVariable, null);
+				System.IO.Directory.Delete(folder, true);
+			}
 		}
 
 		[Fact]

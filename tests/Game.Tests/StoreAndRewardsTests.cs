@@ -1,5 +1,4 @@
 using System;
-using System.Text;
 using UnityEngine;
 using Xunit;
 
@@ -140,20 +139,27 @@ public class StoreAndRewardsTests
 			GameRun.Press(coins, "button_0");
 			GameRun.Wait(() => Dialog("You have successfully purchased") != null);
 			Assert.Equal(6000, Inventory.baseCurrency);
+
+			using (new GameRun(true, run.server))   // a restart: the next run's order is a new one
+			{
+				GoogleIAB.TestSetNextPurchaseSucceeds(true);
+				GameRun.Press(CoinsRow(run), "button_0");
+				GameRun.Wait(() => Dialog("You have successfully purchased") != null);
+				Assert.Equal(6000, Inventory.baseCurrency);
+			}
 		}
 	}
 
 	[Fact]
 	public void G10_APurchaseTheVerifierRejectsGrantsNothing()
 	{
-		using (GameRun run = new GameRun())
+		using (GameRun run = new GameRun(false))
 		{
+			// The order was verified before (a replay): this handler, which runs before the game's, sends it first.
+			GoogleIABManager.purchaseSucceededEvent += p => Assert.True(new System.Net.Http.HttpClient().PostAsync(MasterObject.build.receiptVerifierDev,
+				new System.Net.Http.StringContent("{\"orderId\": \"" + p.orderId + "\", \"productId\": \"" + p.productId + "\"}")).Result.IsSuccessStatusCode);
+			run.ToMainScreen();
 			Transform coins = CoinsRow(run);
-			// The order the billing stand-in will give (local.1) was verified before: a replay.
-			WWW used = new WWW(MasterObject.build.receiptVerifierDev, Encoding.ASCII.GetBytes("{\"orderId\": \"local.1\", \"productId\": \"coins_5000\"}"), new System.Collections.Hashtable());
-			GameRun.Wait(() => used.isDone);
-			Assert.Null(used.error);
-
 			GoogleIAB.TestSetNextPurchaseSucceeds(true);
 			GameRun.Press(coins, "button_0");
 			GameRun.Wait(() => Dialog("We're sorry") != null);

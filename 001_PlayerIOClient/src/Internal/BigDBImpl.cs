@@ -960,6 +960,7 @@ namespace PlayerIOClient.Internal
             public void Execute()
             {
                 List<Connection.ObjectChanges> changes = new List<Connection.ObjectChanges>();
+                List<int> sent = new List<int>();
                 for (int i = 0; i != TargetState.Count; i++)
                 {
                     List<Connection.PropertyUpdate> serverState = BigDBImpl.getCore(Objects[i]).ServerState as List<Connection.PropertyUpdate>;
@@ -970,6 +971,7 @@ namespace PlayerIOClient.Internal
                     // anything that is stored on the server but not listed.
                     if (changesForThis.Count > 0 || TargetState[i].FullOverwrite) // need to send ChangeObjectMessage
                     {
+                        sent.Add(i);
                         changes.Add(new Connection.ObjectChanges
                         {
                             Changes = changesForThis,
@@ -983,16 +985,16 @@ namespace PlayerIOClient.Internal
 
                 if (changes.Count > 0)
                 {
-                    // newVersions is indexed in step with Objects. This assumes the server returns
-                    // one version for every object in the save, including objects that were left
-                    // out of the request for having no changes.
+                    // newVersions is indexed in step with the objects that were sent (sent[n] is
+                    // the index in Objects of the n-th); unchanged objects keep their version.
                     Owner.channel.SaveObjectChanges(Connection.LockType.LockAll, changes, CreateIfMissing,
                         (List<string> newVersions) =>
                         {
+                            for (int n = 0; n != sent.Count && n != newVersions.Count; n++)
+                                BigDBImpl.setVersion(Objects[sent[n]], newVersions[n]);
                             for (int i = 0; i != Objects.Count; i++)
                             {
                                 var obj = Objects[i];
-                                BigDBImpl.setVersion(obj, newVersions[i]);
                                 // The full target state becomes the new baseline for diffing, not
                                 // just the changes that were sent.
                                 BigDBImpl.getCore(obj).ServerState = TargetState[i].Changes;

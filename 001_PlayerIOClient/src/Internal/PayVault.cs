@@ -251,7 +251,7 @@ namespace PlayerIOClient.Internal
 		}
 		public override string[] ItemKeys { 
 			get { 
-				return entry.identifier315.ToArray(); 
+				return entry.identifier315 == null ? new string[0] : entry.identifier315.ToArray(); 
 			}
 		}
 		public override string Reason { 
