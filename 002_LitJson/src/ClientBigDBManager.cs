@@ -540,7 +540,7 @@ public class ClientBigDBManager : MonoBehaviour
                     //given bracket index i, bracketlist[i] through bracketlist[i+1], our score is somewhere in that range.
                     bracketedPercentile = (float)(score - percentileBrackets[i]) / (percentileBrackets[i+1] - percentileBrackets[i]);
                     bracketedPercentile *= 100f / (percentileBrackets.Count - 1);
-                    bracketedPercentile += 100f * (1 - ((float)i / (percentileBrackets.Count - 1)));
+                    bracketedPercentile = 100f * (1 - ((float)i / (percentileBrackets.Count - 1))) - bracketedPercentile;
                 }
 
                 break;

@@ -60,8 +60,17 @@ public class EquippableEntry : SimplePurchasableData {
 		var replacementPrice = baseCost.ToString();
 		if (count != 0) replacementPrice = string.Empty;
 		replacements["price"] = replacementPrice;
-		replacements["button"] = new MUIButton.ButtonReplacementData(PurchaseClickCallback, this);
+		replacements["button"] = new MUIButton.ButtonReplacementData(count != 0 ? (MUICallback)EquipClickCallback : PurchaseClickCallback, this);
 		Util.DoReplacements(t, replacements);
+	}
+	
+	/// <summary>
+	/// An owned item's button puts it in its slot, without charging or adding one.
+	/// </summary>
+	void EquipClickCallback(MUIElement element)
+	{
+		EquipmentManager.instance.equipmentSlots[slot.id].Set(item);
+		RefreshEntries(element);
 	}
 	
 	public override void PurchaseSuccess()

@@ -107,8 +107,8 @@ public class GUITournamentPrizeScreen : GUIScreenBase
         // A row counts as the player's when either their rank or percentile matches it; the
         // collect button shows only while rewards are still uncollected.
         replacements["collect_toggle"] = TournamentManager.instance.rewardResult != null && (playerRank == rank || playerPercent == percent )  && TournamentManager.instance.showRewards;
-        // Kept the reverse of the toggle logic in the other cases, so a shown button is enabled
-        // only before collection.
+        // The toggle's reverse: the button is disabled unless the row is the player's and the
+        // rewards are still uncollected.
         replacements["collect_set_disabled"] = TournamentManager.instance.rewardResult == null || (playerRank != rank && playerPercent != percent) || !TournamentManager.instance.showRewards;
         replacements["collect"] = new MUIButton.ButtonReplacementData(CollectButtonClicked);
 

@@ -624,7 +624,7 @@ public class GameData : Saveable
 		AddDictionaryValue("zoneIndex", ZoneLevel.index);
 		AddDictionaryValue("squadIndex", Squad.index);
 		AddDictionaryValue("daysPlayedInARow", _daysPlayedInARow);
-		AddDictionaryValue("lastPlayed", lastPlayed.ToOADate().ToString());
+		AddDictionaryValue("lastPlayed", lastPlayed.ToOADate().ToString(CultureInfo.InvariantCulture));
 		AddDictionaryValue("dailyRewardsShown", GUIDailyRewards.shown);
 		AddDictionaryValue("announcementShown", GUIAnnouncementScreen.shown);
 		AddDictionaryValue("squadSelectScreenVisitCount", GUISquadSelectScreen.visitCount);
@@ -657,7 +657,7 @@ public class GameData : Saveable
 			foreach(int i in s.ids)
 			{
 				GunFighter g = JsonManager.GetItem<GunFighter>(i);
-				AddDictionaryValue(g.id + " cooldownEnds", g.cooldownEnds.ToOADate().ToString());
+				AddDictionaryValue(g.id + " cooldownEnds", g.cooldownEnds.ToOADate().ToString(CultureInfo.InvariantCulture));
 				// Defaults take the stat values, while Save and Load use the boost fields under
 				// the same keys.
 				AddDictionaryValue(g.id + " health", g.statHealth);
@@ -706,7 +706,7 @@ public class GameData : Saveable
 		SetDictionaryValue("zoneIndex", ZoneLevel.index);
 		SetDictionaryValue("squadIndex", Squad.index);
 		SetDictionaryValue("daysPlayedInARow", _daysPlayedInARow);
-		SetDictionaryValue("lastPlayed", lastPlayed.ToOADate().ToString());
+		SetDictionaryValue("lastPlayed", lastPlayed.ToOADate().ToString(CultureInfo.InvariantCulture));
 		SetDictionaryValue("dailyRewardsShown", GUIDailyRewards.shown);
 		SetDictionaryValue("announcementShown", GUIAnnouncementScreen.shown);
 		SetDictionaryValue("squadSelectScreenVisitCount", GUISquadSelectScreen.visitCount);
@@ -739,7 +739,7 @@ public class GameData : Saveable
 			foreach(int i in s.ids)
 			{
 				GunFighter g = JsonManager.GetItem<GunFighter>(i);
-				SetDictionaryValue(g.id + " cooldownEnds", g.cooldownEnds.ToOADate().ToString());
+				SetDictionaryValue(g.id + " cooldownEnds", g.cooldownEnds.ToOADate().ToString(CultureInfo.InvariantCulture));
 				SetDictionaryValue(g.id + " health", g.healthBoost);
 				SetDictionaryValue(g.id + " ammo", g.ammoBoost);
 				SetDictionaryValue(g.id + " damage", g.damageBoost);
@@ -788,7 +788,7 @@ public class GameData : Saveable
 		ZoneLevel.index =  (int)GetDictionaryValue("zoneIndex");
 		Squad.index = (int)GetDictionaryValue("squadIndex");;
 		_daysPlayedInARow = (int)GetDictionaryValue("daysPlayedInARow");
-		lastPlayed = DateTime.FromOADate(Convert.ToDouble(GetDictionaryValue("lastPlayed")));
+		lastPlayed = DateTime.FromOADate(Convert.ToDouble(GetDictionaryValue("lastPlayed"), CultureInfo.InvariantCulture));
 		GUIDailyRewards.shown = (bool)GetDictionaryValue("dailyRewardsShown");
 		GUIAnnouncementScreen.shown = (bool)GetDictionaryValue("announcementShown");
 		GUISquadSelectScreen.visitCount = (int)GetDictionaryValue("squadSelectScreenVisitCount");
@@ -821,7 +821,7 @@ public class GameData : Saveable
 			foreach(int i in s.ids)
 			{
 				GunFighter g = JsonManager.GetItem<GunFighter>(i);
-				g.cooldownEnds = DateTime.FromOADate(Convert.ToDouble(GetDictionaryValue(g.id + " cooldownEnds")));
+				g.cooldownEnds = DateTime.FromOADate(Convert.ToDouble(GetDictionaryValue(g.id + " cooldownEnds"), CultureInfo.InvariantCulture));
 				g.healthBoost = (int)GetDictionaryValue(g.id + " health");
 				g.ammoBoost = (int)GetDictionaryValue(g.id + " ammo");
 				g.damageBoost = (int)GetDictionaryValue(g.id + " damage");

@@ -2536,9 +2536,16 @@ public class GunEnemy : MonoBehaviour, IShootable
 				// The kill is not scored until comboFinished is set elsewhere. EnemyUpdate holds
 				// the body until then.
 				comboFinished = false;
-				bool pickupAll = spawner.player.ActivePowerEffectiveness(SquadPowerEffect.PickupAllCoins) > 0f;
-				spawner.CheckSpawningPickups(this, lootTable, comboScoreBonus, pickupAll);
-				spawner.ScoreKill(this);
+				if(isEnemy)
+				{
+					bool pickupAll = spawner.player.ActivePowerEffectiveness(SquadPowerEffect.PickupAllCoins) > 0f;
+					spawner.CheckSpawningPickups(this, lootTable, comboScoreBonus, pickupAll);
+					spawner.ScoreKill(this);
+				}
+				else
+				{
+					spawner.ScoreDeath();
+				}
 				curHitPoints = 0f;
 			}
 		}

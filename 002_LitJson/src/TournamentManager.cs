@@ -196,7 +196,7 @@ public class TournamentManager : Saveable
 		{
 			// Cooldown ends are stored as OLE Automation date doubles under keys ticket0, ticket1
 			// and so on.
-			AddDictionaryValue("ticket" + i, tickets[i].cooldownEnds.ToOADate().ToString());
+			AddDictionaryValue("ticket" + i, tickets[i].cooldownEnds.ToOADate().ToString(System.Globalization.CultureInfo.InvariantCulture));
 		}
 	}
 
@@ -207,7 +207,7 @@ public class TournamentManager : Saveable
 		lastTournamentScore = (int)GetDictionaryValue("lastTournamentScore");
 		for (int i = 0; i < tickets.Length; i++)
 		{
-			tickets[i].cooldownEnds = System.DateTime.FromOADate(System.Convert.ToDouble(GetDictionaryValue("ticket" + i)));
+			tickets[i].cooldownEnds = System.DateTime.FromOADate(System.Convert.ToDouble(GetDictionaryValue("ticket" + i), System.Globalization.CultureInfo.InvariantCulture));
 		}
 	}
 
@@ -218,7 +218,7 @@ public class TournamentManager : Saveable
 		SetDictionaryValue("lastTournamentScore", lastTournamentScore);
 		for (int i = 0; i < tickets.Length; i++)
 		{
-			SetDictionaryValue("ticket" + i, tickets[i].cooldownEnds.ToOADate().ToString());
+			SetDictionaryValue("ticket" + i, tickets[i].cooldownEnds.ToOADate().ToString(System.Globalization.CultureInfo.InvariantCulture));
 		}
 	}
 
@@ -341,7 +341,7 @@ public class TournamentManager : Saveable
 	}
 
 
-	public void RewardTournament(TournamentEntry tournament, int ranking, int percentile, out int reward)
+	public void RewardTournament(TournamentEntry tournament, ref int ranking, ref int percentile, out int reward)
 	{
 		// Rank rewards are checked first; ranking 0 or less, or a rank worse than every rank
 		// entry, falls through to the percentile table and then to the default.
@@ -375,6 +375,7 @@ public class TournamentManager : Saveable
 		{
 			if (percentile <= tournament.percentileEntries[p].rank)
 			{
+				percentile = tournament.percentileEntries[p].rank;
 				reward = (int)tournament.percentileEntries[p].rewardItem;
 				GeneratedPlugin.DebugLog("you were in the top " + percentile + "%");
 				return;
@@ -438,7 +439,7 @@ public class TournamentManager : Saveable
 		{
 			GeneratedPlugin.DebugLog("Give tournament rewards");
 			int reward;
-			RewardTournament(result.tournament, result.playerRanking, result.playerPercentile, out reward);
+			RewardTournament(result.tournament, ref result.playerRanking, ref result.playerPercentile, out reward);
 			// Stored tournament state is cleared before the reward is looked up, so a missing
 			// reward item still uses up the result.
 			lastTournamentDate = System.DateTime.MinValue;

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using PlayerIOClient;
 using UnityEngine;
 using Xunit;
@@ -67,6 +68,19 @@ public class BackendGameJobsTests
 		EVTALIALogin.MyClient.BigDB.Load(table, key, o => { found = o; done = true; });
 		GameRun.Wait(() => done);
 		return found;
+	}
+
+	/// <summary>Other players' scores of that day on the daily tournament's level.</summary>
+	static void StoreScores(DateTime day, params int[] scores)
+	{
+		int stored = 0;
+		for (int i = 0; i < scores.Length; i++)
+		{
+			DatabaseObject entry = new DatabaseObject();
+			new SharedGameData.LeaderboardEntry { date = day, level = "LastStand", playerId = "other" + i, playerName = "Other", score = scores[i] }.SaveToDatabaseObject(entry);
+			EVTALIALogin.MyClient.BigDB.CreateObject("PercentileLeaderboard", null, entry, o => stored++);
+		}
+		GameRun.Wait(() => stored == scores.Length);
 	}
 
 	[Fact]
@@ -185,6 +199,43 @@ public class BackendGameJobsTests
 	}
 
 	[Fact]
+	public void G5_ASaveMadeInOneLanguageLoadsInAnother()
+	{
+		CultureInfo english = CultureInfo.CurrentCulture;
+		DateTime rested = new DateTime(2030, 1, 2, 3, 4, 5);
+		try
+		{
+			using (GameRun first = new GameRun())
+			{
+				Register("Kid");
+				InventoryManager.instance.baseCurrency = 1340;
+				JsonManager.GetItem<GunFighter>(2100001).cooldownEnds = rested;
+				TournamentManager.instance.ticketCount--;   // a ticket used: on cooldown
+				SaveDataInterface.Save();
+				GameRun.Wait(() => !SaveDataInterface.playerSaveInProgress);
+				CultureInfo.CurrentCulture = new CultureInfo("fr-FR");   // the account on a French device, which saves it again
+				using (GameRun french = Restart(first))
+				{
+					Assert.Equal(1340, InventoryManager.instance.baseCurrency);
+					SaveDataInterface.Save();
+					GameRun.Wait(() => !SaveDataInterface.playerSaveInProgress);
+					CultureInfo.CurrentCulture = english;                  // and back on the English one
+					using (Restart(french))
+					{
+						Assert.Equal(1340, InventoryManager.instance.baseCurrency);
+						Assert.Equal(rested, JsonManager.GetItem<GunFighter>(2100001).cooldownEnds);
+						Assert.Equal(2, TournamentManager.instance.ticketCount);
+					}
+				}
+			}
+		}
+		finally
+		{
+			CultureInfo.CurrentCulture = english;
+		}
+	}
+
+	[Fact]
 	public void G6_ASaleInItsWindowChangesAPriceAndAnEventShowsAtTheNextStart()
 	{
 		using (GameRun first = new GameRun())
@@ -225,14 +276,7 @@ public class BackendGameJobsTests
 			ChallengeManager.instance.SetAllLevelGoals();
 			ChallengeManager.instance.SetScore(2500003, 2000);
 			ChallengeManager.instance.SaveCompletedLevelGoals(); // the daily tournament opens
-			foreach (int score in new[] { 5000, 100 })           // two other players' scores of the day
-			{
-				DatabaseObject entry = new DatabaseObject();
-				new SharedGameData.LeaderboardEntry { date = ClientBigDBManager.Today, level = "LastStand", playerId = "other" + score, playerName = "Other", score = score }.SaveToDatabaseObject(entry);
-				bool stored = false;
-				EVTALIALogin.MyClient.BigDB.CreateObject("PercentileLeaderboard", null, entry, o => stored = true);
-				GameRun.Wait(() => stored);
-			}
+			StoreScores(ClientBigDBManager.Today, 5000, 100);   // two other players' scores of the day
 			Assert.Equal(3, TournamentManager.instance.ticketCount);
 			GameRun.Wait(Host.Scenes.Touch);
 			GameRun.Wait(() => GameRun.Shows(GUIMainScreen.instance) && !GameRun.Shows(GUILoadingScreen.instance));
@@ -267,6 +311,24 @@ public class BackendGameJobsTests
 	}
 
 	[Fact]
+	public void G14_ARankBetweenTwoPrizeRowsCollectsTheNextRowsPrize()
+	{
+		using (new GameRun())
+		{
+			DateTime yesterday = ClientBigDBManager.Today.AddDays(-1);
+			StoreScores(yesterday, 5000, 4000, 3000);   // three ahead: rank 4, between the prize rows of ranks 3 and 10
+			TournamentManager.instance.lastTournamentDate = yesterday;
+			TournamentManager.instance.lastTournamentScore = 1000;
+			TournamentManager.instance.CheckTournamentRewards(null, null);
+			GameRun.Wait(() => TournamentManager.instance.rewardResult != null);
+			int stars = InventoryManager.instance.premiumCurrency;
+			Open(GUITournamentPrizeScreen.instance);
+			GameRun.Press(GUITournamentPrizeScreen.instance, "collect");
+			Assert.Equal(stars + 10, InventoryManager.instance.premiumCurrency);   // the rank-10 row's Silver Prize
+		}
+	}
+
+	[Fact]
 	public void G15_TheAllTimeScoreIsSavedAndTheFriendsBoardShowsIt()
 	{
 		using (new GameRun())
@@ -282,6 +344,26 @@ public class BackendGameJobsTests
 			Transform row = Array.Find(GUISummaryScreen.instance.leaderboardList.GetComponentsInChildren<Transform>(), t => t.name == "friendElement(Clone)");
 			Assert.Equal("700", GameRun.Text(row, "points_count"));
 			Assert.Equal("Local P.", GameRun.Text(row, "name"));
+		}
+	}
+
+	[Fact]
+	public void G15_AScoreWithinABracketOfAFullBoardTakesItsShareOfTheBracket()
+	{
+		using (new GameRun())
+		{
+			Register("Kid");
+			int[] others = new int[100];   // a full board: 11 x 130, 140, 5 x 150, 4 x 250, 260, 78 x 300
+			for (int i = 0; i < others.Length; i++) others[i] = i < 11 ? 130 : i < 12 ? 140 : i < 17 ? 150 : i < 21 ? 250 : i < 22 ? 260 : 300;
+			StoreScores(ClientBigDBManager.Today, others);
+			int set = -2;
+			RegistrationManager.ReceiveResponse += m => set = m.Type == "PercentileScoreSet" ? m.GetInt(0) : set;
+			RegistrationManager.Send(EVTALIALogin.MyClient, "SetPercentileScore", "LastStand", 200);   // the player's 200; the day's ten brackets are 130, 140, 260, 300...
+			GameRun.Wait(() => set == 200);
+			LeaderboardResult result = null;
+			ClientBigDBManager.instance.UpdatePercentileLeaderboard(ClientBigDBManager.Today, TournamentManager.instance.GetTournamentForDay(ClientBigDBManager.Today), 200, false, r => result = r, null);
+			GameRun.Wait(() => result != null);
+			Assert.Equal(83, result.playerPercentile);   // halfway from the top 88.9% of 140 to the top 77.8% of 260
 		}
 	}
 

@@ -208,6 +208,9 @@ public class LevelTests
 			GunEnemy slim = spawner.player;
 			Play(() => spawner.gameOver);
 			Assert.True(slim.gunFighter.dead);
+			Assert.Equal(0, spawner.GetTotalKills());   // the fighter's death is scored as a death, not a kill
+			Assert.Equal(1, spawner.GetTotalDeaths());
+			Assert.Equal(0, spawner.GetTotalScore());
 			Play(() => GameRun.Shows(GUIRelayProfile.instance));
 			Assert.False(GameRun.Shows(GUISummaryScreen.instance));
 

@@ -60,6 +60,22 @@ public class StoreAndRewardsTests
 	}
 
 	[Fact]
+	public void G9_AnOwnedHatsButtonWearsItWithoutSellingItAgain()
+	{
+		using (new GameRun())
+		{
+			Inventory.SetItemCount(RedHat, 1);
+			Transform hat = Row(OpenStore("button0"), 2);
+			Assert.Equal("Activate", GameRun.Text(hat, "header"));
+			GameRun.Press(hat, "button");
+			Assert.Equal(1000, Inventory.baseCurrency);
+			Assert.Equal(1, Inventory.GetItemCount(RedHat));
+			Assert.Equal(RedHat, EquipmentManager.instance.equipmentSlots[HatSlot].Get().id);
+			Assert.Equal("Currenly Active", GameRun.Text(hat, "header"));
+		}
+	}
+
+	[Fact]
 	public void G9_AnUpgradeBuysTheNextStepOnly()
 	{
 		using (new GameRun())
