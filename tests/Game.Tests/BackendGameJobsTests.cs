@@ -140,6 +140,7 @@ public class BackendGameJobsTests
 			GameRun.Press(GUITransferChoiceScreen.instance, "transferFromButton");
 			GameRun.Wait(() => Dialog() != null);
 			string code = Dialog().Substring(Dialog().LastIndexOf('\n') + 1);
+			Assert.Equal("On your other device, enter this code:\n\n" + code, Dialog());
 
 			using (new GameRun(true, first.server))
 			{

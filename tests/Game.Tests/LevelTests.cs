@@ -91,6 +91,21 @@ public class LevelTests
 		return spawner;
 	}
 
+	/// <summary>From the main screen, the level played by Slim, who shoots both outlaws, to its summary and back.</summary>
+	internal static void Win(int level)
+	{
+		foreach (GunEnemy outlaw in StartLevel(level, Slim).livingEnemies.ToArray())
+		{
+			Tap(outlaw.Target.transform.position);
+			Play(() => outlaw.curHitPoints <= 0);
+		}
+		Play(() => GameRun.Shows(GUISummaryScreen.instance));
+		GameRun.Press(GUISummaryScreen.instance, "ok_button", Step);
+		Play(() => GameRun.Shows(GUILevelSelectScreen.instance) && !GameRun.Shows(GUILoadingScreen.instance));
+		GameRun.Press(GUIBackground.instance, "back", Step);
+		Play(() => GameRun.Shows(GUIMainScreen.instance) && !GameRun.Shows(GUILoadingScreen.instance));
+	}
+
 	[Fact]
 	public void G7_ALevelPlayedByTapsEndsOnTheSummaryWithItsTotalsAdded()
 	{
@@ -130,10 +145,11 @@ public class LevelTests
 		using (new GameRun())
 		{
 			UnityEngine.Random.seed = 8;
-			const int Shield = 1300022, PowerSlot = 1300051, QuickReload = 2200001;
+			const int Shield = 1300022, PowerSlot = 1300051, PowerSlot2 = 1300052, QuickReload = 2200001, Dynamite = 2200003;
 			InventoryManager.instance.SetItemCount(Shield, 2);
 			InventoryManager.instance.SetItemCount(PowerSlot, 1);
-			Powers.current = new[] { QuickReload, 0 };
+			InventoryManager.instance.SetItemCount(PowerSlot2, 1);
+			Powers.current = new[] { QuickReload, Dynamite };
 			EnemySpawner spawner = StartLevel(Dusk, Slim, Rosa);
 			GunEnemy slim = spawner.player, rosa = spawner.currentPlayers[1], later = spawner.livingEnemies[1];
 
@@ -161,6 +177,11 @@ public class LevelTests
 
 			// the benched fighter heals
 			Play(() => slim.curHitPoints == slim.MaxHitPoints);
+
+			// the dynamite blasts the outlaw left
+			GunEnemy last = spawner.livingEnemies.Single();
+			GameRun.Press(GunfightHud.instance, "power_1", Step);
+			Play(() => last.curHitPoints <= 0);
 		}
 	}
 

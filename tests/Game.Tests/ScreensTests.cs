@@ -240,9 +240,12 @@ public class ScreensTests
 	{
 		using (new GameRun())
 		{
-			GameData.instance.baseCurrency += 5000;   // coins earned
+			EVTALIALogin.instance.RegisterSimple("Kid");   // else the level select has the player register first (its login screen hides the back button)
+			GameRun.Wait(() => !EVTALIALogin.IsAnonymousUser);
+			LevelTests.Win(1101);
+			LevelTests.Win(1102);   // her level: she is unlocked, and its goal pays 1,000 coins (2,200 in all)
+			GameData.instance.baseCurrency += 1500;   // coins earned, for Slim's heart
 			GunFighter slim = JsonManager.GetItem<GunFighter>(Slim), rosa = JsonManager.GetItem<GunFighter>(Rosa);
-			rosa.locked = false;   // unlocked, as finishing her level does
 			GameRun.Press(GUIMainScreen.instance, "collectionbutton");
 			GameRun.Opens(GUICollectionScreen.instance);
 			Assert.Equal("Lawmen", GameRun.Text(SquadElement("Lawmen"), "name"));
@@ -253,7 +256,7 @@ public class ScreensTests
 			Assert.Equal("1,500", GameRun.Text(GUIProfile.instance, "health_price"));
 			GameRun.Press(GUIProfile.instance, "button_heart");
 			Assert.Equal(1, slim.healthBoost);
-			Assert.Equal("004500", GameRun.Text(GUIProfile.instance, "coin"));
+			Assert.Equal("002200", GameRun.Text(GUIProfile.instance, "coin"));
 			Assert.Equal("10", GameRun.Text(GUIProfile.instance, "health_price"));   // the next step only
 			GameRun.Press(GUIProfile.instance, "back_button");
 			GameRun.Wait(() => !GameRun.Shows(GUIProfile.instance));
@@ -264,7 +267,7 @@ public class ScreensTests
 			Camera ui = MUISystem.instance.camera;
 			GameRun.Press(GUIProfile.instance, "buy_button");
 			Assert.True(rosa.owned);
-			Assert.Equal(2500, GameData.instance.baseCurrency);
+			Assert.Equal(200, GameData.instance.baseCurrency);
 			Assert.True(GameRun.Shows(GUINewCharacter.instance));
 			Assert.Equal("Rosa", GameRun.Text(GUINewCharacter.instance, "name"));
 			Assert.Contains(Object.FindObjectsOfType(typeof(GunEnemy)), e => e.name == "Rosa(Clone)");   // her avatar

@@ -11,7 +11,7 @@ using Xunit;
 [Collection("Engine")]
 public class StoreAndRewardsTests
 {
-	const int Dice = 1300021, Box = 1300041, StarterPack = 1300091, Holster1 = 1300071, Holster2 = 1300072, RedHat = 1300062, HatSlot = 1400001, Jack = 1300003;
+	const int Dice = 1300021, Box = 1300041, StarterPack = 1300091, Holster1 = 1300071, Holster2 = 1300072, RedHat = 1300062, HatSlot = 1400001, Jack = 1300003, PowerSlot = 1300051;
 
 	static InventoryManager Inventory { get { return InventoryManager.instance; } }
 
@@ -96,6 +96,10 @@ public class StoreAndRewardsTests
 			Assert.False(GameRun.Node<MUIButton>(boxes, "button_1").DoEvent(MUIEvent.Click));
 			Assert.Equal(1, Inventory.GetItemCount(StarterPack));
 			Assert.Equal(20, Inventory.premiumCurrency);
+			Assert.Equal("500 Coins, 2 Lucky Dice", GameRun.Text(boxes, "description_long_1"));
+
+			GameRun.Press(boxes, "button_2");   // the first power slot for 10 stars, which squad select needs to equip a power
+			Assert.Equal(1, Inventory.GetItemCount(PowerSlot));
 		}
 	}
 
@@ -132,13 +136,14 @@ public class StoreAndRewardsTests
 		using (GameRun run = new GameRun())
 		{
 			Transform coins = CoinsRow(run);
+			Assert.Equal("5,000 Coins", GameRun.Text(coins, "header_0"));
 			GameRun.Press(coins, "button_0");   // 5000 coins: the billing stand-in is not paid
 			GameRun.Wait(() => Dialog("We're sorry") != null);
 			Assert.Equal(1000, Inventory.baseCurrency);
 
 			GoogleIAB.TestSetNextPurchaseSucceeds(true);
 			GameRun.Press(coins, "button_0");
-			GameRun.Wait(() => Dialog("You have successfully purchased") != null);
+			GameRun.Wait(() => Dialog("You have successfully purchased 5,000 Coins!") != null);
 			Assert.Equal(6000, Inventory.baseCurrency);
 		}
 	}
@@ -256,11 +261,11 @@ public class StoreAndRewardsTests
 			dusk.SetCurrent();
 			ChallengeManager.instance.SetAllLevelGoals();
 			ChallengeManager.instance.SetCategoryScore(ChallengeCategory.Score, 1200);
-			ChallengeManager.instance.SetCategoryScore(ChallengeCategory.Kills, 4);
+			ChallengeManager.instance.SetCategoryScore(ChallengeCategory.Kills, 1);
 			ChallengeManager.instance.SaveCompletedLevelGoals();
 
-			Assert.True(ChallengeManager.instance.ChallengeIsComplete(2500001));    // Dusk: score 1000
-			Assert.False(ChallengeManager.instance.ChallengeIsComplete(2500002));   // Dusk: 10 kills
+			Assert.True(ChallengeManager.instance.ChallengeIsComplete(2500001));    // Dusk: score 200
+			Assert.False(ChallengeManager.instance.ChallengeIsComplete(2500002));   // Dusk: 2 kills
 			Assert.False(ChallengeManager.instance.ChallengeIsComplete(2500003));   // the Saloon's score goal
 			Assert.Equal(1, dusk.stars);
 			Assert.Equal(21, Inventory.premiumCurrency);
