@@ -11,19 +11,9 @@ using UnityEngine;
 /// </summary>
 public class EncryptedPlayerPrefs
 {
-	public static void SetInt(string key, int value)
-	{
-		PlayerPrefs.SetInt(key, value);
-	}
-
 	public static int GetInt(string key, int defaultValue)
 	{
 		return PlayerPrefs.HasKey(key) ? PlayerPrefs.GetInt(key, defaultValue) : defaultValue;
-	}
-
-	public static void SetFloat(string key, float value)
-	{
-		PlayerPrefs.SetString(key, value.ToString("R", CultureInfo.InvariantCulture));
 	}
 
 	public static float GetFloat(string key, float defaultValue)
@@ -32,11 +22,6 @@ public class EncryptedPlayerPrefs
 		if (PlayerPrefs.HasKey(key) && float.TryParse(PlayerPrefs.GetString(key, string.Empty), NumberStyles.Float, CultureInfo.InvariantCulture, out value))
 			return value;
 		return defaultValue;
-	}
-
-	public static void SetString(string key, string value)
-	{
-		PlayerPrefs.SetString(key, value);
 	}
 
 	public static string GetString(string key, string defaultValue)

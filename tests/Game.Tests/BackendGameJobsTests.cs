@@ -188,6 +188,8 @@ public class BackendGameJobsTests
 
 			Register("Kid");   // a new registration uploads the local data
 			InventoryManager.instance.baseCurrency += 25;
+			InventoryManager.instance.SetItemCount(1300021, 7);   // dice
+			EquipmentManager.instance.equipmentSlots[1400001].Set(new ManagedEntryRef(1300062));   // the red hat
 			int coins = InventoryManager.instance.baseCurrency;
 			SaveDataInterface.Save();
 			Assert.True(SaveDataInterface.playerSaveInProgress);
@@ -196,6 +198,8 @@ public class BackendGameJobsTests
 			{
 				Assert.False(EVTALIALogin.IsAnonymousUser);
 				Assert.Equal(coins, InventoryManager.instance.baseCurrency);
+				Assert.Equal(7, InventoryManager.instance.GetItemCount(1300021));
+				Assert.Equal(1300062, EquipmentManager.instance.equipmentSlots[1400001].Get().id);
 			}
 		}
 	}

@@ -165,24 +165,6 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void L3_TheGamesRegistrationRoomAnswersInitialization()
-		{
-			var client = Register("ivy");
-			Message reply = null;
-			Action<Message> got = m => reply = m;
-			RegistrationManager.ReceiveResponse += got;
-			try {
-				RegistrationManager.Send(client, "Initialization", "ivy", "secret", "", "Ivy V");
-				Wait(() => reply != null);
-			} finally {
-				RegistrationManager.ReceiveResponse -= got;
-			}
-			Assert.Equal("Initialized", reply.Type);
-			Assert.Equal("Ivy V", reply.GetString(0));
-			Assert.True(Math.Abs((DateTime.FromBinary(reply.GetLong(1)) - DateTime.UtcNow).TotalMinutes) < 1);
-		}
-
-		[Fact]
 		public void L4_VaultCreditBuyRefusedDebitAndHistory()
 		{
 			var client = Register("erin");

@@ -122,11 +122,6 @@ namespace PlayerIOClient.Internal
 		{
 			private long bytesSent, messagesSent, bytesReceived, messagesReceived;
 
-			public long BytesSent { get { return Interlocked.Read(ref bytesSent); } }
-			public long MessagesSent { get { return Interlocked.Read(ref messagesSent); } }
-			public long BytesReceived { get { return Interlocked.Read(ref bytesReceived); } }
-			public long MessagesReceived { get { return Interlocked.Read(ref messagesReceived); } }
-
 			public void Sent(int bytes, int messages)
 			{
 				Interlocked.Add(ref bytesSent, bytes);

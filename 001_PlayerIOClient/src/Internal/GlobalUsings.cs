@@ -9,13 +9,11 @@ global using MessageObject = PlayerIOClient.Internal.MPB.identifier800;
 global using Serializable = PlayerIOClient.Internal.MPB.identifier800;
 global using MPBSerializable = PlayerIOClient.Internal.MPB.identifier800;
 global using IMessageSerializer = PlayerIOClient.Internal.MPB.identifier800;
-global using ProtobufWriter = PlayerIOClient.Internal.MPB.identifier823;
 global using Writer = PlayerIOClient.Internal.MPB.identifier823;
 global using IWriter = PlayerIOClient.Internal.MPB.identifier823;
 global using MessageWriter = PlayerIOClient.Internal.MPB.identifier823;
 global using PacketWriter = PlayerIOClient.Internal.MPB.identifier823;
 global using CodedOutput = PlayerIOClient.Internal.MPB.identifier823;
-global using ProtobufReader = PlayerIOClient.Internal.MPB.identifier824;
 global using Reader = PlayerIOClient.Internal.MPB.identifier824;
 global using IReader = PlayerIOClient.Internal.MPB.identifier824;
 global using MessageReader = PlayerIOClient.Internal.MPB.identifier824;
@@ -47,7 +45,6 @@ global using GenCustomField = PlayerIOClient.Internal.MPB.MessageField;
 global using GenEnumField = PlayerIOClient.Internal.MPB.EnumField;
 
 // Messages of the channel that its files call by a second name
-global using identifier119 = PlayerIOClient.Internal.identifier103.identifier119;
 global using ClientInfo_Entry = PlayerIOClient.Internal.identifier103.identifier119;
 global using KeyValueItem = PlayerIOClient.Internal.identifier103.identifier119;
 global using msgClientInfoEntry = PlayerIOClient.Internal.identifier103.identifier119;
