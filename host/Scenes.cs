@@ -51,7 +51,7 @@ namespace Host
 		static readonly Dictionary<Type, string> shell = new Dictionary<Type, string> {
 			{ typeof(GUIMainScreen), "quit_button* playbutton* storebutton* settingsbutton* tournamentbutton_toggle(tournamentbutton*) infobutton* collectionbutton* mailbutton* freestarsbutton_toggle(freestarsbutton*) version main_title# login_toggle(username) alert_toggle" },
 			{ typeof(GUILevelSelectScreen), "list@ZoneList downloadLockScreenPrefab(DownloadProgress GoButton*)" },
-			{ typeof(GUISettingsScreen), "list@" },
+			{ typeof(GUISettingsScreen), "list@ music*^ notifications*^ sound*^" },
 			{ typeof(GUITournamentResultsScreen), "back_button* results_text" },
 			{ typeof(GUIAnnouncementScreen), "base_toggle button* buy_button* contents_toggle description header icon# item_toggle premium_toggle price" },
 			{ typeof(GUIDailyRewards), "list@DailyRewardsList button*" },
@@ -678,7 +678,8 @@ namespace Host
 		/// <summary>
 		/// A node named after the spec: "name*" a button (MUIButton with a box collider; back, back_button,
 		/// quit_button and cancel_button also take the Android back key, AndroidBackButton), "name#"
-		/// an image, "name~" an animated node (see Animate), "name%" a particle system (the marks
+		/// an image, "name~" an animated node (see Animate), "name%" a particle system, "name*^" a
+		/// toggle button (it shows its node "on" or "off" as it is switched; the marks
 		/// combine: "name*~"), "name@" a list (MUIList; "name@File" fills it from RemoteSync/ListData/File.json),
 		/// a name ending in _toggle a plain node, any other a text (BitmapTextRenderer);
 		/// "name(a b)" has the nodes a and b below it.
@@ -689,8 +690,8 @@ namespace Host
 			string name = open < 0 ? spec : spec.Substring(0, open);
 			int list = name.IndexOf('@');
 			string file = list >= 0 ? name.Substring(list + 1) : "";
-			string kinds = list >= 0 ? "@" : name.Substring(name.TrimEnd('*', '#', '~', '%').Length);
-			name = list >= 0 ? name.Substring(0, list) : name.TrimEnd('*', '#', '~', '%');
+			string kinds = list >= 0 ? "@" : name.Substring(name.TrimEnd('*', '#', '~', '%', '^').Length);
+			name = list >= 0 ? name.Substring(0, list) : name.TrimEnd('*', '#', '~', '%', '^');
 			GameObject go = Child(parent, name);
 			if (kinds.Contains('*'))
 			{
@@ -701,6 +702,13 @@ namespace Host
 					go.AddComponent<AndroidBackButton>();
 					go.transform.localPosition = new Vector3(0f, 0f, -0.25f);   // before the other buttons of its screen
 				}
+			}
+			if (kinds.Contains('^'))
+			{
+				MUIButton toggle = go.GetComponent<MUIButton>();
+				toggle.isToggle = true;
+				toggle.onObject = Child(go, "on");
+				toggle.offObject = Child(go, "off");
 			}
 			if (kinds.Contains('#'))
 			{

@@ -102,8 +102,9 @@ namespace UnityEngine
 		}
 
 		/// <summary>Destroys every object (DontDestroyOnLoad ones and prefabs too, sending OnDisable/OnDestroy), clears
-		/// coroutines, pending destroys and loads, PlayerPrefs, registered resources, the log callback, input, and sets Time to 0.</summary>
-		public static void Reset()
+		/// coroutines, pending destroys and loads, PlayerPrefs, registered resources, the log callback, input, and sets Time to 0.
+		/// The device is a fresh, empty one, or with sameDevice the same (a restart: PlayerPrefs are read again from its folder).</summary>
+		public static void Reset(bool sameDevice = false)
 		{
 			coroutines.Clear();
 			foreach (Object o in new List<Object>(objects.Values)) {
@@ -120,11 +121,11 @@ namespace UnityEngine
 			pendingDestroys.Clear();
 			syncLoads.Clear();
 			asyncLoads.Clear();
-			PlayerPrefs.DeleteAll();
+			PlayerPrefs.Forget();
+			if (!sameDevice) Application.NewDevice();
 			Resources.assets.Clear();
 			Application.ResetState();
 			Shader.ResetState();
-			Caching.ResetState();
 			Input.ResetState();
 			Time.ResetState();
 			lastFrameReal = clock.Elapsed.TotalSeconds;
@@ -149,10 +150,10 @@ namespace UnityEngine
 		/// <summary>What Resources.Load(path) returns.</summary>
 		public static void RegisterResource(string path, Object asset) { Resources.assets[path] = asset; }
 
-		/// <summary>Sends OnApplicationPause(paused) to the behaviours of the active objects.</summary>
-		public static void Pause(bool paused) { SendAll("OnApplicationPause", paused, true); }
-		/// <summary>Sends OnApplicationQuit to the behaviours of the active objects.</summary>
-		public static void Quit() { SendAll("OnApplicationQuit", null, false); }
+		/// <summary>Sends OnApplicationPause(paused) to the behaviours of the active objects; a pause writes PlayerPrefs.</summary>
+		public static void Pause(bool paused) { SendAll("OnApplicationPause", paused, true); if (paused) PlayerPrefs.Save(); }
+		/// <summary>Sends OnApplicationQuit to the behaviours of the active objects, then writes PlayerPrefs.</summary>
+		public static void Quit() { SendAll("OnApplicationQuit", null, false); PlayerPrefs.Save(); }
 		static void SendAll(string message, object arg, bool hasArg)
 		{
 			foreach (MonoBehaviour b in behaviours.ToArray())

@@ -4,9 +4,11 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using System.Runtime.InteropServices;
 using System.Security.Cryptography;
 using System.Text;
+using System.Xml.Linq;
 
 namespace UnityEngine
 {
@@ -42,7 +44,9 @@ namespace UnityEngine
 	{
 		public delegate void LogCallback(string condition, string stackTrace, LogType type);
 		static LogCallback logCallback;
-		static readonly string root = Path.Combine(Path.GetTempPath(), "unity-standin-" + Environment.ProcessId);
+		/// <summary>The device's folder, where PlayerPrefs and the persistent data lie: the setting UNITY_DEVICE_FOLDER, else the same
+		/// folder every run (unity-standin in the user's local application data). EngineLoop.Reset gives a fresh, empty one (NewDevice).</summary>
+		internal static string device = Environment.GetEnvironmentVariable("UNITY_DEVICE_FOLDER") ?? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "unity-standin");
 		Application() { }
 
 		public static bool isEditor { get { return false; } }
@@ -61,11 +65,17 @@ namespace UnityEngine
 		}
 		public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
 		public static int targetFrameRate { get; set; }
-		/// <summary>The game's Assets folder is the one copied beside the program (its data files lie under it); the other folders are under the temp folder, one set per process.</summary>
+		/// <summary>The game's Assets folder is the one copied beside the program (its data files lie under it); the other folders are in the device's folder.</summary>
 		public static string dataPath { get { return Path.Combine(AppContext.BaseDirectory, "Assets"); } }
 		public static string streamingAssetsPath { get { return Folder("StreamingAssets"); } }
 		public static string persistentDataPath { get { return Folder("persistent"); } }
-		static string Folder(string sub) { string p = Path.Combine(root, sub); Directory.CreateDirectory(p); return p; }
+		static string Folder(string sub) { string p = Path.Combine(device, sub); Directory.CreateDirectory(p); return p; }
+		/// <summary>A fresh, empty device: a folder of this process under the temp folder, emptied.</summary>
+		internal static void NewDevice()
+		{
+			device = Path.Combine(Path.GetTempPath(), "unity-standin-" + Environment.ProcessId);
+			if (Directory.Exists(device)) Directory.Delete(device, true);
+		}
 
 		public static bool isLoadingLevel { get { return EngineLoop.isLoading; } }
 		public static string loadedLevelName { get; internal set; } = "";
@@ -116,16 +126,27 @@ namespace UnityEngine
 		public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { }
 	}
 
-	/// <summary>In memory for the run (EngineLoop.Reset clears it).</summary>
+	/// <summary>Kept in the device's folder (PlayerPrefs.xml, in the form of Android's shared preferences): read on first use,
+	/// written on Save and, as Unity does, when the application pauses or quits (EngineLoop.Pause, EngineLoop.Quit).</summary>
 	public sealed class PlayerPrefs
 	{
 		static readonly Dictionary<string, object> values = new Dictionary<string, object>();
+		static bool loaded;
 		PlayerPrefs() { }
+		static string file { get { return Path.Combine(Application.device, "PlayerPrefs.xml"); } }
+		static Dictionary<string, object> Values()
+		{
+			if (!loaded && File.Exists(file))
+				foreach (XElement e in XElement.Load(file).Elements())
+					values[(string)e.Attribute("name")] = e.Name == "int" ? (object)(int)e.Attribute("value") : e.Name == "float" ? (object)(float)e.Attribute("value") : e.Value;
+			loaded = true;
+			return values;
+		}
 		static T Get<T>(string key, T defaultValue)
 		{
-			lock (values) { object v; return values.TryGetValue(key, out v) && v is T ? (T)v : defaultValue; }
+			lock (values) { object v; return Values().TryGetValue(key, out v) && v is T ? (T)v : defaultValue; }
 		}
-		static void Set(string key, object value) { lock (values) values[key] = value; }
+		static void Set(string key, object value) { lock (values) Values()[key] = value; }
 		public static int GetInt(string key) { return Get(key, 0); }
 		public static int GetInt(string key, int defaultValue) { return Get(key, defaultValue); }
 		public static void SetInt(string key, int value) { Set(key, value); }
@@ -135,10 +156,19 @@ namespace UnityEngine
 		public static string GetString(string key) { return Get(key, ""); }
 		public static string GetString(string key, string defaultValue) { return Get(key, defaultValue); }
 		public static void SetString(string key, string value) { Set(key, value ?? ""); }
-		public static bool HasKey(string key) { lock (values) return values.ContainsKey(key); }
-		public static void DeleteKey(string key) { lock (values) values.Remove(key); }
-		public static void DeleteAll() { lock (values) values.Clear(); }
-		public static void Save() { }
+		public static bool HasKey(string key) { lock (values) return Values().ContainsKey(key); }
+		public static void DeleteKey(string key) { lock (values) Values().Remove(key); }
+		public static void DeleteAll() { lock (values) { values.Clear(); loaded = true; } }
+		public static void Save()
+		{
+			lock (values) {
+				Directory.CreateDirectory(Application.device);
+				new XElement("map", Values().Select(p => p.Value is string ? new XElement("string", new XAttribute("name", p.Key), p.Value)
+					: new XElement(p.Value is int ? "int" : "float", new XAttribute("name", p.Key), new XAttribute("value", p.Value)))).Save(file);
+			}
+		}
+		/// <summary>Forgets the values read, as a new process would (the next use reads the device's file).</summary>
+		internal static void Forget() { lock (values) { values.Clear(); loaded = false; } }
 	}
 
 	public sealed class Screen

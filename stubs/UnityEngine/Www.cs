@@ -1,4 +1,4 @@
-// Stands in for the Unity 4 engine (UnityEngine): WWW (real HTTP through HttpClient, file:// reads), AssetBundle and Caching (of the run's downloads).
+// Stands in for the Unity 4 engine (UnityEngine): WWW (real HTTP through HttpClient, file:// reads), AssetBundle and Caching (of the device's downloads).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -134,13 +134,12 @@ namespace UnityEngine
 		public void Unload(bool unloadAllLoadedObjects) { DestroyImmediate(this); }
 	}
 
-	/// <summary>The cache of WWW.LoadFromCacheOrDownload: a url and version are cached once their download succeeded (for the run).</summary>
+	/// <summary>The cache of WWW.LoadFromCacheOrDownload, kept in the device's folder (Caching.txt): a url and version are cached once their download succeeded.</summary>
 	public sealed class Caching
 	{
-		static readonly HashSet<string> cached = new HashSet<string>();
 		Caching() { }
-		public static bool IsVersionCached(string url, int version) { lock (cached) return cached.Contains(version + " " + url); }
-		internal static void Add(string url, int version) { lock (cached) cached.Add(version + " " + url); }
-		internal static void ResetState() { lock (cached) cached.Clear(); }
+		static string file { get { return Path.Combine(Application.device, "Caching.txt"); } }
+		public static bool IsVersionCached(string url, int version) { lock (typeof(Caching)) return File.Exists(file) && Array.IndexOf(File.ReadAllLines(file), version + " " + url) >= 0; }
+		internal static void Add(string url, int version) { lock (typeof(Caching)) { Directory.CreateDirectory(Application.device); File.AppendAllText(file, version + " " + url + "\n"); } }
 	}
 }

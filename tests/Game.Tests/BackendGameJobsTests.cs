@@ -31,18 +31,10 @@ public class BackendGameJobsTests
 		GameRun.Wait(() => EVTALIALogin.loggedIn && !EVTALIALogin.IsAnonymousUser);
 	}
 
-	/// <summary>
-	/// A restart of the device: a new run on the same backend, keeping the device's saved login
-	/// (its PlayerPrefs), run until the login is through.
-	/// </summary>
+	/// <summary>A restart of the device (GameRun.Restart), run until the login is through.</summary>
 	static GameRun Restart(GameRun before)
 	{
-		string name = DALVEROAccountManager.SavedSimpleAccountName, password = DALVEROAccountManager.SavedSimpleAccountPassword;
-		LoginType type = LoginManager.LastAccountType;
-		GameRun run = new GameRun(false, before.server);
-		DALVEROAccountManager.SavedSimpleAccountName = name;
-		DALVEROAccountManager.SavedSimpleAccountPassword = password;
-		LoginManager.LastAccountType = type;
+		GameRun run = before.Restart();
 		GameRun.Wait(() => EVTALIALogin.loggedIn && EVTALIALogin.MyGameSettings != null);
 		return run;
 	}
@@ -89,9 +81,9 @@ public class BackendGameJobsTests
 	}
 
 	[Fact]
-	public void G3_FacebookRegisterThenAutoLoginFindsTheLinkedAccount()
+	public void G3_FacebookRegisterThenTheNextStartLogsInTheLinkedAccount()
 	{
-		using (new GameRun())
+		using (GameRun first = new GameRun())
 		{
 			Open(GUILoginScreen.instance);
 			GUILoginScreen.instance.nameEntry.SetText("Kid");
@@ -100,12 +92,12 @@ public class BackendGameJobsTests
 			Assert.True(EVTALIALogin.facebookConnected);
 			string user = EVTALIALogin.MyUserId;
 
-			EVTALIALogin.ResetToFacebookLogin(null);
-			Assert.False(EVTALIALogin.loggedIn);
-			GameRun.Wait(() => EVTALIALogin.loggedIn);
-			Assert.Equal(LoginType.Facebook, LoginManager.LastAccountType);
-			Assert.Equal(user, EVTALIALogin.MyUserId);
-			Assert.False(EVTALIALogin.IsAnonymousUser);
+			using (Restart(first))
+			{
+				Assert.Equal(LoginType.Facebook, LoginManager.LastAccountType);
+				Assert.Equal(user, EVTALIALogin.MyUserId);
+				Assert.False(EVTALIALogin.IsAnonymousUser);
+			}
 		}
 	}
 

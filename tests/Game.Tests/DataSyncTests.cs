@@ -12,13 +12,13 @@ public class DataSyncTests
 {
 	/// <summary>
 	/// A build whose zone Canyon ships as a bundle (a scene data set of its own under the data root,
-	/// removed again on Dispose), a developer switch that skips the first game, and a fresh game run
-	/// whose remote URLs point at an empty folder; the remote sync's cached copy is removed at the end.
+	/// removed again on Dispose), and a fresh game run whose remote URLs point at an empty folder of
+	/// its device (Point).
 	/// </summary>
 	sealed class Remote : System.IDisposable
 	{
 		readonly string data = Path.Combine(Path.GetDirectoryName(Application.dataPath), JsonFolder.JSON_ROOT_FOLDER, "DataSyncTests");
-		internal readonly string folder = Path.Combine(Application.persistentDataPath, "remote");
+		internal readonly string folder;
 		internal readonly string syncBundle = RemoteSyncManager.GetRemoteSyncBundleName("1.0", GeneratedRemoteVersion.unityVersion);
 		internal readonly GameRun run;
 
@@ -26,16 +26,29 @@ public class DataSyncTests
 		{
 			Directory.CreateDirectory(data);
 			File.WriteAllText(Path.Combine(data, "SceneToBuildData.json"), "{\"entries\": [{\"id\": 930001, \"displayName\": \"Canyon\", \"path\": \"Assets/Scenes/Canyon.unity\", \"bundle\": true}]}");
-			if (Directory.Exists(folder)) Directory.Delete(folder, true);
-			Directory.CreateDirectory(folder);
 			run = new GameRun(false);
+			folder = Path.Combine(Application.persistentDataPath, "remote");
+			Directory.CreateDirectory(folder);
+			Point(run);
+		}
+
+		/// <summary>
+		/// The run's build settings point at the folder; the sync bundle's main asset is a version
+		/// of revision 716; a developer switch skips the first game.
+		/// </summary>
+		internal GameRun Point(GameRun run)
+		{
 			MasterObject.build.remoteSyncURL = "file://" + folder;
 			MasterObject.build.remoteBundleURL = "file://" + folder + "/";
+			RemoteSyncVersion version = ScriptableObject.CreateInstance<RemoteSyncVersion>();
+			version.svnRevision = 716;
+			EngineLoop.RegisterResource(Path.GetFileNameWithoutExtension(syncBundle), version);
 			new GameObject("DebugSettings").AddComponent<DebugSettings>().skipFirstTime = true;
+			return run;
 		}
 
 		/// <summary>From the main screen, Play (no first game) opens the level select.</summary>
-		internal void ToLevelSelect()
+		internal static void ToLevelSelect(GameRun run)
 		{
 			run.ToMainScreen();
 			GameRun.Press(GUIMainScreen.instance, "playbutton");
@@ -44,10 +57,8 @@ public class DataSyncTests
 
 		public void Dispose()
 		{
-			run.Dispose();
+			run.Dispose();   // and the device with the folder
 			Directory.Delete(data, true);
-			Directory.Delete(folder, true);
-			File.Delete(Path.Combine(Application.persistentDataPath, syncBundle));
 		}
 	}
 
@@ -57,11 +68,8 @@ public class DataSyncTests
 		using (Remote remote = new Remote())
 		{
 			File.WriteAllBytes(Path.Combine(remote.folder, remote.syncBundle), new byte[] { 1, 2, 3 });
-			RemoteSyncVersion version = ScriptableObject.CreateInstance<RemoteSyncVersion>();
-			version.svnRevision = 716;
-			EngineLoop.RegisterResource(Path.GetFileNameWithoutExtension(remote.syncBundle), version);   // the bundle's main asset
 			File.WriteAllBytes(Path.Combine(remote.folder, "Canyon.unity3d"), new byte[] { 4 });
-			remote.ToLevelSelect();
+			Remote.ToLevelSelect(remote.run);
 
 			Assert.Equal(RemoteSyncManagerState.Applied, RemoteSyncManager.instance.state);
 			Assert.Equal(716, RemoteSyncVersion.instance.svnRevision);
@@ -73,6 +81,14 @@ public class DataSyncTests
 			GameRun.Wait(() => select.screens[1].gameObject.activeSelf);
 			Assert.Null(select.downloadScreens[1]);
 			Assert.True(SimpleBundleManager.instance.isLevelAvailable("Canyon"));
+
+			File.Delete(Path.Combine(remote.folder, remote.syncBundle));   // gone from the server: a restart takes the device's copy
+			using (GameRun next = remote.Point(remote.run.Restart()))
+			{
+				Remote.ToLevelSelect(next);
+				Assert.Equal(716, RemoteSyncVersion.instance.svnRevision);
+				Assert.True(SimpleBundleManager.instance.isLevelAvailable("Canyon"));
+			}
 		}
 	}
 
@@ -81,7 +97,7 @@ public class DataSyncTests
 	{
 		using (Remote remote = new Remote())
 		{
-			remote.ToLevelSelect();
+			Remote.ToLevelSelect(remote.run);
 			Assert.Equal(RemoteSyncManagerState.Error, RemoteSyncManager.instance.state);
 			Assert.Null(RemoteSyncVersion.instance);
 

@@ -20,10 +20,13 @@ public sealed class GameRun : IDisposable
 	public readonly Backend.BackendServer server;
 	readonly bool ownServer;
 
-	/// <summary>backend: a stand-in already running (another device, a restart), which Dispose leaves running.</summary>
-	public GameRun(bool toMainScreen = true, Backend.BackendServer backend = null)
+	/// <summary>
+	/// backend: a stand-in already running (another device, a restart), which Dispose leaves running;
+	/// sameDevice: on the device of the run before (a restart), else on a fresh, empty one.
+	/// </summary>
+	public GameRun(bool toMainScreen = true, Backend.BackendServer backend = null, bool sameDevice = false)
 	{
-		EngineLoop.Reset();
+		EngineLoop.Reset(sameDevice);
 		ResetStatics();
 		ownServer = backend == null;
 		var free = new TcpListener(IPAddress.Loopback, 0);
@@ -37,6 +40,13 @@ public sealed class GameRun : IDisposable
 		{
 			ToMainScreen();
 		}
+	}
+
+	/// <summary>A restart: the game quits, and a new run starts on the same device and backend (not run to the main screen).</summary>
+	public GameRun Restart()
+	{
+		EngineLoop.Quit();
+		return new GameRun(false, server, true);
 	}
 
 	/// <summary>Runs the loop from the start to the main screen (login, touch).</summary>

@@ -19,7 +19,7 @@ public class ScreensTests
 	[Fact]
 	public void G17_SettingsKeepTheSwitchesAndReachReviewSupportAndMail()
 	{
-		using (new GameRun())
+		using (GameRun run = new GameRun())
 		{
 			GameRun.Press(GUIMainScreen.instance, "mailbutton");
 			Assert.Contains("showEmailComposer: : Come and play with me!", EtceteraAndroid.requests);
@@ -34,7 +34,9 @@ public class ScreensTests
 			Assert.Equal(0f, PlayerPrefs.GetFloat(SoundManager.SFX_VOLUME_KEY, -1f));
 			Assert.Equal(0, PlayerPrefs.GetInt("showNotifications", -1));
 			Assert.False(RalratiaBinding.notificationsOn);
+			Assert.True(GameRun.Shows(GameRun.Node<Transform>(settings.sound, "off")));   // each switch shows its state at once
 			settings.music.DoEvent(MUIEvent.Click);
+			Assert.True(GameRun.Shows(GameRun.Node<Transform>(settings.music, "on")));
 			Assert.Equal(1f, PlayerPrefs.GetFloat(MusicManager.MUSIC_VOLUME_KEY, -1f));
 
 			GameRun.Press(Option("Rate this game"), "button");
@@ -48,6 +50,16 @@ public class ScreensTests
 			Assert.False(GameRun.Shows(settings));
 			Assert.Equal(0f, SoundManager.GetSFXVolume());
 			Assert.False(GameData.showNotifications);
+
+			using (GameRun next = run.Restart())   // the device keeps the switches
+			{
+				next.ToMainScreen();
+				GameRun.Press(GUIMainScreen.instance, "settingsbutton");
+				GameRun.Opens(GUISettingsScreen.instance);
+				Assert.True(GameRun.Shows(GameRun.Node<Transform>(GUISettingsScreen.instance.sound, "off")));
+				Assert.True(GameRun.Shows(GameRun.Node<Transform>(GUISettingsScreen.instance.notifications, "off")));
+				Assert.True(GameRun.Shows(GameRun.Node<Transform>(GUISettingsScreen.instance.music, "on")));
+			}
 		}
 	}
 
