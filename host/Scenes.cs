@@ -21,6 +21,9 @@ namespace Host
 	/// </summary>
 	public static class Scenes
 	{
+		/// <summary>The permanent screens that pop up over the others, as dialogs do (see PopUp).</summary>
+		static readonly Type[] popUps = { typeof(GUIStoreCategoryScreen), typeof(GUIProfile) };
+
 		/// <summary>Screens that GUIManager instantiates at its start (the permanent ones).</summary>
 		static readonly Dictionary<Type, string> permanent = new Dictionary<Type, string> {
 			{ typeof(GUILoadingScreen), "text_toggle(text)" },
@@ -31,14 +34,15 @@ namespace Host
 			{ typeof(GUIStoreScreen), "list@StoreList" },
 			{ typeof(GUIStoreCategoryScreen), "button{4}* back_button*" },
 			{ typeof(GUISummaryScreen), "ok_button* cancel_button* goalList@ leaderboardList@ globalLeaderboardEntries{5}(Name Rank Score You_toggle) globalLeaderboardOtherRankings{7}(your_rank You_toggle) star_effects_toggle " + SummaryNodes() },
-			{ typeof(GUISquadSelectScreen), "list@SquadList Premium_Icon_toggle revive_time revive_time_toggle boxDropAnimation(play_button*~%(play_button_glow_toggle) revive_button* revive_all_price)" },
+			{ typeof(GUISquadSelectScreen), "list@SquadList Premium_Icon_toggle revive_time revive_time_toggle boxDropAnimation(play_button*~%(play_button_glow_toggle) revive_button* revive_all_price revive_count_toggle(revive_count)"
+				+ " squad_button{3}*(squad_portrait{3}_toggle(squad_portrait{3}#)) ability_button{2}*(ability_portrait{2}_toggle(ability_portrait{2}#)) ability{2}_locked_toggle)" },
 			{ typeof(GUIProfile), "Body Coin_Icon_toggle Premium_Icon_toggle back_button* buy_button* buy_toggle coin cost locked_text locked_toggle name portrait# premium relay_button* revive_button* revive_button_toggle revive_price revive_text revive_text_toggle weapon weapon_image# gun_machine_toggle gun_normal_toggle gun_shotgun_toggle"
 				+ " button_ammo* ammo_price ammo_price_toggle ammo_coin_toggle ammo_premium_toggle ammo_max_toggle ammo_flash ammodes ammodes_toggle"
 				+ " button_damage* damage_price damage_price_toggle damage_coin_toggle damage_premium_toggle damage_max_toggle damage_flash damagedes damagedes_toggle"
 				+ " button_gun* gun_price gun_price_toggle gun_coin_toggle gun_premium_toggle gun_max_toggle gun_flash gundes gundes_toggle"
 				+ " button_heart* health_price health_price_toggle health_coin_toggle health_premium_toggle health_max_toggle health_flash heartdes heartdes_toggle"
 				+ " button_reload* reload_price reload_price_toggle reload_coin_toggle reload_premium_toggle reload_max_toggle reload_flash reloaddes reloaddes_toggle" },
-			{ typeof(GUIMysteryBoxScreen), "back* box_count box_count_toggle item_description mystery_box_button* name no_boxes_toggle open_button* prize_button* text" },
+			{ typeof(GUIMysteryBoxScreen), "animatingBox~ back* box_count box_count_toggle camera() item_description mystery_box_button* name no_boxes_toggle open_button* prize_button* text" },
 			{ typeof(GUIMysteryContentsScreen), "back_button* commonElements{4}#(name) rareElements{4}#(name) specialElements{4}#(name) superRareElements{4}#(name)" },
 			{ typeof(GUITournamentPrizeScreen), "list@" },
 			{ typeof(GUILoginScreen), "" },
@@ -70,14 +74,14 @@ namespace Host
 
 		/// <summary>The prefabs the game asks AssetManager for by name (list rows and the like).</summary>
 		static readonly Dictionary<string, string> elements = new Dictionary<string, string> {
-			{ "StoreEntry", "store_{4}_toggle blank_{4}_toggle multiple_{4}_toggle single_{4}_toggle mi_{4}_toggle button_{4}* icon_{4}# header_{4} description_{4} description_{4}_toggle description_long_{4} description_long_{4}_toggle price_{4} cost_{4} premium_{4}_toggle base_{4}_toggle deal_{4}_toggle count_{4} sold_out{4}_toggle prize_button_{4}_toggle prize_button_{4}* buy_{4}_toggle buy_{4}" },
-			{ "Squad", "name bonusIcon# bonus_button* portrait{4}# portrait{4}_toggle portrait{4}_gray button{4}* button{4}_hold* info{4}* info{4}_toggle dead{4}_toggle selected{4}_toggle locked{4}_toggle newlyUnlocked{4}_toggle Coin_Icon{4}_toggle Premium_Icon{4}_toggle price{4} price{4}_toggle affordable{4}_toggle revive_text{4} tier_{4}1_toggle tier_{4}2_toggle tier_{4}3_toggle" },
-			{ "Powers", "power{4}* power{4}_hold* power{4}_toggle icon{4}# icon{4}_gray background{4}_gray info{4}*" },
-			{ "Rewards", "number{4} check{4}_toggle collect{4}_toggle collect{4}* name{4} icon{4}#" },
-			{ "Achievements", "achievement{4}_toggle goalTitle_{4} GoalStatus_{4} GoalIcon_{4}# PrizeDescription_{4} PrizeIcon_{4}# collect{4}_toggle collect{4}* check{4}_toggle" },
+			{ "StoreEntry", "store_{4}_toggle blank_{4}_toggle multiple_{4}_toggle single_{4}_toggle mi_{4}_toggle button_{4}* icon_{4}# header_{4} description_{4} description_{4}_toggle description_long_{4} description_long_{4}_toggle price_{4} cost_{4} premium_{4}_toggle base_{4}_toggle deal_{4}_toggle count_{4} sold_out{4}_toggle prize_button_{4}_toggle(prize_button_{4}*) buy_{4}_toggle buy_{4}" },
+			{ "Squad", "name bonusIcon# bonus_button* portrait{4}# portrait{4}_toggle portrait{4}_gray button{4}* button{4}_hold* info{4}_toggle(info{4}*) dead{4}_toggle selected{4}_toggle locked{4}_toggle newlyUnlocked{4}_toggle Coin_Icon{4}_toggle Premium_Icon{4}_toggle price{4} price{4}_toggle affordable{4}_toggle revive_text{4} tier_{4}1_toggle tier_{4}2_toggle tier_{4}3_toggle" },
+			{ "Powers", "power{4}_toggle(power{4}* power{4}_hold*) icon{4}# icon{4}_gray background{4}_gray info{4}*" },
+			{ "Rewards", "number{3} check{3}_toggle collect{3}_toggle(collect{3}*) name{3} icon{3}#" },
+			{ "Achievements", "achievement{3}_toggle goalTitle_{3} GoalStatus_{3} GoalIcon_{3}# PrizeDescription_{3} PrizeIcon_{3}# collect{3}_toggle(collect{3}*) check{3}_toggle" },
 			{ "UpgradableItemEntry", "button* description header icon# money_icon# price upgrade{4}" },
 			{ "EquippableEntry", "button* description header icon# money_icon# price" },
-			{ "PurchasableCountEntry", "base{4}_toggle button{4}* count{4} description{4} header{4} icon{4}# premium{4}_toggle price{4} prize_button{4}_toggle prize_button{4}*" },
+			{ "PurchasableCountEntry", "base{4}_toggle button{4}* count{4} description{4} header{4} icon{4}# premium{4}_toggle price{4} prize_button{4}_toggle(prize_button{4}*)" },
 			{ "HeadingEntry", "heading" },
 			{ "Info", "button* icon# title" },
 			{ "Zone", "image# background#" },
@@ -88,7 +92,7 @@ namespace Host
 		/// <summary>The element prefabs of the Prefabs object, by field.</summary>
 		static readonly Dictionary<string, string> prefabElements = new Dictionary<string, string> {
 			{ "goal", "goalTitle GoalDescription GoalIcon# GoalStar_toggle~ star_effects_toggle" },
-			{ "collectionElement", "name bonusIcon# bonus_button* portrait{4}# portrait{4}_gray button{4}_hold* info{4}* info{4}_toggle locked{4}_toggle newlyUnlocked{4}_toggle Coin_Icon{4}_toggle Premium_Icon{4}_toggle price{4} price{4}_toggle affordable{4}_toggle tier_{4}1_toggle tier_{4}2_toggle tier_{4}3_toggle" },
+			{ "collectionElement", "name bonusIcon# bonus_button* portrait{4}# portrait{4}_gray button{4}_hold* info{4}_toggle(info{4}*) locked{4}_toggle newlyUnlocked{4}_toggle Coin_Icon{4}_toggle Premium_Icon{4}_toggle price{4} price{4}_toggle affordable{4}_toggle tier_{4}1_toggle tier_{4}2_toggle tier_{4}3_toggle" },
 			{ "friendElement", "name rank points_count image# You_toggle facebook_active facebook_active_toggle" },
 			{ "tournamentPrizeElement", "rank description collect_toggle(collect*) icon{4}# icon{4}_toggle" },
 			{ "optionElement", "button*(button_text)" },
@@ -96,7 +100,7 @@ namespace Host
 			{ "tournamentResults", "back_button* results_text" },
 		};
 
-		/// <summary>Inspector values: per script, "field=value" (ids, as a ManagedEntryRef or an int; "a,b" for a list).</summary>
+		/// <summary>Inspector values: per script, "field=value" (ids, as a ManagedEntryRef or an int; "a,b" for a list; or a string).</summary>
 		static readonly Dictionary<Type, string> inspector = new Dictionary<Type, string> {
 			{ typeof(GameData), "firstPowerSlotID=1500011 secondPowerSlotID=1500012 ticketTitleID=920001 ticketBodyID=920002 senderNameID=920003" },
 			{ typeof(NetworkManager), "internetUnreachableMessage=920004 internetUnreachableTitle=920005 internetUnreachableQuery=920006 internetUnreachableWaitMessage=920007" },
@@ -105,7 +109,7 @@ namespace Host
 			{ typeof(GUIStoreCategoryScreen), "IDs=1800001,1800002,1800003,1800004 boxesID=1800002 coinsID=1800003 starsID=1800004" },
 			{ typeof(GUILevel), "lockedHeaderTextID=920016 lockedBodyTextID=920017" },
 			{ typeof(GUILevelSelectScreen), "downloadingText=920018" },
-			{ typeof(GUIMysteryBoxScreen), "youGotCoinsText=920200 youGotStarsText=920201 youNeedMoreToUnlockText=920202 youHaveAlreadyUnlockedText=920203 youNowHaveItemsText=920204 boxesLeftText=920205" },
+			{ typeof(GUIMysteryBoxScreen), "boxIdleAnimation=animatingBox boxOpenAnimation=animatingBox youGotCoinsText=920200 youGotStarsText=920201 youNeedMoreToUnlockText=920202 youHaveAlreadyUnlockedText=920203 youNowHaveItemsText=920204 boxesLeftText=920205" },
 			{ typeof(GUIProfile), "healthDescription=920210 ammoDescription=920211 damageDescription=920212 reloadDescription=920213 pistolDescription=920214 machinegunDescription=920215 shotgunDescription=920216 reviveTime=920217" },
 			{ typeof(GUISettingsScreen), "customerSupportText=920019 aboutUsText=920024 syncText=920025" },
 			{ typeof(GUITournamentResultsScreen), "text=920220" },
@@ -192,10 +196,13 @@ namespace Host
 			uiCamera.AddComponent<MUISounds>();
 			foreach (KeyValuePair<Type, string> screen in permanent)
 			{
-				manager.permanentScreens.Add(Prefab(screen.Key.Name, screen.Key, screen.Value).transform);
+				GameObject prefab = Prefab(screen.Key.Name, screen.Key, screen.Value);
+				manager.permanentScreens.Add((Array.IndexOf(popUps, screen.Key) >= 0 ? PopUp(prefab) : prefab).transform);
 			}
 			// The store's pages lie side by side (its categories scroll the list to a page).
 			manager.permanentScreens.Find(t => t.name == "GUIStoreScreen").GetComponentInChildren<MUIList>().scrollDirection = MUIListDirection.Horizontal;
+			// The mystery box screen shows its box through a camera of its own (GUIMysteryBoxScreen.Awake finds it).
+			Find(manager.permanentScreens.Find(t => t.name == "GUIMysteryBoxScreen").gameObject, "camera").gameObject.AddComponent<Camera>();
 			gui.SetActive(true);
 
 			// The Preloader: one splash screen, then the "touch the screen" button.
@@ -481,13 +488,19 @@ namespace Host
 			return hint;
 		}
 
-		/// <summary>
-		/// A dialog prefab: nearer the UI camera than the screens, its nodes side by side before a
-		/// collider that covers the screen, so that no button under it is hit (AndroidBackButton.isEnabled).
-		/// </summary>
+		/// <summary>A dialog prefab (see PopUp).</summary>
 		static GameObject Dialog(string name, string nodes)
 		{
-			GameObject go = Prefab(name, null, nodes);
+			return PopUp(Prefab(name, null, nodes));
+		}
+
+		/// <summary>
+		/// A pop-up (a dialog, or a screen that pops up over the others): nearer the UI camera than
+		/// the screens, its nodes side by side before a collider that covers the screen, so that no
+		/// button under it is hit (AndroidBackButton.isEnabled).
+		/// </summary>
+		static GameObject PopUp(GameObject go)
+		{
 			int i = 0;
 			foreach (Transform node in go.transform)
 			{
@@ -571,6 +584,11 @@ namespace Host
 				{
 					string[] pair = value.Split('=');
 					FieldInfo f = script.GetField(pair[0]);
+					if (f.FieldType == typeof(string))
+					{
+						f.SetValue(c, pair[1]);
+						continue;
+					}
 					List<ManagedEntryRef> ids = new List<ManagedEntryRef>();
 					foreach (string id in pair[1].Split(','))
 					{
@@ -654,7 +672,7 @@ namespace Host
 			return type == typeof(Transform) ? node : node.GetComponent(type) ?? node.gameObject.AddComponent(type);
 		}
 
-		/// <summary>Adds the nodes of a space-separated list (see Node); {4} in a name makes four, numbered 0 to 3.</summary>
+		/// <summary>Adds the nodes of a space-separated list (see Node); {4} in a node's name makes four of it, numbered 0 to 3 (the nodes below it too).</summary>
 		static void Nodes(GameObject parent, string nodes)
 		{
 			int depth = 0, start = 0;
@@ -665,7 +683,7 @@ namespace Host
 				if (c == ' ' && depth == 0)
 				{
 					string spec = nodes.Substring(start, i - start);
-					int brace = spec.IndexOf('{'), count = brace < 0 ? spec.Length > 0 ? 1 : 0 : spec[brace + 1] - '0';
+					int brace = spec.Split('(')[0].IndexOf('{'), count = brace < 0 ? spec.Length > 0 ? 1 : 0 : spec[brace + 1] - '0';
 					for (int n = 0; n < count; n++)
 					{
 						Node(parent, brace < 0 ? spec : spec.Replace(spec.Substring(brace, 3), n.ToString(CultureInfo.InvariantCulture)));

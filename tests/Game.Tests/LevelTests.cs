@@ -61,11 +61,10 @@ public class LevelTests
 	}
 
 	/// <summary>
-	/// From the main screen: level select's button of the level, the pre-level summary's OK, the
-	/// squad put together and squad select's Play, the level's intro, and its goals popup closed.
-	/// The hints count as seen before.
+	/// From the main screen: level select's button of the level and the pre-level summary's OK, to
+	/// squad select. The hints count as seen before.
 	/// </summary>
-	internal static EnemySpawner StartLevel(int level, params int[] squad)
+	static void ToSquadSelect(int level)
 	{
 		foreach (FieldInfo f in typeof(Hints).GetFields())
 		{
@@ -77,6 +76,15 @@ public class LevelTests
 		GameRun.Press(GUILevelSelectScreen.instance.screens[0].guiLevels.First(l => l.level.id == level), "levelbutton", Step);
 		GameRun.Press(GUISummaryScreen.instance, "ok_button", Step);
 		Play(() => GameRun.Shows(GUISquadSelectScreen.instance) && !GameRun.Shows(GUILoadingScreen.instance));
+	}
+
+	/// <summary>
+	/// To squad select (ToSquadSelect), the squad put together and squad select's Play, the
+	/// level's intro, and its goals popup closed.
+	/// </summary>
+	internal static EnemySpawner StartLevel(int level, params int[] squad)
+	{
+		ToSquadSelect(level);
 		foreach (int fighter in squad)
 		{
 			InventoryManager.instance.SetItemCount(JsonManager.GetItem<GunFighter>(fighter).item.id, 1);
@@ -138,6 +146,7 @@ public class LevelTests
 			GunEnemy slim = spawner.player, rosa = spawner.currentPlayers[1], later = spawner.livingEnemies[1];
 
 			// a squad power: the quick reload refills the clip after a shot, then cools down
+			Assert.Single(GunfightHud.instance.GetComponentsInChildren<MUIButton>(), b => b.name == "power_0");
 			Tap(later.Target.transform.position);
 			Play(() => later.curHitPoints <= 0);
 			Assert.True(slim.ammo < slim.ammoPickupSize);
@@ -161,6 +170,27 @@ public class LevelTests
 
 			// the benched fighter heals
 			Play(() => slim.curHitPoints == slim.MaxHitPoints);
+		}
+	}
+
+	[Fact]
+	public void G8_SquadSelectShowsTheSquadAndItsPowerInTheirSlotsAndASlotTakesItsPowerOut()
+	{
+		using (new GameRun())
+		{
+			const int PowerSlot = 1300051, QuickReload = 2200001;
+			InventoryManager.instance.SetItemCount(PowerSlot, 1);
+			Squad.current = new[] { Slim, 0, 0 };
+			Powers.current = new[] { QuickReload, 0 };
+			ToSquadSelect(Dusk);
+			GUISquadSelectScreen select = GUISquadSelectScreen.instance;
+			Assert.True(GameRun.Shows(GameRun.Node<Transform>(select, "squad_portrait0_toggle")));   // Slim
+			Assert.False(GameRun.Shows(GameRun.Node<Transform>(select, "squad_portrait1_toggle")));
+			Assert.True(GameRun.Shows(GameRun.Node<Transform>(select, "ability_portrait0_toggle")));
+			Assert.True(GameRun.Shows(GameRun.Node<Transform>(select, "ability1_locked_toggle")));   // the second slot not bought
+			GameRun.Press(select, "ability_button0", Step);
+			Assert.Equal(new[] { 0, 0 }, Powers.current);
+			Assert.False(GameRun.Shows(GameRun.Node<Transform>(select, "ability_portrait0_toggle")));
 		}
 	}
 
@@ -210,6 +240,7 @@ public class LevelTests
 			Assert.True(slim.gunFighter.dead);
 			Play(() => GameRun.Shows(GUIRelayProfile.instance));
 			Assert.False(GameRun.Shows(GUISummaryScreen.instance));
+			Assert.DoesNotContain(GunfightHud.instance.GetComponentsInChildren<MUIButton>(), b => b.name.StartsWith("consumable_"));   // the HUD under it hides
 
 			int stars = GameData.instance.premiumCurrency;
 			GameRun.Press(GUIRelayProfile.instance, "revive_button", Step);

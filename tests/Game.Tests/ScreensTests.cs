@@ -162,6 +162,19 @@ public class ScreensTests
 			GameRun.Opens(GUIMainScreen.instance);
 			Assert.False(GameRun.Shows(GUISettingsScreen.instance));
 			Assert.False(AndroidBackButtonManager.dialogActive);
+
+			GameRun.Press(GUIMainScreen.instance, "storebutton");
+			GameRun.Opens(GUIStoreCategoryScreen.instance);
+			Escape();   // a pop-up's own back button, not the top bar's under it
+			GameRun.Opens(GUIMainScreen.instance);
+			Assert.False(GameRun.Shows(GUIStoreCategoryScreen.instance));
+			GameRun.Press(GUIMainScreen.instance, "collectionbutton");
+			GameRun.Opens(GUICollectionScreen.instance);
+			GameRun.Press(SquadElement("Outlaws"), "info0");
+			GameRun.Opens(GUIProfile.instance);
+			Escape();
+			GameRun.Wait(() => !GameRun.Shows(GUIProfile.instance));
+			Assert.True(GameRun.Shows(GUICollectionScreen.instance));
 		}
 	}
 

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Text;
 using UnityEngine;
 using Xunit;
@@ -46,6 +47,7 @@ public class StoreAndRewardsTests
 			Assert.Equal(15, Inventory.premiumCurrency);
 			Assert.Equal(2, Inventory.GetItemCount(Dice));
 			Assert.Equal("002", GameRun.Text(Row(list, 0), "count_0"));
+			Assert.False(GameRun.Shows(GameRun.Node<MUIButton>(Row(list, 0), "prize_button_0")));   // no box: no prize button
 
 			GameRun.Press(Row(list, 2), "button");   // the red hat for 800 coins, worn at once
 			Assert.Equal(200, Inventory.baseCurrency);
@@ -167,6 +169,8 @@ public class StoreAndRewardsTests
 	{
 		using (new GameRun())
 		{
+			int exceptions = 0;
+			Application.RegisterLogCallback((text, stack, type) => exceptions += type == LogType.Exception ? 1 : 0);
 			GameRun.Press(Row(OpenStore("button1"), 3), "button_0");   // a box for 20 stars
 			Assert.Equal(1, Inventory.GetItemCount(Box));
 			GameRun.Press(GUIBackground.instance, "mystery_box_button");
@@ -188,6 +192,7 @@ public class StoreAndRewardsTests
 			Assert.Equal("10 Stars", GameRun.Text(contents.specialElements[0], "name"));
 			Assert.Equal("Jack", GameRun.Text(contents.superRareElements[0], "name"));
 			Assert.False(contents.commonElements[1].gameObject.activeSelf);
+			Assert.Equal(0, exceptions);
 		}
 	}
 
@@ -238,6 +243,7 @@ public class StoreAndRewardsTests
 			GameRun.Wait(() => GameRun.Shows(GUIAchievementsScreen.instance) && !GameRun.Shows(GUILoadingScreen.instance));
 			Transform row = Row(GUIAchievementsScreen.instance.list, 0);
 			Assert.True(GameRun.Node<MUIButton>(row, "collect0").GetDisabled());   // "Own 3 gunfighters": not yet
+			Assert.Equal(new[] { "collect1" }, row.GetComponentsInChildren<MUIButton>().Select(b => b.name));   // the one to collect shows, no other
 			GameRun.Press(row, "collect1");   // 5 stars
 			Assert.Equal(25, Inventory.premiumCurrency);
 			Assert.True(GameRun.Node<Transform>(row, "check1_toggle").gameObject.activeSelf);
