@@ -68,9 +68,13 @@ namespace Host
 		/// <summary>The screens of the UI_InGame scene.</summary>
 		static readonly Dictionary<Type, string> inGame = new Dictionary<Type, string> {
 			{ typeof(GunfightHud), "boxes coins points quit_button* reload_button* wave_toggle(wave) victory_toggle failure_toggle 2nd_to_final_wave_toggle final_wave_toggle healthIcons{4} ammo_clipIcons{4} story(skip* next_toggle(next*) click_anywhere_toggle)"
+				+ " lottoIconsStar{3}# lottoIconsTreasure{3}# lottoIconsHat{3}# lottoIconsBullet{3}# lottoIconsMoneyBag{3}# lottoIconsHeart{3}#"
 				+ " ingameHud(consumable_{3}*(consumable_{3}_count) power_{2}_toggle(power_{2}*(power_{2}_icon#)) portrait_{3}_toggle(portrait_{3}*(portrait_{3}_icon# portrait_{3}_active_toggle portrait_{3}_dead_toggle portrait_{3}_dice_success_toggle portrait_{3}_dice_failure_toggle portrait_{3}_reload_toggle portrait_{3}_heal_toggle)))" },
 			{ typeof(GUIRelayProfile), "back_button* box_toggle countdown failure_toggle no_box_toggle relay_button* relay_coin_icon_toggle relay_cost relay_no_toggle relay_premium_icon_toggle relay_yes_toggle revive_button* revive_coin_icon_toggle revive_cost revive_premium_icon_toggle" },
 		};
+
+		/// <summary>The HUD's nodes that start hidden, besides its lotto icons (lottoIcons...).</summary>
+		static readonly string[] hiddenAtStart = { "story", "2nd_to_final_wave_toggle", "final_wave_toggle", "victory_toggle", "failure_toggle" };
 
 		/// <summary>The prefabs the game asks AssetManager for by name (list rows and the like).</summary>
 		static readonly Dictionary<string, string> elements = new Dictionary<string, string> {
@@ -132,6 +136,7 @@ namespace Host
 		static readonly object[][] pickups = {
 			new object[] { "CoinPickup", PickupType.Money, 10 },
 			new object[] { "HeartPickup", PickupType.Luck, 1 },
+			new object[] { "LottoStarPickup", PickupType.LottoStar, 1 },
 		};
 
 		/// <summary>The guns that fire bullets (the outlaws'); the others hit at once.</summary>
@@ -264,7 +269,14 @@ namespace Host
 					Screens("UI_Shell", shell);
 					break;
 				case "UI_InGame":
-					Find(Screens("UI_InGame", inGame), "story").gameObject.SetActive(false);   // shown when a level has story panels
+					// The HUD's story panels, wave and end banners and lotto icons start hidden (the game shows them when due).
+					foreach (Transform node in Find(Screens("UI_InGame", inGame), "GunfightHud").GetComponentsInChildren<Transform>(true))
+					{
+						if (Array.IndexOf(hiddenAtStart, node.name) >= 0 || node.name.StartsWith("lottoIcons"))
+						{
+							node.gameObject.SetActive(false);
+						}
+					}
 					break;
 				default:
 					Level(scene);
@@ -274,9 +286,11 @@ namespace Host
 
 		/// <summary>
 		/// A level scene (named after its zone): the main camera, the tuning, the GunThrower (holds,
-		/// taps, drags) with its PowerupHandler, and an EnemySpawner with the player's spawn points,
-		/// one zone of play and one wave of two outlaws, who first shoot 4 and 6 s after they appear
-		/// (the level ends after the wave); it shows the level's goals once the intro is over.
+		/// taps, drags) with its PowerupHandler, and two EnemySpawners in a row, each with the
+		/// player's spawn points, one zone of play and one wave of two outlaws, who first shoot 4 and
+		/// 6 s after they appear; the first shows the level's goals once the intro is over, the
+		/// second (off until then) takes over once the first's wave is done, and the level ends
+		/// after the second's wave.
 		/// </summary>
 		static void Level(string scene)
 		{
@@ -304,19 +318,29 @@ namespace Host
 			{
 				gunThrower.powerups.powerups.Add(new PowerupStats { inventoryItem = (int)powerup[0], effect = (PowerupEffect)powerup[1], duration = (float)powerup[2] });
 			}
-			EnemySpawner spawner = Script<EnemySpawner>(Child(root, "EnemySpawner"), "playerSpawn extraPlayerSpawns{4} swapInLoc");
-			spawner.camera = camera;
-			spawner.showGoals = true;
-			spawner.numberOfWavesToSwitchAfter = 1;
-			spawner.zones.Add(new Zone { nearLeft = new Vector2(-10f, 0f), farRight = new Vector2(10f, 20f), fromPlane = spawner.playerSpawn });
-			EnemySetup wave = Script<EnemySetup>(Child(spawner.gameObject, "wave"), "");
-			spawner.setups.Add(wave);
-			wave.enemiesAtOnce = 2;
-			for (int i = 0; i < 2; i++)
+			EnemySpawner previous = null;
+			for (int n = 0; n < 2; n++)
 			{
-				Transform spot = Child(spawner.gameObject, "spot" + i).transform;
-				spot.position = new Vector3(i == 0 ? -3f : 3f, 0f, 10f);
-				wave.spawns.Add(new EnemySpawn { enemyRef = "Outlaw", destination = spot, moveType = EnemyMoveType.Appear, nextAnims = new string[0], exitAnim = "", shootTime = 4f + 2f * i });
+				EnemySpawner spawner = Script<EnemySpawner>(Child(root, "EnemySpawner" + n), "playerSpawn extraPlayerSpawns{4} swapInLoc");
+				spawner.camera = camera;
+				spawner.showGoals = n == 0;
+				spawner.numberOfWavesToSwitchAfter = 1;
+				spawner.zones.Add(new Zone { nearLeft = new Vector2(-10f, 0f), farRight = new Vector2(10f, 20f), fromPlane = spawner.playerSpawn });
+				EnemySetup wave = Script<EnemySetup>(Child(spawner.gameObject, "wave"), "");
+				spawner.setups.Add(wave);
+				wave.enemiesAtOnce = 2;
+				for (int i = 0; i < 2; i++)
+				{
+					Transform spot = Child(spawner.gameObject, "spot" + i).transform;
+					spot.position = new Vector3(i == 0 ? -3f : 3f, 0f, 10f);
+					wave.spawns.Add(new EnemySpawn { enemyRef = "Outlaw", destination = spot, moveType = EnemyMoveType.Appear, nextAnims = new string[0], exitAnim = "", shootTime = 4f + 2f * i });
+				}
+				if (previous != null)
+				{
+					previous.switchToSpawner = spawner;   // it takes over once the previous one's wave is done
+					spawner.gameObject.SetActive(false);
+				}
+				previous = spawner;
 			}
 			root.SetActive(true);
 		}

@@ -23,7 +23,7 @@ public class LevelTests
 	}
 
 	/// <summary>A press and release where the world point shows on the screen.</summary>
-	static void Tap(Vector3 world)
+	internal static void Tap(Vector3 world)
 	{
 		Drag(Camera.main.WorldToScreenPoint(world));
 	}
@@ -106,22 +106,30 @@ public class LevelTests
 		{
 			UnityEngine.Random.seed = 7;
 			int coins = GameData.instance.baseCurrency;
-			EnemySpawner spawner = StartLevel(Dusk, Slim);
-			foreach (GunEnemy outlaw in spawner.livingEnemies.ToArray())
+			EnemySpawner first = StartLevel(Dusk, Slim), second = first;
+			string[] banners = { "2nd_to_final_wave_toggle", "final_wave_toggle", "victory_toggle", "failure_toggle" };
+			Assert.DoesNotContain(banners, b => GameRun.Shows(GameRun.Node<Transform>(GunfightHud.instance, b)));   // not before a wave switch or the end
+			for (int wave = 0; wave < 2; wave++)
 			{
-				Tap(outlaw.Target.transform.position);
-				Play(() => outlaw.curHitPoints <= 0);
+				if (wave > 0)   // the second spawner takes over with its wave
+					Play(() => (second = GunThrower.instance.spawner) != first && second.livingEnemies.Count == 2 && second.livingEnemies.All(e => e.targets != null));
+				foreach (GunEnemy outlaw in second.livingEnemies.ToArray())
+				{
+					Tap(outlaw.Target.transform.position);
+					Play(() => outlaw.curHitPoints <= 0);
+				}
 			}
 			// the coins they dropped, picked up by tapping them
 			Play(() => {
-				Pickup coin = spawner.activePickups.FirstOrDefault(p => p.Touchable);
+				Pickup coin = first.activePickups.Concat(second.activePickups).FirstOrDefault(p => p.Touchable);
 				if (coin != null) Tap(coin.transform.position);
-				return spawner.gameOver;
+				return second.gameOver;
 			});
-			Assert.Equal(2, spawner.GetTotalKills());
+			Assert.True(GameRun.Shows(GameRun.Node<Transform>(GunfightHud.instance, "victory_toggle")));
+			Assert.Equal(4, second.GetTotalKills());
 			Play(() => GameRun.Shows(GUISummaryScreen.instance));
 			Play(() => GameData.instance.totalScore > 0);
-			int score = spawner.GetTotalScore(), money = spawner.GetTotalMoney();
+			int score = second.GetTotalScore(), money = second.GetTotalMoney();
 			Assert.True(score > 0 && money > 0);
 			Assert.Equal(score, GameData.instance.totalScore);
 			Assert.Equal(money, GameData.instance.totalMoney);

@@ -337,7 +337,7 @@ public class ScreensTests
 	}
 
 	[Fact]
-	public void G23_InLottoModeTheShellOpensOnTheLottoScreenWhoseButtonsPlayTheirLevelAndFighter()
+	public void G23_InLottoModeTheShellOpensOnTheLottoScreenWhoseButtonsPlayTheirLevelAndFighterAndAFullRowWins()
 	{
 		using (GameRun run = new GameRun(false))
 		{
@@ -364,6 +364,19 @@ public class ScreensTests
 			Assert.Equal("Canyon", ((EnemySpawner)Object.FindObjectOfType(typeof(EnemySpawner))).transform.root.name);   // the zone's scene
 			Assert.Equal("Bridge", Level.current.displayName);
 			Assert.Equal(new[] { 2100003, 0, 0 }, Squad.current);
+
+			// the fight: outlaws shot and their drops picked up, until a row of lotto icons is full
+			UnityEngine.Random.seed = 23;
+			GameRun.Press(GUISummaryScreen.instance, "ok_button", LevelTests.Step);   // the goals
+			LevelTests.Play(() => {
+				EnemySpawner spawner = GunThrower.instance.spawner;
+				Pickup drop = spawner.activePickups.FirstOrDefault(p => p.Touchable);
+				GunEnemy outlaw = spawner.livingEnemies.FirstOrDefault(e => e.targets != null && e.curHitPoints > 0);
+				if (drop != null || outlaw != null) LevelTests.Tap(drop != null ? drop.transform.position : outlaw.Target.transform.position);
+				return spawner.gameOver;
+			});
+			Assert.Equal(3, GunfightHud.instance.lottoIconsStar.Count(t => GameRun.Shows(t)));   // a full row of stars
+			Assert.True(GameRun.Shows(GameRun.Node<Transform>(GunfightHud.instance, "victory_toggle")));
 		}
 	}
 }
