@@ -721,7 +721,7 @@ namespace Host
 		/// A node named after the spec: "name*" a button (MUIButton with a box collider; back, back_button,
 		/// quit_button and cancel_button also take the Android back key, AndroidBackButton), "name#"
 		/// an image, "name~" an animated node (see Animate), "name%" a particle system, "name*^" a
-		/// toggle button (it shows its node "on" or "off" as it is switched; the marks
+		/// toggle button that shows its node "on" or "off" as it is switched (the marks
 		/// combine: "name*~"), "name@" a list (MUIList; "name@File" fills it from RemoteSync/ListData/File.json),
 		/// a name ending in _toggle a plain node, any other a text (BitmapTextRenderer);
 		/// "name(a b)" has the nodes a and b below it.
