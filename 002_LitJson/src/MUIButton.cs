@@ -25,7 +25,6 @@ public class MUIButton : MUIElement
 	public bool isToggle;
 	public GameObject onObject;
 	public GameObject offObject;
-	public AudioClip clickSound;
 
 	private MUICallback clickCallback;
 	private bool disabled;
@@ -72,10 +71,6 @@ public class MUIButton : MUIElement
 		if (isToggle)
 		{
 			SetOn(!on);
-		}
-		if (clickSound != null && MUISounds.instance != null)
-		{
-			MUISounds.instance.PlayUISound(clickSound);
 		}
 		if (clickCallback != null)
 		{

@@ -6,7 +6,6 @@ using UnityEngine;
 public class MUIImage : MUIElement
 {
 	public float width = 1f;
-	public float height = 1f;
 	public MUITextureAsset textureAsset;
 	public Texture2D texture;
 

@@ -3,12 +3,10 @@ using UnityEngine;
 /// <summary>
 /// A slider (or scrollbar) with a value from 0 to 1 along the longer side of its collider: left to
 /// right, or bottom to top. Dragging it sets the value and reports it to the sliding callback; the
-/// mouse wheel over it goes to the wheel callbacks. The thumb, when given, is moved to the value.
+/// mouse wheel over it goes to the wheel callbacks.
 /// </summary>
 public class MUISlider : MUIElement
 {
-	public Transform thumb;
-
 	private float value;
 	private bool disabled;
 	private bool sliding;
@@ -22,7 +20,6 @@ public class MUISlider : MUIElement
 	public void SetScrollValue(float newValue, bool callCallback)
 	{
 		value = Mathf.Clamp01(newValue);
-		PlaceThumb();
 		if (callCallback && slidingCallback != null)
 		{
 			slidingCallback(this);
@@ -113,24 +110,5 @@ public class MUISlider : MUIElement
 		{
 			SetScrollValue(Mathf.InverseLerp(b.center.x - b.extents.x, b.center.x + b.extents.x, p.x), true);
 		}
-	}
-
-	private void PlaceThumb()
-	{
-		if (thumb == null || collider == null)
-		{
-			return;
-		}
-		Bounds b = collider.bounds;
-		Vector3 pos = thumb.position;
-		if (b.extents.y > b.extents.x)
-		{
-			pos.y = b.center.y - b.extents.y + value * 2f * b.extents.y;
-		}
-		else
-		{
-			pos.x = b.center.x - b.extents.x + value * 2f * b.extents.x;
-		}
-		thumb.position = pos;
 	}
 }

@@ -23,7 +23,7 @@ public class LevelTests
 	}
 
 	/// <summary>A press and release where the world point shows on the screen.</summary>
-	static void Tap(Vector3 world)
+	internal static void Tap(Vector3 world)
 	{
 		Drag(Camera.main.WorldToScreenPoint(world));
 	}
@@ -61,11 +61,10 @@ public class LevelTests
 	}
 
 	/// <summary>
-	/// From the main screen: level select's button of the level, the pre-level summary's OK, the
-	/// squad put together and squad select's Play, the level's intro, and its goals popup closed.
-	/// The hints count as seen before.
+	/// From the main screen: level select's button of the level and the pre-level summary's OK, to
+	/// squad select. The hints count as seen before.
 	/// </summary>
-	internal static EnemySpawner StartLevel(int level, params int[] squad)
+	static void ToSquadSelect(int level)
 	{
 		foreach (FieldInfo f in typeof(Hints).GetFields())
 		{
@@ -77,6 +76,15 @@ public class LevelTests
 		GameRun.Press(GUILevelSelectScreen.instance.screens[0].guiLevels.First(l => l.level.id == level), "levelbutton", Step);
 		GameRun.Press(GUISummaryScreen.instance, "ok_button", Step);
 		Play(() => GameRun.Shows(GUISquadSelectScreen.instance) && !GameRun.Shows(GUILoadingScreen.instance));
+	}
+
+	/// <summary>
+	/// To squad select (ToSquadSelect), the squad put together and squad select's Play, the
+	/// level's intro, and its goals popup closed.
+	/// </summary>
+	internal static EnemySpawner StartLevel(int level, params int[] squad)
+	{
+		ToSquadSelect(level);
 		foreach (int fighter in squad)
 		{
 			InventoryManager.instance.SetItemCount(JsonManager.GetItem<GunFighter>(fighter).item.id, 1);
@@ -113,22 +121,30 @@ public class LevelTests
 		{
 			UnityEngine.Random.seed = 7;
 			int coins = GameData.instance.baseCurrency;
-			EnemySpawner spawner = StartLevel(Dusk, Slim);
-			foreach (GunEnemy outlaw in spawner.livingEnemies.ToArray())
+			EnemySpawner first = StartLevel(Dusk, Slim), second = first;
+			string[] banners = { "2nd_to_final_wave_toggle", "final_wave_toggle", "victory_toggle", "failure_toggle" };
+			Assert.DoesNotContain(banners, b => GameRun.Shows(GameRun.Node<Transform>(GunfightHud.instance, b)));   // not before a wave switch or the end
+			for (int wave = 0; wave < 2; wave++)
 			{
-				Tap(outlaw.Target.transform.position);
-				Play(() => outlaw.curHitPoints <= 0);
+				if (wave > 0)   // the second spawner takes over with its wave
+					Play(() => (second = GunThrower.instance.spawner) != first && second.livingEnemies.Count == 2 && second.livingEnemies.All(e => e.targets != null));
+				foreach (GunEnemy outlaw in second.livingEnemies.ToArray())
+				{
+					Tap(outlaw.Target.transform.position);
+					Play(() => outlaw.curHitPoints <= 0);
+				}
 			}
 			// the coins they dropped, picked up by tapping them
 			Play(() => {
-				Pickup coin = spawner.activePickups.FirstOrDefault(p => p.Touchable);
+				Pickup coin = first.activePickups.Concat(second.activePickups).FirstOrDefault(p => p.Touchable);
 				if (coin != null) Tap(coin.transform.position);
-				return spawner.gameOver;
+				return second.gameOver;
 			});
-			Assert.Equal(2, spawner.GetTotalKills());
+			Assert.True(GameRun.Shows(GameRun.Node<Transform>(GunfightHud.instance, "victory_toggle")));
+			Assert.Equal(4, second.GetTotalKills());
 			Play(() => GameRun.Shows(GUISummaryScreen.instance));
 			Play(() => GameData.instance.totalScore > 0);
-			int score = spawner.GetTotalScore(), money = spawner.GetTotalMoney();
+			int score = second.GetTotalScore(), money = second.GetTotalMoney();
 			Assert.True(score > 0 && money > 0);
 			Assert.Equal(score, GameData.instance.totalScore);
 			Assert.Equal(money, GameData.instance.totalMoney);
@@ -154,6 +170,7 @@ public class LevelTests
 			GunEnemy slim = spawner.player, rosa = spawner.currentPlayers[1], later = spawner.livingEnemies[1];
 
 			// a squad power: the quick reload refills the clip after a shot, then cools down
+			Assert.Single(GunfightHud.instance.GetComponentsInChildren<MUIButton>(), b => b.name == "power_0");
 			Tap(later.Target.transform.position);
 			Play(() => later.curHitPoints <= 0);
 			Assert.True(slim.ammo < slim.ammoPickupSize);
@@ -182,6 +199,27 @@ public class LevelTests
 			GunEnemy last = spawner.livingEnemies.Single();
 			GameRun.Press(GunfightHud.instance, "power_1", Step);
 			Play(() => last.curHitPoints <= 0);
+		}
+	}
+
+	[Fact]
+	public void G8_SquadSelectShowsTheSquadAndItsPowerInTheirSlotsAndASlotTakesItsPowerOut()
+	{
+		using (new GameRun())
+		{
+			const int PowerSlot = 1300051, QuickReload = 2200001;
+			InventoryManager.instance.SetItemCount(PowerSlot, 1);
+			Squad.current = new[] { Slim, 0, 0 };
+			Powers.current = new[] { QuickReload, 0 };
+			ToSquadSelect(Dusk);
+			GUISquadSelectScreen select = GUISquadSelectScreen.instance;
+			Assert.True(GameRun.Shows(GameRun.Node<Transform>(select, "squad_portrait0_toggle")));   // Slim
+			Assert.False(GameRun.Shows(GameRun.Node<Transform>(select, "squad_portrait1_toggle")));
+			Assert.True(GameRun.Shows(GameRun.Node<Transform>(select, "ability_portrait0_toggle")));
+			Assert.True(GameRun.Shows(GameRun.Node<Transform>(select, "ability1_locked_toggle")));   // the second slot not bought
+			GameRun.Press(select, "ability_button0", Step);
+			Assert.Equal(new[] { 0, 0 }, Powers.current);
+			Assert.False(GameRun.Shows(GameRun.Node<Transform>(select, "ability_portrait0_toggle")));
 		}
 	}
 
@@ -234,6 +272,7 @@ public class LevelTests
 			Assert.Equal(0, spawner.GetTotalScore());
 			Play(() => GameRun.Shows(GUIRelayProfile.instance));
 			Assert.False(GameRun.Shows(GUISummaryScreen.instance));
+			Assert.DoesNotContain(GunfightHud.instance.GetComponentsInChildren<MUIButton>(), b => b.name.StartsWith("consumable_"));   // the HUD under it hides
 
 			int stars = GameData.instance.premiumCurrency;
 			GameRun.Press(GUIRelayProfile.instance, "revive_button", Step);

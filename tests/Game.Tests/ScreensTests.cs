@@ -19,7 +19,7 @@ public class ScreensTests
 	[Fact]
 	public void G17_SettingsKeepTheSwitchesAndReachReviewSupportAndMail()
 	{
-		using (new GameRun())
+		using (GameRun run = new GameRun())
 		{
 			GameRun.Press(GUIMainScreen.instance, "mailbutton");
 			Assert.Contains("showEmailComposer: : Come and play with me!", EtceteraAndroid.requests);
@@ -34,7 +34,9 @@ public class ScreensTests
 			Assert.Equal(0f, PlayerPrefs.GetFloat(SoundManager.SFX_VOLUME_KEY, -1f));
 			Assert.Equal(0, PlayerPrefs.GetInt("showNotifications", -1));
 			Assert.False(RalratiaBinding.notificationsOn);
+			Assert.True(GameRun.Shows(GameRun.Node<Transform>(settings.sound, "off")));   // each switch shows its state at once
 			settings.music.DoEvent(MUIEvent.Click);
+			Assert.True(GameRun.Shows(GameRun.Node<Transform>(settings.music, "on")));
 			Assert.Equal(1f, PlayerPrefs.GetFloat(MusicManager.MUSIC_VOLUME_KEY, -1f));
 
 			GameRun.Press(Option("Rate this game"), "button");
@@ -48,6 +50,16 @@ public class ScreensTests
 			Assert.False(GameRun.Shows(settings));
 			Assert.Equal(0f, SoundManager.GetSFXVolume());
 			Assert.False(GameData.showNotifications);
+
+			using (GameRun next = run.Restart())   // the device keeps the switches
+			{
+				next.ToMainScreen();
+				GameRun.Press(GUIMainScreen.instance, "settingsbutton");
+				GameRun.Opens(GUISettingsScreen.instance);
+				Assert.True(GameRun.Shows(GameRun.Node<Transform>(GUISettingsScreen.instance.sound, "off")));
+				Assert.True(GameRun.Shows(GameRun.Node<Transform>(GUISettingsScreen.instance.notifications, "off")));
+				Assert.True(GameRun.Shows(GameRun.Node<Transform>(GUISettingsScreen.instance.music, "on")));
+			}
 		}
 	}
 
@@ -150,6 +162,19 @@ public class ScreensTests
 			GameRun.Opens(GUIMainScreen.instance);
 			Assert.False(GameRun.Shows(GUISettingsScreen.instance));
 			Assert.False(AndroidBackButtonManager.dialogActive);
+
+			GameRun.Press(GUIMainScreen.instance, "storebutton");
+			GameRun.Opens(GUIStoreCategoryScreen.instance);
+			Escape();   // a pop-up's own back button, not the top bar's under it
+			GameRun.Opens(GUIMainScreen.instance);
+			Assert.False(GameRun.Shows(GUIStoreCategoryScreen.instance));
+			GameRun.Press(GUIMainScreen.instance, "collectionbutton");
+			GameRun.Opens(GUICollectionScreen.instance);
+			GameRun.Press(SquadElement("Outlaws"), "info0");
+			GameRun.Opens(GUIProfile.instance);
+			Escape();
+			GameRun.Wait(() => !GameRun.Shows(GUIProfile.instance));
+			Assert.True(GameRun.Shows(GUICollectionScreen.instance));
 		}
 	}
 
@@ -315,7 +340,7 @@ public class ScreensTests
 	}
 
 	[Fact]
-	public void G23_InLottoModeTheShellOpensOnTheLottoScreenWhoseButtonsPlayTheirLevelAndFighter()
+	public void G23_InLottoModeTheShellOpensOnTheLottoScreenWhoseButtonsPlayTheirLevelAndFighterAndAFullRowWins()
 	{
 		using (GameRun run = new GameRun(false))
 		{
@@ -342,6 +367,19 @@ public class ScreensTests
 			Assert.Equal("Canyon", ((EnemySpawner)Object.FindObjectOfType(typeof(EnemySpawner))).transform.root.name);   // the zone's scene
 			Assert.Equal("Bridge", Level.current.displayName);
 			Assert.Equal(new[] { 2100003, 0, 0 }, Squad.current);
+
+			// the fight: outlaws shot and their drops picked up, until a row of lotto icons is full
+			UnityEngine.Random.seed = 23;
+			GameRun.Press(GUISummaryScreen.instance, "ok_button", LevelTests.Step);   // the goals
+			LevelTests.Play(() => {
+				EnemySpawner spawner = GunThrower.instance.spawner;
+				Pickup drop = spawner.activePickups.FirstOrDefault(p => p.Touchable);
+				GunEnemy outlaw = spawner.livingEnemies.FirstOrDefault(e => e.targets != null && e.curHitPoints > 0);
+				if (drop != null || outlaw != null) LevelTests.Tap(drop != null ? drop.transform.position : outlaw.Target.transform.position);
+				return spawner.gameOver;
+			});
+			Assert.Equal(3, GunfightHud.instance.lottoIconsStar.Count(t => GameRun.Shows(t)));   // a full row of stars
+			Assert.True(GameRun.Shows(GameRun.Node<Transform>(GunfightHud.instance, "victory_toggle")));
 		}
 	}
 }
