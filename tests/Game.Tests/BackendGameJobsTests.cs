@@ -62,15 +62,21 @@ public class BackendGameJobsTests
 		return found;
 	}
 
+	/// <summary>A record of 003_SharedGameData as the DatabaseObject its Save writes.</summary>
+	static DatabaseObject Record(SharedGameData.BaseData record)
+	{
+		var obj = new DatabaseObject();
+		record.SaveToDatabaseObject(obj);
+		return obj;
+	}
+
 	/// <summary>Other players' scores of that day on the daily tournament's level.</summary>
 	static void StoreScores(DateTime day, params int[] scores)
 	{
 		int stored = 0;
 		for (int i = 0; i < scores.Length; i++)
 		{
-			DatabaseObject entry = new DatabaseObject();
-			new SharedGameData.LeaderboardEntry { date = day, level = "LastStand", playerId = "other" + i, playerName = "Other", score = scores[i] }.SaveToDatabaseObject(entry);
-			EVTALIALogin.MyClient.BigDB.CreateObject("PercentileLeaderboard", null, entry, o => stored++);
+			EVTALIALogin.MyClient.BigDB.CreateObject("PercentileLeaderboard", null, Record(new SharedGameData.LeaderboardEntry { date = day, level = "LastStand", playerId = "other" + i, playerName = "Other", score = scores[i] }), o => stored++);
 		}
 		GameRun.Wait(() => stored == scores.Length);
 	}
@@ -332,37 +338,30 @@ public class BackendGameJobsTests
 		Environment.SetEnvironmentVariable("GAME_FACEBOOK_FRIENDS", "100002:Ann Lee");
 		try
 		{
-		using (new GameRun())
-		{
-			var friend = new SharedGameData.LeaderboardEntry { level = "Dusk", playerId = "fb100002", playerName = "Ann Lee", score = 500 };
-			EVTALIALogin.instance.RegisterFacebook("Kid", string.Empty);
-			GameRun.Wait(() => EVTALIALogin.loggedIn && EVTALIALogin.facebookConnected);
-			JsonManager.GetItem<Level>(1101).ClickCallback(null);     // the level's button: the summary before it
-			GameRun.Wait(() => GameRun.Shows(GUISummaryScreen.instance));
-			bool played = false;   // the friend played on another device
-			EVTALIALogin.MyClient.BigDB.CreateObject("AllTimeLeaderboard", SharedGameData.LeaderboardEntry.GetKey("Dusk", "fb100002"), Record(friend), o => played = true);
-			GameRun.Wait(() => played);
-			GUISummaryScreen.SubmitScoreAndUpdateLeaderboard(700);    // the level's end
-			string key = SharedGameData.LeaderboardEntry.GetKey("Dusk", "fb100001");
-			GameRun.Wait(() => Stored("AllTimeLeaderboard", key) != null);
-			Assert.Equal(700, Stored("AllTimeLeaderboard", key).GetInt("score"));
-			Transform[] rows = null;
-			GameRun.Wait(() => (rows = Array.FindAll(GUISummaryScreen.instance.leaderboardList.GetComponentsInChildren<Transform>(), t => t.name == "friendElement(Clone)")).Length == 2);
-			Assert.Equal(new[] { "700", "500" }, Array.ConvertAll(rows, r => GameRun.Text(r, "points_count")));
-			Assert.Equal(new[] { "Local P.", "Ann L." }, Array.ConvertAll(rows, r => GameRun.Text(r, "name")));
-		}
+			using (new GameRun())
+			{
+				var friend = new SharedGameData.LeaderboardEntry { level = "Dusk", playerId = "fb100002", playerName = "Ann Lee", score = 500 };
+				EVTALIALogin.instance.RegisterFacebook("Kid", string.Empty);
+				GameRun.Wait(() => EVTALIALogin.loggedIn && EVTALIALogin.facebookConnected);
+				JsonManager.GetItem<Level>(1101).ClickCallback(null);     // the level's button: the summary before it
+				GameRun.Wait(() => GameRun.Shows(GUISummaryScreen.instance));
+				bool played = false;   // the friend played on another device
+				EVTALIALogin.MyClient.BigDB.CreateObject("AllTimeLeaderboard", SharedGameData.LeaderboardEntry.GetKey("Dusk", "fb100002"), Record(friend), o => played = true);
+				GameRun.Wait(() => played);
+				GUISummaryScreen.SubmitScoreAndUpdateLeaderboard(700);    // the level's end
+				string key = SharedGameData.LeaderboardEntry.GetKey("Dusk", "fb100001");
+				GameRun.Wait(() => Stored("AllTimeLeaderboard", key) != null);
+				Assert.Equal(700, Stored("AllTimeLeaderboard", key).GetInt("score"));
+				Transform[] rows = null;
+				GameRun.Wait(() => (rows = Array.FindAll(GUISummaryScreen.instance.leaderboardList.GetComponentsInChildren<Transform>(), t => t.name == "friendElement(Clone)")).Length == 2);
+				Assert.Equal(new[] { "700", "500" }, Array.ConvertAll(rows, r => GameRun.Text(r, "points_count")));
+				Assert.Equal(new[] { "Local P.", "Ann L." }, Array.ConvertAll(rows, r => GameRun.Text(r, "name")));
+			}
 		}
 		finally
 		{
 			Environment.SetEnvironmentVariable("GAME_FACEBOOK_FRIENDS", null);
 		}
-	}
-
-	static DatabaseObject Record(SharedGameData.BaseData record)
-	{
-		var obj = new DatabaseObject();
-		record.SaveToDatabaseObject(obj);
-		return obj;
 	}
 
 	[Fact]

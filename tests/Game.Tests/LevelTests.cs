@@ -99,14 +99,20 @@ public class LevelTests
 		return spawner;
 	}
 
-	/// <summary>From the main screen, the level played by Slim, who shoots both outlaws, to its summary and back.</summary>
-	internal static void Win(int level)
+	/// <summary>Slim shoots each outlaw of the spawner's wave.</summary>
+	static void ShootWave(EnemySpawner spawner)
 	{
-		foreach (GunEnemy outlaw in StartLevel(level, Slim).livingEnemies.ToArray())
+		foreach (GunEnemy outlaw in spawner.livingEnemies.ToArray())
 		{
 			Tap(outlaw.Target.transform.position);
 			Play(() => outlaw.curHitPoints <= 0);
 		}
+	}
+
+	/// <summary>From the main screen, the level played by Slim, who shoots both outlaws, to its summary and back.</summary>
+	internal static void Win(int level)
+	{
+		ShootWave(StartLevel(level, Slim));
 		Play(() => GameRun.Shows(GUISummaryScreen.instance));
 		GameRun.Press(GUISummaryScreen.instance, "ok_button", Step);
 		Play(() => GameRun.Shows(GUILevelSelectScreen.instance) && !GameRun.Shows(GUILoadingScreen.instance));
@@ -121,19 +127,14 @@ public class LevelTests
 		{
 			UnityEngine.Random.seed = 7;
 			int coins = GameData.instance.baseCurrency;
-			EnemySpawner first = StartLevel(Dusk, Slim), second = first;
+			EnemySpawner first = StartLevel(Dusk, Slim);
 			string[] banners = { "2nd_to_final_wave_toggle", "final_wave_toggle", "victory_toggle", "failure_toggle" };
 			Assert.DoesNotContain(banners, b => GameRun.Shows(GameRun.Node<Transform>(GunfightHud.instance, b)));   // not before a wave switch or the end
-			for (int wave = 0; wave < 2; wave++)
-			{
-				if (wave > 0)   // the second spawner takes over with its wave
-					Play(() => (second = GunThrower.instance.spawner) != first && second.livingEnemies.Count == 2 && second.livingEnemies.All(e => e.targets != null));
-				foreach (GunEnemy outlaw in second.livingEnemies.ToArray())
-				{
-					Tap(outlaw.Target.transform.position);
-					Play(() => outlaw.curHitPoints <= 0);
-				}
-			}
+			EnemySpawner second = first;
+			ShootWave(first);
+			// the second spawner takes over with its wave
+			Play(() => (second = GunThrower.instance.spawner) != first && second.livingEnemies.Count == 2 && second.livingEnemies.All(e => e.targets != null));
+			ShootWave(second);
 			// the coins they dropped, picked up by tapping them
 			Play(() => {
 				Pickup coin = first.activePickups.Concat(second.activePickups).FirstOrDefault(p => p.Touchable);
