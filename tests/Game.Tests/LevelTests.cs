@@ -64,7 +64,7 @@ public class LevelTests
 	/// From the main screen: level select's button of the level and the pre-level summary's OK, to
 	/// squad select. The hints count as seen before.
 	/// </summary>
-	static void ToSquadSelect(int level)
+	internal static void ToSquadSelect(int level)
 	{
 		foreach (FieldInfo f in typeof(Hints).GetFields())
 		{
@@ -126,12 +126,21 @@ public class LevelTests
 		using (new GameRun())
 		{
 			UnityEngine.Random.seed = 7;
+			const int PowerSlot = 1300051, QuickReload = 2200001;
+			InventoryManager.instance.SetItemCount(PowerSlot, 1);
+			Powers.current = new[] { QuickReload, 0 };
 			int coins = GameData.instance.baseCurrency;
 			EnemySpawner first = StartLevel(Dusk, Slim);
+			GunEnemy slim = first.player;
 			string[] banners = { "2nd_to_final_wave_toggle", "final_wave_toggle", "victory_toggle", "failure_toggle" };
 			Assert.DoesNotContain(banners, b => GameRun.Shows(GameRun.Node<Transform>(GunfightHud.instance, b)));   // not before a wave switch or the end
 			EnemySpawner second = first;
 			ShootWave(first);
+			// a squad power: the quick reload refills the clip that the shots emptied, then cools down
+			Assert.True(slim.ammo < slim.ammoPickupSize);
+			GameRun.Press(GunfightHud.instance, "power_0", Step);
+			Assert.Equal(slim.ammoPickupSize, slim.ammo);
+			Assert.True(GunThrower.instance.squadPowers[0].cooldownTimer > 0f);
 			// the second spawner takes over with its wave
 			Play(() => (second = GunThrower.instance.spawner) != first && second.livingEnemies.Count == 2 && second.livingEnemies.All(e => e.targets != null));
 			ShootWave(second);
@@ -162,27 +171,26 @@ public class LevelTests
 		using (new GameRun())
 		{
 			UnityEngine.Random.seed = 8;
-			const int Shield = 1300022, PowerSlot = 1300051, PowerSlot2 = 1300052, QuickReload = 2200001, Dynamite = 2200003;
+			const int Shield = 1300022, PowerSlot = 1300051, PowerSlot2 = 1300052, Bandage = 2200002, Dynamite = 2200003;
 			InventoryManager.instance.SetItemCount(Shield, 2);
 			InventoryManager.instance.SetItemCount(PowerSlot, 1);
 			InventoryManager.instance.SetItemCount(PowerSlot2, 1);
-			Powers.current = new[] { QuickReload, Dynamite };
+			Powers.current = new[] { Bandage, Dynamite };
 			EnemySpawner spawner = StartLevel(Dusk, Slim, Rosa);
 			GunEnemy slim = spawner.player, rosa = spawner.currentPlayers[1], later = spawner.livingEnemies[1];
-
-			// a squad power: the quick reload refills the clip after a shot, then cools down
 			Assert.Single(GunfightHud.instance.GetComponentsInChildren<MUIButton>(), b => b.name == "power_0");
 			Tap(later.Target.transform.position);
 			Play(() => later.curHitPoints <= 0);
-			Assert.True(slim.ammo < slim.ammoPickupSize);
-			GameRun.Press(GunfightHud.instance, "power_0", Step);
-			Assert.Equal(slim.ammoPickupSize, slim.ammo);
-			Assert.True(GunThrower.instance.squadPowers[0].cooldownTimer > 0f);
 
 			// the other outlaw's shot takes a heart; the portrait swaps in the second fighter
 			Play(() => slim.curHitPoints < slim.MaxHitPoints);
 			GameRun.Press(GunfightHud.instance, "portrait_1", Step);
 			Assert.Same(rosa, spawner.player);
+			float benched = Time.time;
+
+			// a squad power: the bandage speeds up the bench's healing, then cools down
+			GameRun.Press(GunfightHud.instance, "power_0", Step);
+			Assert.True(GunThrower.instance.squadPowers[0].cooldownTimer > 0f);
 
 			// a consumable: one shield used up, and the next shot takes nothing
 			GameRun.Press(GunfightHud.instance, "consumable_1", Step);
@@ -193,8 +201,9 @@ public class LevelTests
 			Assert.Equal(rosa.MaxHitPoints, rosa.curHitPoints);
 			Play(() => GameRun.Text(GunfightHud.instance, "consumable_1_count") == "1");
 
-			// the benched fighter heals
+			// the benched fighter heals in under half the 10 s that the bench alone takes for a heart
 			Play(() => slim.curHitPoints == slim.MaxHitPoints);
+			Assert.True(Time.time - benched < 5f, "healed after " + (Time.time - benched) + " s");
 
 			// the dynamite blasts the outlaw left
 			GunEnemy last = spawner.livingEnemies.Single();

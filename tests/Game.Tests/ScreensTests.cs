@@ -305,6 +305,15 @@ public class ScreensTests
 			Assert.False(GameRun.Shows(GUINewCharacterSquad.instance));
 			Assert.True(ui.gameObject.activeSelf);
 			Assert.True(GameRun.Shows(GUICollectionScreen.instance));
+
+			// the whole squad counts once squad select shows again; its achievement pays the Outlaws' power
+			GameRun.Press(GUIBackground.instance, "back");
+			GameRun.Opens(GUIMainScreen.instance);
+			LevelTests.ToSquadSelect(1101);
+			GameRun.Press(GUIBackground.instance, "achievements_button");
+			GameRun.Opens(GUIAchievementsScreen.instance);
+			GameRun.Press(GUIAchievementsScreen.instance.list.GetDynamicElement(1).transform, "collect0");   // "Own a whole squad": dynamite
+			Assert.True(JsonManager.GetItem<SquadPower>(2200003).owned);
 		}
 	}
 

@@ -11,7 +11,7 @@ using Xunit;
 [Collection("Engine")]
 public class StoreAndRewardsTests
 {
-	const int Dice = 1300021, Box = 1300041, StarterPack = 1300091, Holster1 = 1300071, Holster2 = 1300072, RedHat = 1300062, HatSlot = 1400001, Jack = 1300003, PowerSlot = 1300051;
+	const int Dice = 1300021, Box = 1300041, StarterPack = 1300091, Holster1 = 1300071, Holster2 = 1300072, RedHat = 1300062, HatSlot = 1400001, Jack = 1300003, PowerSlot = 1300051, Bandage = 1300012;
 
 	static InventoryManager Inventory { get { return InventoryManager.instance; } }
 
@@ -204,12 +204,12 @@ public class StoreAndRewardsTests
 			Assert.Equal(1, Inventory.GetItemCount(Box));
 			GameRun.Press(GUIBackground.instance, "mystery_box_button");
 			GameRun.Wait(() => GameRun.Shows(GUIMysteryBoxScreen.instance) && !GameRun.Shows(GUILoadingScreen.instance) && !GameRun.Shows(GUIHintManager.instance));
-			int coins = Inventory.baseCurrency, stars = Inventory.premiumCurrency, dice = Inventory.GetItemCount(Dice);
+			int coins = Inventory.baseCurrency, stars = Inventory.premiumCurrency, dice = Inventory.GetItemCount(Dice), bandages = Inventory.GetItemCount(Bandage);
 
 			GameRun.Press(GUIMysteryBoxScreen.instance, "open_button");
 			GameRun.Wait(() => Inventory.GetItemCount(Box) == 0 && GUIMysteryBoxScreen.instance.doneAnimating);
 			int prizes = (Inventory.baseCurrency == coins + 250 ? 1 : 0) + (Inventory.GetItemCount(Dice) == dice + 1 ? 1 : 0)
-				+ (Inventory.premiumCurrency == stars + 10 ? 1 : 0) + (Inventory.GetItemCount(Jack) == 1 ? 1 : 0);
+				+ (Inventory.premiumCurrency == stars + 10 ? 1 : 0) + (Inventory.GetItemCount(Jack) == 1 ? 1 : 0) + (Inventory.GetItemCount(Bandage) == bandages + 1 ? 1 : 0);
 			Assert.Equal(1, prizes);
 			Assert.Equal(1, GameData.instance.totalBoxesOpened);
 
@@ -218,6 +218,7 @@ public class StoreAndRewardsTests
 			GUIMysteryContentsScreen contents = GUIMysteryContentsScreen.instance;
 			Assert.Equal("250 Coins", GameRun.Text(contents.commonElements[0], "name"));
 			Assert.Equal("Lucky Dice", GameRun.Text(contents.rareElements[0], "name"));
+			Assert.Equal("Bandage", GameRun.Text(contents.rareElements[1], "name"));   // the squad power a box can hold
 			Assert.Equal("10 Stars", GameRun.Text(contents.specialElements[0], "name"));
 			Assert.Equal("Jack", GameRun.Text(contents.superRareElements[0], "name"));
 			Assert.False(contents.commonElements[1].gameObject.activeSelf);
