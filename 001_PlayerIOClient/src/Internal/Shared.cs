@@ -150,7 +150,7 @@ namespace PlayerIOClient.Internal
 
         public bool Remove(KeyValuePair<Kx, V> item)
         {
-			lock( dict ) { return dict.Remove(item.Key); }
+			lock( dict ) { return ((ICollection<KeyValuePair<Kx, V>>)dict).Remove(item); }
         }
 
                 #endregion
