@@ -147,7 +147,7 @@ namespace PlayerIOClient.Internal
 
                 // No protocol chosen yet: the received data decides which one to use.
                 case Protocol.Auto:
-                var selectedProtocol = (Protocol)buffer[0];
+                var selectedProtocol = httpRequest != null ? Protocol.Http : (Protocol)buffer[start];
 
                 switch (selectedProtocol)
                 {
@@ -183,7 +183,7 @@ namespace PlayerIOClient.Internal
 								// http://en.wikipedia.org/wiki/WebSockets#WebSocket_protocol_handshake
 
 								using (var memory = new MemoryStream(2048))
-								using (var streamwriter = new StreamWriter(memory, Encoding.UTF8))
+								using (var streamwriter = new StreamWriter(memory, new UTF8Encoding(false)))
 								{
 									var headers = httpRequest.Headers;
 									streamwriter.WriteLine("HTTP/1.1 101 WebSocket Protocol Handshake");
