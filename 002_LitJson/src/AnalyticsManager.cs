@@ -370,6 +370,7 @@ public class AnalyticsManager : Saveable
 		}
 
 		sessionCounterData.Clear();
+		sessionCounterDataNoBuckets.Clear();
 
 		// The category string is the event name, so reports are grouped by the user's bucketed
 		// totals.
@@ -433,6 +434,7 @@ public class AnalyticsManager : Saveable
 		}
 		
 		levelCounterData.Clear();
+		levelCounterDataNoBuckets.Clear();
 		levelData.Clear();
 	}
 	
