@@ -247,7 +247,7 @@ public class AssetManager : MonoBehaviour
 				string childName = name.Substring(plusIndex + 1);
 				name = name.Substring(0, plusIndex);
 				if (assets.ContainsKey(name)) {
-					obj = assets[name] as T;
+					obj = (assets[name].GetType() == typeof(GameObject)) ? ((GameObject)assets[name]).transform as T : assets[name] as T;
 				}
 				
 				obj = GetAsset<T>(obj, name, typeof(T)) as T;
