@@ -73,7 +73,7 @@ public static class BoneTableGenerator
 					// A difference budget of 2 accepts names differing by at most one character,
 					// e.g. "Arm_L" and "Arm_R".
 					Transform bestChildBone = FindBestNameMatchBone(boneA, childBones, 2);
-					if (bestChildBone != null)
+					if (bestChildBone != null && !flippedBone.ContainsKey(bestChildBone))
 					{
 						flippedBone.Add(boneA, bestChildBone);
 						flippedBone.Add(bestChildBone, boneA);
@@ -95,7 +95,7 @@ public static class BoneTableGenerator
 					}
 					
 					Transform bestSiblingBone = FindBestNameMatchBone(boneA, siblingBones, 2);
-					if (bestSiblingBone != null)
+					if (bestSiblingBone != null && !flippedBone.ContainsKey(bestSiblingBone))
 					{
 						flippedBone.Add(boneA, bestSiblingBone);
 						flippedBone.Add(bestSiblingBone, boneA);
