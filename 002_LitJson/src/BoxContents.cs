@@ -9,12 +9,12 @@ using System;
 public class BoxEntry
 {
 	public MultipleItemsEntry item;
-	readonly internal int amountRequired;
+	[SerializeField] internal int amountRequired;
 	public float weight;
 	public Rarity displayRarity;
 	[RequireType(typeof(GameObject))]
 	public AssetManagerRef popup;
-	readonly internal bool rewardOnce;
+	[SerializeField] internal bool rewardOnce;
 }
 
 [Serializable]

@@ -270,8 +270,8 @@ public static class JsonManager
 			object o = Activator.CreateInstance(type);
 			foreach (string key in json.Keys)
 			{
-				FieldInfo field = type.GetField(key, BindingFlags.Public | BindingFlags.Instance);
-				if (field == null || field.IsDefined(typeof(NonSerializedAttribute), false))
+				FieldInfo field = type.GetField(key, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
+				if (field == null || !field.IsPublic && !field.IsDefined(typeof(SerializeField), false) || field.IsDefined(typeof(NonSerializedAttribute), false))
 				{
 					throw new FormatException(type.Name + " has no field " + key);
 				}
