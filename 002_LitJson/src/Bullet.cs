@@ -255,8 +255,9 @@ public class Bullet : MonoBehaviour, IShootable
 
 		if (aimingAt == null || aimingAt.Expired)
 		{
-			// Die does not return, so aimingAt is still used below in this frame.
+			// Die does not return, so stop here before aimingAt is used below.
 			Die();
+			return;
 		}
 
 		// if the target moves, we should chase it
