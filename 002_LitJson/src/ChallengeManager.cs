@@ -229,7 +229,7 @@ public class ChallengeManager : Saveable
 
 	/// <summary>
 	/// Queues completed, unrewarded goals. While the pop-up is hidden, the goal is displayed and
-	/// the head of the queue is removed.
+	/// removed from the queue.
 	/// </summary>
 	private void ShowAchievement(ChallengeEntry goal)
 	{
@@ -251,7 +251,7 @@ public class ChallengeManager : Saveable
 			time = -1.0f;
 			popUp.gameObject.SetActive (true);
 			//don't show it again
-			queue.RemoveAt(0);
+			queue.Remove(goal);
 		}
 	}
 	
