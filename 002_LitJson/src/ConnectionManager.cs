@@ -75,6 +75,7 @@ public abstract class BaseManager : UnityEngine.MonoBehaviour
 			connectionManager.OnDisconnected += Disconnected;
 			connectionManager.ConnectSuccess += ConnectSuccess;
 			connectionManager.ConnectFailed += ConnectFailed;
+			connectionManager.ConnectSoftFailed += ConnectSoftFailed;
 		}
 		if (CanConnect())
 		{
