@@ -35,9 +35,8 @@ public class CreateHybridSignedDistanceTexture : MonoBehaviour {
 		Color oldValue = new Color(0, 0, 0, 0);
 
 		Color[] pixels = null;
-		// Only the first 8 mips are written, so any smaller levels keep whatever the texture was
-		// created with.
-		for(int level = 0; level < 8; level++)
+		// Every mip level of the control texture is written.
+		for(int level = 0; level < controlTex.mipmapCount; level++)
 		{
 			pixels = controlTex.GetPixels(level);
 			for(int i = 0; i < pixels.Length; i++)

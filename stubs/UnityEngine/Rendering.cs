@@ -249,6 +249,7 @@ namespace UnityEngine
 			levels = Pixels.Levels(width, height, mipmap);
 		}
 		internal override Object CloneObject() { Texture2D t = (Texture2D)base.CloneObject(); t.levels = Pixels.Copy(levels); return t; }
+		public int mipmapCount { get { return levels.Length; } }
 		public Color[] GetPixels(int miplevel = 0) { return (Color[])levels[miplevel].Clone(); }
 		public void SetPixels(Color[] colors, int miplevel = 0) { Pixels.Set(levels[miplevel], colors); }
 		public void Apply(bool updateMipmaps = true, bool makeNoLongerReadable = false) { if (updateMipmaps) Pixels.Mipmaps(levels, w, h); }
