@@ -236,9 +236,9 @@ public class DialogManagerBase : MonoBehaviour
 	{
 		if (activeDialog != null && activeDialog.id == id && activeDialog.animState != null)
 		{
-			// This reads time, not normalizedTime, so the clamped value only matches the progress
-			// set above when the clip is one second long.
-			return Mathf.Clamp01(activeDialog.animState.time);
+			// This reads normalizedTime, so the clamped value matches the progress set above
+			// whatever the clip length.
+			return Mathf.Clamp01(activeDialog.animState.normalizedTime);
 		}
 		
 		return 0.0f;
