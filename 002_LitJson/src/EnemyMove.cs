@@ -32,9 +32,9 @@ public class EnemyMove
     public Vector3 GetPosition(float curTime)
     {
         Vector3 p = Vector3.Lerp(start, end, curTime / time);
-        // The gravity term has no 1/2 factor, so this curve returns to start height at time/2 and
-        // does not match the peak set in CalcJump.
-        float jump = jumpVel.y * curTime + jumpAcc.y * curTime * curTime;
+        // The lerp already covers the straight-line rise, so only the launch speed and gravity are added here,
+        // giving the peak set in CalcJump at time/2.
+        float jump = (jumpVel.y - (end.y - start.y) / time) * curTime + 0.5f * jumpAcc.y * curTime * curTime;
         p.y += jump;
         return p;
     }
