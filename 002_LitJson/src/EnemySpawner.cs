@@ -380,7 +380,8 @@ public class EnemySpawner : MonoBehaviour
             ChallengeManager.instance.SetAllLevelGoals();
         }
 
-        // A static event, and each pass through FinishStarting adds the handler again.
+        // A static event; the handler is removed before it is added, so only one subscription remains.
+        ChallengeManager.challengeCompleted -= ChallengeCompleted;
         ChallengeManager.challengeCompleted += ChallengeCompleted;
         ScoreSwapIn();
         startFinished = true;
