@@ -336,7 +336,8 @@ public class FacebookProfileManager : MonoBehaviour
 				
 				if(request.isDone)
 				{
-					profile.loadedImage = null;
+					profile.loadedImage = ScriptableObject.CreateInstance<MUITextureAsset>();
+					profile.loadedImage.texture = request.texture;
 					profile.imageLoader = null;
 					profile.isLoading = false;
 					loadedList.Add(profile);
