@@ -32,7 +32,7 @@ public class Fireworks : MonoBehaviour {
 		yield return true;
 	}
 		
-	void FixedUpdate(){
+	void Update(){
 		
 		int nbTouches = Input.touchCount;
 		
