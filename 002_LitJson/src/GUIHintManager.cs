@@ -103,7 +103,7 @@ public class GUIHintManager : GUIScreenBase {
 	}
 
 	public void Show(Transform t, Transform b, bool ignoreViewOnce) {
-        Show(t, null, b, true);
+        Show(t, null, b, ignoreViewOnce);
     }
 
 	public void Show(Transform t, Replace r) {
