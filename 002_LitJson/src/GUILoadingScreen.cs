@@ -117,7 +117,7 @@ public class GUILoadingScreen : GUIScreenBase
                     Util.DoReplacements(transform, replacements);
                 }
 
-                time = Time.time;
+                time = Time.realtimeSinceStartup;
                 loading = true;
                 spawnedLoadAnimPrefab = Pool.Instantiate(loadAnimSpawnPrefab, loadAnimSpawnPrefab.position, loadAnimSpawnPrefab.rotation);
 
@@ -135,7 +135,7 @@ public class GUILoadingScreen : GUIScreenBase
                 
                 loaded = true;
             }
-            else if (show && loading && loaded && hide && Time.time >= time + .5f)
+            else if (show && loading && loaded && hide && Time.realtimeSinceStartup >= time + .5f)
             {
                 foreach (AnimationState state in animation)
                 {
