@@ -394,7 +394,8 @@ public class GUIMysteryBoxScreen : GUIScreenBase
 			if (!currentAnimatingBox.gameObject.activeSelf)
 			{
 				currentAnimatingBox.gameObject.SetActive(true);
-				currentAnimatingBox.animation.Play(boxIdleAnimation);
+				if (currentAnimatingBox.animation != null)
+					currentAnimatingBox.animation.Play(boxIdleAnimation);
 			}
 		}
 
