@@ -371,6 +371,8 @@ public class GUIRelayProfile: GUIScreenBase
 			
 			GUILoadingScreen.instance.Show(LoadSquadSelect);
 			
+			Hide();
+			
 			// Incremented only after a successful purchase, so the next Relay price step applies
 			// only to paid relays.
 			++relayCount;

@@ -292,4 +292,26 @@ public class LevelTests
 			Assert.Equal(slim.MaxHitPoints, slim.curHitPoints);
 		}
 	}
+
+	[Fact]
+	public void ARelayBoughtInTheCountdownsLastSecondGoesToSquadSelectWithoutADefeat()
+	{
+		using (new GameRun())
+		{
+			UnityEngine.Random.seed = 11;
+			StartLevel(Dusk, Slim);
+			InventoryManager.instance.SetItemCount(JsonManager.GetItem<GunFighter>(Rosa).item.id, 1);   // someone left to relay to
+			Play(() => GameRun.Shows(GUIRelayProfile.instance) && GUIRelayProfile.instance.timer < 1.2f);
+			int stars = GameData.instance.premiumCurrency;
+			GameRun.Press(GUIRelayProfile.instance, "relay_button", Step);
+			Assert.Equal(stars - 1, GameData.instance.premiumCurrency);
+			bool defeat = false;
+			Play(() => {
+				defeat |= GameRun.Shows(GUISummaryScreen.instance);
+				return GameRun.Shows(GUISquadSelectScreen.instance) && !GameRun.Shows(GUILoadingScreen.instance);
+			});
+			Assert.False(defeat);   // the countdown, run out after the purchase, does not end the level as lost
+			Assert.False(GameRun.Shows(GUIRelayProfile.instance));
+		}
+	}
 }
