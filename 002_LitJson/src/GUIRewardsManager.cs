@@ -107,14 +107,14 @@ public class GUIRewardsManager:MonoBehaviour
 			{
 				List<int> upgradesAbleToGet = new List<int>();
 				
-				upgradesAbleToGet.Add(gf.healthBoost);
-				upgradesAbleToGet.Add(gf.ammoBoost);
-				upgradesAbleToGet.Add(gf.damageBoost);
-				upgradesAbleToGet.Add(gf.reloadBoost);
-				upgradesAbleToGet.Add(gf.specialBoost);
+				upgradesAbleToGet.Add(gf.healthBoost < gf.tierEntry.priceHealth.Length - 1 ? gf.healthBoost : int.MaxValue);
+				upgradesAbleToGet.Add(gf.ammoBoost < gf.tierEntry.priceAmmo.Length - 1 ? gf.ammoBoost : int.MaxValue);
+				upgradesAbleToGet.Add(gf.damageBoost < gf.tierEntry.priceDamage.Length - 1 ? gf.damageBoost : int.MaxValue);
+				upgradesAbleToGet.Add(gf.reloadBoost < gf.tierEntry.priceReloadTime.Length - 1 ? gf.reloadBoost : int.MaxValue);
+				upgradesAbleToGet.Add(gf.specialBoost < gf.tierEntry.priceSpecial.Length - 1 ? gf.specialBoost : int.MaxValue);
 				
 				// Rerolls until the chosen stat is at the lowest level, so upgrades go to the
-				// least upgraded stat, picked at random among ties.
+				// least upgraded stat below its cap, picked at random among ties.
 				int index = Random.Range(0, upgradesAbleToGet.Count);
 				
 				for(int i = 0; i < upgradesAbleToGet.Count; i++)
