@@ -1211,7 +1211,7 @@ public class GUISummaryScreen : GUIScreenBase
 				{
 					if (Level.current.playerIOLeaderBoardId == level)
 					{
-						if (lastLeaderboardResult == null || lastLeaderboardResult.level != level || lastLeaderboardResult.playerScore < result.playerScore)
+						if (lastLeaderboardResult == null || lastLeaderboardResult.level != level || lastLeaderboardResult.date != result.date || lastLeaderboardResult.playerScore < result.playerScore)
 							lastLeaderboardResult = result;
 						
 						if (display && instance != null)
