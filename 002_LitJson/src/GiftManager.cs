@@ -37,6 +37,7 @@ public static class GiftManager
 	static void LoadSuccess(DatabaseObject[] data)
 	{
 		int runningStarTally = 0;
+		pendingGiftItems.Clear();
 		List<DatabaseObject> itemsToSave = new List<DatabaseObject>();
 		// LoadKeys can return null for keys that have no record.
 		for(int i = 0; i < data.Length; ++i)
@@ -68,7 +69,7 @@ public static class GiftManager
 			}
 		}
 		
-		// The star tally is overwritten, while parsed items are appended to the pending list.
+		// The star tally is overwritten, and the pending list holds only the items parsed by this load.
 		pendingGiftTally = runningStarTally;
 		
 		if(itemsToSave.Count > 0)
