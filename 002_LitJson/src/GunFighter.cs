@@ -754,6 +754,7 @@ public class GunFighter : SimplePurchasableData
                     // cleared at the end.
                     onSale = true;
                     Refresh( t );
+                    return;
                 }
             }
         }
