@@ -67,6 +67,8 @@ public class LocalNotificationManager : Saveable
 	{
 		SaveDataInterface.Save();
 			
+		ClearNotifications();
+		
 		SetupNotifications();
 	}
 	
