@@ -300,8 +300,8 @@ public class MUIList : MUIElement
 		boundsObject.Update();
 		// Width taken from the box collider's centre and size on x, used only for the fit check
 		// below.
-		float listX = this.boxCollider.center.x - this.boxCollider.size.x;
-		float listZ = this.boxCollider.center.x + this.boxCollider.size.x;
+		float listX = this.boxCollider.center.x - this.boxCollider.size.x * 0.5f;
+		float listZ = this.boxCollider.center.x + this.boxCollider.size.x * 0.5f;
 		float listWidth = listZ - listX;
 
 		if( selectedListElement != null && boundsObject.boundsObjects.Count > 1 )
@@ -1160,11 +1160,11 @@ public class MUIList : MUIElement
 				highestX = t.position.x;
 			}
 		}
-		// The element is moved to the far end using half its own width as the gap, and assumes
+		// The element is moved to the far end using its own full width as the step, and assumes
 		// every child has a collider.
-		float moveDist = movedElem.collider.bounds.extents.x;
+		float moveDist = movedElem.collider.bounds.size.x;
 		movedElem.position = new Vector3( highestX + moveDist, movedElem.position.y, movedElem.position.z );
-		// Moves the cached bounds by half the element's width rather than recomputing them;
+		// Moves the cached bounds by the element's width rather than recomputing them;
 		// callers call boundsObject.Update afterwards where they need exact values.
 		boundsObject.bounds.center += new Vector3( moveDist, 0.0f, 0.0f );
 	}
@@ -1189,7 +1189,7 @@ public class MUIList : MUIElement
 				highestX = t.position.x;
 			}
 		}
-		float moveDist = movedElem.collider.bounds.extents.x;
+		float moveDist = movedElem.collider.bounds.size.x;
 		movedElem.position = new Vector3( lowestX - moveDist, movedElem.position.y, movedElem.position.z );
 		boundsObject.bounds.center -= new Vector3( moveDist, 0.0f, 0.0f );
 	}
