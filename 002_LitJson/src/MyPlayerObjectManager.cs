@@ -237,12 +237,12 @@ public static class MyPlayerObjectManager
             }
             operationIdentity = null;
 
-            // A stale version means the record changed on the server. Giving back the attempt lets
-            // this case retry without limit, while other errors use the normal budget.
+            // A stale version means the record changed on the server, so it is reloaded and the
+            // pending values merged again before saving, while other errors use the normal budget.
             if (error.ErrorCode == ErrorCode.StaleVersion) // This is the error code that indicates a failed optimistic update.
             {
-                networkAttempts--;
-                DoSave(retryCallback);
+                networkAttempts = 0;
+                StartLoad();
             }
             else if (networkAttempts < EVTALIALogin.NetworkRetryAttempts)
             {
