@@ -147,6 +147,11 @@ public class Preloader : MonoBehaviour
     /// </summary>
     void Update()
     {
+        if (!Application.isPlaying)
+        {
+            return;
+        }
+
         if (timer > 0.0f)
         {
             timer -= Time.deltaTime;
@@ -258,6 +263,7 @@ public class Preloader : MonoBehaviour
 				if (!string.IsNullOrEmpty(obbRequest.error))
 				{
 					GeneratedPlugin.DebugLogError("Error getting obb file: " + obbRequest.error);
+					obbRequest = null;
 				}
 				else
 				{
