@@ -172,6 +172,7 @@ public class RemoteSyncManager : MonoBehaviour
                     // this build is newer than our saved version, delete it!
                     bundleToLoad.Unload(true);
                     bundleToLoad = null;
+                    state = RemoteSyncManagerState.Error;
                 }
             }else{
                 state = RemoteSyncManagerState.Error;
