@@ -380,6 +380,7 @@ public class SimpleBundleManager : Saveable
 					{
 						Application.LoadLevel(levelLoadData.scene);
 					}
+					yield return 0;
 				}
 				
 				loader.Unload(false);
