@@ -177,7 +177,7 @@ public class TrackedFinger
 		if (frames.Count == 1)
 			return;
 		int frame = -1;
-		for (int i = 0; i < frames.Count; i++) {
+		for (int i = frames.Count - 1; i >= 0; i--) {
 			if (frames[i].time < minTime) {
 				frame = i;
 				break;
