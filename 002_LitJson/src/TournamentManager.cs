@@ -154,19 +154,24 @@ public class TournamentManager : Saveable
 
 
 	/// <summary>
-	/// Scans from the end, so the last cooling ticket in the array is returned. If none is cooling,
+	/// The cooling ticket whose cooldown ends soonest is returned. If none is cooling,
 	/// a fresh ticket with MinValue is returned, which gives a negative remaining time.
 	/// </summary>
 	internal TournamentManager.Ticket nextTicket
 	{
 		get
 		{
+			TournamentManager.Ticket soonest = null;
 			for (int i = tickets.Length - 1; i >= 0; i--)
 			{
-				if (tickets[i].onCooldown)
+				if (tickets[i].onCooldown && (soonest == null || tickets[i].cooldownEnds < soonest.cooldownEnds))
 				{
-					return tickets[i];
+					soonest = tickets[i];
 				}
+			}
+			if (soonest != null)
+			{
+				return soonest;
 			}
 			return new TournamentManager.Ticket();
 		}
@@ -330,9 +335,9 @@ public class TournamentManager : Saveable
 		{
 			int age = GetAge(date, DateTimeField.Parse(i_tournament.startDate, true, false));
 			// The first entry whose start date lies a multiple of repeatDays away wins. A
-			// repeatDays of zero throws, and dates before the start give negative ages that can
-			// still match.
-			if (age % i_tournament.repeatDays == 0)
+			// repeatDays of zero matches only the start day, and dates before the start never
+			// match.
+			if (age >= 0 && (i_tournament.repeatDays == 0 ? age == 0 : age % i_tournament.repeatDays == 0))
 			{
 				return i_tournament;
 			}
