@@ -153,11 +153,11 @@ public class UpgradableItemEntry : InGamePurchasableData
 	// ------------------------------------------------------------------------
 	public int GetNextUpgradeCost()
 	{
-		// Reads the step at level index plus one; returns 0 when that step doesn't exist, which
-		// includes the fully upgraded case.
+		// Reads the step at the level index; returns 0 when that step doesn't exist, which
+		// is the fully upgraded case.
 		int it = GetLevelIndex ();
-		if (it + 1 < individualItems.Length)
-			return individualItems [it + 1].baseCurrencyCost;
+		if (it < individualItems.Length)
+			return individualItems [it].baseCurrencyCost;
 		else
 			return 0;
 	}
