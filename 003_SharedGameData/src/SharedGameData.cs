@@ -75,7 +75,7 @@ namespace SharedGameData
                     WriteToBytes(w);
                 }
                 ms.Flush();
-                return ms.GetBuffer();
+                return ms.ToArray();
             }
         }
 
