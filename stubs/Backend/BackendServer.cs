@@ -12,7 +12,7 @@ using PlayerIOClient;
 using PlayerIOClient.Internal.MPB;
 using SharedGameData;
 using Ch = PlayerIOClient.Internal.identifier103;
-using IMessage = PlayerIOClient.Internal.MPB.identifier800;
+using IMessage = PlayerIOClient.Internal.MPB.IMessage;
 
 namespace Backend
 {

@@ -28,10 +28,10 @@ namespace Game.Tests
 			public override O Call<A, O, E>(int methodId, A args) { throw new NotSupportedException(); }
 			public override void Call<A, O, E>(int methodId, A args, Callback<O> success, Callback<E> error)
 			{
-				PlayerIOClient.Internal.MPB.identifier800 reply = answer(methodId, Wire.Deserialize<A>(Wire.Serialize(args)));
+				PlayerIOClient.Internal.MPB.IMessage reply = answer(methodId, Wire.Deserialize<A>(Wire.Serialize(args)));
 				if (success != null) success(Wire.Deserialize<O>(Wire.Serialize(reply)));
 			}
-			PlayerIOClient.Internal.MPB.identifier800 answer(int method, object args)
+			PlayerIOClient.Internal.MPB.IMessage answer(int method, object args)
 			{
 				switch (method) {
 					case 82:

@@ -73,14 +73,14 @@ namespace Game.Tests
 
 			// zigzag: 0, -1, 1, -2, 2147483647, -2147483648 become 0, 1, 2, 3, 4294967294, 4294967295
 			var stream = new MemoryStream();
-			var writer = new identifier823(stream);
+			var writer = new ProtobufWriter(stream);
 			foreach (int v in new[] { 0, -1, 1, -2, int.MaxValue, int.MinValue }) writer.WriteSInt32(v);
 			writer.WriteSInt64(long.MinValue);
 			writer.Flush();
 			Assert.Equal(new byte[] { 0x00, 0x01, 0x02, 0x03, 0xFE, 0xFF, 0xFF, 0xFF, 0x0F, 0xFF, 0xFF, 0xFF, 0xFF, 0x0F },
 				stream.ToArray().AsSpan(0, 14).ToArray());
 			stream.Position = 0;
-			var reader = new identifier824(stream);
+			var reader = new ProtobufReader(stream);
 			foreach (int v in new[] { 0, -1, 1, -2, int.MaxValue, int.MinValue }) Assert.Equal(v, reader.ReadSInt32());
 			Assert.Equal(long.MinValue, reader.ReadSInt64());
 		}
@@ -89,7 +89,7 @@ namespace Game.Tests
 		public void UnknownFieldsAreSkipped()
 		{
 			var stream = new MemoryStream();
-			var writer = new identifier823(stream);
+			var writer = new ProtobufWriter(stream);
 			writer.WriteTag(90, WireType.Varint); writer.WriteInt64(-5);
 			writer.WriteTag(91, WireType.Fixed64); writer.WriteDouble(2.0);
 			writer.WriteTag(92, WireType.LengthDelimited); writer.WriteString("ignored");

@@ -5,7 +5,7 @@ using PlayerIOClient.Internal.MPB;
 
 namespace PlayerIOClient.Internal
 {
-    using Message = MPB.identifier800;
+    using Message = MPB.IMessage;
     public abstract partial class identifier103
     {
         public partial class msgAuthWithFacebookOAuth : Message

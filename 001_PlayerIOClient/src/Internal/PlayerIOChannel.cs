@@ -4,7 +4,7 @@ using System.Text;
 
 namespace PlayerIOClient.Internal {
 	using MPB;
-	using Message = MPB.identifier800;
+	using Message = MPB.IMessage;
 	
 	public abstract partial class identifier103 {
 		public partial class PayVaultDebitArgs : Message { 

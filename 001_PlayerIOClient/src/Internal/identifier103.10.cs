@@ -7,12 +7,12 @@ namespace PlayerIOClient.Internal {
   public abstract partial class identifier103 {
 
   #region Messages
-    public partial class identifier449:pb.identifier800 {
+    public partial class identifier449:pb.IMessage {
       public int CalculateSize(object sizeCacheId) {
         if (cachedSizeId == sizeCacheId) return cachedSize;
         int num = 0;
         if (MyProfile != null) {
-          num += pb.identifier809.GetTagSize(1) + pb.identifier809.GetMessageSize(MyProfile, sizeCacheId);
+          num += pb.BytesSizeExtensions.GetTagSize(1) + pb.BytesSizeExtensions.GetMessageSize(MyProfile, sizeCacheId);
         }
         if (Friends != null && Friends.Count != 0) {
           scg::IEnumerator<identifier103.identifier453> enumerator1 = Friends.GetEnumerator();
@@ -20,7 +20,7 @@ namespace PlayerIOClient.Internal {
             while (enumerator1.MoveNext()) {
               identifier103.identifier453 value = enumerator1.Current;
               if (value != null) {
-                num += pb.identifier809.GetTagSize(2) + pb.identifier809.GetMessageSize(value, sizeCacheId);
+                num += pb.BytesSizeExtensions.GetTagSize(2) + pb.BytesSizeExtensions.GetMessageSize(value, sizeCacheId);
               }
             }
           }
@@ -34,7 +34,7 @@ namespace PlayerIOClient.Internal {
             while (enumerator2.MoveNext()) {
               string text1 = enumerator2.Current;
               if (text1 != null) {
-                num += pb.identifier809.GetTagSize(3) + pb.identifier809.GetStringSize(text1);
+                num += pb.BytesSizeExtensions.GetTagSize(3) + pb.BytesSizeExtensions.GetStringSize(text1);
               }
             }
           }
@@ -50,7 +50,7 @@ namespace PlayerIOClient.Internal {
       private int cachedSize = 0;
     }
 
-    public class identifier453:pb.identifier800 {
+    public class identifier453:pb.IMessage {
       public string identifier454 {
         get {
           return userId;
@@ -100,67 +100,67 @@ namespace PlayerIOClient.Internal {
         }
       }
       private string countryCode;
-      public void Serialize(pb.identifier823 writer, object sizeCacheId) {
+      public void Serialize(pb.ProtobufWriter writer, object sizeCacheId) {
         if (identifier454 != null) {
-          writer.WriteTag(1, pb.identifier813.LengthDelimited);
+          writer.WriteTag(1, pb.WireType.LengthDelimited);
           writer.WriteString(identifier454);
         }
         if (identifier455 != null) {
-          writer.WriteTag(2, pb.identifier813.LengthDelimited);
+          writer.WriteTag(2, pb.WireType.LengthDelimited);
           writer.WriteString(identifier455);
         }
         if (identifier456 != null) {
-          writer.WriteTag(3, pb.identifier813.LengthDelimited);
+          writer.WriteTag(3, pb.WireType.LengthDelimited);
           writer.WriteString(identifier456);
         }
         if (identifier457 != 0L) {
-          writer.WriteTag(4, pb.identifier813.Varint);
+          writer.WriteTag(4, pb.WireType.Varint);
           writer.WriteInt64(identifier457);
         }
         if (identifier458 != null) {
-          writer.WriteTag(5, pb.identifier813.LengthDelimited);
+          writer.WriteTag(5, pb.WireType.LengthDelimited);
           writer.WriteString(identifier458);
         }
       }
 
-      public void Deserialize(pb.identifier824 reader) {
+      public void Deserialize(pb.ProtobufReader reader) {
         int num;
-        pb.identifier813 wireType;
+        pb.WireType wireType;
         while (reader.ReadHeader(out num, out wireType)) {
           switch (num) {
             case 1: {
-              if (wireType == pb.identifier813.LengthDelimited) {
+              if (wireType == pb.WireType.LengthDelimited) {
                 identifier454 = reader.ReadString();
               }
-              else throw new pb.identifier801.identifier802(1, "UserId");
+              else throw new pb.MessageStreamException.InvalidWireTypeException(1, "UserId");
               break;
             }
             case 2: {
-              if (wireType == pb.identifier813.LengthDelimited) {
+              if (wireType == pb.WireType.LengthDelimited) {
                 identifier455 = reader.ReadString();
               }
-              else throw new pb.identifier801.identifier802(2, "DisplayName");
+              else throw new pb.MessageStreamException.InvalidWireTypeException(2, "DisplayName");
               break;
             }
             case 3: {
-              if (wireType == pb.identifier813.LengthDelimited) {
+              if (wireType == pb.WireType.LengthDelimited) {
                 identifier456 = reader.ReadString();
               }
-              else throw new pb.identifier801.identifier802(3, "AvatarUrl");
+              else throw new pb.MessageStreamException.InvalidWireTypeException(3, "AvatarUrl");
               break;
             }
             case 4: {
-              if (wireType == pb.identifier813.Varint) {
+              if (wireType == pb.WireType.Varint) {
                 identifier457 = reader.ReadInt64();
               }
-              else throw new pb.identifier801.identifier802(4, "LastOnline");
+              else throw new pb.MessageStreamException.InvalidWireTypeException(4, "LastOnline");
               break;
             }
             case 5: {
-              if (wireType == pb.identifier813.LengthDelimited) {
+              if (wireType == pb.WireType.LengthDelimited) {
                 identifier458 = reader.ReadString();
               }
-              else throw new pb.identifier801.identifier802(5, "CountryCode");
+              else throw new pb.MessageStreamException.InvalidWireTypeException(5, "CountryCode");
               break;
             }
             default: {
@@ -175,19 +175,19 @@ namespace PlayerIOClient.Internal {
         if (cachedSizeId == sizeCacheId) return cachedSize;
         int num = 0;
         if (identifier454 != null) {
-          num += pb.identifier809.GetTagSize(1) + pb.identifier809.GetStringSize(identifier454);
+          num += pb.BytesSizeExtensions.GetTagSize(1) + pb.BytesSizeExtensions.GetStringSize(identifier454);
         }
         if (identifier455 != null) {
-          num += pb.identifier809.GetTagSize(2) + pb.identifier809.GetStringSize(identifier455);
+          num += pb.BytesSizeExtensions.GetTagSize(2) + pb.BytesSizeExtensions.GetStringSize(identifier455);
         }
         if (identifier456 != null) {
-          num += pb.identifier809.GetTagSize(3) + pb.identifier809.GetStringSize(identifier456);
+          num += pb.BytesSizeExtensions.GetTagSize(3) + pb.BytesSizeExtensions.GetStringSize(identifier456);
         }
         if (identifier457 != 0L) {
-          num += pb.identifier809.GetTagSize(4) + pb.identifier809.GetInt64Size(identifier457);
+          num += pb.BytesSizeExtensions.GetTagSize(4) + pb.BytesSizeExtensions.GetInt64Size(identifier457);
         }
         if (identifier458 != null) {
-          num += pb.identifier809.GetTagSize(5) + pb.identifier809.GetStringSize(identifier458);
+          num += pb.BytesSizeExtensions.GetTagSize(5) + pb.BytesSizeExtensions.GetStringSize(identifier458);
         }
         cachedSizeId = sizeCacheId;
         cachedSize = num;
@@ -225,7 +225,7 @@ namespace PlayerIOClient.Internal {
           onSuccess(converted_output); 
       }
     }
-    public class identifier460:pb.identifier800 {
+    public class identifier460:pb.IMessage {
       public scg::List<string> identifier461 {
         get {
           return userIds;
@@ -235,14 +235,14 @@ namespace PlayerIOClient.Internal {
         }
       }
       private scg::List<string> userIds;
-      public void Serialize(pb.identifier823 writer, object sizeCacheId) {
+      public void Serialize(pb.ProtobufWriter writer, object sizeCacheId) {
         if (identifier461 != null && identifier461.Count != 0) {
           scg::IEnumerator<string> enumerator1 = identifier461.GetEnumerator();
           try {
             while (enumerator1.MoveNext()) {
               string text1 = enumerator1.Current;
               if (text1 != null) {
-                writer.WriteTag(1, pb.identifier813.LengthDelimited);
+                writer.WriteTag(1, pb.WireType.LengthDelimited);
                 writer.WriteString(text1);
               }
             }
@@ -253,19 +253,19 @@ namespace PlayerIOClient.Internal {
         }
       }
 
-      public void Deserialize(pb.identifier824 reader) {
+      public void Deserialize(pb.ProtobufReader reader) {
         int num;
-        pb.identifier813 wireType;
+        pb.WireType wireType;
         while (reader.ReadHeader(out num, out wireType)) {
           switch (num) {
             case 1: {
-              if (wireType == pb.identifier813.LengthDelimited) {
+              if (wireType == pb.WireType.LengthDelimited) {
                 if (identifier461 == null) {
                   identifier461 = new scg::List<string>();
                 }
                 identifier461.Add(reader.ReadString());
               }
-              else throw new pb.identifier801.identifier802(1, "UserIds");
+              else throw new pb.MessageStreamException.InvalidWireTypeException(1, "UserIds");
               break;
             }
             default: {
@@ -285,7 +285,7 @@ namespace PlayerIOClient.Internal {
             while (enumerator1.MoveNext()) {
               string text1 = enumerator1.Current;
               if (text1 != null) {
-                num += pb.identifier809.GetTagSize(1) + pb.identifier809.GetStringSize(text1);
+                num += pb.BytesSizeExtensions.GetTagSize(1) + pb.BytesSizeExtensions.GetStringSize(text1);
               }
             }
           }
@@ -301,7 +301,7 @@ namespace PlayerIOClient.Internal {
       private int cachedSize = 0;
     }
 
-    public class identifier462:pb.identifier800 {
+    public class identifier462:pb.IMessage {
       public scg::List<identifier103.identifier453> identifier463 {
         get {
           return profiles;
@@ -311,14 +311,14 @@ namespace PlayerIOClient.Internal {
         }
       }
       private scg::List<identifier103.identifier453> profiles;
-      public void Serialize(pb.identifier823 writer, object sizeCacheId) {
+      public void Serialize(pb.ProtobufWriter writer, object sizeCacheId) {
         if (identifier463 != null && identifier463.Count != 0) {
           scg::IEnumerator<identifier103.identifier453> enumerator1 = identifier463.GetEnumerator();
           try {
             while (enumerator1.MoveNext()) {
               identifier103.identifier453 value = enumerator1.Current;
               if (value != null) {
-                writer.WriteTag(1, pb.identifier813.LengthDelimited);
+                writer.WriteTag(1, pb.WireType.LengthDelimited);
                 writer.WriteMessage(value, sizeCacheId);
               }
             }
@@ -329,19 +329,19 @@ namespace PlayerIOClient.Internal {
         }
       }
 
-      public void Deserialize(pb.identifier824 reader) {
+      public void Deserialize(pb.ProtobufReader reader) {
         int num;
-        pb.identifier813 wireType;
+        pb.WireType wireType;
         while (reader.ReadHeader(out num, out wireType)) {
           switch (num) {
             case 1: {
-              if (wireType == pb.identifier813.LengthDelimited) {
+              if (wireType == pb.WireType.LengthDelimited) {
                 if (identifier463 == null) {
                   identifier463 = new scg::List<identifier103.identifier453>();
                 }
                 identifier463.Add(reader.ReadMessage<identifier103.identifier453>(new identifier103.identifier453()));
               }
-              else throw new pb.identifier801.identifier802(1, "Profiles");
+              else throw new pb.MessageStreamException.InvalidWireTypeException(1, "Profiles");
               break;
             }
             default: {
@@ -361,7 +361,7 @@ namespace PlayerIOClient.Internal {
             while (enumerator1.MoveNext()) {
               identifier103.identifier453 value = enumerator1.Current;
               if (value != null) {
-                num += pb.identifier809.GetTagSize(1) + pb.identifier809.GetMessageSize(value, sizeCacheId);
+                num += pb.BytesSizeExtensions.GetTagSize(1) + pb.BytesSizeExtensions.GetMessageSize(value, sizeCacheId);
               }
             }
           }
@@ -407,7 +407,7 @@ namespace PlayerIOClient.Internal {
       }
     }
 
-    public class identifier465:pb.identifier800 {
+    public class identifier465:pb.IMessage {
       public string identifier466 {
         get {
           return source;
@@ -457,21 +457,21 @@ namespace PlayerIOClient.Internal {
         }
       }
       private scg::List<identifier103.identifier119> extraData;
-      public void Serialize(pb.identifier823 writer, object sizeCacheId) {
+      public void Serialize(pb.ProtobufWriter writer, object sizeCacheId) {
         if (identifier466 != null) {
-          writer.WriteTag(1, pb.identifier813.LengthDelimited);
+          writer.WriteTag(1, pb.WireType.LengthDelimited);
           writer.WriteString(identifier466);
         }
         if (identifier467 != null) {
-          writer.WriteTag(2, pb.identifier813.LengthDelimited);
+          writer.WriteTag(2, pb.WireType.LengthDelimited);
           writer.WriteString(identifier467);
         }
         if (identifier468 != null) {
-          writer.WriteTag(3, pb.identifier813.LengthDelimited);
+          writer.WriteTag(3, pb.WireType.LengthDelimited);
           writer.WriteString(identifier468);
         }
         if (identifier469 != null) {
-          writer.WriteTag(4, pb.identifier813.LengthDelimited);
+          writer.WriteTag(4, pb.WireType.LengthDelimited);
           writer.WriteString(identifier469);
         }
         if (identifier470 != null && identifier470.Count != 0) {
@@ -480,7 +480,7 @@ namespace PlayerIOClient.Internal {
             while (enumerator1.MoveNext()) {
               identifier103.identifier119 value = enumerator1.Current;
               if (value != null) {
-                writer.WriteTag(5, pb.identifier813.LengthDelimited);
+                writer.WriteTag(5, pb.WireType.LengthDelimited);
                 writer.WriteMessage(value, sizeCacheId);
               }
             }
@@ -491,47 +491,47 @@ namespace PlayerIOClient.Internal {
         }
       }
 
-      public void Deserialize(pb.identifier824 reader) {
+      public void Deserialize(pb.ProtobufReader reader) {
         int num;
-        pb.identifier813 wireType;
+        pb.WireType wireType;
         while (reader.ReadHeader(out num, out wireType)) {
           switch (num) {
             case 1: {
-              if (wireType == pb.identifier813.LengthDelimited) {
+              if (wireType == pb.WireType.LengthDelimited) {
                 identifier466 = reader.ReadString();
               }
-              else throw new pb.identifier801.identifier802(1, "Source");
+              else throw new pb.MessageStreamException.InvalidWireTypeException(1, "Source");
               break;
             }
             case 2: {
-              if (wireType == pb.identifier813.LengthDelimited) {
+              if (wireType == pb.WireType.LengthDelimited) {
                 identifier467 = reader.ReadString();
               }
-              else throw new pb.identifier801.identifier802(2, "Error");
+              else throw new pb.MessageStreamException.InvalidWireTypeException(2, "Error");
               break;
             }
             case 3: {
-              if (wireType == pb.identifier813.LengthDelimited) {
+              if (wireType == pb.WireType.LengthDelimited) {
                 identifier468 = reader.ReadString();
               }
-              else throw new pb.identifier801.identifier802(3, "Details");
+              else throw new pb.MessageStreamException.InvalidWireTypeException(3, "Details");
               break;
             }
             case 4: {
-              if (wireType == pb.identifier813.LengthDelimited) {
+              if (wireType == pb.WireType.LengthDelimited) {
                 identifier469 = reader.ReadString();
               }
-              else throw new pb.identifier801.identifier802(4, "Stacktrace");
+              else throw new pb.MessageStreamException.InvalidWireTypeException(4, "Stacktrace");
               break;
             }
             case 5: {
-              if (wireType == pb.identifier813.LengthDelimited) {
+              if (wireType == pb.WireType.LengthDelimited) {
                 if (identifier470 == null) {
                   identifier470 = new scg::List<identifier103.identifier119>();
                 }
                 identifier470.Add(reader.ReadMessage<identifier103.identifier119>(new identifier103.identifier119()));
               }
-              else throw new pb.identifier801.identifier802(5, "ExtraData");
+              else throw new pb.MessageStreamException.InvalidWireTypeException(5, "ExtraData");
               break;
             }
             default: {
@@ -546,16 +546,16 @@ namespace PlayerIOClient.Internal {
         if (cachedSizeId == sizeCacheId) return cachedSize;
         int num = 0;
         if (identifier466 != null) {
-          num += pb.identifier809.GetTagSize(1) + pb.identifier809.GetStringSize(identifier466);
+          num += pb.BytesSizeExtensions.GetTagSize(1) + pb.BytesSizeExtensions.GetStringSize(identifier466);
         }
         if (identifier467 != null) {
-          num += pb.identifier809.GetTagSize(2) + pb.identifier809.GetStringSize(identifier467);
+          num += pb.BytesSizeExtensions.GetTagSize(2) + pb.BytesSizeExtensions.GetStringSize(identifier467);
         }
         if (identifier468 != null) {
-          num += pb.identifier809.GetTagSize(3) + pb.identifier809.GetStringSize(identifier468);
+          num += pb.BytesSizeExtensions.GetTagSize(3) + pb.BytesSizeExtensions.GetStringSize(identifier468);
         }
         if (identifier469 != null) {
-          num += pb.identifier809.GetTagSize(4) + pb.identifier809.GetStringSize(identifier469);
+          num += pb.BytesSizeExtensions.GetTagSize(4) + pb.BytesSizeExtensions.GetStringSize(identifier469);
         }
         if (identifier470 != null && identifier470.Count != 0) {
           scg::IEnumerator<identifier103.identifier119> enumerator1 = identifier470.GetEnumerator();
@@ -563,7 +563,7 @@ namespace PlayerIOClient.Internal {
             while (enumerator1.MoveNext()) {
               identifier103.identifier119 value = enumerator1.Current;
               if (value != null) {
-                num += pb.identifier809.GetTagSize(5) + pb.identifier809.GetMessageSize(value, sizeCacheId);
+                num += pb.BytesSizeExtensions.GetTagSize(5) + pb.BytesSizeExtensions.GetMessageSize(value, sizeCacheId);
               }
             }
           }
@@ -579,13 +579,13 @@ namespace PlayerIOClient.Internal {
       private int cachedSize = 0;
     }
 
-    public class identifier471:pb.identifier800 {
-      public void Serialize(pb.identifier823 writer, object sizeCacheId) {
+    public class identifier471:pb.IMessage {
+      public void Serialize(pb.ProtobufWriter writer, object sizeCacheId) {
       }
 
-      public void Deserialize(pb.identifier824 reader) {
+      public void Deserialize(pb.ProtobufReader reader) {
         int num;
-        pb.identifier813 wireType;
+        pb.WireType wireType;
         while (reader.ReadHeader(out num, out wireType)) reader.Skip(num, wireType);
       }
 
@@ -633,7 +633,7 @@ namespace PlayerIOClient.Internal {
       }
     }
 
-    public class identifier473:pb.identifier800 {
+    public class identifier473:pb.IMessage {
       public string identifier474 {
         get {
           return key;
@@ -653,34 +653,34 @@ namespace PlayerIOClient.Internal {
         }
       }
       private uint count;
-      public void Serialize(pb.identifier823 writer, object sizeCacheId) {
+      public void Serialize(pb.ProtobufWriter writer, object sizeCacheId) {
         if (identifier474 != null) {
-          writer.WriteTag(1, pb.identifier813.LengthDelimited);
+          writer.WriteTag(1, pb.WireType.LengthDelimited);
           writer.WriteString(identifier474);
         }
         if (identifier475 != 0u) {
-          writer.WriteTag(2, pb.identifier813.Varint);
+          writer.WriteTag(2, pb.WireType.Varint);
           writer.WriteUInt32(identifier475);
         }
       }
 
-      public void Deserialize(pb.identifier824 reader) {
+      public void Deserialize(pb.ProtobufReader reader) {
         int num;
-        pb.identifier813 wireType;
+        pb.WireType wireType;
         while (reader.ReadHeader(out num, out wireType)) {
           switch (num) {
             case 1: {
-              if (wireType == pb.identifier813.LengthDelimited) {
+              if (wireType == pb.WireType.LengthDelimited) {
                 identifier474 = reader.ReadString();
               }
-              else throw new pb.identifier801.identifier802(1, "Key");
+              else throw new pb.MessageStreamException.InvalidWireTypeException(1, "Key");
               break;
             }
             case 2: {
-              if (wireType == pb.identifier813.Varint) {
+              if (wireType == pb.WireType.Varint) {
                 identifier475 = reader.ReadUInt32();
               }
-              else throw new pb.identifier801.identifier802(2, "Count");
+              else throw new pb.MessageStreamException.InvalidWireTypeException(2, "Count");
               break;
             }
             default: {
@@ -695,10 +695,10 @@ namespace PlayerIOClient.Internal {
         if (cachedSizeId == sizeCacheId) return cachedSize;
         int num = 0;
         if (identifier474 != null) {
-          num += pb.identifier809.GetTagSize(1) + pb.identifier809.GetStringSize(identifier474);
+          num += pb.BytesSizeExtensions.GetTagSize(1) + pb.BytesSizeExtensions.GetStringSize(identifier474);
         }
         if (identifier475 != 0u) {
-          num += pb.identifier809.GetTagSize(2) + pb.identifier809.GetUInt32Size(identifier475);
+          num += pb.BytesSizeExtensions.GetTagSize(2) + pb.BytesSizeExtensions.GetUInt32Size(identifier475);
         }
         cachedSizeId = sizeCacheId;
         cachedSize = num;
@@ -708,13 +708,13 @@ namespace PlayerIOClient.Internal {
       private int cachedSize = 0;
     }
 
-    public class identifier476:pb.identifier800 {
-      public void Serialize(pb.identifier823 writer, object sizeCacheId) {
+    public class identifier476:pb.IMessage {
+      public void Serialize(pb.ProtobufWriter writer, object sizeCacheId) {
       }
 
-      public void Deserialize(pb.identifier824 reader) {
+      public void Deserialize(pb.ProtobufReader reader) {
         int num;
-        pb.identifier813 wireType;
+        pb.WireType wireType;
         while (reader.ReadHeader(out num, out wireType)) reader.Skip(num, wireType);
       }
 
@@ -759,7 +759,7 @@ namespace PlayerIOClient.Internal {
       }
     }
 
-    public class identifier478:pb.identifier800 {
+    public class identifier478:pb.IMessage {
       public string identifier479 {
         get {
           return partnerId;
@@ -769,23 +769,23 @@ namespace PlayerIOClient.Internal {
         }
       }
       private string partnerId;
-      public void Serialize(pb.identifier823 writer, object sizeCacheId) {
+      public void Serialize(pb.ProtobufWriter writer, object sizeCacheId) {
         if (identifier479 != null) {
-          writer.WriteTag(1, pb.identifier813.LengthDelimited);
+          writer.WriteTag(1, pb.WireType.LengthDelimited);
           writer.WriteString(identifier479);
         }
       }
 
-      public void Deserialize(pb.identifier824 reader) {
+      public void Deserialize(pb.ProtobufReader reader) {
         int num;
-        pb.identifier813 wireType;
+        pb.WireType wireType;
         while (reader.ReadHeader(out num, out wireType)) {
           switch (num) {
             case 1: {
-              if (wireType == pb.identifier813.LengthDelimited) {
+              if (wireType == pb.WireType.LengthDelimited) {
                 identifier479 = reader.ReadString();
               }
-              else throw new pb.identifier801.identifier802(1, "PartnerId");
+              else throw new pb.MessageStreamException.InvalidWireTypeException(1, "PartnerId");
               break;
             }
             default: {
@@ -800,7 +800,7 @@ namespace PlayerIOClient.Internal {
         if (cachedSizeId == sizeCacheId) return cachedSize;
         int num = 0;
         if (identifier479 != null) {
-          num += pb.identifier809.GetTagSize(1) + pb.identifier809.GetStringSize(identifier479);
+          num += pb.BytesSizeExtensions.GetTagSize(1) + pb.BytesSizeExtensions.GetStringSize(identifier479);
         }
         cachedSizeId = sizeCacheId;
         cachedSize = num;
@@ -810,13 +810,13 @@ namespace PlayerIOClient.Internal {
       private int cachedSize = 0;
     }
 
-    public class identifier480:pb.identifier800 {
-      public void Serialize(pb.identifier823 writer, object sizeCacheId) {
+    public class identifier480:pb.IMessage {
+      public void Serialize(pb.ProtobufWriter writer, object sizeCacheId) {
       }
 
-      public void Deserialize(pb.identifier824 reader) {
+      public void Deserialize(pb.ProtobufReader reader) {
         int num;
-        pb.identifier813 wireType;
+        pb.WireType wireType;
         while (reader.ReadHeader(out num, out wireType)) reader.Skip(num, wireType);
       }
 
@@ -860,7 +860,7 @@ namespace PlayerIOClient.Internal {
       }
     }
 
-    public partial class ObjectWriteRequest:pb.identifier800 {
+    public partial class ObjectWriteRequest:pb.IMessage {
       private scg::List<identifier103.ObjectNew> nk;
       private bool nl;
     }

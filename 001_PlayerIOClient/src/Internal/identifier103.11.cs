@@ -5,7 +5,7 @@ using PlayerIOClient.Internal.MPB;
 
 namespace PlayerIOClient.Internal {
 	public abstract partial class identifier103 {
-		public partial class ObjectChanges : identifier800 {
+		public partial class ObjectChanges : IMessage {
 			/// <summary>
 			/// Fields 1 and 2 are declared in another part of this partial class; Serialize,
 			/// Deserialize and CalculateSize cover fields 1 to 5 together.
@@ -17,17 +17,17 @@ namespace PlayerIOClient.Internal {
 			/// Writes fields in tag order, and a null string, null or empty list, or false flag
 			/// writes nothing, so an unset field and its default look the same on the wire.
 			/// </summary>
-			public void Serialize(identifier823 writer, object sizeCacheId) {
+			public void Serialize(ProtobufWriter writer, object sizeCacheId) {
 				if (Table != null) {
-					writer.WriteTag(1, identifier813.LengthDelimited);
+					writer.WriteTag(1, WireType.LengthDelimited);
 					writer.WriteString(Table);
 				}
 				if (Key != null) {
-					writer.WriteTag(2, identifier813.LengthDelimited);
+					writer.WriteTag(2, WireType.LengthDelimited);
 					writer.WriteString(Key);
 				}
 				if (OnlyIfVersion != null) {
-					writer.WriteTag(3, identifier813.LengthDelimited);
+					writer.WriteTag(3, WireType.LengthDelimited);
 					writer.WriteString(OnlyIfVersion);
 				}
 				// Each non-null change is written as its own repeated field 4 entry; null entries
@@ -35,7 +35,7 @@ namespace PlayerIOClient.Internal {
 				if (Changes != null && Changes.Count > 0) {
 					foreach (identifier333 identifier in Changes) {
 						if (identifier != null) {
-							writer.WriteTag(4, identifier813.LengthDelimited);
+							writer.WriteTag(4, WireType.LengthDelimited);
 							writer.WriteMessage(identifier, sizeCacheId);
 						}
 					}
@@ -43,7 +43,7 @@ namespace PlayerIOClient.Internal {
 				// False is never written, so a reader that finds no field 5 keeps the default of
 				// false.
 				if (FullOverwrite) {
-					writer.WriteTag(5, identifier813.Varint);
+					writer.WriteTag(5, WireType.Varint);
 					writer.WriteBool(FullOverwrite);
 				}
 			}
@@ -51,20 +51,20 @@ namespace PlayerIOClient.Internal {
 			/// Reads until the reader reports no more headers; a known tag with the wrong wire type
 			/// throws, while unknown tags are skipped for forward compatibility.
 			/// </summary>
-			public void Deserialize(identifier824 reader) {
+			public void Deserialize(ProtobufReader reader) {
 				int tag;
-				identifier813 type;
+				WireType type;
 				while (reader.ReadHeader(out tag, out type)) switch (tag) {
-					case 1: { if (type == identifier813.LengthDelimited) { Table = reader.ReadString(); } else { throw new identifier801.identifier802(1, "Table"); } break; }
-					case 2: { if (type == identifier813.LengthDelimited) { Key = reader.ReadString(); } else { throw new identifier801.identifier802(2, "Key"); } break; }
-					case 3: { if (type == identifier813.LengthDelimited) { OnlyIfVersion = reader.ReadString(); } else { throw new identifier801.identifier802(3, "OnlyIfVersion"); } break; }
-					case 4: { if (type == identifier813.LengthDelimited) {
+					case 1: { if (type == WireType.LengthDelimited) { Table = reader.ReadString(); } else { throw new MessageStreamException.InvalidWireTypeException(1, "Table"); } break; }
+					case 2: { if (type == WireType.LengthDelimited) { Key = reader.ReadString(); } else { throw new MessageStreamException.InvalidWireTypeException(2, "Key"); } break; }
+					case 3: { if (type == WireType.LengthDelimited) { OnlyIfVersion = reader.ReadString(); } else { throw new MessageStreamException.InvalidWireTypeException(3, "OnlyIfVersion"); } break; }
+					case 4: { if (type == WireType.LengthDelimited) {
 							// Repeated entries are appended, so deserializing into an instance
 							// whose list is already filled adds to it rather than replacing it.
 							if (Changes == null) { Changes = new List<identifier333>(); }
 							Changes.Add(reader.ReadMessage<identifier333>(new identifier333()));
-						} else { throw new identifier801.identifier802(4, "Changes"); } break; }
-					case 5: { if (type == identifier813.Varint) { FullOverwrite = reader.ReadBool(); } else { throw new identifier801.identifier802(5, "FullOverwrite"); } break; }
+						} else { throw new MessageStreamException.InvalidWireTypeException(4, "Changes"); } break; }
+					case 5: { if (type == WireType.Varint) { FullOverwrite = reader.ReadBool(); } else { throw new MessageStreamException.InvalidWireTypeException(5, "FullOverwrite"); } break; }
 					default: { reader.Skip(tag, type); break; } }
 			}
 			
@@ -78,38 +78,38 @@ namespace PlayerIOClient.Internal {
 				// without computing anything.
 				if (cachedSizeId == sizeCacheId) { return cachedSize; }
 				Int32 size = 0;
-				if (Table != null) { size += identifier809.GetTagSize(1) + identifier809.GetStringSize(Table); }
-				if (Key != null) { size += identifier809.GetTagSize(2) + identifier809.GetStringSize(Key); }
-				if (OnlyIfVersion != null) { size += identifier809.GetTagSize(3) + identifier809.GetStringSize(OnlyIfVersion); }
+				if (Table != null) { size += BytesSizeExtensions.GetTagSize(1) + BytesSizeExtensions.GetStringSize(Table); }
+				if (Key != null) { size += BytesSizeExtensions.GetTagSize(2) + BytesSizeExtensions.GetStringSize(Key); }
+				if (OnlyIfVersion != null) { size += BytesSizeExtensions.GetTagSize(3) + BytesSizeExtensions.GetStringSize(OnlyIfVersion); }
 				if (Changes != null && Changes.Count > 0) {
 					foreach (identifier333 identifier in Changes) {
 						// Must skip exactly the same null entries that Serialize skips, or the
 						// length prefix will not match the bytes written.
-						if (identifier != null) { size += identifier809.GetTagSize(4) + identifier809.GetMessageSize(identifier, sizeCacheId); }
+						if (identifier != null) { size += BytesSizeExtensions.GetTagSize(4) + BytesSizeExtensions.GetMessageSize(identifier, sizeCacheId); }
 					}
 				}
-				if (FullOverwrite) { size += identifier809.GetTagSize(5) + identifier809.GetBoolSize(FullOverwrite); }
+				if (FullOverwrite) { size += BytesSizeExtensions.GetTagSize(5) + BytesSizeExtensions.GetBoolSize(FullOverwrite); }
 				cachedSizeId = sizeCacheId; cachedSize = size;
 				return size;
 			}
 		}
-		public class identifier515 : identifier800 {
+		public class identifier515 : IMessage {
 			public List<string> identifier516 { get; set; }
-			public void Serialize(identifier823 writer, object sizeCacheId) {
+			public void Serialize(ProtobufWriter writer, object sizeCacheId) {
 				if (identifier516 != null && identifier516.Count > 0) {
 					foreach (String identifier in identifier516) {
-						if (identifier != null) { writer.WriteTag(1, identifier813.LengthDelimited); writer.WriteString(identifier); }
+						if (identifier != null) { writer.WriteTag(1, WireType.LengthDelimited); writer.WriteString(identifier); }
 					}
 				}
 			}
-			public void Deserialize(identifier824 reader) {
+			public void Deserialize(ProtobufReader reader) {
 				int tag;
-				identifier813 type;
+				WireType type;
 				while (reader.ReadHeader(out tag, out type)) switch (tag) {
-						case 1: { if (type == identifier813.LengthDelimited) {
+						case 1: { if (type == WireType.LengthDelimited) {
 								if (identifier516 == null) { identifier516 = new List<string>(); }
 								identifier516.Add(reader.ReadString());
-							} else { throw new identifier801.identifier802(1, "Versions"); } break; }
+							} else { throw new MessageStreamException.InvalidWireTypeException(1, "Versions"); } break; }
 						default: { reader.Skip(tag, type); break; }
 					}
 			}
@@ -120,7 +120,7 @@ namespace PlayerIOClient.Internal {
 				Int32 size = 0;
 				if (identifier516 != null && identifier516.Count > 0) {
 					foreach (String identifier in identifier516) {
-						if (identifier != null) { size += identifier809.GetTagSize(1) + identifier809.GetStringSize(identifier); }
+						if (identifier != null) { size += BytesSizeExtensions.GetTagSize(1) + BytesSizeExtensions.GetStringSize(identifier); }
 					}
 				}
 				cachedSizeId = sizeCacheId; cachedSize = size;

@@ -6,7 +6,7 @@ namespace PlayerIOClient.Internal {
   public abstract partial class identifier103 {
     #region Nested type: identifier535
 
-    public partial class identifier535 : identifier800 {
+    public partial class identifier535 : IMessage {
       /// <summary>
       /// The size cache is keyed by reference identity of the caller's token, so any mutation of
       /// fields after a CalculateSize call with the same token returns a stale size; pass a fresh
@@ -15,31 +15,31 @@ namespace PlayerIOClient.Internal {
       private object                              cachedSizeId = null;
       private int                                 cachedSize   = 0;
 
-      #region identifier800 Members
+      #region IMessage Members
 
       /// <summary>
       /// Decodes fields 1 to 5, where 1 and 2 are strings, 3 and 4 are repeated messages and 5 is a
       /// varint. Unknown field numbers are skipped so newer senders stay readable, but a known
       /// number with the wrong wire type throws.
       /// </summary>
-      public void Deserialize(identifier824 reader) {
+      public void Deserialize(ProtobufReader reader) {
         int           fieldNumber;
-        identifier813 wireType;
+        WireType wireType;
         while (reader.ReadHeader(out fieldNumber, out wireType))
           switch (fieldNumber) {
             case 1:
-              if (wireType != identifier813.LengthDelimited)
-                throw new identifier801.identifier802(1, "Table");
+              if (wireType != WireType.LengthDelimited)
+                throw new MessageStreamException.InvalidWireTypeException(1, "Table");
               identifier536 = reader.ReadString();
               break;
             case 2:
-              if (wireType != identifier813.LengthDelimited)
-                throw new identifier801.identifier802(2, "Index");
+              if (wireType != WireType.LengthDelimited)
+                throw new MessageStreamException.InvalidWireTypeException(2, "Index");
               identifier537 = reader.ReadString();
               break;
             case 3:
-              if (wireType != identifier813.LengthDelimited)
-                throw new identifier801.identifier802(3, "StartIndexValue");
+              if (wireType != WireType.LengthDelimited)
+                throw new MessageStreamException.InvalidWireTypeException(3, "StartIndexValue");
               // Repeated fields append across occurrences; the list is created lazily, so it stays
               // null when the field never appears.
               if (identifier538 == null)
@@ -47,15 +47,15 @@ namespace PlayerIOClient.Internal {
               identifier538.Add(reader.ReadMessage(new identifier336()));
               break;
             case 4:
-              if (wireType != identifier813.LengthDelimited)
-                throw new identifier801.identifier802(4, "StopIndexValue");
+              if (wireType != WireType.LengthDelimited)
+                throw new MessageStreamException.InvalidWireTypeException(4, "StopIndexValue");
               if (identifier539 == null)
                 identifier539 = new List<identifier336>();
               identifier539.Add(reader.ReadMessage(new identifier336()));
               break;
             case 5:
-              if (wireType != identifier813.Varint)
-                throw new identifier801.identifier802(5, "Limit");
+              if (wireType != WireType.Varint)
+                throw new MessageStreamException.InvalidWireTypeException(5, "Limit");
               identifier540 = reader.ReadInt32();
               break;
             default:
@@ -75,27 +75,27 @@ namespace PlayerIOClient.Internal {
         var size = 0;
 
         if (identifier536 != null)
-          size += identifier809.GetTagSize(1) + identifier809.GetStringSize(identifier536);
+          size += BytesSizeExtensions.GetTagSize(1) + BytesSizeExtensions.GetStringSize(identifier536);
         if (identifier537 != null)
-          size += identifier809.GetTagSize(2) + identifier809.GetStringSize(identifier537);
+          size += BytesSizeExtensions.GetTagSize(2) + BytesSizeExtensions.GetStringSize(identifier537);
         // Null entries in the list are skipped here, so Serialize must skip them too, or the
         // written byte count will not match this size.
         if (identifier538 != null && identifier538.Count > 0)
           foreach (var item in identifier538) {
             var message = item;
             if (message != null)
-              size += identifier809.GetTagSize(3) + identifier809.GetMessageSize(message, sizeCacheId);
+              size += BytesSizeExtensions.GetTagSize(3) + BytesSizeExtensions.GetMessageSize(message, sizeCacheId);
           }
         if (identifier539 != null && identifier539.Count > 0)
           foreach (var item in identifier539) {
             var message = item;
             if (message != null)
-              size += identifier809.GetTagSize(4) + identifier809.GetMessageSize(message, sizeCacheId);
+              size += BytesSizeExtensions.GetTagSize(4) + BytesSizeExtensions.GetMessageSize(message, sizeCacheId);
           }
         // A zero limit is treated as absent and contributes no bytes, so zero and "not set" cannot
         // be told apart on the wire.
         if (identifier540 != 0)
-          size += identifier809.GetTagSize(5) + identifier809.GetInt32Size(identifier540);
+          size += BytesSizeExtensions.GetTagSize(5) + BytesSizeExtensions.GetInt32Size(identifier540);
         cachedSizeId = sizeCacheId;
         cachedSize = size;
         return size;
@@ -112,7 +112,7 @@ namespace PlayerIOClient.Internal {
     /// This is the response that carries a list of objects under field 1. An empty list and a null
     /// list both serialize to zero bytes.
     /// </summary>
-    public class identifier541 : identifier800 {
+    public class identifier541 : IMessage {
       private object                                        cachedSizeId  = null;
       private int                                           cachedSize    = 0;
       private List<identifier491> objects;
@@ -122,13 +122,13 @@ namespace PlayerIOClient.Internal {
         set => objects = value;
       }
 
-      #region identifier800 Members
+      #region IMessage Members
 
-      public void Serialize(identifier823 writer, object sizeCacheId) {
+      public void Serialize(ProtobufWriter writer, object sizeCacheId) {
         if (identifier542 != null && identifier542.Count > 0)
           foreach (var item in identifier542)
             if (item != null) {
-              writer.WriteTag(1, identifier813.LengthDelimited);
+              writer.WriteTag(1, WireType.LengthDelimited);
               writer.WriteMessage(item, sizeCacheId);
             }
       }
@@ -136,14 +136,14 @@ namespace PlayerIOClient.Internal {
       /// <summary>
       /// Each field 1 occurrence appends one decoded object, preserving wire order.
       /// </summary>
-      public void Deserialize(identifier824 reader) {
+      public void Deserialize(ProtobufReader reader) {
         int           fieldNumber;
-        identifier813 wireType;
+        WireType wireType;
         while (reader.ReadHeader(out fieldNumber, out wireType))
           switch (fieldNumber) {
             case 1:
-              if (wireType != identifier813.LengthDelimited)
-                throw new identifier801.identifier802(1, "Objects");
+              if (wireType != WireType.LengthDelimited)
+                throw new MessageStreamException.InvalidWireTypeException(1, "Objects");
               if (identifier542 == null)
                 identifier542 = new List<identifier491>();
               identifier542.Add(reader.ReadMessage(new identifier491()));
@@ -162,7 +162,7 @@ namespace PlayerIOClient.Internal {
         if (identifier542 != null && identifier542.Count > 0)
           foreach (var item in identifier542)
             if (item != null)
-              size += identifier809.GetTagSize(1) + identifier809.GetMessageSize(item, sizeCacheId);
+              size += BytesSizeExtensions.GetTagSize(1) + BytesSizeExtensions.GetMessageSize(item, sizeCacheId);
         cachedSizeId = sizeCacheId;
         cachedSize = size;
         return size;
@@ -238,7 +238,7 @@ namespace PlayerIOClient.Internal {
     /// This is the request for method 100, with the same table, index and range fields as the load
     /// request but without a limit.
     /// </summary>
-    public class identifier544 : identifier800 {
+    public class identifier544 : IMessage {
       private object cachedSizeId = null;
       private int    cachedSize   = 0;
       private string table;
@@ -266,26 +266,26 @@ namespace PlayerIOClient.Internal {
         set => stopIndexValue = value;
       }
 
-      #region identifier800 Members
+      #region IMessage Members
 
       /// <summary>
       /// Fields are written in ascending tag order. The null checks and null-item skips here must
       /// stay in step with CalculateSize, or the length prefixes will be wrong.
       /// </summary>
-      public void Serialize(identifier823 writer, object sizeCacheId) {
+      public void Serialize(ProtobufWriter writer, object sizeCacheId) {
         if (identifier545 != null) {
-          writer.WriteTag(1, identifier813.LengthDelimited);
+          writer.WriteTag(1, WireType.LengthDelimited);
           writer.WriteString(identifier545);
         }
         if (identifier546 != null) {
-          writer.WriteTag(2, identifier813.LengthDelimited);
+          writer.WriteTag(2, WireType.LengthDelimited);
           writer.WriteString(identifier546);
         }
         if (identifier547 != null && identifier547.Count > 0)
           foreach (var item in identifier547) {
             var message = item;
             if (message != null) {
-              writer.WriteTag(3, identifier813.LengthDelimited);
+              writer.WriteTag(3, WireType.LengthDelimited);
               writer.WriteMessage(message, sizeCacheId);
             }
           }
@@ -293,7 +293,7 @@ namespace PlayerIOClient.Internal {
           foreach (var item in identifier548) {
             var message = item;
             if (message != null) {
-              writer.WriteTag(4, identifier813.LengthDelimited);
+              writer.WriteTag(4, WireType.LengthDelimited);
               writer.WriteMessage(message, sizeCacheId);
             }
           }
@@ -302,31 +302,31 @@ namespace PlayerIOClient.Internal {
       /// <summary>
       /// Unknown fields are skipped, while a known field with the wrong wire type throws.
       /// </summary>
-      public void Deserialize(identifier824 reader) {
+      public void Deserialize(ProtobufReader reader) {
         int           fieldNumber;
-        identifier813 wireType;
+        WireType wireType;
         while (reader.ReadHeader(out fieldNumber, out wireType))
           switch (fieldNumber) {
             case 1:
-              if (wireType != identifier813.LengthDelimited)
-                throw new identifier801.identifier802(1, "Table");
+              if (wireType != WireType.LengthDelimited)
+                throw new MessageStreamException.InvalidWireTypeException(1, "Table");
               identifier545 = reader.ReadString();
               break;
             case 2:
-              if (wireType != identifier813.LengthDelimited)
-                throw new identifier801.identifier802(2, "Index");
+              if (wireType != WireType.LengthDelimited)
+                throw new MessageStreamException.InvalidWireTypeException(2, "Index");
               identifier546 = reader.ReadString();
               break;
             case 3:
-              if (wireType != identifier813.LengthDelimited)
-                throw new identifier801.identifier802(3, "StartIndexValue");
+              if (wireType != WireType.LengthDelimited)
+                throw new MessageStreamException.InvalidWireTypeException(3, "StartIndexValue");
               if (identifier547 == null)
                 identifier547 = new List<identifier336>();
               identifier547.Add(reader.ReadMessage(new identifier336()));
               break;
             case 4:
-              if (wireType != identifier813.LengthDelimited)
-                throw new identifier801.identifier802(4, "StopIndexValue");
+              if (wireType != WireType.LengthDelimited)
+                throw new MessageStreamException.InvalidWireTypeException(4, "StopIndexValue");
               if (identifier548 == null)
                 identifier548 = new List<identifier336>();
               identifier548.Add(reader.ReadMessage(new identifier336()));
@@ -346,20 +346,20 @@ namespace PlayerIOClient.Internal {
         var size = 0;
 
         if (identifier545 != null)
-          size += identifier809.GetTagSize(1) + identifier809.GetStringSize(identifier545);
+          size += BytesSizeExtensions.GetTagSize(1) + BytesSizeExtensions.GetStringSize(identifier545);
         if (identifier546 != null)
-          size += identifier809.GetTagSize(2) + identifier809.GetStringSize(identifier546);
+          size += BytesSizeExtensions.GetTagSize(2) + BytesSizeExtensions.GetStringSize(identifier546);
         if (identifier547 != null && identifier547.Count > 0)
           foreach (var item in identifier547) {
             var message = item;
             if (message != null)
-              size += identifier809.GetTagSize(3) + identifier809.GetMessageSize(message, sizeCacheId);
+              size += BytesSizeExtensions.GetTagSize(3) + BytesSizeExtensions.GetMessageSize(message, sizeCacheId);
           }
         if (identifier548 != null && identifier548.Count > 0)
           foreach (var item in identifier548) {
             var message = item;
             if (message != null)
-              size += identifier809.GetTagSize(4) + identifier809.GetMessageSize(message, sizeCacheId);
+              size += BytesSizeExtensions.GetTagSize(4) + BytesSizeExtensions.GetMessageSize(message, sizeCacheId);
           }
         cachedSizeId = sizeCacheId;
         cachedSize = size;
@@ -377,18 +377,18 @@ namespace PlayerIOClient.Internal {
     /// This is an empty response message. Every incoming field is skipped, and its size is always
     /// 0.
     /// </summary>
-    public class identifier549 : identifier800 {
+    public class identifier549 : IMessage {
       private object cachedSizeId = null;
       private int    cachedSize   = 0;
 
-      #region identifier800 Members
+      #region IMessage Members
 
-      public void Serialize(identifier823 writer, object sizeCacheId) {
+      public void Serialize(ProtobufWriter writer, object sizeCacheId) {
       }
 
-      public void Deserialize(identifier824 reader) {
+      public void Deserialize(ProtobufReader reader) {
         int           fieldNumber;
-        identifier813 wireType;
+        WireType wireType;
         while (reader.ReadHeader(out fieldNumber, out wireType))
           reader.Skip(fieldNumber, wireType);
       }
@@ -460,7 +460,7 @@ namespace PlayerIOClient.Internal {
     /// This is a login request. Strings go in fields 1 to 3 and 5, repeated strings in field 4, and
     /// repeated nested messages in field 6.
     /// </summary>
-    public class identifier551 : identifier800 {
+    public class identifier551 : IMessage {
       private object                      cachedSizeId = null;
       private int                         cachedSize   = 0;
       private string gameId;
@@ -500,19 +500,19 @@ namespace PlayerIOClient.Internal {
         set => clientInfo = value;
       }
 
-      #region identifier800 Members
+      #region IMessage Members
 
-      public void Serialize(identifier823 writer, object sizeCacheId) {
+      public void Serialize(ProtobufWriter writer, object sizeCacheId) {
         if (identifier552 != null) {
-          writer.WriteTag(1, identifier813.LengthDelimited);
+          writer.WriteTag(1, WireType.LengthDelimited);
           writer.WriteString(identifier552);
         }
         if (identifier553 != null) {
-          writer.WriteTag(2, identifier813.LengthDelimited);
+          writer.WriteTag(2, WireType.LengthDelimited);
           writer.WriteString(identifier553);
         }
         if (identifier554 != null) {
-          writer.WriteTag(3, identifier813.LengthDelimited);
+          writer.WriteTag(3, WireType.LengthDelimited);
           writer.WriteString(identifier554);
         }
         // Each non-null string in the list gets its own tag, and null entries are dropped without
@@ -520,56 +520,56 @@ namespace PlayerIOClient.Internal {
         if (identifier555 != null && identifier555.Count > 0)
           foreach (var item in identifier555)
             if (item != null) {
-              writer.WriteTag(4, identifier813.LengthDelimited);
+              writer.WriteTag(4, WireType.LengthDelimited);
               writer.WriteString(item);
             }
         if (identifier556 != null) {
-          writer.WriteTag(5, identifier813.LengthDelimited);
+          writer.WriteTag(5, WireType.LengthDelimited);
           writer.WriteString(identifier556);
         }
         if (identifier557 != null && identifier557.Count > 0)
           foreach (var item in identifier557)
             if (item != null) {
-              writer.WriteTag(6, identifier813.LengthDelimited);
+              writer.WriteTag(6, WireType.LengthDelimited);
               writer.WriteMessage(item, sizeCacheId);
             }
       }
 
-      public void Deserialize(identifier824 reader) {
+      public void Deserialize(ProtobufReader reader) {
         int           fieldNumber;
-        identifier813 wireType;
+        WireType wireType;
         while (reader.ReadHeader(out fieldNumber, out wireType))
           switch (fieldNumber) {
             case 1:
-              if (wireType != identifier813.LengthDelimited)
-                throw new identifier801.identifier802(1, "GameId");
+              if (wireType != WireType.LengthDelimited)
+                throw new MessageStreamException.InvalidWireTypeException(1, "GameId");
               identifier552 = reader.ReadString();
               break;
             case 2:
-              if (wireType != identifier813.LengthDelimited)
-                throw new identifier801.identifier802(2, "UsernameOrEmail");
+              if (wireType != WireType.LengthDelimited)
+                throw new MessageStreamException.InvalidWireTypeException(2, "UsernameOrEmail");
               identifier553 = reader.ReadString();
               break;
             case 3:
-              if (wireType != identifier813.LengthDelimited)
-                throw new identifier801.identifier802(3, "Password");
+              if (wireType != WireType.LengthDelimited)
+                throw new MessageStreamException.InvalidWireTypeException(3, "Password");
               identifier554 = reader.ReadString();
               break;
             case 4:
-              if (wireType != identifier813.LengthDelimited)
-                throw new identifier801.identifier802(4, "PlayerInsightSegments");
+              if (wireType != WireType.LengthDelimited)
+                throw new MessageStreamException.InvalidWireTypeException(4, "PlayerInsightSegments");
               if (identifier555 == null)
                 identifier555 = new List<string>();
               identifier555.Add(reader.ReadString());
               break;
             case 5:
-              if (wireType != identifier813.LengthDelimited)
-                throw new identifier801.identifier802(5, "ClientAPI");
+              if (wireType != WireType.LengthDelimited)
+                throw new MessageStreamException.InvalidWireTypeException(5, "ClientAPI");
               identifier556 = reader.ReadString();
               break;
             case 6:
-              if (wireType != identifier813.LengthDelimited)
-                throw new identifier801.identifier802(6, "ClientInfo");
+              if (wireType != WireType.LengthDelimited)
+                throw new MessageStreamException.InvalidWireTypeException(6, "ClientInfo");
               if (identifier557 == null)
                 identifier557 = new List<identifier119>();
               identifier557.Add(reader.ReadMessage(new identifier119()));
@@ -590,21 +590,21 @@ namespace PlayerIOClient.Internal {
         var size = 0;
 
         if (identifier552 != null)
-          size += identifier809.GetTagSize(1) + identifier809.GetStringSize(identifier552);
+          size += BytesSizeExtensions.GetTagSize(1) + BytesSizeExtensions.GetStringSize(identifier552);
         if (identifier553 != null)
-          size += identifier809.GetTagSize(2) + identifier809.GetStringSize(identifier553);
+          size += BytesSizeExtensions.GetTagSize(2) + BytesSizeExtensions.GetStringSize(identifier553);
         if (identifier554 != null)
-          size += identifier809.GetTagSize(3) + identifier809.GetStringSize(identifier554);
+          size += BytesSizeExtensions.GetTagSize(3) + BytesSizeExtensions.GetStringSize(identifier554);
         if (identifier555 != null && identifier555.Count > 0)
           foreach (var item in identifier555)
             if (item != null)
-              size += identifier809.GetTagSize(4) + identifier809.GetStringSize(item);
+              size += BytesSizeExtensions.GetTagSize(4) + BytesSizeExtensions.GetStringSize(item);
         if (identifier556 != null)
-          size += identifier809.GetTagSize(5) + identifier809.GetStringSize(identifier556);
+          size += BytesSizeExtensions.GetTagSize(5) + BytesSizeExtensions.GetStringSize(identifier556);
         if (identifier557 != null && identifier557.Count > 0)
           foreach (var item in identifier557)
             if (item != null)
-              size += identifier809.GetTagSize(6) + identifier809.GetMessageSize(item, sizeCacheId);
+              size += BytesSizeExtensions.GetTagSize(6) + BytesSizeExtensions.GetMessageSize(item, sizeCacheId);
         cachedSizeId = sizeCacheId;
         cachedSize = size;
         return size;
@@ -621,7 +621,7 @@ namespace PlayerIOClient.Internal {
     /// This is the login response. Field 3 is a bool that is written only when true, so false and
     /// absent decode the same way and leave the default false.
     /// </summary>
-    public class identifier558 : identifier800 {
+    public class identifier558 : IMessage {
       private object                       cachedSizeId = null;
       private int                          cachedSize   = 0;
       private string token;
@@ -661,70 +661,70 @@ namespace PlayerIOClient.Internal {
         set => playerInsightState = value;
       }
 
-      #region identifier800 Members
+      #region IMessage Members
 
-      public void Serialize(identifier823 writer, object sizeCacheId) {
+      public void Serialize(ProtobufWriter writer, object sizeCacheId) {
         if (identifier559 != null) {
-          writer.WriteTag(1, identifier813.LengthDelimited);
+          writer.WriteTag(1, WireType.LengthDelimited);
           writer.WriteString(identifier559);
         }
         if (identifier560 != null) {
-          writer.WriteTag(2, identifier813.LengthDelimited);
+          writer.WriteTag(2, WireType.LengthDelimited);
           writer.WriteString(identifier560);
         }
         // Writing false is skipped to match CalculateSize, and a reader that receives nothing will
         // default to false.
         if (identifier561) {
-          writer.WriteTag(3, identifier813.Varint);
+          writer.WriteTag(3, WireType.Varint);
           writer.WriteBool(identifier561);
         }
         if (identifier562 != null) {
-          writer.WriteTag(4, identifier813.LengthDelimited);
+          writer.WriteTag(4, WireType.LengthDelimited);
           writer.WriteString(identifier562);
         }
         if (identifier563 != null) {
-          writer.WriteTag(5, identifier813.LengthDelimited);
+          writer.WriteTag(5, WireType.LengthDelimited);
           writer.WriteString(identifier563);
         }
         if (identifier564 != null) {
-          writer.WriteTag(6, identifier813.LengthDelimited);
+          writer.WriteTag(6, WireType.LengthDelimited);
           writer.WriteMessage(identifier564, sizeCacheId);
         }
       }
 
-      public void Deserialize(identifier824 reader) {
+      public void Deserialize(ProtobufReader reader) {
         int           fieldNumber;
-        identifier813 wireType;
+        WireType wireType;
         while (reader.ReadHeader(out fieldNumber, out wireType))
           switch (fieldNumber) {
             case 1:
-              if (wireType != identifier813.LengthDelimited)
-                throw new identifier801.identifier802(1, "Token");
+              if (wireType != WireType.LengthDelimited)
+                throw new MessageStreamException.InvalidWireTypeException(1, "Token");
               identifier559 = reader.ReadString();
               break;
             case 2:
-              if (wireType != identifier813.LengthDelimited)
-                throw new identifier801.identifier802(2, "UserId");
+              if (wireType != WireType.LengthDelimited)
+                throw new MessageStreamException.InvalidWireTypeException(2, "UserId");
               identifier560 = reader.ReadString();
               break;
             case 3:
-              if (wireType != identifier813.Varint)
-                throw new identifier801.identifier802(3, "ShowBranding");
+              if (wireType != WireType.Varint)
+                throw new MessageStreamException.InvalidWireTypeException(3, "ShowBranding");
               identifier561 = reader.ReadBool();
               break;
             case 4:
-              if (wireType != identifier813.LengthDelimited)
-                throw new identifier801.identifier802(4, "GameFSRedirectMap");
+              if (wireType != WireType.LengthDelimited)
+                throw new MessageStreamException.InvalidWireTypeException(4, "GameFSRedirectMap");
               identifier562 = reader.ReadString();
               break;
             case 5:
-              if (wireType != identifier813.LengthDelimited)
-                throw new identifier801.identifier802(5, "PartnerId");
+              if (wireType != WireType.LengthDelimited)
+                throw new MessageStreamException.InvalidWireTypeException(5, "PartnerId");
               identifier563 = reader.ReadString();
               break;
             case 6:
-              if (wireType != identifier813.LengthDelimited)
-                throw new identifier801.identifier802(6, "PlayerInsightState");
+              if (wireType != WireType.LengthDelimited)
+                throw new MessageStreamException.InvalidWireTypeException(6, "PlayerInsightState");
               // Field 6 replaces any earlier value rather than merging, so if it appears twice the
               // last occurrence wins.
               identifier564 = reader.ReadMessage(new identifier129());
@@ -744,17 +744,17 @@ namespace PlayerIOClient.Internal {
         var size = 0;
 
         if (identifier559 != null)
-          size += identifier809.GetTagSize(1) + identifier809.GetStringSize(identifier559);
+          size += BytesSizeExtensions.GetTagSize(1) + BytesSizeExtensions.GetStringSize(identifier559);
         if (identifier560 != null)
-          size += identifier809.GetTagSize(2) + identifier809.GetStringSize(identifier560);
+          size += BytesSizeExtensions.GetTagSize(2) + BytesSizeExtensions.GetStringSize(identifier560);
         if (identifier561)
-          size += identifier809.GetTagSize(3) + identifier809.GetBoolSize(identifier561);
+          size += BytesSizeExtensions.GetTagSize(3) + BytesSizeExtensions.GetBoolSize(identifier561);
         if (identifier562 != null)
-          size += identifier809.GetTagSize(4) + identifier809.GetStringSize(identifier562);
+          size += BytesSizeExtensions.GetTagSize(4) + BytesSizeExtensions.GetStringSize(identifier562);
         if (identifier563 != null)
-          size += identifier809.GetTagSize(5) + identifier809.GetStringSize(identifier563);
+          size += BytesSizeExtensions.GetTagSize(5) + BytesSizeExtensions.GetStringSize(identifier563);
         if (identifier564 != null)
-          size += identifier809.GetTagSize(6) + identifier809.GetMessageSize(identifier564, sizeCacheId);
+          size += BytesSizeExtensions.GetTagSize(6) + BytesSizeExtensions.GetMessageSize(identifier564, sizeCacheId);
         cachedSizeId = sizeCacheId;
         cachedSize = size;
         return size;

@@ -81,7 +81,7 @@ namespace PlayerIOClient.Internal
 		/// <summary>
 		/// A Request a Recaptcha message. Message name is 'RequestRecaptchaChallenge'.
 		/// </summary>
-		public class identifier566 : PlayerIOClient.Internal.MPB.identifier800
+		public class identifier566 : PlayerIOClient.Internal.MPB.IMessage
 		{
 			#region Properties
 			private string gameId;
@@ -107,32 +107,32 @@ namespace PlayerIOClient.Internal
 			#endregion
 
 			#region Implementation of IPBMessage
-			public void Serialize(PlayerIOClient.Internal.MPB.identifier823 writer, System.Object sizeCacheId)
+			public void Serialize(PlayerIOClient.Internal.MPB.ProtobufWriter writer, System.Object sizeCacheId)
 			{
 				// A null field is omitted rather than written as empty. The reader then leaves the
 				// property null, so null survives a round trip but an empty string is still sent.
 				if (identifier567 != null) {
-					writer.WriteTag(1, PlayerIOClient.Internal.MPB.identifier813.LengthDelimited);
+					writer.WriteTag(1, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
 					writer.WriteString(identifier567);
 				}
 
 				// Zero is the default, so it is not sent. After decoding, a zero width and a
 				// missing width cannot be told apart.
 				if (identifier568 != 0) {
-					writer.WriteTag(2, PlayerIOClient.Internal.MPB.identifier813.Varint);
+					writer.WriteTag(2, PlayerIOClient.Internal.MPB.WireType.Varint);
 					writer.WriteInt32(identifier568);
 				}
 
 				if (identifier569 != 0) {
-					writer.WriteTag(3, PlayerIOClient.Internal.MPB.identifier813.Varint);
+					writer.WriteTag(3, PlayerIOClient.Internal.MPB.WireType.Varint);
 					writer.WriteInt32(identifier569);
 				}
 			}
 
-			public void Deserialize(PlayerIOClient.Internal.MPB.identifier824 reader)
+			public void Deserialize(PlayerIOClient.Internal.MPB.ProtobufReader reader)
 			{
 				int number;
-				PlayerIOClient.Internal.MPB.identifier813 type;
+				PlayerIOClient.Internal.MPB.WireType type;
 
 				// Fields may arrive in any order and may repeat. For a repeated scalar field, the
 				// last value read wins.
@@ -141,26 +141,26 @@ namespace PlayerIOClient.Internal
 						case 1:
 							// A known field number with an unexpected wire type throws instead of
 							// being skipped. Only unknown numbers are tolerated.
-							if (type == PlayerIOClient.Internal.MPB.identifier813.LengthDelimited) {
+							if (type == PlayerIOClient.Internal.MPB.WireType.LengthDelimited) {
 								identifier567 = reader.ReadString();
 							} else {
-								throw new PlayerIOClient.Internal.MPB.identifier801.identifier802(1, "GameId");
+								throw new PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(1, "GameId");
 							}
 							break;
 
 						case 2:
-							if (type == PlayerIOClient.Internal.MPB.identifier813.Varint) {
+							if (type == PlayerIOClient.Internal.MPB.WireType.Varint) {
 								identifier568 = reader.ReadInt32();
 							} else {
-								throw new PlayerIOClient.Internal.MPB.identifier801.identifier802(2, "Width");
+								throw new PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(2, "Width");
 							}
 							break;
 
 						case 3:
-							if (type == PlayerIOClient.Internal.MPB.identifier813.Varint) {
+							if (type == PlayerIOClient.Internal.MPB.WireType.Varint) {
 								identifier569 = reader.ReadInt32();
 							} else {
-								throw new PlayerIOClient.Internal.MPB.identifier801.identifier802(3, "Height");
+								throw new PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(3, "Height");
 							}
 							break;
 
@@ -192,17 +192,17 @@ namespace PlayerIOClient.Internal
 					// In the standard encoding, field numbers 1 to 15 take a one-byte tag. A
 					// string costs a varint length plus its UTF-8 bytes, so a game id of "abc"
 					// adds 1 + 1 + 3 = 5 bytes.
-					size += (PlayerIOClient.Internal.MPB.identifier809.GetTagSize(1) + PlayerIOClient.Internal.MPB.identifier809.GetStringSize(identifier567));
+					size += (PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(1) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetStringSize(identifier567));
 				}
 
 				if (identifier568 != 0) {
 					// A width of 300 needs a two-byte varint, so this field adds 1 + 2 = 3 bytes.
 					// A zero width adds nothing because it is never written.
-					size += (PlayerIOClient.Internal.MPB.identifier809.GetTagSize(2) + PlayerIOClient.Internal.MPB.identifier809.GetInt32Size(identifier568));
+					size += (PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(2) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetInt32Size(identifier568));
 				}
 
 				if (identifier569 != 0) {
-					size += (PlayerIOClient.Internal.MPB.identifier809.GetTagSize(3) + PlayerIOClient.Internal.MPB.identifier809.GetInt32Size(identifier569));
+					size += (PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(3) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetInt32Size(identifier569));
 				}
 
 				// The total is stored only after it is fully computed, so a throw above leaves the
@@ -217,7 +217,7 @@ namespace PlayerIOClient.Internal
 		/// <summary>
 		/// A Recaptcha challenge response message. Message name is 'RequestRecaptchaChallengeReply'.
 		/// </summary>
-		public class identifier570 : PlayerIOClient.Internal.MPB.identifier800
+		public class identifier570 : PlayerIOClient.Internal.MPB.IMessage
 		{
 			#region Properties
 			private string captchaKey;
@@ -236,39 +236,39 @@ namespace PlayerIOClient.Internal
 			#endregion
 
 			#region Implementation of IPBMessage
-			public void Serialize(PlayerIOClient.Internal.MPB.identifier823 writer, System.Object sizeCacheId)
+			public void Serialize(PlayerIOClient.Internal.MPB.ProtobufWriter writer, System.Object sizeCacheId)
 			{
 				if (identifier571 != null) {
-					writer.WriteTag(1, PlayerIOClient.Internal.MPB.identifier813.LengthDelimited);
+					writer.WriteTag(1, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
 					writer.WriteString(identifier571);
 				}
 
 				if (identifier572 != null) {
-					writer.WriteTag(2, PlayerIOClient.Internal.MPB.identifier813.LengthDelimited);
+					writer.WriteTag(2, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
 					writer.WriteString(identifier572);
 				}
 			}
 
-			public void Deserialize(PlayerIOClient.Internal.MPB.identifier824 reader)
+			public void Deserialize(PlayerIOClient.Internal.MPB.ProtobufReader reader)
 			{
 				int number;
-				PlayerIOClient.Internal.MPB.identifier813 type;
+				PlayerIOClient.Internal.MPB.WireType type;
 
 				while (reader.ReadHeader(out number, out type)) {
 					switch (number) {
 						case 1:
-							if (type == PlayerIOClient.Internal.MPB.identifier813.LengthDelimited) {
+							if (type == PlayerIOClient.Internal.MPB.WireType.LengthDelimited) {
 								identifier571 = reader.ReadString();
 							} else {
-								throw new PlayerIOClient.Internal.MPB.identifier801.identifier802(1, "CaptchaKey");
+								throw new PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(1, "CaptchaKey");
 							}
 							break;
 
 						case 2:
-							if (type == PlayerIOClient.Internal.MPB.identifier813.LengthDelimited) {
+							if (type == PlayerIOClient.Internal.MPB.WireType.LengthDelimited) {
 								identifier572 = reader.ReadString();
 							} else {
-								throw new PlayerIOClient.Internal.MPB.identifier801.identifier802(2, "CaptchaImageUrl");
+								throw new PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(2, "CaptchaImageUrl");
 							}
 							break;
 
@@ -289,11 +289,11 @@ namespace PlayerIOClient.Internal
 
 				int size = 0;
 				if (identifier571 != null) {
-					size += (PlayerIOClient.Internal.MPB.identifier809.GetTagSize(1) + PlayerIOClient.Internal.MPB.identifier809.GetStringSize(identifier571));
+					size += (PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(1) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetStringSize(identifier571));
 				}
 
 				if (identifier572 != null) {
-					size += (PlayerIOClient.Internal.MPB.identifier809.GetTagSize(2) + PlayerIOClient.Internal.MPB.identifier809.GetStringSize(identifier572));
+					size += (PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(2) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetStringSize(identifier572));
 				}
 
 				this.cachedSizeId = sizeCacheId;
@@ -382,7 +382,7 @@ namespace PlayerIOClient.Internal
 		/// <summary>
 		/// A login message. Message name is 'Login'.
 		/// </summary>
-		public class identifier574 : PlayerIOClient.Internal.MPB.identifier800
+		public class identifier574 : PlayerIOClient.Internal.MPB.IMessage
 		{
 			#region Properties
 			private string gameId;
@@ -468,35 +468,35 @@ namespace PlayerIOClient.Internal
 			/// number, so the order does not affect the reader, but CalculateSize must still count
 			/// the same fields.
 			/// </summary>
-			public void Serialize(PlayerIOClient.Internal.MPB.identifier823 writer, System.Object sizeCacheId)
+			public void Serialize(PlayerIOClient.Internal.MPB.ProtobufWriter writer, System.Object sizeCacheId)
 			{
 				if (identifier575 != null) {
-					writer.WriteTag(1, PlayerIOClient.Internal.MPB.identifier813.LengthDelimited);
+					writer.WriteTag(1, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
 					writer.WriteString(identifier575);
 				}
 
 				if (identifier576 != null) {
-					writer.WriteTag(2, PlayerIOClient.Internal.MPB.identifier813.LengthDelimited);
+					writer.WriteTag(2, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
 					writer.WriteString(identifier576);
 				}
 
 				if (identifier577 != null) {
-					writer.WriteTag(3, PlayerIOClient.Internal.MPB.identifier813.LengthDelimited);
+					writer.WriteTag(3, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
 					writer.WriteString(identifier577);
 				}
 
 				if (identifier578 != null) {
-					writer.WriteTag(4, PlayerIOClient.Internal.MPB.identifier813.LengthDelimited);
+					writer.WriteTag(4, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
 					writer.WriteString(identifier578);
 				}
 
 				if (identifier579 != null) {
-					writer.WriteTag(6, PlayerIOClient.Internal.MPB.identifier813.LengthDelimited);
+					writer.WriteTag(6, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
 					writer.WriteString(identifier579);
 				}
 
 				if (identifier580 != null) {
-					writer.WriteTag(7, PlayerIOClient.Internal.MPB.identifier813.LengthDelimited);
+					writer.WriteTag(7, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
 					writer.WriteString(identifier580);
 				}
 
@@ -507,7 +507,7 @@ namespace PlayerIOClient.Internal
 					foreach (identifier103.identifier119 element_loopVar in identifier581) {
 						element = element_loopVar;
 						if (element != null) {
-							writer.WriteTag(5, PlayerIOClient.Internal.MPB.identifier813.LengthDelimited);
+							writer.WriteTag(5, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
 							// The same sizeCacheId is passed down so that each nested message
 							// reuses the size it computed during CalculateSize.
 							writer.WriteMessage(element, sizeCacheId);
@@ -516,7 +516,7 @@ namespace PlayerIOClient.Internal
 				}
 
 				if (identifier582 != null) {
-					writer.WriteTag(8, PlayerIOClient.Internal.MPB.identifier813.LengthDelimited);
+					writer.WriteTag(8, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
 					writer.WriteString(identifier582);
 				}
 
@@ -527,14 +527,14 @@ namespace PlayerIOClient.Internal
 					foreach (string element_loopVar in identifier583) {
 						element = element_loopVar;
 						if (element != null) {
-							writer.WriteTag(9, PlayerIOClient.Internal.MPB.identifier813.LengthDelimited);
+							writer.WriteTag(9, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
 							writer.WriteString(element);
 						}
 					}
 				}
 
 				if (identifier584 != null) {
-					writer.WriteTag(10, PlayerIOClient.Internal.MPB.identifier813.LengthDelimited);
+					writer.WriteTag(10, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
 					writer.WriteString(identifier584);
 				}
 
@@ -543,70 +543,70 @@ namespace PlayerIOClient.Internal
 					foreach (identifier103.identifier119 element_loopVar in identifier585) {
 						element = element_loopVar;
 						if (element != null) {
-							writer.WriteTag(11, PlayerIOClient.Internal.MPB.identifier813.LengthDelimited);
+							writer.WriteTag(11, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
 							writer.WriteMessage(element, sizeCacheId);
 						}
 					}
 				}
 			}
 
-			public void Deserialize(PlayerIOClient.Internal.MPB.identifier824 reader)
+			public void Deserialize(PlayerIOClient.Internal.MPB.ProtobufReader reader)
 			{
 				int number;
-				PlayerIOClient.Internal.MPB.identifier813 type;
+				PlayerIOClient.Internal.MPB.WireType type;
 
 				while (reader.ReadHeader(out number, out type)) {
 					switch (number) {
 						case 1:
-							if (type == PlayerIOClient.Internal.MPB.identifier813.LengthDelimited) {
+							if (type == PlayerIOClient.Internal.MPB.WireType.LengthDelimited) {
 								identifier575 = reader.ReadString();
 							} else {
-								throw new PlayerIOClient.Internal.MPB.identifier801.identifier802(1, "GameId");
+								throw new PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(1, "GameId");
 							}
 							break;
 
 						case 2:
-							if (type == PlayerIOClient.Internal.MPB.identifier813.LengthDelimited) {
+							if (type == PlayerIOClient.Internal.MPB.WireType.LengthDelimited) {
 								identifier576 = reader.ReadString();
 							} else {
-								throw new PlayerIOClient.Internal.MPB.identifier801.identifier802(2, "Username");
+								throw new PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(2, "Username");
 							}
 							break;
 
 						case 3:
-							if (type == PlayerIOClient.Internal.MPB.identifier813.LengthDelimited) {
+							if (type == PlayerIOClient.Internal.MPB.WireType.LengthDelimited) {
 								identifier577 = reader.ReadString();
 							} else {
-								throw new PlayerIOClient.Internal.MPB.identifier801.identifier802(3, "Password");
+								throw new PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(3, "Password");
 							}
 							break;
 
 						case 4:
-							if (type == PlayerIOClient.Internal.MPB.identifier813.LengthDelimited) {
+							if (type == PlayerIOClient.Internal.MPB.WireType.LengthDelimited) {
 								identifier578 = reader.ReadString();
 							} else {
-								throw new PlayerIOClient.Internal.MPB.identifier801.identifier802(4, "Email");
+								throw new PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(4, "Email");
 							}
 							break;
 
 						case 6:
-							if (type == PlayerIOClient.Internal.MPB.identifier813.LengthDelimited) {
+							if (type == PlayerIOClient.Internal.MPB.WireType.LengthDelimited) {
 								identifier579 = reader.ReadString();
 							} else {
-								throw new PlayerIOClient.Internal.MPB.identifier801.identifier802(6, "CaptchaKey");
+								throw new PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(6, "CaptchaKey");
 							}
 							break;
 
 						case 7:
-							if (type == PlayerIOClient.Internal.MPB.identifier813.LengthDelimited) {
+							if (type == PlayerIOClient.Internal.MPB.WireType.LengthDelimited) {
 								identifier580 = reader.ReadString();
 							} else {
-								throw new PlayerIOClient.Internal.MPB.identifier801.identifier802(7, "CaptchaValue");
+								throw new PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(7, "CaptchaValue");
 							}
 							break;
 
 						case 5:
-							if (type == PlayerIOClient.Internal.MPB.identifier813.LengthDelimited) {
+							if (type == PlayerIOClient.Internal.MPB.WireType.LengthDelimited) {
 								// The list is created lazily on the first element, so a message
 								// without this field decodes with a null list.
 								if (identifier581 == null) {
@@ -616,20 +616,20 @@ namespace PlayerIOClient.Internal
 								// share state.
 								identifier581.Add(reader.ReadMessage<identifier103.identifier119>(new identifier103.identifier119()));
 							} else {
-								throw new PlayerIOClient.Internal.MPB.identifier801.identifier802(5, "ExtraData");
+								throw new PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(5, "ExtraData");
 							}
 							break;
 
 						case 8:
-							if (type == PlayerIOClient.Internal.MPB.identifier813.LengthDelimited) {
+							if (type == PlayerIOClient.Internal.MPB.WireType.LengthDelimited) {
 								identifier582 = reader.ReadString();
 							} else {
-								throw new PlayerIOClient.Internal.MPB.identifier801.identifier802(8, "PartnerId");
+								throw new PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(8, "PartnerId");
 							}
 							break;
 
 						case 9:
-							if (type == PlayerIOClient.Internal.MPB.identifier813.LengthDelimited) {
+							if (type == PlayerIOClient.Internal.MPB.WireType.LengthDelimited) {
 								if (identifier583 == null) {
 									identifier583 = new System.Collections.Generic.List<string>();
 								}
@@ -637,26 +637,26 @@ namespace PlayerIOClient.Internal
 								// are kept in order, duplicates included.
 								identifier583.Add(reader.ReadString());
 							} else {
-								throw new PlayerIOClient.Internal.MPB.identifier801.identifier802(9, "PlayerInsightSegments");
+								throw new PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(9, "PlayerInsightSegments");
 							}
 							break;
 
 						case 10:
-							if (type == PlayerIOClient.Internal.MPB.identifier813.LengthDelimited) {
+							if (type == PlayerIOClient.Internal.MPB.WireType.LengthDelimited) {
 								identifier584 = reader.ReadString();
 							} else {
-								throw new PlayerIOClient.Internal.MPB.identifier801.identifier802(10, "ClientAPI");
+								throw new PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(10, "ClientAPI");
 							}
 							break;
 
 						case 11:
-							if (type == PlayerIOClient.Internal.MPB.identifier813.LengthDelimited) {
+							if (type == PlayerIOClient.Internal.MPB.WireType.LengthDelimited) {
 								if (identifier585 == null) {
 									identifier585 = new System.Collections.Generic.List<identifier103.identifier119>();
 								}
 								identifier585.Add(reader.ReadMessage<identifier103.identifier119>(new identifier103.identifier119()));
 							} else {
-								throw new PlayerIOClient.Internal.MPB.identifier801.identifier802(11, "ClientInfo");
+								throw new PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(11, "ClientInfo");
 							}
 							break;
 
@@ -679,27 +679,27 @@ namespace PlayerIOClient.Internal
 
 				int size = 0;
 				if (identifier575 != null) {
-					size += (PlayerIOClient.Internal.MPB.identifier809.GetTagSize(1) + PlayerIOClient.Internal.MPB.identifier809.GetStringSize(identifier575));
+					size += (PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(1) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetStringSize(identifier575));
 				}
 
 				if (identifier576 != null) {
-					size += (PlayerIOClient.Internal.MPB.identifier809.GetTagSize(2) + PlayerIOClient.Internal.MPB.identifier809.GetStringSize(identifier576));
+					size += (PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(2) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetStringSize(identifier576));
 				}
 
 				if (identifier577 != null) {
-					size += (PlayerIOClient.Internal.MPB.identifier809.GetTagSize(3) + PlayerIOClient.Internal.MPB.identifier809.GetStringSize(identifier577));
+					size += (PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(3) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetStringSize(identifier577));
 				}
 
 				if (identifier578 != null) {
-					size += (PlayerIOClient.Internal.MPB.identifier809.GetTagSize(4) + PlayerIOClient.Internal.MPB.identifier809.GetStringSize(identifier578));
+					size += (PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(4) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetStringSize(identifier578));
 				}
 
 				if (identifier579 != null) {
-					size += (PlayerIOClient.Internal.MPB.identifier809.GetTagSize(6) + PlayerIOClient.Internal.MPB.identifier809.GetStringSize(identifier579));
+					size += (PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(6) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetStringSize(identifier579));
 				}
 
 				if (identifier580 != null) {
-					size += (PlayerIOClient.Internal.MPB.identifier809.GetTagSize(7) + PlayerIOClient.Internal.MPB.identifier809.GetStringSize(identifier580));
+					size += (PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(7) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetStringSize(identifier580));
 				}
 
 				if (identifier581 != null && identifier581.Count > 0) {
@@ -710,13 +710,13 @@ namespace PlayerIOClient.Internal
 							// The nested size includes its own length prefix in the standard
 							// encoding. A nested message of 10 bytes then adds 1 (tag) + 1
 							// (length) + 10 = 12.
-							size += (PlayerIOClient.Internal.MPB.identifier809.GetTagSize(5) + PlayerIOClient.Internal.MPB.identifier809.GetMessageSize(element, sizeCacheId));
+							size += (PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(5) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetMessageSize(element, sizeCacheId));
 						}
 					}
 				}
 
 				if (identifier582 != null) {
-					size += (PlayerIOClient.Internal.MPB.identifier809.GetTagSize(8) + PlayerIOClient.Internal.MPB.identifier809.GetStringSize(identifier582));
+					size += (PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(8) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetStringSize(identifier582));
 				}
 
 				if (identifier583 != null && identifier583.Count > 0) {
@@ -724,13 +724,13 @@ namespace PlayerIOClient.Internal
 					foreach (string element_loopVar in identifier583) {
 						element = element_loopVar;
 						if (element != null) {
-							size += (PlayerIOClient.Internal.MPB.identifier809.GetTagSize(9) + PlayerIOClient.Internal.MPB.identifier809.GetStringSize(element));
+							size += (PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(9) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetStringSize(element));
 						}
 					}
 				}
 
 				if (identifier584 != null) {
-					size += (PlayerIOClient.Internal.MPB.identifier809.GetTagSize(10) + PlayerIOClient.Internal.MPB.identifier809.GetStringSize(identifier584));
+					size += (PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(10) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetStringSize(identifier584));
 				}
 
 				if (identifier585 != null && identifier585.Count > 0) {
@@ -738,7 +738,7 @@ namespace PlayerIOClient.Internal
 					foreach (identifier103.identifier119 element_loopVar in identifier585) {
 						element = element_loopVar;
 						if (element != null) {
-							size += (PlayerIOClient.Internal.MPB.identifier809.GetTagSize(11) + PlayerIOClient.Internal.MPB.identifier809.GetMessageSize(element, sizeCacheId));
+							size += (PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(11) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetMessageSize(element, sizeCacheId));
 						}
 					}
 				}
@@ -753,7 +753,7 @@ namespace PlayerIOClient.Internal
 		/// <summary>
 		/// A login feedback message. Message name is 'LoginReply'.
 		/// </summary>
-		public class identifier586 : PlayerIOClient.Internal.MPB.identifier800
+		public class identifier586 : PlayerIOClient.Internal.MPB.IMessage
 		{
 			#region Properties
 			private string token;
@@ -800,15 +800,15 @@ namespace PlayerIOClient.Internal
 			#endregion
 
 			#region Implementation of IPBMessage
-			public void Serialize(PlayerIOClient.Internal.MPB.identifier823 writer, System.Object sizeCacheId)
+			public void Serialize(PlayerIOClient.Internal.MPB.ProtobufWriter writer, System.Object sizeCacheId)
 			{
 				if (identifier587 != null) {
-					writer.WriteTag(1, PlayerIOClient.Internal.MPB.identifier813.LengthDelimited);
+					writer.WriteTag(1, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
 					writer.WriteString(identifier587);
 				}
 
 				if (identifier588 != null) {
-					writer.WriteTag(2, PlayerIOClient.Internal.MPB.identifier813.LengthDelimited);
+					writer.WriteTag(2, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
 					writer.WriteString(identifier588);
 				}
 
@@ -816,82 +816,82 @@ namespace PlayerIOClient.Internal
 				if (identifier589 != false) {
 					// A bool is written as a one-byte varint, making the field 2 bytes with its
 					// tag.
-					writer.WriteTag(3, PlayerIOClient.Internal.MPB.identifier813.Varint);
+					writer.WriteTag(3, PlayerIOClient.Internal.MPB.WireType.Varint);
 					writer.WriteBool(identifier589);
 				}
 
 				if (identifier590 != null) {
-					writer.WriteTag(4, PlayerIOClient.Internal.MPB.identifier813.LengthDelimited);
+					writer.WriteTag(4, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
 					writer.WriteString(identifier590);
 				}
 
 				if (identifier591 != null) {
-					writer.WriteTag(5, PlayerIOClient.Internal.MPB.identifier813.LengthDelimited);
+					writer.WriteTag(5, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
 					writer.WriteString(identifier591);
 				}
 
 				// A nested message is written only when present. When it is absent, the reader
 				// leaves the property null.
 				if (identifier592 != null) {
-					writer.WriteTag(6, PlayerIOClient.Internal.MPB.identifier813.LengthDelimited);
+					writer.WriteTag(6, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
 					writer.WriteMessage(identifier592, sizeCacheId);
 				}
 			}
 
-			public void Deserialize(PlayerIOClient.Internal.MPB.identifier824 reader)
+			public void Deserialize(PlayerIOClient.Internal.MPB.ProtobufReader reader)
 			{
 				int number;
-				PlayerIOClient.Internal.MPB.identifier813 type;
+				PlayerIOClient.Internal.MPB.WireType type;
 
 				while (reader.ReadHeader(out number, out type)) {
 					switch (number) {
 						case 1:
-							if (type == PlayerIOClient.Internal.MPB.identifier813.LengthDelimited) {
+							if (type == PlayerIOClient.Internal.MPB.WireType.LengthDelimited) {
 								identifier587 = reader.ReadString();
 							} else {
-								throw new PlayerIOClient.Internal.MPB.identifier801.identifier802(1, "Token");
+								throw new PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(1, "Token");
 							}
 							break;
 
 						case 2:
-							if (type == PlayerIOClient.Internal.MPB.identifier813.LengthDelimited) {
+							if (type == PlayerIOClient.Internal.MPB.WireType.LengthDelimited) {
 								identifier588 = reader.ReadString();
 							} else {
-								throw new PlayerIOClient.Internal.MPB.identifier801.identifier802(2, "UserId");
+								throw new PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(2, "UserId");
 							}
 							break;
 
 						case 3:
-							if (type == PlayerIOClient.Internal.MPB.identifier813.Varint) {
+							if (type == PlayerIOClient.Internal.MPB.WireType.Varint) {
 								identifier589 = reader.ReadBool();
 							} else {
-								throw new PlayerIOClient.Internal.MPB.identifier801.identifier802(3, "ShowBranding");
+								throw new PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(3, "ShowBranding");
 							}
 							break;
 
 						case 4:
-							if (type == PlayerIOClient.Internal.MPB.identifier813.LengthDelimited) {
+							if (type == PlayerIOClient.Internal.MPB.WireType.LengthDelimited) {
 								identifier590 = reader.ReadString();
 							} else {
-								throw new PlayerIOClient.Internal.MPB.identifier801.identifier802(4, "GameFSRedirectMap");
+								throw new PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(4, "GameFSRedirectMap");
 							}
 							break;
 
 						case 5:
-							if (type == PlayerIOClient.Internal.MPB.identifier813.LengthDelimited) {
+							if (type == PlayerIOClient.Internal.MPB.WireType.LengthDelimited) {
 								identifier591 = reader.ReadString();
 							} else {
-								throw new PlayerIOClient.Internal.MPB.identifier801.identifier802(5, "PartnerId");
+								throw new PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(5, "PartnerId");
 							}
 							break;
 
 						case 6:
-							if (type == PlayerIOClient.Internal.MPB.identifier813.LengthDelimited) {
+							if (type == PlayerIOClient.Internal.MPB.WireType.LengthDelimited) {
 								// If field 6 occurs more than once, the last occurrence replaces
 								// the earlier one instead of merging with it.
 								identifier592 = reader.ReadMessage<identifier103.PlayerInsightState>(new identifier103.PlayerInsightState());
 							} else {
-								throw new PlayerIOClient.Internal.MPB.identifier801.identifier802(6, "PlayerInsightState");
+								throw new PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(6, "PlayerInsightState");
 							}
 							break;
 
@@ -912,29 +912,29 @@ namespace PlayerIOClient.Internal
 
 				int size = 0;
 				if (identifier587 != null) {
-					size += (PlayerIOClient.Internal.MPB.identifier809.GetTagSize(1) + PlayerIOClient.Internal.MPB.identifier809.GetStringSize(identifier587));
+					size += (PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(1) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetStringSize(identifier587));
 				}
 
 				if (identifier588 != null) {
-					size += (PlayerIOClient.Internal.MPB.identifier809.GetTagSize(2) + PlayerIOClient.Internal.MPB.identifier809.GetStringSize(identifier588));
+					size += (PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(2) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetStringSize(identifier588));
 				}
 
 				if (identifier589 != false) {
 					// This condition must stay identical to the one in Serialize, or the computed
 					// length will be off by the 2 bytes of this field.
-					size += (PlayerIOClient.Internal.MPB.identifier809.GetTagSize(3) + PlayerIOClient.Internal.MPB.identifier809.GetBoolSize(identifier589));
+					size += (PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(3) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetBoolSize(identifier589));
 				}
 
 				if (identifier590 != null) {
-					size += (PlayerIOClient.Internal.MPB.identifier809.GetTagSize(4) + PlayerIOClient.Internal.MPB.identifier809.GetStringSize(identifier590));
+					size += (PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(4) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetStringSize(identifier590));
 				}
 
 				if (identifier591 != null) {
-					size += (PlayerIOClient.Internal.MPB.identifier809.GetTagSize(5) + PlayerIOClient.Internal.MPB.identifier809.GetStringSize(identifier591));
+					size += (PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(5) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetStringSize(identifier591));
 				}
 
 				if (identifier592 != null) {
-					size += (PlayerIOClient.Internal.MPB.identifier809.GetTagSize(6) + PlayerIOClient.Internal.MPB.identifier809.GetMessageSize(identifier592, sizeCacheId));
+					size += (PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(6) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetMessageSize(identifier592, sizeCacheId));
 				}
 
 				this.cachedSizeId = sizeCacheId;
@@ -947,7 +947,7 @@ namespace PlayerIOClient.Internal
 		/// <summary>
 		/// The error of SimpleRegister (403): a code, a message and one message per refused field.
 		/// </summary>
-		public partial class RegistrationError : PlayerIOClient.Internal.MPB.identifier800
+		public partial class RegistrationError : PlayerIOClient.Internal.MPB.IMessage
 		{
 			#region Properties
 			private int qj;

@@ -9,27 +9,27 @@ namespace PlayerIOClient.Internal {
 		/// Request body for call 91: a repeated list of object ids under tag 1, with null entries
 		/// left out.
 		/// </summary>
-		public class identifier519 : identifier800 {
+		public class identifier519 : IMessage {
 			public List<identifier499> identifier520 { get; set; }
-			public void Serialize(identifier823 writer, object sizeCacheId) {
+			public void Serialize(ProtobufWriter writer, object sizeCacheId) {
 				if (identifier520 != null && identifier520.Count > 0) {
 					foreach (identifier499 identifier in identifier520) {
 						if (identifier != null) {
-							writer.WriteTag(1, identifier813.LengthDelimited);
+							writer.WriteTag(1, WireType.LengthDelimited);
 							writer.WriteMessage(identifier, sizeCacheId);
 						}
 					}
 				}
 			}
-			public void Deserialize(identifier824 reader) {
+			public void Deserialize(ProtobufReader reader) {
 				int tag;
-				identifier813 type;
+				WireType type;
 				while (reader.ReadHeader(out tag, out type)) switch (tag) {
 						// Ids from repeated tag 1 entries are appended in wire order.
-						case 1: { if (type == identifier813.LengthDelimited) {
+						case 1: { if (type == WireType.LengthDelimited) {
 								if (identifier520 == null) { identifier520 = new List<identifier499>(); }
 								identifier520.Add(reader.ReadMessage<identifier499>(new identifier499()));
-							} else { throw new identifier801.identifier802(1, "ObjectIds"); } break; }
+							} else { throw new MessageStreamException.InvalidWireTypeException(1, "ObjectIds"); } break; }
 						default: { reader.Skip(tag, type); break; }
 					}
 			}
@@ -40,7 +40,7 @@ namespace PlayerIOClient.Internal {
 				Int32 size = 0;
 				if (identifier520 != null && identifier520.Count > 0) {
 					foreach (identifier499 identifier in identifier520) {
-						if (identifier != null) { size += identifier809.GetTagSize(1) + identifier809.GetMessageSize(identifier, sizeCacheId); }
+						if (identifier != null) { size += BytesSizeExtensions.GetTagSize(1) + BytesSizeExtensions.GetMessageSize(identifier, sizeCacheId); }
 					}
 				}
 				cachedSizeId = sizeCacheId; cachedSize = size;
@@ -51,12 +51,12 @@ namespace PlayerIOClient.Internal {
 		/// Empty response for call 91: it writes nothing and sizes to 0, and Deserialize skips
 		/// every field, so unknown server fields are ignored.
 		/// </summary>
-		public class identifier521 : identifier800 {
-			public void Serialize(identifier823 writer, object sizeCacheId) {
+		public class identifier521 : IMessage {
+			public void Serialize(ProtobufWriter writer, object sizeCacheId) {
 			}
-			public void Deserialize(identifier824 reader) {
+			public void Deserialize(ProtobufReader reader) {
 				int tag;
-				identifier813 type;
+				WireType type;
 				while (reader.ReadHeader(out tag, out type)) reader.Skip(tag, type);
 			}
 			
@@ -110,12 +110,12 @@ namespace PlayerIOClient.Internal {
 		/// <summary>
 		/// Empty request for call 103, which carries no arguments.
 		/// </summary>
-		public class identifier523 : identifier800 {
-			public void Serialize(identifier823 writer, object sizeCacheId) {
+		public class identifier523 : IMessage {
+			public void Serialize(ProtobufWriter writer, object sizeCacheId) {
 			}
-			public void Deserialize(identifier824 reader) {
+			public void Deserialize(ProtobufReader reader) {
 				int tag;
-				identifier813 type;
+				WireType type;
 				while (reader.ReadHeader(out tag, out type)) reader.Skip(tag, type);
 			}
 			
@@ -132,23 +132,23 @@ namespace PlayerIOClient.Internal {
 		/// Response for call 103; when field 1 is absent, identifier525 stays null, and Convert
 		/// must handle that.
 		/// </summary>
-		public class identifier524 : identifier800 {
+		public class identifier524 : IMessage {
 			public identifier491 identifier525 { get; set; }
-			public void Serialize(identifier823 writer, object sizeCacheId) {
+			public void Serialize(ProtobufWriter writer, object sizeCacheId) {
 				if (identifier525 != null) {
-					writer.WriteTag(1, identifier813.LengthDelimited);
+					writer.WriteTag(1, WireType.LengthDelimited);
 					writer.WriteMessage(identifier525, sizeCacheId);
 				}
 			}
-			public void Deserialize(identifier824 reader) {
+			public void Deserialize(ProtobufReader reader) {
 				int tag;
-				identifier813 type;
+				WireType type;
 				while (reader.ReadHeader(out tag, out type)) switch (tag) {
-						case 1: { if (type == identifier813.LengthDelimited) {
+						case 1: { if (type == WireType.LengthDelimited) {
 								// If tag 1 appears more than once, the last occurrence replaces
 								// the earlier ones instead of being merged.
 								identifier525 = reader.ReadMessage<identifier491>(new identifier491());
-							} else { throw new identifier801.identifier802(1, "PlayerObject"); } break; }
+							} else { throw new MessageStreamException.InvalidWireTypeException(1, "PlayerObject"); } break; }
 						default: { reader.Skip(tag, type); break; }
 					}
 			}
@@ -157,7 +157,7 @@ namespace PlayerIOClient.Internal {
 			public Int32 CalculateSize(object sizeCacheId) {
 				if (cachedSizeId == sizeCacheId) { return cachedSize; }
 				Int32 size = 0;
-				if (identifier525 != null) { size += identifier809.GetTagSize(1) + identifier809.GetMessageSize(identifier525, sizeCacheId); }
+				if (identifier525 != null) { size += BytesSizeExtensions.GetTagSize(1) + BytesSizeExtensions.GetMessageSize(identifier525, sizeCacheId); }
 				cachedSizeId = sizeCacheId; cachedSize = size;
 				return size;
 			}

@@ -8,7 +8,7 @@ namespace PlayerIOClient.Internal
 {
 	public abstract partial class identifier103
 	{
-		public partial class identifier136 : identifier800
+		public partial class identifier136 : IMessage
 		{
 			public string identifier137 { get; set; }
 			public string identifier138 { get; set; }
@@ -21,16 +21,16 @@ namespace PlayerIOClient.Internal
 			/// null list elements are left out entirely, so a reader sees them as absent rather
 			/// than empty.
 			/// </summary>
-			public void Serialize(identifier823 writer, object sizeCacheId)
+			public void Serialize(ProtobufWriter writer, object sizeCacheId)
 			{
 				if (identifier137 != null)
 				{
-					writer.WriteTag(1, identifier813.LengthDelimited);
+					writer.WriteTag(1, WireType.LengthDelimited);
 					writer.WriteString(identifier137);
 				}
 				if (identifier138 != null)
 				{
-					writer.WriteTag(2, identifier813.LengthDelimited);
+					writer.WriteTag(2, WireType.LengthDelimited);
 					writer.WriteString(identifier138);
 				}
 				// Each list element gets its own tag 3 entry, so the list is a run of repeated
@@ -43,7 +43,7 @@ namespace PlayerIOClient.Internal
 						// with one null goes out as 2 entries.
 						if (element == null)
 							continue;
-						writer.WriteTag(3, identifier813.LengthDelimited);
+						writer.WriteTag(3, WireType.LengthDelimited);
 						writer.WriteMessage(element, sizeCacheId);
 					}
 				}
@@ -53,13 +53,13 @@ namespace PlayerIOClient.Internal
 					{
 						if (element == null)
 							continue;
-						writer.WriteTag(4, identifier813.LengthDelimited);
+						writer.WriteTag(4, WireType.LengthDelimited);
 						writer.WriteString(element);
 					}
 				}
 				if (identifier141 != null)
 				{
-					writer.WriteTag(5, identifier813.LengthDelimited);
+					writer.WriteTag(5, WireType.LengthDelimited);
 					writer.WriteString(identifier141);
 				}
 				if (identifier142 != null && identifier142.Count > 0)
@@ -68,7 +68,7 @@ namespace PlayerIOClient.Internal
 					{
 						if (element == null)
 							continue;
-						writer.WriteTag(6, identifier813.LengthDelimited);
+						writer.WriteTag(6, WireType.LengthDelimited);
 						writer.WriteMessage(element, sizeCacheId);
 					}
 				}
@@ -77,16 +77,16 @@ namespace PlayerIOClient.Internal
 			/// Reads until the header stream ends. A known field number with the wrong wire type
 			/// throws, naming that field.
 			/// </summary>
-			public void Deserialize(identifier824 reader)
+			public void Deserialize(ProtobufReader reader)
 			{
 				int h;
-				identifier813 wireType;
+				WireType wireType;
 				while (reader.ReadHeader(out h, out wireType))
 				{
 					switch (h)
 					{
 						case 1:
-							if (wireType == identifier813.LengthDelimited)
+							if (wireType == WireType.LengthDelimited)
 							{
 								// A repeated tag 1 overwrites the earlier value, so the last one
 								// wins.
@@ -94,21 +94,21 @@ namespace PlayerIOClient.Internal
 							}
 							else
 							{
-								throw new identifier801.identifier802(1, "GameId");
+								throw new MessageStreamException.InvalidWireTypeException(1, "GameId");
 							}
 							break;
 						case 2:
-							if (wireType == identifier813.LengthDelimited)
+							if (wireType == WireType.LengthDelimited)
 							{
 								identifier138 = reader.ReadString();
 							}
 							else
 							{
-								throw new identifier801.identifier802(2, "ConnectionId");
+								throw new MessageStreamException.InvalidWireTypeException(2, "ConnectionId");
 							}
 							break;
 						case 3:
-							if (wireType == identifier813.LengthDelimited)
+							if (wireType == WireType.LengthDelimited)
 							{
 								// The list is created only when the first element arrives, so a
 								// message with no tag 3 entries leaves it null, not empty.
@@ -118,11 +118,11 @@ namespace PlayerIOClient.Internal
 							}
 							else
 							{
-								throw new identifier801.identifier802(3, "AuthenticationArguments");
+								throw new MessageStreamException.InvalidWireTypeException(3, "AuthenticationArguments");
 							}
 							break;
 						case 4:
-							if (wireType == identifier813.LengthDelimited)
+							if (wireType == WireType.LengthDelimited)
 							{
 								if (identifier140 == null)
 									identifier140 = new List<String>();
@@ -130,21 +130,21 @@ namespace PlayerIOClient.Internal
 							}
 							else
 							{
-								throw new identifier801.identifier802(4, "PlayerInsightSegments");
+								throw new MessageStreamException.InvalidWireTypeException(4, "PlayerInsightSegments");
 							}
 							break;
 						case 5:
-							if (wireType == identifier813.LengthDelimited)
+							if (wireType == WireType.LengthDelimited)
 							{
 								identifier141 = reader.ReadString();
 							}
 							else
 							{
-								throw new identifier801.identifier802(5, "ClientAPI");
+								throw new MessageStreamException.InvalidWireTypeException(5, "ClientAPI");
 							}
 							break;
 						case 6:
-							if (wireType == identifier813.LengthDelimited)
+							if (wireType == WireType.LengthDelimited)
 							{
 								if (identifier142 == null)
 									identifier142 = new List<identifier119>();
@@ -152,7 +152,7 @@ namespace PlayerIOClient.Internal
 							}
 							else
 							{
-								throw new identifier801.identifier802(6, "ClientInfo");
+								throw new MessageStreamException.InvalidWireTypeException(6, "ClientInfo");
 							}
 							break;
 						// Unknown field numbers are skipped, not rejected, so extra fields sent by
@@ -181,16 +181,16 @@ namespace PlayerIOClient.Internal
 				// message won't match its bytes. For example, field 1 holding "abc" adds one tag
 				// byte plus one length byte and three content bytes, giving 5.
 				if (identifier137 != null)
-					size += identifier809.GetTagSize(1) + identifier809.GetStringSize(identifier137);
+					size += BytesSizeExtensions.GetTagSize(1) + BytesSizeExtensions.GetStringSize(identifier137);
 				if (identifier138 != null)
-					size += identifier809.GetTagSize(2) + identifier809.GetStringSize(identifier138);
+					size += BytesSizeExtensions.GetTagSize(2) + BytesSizeExtensions.GetStringSize(identifier138);
 				if (identifier139 != null && identifier139.Count > 0)
 				{
 					foreach (identifier119 element in identifier139)
 					{
 						if (element == null)
 							continue;
-						size += identifier809.GetTagSize(3) + identifier809.GetMessageSize(element, sizeCacheId);
+						size += BytesSizeExtensions.GetTagSize(3) + BytesSizeExtensions.GetMessageSize(element, sizeCacheId);
 					}
 				}
 				if (identifier140 != null && identifier140.Count > 0)
@@ -199,18 +199,18 @@ namespace PlayerIOClient.Internal
 					{
 						if (element == null)
 							continue;
-						size += identifier809.GetTagSize(4) + identifier809.GetStringSize(element);
+						size += BytesSizeExtensions.GetTagSize(4) + BytesSizeExtensions.GetStringSize(element);
 					}
 				}
 				if (identifier141 != null)
-					size += identifier809.GetTagSize(5) + identifier809.GetStringSize(identifier141);
+					size += BytesSizeExtensions.GetTagSize(5) + BytesSizeExtensions.GetStringSize(identifier141);
 				if (identifier142 != null && identifier142.Count > 0)
 				{
 					foreach (identifier119 element in identifier142)
 					{
 						if (element == null)
 							continue;
-						size += identifier809.GetTagSize(6) + identifier809.GetMessageSize(element, sizeCacheId);
+						size += BytesSizeExtensions.GetTagSize(6) + BytesSizeExtensions.GetMessageSize(element, sizeCacheId);
 					}
 				}
 				cachedSizeId = sizeCacheId;
@@ -221,7 +221,7 @@ namespace PlayerIOClient.Internal
 		/// <summary>
 		/// The connect response. Tags 3 and 7 are varint bools, and the rest are length-delimited.
 		/// </summary>
-		public class identifier143 : identifier800
+		public class identifier143 : IMessage
 		{
 			public string identifier144 { get; set; }
 			public string identifier145 { get; set; }
@@ -234,33 +234,33 @@ namespace PlayerIOClient.Internal
 			/// False bools are not written, so false and absent decode the same way: the property
 			/// keeps its default.
 			/// </summary>
-			public void Serialize(identifier823 writer, object sizeCacheId)
+			public void Serialize(ProtobufWriter writer, object sizeCacheId)
 			{
 				if (identifier144 != null)
 				{
-					writer.WriteTag(1, identifier813.LengthDelimited);
+					writer.WriteTag(1, WireType.LengthDelimited);
 					writer.WriteString(identifier144);
 				}
 				if (identifier145 != null)
 				{
-					writer.WriteTag(2, identifier813.LengthDelimited);
+					writer.WriteTag(2, WireType.LengthDelimited);
 					writer.WriteString(identifier145);
 				}
 				// Only true is put on the wire. The reader can't tell an explicit false from a
 				// missing field.
 				if (identifier146 == true)
 				{
-					writer.WriteTag(3, identifier813.Varint);
+					writer.WriteTag(3, WireType.Varint);
 					writer.WriteBool(identifier146);
 				}
 				if (identifier147 != null)
 				{
-					writer.WriteTag(4, identifier813.LengthDelimited);
+					writer.WriteTag(4, WireType.LengthDelimited);
 					writer.WriteString(identifier147);
 				}
 				if (identifier148 != null)
 				{
-					writer.WriteTag(5, identifier813.LengthDelimited);
+					writer.WriteTag(5, WireType.LengthDelimited);
 					writer.WriteMessage(identifier148, sizeCacheId);
 				}
 				// Each dialog element is written as its own length-delimited entry under tag 6.
@@ -270,13 +270,13 @@ namespace PlayerIOClient.Internal
 					{
 						if (element == null)
 							continue;
-						writer.WriteTag(6, identifier813.LengthDelimited);
+						writer.WriteTag(6, WireType.LengthDelimited);
 						writer.WriteMessage(element, sizeCacheId);
 					}
 				}
 				if (identifier150 == true)
 				{
-					writer.WriteTag(7, identifier813.Varint);
+					writer.WriteTag(7, WireType.Varint);
 					writer.WriteBool(identifier150);
 				}
 			}
@@ -284,56 +284,56 @@ namespace PlayerIOClient.Internal
 			/// Uses the same tag numbers as Serialize. Renumbering one side breaks messages already
 			/// in use on the other.
 			/// </summary>
-			public void Deserialize(identifier824 reader)
+			public void Deserialize(ProtobufReader reader)
 			{
 				int h;
-				identifier813 wireType;
+				WireType wireType;
 				while (reader.ReadHeader(out h, out wireType))
 				{
 					switch (h)
 					{
 						case 1:
-							if (wireType == identifier813.LengthDelimited)
+							if (wireType == WireType.LengthDelimited)
 							{
 								identifier144 = reader.ReadString();
 							}
 							else
 							{
-								throw new identifier801.identifier802(1, "Token");
+								throw new MessageStreamException.InvalidWireTypeException(1, "Token");
 							}
 							break;
 						case 2:
-							if (wireType == identifier813.LengthDelimited)
+							if (wireType == WireType.LengthDelimited)
 							{
 								identifier145 = reader.ReadString();
 							}
 							else
 							{
-								throw new identifier801.identifier802(2, "UserId");
+								throw new MessageStreamException.InvalidWireTypeException(2, "UserId");
 							}
 							break;
 						case 3:
-							if (wireType == identifier813.Varint)
+							if (wireType == WireType.Varint)
 							{
 								identifier146 = reader.ReadBool();
 							}
 							else
 							{
-								throw new identifier801.identifier802(3, "ShowBranding");
+								throw new MessageStreamException.InvalidWireTypeException(3, "ShowBranding");
 							}
 							break;
 						case 4:
-							if (wireType == identifier813.LengthDelimited)
+							if (wireType == WireType.LengthDelimited)
 							{
 								identifier147 = reader.ReadString();
 							}
 							else
 							{
-								throw new identifier801.identifier802(4, "GameFSRedirectMap");
+								throw new MessageStreamException.InvalidWireTypeException(4, "GameFSRedirectMap");
 							}
 							break;
 						case 5:
-							if (wireType == identifier813.LengthDelimited)
+							if (wireType == WireType.LengthDelimited)
 							{
 								// Replaces, not merges, any earlier value if tag 5 appears more
 								// than once.
@@ -341,11 +341,11 @@ namespace PlayerIOClient.Internal
 							}
 							else
 							{
-								throw new identifier801.identifier802(5, "PlayerInsightState");
+								throw new MessageStreamException.InvalidWireTypeException(5, "PlayerInsightState");
 							}
 							break;
 						case 6:
-							if (wireType == identifier813.LengthDelimited)
+							if (wireType == WireType.LengthDelimited)
 							{
 								if (identifier149 == null)
 									identifier149 = new List<identifier151>();
@@ -353,17 +353,17 @@ namespace PlayerIOClient.Internal
 							}
 							else
 							{
-								throw new identifier801.identifier802(6, "StartDialogs");
+								throw new MessageStreamException.InvalidWireTypeException(6, "StartDialogs");
 							}
 							break;
 						case 7:
-							if (wireType == identifier813.Varint)
+							if (wireType == WireType.Varint)
 							{
 								identifier150 = reader.ReadBool();
 							}
 							else
 							{
-								throw new identifier801.identifier802(7, "IsSocialNetworkUser");
+								throw new MessageStreamException.InvalidWireTypeException(7, "IsSocialNetworkUser");
 							}
 							break;
 						default:
@@ -379,27 +379,27 @@ namespace PlayerIOClient.Internal
 					return cachedSize;
 				int size = 0;
 				if (identifier144 != null)
-					size += identifier809.GetTagSize(1) + identifier809.GetStringSize(identifier144);
+					size += BytesSizeExtensions.GetTagSize(1) + BytesSizeExtensions.GetStringSize(identifier144);
 				if (identifier145 != null)
-					size += identifier809.GetTagSize(2) + identifier809.GetStringSize(identifier145);
+					size += BytesSizeExtensions.GetTagSize(2) + BytesSizeExtensions.GetStringSize(identifier145);
 				// Counted only when true, matching the condition in Serialize.
 				if (identifier146 == true)
-					size += identifier809.GetTagSize(3) + identifier809.GetBoolSize(identifier146);
+					size += BytesSizeExtensions.GetTagSize(3) + BytesSizeExtensions.GetBoolSize(identifier146);
 				if (identifier147 != null)
-					size += identifier809.GetTagSize(4) + identifier809.GetStringSize(identifier147);
+					size += BytesSizeExtensions.GetTagSize(4) + BytesSizeExtensions.GetStringSize(identifier147);
 				if (identifier148 != null)
-					size += identifier809.GetTagSize(5) + identifier809.GetMessageSize(identifier148, sizeCacheId);
+					size += BytesSizeExtensions.GetTagSize(5) + BytesSizeExtensions.GetMessageSize(identifier148, sizeCacheId);
 				if (identifier149 != null && identifier149.Count > 0)
 				{
 					foreach (identifier151 element in identifier149)
 					{
 						if (element == null)
 							continue;
-						size += identifier809.GetTagSize(6) + identifier809.GetMessageSize(element, sizeCacheId);
+						size += BytesSizeExtensions.GetTagSize(6) + BytesSizeExtensions.GetMessageSize(element, sizeCacheId);
 					}
 				}
 				if (identifier150 == true)
-					size += identifier809.GetTagSize(7) + identifier809.GetBoolSize(identifier150);
+					size += BytesSizeExtensions.GetTagSize(7) + BytesSizeExtensions.GetBoolSize(identifier150);
 				cachedSizeId = sizeCacheId;
 				cachedSize = size;
 				return size;
@@ -408,15 +408,15 @@ namespace PlayerIOClient.Internal
 		/// <summary>
 		/// One dialog: a name plus repeated key/value argument messages under tag 2.
 		/// </summary>
-		public class identifier151 : identifier800
+		public class identifier151 : IMessage
 		{
 			public string identifier152 { get; set; }
 			public List<identifier119> identifier153 { get; set; }
-			public void Serialize(identifier823 writer, object sizeCacheId)
+			public void Serialize(ProtobufWriter writer, object sizeCacheId)
 			{
 				if (identifier152 != null)
 				{
-					writer.WriteTag(1, identifier813.LengthDelimited);
+					writer.WriteTag(1, WireType.LengthDelimited);
 					writer.WriteString(identifier152);
 				}
 				if (identifier153 != null && identifier153.Count > 0)
@@ -425,31 +425,31 @@ namespace PlayerIOClient.Internal
 					{
 						if (element == null)
 							continue;
-						writer.WriteTag(2, identifier813.LengthDelimited);
+						writer.WriteTag(2, WireType.LengthDelimited);
 						writer.WriteMessage(element, sizeCacheId);
 					}
 				}
 			}
-			public void Deserialize(identifier824 reader)
+			public void Deserialize(ProtobufReader reader)
 			{
 				int h;
-				identifier813 wireType;
+				WireType wireType;
 				while (reader.ReadHeader(out h, out wireType))
 				{
 					switch (h)
 					{
 						case 1:
-							if (wireType == identifier813.LengthDelimited)
+							if (wireType == WireType.LengthDelimited)
 							{
 								identifier152 = reader.ReadString();
 							}
 							else
 							{
-								throw new identifier801.identifier802(1, "Name");
+								throw new MessageStreamException.InvalidWireTypeException(1, "Name");
 							}
 							break;
 						case 2:
-							if (wireType == identifier813.LengthDelimited)
+							if (wireType == WireType.LengthDelimited)
 							{
 								if (identifier153 == null)
 									identifier153 = new List<identifier119>();
@@ -457,7 +457,7 @@ namespace PlayerIOClient.Internal
 							}
 							else
 							{
-								throw new identifier801.identifier802(2, "Arguments");
+								throw new MessageStreamException.InvalidWireTypeException(2, "Arguments");
 							}
 							break;
 						default:
@@ -473,14 +473,14 @@ namespace PlayerIOClient.Internal
 					return cachedSize;
 				int size = 0;
 				if (identifier152 != null)
-					size += identifier809.GetTagSize(1) + identifier809.GetStringSize(identifier152);
+					size += BytesSizeExtensions.GetTagSize(1) + BytesSizeExtensions.GetStringSize(identifier152);
 				if (identifier153 != null && identifier153.Count > 0)
 				{
 					foreach (identifier119 element in identifier153)
 					{
 						if (element == null)
 							continue;
-						size += identifier809.GetTagSize(2) + identifier809.GetMessageSize(element, sizeCacheId);
+						size += BytesSizeExtensions.GetTagSize(2) + BytesSizeExtensions.GetMessageSize(element, sizeCacheId);
 					}
 				}
 				cachedSizeId = sizeCacheId;
@@ -576,22 +576,22 @@ namespace PlayerIOClient.Internal
 		/// <summary>
 		/// Room visibility request. Visible is an int, not a bool, and 0 is not written.
 		/// </summary>
-		public class identifier155 : identifier800
+		public class identifier155 : IMessage
 		{
 			public string identifier156 { get; set; }
 			public int identifier157 { get; set; }
 			public List<identifier119> identifier158 { get; set; }
-			public void Serialize(identifier823 writer, object sizeCacheId)
+			public void Serialize(ProtobufWriter writer, object sizeCacheId)
 			{
 				if (identifier156 != null)
 				{
-					writer.WriteTag(1, identifier813.LengthDelimited);
+					writer.WriteTag(1, WireType.LengthDelimited);
 					writer.WriteString(identifier156);
 				}
 				// Zero is not written, so a value of 0 and an absent field both decode to 0.
 				if (identifier157 != 0)
 				{
-					writer.WriteTag(2, identifier813.Varint);
+					writer.WriteTag(2, WireType.Varint);
 					writer.WriteInt32(identifier157);
 				}
 				if (identifier158 != null && identifier158.Count > 0)
@@ -600,41 +600,41 @@ namespace PlayerIOClient.Internal
 					{
 						if (element == null)
 							continue;
-						writer.WriteTag(3, identifier813.LengthDelimited);
+						writer.WriteTag(3, WireType.LengthDelimited);
 						writer.WriteMessage(element, sizeCacheId);
 					}
 				}
 			}
-			public void Deserialize(identifier824 reader)
+			public void Deserialize(ProtobufReader reader)
 			{
 				int h;
-				identifier813 wireType;
+				WireType wireType;
 				while (reader.ReadHeader(out h, out wireType))
 				{
 					switch (h)
 					{
 						case 1:
-							if (wireType == identifier813.LengthDelimited)
+							if (wireType == WireType.LengthDelimited)
 							{
 								identifier156 = reader.ReadString();
 							}
 							else
 							{
-								throw new identifier801.identifier802(1, "ExtendedRoomId");
+								throw new MessageStreamException.InvalidWireTypeException(1, "ExtendedRoomId");
 							}
 							break;
 						case 2:
-							if (wireType == identifier813.Varint)
+							if (wireType == WireType.Varint)
 							{
 								identifier157 = reader.ReadInt32();
 							}
 							else
 							{
-								throw new identifier801.identifier802(2, "Visible");
+								throw new MessageStreamException.InvalidWireTypeException(2, "Visible");
 							}
 							break;
 						case 3:
-							if (wireType == identifier813.LengthDelimited)
+							if (wireType == WireType.LengthDelimited)
 							{
 								if (identifier158 == null)
 									identifier158 = new List<identifier119>();
@@ -642,7 +642,7 @@ namespace PlayerIOClient.Internal
 							}
 							else
 							{
-								throw new identifier801.identifier802(3, "RoomData");
+								throw new MessageStreamException.InvalidWireTypeException(3, "RoomData");
 							}
 							break;
 						default:
@@ -658,17 +658,17 @@ namespace PlayerIOClient.Internal
 					return cachedSize;
 				int size = 0;
 				if (identifier156 != null)
-					size += identifier809.GetTagSize(1) + identifier809.GetStringSize(identifier156);
+					size += BytesSizeExtensions.GetTagSize(1) + BytesSizeExtensions.GetStringSize(identifier156);
 				// Uses the same zero test as Serialize, so the length prefix stays exact.
 				if (identifier157 != 0)
-					size += identifier809.GetTagSize(2) + identifier809.GetInt32Size(identifier157);
+					size += BytesSizeExtensions.GetTagSize(2) + BytesSizeExtensions.GetInt32Size(identifier157);
 				if (identifier158 != null && identifier158.Count > 0)
 				{
 					foreach (identifier119 element in identifier158)
 					{
 						if (element == null)
 							continue;
-						size += identifier809.GetTagSize(3) + identifier809.GetMessageSize(element, sizeCacheId);
+						size += BytesSizeExtensions.GetTagSize(3) + BytesSizeExtensions.GetMessageSize(element, sizeCacheId);
 					}
 				}
 				cachedSizeId = sizeCacheId;
@@ -680,18 +680,18 @@ namespace PlayerIOClient.Internal
 		/// This response has no fields. Serialize writes nothing, and Deserialize drains and
 		/// discards whatever the service sends.
 		/// </summary>
-		public class identifier159 : identifier800
+		public class identifier159 : IMessage
 		{
-			public void Serialize(identifier823 writer, object sizeCacheId)
+			public void Serialize(ProtobufWriter writer, object sizeCacheId)
 			{
 			}
 			/// <summary>
 			/// Every field is skipped, so any content in the reply is ignored.
 			/// </summary>
-			public void Deserialize(identifier824 reader)
+			public void Deserialize(ProtobufReader reader)
 			{
 				int h;
-				identifier813 wireType;
+				WireType wireType;
 				while (reader.ReadHeader(out h, out wireType))
 					reader.Skip(h, wireType);
 			}
@@ -775,67 +775,67 @@ namespace PlayerIOClient.Internal
 		/// <summary>
 		/// The player count is a zero-omitted int, and Closed is written only when true.
 		/// </summary>
-		public class identifier161 : identifier800
+		public class identifier161 : IMessage
 		{
 			public string identifier162 { get; set; }
 			public int identifier163 { get; set; }
 			public bool identifier164 { get; set; }
-			public void Serialize(identifier823 writer, object sizeCacheId)
+			public void Serialize(ProtobufWriter writer, object sizeCacheId)
 			{
 				if (identifier162 != null)
 				{
-					writer.WriteTag(1, identifier813.LengthDelimited);
+					writer.WriteTag(1, WireType.LengthDelimited);
 					writer.WriteString(identifier162);
 				}
 				// A NewPlayerCount of 0 is not sent and reads back as 0.
 				if (identifier163 != 0)
 				{
-					writer.WriteTag(2, identifier813.Varint);
+					writer.WriteTag(2, WireType.Varint);
 					writer.WriteInt32(identifier163);
 				}
 				// Closed = false is not written, so it decodes the same as absent.
 				if (identifier164 == true)
 				{
-					writer.WriteTag(3, identifier813.Varint);
+					writer.WriteTag(3, WireType.Varint);
 					writer.WriteBool(identifier164);
 				}
 			}
-			public void Deserialize(identifier824 reader)
+			public void Deserialize(ProtobufReader reader)
 			{
 				int h;
-				identifier813 wireType;
+				WireType wireType;
 				while (reader.ReadHeader(out h, out wireType))
 				{
 					switch (h)
 					{
 						case 1:
-							if (wireType == identifier813.LengthDelimited)
+							if (wireType == WireType.LengthDelimited)
 							{
 								identifier162 = reader.ReadString();
 							}
 							else
 							{
-								throw new identifier801.identifier802(1, "ExtendedRoomId");
+								throw new MessageStreamException.InvalidWireTypeException(1, "ExtendedRoomId");
 							}
 							break;
 						case 2:
-							if (wireType == identifier813.Varint)
+							if (wireType == WireType.Varint)
 							{
 								identifier163 = reader.ReadInt32();
 							}
 							else
 							{
-								throw new identifier801.identifier802(2, "NewPlayerCount");
+								throw new MessageStreamException.InvalidWireTypeException(2, "NewPlayerCount");
 							}
 							break;
 						case 3:
-							if (wireType == identifier813.Varint)
+							if (wireType == WireType.Varint)
 							{
 								identifier164 = reader.ReadBool();
 							}
 							else
 							{
-								throw new identifier801.identifier802(3, "Closed");
+								throw new MessageStreamException.InvalidWireTypeException(3, "Closed");
 							}
 							break;
 						default:
@@ -851,11 +851,11 @@ namespace PlayerIOClient.Internal
 					return cachedSize;
 				int size = 0;
 				if (identifier162 != null)
-					size += identifier809.GetTagSize(1) + identifier809.GetStringSize(identifier162);
+					size += BytesSizeExtensions.GetTagSize(1) + BytesSizeExtensions.GetStringSize(identifier162);
 				if (identifier163 != 0)
-					size += identifier809.GetTagSize(2) + identifier809.GetInt32Size(identifier163);
+					size += BytesSizeExtensions.GetTagSize(2) + BytesSizeExtensions.GetInt32Size(identifier163);
 				if (identifier164 == true)
-					size += identifier809.GetTagSize(3) + identifier809.GetBoolSize(identifier164);
+					size += BytesSizeExtensions.GetTagSize(3) + BytesSizeExtensions.GetBoolSize(identifier164);
 				cachedSizeId = sizeCacheId;
 				cachedSize = size;
 				return size;
@@ -864,15 +864,15 @@ namespace PlayerIOClient.Internal
 		/// <summary>
 		/// This is also an empty response; any fields it receives are read and thrown away.
 		/// </summary>
-		public class identifier165 : identifier800
+		public class identifier165 : IMessage
 		{
-			public void Serialize(identifier823 writer, object sizeCacheId)
+			public void Serialize(ProtobufWriter writer, object sizeCacheId)
 			{
 			}
-			public void Deserialize(identifier824 reader)
+			public void Deserialize(ProtobufReader reader)
 			{
 				int h;
-				identifier813 wireType;
+				WireType wireType;
 				while (reader.ReadHeader(out h, out wireType))
 					reader.Skip(h, wireType);
 			}

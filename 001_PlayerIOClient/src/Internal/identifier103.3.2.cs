@@ -8,24 +8,24 @@ namespace PlayerIOClient.Internal {
 		/// <summary>
 		/// Request for call 94: table, index name, index values and a limit.
 		/// </summary>
-		public class identifier527 : identifier800 {
+		public class identifier527 : IMessage {
 			public string identifier528 { get; set; }
 			public string identifier529 { get; set; }
 			public List<identifier336> identifier530 { get; set; }
 			public Int32 identifier531 { get; set; }
-			public void Serialize(identifier823 writer, object sizeCacheId) {
+			public void Serialize(ProtobufWriter writer, object sizeCacheId) {
 				if (identifier528 != null) {
-					writer.WriteTag(1, identifier813.LengthDelimited);
+					writer.WriteTag(1, WireType.LengthDelimited);
 					writer.WriteString(identifier528);
 				}
 				if (identifier529 != null) {
-					writer.WriteTag(2, identifier813.LengthDelimited);
+					writer.WriteTag(2, WireType.LengthDelimited);
 					writer.WriteString(identifier529);
 				}
 				if (identifier530 != null && identifier530.Count > 0) {
 					foreach (identifier336 identifier in identifier530) {
 						if (identifier != null) {
-							writer.WriteTag(3, identifier813.LengthDelimited);
+							writer.WriteTag(3, WireType.LengthDelimited);
 							writer.WriteMessage(identifier, sizeCacheId);
 						}
 					}
@@ -33,24 +33,24 @@ namespace PlayerIOClient.Internal {
 				// A limit of 0 is not sent, so it cannot be told apart from an unset limit; a
 				// negative limit is sent as a varint.
 				if (identifier531 != 0) {
-					writer.WriteTag(4, identifier813.Varint);
+					writer.WriteTag(4, WireType.Varint);
 					writer.WriteInt32(identifier531);
 				}
 			}
-			public void Deserialize(identifier824 reader) {
+			public void Deserialize(ProtobufReader reader) {
 				int tag;
-				identifier813 type;
+				WireType type;
 				while (reader.ReadHeader(out tag, out type)) switch (tag) {
-					case 1: { if (type == identifier813.LengthDelimited) { identifier528 = reader.ReadString(); } else { throw new identifier801.identifier802(1, "Table"); } break; }
-					case 2: { if (type == identifier813.LengthDelimited) { identifier529 = reader.ReadString(); } else { throw new identifier801.identifier802(2, "Index"); } break; }
+					case 1: { if (type == WireType.LengthDelimited) { identifier528 = reader.ReadString(); } else { throw new MessageStreamException.InvalidWireTypeException(1, "Table"); } break; }
+					case 2: { if (type == WireType.LengthDelimited) { identifier529 = reader.ReadString(); } else { throw new MessageStreamException.InvalidWireTypeException(2, "Index"); } break; }
 					// Index values keep their wire order, which matters when they are matched to
 					// index properties.
-					case 3: { if (type == identifier813.LengthDelimited) {
+					case 3: { if (type == WireType.LengthDelimited) {
 							if (identifier530 == null) { identifier530 = new List<identifier336>(); }
 							identifier530.Add(reader.ReadMessage<identifier336>(new identifier336()));
-						} else { throw new identifier801.identifier802(3, "IndexValue"); } break; }
+						} else { throw new MessageStreamException.InvalidWireTypeException(3, "IndexValue"); } break; }
 					// Reads a varint of Int32; a later occurrence overwrites an earlier one.
-					case 4: { if (type == identifier813.Varint) { identifier531 = reader.ReadInt32(); } else { throw new identifier801.identifier802(4, "Limit"); } break; }
+					case 4: { if (type == WireType.Varint) { identifier531 = reader.ReadInt32(); } else { throw new MessageStreamException.InvalidWireTypeException(4, "Limit"); } break; }
 					default: { reader.Skip(tag, type); break; } }
 			}
 			
@@ -58,15 +58,15 @@ namespace PlayerIOClient.Internal {
 			public Int32 CalculateSize(object sizeCacheId) {
 				if (cachedSizeId == sizeCacheId) { return cachedSize; }
 				Int32 size = 0;
-				if (identifier528 != null) { size += identifier809.GetTagSize(1) + identifier809.GetStringSize(identifier528); }
-				if (identifier529 != null) { size += identifier809.GetTagSize(2) + identifier809.GetStringSize(identifier529); }
+				if (identifier528 != null) { size += BytesSizeExtensions.GetTagSize(1) + BytesSizeExtensions.GetStringSize(identifier528); }
+				if (identifier529 != null) { size += BytesSizeExtensions.GetTagSize(2) + BytesSizeExtensions.GetStringSize(identifier529); }
 				if (identifier530 != null && identifier530.Count > 0) {
 					foreach (identifier336 identifier in identifier530) {
-						if (identifier != null) { size += identifier809.GetTagSize(3) + identifier809.GetMessageSize(identifier, sizeCacheId); }
+						if (identifier != null) { size += BytesSizeExtensions.GetTagSize(3) + BytesSizeExtensions.GetMessageSize(identifier, sizeCacheId); }
 					}
 				}
 				// Must use the same non-zero test as Serialize, so that the sizes agree.
-				if (identifier531 != 0) { size += identifier809.GetTagSize(4) + identifier809.GetInt32Size(identifier531); }
+				if (identifier531 != 0) { size += BytesSizeExtensions.GetTagSize(4) + BytesSizeExtensions.GetInt32Size(identifier531); }
 				cachedSizeId = sizeCacheId; cachedSize = size;
 				return size;
 			}
@@ -74,28 +74,28 @@ namespace PlayerIOClient.Internal {
 		/// <summary>
 		/// Response for call 94: returned objects come as repeated tag 1 entries.
 		/// </summary>
-		public class identifier532 : identifier800 {
+		public class identifier532 : IMessage {
 			public List<identifier491> identifier533 { get; set; }
-			public void Serialize(identifier823 writer, object sizeCacheId) {
+			public void Serialize(ProtobufWriter writer, object sizeCacheId) {
 				if (identifier533 != null && identifier533.Count > 0) {
 					foreach (identifier491 identifier in identifier533) {
 						if (identifier != null) {
-							writer.WriteTag(1, identifier813.LengthDelimited);
+							writer.WriteTag(1, WireType.LengthDelimited);
 							writer.WriteMessage(identifier, sizeCacheId);
 						}
 					}
 				}
 			}
-			public void Deserialize(identifier824 reader) {
+			public void Deserialize(ProtobufReader reader) {
 				int tag;
-				identifier813 type;
+				WireType type;
 				while (reader.ReadHeader(out tag, out type)) switch (tag) {
-						case 1: { if (type == identifier813.LengthDelimited) {
+						case 1: { if (type == WireType.LengthDelimited) {
 								// Created lazily, so an empty result leaves the list null instead
 								// of empty.
 								if (identifier533 == null) { identifier533 = new List<identifier491>(); }
 								identifier533.Add(reader.ReadMessage<identifier491>(new identifier491()));
-							} else { throw new identifier801.identifier802(1, "Objects"); } break; }
+							} else { throw new MessageStreamException.InvalidWireTypeException(1, "Objects"); } break; }
 						default: { reader.Skip(tag, type); break; }
 					}
 			}
@@ -106,7 +106,7 @@ namespace PlayerIOClient.Internal {
 				Int32 size = 0;
 				if (identifier533 != null && identifier533.Count > 0) {
 					foreach (identifier491 identifier in identifier533) {
-						if (identifier != null) { size += identifier809.GetTagSize(1) + identifier809.GetMessageSize(identifier, sizeCacheId); }
+						if (identifier != null) { size += BytesSizeExtensions.GetTagSize(1) + BytesSizeExtensions.GetMessageSize(identifier, sizeCacheId); }
 					}
 				}
 				cachedSizeId = sizeCacheId; cachedSize = size;
@@ -162,19 +162,19 @@ namespace PlayerIOClient.Internal {
 
 		}
 		
-		public partial class identifier535 : identifier800 {
+		public partial class identifier535 : IMessage {
 			public string identifier536 { get; set; }
 			public string identifier537 { get; set; }
 			public List<identifier336> identifier538 { get; set; }
 			public List<identifier336> identifier539 { get; set; }
 			public Int32 identifier540 { get; set; }
-			public void Serialize(identifier823 writer, object sizeCacheId) {
+			public void Serialize(ProtobufWriter writer, object sizeCacheId) {
 				if (identifier536 != null) {
-					writer.WriteTag(1, identifier813.LengthDelimited);
+					writer.WriteTag(1, WireType.LengthDelimited);
 					writer.WriteString(identifier536);
 				}
 				if (identifier537 != null) {
-					writer.WriteTag(2, identifier813.LengthDelimited);
+					writer.WriteTag(2, WireType.LengthDelimited);
 					writer.WriteString(identifier537);
 				}
 				// One variable is shared by both loops; it only holds the current element.
@@ -183,7 +183,7 @@ namespace PlayerIOClient.Internal {
 					foreach (identifier336 element in identifier538) {
 						identifier = element;
 						if (identifier != null) {
-							writer.WriteTag(3, identifier813.LengthDelimited);
+							writer.WriteTag(3, WireType.LengthDelimited);
 							writer.WriteMessage(identifier, sizeCacheId);
 						}
 					}
@@ -192,14 +192,14 @@ namespace PlayerIOClient.Internal {
 					foreach (identifier336 element in identifier539) {
 						identifier = element;
 						if (identifier != null) {
-							writer.WriteTag(4, identifier813.LengthDelimited);
+							writer.WriteTag(4, WireType.LengthDelimited);
 							writer.WriteMessage(identifier, sizeCacheId);
 						}
 					}
 				}
 				// Zero is left out, as in the other requests.
 				if (identifier540 != 0) {
-					writer.WriteTag(5, identifier813.Varint);
+					writer.WriteTag(5, WireType.Varint);
 					writer.WriteInt32(identifier540);
 				}
 			}

@@ -2,7 +2,7 @@ using System;
 using System.Text;
 using System.Net.Sockets;
 using System.Collections.Generic;
-using WireType = PlayerIOClient.Internal.MPB.identifier813;
+using WireType = PlayerIOClient.Internal.MPB.WireType;
 
 namespace PlayerIOClient.Internal {
 	public abstract partial class identifier103 {
@@ -55,7 +55,7 @@ namespace PlayerIOClient.Internal {
 		/// Request message for creating a room. Field numbers 1 to 5 are the wire contract with the
 		/// server and must not be renumbered or reused with another wire type.
 		/// </summary>
-		public class identifier167 : Internal.MPB.identifier800 {
+		public class identifier167 : Internal.MPB.IMessage {
 			private String roomId;
 			public String identifier168 {
 				get { return roomId; }
@@ -91,7 +91,7 @@ namespace PlayerIOClient.Internal {
 			/// and null or empty lists are left out entirely, so the reader sees them as absent and
 			/// keeps its defaults.
 			/// </summary>
-			public void Serialize(Internal.MPB.identifier823 writer, object sizeCacheId) {
+			public void Serialize(Internal.MPB.ProtobufWriter writer, object sizeCacheId) {
 				if (identifier168 != null) {
 					writer.WriteTag(1, WireType.LengthDelimited);
 					writer.WriteString(identifier168);
@@ -127,17 +127,17 @@ namespace PlayerIOClient.Internal {
 			/// with an unexpected wire type throws, and unknown field numbers are skipped, so newer
 			/// senders can add fields without breaking this reader.
 			/// </summary>
-			public void Deserialize(Internal.MPB.identifier824 reader) {
+			public void Deserialize(Internal.MPB.ProtobufReader reader) {
 
 
-				Int32 fieldId; Internal.MPB.identifier813 wireType;
+				Int32 fieldId; Internal.MPB.WireType wireType;
 				while(reader.ReadHeader(out fieldId, out wireType)) {
 					switch(fieldId) {
 						case 1: {
 							if(wireType == WireType.LengthDelimited) {
 								identifier168 = reader.ReadString();
 							} else {
-								throw new Internal.MPB.identifier801.identifier802(1, "RoomId");
+								throw new Internal.MPB.MessageStreamException.InvalidWireTypeException(1, "RoomId");
 							}
 							break;
 						}
@@ -145,7 +145,7 @@ namespace PlayerIOClient.Internal {
 							if(wireType == WireType.LengthDelimited) {
 								identifier169 = reader.ReadString();
 							} else {
-								throw new Internal.MPB.identifier801.identifier802(2, "RoomType");
+								throw new Internal.MPB.MessageStreamException.InvalidWireTypeException(2, "RoomType");
 							}
 							break;
 						}
@@ -153,7 +153,7 @@ namespace PlayerIOClient.Internal {
 							if(wireType == WireType.Varint) {
 								identifier170 = reader.ReadBool();
 							} else {
-								throw new Internal.MPB.identifier801.identifier802(3, "Visible");
+								throw new Internal.MPB.MessageStreamException.InvalidWireTypeException(3, "Visible");
 							}
 							break;
 						}
@@ -169,7 +169,7 @@ namespace PlayerIOClient.Internal {
 								// another.
 								identifier171.Add(reader.ReadMessage(new identifier119()));
 							} else {
-								throw new Internal.MPB.identifier801.identifier802(4, "RoomData");
+								throw new Internal.MPB.MessageStreamException.InvalidWireTypeException(4, "RoomData");
 							}
 							break;
 						}
@@ -177,7 +177,7 @@ namespace PlayerIOClient.Internal {
 							if(wireType == WireType.Varint) {
 								identifier172 = reader.ReadBool();
 							} else {
-								throw new Internal.MPB.identifier801.identifier802(5, "IsDevRoom");
+								throw new Internal.MPB.MessageStreamException.InvalidWireTypeException(5, "IsDevRoom");
 							}
 							break;
 						}
@@ -206,23 +206,23 @@ namespace PlayerIOClient.Internal {
 				}
 				Int32 size = 0;
 				if (identifier168 != null) {
-					size += Internal.MPB.identifier809.GetTagSize(1) + Internal.MPB.identifier809.GetStringSize(identifier168);
+					size += Internal.MPB.BytesSizeExtensions.GetTagSize(1) + Internal.MPB.BytesSizeExtensions.GetStringSize(identifier168);
 				}
 				if (identifier169 != null) {
-					size += Internal.MPB.identifier809.GetTagSize(2) + Internal.MPB.identifier809.GetStringSize(identifier169);
+					size += Internal.MPB.BytesSizeExtensions.GetTagSize(2) + Internal.MPB.BytesSizeExtensions.GetStringSize(identifier169);
 				}
 				if (identifier170) {
-					size += Internal.MPB.identifier809.GetTagSize(3) + Internal.MPB.identifier809.GetBoolSize(identifier170);
+					size += Internal.MPB.BytesSizeExtensions.GetTagSize(3) + Internal.MPB.BytesSizeExtensions.GetBoolSize(identifier170);
 				}
 				if (identifier171 != null && identifier171.Count > 0) {
 					foreach(identifier119 val in identifier171) {
 						if (val != null) {
-							size += Internal.MPB.identifier809.GetTagSize(4) + Internal.MPB.identifier809.GetMessageSize(val, sizeCacheId);
+							size += Internal.MPB.BytesSizeExtensions.GetTagSize(4) + Internal.MPB.BytesSizeExtensions.GetMessageSize(val, sizeCacheId);
 						}
 					}
 				}
 				if (identifier172) {
-					size += Internal.MPB.identifier809.GetTagSize(5) + Internal.MPB.identifier809.GetBoolSize(identifier172);
+					size += Internal.MPB.BytesSizeExtensions.GetTagSize(5) + Internal.MPB.BytesSizeExtensions.GetBoolSize(identifier172);
 				}
 				cachedSizeId = sizeCacheId;
 				cachedSize = size;
@@ -234,30 +234,30 @@ namespace PlayerIOClient.Internal {
 		/// <summary>
 		/// Reply to the create-room request. It carries only the id of the created room.
 		/// </summary>
-		public class identifier173 : Internal.MPB.identifier800 {
+		public class identifier173 : Internal.MPB.IMessage {
 			private String roomId;
 			public String identifier174 {
 				get { return roomId; }
 				set { roomId = value; }
 			}
 
-			public void Serialize(Internal.MPB.identifier823 writer, object sizeCacheId) {
+			public void Serialize(Internal.MPB.ProtobufWriter writer, object sizeCacheId) {
 				if (identifier174 != null) {
 					writer.WriteTag(1, WireType.LengthDelimited);
 					writer.WriteString(identifier174);
 				}
 			}
-			public void Deserialize(Internal.MPB.identifier824 reader) {
+			public void Deserialize(Internal.MPB.ProtobufReader reader) {
 
 
-				Int32 fieldId; Internal.MPB.identifier813 wireType;
+				Int32 fieldId; Internal.MPB.WireType wireType;
 				while(reader.ReadHeader(out fieldId, out wireType)) {
 					switch(fieldId) {
 						case 1: {
 							if(wireType == WireType.LengthDelimited) {
 								identifier174 = reader.ReadString();
 							} else {
-								throw new Internal.MPB.identifier801.identifier802(1, "RoomId");
+								throw new Internal.MPB.MessageStreamException.InvalidWireTypeException(1, "RoomId");
 							}
 							break;
 						}
@@ -275,7 +275,7 @@ namespace PlayerIOClient.Internal {
 				}
 				Int32 size = 0;
 				if (identifier174 != null) {
-					size += Internal.MPB.identifier809.GetTagSize(1) + Internal.MPB.identifier809.GetStringSize(identifier174);
+					size += Internal.MPB.BytesSizeExtensions.GetTagSize(1) + Internal.MPB.BytesSizeExtensions.GetStringSize(identifier174);
 				}
 				cachedSizeId = sizeCacheId;
 				cachedSize = size;
@@ -345,7 +345,7 @@ namespace PlayerIOClient.Internal {
 		/// <summary>
 		/// Join-room request. Field 2 is repeated, one message per join-data entry.
 		/// </summary>
-		public class identifier176 : Internal.MPB.identifier800 {
+		public class identifier176 : Internal.MPB.IMessage {
 			private String roomId;
 			public String identifier177 {
 				get { return roomId; }
@@ -364,7 +364,7 @@ namespace PlayerIOClient.Internal {
 				set { isDevRoom = value; }
 			}
 
-			public void Serialize(Internal.MPB.identifier823 writer, object sizeCacheId) {
+			public void Serialize(Internal.MPB.ProtobufWriter writer, object sizeCacheId) {
 				if (identifier177 != null) {
 					writer.WriteTag(1, WireType.LengthDelimited);
 					writer.WriteString(identifier177);
@@ -382,17 +382,17 @@ namespace PlayerIOClient.Internal {
 					writer.WriteBool(identifier179);
 				}
 			}
-			public void Deserialize(Internal.MPB.identifier824 reader) {
+			public void Deserialize(Internal.MPB.ProtobufReader reader) {
 
 
-				Int32 fieldId; Internal.MPB.identifier813 wireType;
+				Int32 fieldId; Internal.MPB.WireType wireType;
 				while(reader.ReadHeader(out fieldId, out wireType)) {
 					switch(fieldId) {
 						case 1: {
 							if(wireType == WireType.LengthDelimited) {
 								identifier177 = reader.ReadString();
 							} else {
-								throw new Internal.MPB.identifier801.identifier802(1, "RoomId");
+								throw new Internal.MPB.MessageStreamException.InvalidWireTypeException(1, "RoomId");
 							}
 							break;
 						}
@@ -403,7 +403,7 @@ namespace PlayerIOClient.Internal {
 								}
 								identifier178.Add(reader.ReadMessage(new identifier119()));
 							} else {
-								throw new Internal.MPB.identifier801.identifier802(2, "JoinData");
+								throw new Internal.MPB.MessageStreamException.InvalidWireTypeException(2, "JoinData");
 							}
 							break;
 						}
@@ -411,7 +411,7 @@ namespace PlayerIOClient.Internal {
 							if(wireType == WireType.Varint) {
 								identifier179 = reader.ReadBool();
 							} else {
-								throw new Internal.MPB.identifier801.identifier802(3, "IsDevRoom");
+								throw new Internal.MPB.MessageStreamException.InvalidWireTypeException(3, "IsDevRoom");
 							}
 							break;
 						}
@@ -429,17 +429,17 @@ namespace PlayerIOClient.Internal {
 				}
 				Int32 size = 0;
 				if (identifier177 != null) {
-					size += Internal.MPB.identifier809.GetTagSize(1) + Internal.MPB.identifier809.GetStringSize(identifier177);
+					size += Internal.MPB.BytesSizeExtensions.GetTagSize(1) + Internal.MPB.BytesSizeExtensions.GetStringSize(identifier177);
 				}
 				if (identifier178 != null && identifier178.Count > 0) {
 					foreach(identifier119 val in identifier178) {
 						if (val != null) {
-							size += Internal.MPB.identifier809.GetTagSize(2) + Internal.MPB.identifier809.GetMessageSize(val, sizeCacheId);
+							size += Internal.MPB.BytesSizeExtensions.GetTagSize(2) + Internal.MPB.BytesSizeExtensions.GetMessageSize(val, sizeCacheId);
 						}
 					}
 				}
 				if (identifier179) {
-					size += Internal.MPB.identifier809.GetTagSize(3) + Internal.MPB.identifier809.GetBoolSize(identifier179);
+					size += Internal.MPB.BytesSizeExtensions.GetTagSize(3) + Internal.MPB.BytesSizeExtensions.GetBoolSize(identifier179);
 				}
 				cachedSizeId = sizeCacheId;
 				cachedSize = size;
@@ -452,7 +452,7 @@ namespace PlayerIOClient.Internal {
 		/// Join reply: a key plus a list of endpoints to connect to. The list is null when the
 		/// reply held no endpoints.
 		/// </summary>
-		public class identifier180 : Internal.MPB.identifier800 {
+		public class identifier180 : Internal.MPB.IMessage {
 			private String joinKey;
 			public String identifier181 {
 				get { return joinKey; }
@@ -465,7 +465,7 @@ namespace PlayerIOClient.Internal {
 				set { endpoints = value; }
 			}
 
-			public void Serialize(Internal.MPB.identifier823 writer, object sizeCacheId) {
+			public void Serialize(Internal.MPB.ProtobufWriter writer, object sizeCacheId) {
 				if (identifier181 != null) {
 					writer.WriteTag(1, WireType.LengthDelimited);
 					writer.WriteString(identifier181);
@@ -479,17 +479,17 @@ namespace PlayerIOClient.Internal {
 					}
 				}
 			}
-			public void Deserialize(Internal.MPB.identifier824 reader) {
+			public void Deserialize(Internal.MPB.ProtobufReader reader) {
 
 
-				Int32 fieldId; Internal.MPB.identifier813 wireType;
+				Int32 fieldId; Internal.MPB.WireType wireType;
 				while(reader.ReadHeader(out fieldId, out wireType)) {
 					switch(fieldId) {
 						case 1: {
 							if(wireType == WireType.LengthDelimited) {
 								identifier181 = reader.ReadString();
 							} else {
-								throw new Internal.MPB.identifier801.identifier802(1, "JoinKey");
+								throw new Internal.MPB.MessageStreamException.InvalidWireTypeException(1, "JoinKey");
 							}
 							break;
 						}
@@ -500,7 +500,7 @@ namespace PlayerIOClient.Internal {
 								}
 								identifier182.Add(reader.ReadMessage(new identifier183()));
 							} else {
-								throw new Internal.MPB.identifier801.identifier802(2, "Endpoints");
+								throw new Internal.MPB.MessageStreamException.InvalidWireTypeException(2, "Endpoints");
 							}
 							break;
 						}
@@ -518,12 +518,12 @@ namespace PlayerIOClient.Internal {
 				}
 				Int32 size = 0;
 				if (identifier181 != null) {
-					size += Internal.MPB.identifier809.GetTagSize(1) + Internal.MPB.identifier809.GetStringSize(identifier181);
+					size += Internal.MPB.BytesSizeExtensions.GetTagSize(1) + Internal.MPB.BytesSizeExtensions.GetStringSize(identifier181);
 				}
 				if (identifier182 != null && identifier182.Count > 0) {
 					foreach(identifier183 val in identifier182) {
 						if (val != null) {
-							size += Internal.MPB.identifier809.GetTagSize(2) + Internal.MPB.identifier809.GetMessageSize(val, sizeCacheId);
+							size += Internal.MPB.BytesSizeExtensions.GetTagSize(2) + Internal.MPB.BytesSizeExtensions.GetMessageSize(val, sizeCacheId);
 						}
 					}
 				}
@@ -538,7 +538,7 @@ namespace PlayerIOClient.Internal {
 		/// One network endpoint. A port of 0 is never written and reads back as 0, so 0 and "not
 		/// set" cannot be told apart.
 		/// </summary>
-		public class identifier183 : Internal.MPB.identifier800 {
+		public class identifier183 : Internal.MPB.IMessage {
 			private String address;
 			public String identifier184 {
 				get { return address; }
@@ -551,7 +551,7 @@ namespace PlayerIOClient.Internal {
 				set { port = value; }
 			}
 
-			public void Serialize(Internal.MPB.identifier823 writer, object sizeCacheId) {
+			public void Serialize(Internal.MPB.ProtobufWriter writer, object sizeCacheId) {
 				if (identifier184 != null) {
 					writer.WriteTag(1, WireType.LengthDelimited);
 					writer.WriteString(identifier184);
@@ -563,17 +563,17 @@ namespace PlayerIOClient.Internal {
 					writer.WriteInt32(identifier185);
 				}
 			}
-			public void Deserialize(Internal.MPB.identifier824 reader) {
+			public void Deserialize(Internal.MPB.ProtobufReader reader) {
 
 
-				Int32 fieldId; Internal.MPB.identifier813 wireType;
+				Int32 fieldId; Internal.MPB.WireType wireType;
 				while(reader.ReadHeader(out fieldId, out wireType)) {
 					switch(fieldId) {
 						case 1: {
 							if(wireType == WireType.LengthDelimited) {
 								identifier184 = reader.ReadString();
 							} else {
-								throw new Internal.MPB.identifier801.identifier802(1, "Address");
+								throw new Internal.MPB.MessageStreamException.InvalidWireTypeException(1, "Address");
 							}
 							break;
 						}
@@ -581,7 +581,7 @@ namespace PlayerIOClient.Internal {
 							if(wireType == WireType.Varint) {
 								identifier185 = reader.ReadInt32();
 							} else {
-								throw new Internal.MPB.identifier801.identifier802(2, "Port");
+								throw new Internal.MPB.MessageStreamException.InvalidWireTypeException(2, "Port");
 							}
 							break;
 						}
@@ -599,10 +599,10 @@ namespace PlayerIOClient.Internal {
 				}
 				Int32 size = 0;
 				if (identifier184 != null) {
-					size += Internal.MPB.identifier809.GetTagSize(1) + Internal.MPB.identifier809.GetStringSize(identifier184);
+					size += Internal.MPB.BytesSizeExtensions.GetTagSize(1) + Internal.MPB.BytesSizeExtensions.GetStringSize(identifier184);
 				}
 				if (identifier185 != 0) {
-					size += Internal.MPB.identifier809.GetTagSize(2) + Internal.MPB.identifier809.GetInt32Size(identifier185);
+					size += Internal.MPB.BytesSizeExtensions.GetTagSize(2) + Internal.MPB.BytesSizeExtensions.GetInt32Size(identifier185);
 				}
 				cachedSizeId = sizeCacheId;
 				cachedSize = size;
@@ -658,7 +658,7 @@ namespace PlayerIOClient.Internal {
 		/// Room search request. A limit or offset of 0 is not sent, so the server applies its own
 		/// default for those; a limit of 0 cannot be requested explicitly.
 		/// </summary>
-		public class identifier187 : Internal.MPB.identifier800 {
+		public class identifier187 : Internal.MPB.IMessage {
 			private String roomType;
 			public String identifier188 {
 				get { return roomType; }
@@ -689,7 +689,7 @@ namespace PlayerIOClient.Internal {
 				set { onlyDevRooms = value; }
 			}
 
-			public void Serialize(Internal.MPB.identifier823 writer, object sizeCacheId) {
+			public void Serialize(Internal.MPB.ProtobufWriter writer, object sizeCacheId) {
 				if (identifier188 != null) {
 					writer.WriteTag(1, WireType.LengthDelimited);
 					writer.WriteString(identifier188);
@@ -715,17 +715,17 @@ namespace PlayerIOClient.Internal {
 					writer.WriteBool(identifier192);
 				}
 			}
-			public void Deserialize(Internal.MPB.identifier824 reader) {
+			public void Deserialize(Internal.MPB.ProtobufReader reader) {
 
 
-				Int32 fieldId; Internal.MPB.identifier813 wireType;
+				Int32 fieldId; Internal.MPB.WireType wireType;
 				while(reader.ReadHeader(out fieldId, out wireType)) {
 					switch(fieldId) {
 						case 1: {
 							if(wireType == WireType.LengthDelimited) {
 								identifier188 = reader.ReadString();
 							} else {
-								throw new Internal.MPB.identifier801.identifier802(1, "RoomType");
+								throw new Internal.MPB.MessageStreamException.InvalidWireTypeException(1, "RoomType");
 							}
 							break;
 						}
@@ -736,7 +736,7 @@ namespace PlayerIOClient.Internal {
 								}
 								identifier189.Add(reader.ReadMessage(new identifier119()));
 							} else {
-								throw new Internal.MPB.identifier801.identifier802(2, "SearchCriteria");
+								throw new Internal.MPB.MessageStreamException.InvalidWireTypeException(2, "SearchCriteria");
 							}
 							break;
 						}
@@ -744,7 +744,7 @@ namespace PlayerIOClient.Internal {
 							if(wireType == WireType.Varint) {
 								identifier190 = reader.ReadInt32();
 							} else {
-								throw new Internal.MPB.identifier801.identifier802(3, "ResultLimit");
+								throw new Internal.MPB.MessageStreamException.InvalidWireTypeException(3, "ResultLimit");
 							}
 							break;
 						}
@@ -752,7 +752,7 @@ namespace PlayerIOClient.Internal {
 							if(wireType == WireType.Varint) {
 								identifier191 = reader.ReadInt32();
 							} else {
-								throw new Internal.MPB.identifier801.identifier802(4, "ResultOffset");
+								throw new Internal.MPB.MessageStreamException.InvalidWireTypeException(4, "ResultOffset");
 							}
 							break;
 						}
@@ -760,7 +760,7 @@ namespace PlayerIOClient.Internal {
 							if(wireType == WireType.Varint) {
 								identifier192 = reader.ReadBool();
 							} else {
-								throw new Internal.MPB.identifier801.identifier802(5, "OnlyDevRooms");
+								throw new Internal.MPB.MessageStreamException.InvalidWireTypeException(5, "OnlyDevRooms");
 							}
 							break;
 						}
@@ -778,23 +778,23 @@ namespace PlayerIOClient.Internal {
 				}
 				Int32 size = 0;
 				if (identifier188 != null) {
-					size += Internal.MPB.identifier809.GetTagSize(1) + Internal.MPB.identifier809.GetStringSize(identifier188);
+					size += Internal.MPB.BytesSizeExtensions.GetTagSize(1) + Internal.MPB.BytesSizeExtensions.GetStringSize(identifier188);
 				}
 				if (identifier189 != null && identifier189.Count > 0) {
 					foreach(identifier119 val in identifier189) {
 						if (val != null) {
-							size += Internal.MPB.identifier809.GetTagSize(2) + Internal.MPB.identifier809.GetMessageSize(val, sizeCacheId);
+							size += Internal.MPB.BytesSizeExtensions.GetTagSize(2) + Internal.MPB.BytesSizeExtensions.GetMessageSize(val, sizeCacheId);
 						}
 					}
 				}
 				if (identifier190 != 0) {
-					size += Internal.MPB.identifier809.GetTagSize(3) + Internal.MPB.identifier809.GetInt32Size(identifier190);
+					size += Internal.MPB.BytesSizeExtensions.GetTagSize(3) + Internal.MPB.BytesSizeExtensions.GetInt32Size(identifier190);
 				}
 				if (identifier191 != 0) {
-					size += Internal.MPB.identifier809.GetTagSize(4) + Internal.MPB.identifier809.GetInt32Size(identifier191);
+					size += Internal.MPB.BytesSizeExtensions.GetTagSize(4) + Internal.MPB.BytesSizeExtensions.GetInt32Size(identifier191);
 				}
 				if (identifier192) {
-					size += Internal.MPB.identifier809.GetTagSize(5) + Internal.MPB.identifier809.GetBoolSize(identifier192);
+					size += Internal.MPB.BytesSizeExtensions.GetTagSize(5) + Internal.MPB.BytesSizeExtensions.GetBoolSize(identifier192);
 				}
 				cachedSizeId = sizeCacheId;
 				cachedSize = size;
@@ -803,7 +803,7 @@ namespace PlayerIOClient.Internal {
 
 		}
 
-		public partial class identifier193 : Internal.MPB.identifier800 {
+		public partial class identifier193 : Internal.MPB.IMessage {
 			/// <summary>
 			/// Search results. It has no CalculateSize here, so this type is used for decoding
 			/// replies; rooms stays null when none are returned.
@@ -814,7 +814,7 @@ namespace PlayerIOClient.Internal {
 				set { rooms = value; }
 			}
 
-			public void Serialize(Internal.MPB.identifier823 writer, object sizeCacheId) {
+			public void Serialize(Internal.MPB.ProtobufWriter writer, object sizeCacheId) {
 				if (identifier194 != null && identifier194.Count > 0) {
 					foreach(identifier195 val in identifier194) {
 						if (val != null) {
@@ -827,10 +827,10 @@ namespace PlayerIOClient.Internal {
 			/// <summary>
 			/// Only field 1 is read; every other field number is skipped.
 			/// </summary>
-			public void Deserialize(Internal.MPB.identifier824 reader) {
+			public void Deserialize(Internal.MPB.ProtobufReader reader) {
 
 
-				Int32 fieldId; Internal.MPB.identifier813 wireType;
+				Int32 fieldId; Internal.MPB.WireType wireType;
 				while(reader.ReadHeader(out fieldId, out wireType)) {
 					switch(fieldId) {
 						case 1: {
@@ -840,7 +840,7 @@ namespace PlayerIOClient.Internal {
 								}
 								identifier194.Add(reader.ReadMessage(new identifier195()));
 							} else {
-								throw new Internal.MPB.identifier801.identifier802(1, "Rooms");
+								throw new Internal.MPB.MessageStreamException.InvalidWireTypeException(1, "Rooms");
 							}
 							break;
 						}

@@ -4,7 +4,7 @@ using PlayerIOClient.Internal.MPB;
 
 namespace PlayerIOClient.Internal {
     public abstract partial class identifier103 {
-        public partial class identifier193 : identifier800 {
+        public partial class identifier193 : IMessage {
             /// <summary>
             /// The cache is keyed on the identity of sizeCacheId, not on the field values. A new
             /// token object per serialization pass forces a recount. Reusing a token after changing
@@ -23,7 +23,7 @@ namespace PlayerIOClient.Internal {
                             // elements are skipped here and must also be skipped when writing, or
                             // the length prefix written by the parent will not match the bytes
                             // that follow.
-                            size += 1 + identifier809.GetMessageSize(message, sizeCacheId);
+                            size += 1 + BytesSizeExtensions.GetMessageSize(message, sizeCacheId);
                         }
                         ++__i;
                     }
@@ -36,7 +36,7 @@ namespace PlayerIOClient.Internal {
             int cachedSize = 0;
         }
 
-        public class identifier195 : identifier800 {
+        public class identifier195 : IMessage {
             public string identifier196{ get; set; }
             public string identifier197{ get; set; }
             public int identifier198{ get; set; }
@@ -47,19 +47,19 @@ namespace PlayerIOClient.Internal {
             /// no tag keeps its own default, so leaving a field unset and setting it to the default
             /// read back the same way.
             /// </summary>
-            public void Serialize(identifier823 writer, object sizeCacheId) {
+            public void Serialize(ProtobufWriter writer, object sizeCacheId) {
                 if (identifier196 != null) {
-                    writer.WriteTag(1, identifier813.LengthDelimited);
+                    writer.WriteTag(1, WireType.LengthDelimited);
                     writer.WriteString(identifier196);
                 }
                 if (identifier197 != null) {
-                    writer.WriteTag(2, identifier813.LengthDelimited);
+                    writer.WriteTag(2, WireType.LengthDelimited);
                     writer.WriteString(identifier197);
                 }
                 // Zero is treated as "absent" and not sent, so a reader cannot tell an explicit 0
                 // from an unset value.
                 if (identifier198 != 0) {
-                    writer.WriteTag(3, identifier813.Varint);
+                    writer.WriteTag(3, WireType.Varint);
                     writer.WriteInt32(identifier198);
                 }
                 // Each list element is written as its own tag-4 entry, so list order on the wire
@@ -71,7 +71,7 @@ namespace PlayerIOClient.Internal {
                     identifier103.identifier119 message;
                     while (__i < length) {
                         if ((message = this.identifier199[__i]) != null) {
-                            writer.WriteTag(4, identifier813.LengthDelimited);
+                            writer.WriteTag(4, WireType.LengthDelimited);
                             writer.WriteMessage(message, sizeCacheId);
                         }
                         ++__i;
@@ -85,34 +85,34 @@ namespace PlayerIOClient.Internal {
             /// wrong wire type aborts decoding with an exception naming that field. Field numbers
             /// here are the wire contract and must match the writer.
             /// </summary>
-            public void Deserialize(identifier824 reader) {
+            public void Deserialize(ProtobufReader reader) {
                 int fieldNumber;
-                identifier813 wireType;
+                WireType wireType;
                 while (reader.ReadHeader(out fieldNumber, out wireType)) {
                     switch (fieldNumber) {
                         case 1:
-                            if (wireType == identifier813.LengthDelimited) {
+                            if (wireType == WireType.LengthDelimited) {
                                 this.identifier196 = reader.ReadString();
                             } else {
-                                throw new identifier801.identifier802(1, "Id");
+                                throw new MessageStreamException.InvalidWireTypeException(1, "Id");
                             }
                             break;
                         case 2:
-                            if (wireType == identifier813.LengthDelimited) {
+                            if (wireType == WireType.LengthDelimited) {
                                 this.identifier197 = reader.ReadString();
                             } else {
-                                throw new identifier801.identifier802(2, "RoomType");
+                                throw new MessageStreamException.InvalidWireTypeException(2, "RoomType");
                             }
                             break;
                         case 3:
-                            if (wireType == identifier813.Varint) {
+                            if (wireType == WireType.Varint) {
                                 this.identifier198 = reader.ReadInt32();
                             } else {
-                                throw new identifier801.identifier802(3, "OnlineUsers");
+                                throw new MessageStreamException.InvalidWireTypeException(3, "OnlineUsers");
                             }
                             break;
                         case 4:
-                            if (wireType == identifier813.LengthDelimited) {
+                            if (wireType == WireType.LengthDelimited) {
                                 // The list is created only when the first element arrives, so a
                                 // message with no tag-4 entries leaves it null rather than empty.
                                 // Every occurrence appends, so decoding into an already filled
@@ -120,7 +120,7 @@ namespace PlayerIOClient.Internal {
                                 if (this.identifier199 == null) this.identifier199 = new List<identifier103.identifier119>();
                                 this.identifier199.Add(reader.ReadMessage(new identifier103.identifier119()));
                             } else {
-                                throw new identifier801.identifier802(4, "RoomData");
+                                throw new MessageStreamException.InvalidWireTypeException(4, "RoomData");
                             }
                             break;
                         // Unknown field numbers are skipped rather than rejected, so messages
@@ -141,13 +141,13 @@ namespace PlayerIOClient.Internal {
                 if (cachedSizeId == sizeCacheId) return cachedSize;
                 int size = 0;
                 if (identifier196 != null) {
-                    size += 1 + identifier809.GetStringSize(identifier196);
+                    size += 1 + BytesSizeExtensions.GetStringSize(identifier196);
                 }
                 if (identifier197 != null) {
-                    size += 1 + identifier809.GetStringSize(identifier197);
+                    size += 1 + BytesSizeExtensions.GetStringSize(identifier197);
                 }
                 if (identifier198 != 0) {
-                    size += 1 + identifier809.GetInt32Size(identifier198);
+                    size += 1 + BytesSizeExtensions.GetInt32Size(identifier198);
                 }
                 if (this.identifier199 != null) {
                     int __i = 0;
@@ -155,7 +155,7 @@ namespace PlayerIOClient.Internal {
                     identifier103.identifier119 message;
                     while (__i < length) {
                         if ((message = this.identifier199[__i]) != null) {
-                            size += 1 + identifier809.GetMessageSize(message, sizeCacheId);
+                            size += 1 + BytesSizeExtensions.GetMessageSize(message, sizeCacheId);
                         }
                         ++__i;
                     }
@@ -236,26 +236,26 @@ namespace PlayerIOClient.Internal {
         /// one element type but go out under different tags (4 and 5), and that tag is the only
         /// thing that keeps them apart on the wire.
         /// </summary>
-        public class identifier201 : identifier800 {
+        public class identifier201 : IMessage {
             public string identifier202{ get; set; }
             public string identifier203{ get; set; }
             public bool identifier204{ get; set; }
             public List<identifier103.identifier119> identifier205{ get; set; }
             public List<identifier103.identifier119> identifier206{ get; set; }
             public bool identifier207{ get; set; }
-            public void Serialize(identifier823 writer, object sizeCacheId) {
+            public void Serialize(ProtobufWriter writer, object sizeCacheId) {
                 if (identifier202 != null) {
-                    writer.WriteTag(1, identifier813.LengthDelimited);
+                    writer.WriteTag(1, WireType.LengthDelimited);
                     writer.WriteString(identifier202);
                 }
                 if (identifier203 != null) {
-                    writer.WriteTag(2, identifier813.LengthDelimited);
+                    writer.WriteTag(2, WireType.LengthDelimited);
                     writer.WriteString(identifier203);
                 }
                 // False is the default and is not sent. A reader missing tag 3 or tag 6 gets
                 // false.
                 if (identifier204 != false) {
-                    writer.WriteTag(3, identifier813.Varint);
+                    writer.WriteTag(3, WireType.Varint);
                     writer.WriteBool(identifier204);
                 }
                 // One loop variable serves both lists. Each loop only reads it after assigning, so
@@ -266,7 +266,7 @@ namespace PlayerIOClient.Internal {
                     int length = this.identifier205.Count;
                     while (__i < length) {
                         if ((message = this.identifier205[__i]) != null) {
-                            writer.WriteTag(4, identifier813.LengthDelimited);
+                            writer.WriteTag(4, WireType.LengthDelimited);
                             writer.WriteMessage(message, sizeCacheId);
                         }
                         ++__i;
@@ -277,14 +277,14 @@ namespace PlayerIOClient.Internal {
                     int length = this.identifier206.Count;
                     while (__i < length) {
                         if ((message = this.identifier206[__i]) != null) {
-                            writer.WriteTag(5, identifier813.LengthDelimited);
+                            writer.WriteTag(5, WireType.LengthDelimited);
                             writer.WriteMessage(message, sizeCacheId);
                         }
                         ++__i;
                     }
                 }
                 if (identifier207 != false) {
-                    writer.WriteTag(6, identifier813.Varint);
+                    writer.WriteTag(6, WireType.Varint);
                     writer.WriteBool(identifier207);
                 }
             }
@@ -293,53 +293,53 @@ namespace PlayerIOClient.Internal {
             /// Lists 4 and 5 are filled independently. Elements with either tag may arrive
             /// interleaved, and each keeps its order within its own list.
             /// </summary>
-            public void Deserialize(identifier824 reader) {
+            public void Deserialize(ProtobufReader reader) {
                 int fieldNumber;
-                identifier813 wireType;
+                WireType wireType;
                 while (reader.ReadHeader(out fieldNumber, out wireType)) {
                     switch (fieldNumber) {
                         case 1:
-                            if (wireType == identifier813.LengthDelimited) {
+                            if (wireType == WireType.LengthDelimited) {
                                 this.identifier202 = reader.ReadString();
                             } else {
-                                throw new identifier801.identifier802(1, "RoomId");
+                                throw new MessageStreamException.InvalidWireTypeException(1, "RoomId");
                             }
                             break;
                         case 2:
-                            if (wireType == identifier813.LengthDelimited) {
+                            if (wireType == WireType.LengthDelimited) {
                                 this.identifier203 = reader.ReadString();
                             } else {
-                                throw new identifier801.identifier802(2, "RoomType");
+                                throw new MessageStreamException.InvalidWireTypeException(2, "RoomType");
                             }
                             break;
                         case 3:
-                            if (wireType == identifier813.Varint) {
+                            if (wireType == WireType.Varint) {
                                 this.identifier204 = reader.ReadBool();
                             } else {
-                                throw new identifier801.identifier802(3, "Visible");
+                                throw new MessageStreamException.InvalidWireTypeException(3, "Visible");
                             }
                             break;
                         case 4:
-                            if (wireType == identifier813.LengthDelimited) {
+                            if (wireType == WireType.LengthDelimited) {
                                 if (this.identifier205 == null) this.identifier205 = new List<identifier103.identifier119>();
                                 this.identifier205.Add(reader.ReadMessage(new identifier103.identifier119()));
                             } else {
-                                throw new identifier801.identifier802(4, "RoomData");
+                                throw new MessageStreamException.InvalidWireTypeException(4, "RoomData");
                             }
                             break;
                         case 5:
-                            if (wireType == identifier813.LengthDelimited) {
+                            if (wireType == WireType.LengthDelimited) {
                                 if (this.identifier206 == null) this.identifier206 = new List<identifier103.identifier119>();
                                 this.identifier206.Add(reader.ReadMessage(new identifier103.identifier119()));
                             } else {
-                                throw new identifier801.identifier802(5, "JoinData");
+                                throw new MessageStreamException.InvalidWireTypeException(5, "JoinData");
                             }
                             break;
                         case 6:
-                            if (wireType == identifier813.Varint) {
+                            if (wireType == WireType.Varint) {
                                 this.identifier207 = reader.ReadBool();
                             } else {
-                                throw new identifier801.identifier802(6, "IsDevRoom");
+                                throw new MessageStreamException.InvalidWireTypeException(6, "IsDevRoom");
                             }
                             break;
                         default:
@@ -357,15 +357,15 @@ namespace PlayerIOClient.Internal {
                 if (cachedSizeId == sizeCacheId) return cachedSize;
                 int size = 0;
                 if (identifier202 != null) {
-                    size += 1 + identifier809.GetStringSize(identifier202);
+                    size += 1 + BytesSizeExtensions.GetStringSize(identifier202);
                 }
                 if (identifier203 != null) {
-                    size += 1 + identifier809.GetStringSize(identifier203);
+                    size += 1 + BytesSizeExtensions.GetStringSize(identifier203);
                 }
                 // A bool occupies one tag byte plus one value byte when true, and nothing when
                 // false.
                 if (identifier204 != false) {
-                    size += 1 + identifier809.GetBoolSize(identifier204);
+                    size += 1 + BytesSizeExtensions.GetBoolSize(identifier204);
                 }
                 identifier103.identifier119 message;
                 if (this.identifier205 != null) {
@@ -373,7 +373,7 @@ namespace PlayerIOClient.Internal {
                     int length = this.identifier205.Count;
                     while (__i < length) {
                         if ((message = this.identifier205[__i]) != null) {
-                            size += 1 + identifier809.GetMessageSize(message, sizeCacheId);
+                            size += 1 + BytesSizeExtensions.GetMessageSize(message, sizeCacheId);
                         }
                         ++__i;
                     }
@@ -383,13 +383,13 @@ namespace PlayerIOClient.Internal {
                     int length = this.identifier206.Count;
                     while (__i < length) {
                         if ((message = this.identifier206[__i]) != null) {
-                            size += 1 + identifier809.GetMessageSize(message, sizeCacheId);
+                            size += 1 + BytesSizeExtensions.GetMessageSize(message, sizeCacheId);
                         }
                         ++__i;
                     }
                 }
                 if (identifier207 != false) {
-                    size += 1 + identifier809.GetBoolSize(identifier207);
+                    size += 1 + BytesSizeExtensions.GetBoolSize(identifier207);
                 }
                 cachedSizeId = sizeCacheId;
                 cachedSize = size;
@@ -403,17 +403,17 @@ namespace PlayerIOClient.Internal {
         /// Response message for call number 27. The endpoint list is rebuilt from repeated tag-3
         /// entries and stays null when the response contains none.
         /// </summary>
-        public class identifier208 : identifier800 {
+        public class identifier208 : IMessage {
             public string identifier209{ get; set; }
             public string identifier210{ get; set; }
             public List<identifier103.identifier183> identifier211{ get; set; }
-            public void Serialize(identifier823 writer, object sizeCacheId) {
+            public void Serialize(ProtobufWriter writer, object sizeCacheId) {
                 if (identifier209 != null) {
-                    writer.WriteTag(1, identifier813.LengthDelimited);
+                    writer.WriteTag(1, WireType.LengthDelimited);
                     writer.WriteString(identifier209);
                 }
                 if (identifier210 != null) {
-                    writer.WriteTag(2, identifier813.LengthDelimited);
+                    writer.WriteTag(2, WireType.LengthDelimited);
                     writer.WriteString(identifier210);
                 }
                 if (this.identifier211 != null) {
@@ -422,7 +422,7 @@ namespace PlayerIOClient.Internal {
                     identifier103.identifier183 message;
                     while (__i < length) {
                         if ((message = this.identifier211[__i]) != null) {
-                            writer.WriteTag(3, identifier813.LengthDelimited);
+                            writer.WriteTag(3, WireType.LengthDelimited);
                             writer.WriteMessage(message, sizeCacheId);
                         }
                         ++__i;
@@ -430,33 +430,33 @@ namespace PlayerIOClient.Internal {
                 }
             }
 
-            public void Deserialize(identifier824 reader) {
+            public void Deserialize(ProtobufReader reader) {
                 int fieldNumber;
-                identifier813 wireType;
+                WireType wireType;
                 while (reader.ReadHeader(out fieldNumber, out wireType)) {
                     switch (fieldNumber) {
                         case 1:
-                            if (wireType == identifier813.LengthDelimited) {
+                            if (wireType == WireType.LengthDelimited) {
                                 this.identifier209 = reader.ReadString();
                             } else {
-                                throw new identifier801.identifier802(1, "RoomId");
+                                throw new MessageStreamException.InvalidWireTypeException(1, "RoomId");
                             }
                             break;
                         case 2:
-                            if (wireType == identifier813.LengthDelimited) {
+                            if (wireType == WireType.LengthDelimited) {
                                 this.identifier210 = reader.ReadString();
                             } else {
-                                throw new identifier801.identifier802(2, "JoinKey");
+                                throw new MessageStreamException.InvalidWireTypeException(2, "JoinKey");
                             }
                             break;
                         case 3:
-                            if (wireType == identifier813.LengthDelimited) {
+                            if (wireType == WireType.LengthDelimited) {
                                 // This list is created lazily like the others, so callers must
                                 // treat a null Endpoints list as "none received".
                                 if (this.identifier211 == null) this.identifier211 = new List<identifier103.identifier183>();
                                 this.identifier211.Add(reader.ReadMessage(new identifier103.identifier183()));
                             } else {
-                                throw new identifier801.identifier802(3, "Endpoints");
+                                throw new MessageStreamException.InvalidWireTypeException(3, "Endpoints");
                             }
                             break;
                         default:
@@ -474,10 +474,10 @@ namespace PlayerIOClient.Internal {
                 if (cachedSizeId == sizeCacheId) return cachedSize;
                 int size = 0;
                 if (identifier209 != null) {
-                    size += 1 + identifier809.GetStringSize(identifier209);
+                    size += 1 + BytesSizeExtensions.GetStringSize(identifier209);
                 }
                 if (identifier210 != null) {
-                    size += 1 + identifier809.GetStringSize(identifier210);
+                    size += 1 + BytesSizeExtensions.GetStringSize(identifier210);
                 }
                 if (this.identifier211 != null) {
                     int __i = 0;
@@ -485,7 +485,7 @@ namespace PlayerIOClient.Internal {
                     identifier103.identifier183 message;
                     while (__i < length) {
                         if ((message = this.identifier211[__i]) != null) {
-                            size += 1 + identifier809.GetMessageSize(message, sizeCacheId);
+                            size += 1 + BytesSizeExtensions.GetMessageSize(message, sizeCacheId);
                         }
                         ++__i;
                     }
@@ -555,7 +555,7 @@ namespace PlayerIOClient.Internal {
             }
         }
 
-        public partial class SetupArguments : identifier800 {
+        public partial class SetupArguments : IMessage {
             public string ClusterAccessKey{ get; set; }
             public bool IsDevelopmentServer{ get; set; }
             public List<int> Ports{ get; set; }
@@ -570,13 +570,13 @@ namespace PlayerIOClient.Internal {
             public uint cpuMaxClockSpeed{ get; set; }
             public uint ramMegabytes{ get; set; }
             public uint ramSpeed{ get; set; }
-            public void Serialize(identifier823 writer, object sizeCacheId) {
+            public void Serialize(ProtobufWriter writer, object sizeCacheId) {
                 if (ClusterAccessKey != null) {
-                    writer.WriteTag(1, identifier813.LengthDelimited);
+                    writer.WriteTag(1, WireType.LengthDelimited);
                     writer.WriteString(ClusterAccessKey);
                 }
                 if (IsDevelopmentServer != false) {
-                    writer.WriteTag(2, identifier813.Varint);
+                    writer.WriteTag(2, WireType.Varint);
                     writer.WriteBool(IsDevelopmentServer);
                 }
                 // Each integer is written with its own tag, one tag per element rather than a
@@ -587,59 +587,59 @@ namespace PlayerIOClient.Internal {
                     int length = this.Ports.Count;
                     while (__i < length) {
                         int element = this.Ports[__i];
-                        writer.WriteTag(3, identifier813.Varint);
+                        writer.WriteTag(3, WireType.Varint);
                         writer.WriteInt32(element);
                         ++__i;
                     }
                 }
                 if (MachineName != null) {
-                    writer.WriteTag(4, identifier813.LengthDelimited);
+                    writer.WriteTag(4, WireType.LengthDelimited);
                     writer.WriteString(MachineName);
                 }
                 if (Version != null) {
-                    writer.WriteTag(5, identifier813.LengthDelimited);
+                    writer.WriteTag(5, WireType.LengthDelimited);
                     writer.WriteString(Version);
                 }
                 // Field numbers jump from 5 to 10. These numbers are part of the wire contract and
                 // must not be renumbered to close the gap.
                 if (MachineId != null) {
-                    writer.WriteTag(10, identifier813.LengthDelimited);
+                    writer.WriteTag(10, WireType.LengthDelimited);
                     writer.WriteString(MachineId);
                 }
                 if (os != null) {
-                    writer.WriteTag(11, identifier813.LengthDelimited);
+                    writer.WriteTag(11, WireType.LengthDelimited);
                     writer.WriteString(os);
                 }
                 if (cpu != null) {
-                    writer.WriteTag(12, identifier813.LengthDelimited);
+                    writer.WriteTag(12, WireType.LengthDelimited);
                     writer.WriteString(cpu);
                 }
                 // Zero is the unsent default for every unsigned field below, so a reader sees an
                 // explicit 0 and an unset value alike.
                 if (cpuCores != (uint) 0) {
-                    writer.WriteTag(13, identifier813.Varint);
+                    writer.WriteTag(13, WireType.Varint);
                     writer.WriteUInt32(cpuCores);
                 }
                 if (cpuLogicalCores != (uint) 0) {
-                    writer.WriteTag(14, identifier813.Varint);
+                    writer.WriteTag(14, WireType.Varint);
                     writer.WriteUInt32(cpuLogicalCores);
                 }
                 if (cpuAddressWidth != (uint) 0) {
-                    writer.WriteTag(15, identifier813.Varint);
+                    writer.WriteTag(15, WireType.Varint);
                     writer.WriteUInt32(cpuAddressWidth);
                 }
                 // Field numbers from 16 upward no longer fit a one-byte tag. Any size count for
                 // this message cannot assume a single tag byte for these fields.
                 if (cpuMaxClockSpeed != (uint) 0) {
-                    writer.WriteTag(16, identifier813.Varint);
+                    writer.WriteTag(16, WireType.Varint);
                     writer.WriteUInt32(cpuMaxClockSpeed);
                 }
                 if (ramMegabytes != (uint) 0) {
-                    writer.WriteTag(17, identifier813.Varint);
+                    writer.WriteTag(17, WireType.Varint);
                     writer.WriteUInt32(ramMegabytes);
                 }
                 if (ramSpeed != (uint) 0) {
-                    writer.WriteTag(18, identifier813.Varint);
+                    writer.WriteTag(18, WireType.Varint);
                     writer.WriteUInt32(ramSpeed);
                 }
             }

@@ -2,49 +2,49 @@ using System.Collections.Generic;
 
 namespace PlayerIOClient.Internal {
 public abstract partial class identifier103 {
-public partial class identifier243 : global::PlayerIOClient.Internal.MPB.identifier800 {
+public partial class identifier243 : global::PlayerIOClient.Internal.MPB.IMessage {
 
   /// <summary>
   /// Writes each field as a tag followed by its value. Zero numbers and null strings or lists are
   /// left out, so a reader cannot tell zero from absent and gets the type's default either way.
   /// </summary>
-  public void Serialize(global::PlayerIOClient.Internal.MPB.identifier823 writer, object sizeCacheId) {
+  public void Serialize(global::PlayerIOClient.Internal.MPB.ProtobufWriter writer, object sizeCacheId) {
     if (this.identifier244 != null) {
       // Strings go as length-delimited fields. For example, "abc" with tag 1 takes 1 tag byte, 1
       // length byte and 3 bytes, 5 in all, which must match what CalculateSize counts for it.
-      writer.WriteTag(1, global::PlayerIOClient.Internal.MPB.identifier813.LengthDelimited);
+      writer.WriteTag(1, global::PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
       writer.WriteString(this.identifier244);
     }
     if (this.identifier245 != null) {
-      writer.WriteTag(2, global::PlayerIOClient.Internal.MPB.identifier813.LengthDelimited);
+      writer.WriteTag(2, global::PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
       writer.WriteString(this.identifier245);
     }
     if (this.identifier246 != 0) {
-      writer.WriteTag(3, global::PlayerIOClient.Internal.MPB.identifier813.Varint);
+      writer.WriteTag(3, global::PlayerIOClient.Internal.MPB.WireType.Varint);
       writer.WriteInt32(this.identifier246);
     }
     if (this.identifier247 != 0) {
-      writer.WriteTag(4, global::PlayerIOClient.Internal.MPB.identifier813.Varint);
+      writer.WriteTag(4, global::PlayerIOClient.Internal.MPB.WireType.Varint);
       writer.WriteInt32(this.identifier247);
     }
     if (this.identifier248 != 0) {
-      writer.WriteTag(5, global::PlayerIOClient.Internal.MPB.identifier813.Varint);
+      writer.WriteTag(5, global::PlayerIOClient.Internal.MPB.WireType.Varint);
       writer.WriteInt32(this.identifier248);
     }
     if (this.identifier249 != 0) {
-      writer.WriteTag(6, global::PlayerIOClient.Internal.MPB.identifier813.Varint);
+      writer.WriteTag(6, global::PlayerIOClient.Internal.MPB.WireType.Varint);
       writer.WriteInt32(this.identifier249);
     }
     if (this.identifier250 != 0) {
-      writer.WriteTag(7, global::PlayerIOClient.Internal.MPB.identifier813.Varint);
+      writer.WriteTag(7, global::PlayerIOClient.Internal.MPB.WireType.Varint);
       writer.WriteInt32(this.identifier250);
     }
     if (this.identifier251 != 0) {
-      writer.WriteTag(8, global::PlayerIOClient.Internal.MPB.identifier813.Varint);
+      writer.WriteTag(8, global::PlayerIOClient.Internal.MPB.WireType.Varint);
       writer.WriteInt32(this.identifier251);
     }
     if (this.identifier252 != 0) {
-      writer.WriteTag(9, global::PlayerIOClient.Internal.MPB.identifier813.Varint);
+      writer.WriteTag(9, global::PlayerIOClient.Internal.MPB.WireType.Varint);
       writer.WriteInt32(this.identifier252);
     }
     // Each list element gets its own tag 11 record, and null elements are dropped. The element
@@ -53,7 +53,7 @@ public partial class identifier243 : global::PlayerIOClient.Internal.MPB.identif
     if (this.identifier253 != null && this.identifier253.Count > 0) {
       foreach (global::PlayerIOClient.Internal.identifier103.identifier262 i in this.identifier253) {
         if (i != null) {
-          writer.WriteTag(11, global::PlayerIOClient.Internal.MPB.identifier813.LengthDelimited);
+          writer.WriteTag(11, global::PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
           // The same sizeCacheId is passed down so that nested messages use the sizes worked out
           // for this pass. A length prefix that differs from the bytes written would corrupt the
           // rest of the stream.
@@ -64,7 +64,7 @@ public partial class identifier243 : global::PlayerIOClient.Internal.MPB.identif
     if (this.identifier254 != null && this.identifier254.Count > 0) {
       foreach (global::PlayerIOClient.Internal.identifier103.identifier268 i in this.identifier254) {
         if (i != null) {
-          writer.WriteTag(12, global::PlayerIOClient.Internal.MPB.identifier813.LengthDelimited);
+          writer.WriteTag(12, global::PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
           writer.WriteMessage(i, sizeCacheId);
         }
       }
@@ -73,33 +73,33 @@ public partial class identifier243 : global::PlayerIOClient.Internal.MPB.identif
     // also means changing the matching Read call and the size helper, or encoder and decoder will
     // disagree.
     if (this.identifier255 != 0) {
-      writer.WriteTag(13, global::PlayerIOClient.Internal.MPB.identifier813.Varint);
+      writer.WriteTag(13, global::PlayerIOClient.Internal.MPB.WireType.Varint);
       writer.WriteUInt32(this.identifier255);
     }
     if (this.identifier256 != 0) {
-      writer.WriteTag(14, global::PlayerIOClient.Internal.MPB.identifier813.Varint);
+      writer.WriteTag(14, global::PlayerIOClient.Internal.MPB.WireType.Varint);
       writer.WriteUInt32(this.identifier256);
     }
     if (this.identifier257 != 0) {
-      writer.WriteTag(15, global::PlayerIOClient.Internal.MPB.identifier813.Varint);
+      writer.WriteTag(15, global::PlayerIOClient.Internal.MPB.WireType.Varint);
       writer.WriteUInt32(this.identifier257);
     }
     if (this.identifier258 != 0) {
-      writer.WriteTag(16, global::PlayerIOClient.Internal.MPB.identifier813.Varint);
+      writer.WriteTag(16, global::PlayerIOClient.Internal.MPB.WireType.Varint);
       writer.WriteUInt32(this.identifier258);
     }
     if (this.identifier259 != 0) {
-      writer.WriteTag(17, global::PlayerIOClient.Internal.MPB.identifier813.Varint);
+      writer.WriteTag(17, global::PlayerIOClient.Internal.MPB.WireType.Varint);
       writer.WriteUInt32(this.identifier259);
     }
     if (this.identifier260 != 0) {
-      writer.WriteTag(18, global::PlayerIOClient.Internal.MPB.identifier813.Varint);
+      writer.WriteTag(18, global::PlayerIOClient.Internal.MPB.WireType.Varint);
       writer.WriteUInt32(this.identifier260);
     }
     // Field 19 needs a two-byte tag, because (19 << 3) | 0 = 152 does not fit in one varint byte.
     // Fields 1 to 15 fit in a single tag byte.
     if (this.identifier261 != 0) {
-      writer.WriteTag(19, global::PlayerIOClient.Internal.MPB.identifier813.Varint);
+      writer.WriteTag(19, global::PlayerIOClient.Internal.MPB.WireType.Varint);
       writer.WriteInt64(this.identifier261);
     }
   }
@@ -108,87 +108,87 @@ public partial class identifier243 : global::PlayerIOClient.Internal.MPB.identif
   /// Reads tagged fields until ReadHeader reports no more input. Fields may arrive in any order,
   /// and a later duplicate of a scalar field overwrites the earlier value.
   /// </summary>
-  public void Deserialize(global::PlayerIOClient.Internal.MPB.identifier824 reader) {
+  public void Deserialize(global::PlayerIOClient.Internal.MPB.ProtobufReader reader) {
     int fieldNumber;
-    global::PlayerIOClient.Internal.MPB.identifier813 wireType;
+    global::PlayerIOClient.Internal.MPB.WireType wireType;
     // A field whose wire type does not match what is declared here throws with that field's number
     // and name. This stops a value from being read with the wrong layout.
     while (reader.ReadHeader(out fieldNumber, out wireType)) {
       switch (fieldNumber) {
         case 1: {
-          if (wireType == global::PlayerIOClient.Internal.MPB.identifier813.LengthDelimited) {
+          if (wireType == global::PlayerIOClient.Internal.MPB.WireType.LengthDelimited) {
             this.identifier244 = reader.ReadString();
           } else {
-            throw new global::PlayerIOClient.Internal.MPB.identifier801.identifier802(1, "ClusterAccessKey");
+            throw new global::PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(1, "ClusterAccessKey");
           }
           break;
         }
         case 2: {
-          if (wireType == global::PlayerIOClient.Internal.MPB.identifier813.LengthDelimited) {
+          if (wireType == global::PlayerIOClient.Internal.MPB.WireType.LengthDelimited) {
             this.identifier245 = reader.ReadString();
           } else {
-            throw new global::PlayerIOClient.Internal.MPB.identifier801.identifier802(2, "ServerId");
+            throw new global::PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(2, "ServerId");
           }
           break;
         }
         case 3: {
-          if (wireType == global::PlayerIOClient.Internal.MPB.identifier813.Varint) {
+          if (wireType == global::PlayerIOClient.Internal.MPB.WireType.Varint) {
             this.identifier246 = reader.ReadInt32();
           } else {
-            throw new global::PlayerIOClient.Internal.MPB.identifier801.identifier802(3, "AppDomains");
+            throw new global::PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(3, "AppDomains");
           }
           break;
         }
         case 4: {
-          if (wireType == global::PlayerIOClient.Internal.MPB.identifier813.Varint) {
+          if (wireType == global::PlayerIOClient.Internal.MPB.WireType.Varint) {
             this.identifier247 = reader.ReadInt32();
           } else {
-            throw new global::PlayerIOClient.Internal.MPB.identifier801.identifier802(4, "ServerTypes");
+            throw new global::PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(4, "ServerTypes");
           }
           break;
         }
         case 5: {
-          if (wireType == global::PlayerIOClient.Internal.MPB.identifier813.Varint) {
+          if (wireType == global::PlayerIOClient.Internal.MPB.WireType.Varint) {
             this.identifier248 = reader.ReadInt32();
           } else {
-            throw new global::PlayerIOClient.Internal.MPB.identifier801.identifier802(5, "MachineCPU");
+            throw new global::PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(5, "MachineCPU");
           }
           break;
         }
         case 6: {
-          if (wireType == global::PlayerIOClient.Internal.MPB.identifier813.Varint) {
+          if (wireType == global::PlayerIOClient.Internal.MPB.WireType.Varint) {
             this.identifier249 = reader.ReadInt32();
           } else {
-            throw new global::PlayerIOClient.Internal.MPB.identifier801.identifier802(6, "ProcessCPU");
+            throw new global::PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(6, "ProcessCPU");
           }
           break;
         }
         case 7: {
-          if (wireType == global::PlayerIOClient.Internal.MPB.identifier813.Varint) {
+          if (wireType == global::PlayerIOClient.Internal.MPB.WireType.Varint) {
             this.identifier250 = reader.ReadInt32();
           } else {
-            throw new global::PlayerIOClient.Internal.MPB.identifier801.identifier802(7, "MemoryUsage");
+            throw new global::PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(7, "MemoryUsage");
           }
           break;
         }
         case 8: {
-          if (wireType == global::PlayerIOClient.Internal.MPB.identifier813.Varint) {
+          if (wireType == global::PlayerIOClient.Internal.MPB.WireType.Varint) {
             this.identifier251 = reader.ReadInt32();
           } else {
-            throw new global::PlayerIOClient.Internal.MPB.identifier801.identifier802(8, "AvaliableMemory");
+            throw new global::PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(8, "AvaliableMemory");
           }
           break;
         }
         case 9: {
-          if (wireType == global::PlayerIOClient.Internal.MPB.identifier813.Varint) {
+          if (wireType == global::PlayerIOClient.Internal.MPB.WireType.Varint) {
             this.identifier252 = reader.ReadInt32();
           } else {
-            throw new global::PlayerIOClient.Internal.MPB.identifier801.identifier802(9, "FreeMemory");
+            throw new global::PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(9, "FreeMemory");
           }
           break;
         }
         case 11: {
-          if (wireType == global::PlayerIOClient.Internal.MPB.identifier813.LengthDelimited) {
+          if (wireType == global::PlayerIOClient.Internal.MPB.WireType.LengthDelimited) {
             // The list is created only when the first element arrives. After decoding, an absent
             // list is null rather than empty, so callers must check for null.
             if (this.identifier253 == null) {
@@ -198,74 +198,74 @@ public partial class identifier243 : global::PlayerIOClient.Internal.MPB.identif
             // that was used before adds to its old entries instead of replacing them.
             this.identifier253.Add(reader.ReadMessage(new global::PlayerIOClient.Internal.identifier103.identifier262()));
           } else {
-            throw new global::PlayerIOClient.Internal.MPB.identifier801.identifier802(11, "RunningRooms");
+            throw new global::PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(11, "RunningRooms");
           }
           break;
         }
         case 12: {
-          if (wireType == global::PlayerIOClient.Internal.MPB.identifier813.LengthDelimited) {
+          if (wireType == global::PlayerIOClient.Internal.MPB.WireType.LengthDelimited) {
             if (this.identifier254 == null) {
               this.identifier254 = new global::System.Collections.Generic.List<global::PlayerIOClient.Internal.identifier103.identifier268>();
             }
             this.identifier254.Add(reader.ReadMessage(new global::PlayerIOClient.Internal.identifier103.identifier268()));
           } else {
-            throw new global::PlayerIOClient.Internal.MPB.identifier801.identifier802(12, "UsedResources");
+            throw new global::PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(12, "UsedResources");
           }
           break;
         }
         case 13: {
-          if (wireType == global::PlayerIOClient.Internal.MPB.identifier813.Varint) {
+          if (wireType == global::PlayerIOClient.Internal.MPB.WireType.Varint) {
             this.identifier255 = reader.ReadUInt32();
           } else {
-            throw new global::PlayerIOClient.Internal.MPB.identifier801.identifier802(13, "APIRequests");
+            throw new global::PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(13, "APIRequests");
           }
           break;
         }
         case 14: {
-          if (wireType == global::PlayerIOClient.Internal.MPB.identifier813.Varint) {
+          if (wireType == global::PlayerIOClient.Internal.MPB.WireType.Varint) {
             this.identifier256 = reader.ReadUInt32();
           } else {
-            throw new global::PlayerIOClient.Internal.MPB.identifier801.identifier802(14, "APIRequestsError");
+            throw new global::PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(14, "APIRequestsError");
           }
           break;
         }
         case 15: {
-          if (wireType == global::PlayerIOClient.Internal.MPB.identifier813.Varint) {
+          if (wireType == global::PlayerIOClient.Internal.MPB.WireType.Varint) {
             this.identifier257 = reader.ReadUInt32();
           } else {
-            throw new global::PlayerIOClient.Internal.MPB.identifier801.identifier802(15, "APIRequestsFailed");
+            throw new global::PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(15, "APIRequestsFailed");
           }
           break;
         }
         case 16: {
-          if (wireType == global::PlayerIOClient.Internal.MPB.identifier813.Varint) {
+          if (wireType == global::PlayerIOClient.Internal.MPB.WireType.Varint) {
             this.identifier258 = reader.ReadUInt32();
           } else {
-            throw new global::PlayerIOClient.Internal.MPB.identifier801.identifier802(16, "APIRequestsExecuting");
+            throw new global::PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(16, "APIRequestsExecuting");
           }
           break;
         }
         case 17: {
-          if (wireType == global::PlayerIOClient.Internal.MPB.identifier813.Varint) {
+          if (wireType == global::PlayerIOClient.Internal.MPB.WireType.Varint) {
             this.identifier259 = reader.ReadUInt32();
           } else {
-            throw new global::PlayerIOClient.Internal.MPB.identifier801.identifier802(17, "APIRequestsQueued");
+            throw new global::PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(17, "APIRequestsQueued");
           }
           break;
         }
         case 18: {
-          if (wireType == global::PlayerIOClient.Internal.MPB.identifier813.Varint) {
+          if (wireType == global::PlayerIOClient.Internal.MPB.WireType.Varint) {
             this.identifier260 = reader.ReadUInt32();
           } else {
-            throw new global::PlayerIOClient.Internal.MPB.identifier801.identifier802(18, "APIRequestsTime");
+            throw new global::PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(18, "APIRequestsTime");
           }
           break;
         }
         case 19: {
-          if (wireType == global::PlayerIOClient.Internal.MPB.identifier813.Varint) {
+          if (wireType == global::PlayerIOClient.Internal.MPB.WireType.Varint) {
             this.identifier261 = reader.ReadInt64();
           } else {
-            throw new global::PlayerIOClient.Internal.MPB.identifier801.identifier802(19, "ServerUnixTimeUtc");
+            throw new global::PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(19, "ServerUnixTimeUtc");
           }
           break;
         }
@@ -298,68 +298,68 @@ public partial class identifier243 : global::PlayerIOClient.Internal.MPB.identif
     } else {
       int size = 0;
       if (this.identifier244 != null) {
-        size += global::PlayerIOClient.Internal.MPB.identifier809.GetTagSize(1) + global::PlayerIOClient.Internal.MPB.identifier809.GetStringSize(this.identifier244);
+        size += global::PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(1) + global::PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetStringSize(this.identifier244);
       }
       if (this.identifier245 != null) {
-        size += global::PlayerIOClient.Internal.MPB.identifier809.GetTagSize(2) + global::PlayerIOClient.Internal.MPB.identifier809.GetStringSize(this.identifier245);
+        size += global::PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(2) + global::PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetStringSize(this.identifier245);
       }
       if (this.identifier246 != 0) {
-        size += global::PlayerIOClient.Internal.MPB.identifier809.GetTagSize(3) + global::PlayerIOClient.Internal.MPB.identifier809.GetInt32Size(this.identifier246);
+        size += global::PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(3) + global::PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetInt32Size(this.identifier246);
       }
       if (this.identifier247 != 0) {
-        size += global::PlayerIOClient.Internal.MPB.identifier809.GetTagSize(4) + global::PlayerIOClient.Internal.MPB.identifier809.GetInt32Size(this.identifier247);
+        size += global::PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(4) + global::PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetInt32Size(this.identifier247);
       }
       if (this.identifier248 != 0) {
-        size += global::PlayerIOClient.Internal.MPB.identifier809.GetTagSize(5) + global::PlayerIOClient.Internal.MPB.identifier809.GetInt32Size(this.identifier248);
+        size += global::PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(5) + global::PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetInt32Size(this.identifier248);
       }
       if (this.identifier249 != 0) {
-        size += global::PlayerIOClient.Internal.MPB.identifier809.GetTagSize(6) + global::PlayerIOClient.Internal.MPB.identifier809.GetInt32Size(this.identifier249);
+        size += global::PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(6) + global::PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetInt32Size(this.identifier249);
       }
       if (this.identifier250 != 0) {
-        size += global::PlayerIOClient.Internal.MPB.identifier809.GetTagSize(7) + global::PlayerIOClient.Internal.MPB.identifier809.GetInt32Size(this.identifier250);
+        size += global::PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(7) + global::PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetInt32Size(this.identifier250);
       }
       if (this.identifier251 != 0) {
-        size += global::PlayerIOClient.Internal.MPB.identifier809.GetTagSize(8) + global::PlayerIOClient.Internal.MPB.identifier809.GetInt32Size(this.identifier251);
+        size += global::PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(8) + global::PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetInt32Size(this.identifier251);
       }
       if (this.identifier252 != 0) {
-        size += global::PlayerIOClient.Internal.MPB.identifier809.GetTagSize(9) + global::PlayerIOClient.Internal.MPB.identifier809.GetInt32Size(this.identifier252);
+        size += global::PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(9) + global::PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetInt32Size(this.identifier252);
       }
       if (this.identifier253 != null && this.identifier253.Count > 0) {
         foreach (global::PlayerIOClient.Internal.identifier103.identifier262 i in this.identifier253) {
           if (i != null) {
             // The nested size is computed with the same token as this pass, which fills the
             // child's cache before Serialize asks for it again.
-            size += global::PlayerIOClient.Internal.MPB.identifier809.GetTagSize(11) + global::PlayerIOClient.Internal.MPB.identifier809.GetMessageSize(i, sizeCacheId);
+            size += global::PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(11) + global::PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetMessageSize(i, sizeCacheId);
           }
         }
       }
       if (this.identifier254 != null && this.identifier254.Count > 0) {
         foreach (global::PlayerIOClient.Internal.identifier103.identifier268 i in this.identifier254) {
           if (i != null) {
-            size += global::PlayerIOClient.Internal.MPB.identifier809.GetTagSize(12) + global::PlayerIOClient.Internal.MPB.identifier809.GetMessageSize(i, sizeCacheId);
+            size += global::PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(12) + global::PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetMessageSize(i, sizeCacheId);
           }
         }
       }
       if (this.identifier255 != 0) {
-        size += global::PlayerIOClient.Internal.MPB.identifier809.GetTagSize(13) + global::PlayerIOClient.Internal.MPB.identifier809.GetUInt32Size(this.identifier255);
+        size += global::PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(13) + global::PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetUInt32Size(this.identifier255);
       }
       if (this.identifier256 != 0) {
-        size += global::PlayerIOClient.Internal.MPB.identifier809.GetTagSize(14) + global::PlayerIOClient.Internal.MPB.identifier809.GetUInt32Size(this.identifier256);
+        size += global::PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(14) + global::PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetUInt32Size(this.identifier256);
       }
       if (this.identifier257 != 0) {
-        size += global::PlayerIOClient.Internal.MPB.identifier809.GetTagSize(15) + global::PlayerIOClient.Internal.MPB.identifier809.GetUInt32Size(this.identifier257);
+        size += global::PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(15) + global::PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetUInt32Size(this.identifier257);
       }
       if (this.identifier258 != 0) {
-        size += global::PlayerIOClient.Internal.MPB.identifier809.GetTagSize(16) + global::PlayerIOClient.Internal.MPB.identifier809.GetUInt32Size(this.identifier258);
+        size += global::PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(16) + global::PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetUInt32Size(this.identifier258);
       }
       if (this.identifier259 != 0) {
-        size += global::PlayerIOClient.Internal.MPB.identifier809.GetTagSize(17) + global::PlayerIOClient.Internal.MPB.identifier809.GetUInt32Size(this.identifier259);
+        size += global::PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(17) + global::PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetUInt32Size(this.identifier259);
       }
       if (this.identifier260 != 0) {
-        size += global::PlayerIOClient.Internal.MPB.identifier809.GetTagSize(18) + global::PlayerIOClient.Internal.MPB.identifier809.GetUInt32Size(this.identifier260);
+        size += global::PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(18) + global::PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetUInt32Size(this.identifier260);
       }
       if (this.identifier261 != 0) {
-        size += global::PlayerIOClient.Internal.MPB.identifier809.GetTagSize(19) + global::PlayerIOClient.Internal.MPB.identifier809.GetInt64Size(this.identifier261);
+        size += global::PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(19) + global::PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetInt64Size(this.identifier261);
       }
       // Token and size are stored together, only after the full sum is known, so the cache never
       // holds a partly computed size.
@@ -374,7 +374,7 @@ public partial class identifier243 : global::PlayerIOClient.Internal.MPB.identif
 /// One running room in a report: its id, online count, room data records, online user ids and
 /// player tokens, each repeated field written one element per tag.
 /// </summary>
-public class identifier262 : global::PlayerIOClient.Internal.MPB.identifier800 {
+public class identifier262 : global::PlayerIOClient.Internal.MPB.IMessage {
   private string extendedRoomId = null;
   public string identifier263 {
     get {
@@ -421,20 +421,20 @@ public class identifier262 : global::PlayerIOClient.Internal.MPB.identifier800 {
     }
   }
 
-  public void Serialize(global::PlayerIOClient.Internal.MPB.identifier823 writer, object sizeCacheId) {
+  public void Serialize(global::PlayerIOClient.Internal.MPB.ProtobufWriter writer, object sizeCacheId) {
     if (this.identifier263 != null) {
-      writer.WriteTag(1, global::PlayerIOClient.Internal.MPB.identifier813.LengthDelimited);
+      writer.WriteTag(1, global::PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
       writer.WriteString(this.identifier263);
     }
     if (this.identifier264 != 0) {
-      writer.WriteTag(2, global::PlayerIOClient.Internal.MPB.identifier813.Varint);
+      writer.WriteTag(2, global::PlayerIOClient.Internal.MPB.WireType.Varint);
       writer.WriteInt32(this.identifier264);
     }
     // Null room data entries are dropped on write, and the size pass skips them the same way.
     if (this.identifier265 != null && this.identifier265.Count > 0) {
       foreach (global::PlayerIOClient.Internal.identifier103.identifier119 i in this.identifier265) {
         if (i != null) {
-          writer.WriteTag(3, global::PlayerIOClient.Internal.MPB.identifier813.LengthDelimited);
+          writer.WriteTag(3, global::PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
           writer.WriteMessage(i, sizeCacheId);
         }
       }
@@ -443,7 +443,7 @@ public class identifier262 : global::PlayerIOClient.Internal.MPB.identifier800 {
     // costs one tag byte plus its varint length; for example 300 encodes as 2 bytes, 3 in total.
     if (this.identifier266 != null && this.identifier266.Count > 0) {
       foreach (uint i in this.identifier266) {
-        writer.WriteTag(4, global::PlayerIOClient.Internal.MPB.identifier813.Varint);
+        writer.WriteTag(4, global::PlayerIOClient.Internal.MPB.WireType.Varint);
         writer.WriteUInt32(i);
       }
     }
@@ -451,7 +451,7 @@ public class identifier262 : global::PlayerIOClient.Internal.MPB.identifier800 {
     if (this.identifier267 != null && this.identifier267.Count > 0) {
       foreach (string i in this.identifier267) {
         if (i != null) {
-          writer.WriteTag(5, global::PlayerIOClient.Internal.MPB.identifier813.LengthDelimited);
+          writer.WriteTag(5, global::PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
           writer.WriteString(i);
         }
       }
@@ -462,40 +462,40 @@ public class identifier262 : global::PlayerIOClient.Internal.MPB.identifier800 {
   /// As in the report message, repeated fields are appended to existing lists and created only when
   /// first seen, and unknown fields are skipped.
   /// </summary>
-  public void Deserialize(global::PlayerIOClient.Internal.MPB.identifier824 reader) {
+  public void Deserialize(global::PlayerIOClient.Internal.MPB.ProtobufReader reader) {
     int fieldNumber;
-    global::PlayerIOClient.Internal.MPB.identifier813 wireType;
+    global::PlayerIOClient.Internal.MPB.WireType wireType;
     while (reader.ReadHeader(out fieldNumber, out wireType)) {
       switch (fieldNumber) {
         case 1: {
-          if (wireType == global::PlayerIOClient.Internal.MPB.identifier813.LengthDelimited) {
+          if (wireType == global::PlayerIOClient.Internal.MPB.WireType.LengthDelimited) {
             this.identifier263 = reader.ReadString();
           } else {
-            throw new global::PlayerIOClient.Internal.MPB.identifier801.identifier802(1, "ExtendedRoomId");
+            throw new global::PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(1, "ExtendedRoomId");
           }
           break;
         }
         case 2: {
-          if (wireType == global::PlayerIOClient.Internal.MPB.identifier813.Varint) {
+          if (wireType == global::PlayerIOClient.Internal.MPB.WireType.Varint) {
             this.identifier264 = reader.ReadInt32();
           } else {
-            throw new global::PlayerIOClient.Internal.MPB.identifier801.identifier802(2, "OnlineCount");
+            throw new global::PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(2, "OnlineCount");
           }
           break;
         }
         case 3: {
-          if (wireType == global::PlayerIOClient.Internal.MPB.identifier813.LengthDelimited) {
+          if (wireType == global::PlayerIOClient.Internal.MPB.WireType.LengthDelimited) {
             if (this.identifier265 == null) {
               this.identifier265 = new global::System.Collections.Generic.List<global::PlayerIOClient.Internal.identifier103.identifier119>();
             }
             this.identifier265.Add(reader.ReadMessage(new global::PlayerIOClient.Internal.identifier103.identifier119()));
           } else {
-            throw new global::PlayerIOClient.Internal.MPB.identifier801.identifier802(3, "RoomData");
+            throw new global::PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(3, "RoomData");
           }
           break;
         }
         case 4: {
-          if (wireType == global::PlayerIOClient.Internal.MPB.identifier813.Varint) {
+          if (wireType == global::PlayerIOClient.Internal.MPB.WireType.Varint) {
             // Ids arrive one per tag 4 record, matching how Serialize writes them. This reader
             // does not accept a single length-delimited block for this field, and such input
             // throws.
@@ -504,18 +504,18 @@ public class identifier262 : global::PlayerIOClient.Internal.MPB.identifier800 {
             }
             this.identifier266.Add(reader.ReadUInt32());
           } else {
-            throw new global::PlayerIOClient.Internal.MPB.identifier801.identifier802(4, "OnlineUserIds");
+            throw new global::PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(4, "OnlineUserIds");
           }
           break;
         }
         case 5: {
-          if (wireType == global::PlayerIOClient.Internal.MPB.identifier813.LengthDelimited) {
+          if (wireType == global::PlayerIOClient.Internal.MPB.WireType.LengthDelimited) {
             if (this.identifier267 == null) {
               this.identifier267 = new global::System.Collections.Generic.List<string>();
             }
             this.identifier267.Add(reader.ReadString());
           } else {
-            throw new global::PlayerIOClient.Internal.MPB.identifier801.identifier802(5, "OnlinePlayerTokens");
+            throw new global::PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(5, "OnlinePlayerTokens");
           }
           break;
         }
@@ -539,15 +539,15 @@ public class identifier262 : global::PlayerIOClient.Internal.MPB.identifier800 {
     } else {
       int size = 0;
       if (this.identifier263 != null) {
-        size += global::PlayerIOClient.Internal.MPB.identifier809.GetTagSize(1) + global::PlayerIOClient.Internal.MPB.identifier809.GetStringSize(this.identifier263);
+        size += global::PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(1) + global::PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetStringSize(this.identifier263);
       }
       if (this.identifier264 != 0) {
-        size += global::PlayerIOClient.Internal.MPB.identifier809.GetTagSize(2) + global::PlayerIOClient.Internal.MPB.identifier809.GetInt32Size(this.identifier264);
+        size += global::PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(2) + global::PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetInt32Size(this.identifier264);
       }
       if (this.identifier265 != null && this.identifier265.Count > 0) {
         foreach (global::PlayerIOClient.Internal.identifier103.identifier119 i in this.identifier265) {
           if (i != null) {
-            size += global::PlayerIOClient.Internal.MPB.identifier809.GetTagSize(3) + global::PlayerIOClient.Internal.MPB.identifier809.GetMessageSize(i, sizeCacheId);
+            size += global::PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(3) + global::PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetMessageSize(i, sizeCacheId);
           }
         }
       }
@@ -555,13 +555,13 @@ public class identifier262 : global::PlayerIOClient.Internal.MPB.identifier800 {
         // The per-element sum matches Serialize writing one tag for each id, so the two methods
         // must change together.
         foreach (uint i in this.identifier266) {
-          size += global::PlayerIOClient.Internal.MPB.identifier809.GetTagSize(4) + global::PlayerIOClient.Internal.MPB.identifier809.GetUInt32Size(i);
+          size += global::PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(4) + global::PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetUInt32Size(i);
         }
       }
       if (this.identifier267 != null && this.identifier267.Count > 0) {
         foreach (string i in this.identifier267) {
           if (i != null) {
-            size += global::PlayerIOClient.Internal.MPB.identifier809.GetTagSize(5) + global::PlayerIOClient.Internal.MPB.identifier809.GetStringSize(i);
+            size += global::PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(5) + global::PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetStringSize(i);
           }
         }
       }
@@ -572,7 +572,7 @@ public class identifier262 : global::PlayerIOClient.Internal.MPB.identifier800 {
   }
 }
 
-public partial class identifier268 : global::PlayerIOClient.Internal.MPB.identifier800 {
+public partial class identifier268 : global::PlayerIOClient.Internal.MPB.IMessage {
   private uint fieldTag1 = 0;
   public uint identifier269 {
     get {
@@ -723,73 +723,73 @@ public partial class identifier268 : global::PlayerIOClient.Internal.MPB.identif
   /// number. Readers must not depend on tag order, and reordering these blocks changes the bytes
   /// but not the decoded values.
   /// </summary>
-  public void Serialize(global::PlayerIOClient.Internal.MPB.identifier823 writer, object sizeCacheId) {
+  public void Serialize(global::PlayerIOClient.Internal.MPB.ProtobufWriter writer, object sizeCacheId) {
     if (this.identifier269 != 0) {
-      writer.WriteTag(1, global::PlayerIOClient.Internal.MPB.identifier813.Varint);
+      writer.WriteTag(1, global::PlayerIOClient.Internal.MPB.WireType.Varint);
       writer.WriteUInt32(this.identifier269);
     }
     // Field 2 is the only 64-bit field in this record. Changing it to a 32-bit writer would
     // truncate values beyond the Int32 range.
     if (this.identifier270 != 0) {
-      writer.WriteTag(2, global::PlayerIOClient.Internal.MPB.identifier813.Varint);
+      writer.WriteTag(2, global::PlayerIOClient.Internal.MPB.WireType.Varint);
       writer.WriteInt64(this.identifier270);
     }
     if (this.identifier271 != 0) {
-      writer.WriteTag(3, global::PlayerIOClient.Internal.MPB.identifier813.Varint);
+      writer.WriteTag(3, global::PlayerIOClient.Internal.MPB.WireType.Varint);
       writer.WriteUInt32(this.identifier271);
     }
     if (this.identifier272 != 0) {
-      writer.WriteTag(4, global::PlayerIOClient.Internal.MPB.identifier813.Varint);
+      writer.WriteTag(4, global::PlayerIOClient.Internal.MPB.WireType.Varint);
       writer.WriteUInt32(this.identifier272);
     }
     if (this.identifier273 != 0) {
-      writer.WriteTag(10, global::PlayerIOClient.Internal.MPB.identifier813.Varint);
+      writer.WriteTag(10, global::PlayerIOClient.Internal.MPB.WireType.Varint);
       writer.WriteUInt32(this.identifier273);
     }
     if (this.identifier274 != 0) {
-      writer.WriteTag(11, global::PlayerIOClient.Internal.MPB.identifier813.Varint);
+      writer.WriteTag(11, global::PlayerIOClient.Internal.MPB.WireType.Varint);
       writer.WriteUInt32(this.identifier274);
     }
     if (this.identifier275 != 0) {
-      writer.WriteTag(5, global::PlayerIOClient.Internal.MPB.identifier813.Varint);
+      writer.WriteTag(5, global::PlayerIOClient.Internal.MPB.WireType.Varint);
       writer.WriteUInt32(this.identifier275);
     }
     if (this.identifier276 != 0) {
-      writer.WriteTag(6, global::PlayerIOClient.Internal.MPB.identifier813.Varint);
+      writer.WriteTag(6, global::PlayerIOClient.Internal.MPB.WireType.Varint);
       writer.WriteUInt32(this.identifier276);
     }
     // Fields 14 to 17 each use a one-byte tag, since (17 << 3) = 136 still needs two bytes only
     // from field 16 on. Fields 16 and 17 therefore cost one more byte than 14 and 15.
     if (this.identifier277 != 0) {
-      writer.WriteTag(14, global::PlayerIOClient.Internal.MPB.identifier813.Varint);
+      writer.WriteTag(14, global::PlayerIOClient.Internal.MPB.WireType.Varint);
       writer.WriteUInt32(this.identifier277);
     }
     if (this.identifier278 != 0) {
-      writer.WriteTag(15, global::PlayerIOClient.Internal.MPB.identifier813.Varint);
+      writer.WriteTag(15, global::PlayerIOClient.Internal.MPB.WireType.Varint);
       writer.WriteUInt32(this.identifier278);
     }
     if (this.identifier279 != 0) {
-      writer.WriteTag(16, global::PlayerIOClient.Internal.MPB.identifier813.Varint);
+      writer.WriteTag(16, global::PlayerIOClient.Internal.MPB.WireType.Varint);
       writer.WriteUInt32(this.identifier279);
     }
     if (this.identifier280 != 0) {
-      writer.WriteTag(17, global::PlayerIOClient.Internal.MPB.identifier813.Varint);
+      writer.WriteTag(17, global::PlayerIOClient.Internal.MPB.WireType.Varint);
       writer.WriteUInt32(this.identifier280);
     }
     if (this.identifier281 != 0) {
-      writer.WriteTag(7, global::PlayerIOClient.Internal.MPB.identifier813.Varint);
+      writer.WriteTag(7, global::PlayerIOClient.Internal.MPB.WireType.Varint);
       writer.WriteUInt32(this.identifier281);
     }
     if (this.identifier282 != 0) {
-      writer.WriteTag(8, global::PlayerIOClient.Internal.MPB.identifier813.Varint);
+      writer.WriteTag(8, global::PlayerIOClient.Internal.MPB.WireType.Varint);
       writer.WriteUInt32(this.identifier282);
     }
     if (this.identifier283 != 0) {
-      writer.WriteTag(12, global::PlayerIOClient.Internal.MPB.identifier813.Varint);
+      writer.WriteTag(12, global::PlayerIOClient.Internal.MPB.WireType.Varint);
       writer.WriteUInt32(this.identifier283);
     }
     if (this.identifier284 != 0) {
-      writer.WriteTag(9, global::PlayerIOClient.Internal.MPB.identifier813.Varint);
+      writer.WriteTag(9, global::PlayerIOClient.Internal.MPB.WireType.Varint);
       writer.WriteUInt32(this.identifier284);
     }
   }

@@ -4,19 +4,19 @@ namespace PlayerIOClient.Internal
 {
 	public abstract partial class identifier103
 	{
-		public partial class identifier268 : identifier800
+		public partial class identifier268 : IMessage
 		{
 			#region Serialization
 			
 			/// <summary>
 			/// Deserialize the protocol message to the supplied reader.
 			/// </summary>
-			public void Deserialize(identifier824 reader)
+			public void Deserialize(ProtobufReader reader)
 			{
 				// Fields are matched by number, not position, so the wire may carry them in any
 				// order. A scalar field that appears twice keeps the last value read.
 				int fieldNumber;
-				identifier813 wireType;
+				WireType wireType;
 				while (reader.ReadHeader(out fieldNumber, out wireType))
 				{
 					switch (fieldNumber)
@@ -25,163 +25,163 @@ namespace PlayerIOClient.Internal
 							// Each known field must arrive with the wire type it is written with.
 							// A mismatch throws with the field number and name rather than
 							// skipping, so type changes to an existing number break older readers.
-							if (wireType == identifier813.Varint)
+							if (wireType == WireType.Varint)
 							{
 								identifier269 = reader.ReadUInt32();
 							}
 							else
 							{
-								throw new identifier801.identifier802(1, "GameId");
+								throw new MessageStreamException.InvalidWireTypeException(1, "GameId");
 							}
 							break;
 						case 2: 
-							if (wireType == identifier813.Varint)
+							if (wireType == WireType.Varint)
 							{
 								identifier270 = reader.ReadInt64();
 							}
 							else
 							{
-								throw new identifier801.identifier802(2, "CodeTicks");
+								throw new MessageStreamException.InvalidWireTypeException(2, "CodeTicks");
 							}
 							break;
 						case 3: 
-							if (wireType == identifier813.Varint)
+							if (wireType == WireType.Varint)
 							{
 								identifier271 = reader.ReadUInt32();
 							}
 							else
 							{
-								throw new identifier801.identifier802(3, "ServerToClientBytesSent");
+								throw new MessageStreamException.InvalidWireTypeException(3, "ServerToClientBytesSent");
 							}
 							break;
 						case 4: 
-							if (wireType == identifier813.Varint)
+							if (wireType == WireType.Varint)
 							{
 								identifier272 = reader.ReadUInt32();
 							}
 							else
 							{
-								throw new identifier801.identifier802(4, "ServerToClientBytesReceived");
+								throw new MessageStreamException.InvalidWireTypeException(4, "ServerToClientBytesReceived");
 							}
 							break;
 						case 10: 
-							if (wireType == identifier813.Varint)
+							if (wireType == WireType.Varint)
 							{
 								identifier273 = reader.ReadUInt32();
 							}
 							else
 							{
-								throw new identifier801.identifier802(10, "ServerToClientMessagesSent");
+								throw new MessageStreamException.InvalidWireTypeException(10, "ServerToClientMessagesSent");
 							}
 							break;
 						case 11: 
-							if (wireType == identifier813.Varint)
+							if (wireType == WireType.Varint)
 							{
 								identifier274 = reader.ReadUInt32();
 							}
 							else
 							{
-								throw new identifier801.identifier802(11, "ServerToClientMessagesReceived");
+								throw new MessageStreamException.InvalidWireTypeException(11, "ServerToClientMessagesReceived");
 							}
 							break;
 						case 5: 
-							if (wireType == identifier813.Varint)
+							if (wireType == WireType.Varint)
 							{
 								identifier275 = reader.ReadUInt32();
 							}
 							else
 							{
-								throw new identifier801.identifier802(5, "ServerToWebserviceBytesSent");
+								throw new MessageStreamException.InvalidWireTypeException(5, "ServerToWebserviceBytesSent");
 							}
 							break;
 						case 6: 
-							if (wireType == identifier813.Varint)
+							if (wireType == WireType.Varint)
 							{
 								identifier276 = reader.ReadUInt32();
 							}
 							else
 							{
-								throw new identifier801.identifier802(6, "ServerToWebserviceBytesReceived");
+								throw new MessageStreamException.InvalidWireTypeException(6, "ServerToWebserviceBytesReceived");
 							}
 							break;
 						case 14: 
-							if (wireType == identifier813.Varint)
+							if (wireType == WireType.Varint)
 							{
 								identifier277 = reader.ReadUInt32();
 							}
 							else
 							{
-								throw new identifier801.identifier802(14, "ServerToWebserviceRequests");
+								throw new MessageStreamException.InvalidWireTypeException(14, "ServerToWebserviceRequests");
 							}
 							break;
 						case 15: 
-							if (wireType == identifier813.Varint)
+							if (wireType == WireType.Varint)
 							{
 								identifier278 = reader.ReadUInt32();
 							}
 							else
 							{
-								throw new identifier801.identifier802(15, "ServerToWebserviceRequestsError");
+								throw new MessageStreamException.InvalidWireTypeException(15, "ServerToWebserviceRequestsError");
 							}
 							break;
 						case 16: 
-							if (wireType == identifier813.Varint)
+							if (wireType == WireType.Varint)
 							{
 								identifier279 = reader.ReadUInt32();
 							}
 							else
 							{
-								throw new identifier801.identifier802(16, "ServerToWebserviceRequestsFailed");
+								throw new MessageStreamException.InvalidWireTypeException(16, "ServerToWebserviceRequestsFailed");
 							}
 							break;
 						case 17: 
-							if (wireType == identifier813.Varint)
+							if (wireType == WireType.Varint)
 							{
 								identifier280 = reader.ReadUInt32();
 							}
 							else
 							{
-								throw new identifier801.identifier802(17, "ServerToWebserviceRequestsTime");
+								throw new MessageStreamException.InvalidWireTypeException(17, "ServerToWebserviceRequestsTime");
 							}
 							break;
 						case 7: 
-							if (wireType == identifier813.Varint)
+							if (wireType == WireType.Varint)
 							{
 								identifier281 = reader.ReadUInt32();
 							}
 							else
 							{
-								throw new identifier801.identifier802(7, "ServerToExternalSiteBytesSent");
+								throw new MessageStreamException.InvalidWireTypeException(7, "ServerToExternalSiteBytesSent");
 							}
 							break;
 						case 8: 
-							if (wireType == identifier813.Varint)
+							if (wireType == WireType.Varint)
 							{
 								identifier282 = reader.ReadUInt32();
 							}
 							else
 							{
-								throw new identifier801.identifier802(8, "ServerToExternalSiteBytesReceived");
+								throw new MessageStreamException.InvalidWireTypeException(8, "ServerToExternalSiteBytesReceived");
 							}
 							break;
 						case 12: 
-							if (wireType == identifier813.Varint)
+							if (wireType == WireType.Varint)
 							{
 								identifier283 = reader.ReadUInt32();
 							}
 							else
 							{
-								throw new identifier801.identifier802(12, "ServerToExternalSiteRequests");
+								throw new MessageStreamException.InvalidWireTypeException(12, "ServerToExternalSiteRequests");
 							}
 							break;
 						case 9: 
-							if (wireType == identifier813.Varint)
+							if (wireType == WireType.Varint)
 							{
 								identifier284 = reader.ReadUInt32();
 							}
 							else
 							{
-								throw new identifier801.identifier802(9, "ServerCPUAborts");
+								throw new MessageStreamException.InvalidWireTypeException(9, "ServerCPUAborts");
 							}
 							break;
 						// Unknown field numbers are skipped, not rejected, so a sender can add
@@ -212,73 +212,73 @@ namespace PlayerIOClient.Internal
 				int size = 0;
 				if (identifier269 != (uint) 0)
 				{
-					size += identifier809.GetTagSize(1) + identifier809.GetUInt32Size(identifier269);
+					size += BytesSizeExtensions.GetTagSize(1) + BytesSizeExtensions.GetUInt32Size(identifier269);
 				}
 				// A negative value here still counts toward the size. As a varint it takes the
 				// full 10 bytes, plus the tag.
 				if (identifier270 != (long) 0L)
 				{
-					size += identifier809.GetTagSize(2) + identifier809.GetInt64Size(identifier270);
+					size += BytesSizeExtensions.GetTagSize(2) + BytesSizeExtensions.GetInt64Size(identifier270);
 				}
 				if (identifier271 != (uint) 0)
 				{
-					size += identifier809.GetTagSize(3) + identifier809.GetUInt32Size(identifier271);
+					size += BytesSizeExtensions.GetTagSize(3) + BytesSizeExtensions.GetUInt32Size(identifier271);
 				}
 				if (identifier272 != (uint) 0)
 				{
-					size += identifier809.GetTagSize(4) + identifier809.GetUInt32Size(identifier272);
+					size += BytesSizeExtensions.GetTagSize(4) + BytesSizeExtensions.GetUInt32Size(identifier272);
 				}
 				if (identifier273 != (uint) 0)
 				{
-					size += identifier809.GetTagSize(10) + identifier809.GetUInt32Size(identifier273);
+					size += BytesSizeExtensions.GetTagSize(10) + BytesSizeExtensions.GetUInt32Size(identifier273);
 				}
 				if (identifier274 != (uint) 0)
 				{
-					size += identifier809.GetTagSize(11) + identifier809.GetUInt32Size(identifier274);
+					size += BytesSizeExtensions.GetTagSize(11) + BytesSizeExtensions.GetUInt32Size(identifier274);
 				}
 				if (identifier275 != (uint) 0)
 				{
-					size += identifier809.GetTagSize(5) + identifier809.GetUInt32Size(identifier275);
+					size += BytesSizeExtensions.GetTagSize(5) + BytesSizeExtensions.GetUInt32Size(identifier275);
 				}
 				if (identifier276 != (uint) 0)
 				{
-					size += identifier809.GetTagSize(6) + identifier809.GetUInt32Size(identifier276);
+					size += BytesSizeExtensions.GetTagSize(6) + BytesSizeExtensions.GetUInt32Size(identifier276);
 				}
 				// Field numbers 16 and above need a 2-byte tag under varint tag encoding, so
 				// fields 16 and 17 cost one byte more each than the lower numbers.
 				if (identifier277 != (uint) 0)
 				{
-					size += identifier809.GetTagSize(14) + identifier809.GetUInt32Size(identifier277);
+					size += BytesSizeExtensions.GetTagSize(14) + BytesSizeExtensions.GetUInt32Size(identifier277);
 				}
 				if (identifier278 != (uint) 0)
 				{
-					size += identifier809.GetTagSize(15) + identifier809.GetUInt32Size(identifier278);
+					size += BytesSizeExtensions.GetTagSize(15) + BytesSizeExtensions.GetUInt32Size(identifier278);
 				}
 				if (identifier279 != (uint) 0)
 				{
-					size += identifier809.GetTagSize(16) + identifier809.GetUInt32Size(identifier279);
+					size += BytesSizeExtensions.GetTagSize(16) + BytesSizeExtensions.GetUInt32Size(identifier279);
 				}
 				if (identifier280 != (uint) 0)
 				{
-					size += identifier809.GetTagSize(17) + identifier809.GetUInt32Size(identifier280);
+					size += BytesSizeExtensions.GetTagSize(17) + BytesSizeExtensions.GetUInt32Size(identifier280);
 				}
 				if (identifier281 != (uint) 0)
 				{
-					size += identifier809.GetTagSize(7) + identifier809.GetUInt32Size(identifier281);
+					size += BytesSizeExtensions.GetTagSize(7) + BytesSizeExtensions.GetUInt32Size(identifier281);
 				}
 				if (identifier282 != (uint) 0)
 				{
-					size += identifier809.GetTagSize(8) + identifier809.GetUInt32Size(identifier282);
+					size += BytesSizeExtensions.GetTagSize(8) + BytesSizeExtensions.GetUInt32Size(identifier282);
 				}
 				if (identifier283 != (uint) 0)
 				{
-					size += identifier809.GetTagSize(12) + identifier809.GetUInt32Size(identifier283);
+					size += BytesSizeExtensions.GetTagSize(12) + BytesSizeExtensions.GetUInt32Size(identifier283);
 				}
 				if (identifier284 != (uint) 0)
 				{
 					// The checks run in the same order as the fields in Deserialize, not in
 					// field-number order. The total does not depend on that order.
-					size += identifier809.GetTagSize(9) + identifier809.GetUInt32Size(identifier284);
+					size += BytesSizeExtensions.GetTagSize(9) + BytesSizeExtensions.GetUInt32Size(identifier284);
 				}
 				
 				this.cachedSizeId = sizeCacheId;
@@ -288,7 +288,7 @@ namespace PlayerIOClient.Internal
 			#endregion
 		}
 		
-		public class identifier285 : identifier800
+		public class identifier285 : IMessage
 		{
 			#region Serialization
 			
@@ -298,13 +298,13 @@ namespace PlayerIOClient.Internal
 			/// <summary>
 			/// Serialize the protocol message to the supplied writer.
 			/// </summary>
-			public void Serialize(identifier823 writer, object sizeCacheId)
+			public void Serialize(ProtobufWriter writer, object sizeCacheId)
 			{
 				// A null string is omitted, but an empty string is still written as a tag plus a
 				// zero length, so null and "" differ on the wire.
 				if (identifier286 != null)
 				{
-					writer.WriteTag(1, identifier813.LengthDelimited);
+					writer.WriteTag(1, WireType.LengthDelimited);
 					writer.WriteString(identifier286);
 				}
 				
@@ -317,7 +317,7 @@ namespace PlayerIOClient.Internal
 					{
 						if (identifier156 != null)
 						{
-							writer.WriteTag(2, identifier813.LengthDelimited);
+							writer.WriteTag(2, WireType.LengthDelimited);
 							writer.WriteString(identifier156);
 						}
 					}
@@ -327,26 +327,26 @@ namespace PlayerIOClient.Internal
 			/// <summary>
 			/// Deserialize the protocol message to the supplied reader.
 			/// </summary>
-			public void Deserialize(identifier824 reader)
+			public void Deserialize(ProtobufReader reader)
 			{
 				int fieldNumber;
-				identifier813 wireType;
+				WireType wireType;
 				while (reader.ReadHeader(out fieldNumber, out wireType))
 				{
 					switch (fieldNumber)
 					{
 						case 1: 
-							if (wireType == identifier813.LengthDelimited)
+							if (wireType == WireType.LengthDelimited)
 							{
 								identifier286 = reader.ReadString();
 							}
 							else
 							{
-								throw new identifier801.identifier802(1, "State");
+								throw new MessageStreamException.InvalidWireTypeException(1, "State");
 							}
 							break;
 						case 2: 
-							if (wireType == identifier813.LengthDelimited)
+							if (wireType == WireType.LengthDelimited)
 							{
 								// The list is created on the first entry. With no entries on the
 								// wire it stays null rather than empty, so callers must handle
@@ -361,7 +361,7 @@ namespace PlayerIOClient.Internal
 							}
 							else
 							{
-								throw new identifier801.identifier802(2, "APIEndpoints");
+								throw new MessageStreamException.InvalidWireTypeException(2, "APIEndpoints");
 							}
 							break;
 						default: 
@@ -382,7 +382,7 @@ namespace PlayerIOClient.Internal
 				int size = 0;
 				if (identifier286 != null)
 				{
-					size += identifier809.GetTagSize(1) + identifier809.GetStringSize(identifier286);
+					size += BytesSizeExtensions.GetTagSize(1) + BytesSizeExtensions.GetStringSize(identifier286);
 				}
 				// This must skip exactly the entries that Serialize skips.
 				if (identifier287 != null && identifier287.Count > 0)
@@ -391,7 +391,7 @@ namespace PlayerIOClient.Internal
 					{
 						if (identifier156 != null)
 						{
-							size += identifier809.GetTagSize(2) + identifier809.GetStringSize(identifier156);
+							size += BytesSizeExtensions.GetTagSize(2) + BytesSizeExtensions.GetStringSize(identifier156);
 						}
 					}
 				}
@@ -486,7 +486,7 @@ namespace PlayerIOClient.Internal
 			}
 		}
 		
-		public class identifier289 : identifier800
+		public class identifier289 : IMessage
 		{
 			#region Serialization
 			
@@ -496,17 +496,17 @@ namespace PlayerIOClient.Internal
 			/// <summary>
 			/// Serialize the protocol message to the supplied writer.
 			/// </summary>
-			public void Serialize(identifier823 writer, object sizeCacheId)
+			public void Serialize(ProtobufWriter writer, object sizeCacheId)
 			{
 				if (identifier290 != null)
 				{
-					writer.WriteTag(1, identifier813.LengthDelimited);
+					writer.WriteTag(1, WireType.LengthDelimited);
 					writer.WriteString(identifier290);
 				}
 				
 				if (identifier291 != null)
 				{
-					writer.WriteTag(2, identifier813.LengthDelimited);
+					writer.WriteTag(2, WireType.LengthDelimited);
 					writer.WriteString(identifier291);
 				}
 			}
@@ -514,32 +514,32 @@ namespace PlayerIOClient.Internal
 			/// <summary>
 			/// Deserialize the protocol message to the supplied reader.
 			/// </summary>
-			public void Deserialize(identifier824 reader)
+			public void Deserialize(ProtobufReader reader)
 			{
 				int fieldNumber;
-				identifier813 wireType;
+				WireType wireType;
 				while (reader.ReadHeader(out fieldNumber, out wireType))
 				{
 					switch (fieldNumber)
 					{
 						case 1: 
-							if (wireType == identifier813.LengthDelimited)
+							if (wireType == WireType.LengthDelimited)
 							{
 								identifier290 = reader.ReadString();
 							}
 							else
 							{
-								throw new identifier801.identifier802(1, "ClusterAccessKey");
+								throw new MessageStreamException.InvalidWireTypeException(1, "ClusterAccessKey");
 							}
 							break;
 						case 2: 
-							if (wireType == identifier813.LengthDelimited)
+							if (wireType == WireType.LengthDelimited)
 							{
 								identifier291 = reader.ReadString();
 							}
 							else
 							{
-								throw new identifier801.identifier802(2, "GameCodeId");
+								throw new MessageStreamException.InvalidWireTypeException(2, "GameCodeId");
 							}
 							break;
 						default: 
@@ -560,11 +560,11 @@ namespace PlayerIOClient.Internal
 				int size = 0;
 				if (identifier290 != null)
 				{
-					size += identifier809.GetTagSize(1) + identifier809.GetStringSize(identifier290);
+					size += BytesSizeExtensions.GetTagSize(1) + BytesSizeExtensions.GetStringSize(identifier290);
 				}
 				if (identifier291 != null)
 				{
-					size += identifier809.GetTagSize(2) + identifier809.GetStringSize(identifier291);
+					size += BytesSizeExtensions.GetTagSize(2) + BytesSizeExtensions.GetStringSize(identifier291);
 				}
 				
 				this.cachedSizeId = sizeCacheId;
@@ -574,14 +574,14 @@ namespace PlayerIOClient.Internal
 			#endregion
 		}
 		
-		public class identifier292 : identifier800
+		public class identifier292 : IMessage
 		{
 			#region Serialization
 			
 			/// <summary>
 			/// Serialize the protocol message to the supplied writer.
 			/// </summary>
-			public void Serialize(identifier823 writer, object sizeCacheId)
+			public void Serialize(ProtobufWriter writer, object sizeCacheId)
 			{
 				// A null or empty list writes nothing, so the reader sees the list as null.
 				if (identifier293 != null && identifier293.Count > 0)
@@ -590,7 +590,7 @@ namespace PlayerIOClient.Internal
 					{
 						if (identifier156 != null)
 						{
-							writer.WriteTag(1, identifier813.LengthDelimited);
+							writer.WriteTag(1, WireType.LengthDelimited);
 							writer.WriteString(identifier156);
 						}
 					}
@@ -605,16 +605,16 @@ namespace PlayerIOClient.Internal
 			/// <summary>
 			/// Deserialize the protocol message to the supplied reader.
 			/// </summary>
-			public void Deserialize(identifier824 reader)
+			public void Deserialize(ProtobufReader reader)
 			{
 				int fieldNumber;
-				identifier813 wireType;
+				WireType wireType;
 				while (reader.ReadHeader(out fieldNumber, out wireType))
 				{
 					switch (fieldNumber)
 					{
 						case 1: 
-							if (wireType == identifier813.LengthDelimited)
+							if (wireType == WireType.LengthDelimited)
 							{
 								if (identifier293 == null)
 								{
@@ -624,7 +624,7 @@ namespace PlayerIOClient.Internal
 							}
 							else
 							{
-								throw new identifier801.identifier802(1, "FileUrls");
+								throw new MessageStreamException.InvalidWireTypeException(1, "FileUrls");
 							}
 							break;
 						default: 
@@ -649,7 +649,7 @@ namespace PlayerIOClient.Internal
 					{
 						if (identifier156 != null)
 						{
-							size += identifier809.GetTagSize(1) + identifier809.GetStringSize(identifier156);
+							size += BytesSizeExtensions.GetTagSize(1) + BytesSizeExtensions.GetStringSize(identifier156);
 						}
 					}
 				}
@@ -707,7 +707,7 @@ namespace PlayerIOClient.Internal
 		/// <summary>
 		/// Request message for call 524. Both strings are written as-is when they are not null.
 		/// </summary>
-		public class identifier295 : identifier800
+		public class identifier295 : IMessage
 		{
 			#region Serialization
 			
@@ -719,18 +719,18 @@ namespace PlayerIOClient.Internal
 			/// <summary>
 			/// Serialize the protocol message to the supplied writer.
 			/// </summary>
-			public void Serialize(identifier823 writer, object sizeCacheId)
+			public void Serialize(ProtobufWriter writer, object sizeCacheId)
 			{
 				if (identifier296 != null)
 				{
-					writer.WriteTag(1, identifier813.LengthDelimited);
+					writer.WriteTag(1, WireType.LengthDelimited);
 					writer.WriteString(identifier296);
 				}
 				
 				// The password is written with no transformation in this method.
 				if (identifier297 != null)
 				{
-					writer.WriteTag(2, identifier813.LengthDelimited);
+					writer.WriteTag(2, WireType.LengthDelimited);
 					writer.WriteString(identifier297);
 				}
 			}
@@ -738,32 +738,32 @@ namespace PlayerIOClient.Internal
 			/// <summary>
 			/// Deserialize the protocol message to the supplied reader.
 			/// </summary>
-			public void Deserialize(identifier824 reader)
+			public void Deserialize(ProtobufReader reader)
 			{
 				int fieldNumber;
-				identifier813 wireType;
+				WireType wireType;
 				while (reader.ReadHeader(out fieldNumber, out wireType))
 				{
 					switch (fieldNumber)
 					{
 						case 1: 
-							if (wireType == identifier813.LengthDelimited)
+							if (wireType == WireType.LengthDelimited)
 							{
 								identifier296 = reader.ReadString();
 							}
 							else
 							{
-								throw new identifier801.identifier802(1, "Username");
+								throw new MessageStreamException.InvalidWireTypeException(1, "Username");
 							}
 							break;
 						case 2: 
-							if (wireType == identifier813.LengthDelimited)
+							if (wireType == WireType.LengthDelimited)
 							{
 								identifier297 = reader.ReadString();
 							}
 							else
 							{
-								throw new identifier801.identifier802(2, "Password");
+								throw new MessageStreamException.InvalidWireTypeException(2, "Password");
 							}
 							break;
 						default: 
@@ -784,11 +784,11 @@ namespace PlayerIOClient.Internal
 				int size = 0;
 				if (identifier296 != null)
 				{
-					size += identifier809.GetTagSize(1) + identifier809.GetStringSize(identifier296);
+					size += BytesSizeExtensions.GetTagSize(1) + BytesSizeExtensions.GetStringSize(identifier296);
 				}
 				if (identifier297 != null)
 				{
-					size += identifier809.GetTagSize(2) + identifier809.GetStringSize(identifier297);
+					size += BytesSizeExtensions.GetTagSize(2) + BytesSizeExtensions.GetStringSize(identifier297);
 				}
 				
 				this.cachedSizeId = sizeCacheId;
@@ -801,7 +801,7 @@ namespace PlayerIOClient.Internal
 		/// <summary>
 		/// Reply message for call 524, with two optional strings.
 		/// </summary>
-		public class identifier298 : identifier800
+		public class identifier298 : IMessage
 		{
 			#region Serialization
 			
@@ -812,17 +812,17 @@ namespace PlayerIOClient.Internal
 			/// <summary>
 			/// Serialize the protocol message to the supplied writer.
 			/// </summary>
-			public void Serialize(identifier823 writer, object sizeCacheId)
+			public void Serialize(ProtobufWriter writer, object sizeCacheId)
 			{
 				if (identifier299 != null)
 				{
-					writer.WriteTag(1, identifier813.LengthDelimited);
+					writer.WriteTag(1, WireType.LengthDelimited);
 					writer.WriteString(identifier299);
 				}
 				
 				if (identifier300 != null)
 				{
-					writer.WriteTag(2, identifier813.LengthDelimited);
+					writer.WriteTag(2, WireType.LengthDelimited);
 					writer.WriteString(identifier300);
 				}
 			}
@@ -830,32 +830,32 @@ namespace PlayerIOClient.Internal
 			/// <summary>
 			/// Deserialize the protocol message to the supplied reader.
 			/// </summary>
-			public void Deserialize(identifier824 reader)
+			public void Deserialize(ProtobufReader reader)
 			{
 				int fieldNumber;
-				identifier813 wireType;
+				WireType wireType;
 				while (reader.ReadHeader(out fieldNumber, out wireType))
 				{
 					switch (fieldNumber)
 					{
 						case 1: 
-							if (wireType == identifier813.LengthDelimited)
+							if (wireType == WireType.LengthDelimited)
 							{
 								identifier299 = reader.ReadString();
 							}
 							else
 							{
-								throw new identifier801.identifier802(1, "ClusterAccessKey");
+								throw new MessageStreamException.InvalidWireTypeException(1, "ClusterAccessKey");
 							}
 							break;
 						case 2: 
-							if (wireType == identifier813.LengthDelimited)
+							if (wireType == WireType.LengthDelimited)
 							{
 								identifier300 = reader.ReadString();
 							}
 							else
 							{
-								throw new identifier801.identifier802(2, "Username");
+								throw new MessageStreamException.InvalidWireTypeException(2, "Username");
 							}
 							break;
 						default: 
@@ -876,11 +876,11 @@ namespace PlayerIOClient.Internal
 				int size = 0;
 				if (identifier299 != null)
 				{
-					size += identifier809.GetTagSize(1) + identifier809.GetStringSize(identifier299);
+					size += BytesSizeExtensions.GetTagSize(1) + BytesSizeExtensions.GetStringSize(identifier299);
 				}
 				if (identifier300 != null)
 				{
-					size += identifier809.GetTagSize(2) + identifier809.GetStringSize(identifier300);
+					size += BytesSizeExtensions.GetTagSize(2) + BytesSizeExtensions.GetStringSize(identifier300);
 				}
 				
 				this.cachedSizeId = sizeCacheId;
@@ -938,24 +938,24 @@ namespace PlayerIOClient.Internal
 		/// <summary>
 		/// Message with no fields. It writes zero bytes and has a size of 0.
 		/// </summary>
-		public class identifier302 : identifier800
+		public class identifier302 : IMessage
 		{
 			#region Serialization
 			
 			/// <summary>
 			/// Serialize the protocol message to the supplied writer.
 			/// </summary>
-			public void Serialize(identifier823 writer, object sizeCacheId)
+			public void Serialize(ProtobufWriter writer, object sizeCacheId)
 			{
 			}
 			
 			/// <summary>
 			/// Deserialize the protocol message to the supplied reader.
 			/// </summary>
-			public void Deserialize(identifier824 reader)
+			public void Deserialize(ProtobufReader reader)
 			{
 				int fieldNumber;
-				identifier813 wireType;
+				WireType wireType;
 				// Every field is skipped so that the reader still consumes the whole input, even
 				// though nothing is kept.
 				while (reader.ReadHeader(out fieldNumber, out wireType))
@@ -985,7 +985,7 @@ namespace PlayerIOClient.Internal
 		/// <summary>
 		/// Message with a single optional string, field 1.
 		/// </summary>
-		public class identifier303 : identifier800
+		public class identifier303 : IMessage
 		{
 			#region Serialization
 			
@@ -993,11 +993,11 @@ namespace PlayerIOClient.Internal
 			/// <summary>
 			/// Serialize the protocol message to the supplied writer.
 			/// </summary>
-			public void Serialize(identifier823 writer, object sizeCacheId)
+			public void Serialize(ProtobufWriter writer, object sizeCacheId)
 			{
 				if (identifier304 != null)
 				{
-					writer.WriteTag(1, identifier813.LengthDelimited);
+					writer.WriteTag(1, WireType.LengthDelimited);
 					writer.WriteString(identifier304);
 				}
 			}
@@ -1005,22 +1005,22 @@ namespace PlayerIOClient.Internal
 			/// <summary>
 			/// Deserialize the protocol message to the supplied reader.
 			/// </summary>
-			public void Deserialize(identifier824 reader)
+			public void Deserialize(ProtobufReader reader)
 			{
 				int fieldNumber;
-				identifier813 wireType;
+				WireType wireType;
 				while (reader.ReadHeader(out fieldNumber, out wireType))
 				{
 					switch (fieldNumber)
 					{
 						case 1: 
-							if (wireType == identifier813.LengthDelimited)
+							if (wireType == WireType.LengthDelimited)
 							{
 								identifier304 = reader.ReadString();
 							}
 							else
 							{
-								throw new identifier801.identifier802(1, "Message");
+								throw new MessageStreamException.InvalidWireTypeException(1, "Message");
 							}
 							break;
 						default: 
@@ -1041,7 +1041,7 @@ namespace PlayerIOClient.Internal
 				int size = 0;
 				if (identifier304 != null)
 				{
-					size += identifier809.GetTagSize(1) + identifier809.GetStringSize(identifier304);
+					size += BytesSizeExtensions.GetTagSize(1) + BytesSizeExtensions.GetStringSize(identifier304);
 				}
 				
 				this.cachedSizeId = sizeCacheId;

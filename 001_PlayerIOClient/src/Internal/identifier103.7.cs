@@ -42,7 +42,7 @@ namespace PlayerIOClient.Internal
 		/// <summary>
 		/// Paged request; both fields are optional on the wire and read back as 0 when absent.
 		/// </summary>
-		public class identifier306 : PlayerIOClient.Internal.MPB.identifier800
+		public class identifier306 : PlayerIOClient.Internal.MPB.IMessage
 		{
 
 			private uint page;
@@ -73,19 +73,19 @@ namespace PlayerIOClient.Internal
 				}
 			}
 
-			public void Serialize(PlayerIOClient.Internal.MPB.identifier823 writer, object sizeCacheId)
+			public void Serialize(PlayerIOClient.Internal.MPB.ProtobufWriter writer, object sizeCacheId)
 			{
 				// Zero is not written, so a page of 0 and an absent page look the same to the
 				// receiver.
 				if (identifier307 != 0)
 				{
-					writer.WriteTag(1, PlayerIOClient.Internal.MPB.identifier813.Varint);
+					writer.WriteTag(1, PlayerIOClient.Internal.MPB.WireType.Varint);
 					writer.WriteUInt32(identifier307);
 				}
 
 				if (identifier308 != 0)
 				{
-					writer.WriteTag(2, PlayerIOClient.Internal.MPB.identifier813.Varint);
+					writer.WriteTag(2, PlayerIOClient.Internal.MPB.WireType.Varint);
 					writer.WriteUInt32(identifier308);
 				}
 
@@ -95,33 +95,33 @@ namespace PlayerIOClient.Internal
 			/// Unknown field numbers are skipped so newer senders stay readable; a known field with
 			/// the wrong wire type throws, carrying its number and name.
 			/// </summary>
-			public void Deserialize(PlayerIOClient.Internal.MPB.identifier824 reader)
+			public void Deserialize(PlayerIOClient.Internal.MPB.ProtobufReader reader)
 			{
 				int fieldNumber;
-				PlayerIOClient.Internal.MPB.identifier813 wireType;
+				PlayerIOClient.Internal.MPB.WireType wireType;
 				while (reader.ReadHeader(out fieldNumber, out wireType))
 				{
 					switch (fieldNumber)
 					{
 						case 1:
-							if (wireType == PlayerIOClient.Internal.MPB.identifier813.Varint)
+							if (wireType == PlayerIOClient.Internal.MPB.WireType.Varint)
 							{
 								identifier307 = reader.ReadUInt32();
 							}
 							else
 							{
-								throw new PlayerIOClient.Internal.MPB.identifier801.identifier802(1, "Page");
+								throw new PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(1, "Page");
 							}
 
 							break;
 						case 2:
-							if (wireType == PlayerIOClient.Internal.MPB.identifier813.Varint)
+							if (wireType == PlayerIOClient.Internal.MPB.WireType.Varint)
 							{
 								identifier308 = reader.ReadUInt32();
 							}
 							else
 							{
-								throw new PlayerIOClient.Internal.MPB.identifier801.identifier802(2, "PageSize");
+								throw new PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(2, "PageSize");
 							}
 
 							break;
@@ -153,12 +153,12 @@ namespace PlayerIOClient.Internal
 					int tagsSize = 0;
 					if (identifier307 != 0)
 					{
-						tagsSize += PlayerIOClient.Internal.MPB.identifier809.GetTagSize(1) + PlayerIOClient.Internal.MPB.identifier809.GetUInt32Size(identifier307);
+						tagsSize += PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(1) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetUInt32Size(identifier307);
 					}
 
 					if (identifier308 != 0)
 					{
-						tagsSize += PlayerIOClient.Internal.MPB.identifier809.GetTagSize(2) + PlayerIOClient.Internal.MPB.identifier809.GetUInt32Size(identifier308);
+						tagsSize += PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(2) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetUInt32Size(identifier308);
 					}
 
 					cachedSizeId = sizeCacheId;
@@ -174,7 +174,7 @@ namespace PlayerIOClient.Internal
 		/// Response carrying a repeated list of entries, each one written as its own
 		/// length-delimited field 1.
 		/// </summary>
-		public class identifier309 : PlayerIOClient.Internal.MPB.identifier800
+		public class identifier309 : PlayerIOClient.Internal.MPB.IMessage
 		{
 
 			private System.Collections.Generic.List<identifier103.identifier311> entries;
@@ -191,7 +191,7 @@ namespace PlayerIOClient.Internal
 				}
 			}
 
-			public void Serialize(PlayerIOClient.Internal.MPB.identifier823 writer, object sizeCacheId)
+			public void Serialize(PlayerIOClient.Internal.MPB.ProtobufWriter writer, object sizeCacheId)
 			{
 				// Null elements are skipped, so the count read back can be smaller than the list
 				// sent. For example, [a, null, b] arrives as two entries.
@@ -201,7 +201,7 @@ namespace PlayerIOClient.Internal
 					{
 						if (identifier310[i] != null)
 						{
-							writer.WriteTag(1, PlayerIOClient.Internal.MPB.identifier813.LengthDelimited);
+							writer.WriteTag(1, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
 							writer.WriteMessage(identifier310[i], sizeCacheId);
 						}
 					}
@@ -210,10 +210,10 @@ namespace PlayerIOClient.Internal
 
 			}
 
-			public void Deserialize(PlayerIOClient.Internal.MPB.identifier824 reader)
+			public void Deserialize(PlayerIOClient.Internal.MPB.ProtobufReader reader)
 			{
 				int fieldNumber;
-				PlayerIOClient.Internal.MPB.identifier813 wireType;
+				PlayerIOClient.Internal.MPB.WireType wireType;
 				// Entries are appended to any existing list, so deserializing twice into the same
 				// instance accumulates entries instead of replacing them.
 				while (reader.ReadHeader(out fieldNumber, out wireType))
@@ -223,7 +223,7 @@ namespace PlayerIOClient.Internal
 						case 1:
 
 							{
-								if (wireType == PlayerIOClient.Internal.MPB.identifier813.LengthDelimited)
+								if (wireType == PlayerIOClient.Internal.MPB.WireType.LengthDelimited)
 								{
 									if (identifier310 == null)
 									{
@@ -234,7 +234,7 @@ namespace PlayerIOClient.Internal
 								}
 								else
 								{
-									throw new PlayerIOClient.Internal.MPB.identifier801.identifier802(1, "Entries");
+									throw new PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(1, "Entries");
 								}
 							}
 
@@ -266,7 +266,7 @@ namespace PlayerIOClient.Internal
 							{
 								// Each nested message is sized with the same sizeCacheId, so its
 								// own cached size is reused when Serialize writes it.
-								tagsSize += PlayerIOClient.Internal.MPB.identifier809.GetTagSize(1) + PlayerIOClient.Internal.MPB.identifier809.GetMessageSize(identifier310[i], sizeCacheId);
+								tagsSize += PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(1) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetMessageSize(identifier310[i], sizeCacheId);
 							}
 						}
 
@@ -285,7 +285,7 @@ namespace PlayerIOClient.Internal
 		/// A single history entry. Scalar fields equal to 0 and strings that are null are omitted,
 		/// and on read they come back as 0 or null.
 		/// </summary>
-		public class identifier311 : PlayerIOClient.Internal.MPB.identifier800
+		public class identifier311 : PlayerIOClient.Internal.MPB.IMessage
 		{
 
 			private int amount;
@@ -386,26 +386,26 @@ namespace PlayerIOClient.Internal
 				}
 			}
 
-			public void Serialize(PlayerIOClient.Internal.MPB.identifier823 writer, object sizeCacheId)
+			public void Serialize(PlayerIOClient.Internal.MPB.ProtobufWriter writer, object sizeCacheId)
 			{
 				// An amount of 0 is not sent. A negative amount is still sent, as a signed 32-bit
 				// varint.
 				if (identifier312 != 0)
 				{
-					writer.WriteTag(1, PlayerIOClient.Internal.MPB.identifier813.Varint);
+					writer.WriteTag(1, PlayerIOClient.Internal.MPB.WireType.Varint);
 					writer.WriteInt32(identifier312);
 				}
 
 				// Only null is omitted. An empty string is still written, with a zero length.
 				if (identifier313 != null)
 				{
-					writer.WriteTag(2, PlayerIOClient.Internal.MPB.identifier813.LengthDelimited);
+					writer.WriteTag(2, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
 					writer.WriteString(identifier313);
 				}
 
 				if (identifier314 != 0)
 				{
-					writer.WriteTag(3, PlayerIOClient.Internal.MPB.identifier813.Varint);
+					writer.WriteTag(3, PlayerIOClient.Internal.MPB.WireType.Varint);
 					writer.WriteInt64(identifier314);
 				}
 
@@ -417,7 +417,7 @@ namespace PlayerIOClient.Internal
 					{
 						if (identifier315[i] != null)
 						{
-							writer.WriteTag(4, PlayerIOClient.Internal.MPB.identifier813.LengthDelimited);
+							writer.WriteTag(4, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
 							writer.WriteString(identifier315[i]);
 						}
 					}
@@ -426,28 +426,28 @@ namespace PlayerIOClient.Internal
 
 				if (identifier316 != null)
 				{
-					writer.WriteTag(5, PlayerIOClient.Internal.MPB.identifier813.LengthDelimited);
+					writer.WriteTag(5, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
 					writer.WriteString(identifier316);
 				}
 
 				if (identifier317 != null)
 				{
-					writer.WriteTag(6, PlayerIOClient.Internal.MPB.identifier813.LengthDelimited);
+					writer.WriteTag(6, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
 					writer.WriteString(identifier317);
 				}
 
 				if (identifier318 != null)
 				{
-					writer.WriteTag(7, PlayerIOClient.Internal.MPB.identifier813.LengthDelimited);
+					writer.WriteTag(7, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
 					writer.WriteString(identifier318);
 				}
 
 			}
 
-			public void Deserialize(PlayerIOClient.Internal.MPB.identifier824 reader)
+			public void Deserialize(PlayerIOClient.Internal.MPB.ProtobufReader reader)
 			{
 				int fieldNumber;
-				PlayerIOClient.Internal.MPB.identifier813 wireType;
+				PlayerIOClient.Internal.MPB.WireType wireType;
 				// Scalar and string fields keep the last value seen if one repeats, while field 4
 				// appends to the existing list.
 				while (reader.ReadHeader(out fieldNumber, out wireType))
@@ -455,42 +455,42 @@ namespace PlayerIOClient.Internal
 					switch (fieldNumber)
 					{
 						case 1:
-							if (wireType == PlayerIOClient.Internal.MPB.identifier813.Varint)
+							if (wireType == PlayerIOClient.Internal.MPB.WireType.Varint)
 							{
 								identifier312 = reader.ReadInt32();
 							}
 							else
 							{
-								throw new PlayerIOClient.Internal.MPB.identifier801.identifier802(1, "Amount");
+								throw new PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(1, "Amount");
 							}
 
 							break;
 						case 2:
-							if (wireType == PlayerIOClient.Internal.MPB.identifier813.LengthDelimited)
+							if (wireType == PlayerIOClient.Internal.MPB.WireType.LengthDelimited)
 							{
 								identifier313 = reader.ReadString();
 							}
 							else
 							{
-								throw new PlayerIOClient.Internal.MPB.identifier801.identifier802(2, "Type");
+								throw new PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(2, "Type");
 							}
 
 							break;
 						case 3:
-							if (wireType == PlayerIOClient.Internal.MPB.identifier813.Varint)
+							if (wireType == PlayerIOClient.Internal.MPB.WireType.Varint)
 							{
 								identifier314 = reader.ReadInt64();
 							}
 							else
 							{
-								throw new PlayerIOClient.Internal.MPB.identifier801.identifier802(3, "Timestamp");
+								throw new PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(3, "Timestamp");
 							}
 
 							break;
 						case 4:
 
 							{
-								if (wireType == PlayerIOClient.Internal.MPB.identifier813.LengthDelimited)
+								if (wireType == PlayerIOClient.Internal.MPB.WireType.LengthDelimited)
 								{
 									if (identifier315 == null)
 									{
@@ -503,41 +503,41 @@ namespace PlayerIOClient.Internal
 								}
 								else
 								{
-									throw new PlayerIOClient.Internal.MPB.identifier801.identifier802(4, "ItemKeys");
+									throw new PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(4, "ItemKeys");
 								}
 							}
 
 							break;
 						case 5:
-							if (wireType == PlayerIOClient.Internal.MPB.identifier813.LengthDelimited)
+							if (wireType == PlayerIOClient.Internal.MPB.WireType.LengthDelimited)
 							{
 								identifier316 = reader.ReadString();
 							}
 							else
 							{
-								throw new PlayerIOClient.Internal.MPB.identifier801.identifier802(5, "Reason");
+								throw new PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(5, "Reason");
 							}
 
 							break;
 						case 6:
-							if (wireType == PlayerIOClient.Internal.MPB.identifier813.LengthDelimited)
+							if (wireType == PlayerIOClient.Internal.MPB.WireType.LengthDelimited)
 							{
 								identifier317 = reader.ReadString();
 							}
 							else
 							{
-								throw new PlayerIOClient.Internal.MPB.identifier801.identifier802(6, "ProviderTransactionId");
+								throw new PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(6, "ProviderTransactionId");
 							}
 
 							break;
 						case 7:
-							if (wireType == PlayerIOClient.Internal.MPB.identifier813.LengthDelimited)
+							if (wireType == PlayerIOClient.Internal.MPB.WireType.LengthDelimited)
 							{
 								identifier318 = reader.ReadString();
 							}
 							else
 							{
-								throw new PlayerIOClient.Internal.MPB.identifier801.identifier802(7, "ProviderPrice");
+								throw new PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(7, "ProviderPrice");
 							}
 
 							break;
@@ -562,17 +562,17 @@ namespace PlayerIOClient.Internal
 					int tagsSize = 0;
 					if (identifier312 != 0)
 					{
-						tagsSize += PlayerIOClient.Internal.MPB.identifier809.GetTagSize(1) + PlayerIOClient.Internal.MPB.identifier809.GetInt32Size(identifier312);
+						tagsSize += PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(1) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetInt32Size(identifier312);
 					}
 
 					if (identifier313 != null)
 					{
-						tagsSize += PlayerIOClient.Internal.MPB.identifier809.GetTagSize(2) + PlayerIOClient.Internal.MPB.identifier809.GetStringSize(identifier313);
+						tagsSize += PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(2) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetStringSize(identifier313);
 					}
 
 					if (identifier314 != 0)
 					{
-						tagsSize += PlayerIOClient.Internal.MPB.identifier809.GetTagSize(3) + PlayerIOClient.Internal.MPB.identifier809.GetInt64Size(identifier314);
+						tagsSize += PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(3) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetInt64Size(identifier314);
 					}
 
 					if (identifier315 != null && identifier315.Count > 0)
@@ -581,7 +581,7 @@ namespace PlayerIOClient.Internal
 						{
 							if (identifier315[i] != null)
 							{
-								tagsSize += PlayerIOClient.Internal.MPB.identifier809.GetTagSize(4) + PlayerIOClient.Internal.MPB.identifier809.GetStringSize(identifier315[i]);
+								tagsSize += PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(4) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetStringSize(identifier315[i]);
 							}
 						}
 
@@ -589,17 +589,17 @@ namespace PlayerIOClient.Internal
 
 					if (identifier316 != null)
 					{
-						tagsSize += PlayerIOClient.Internal.MPB.identifier809.GetTagSize(5) + PlayerIOClient.Internal.MPB.identifier809.GetStringSize(identifier316);
+						tagsSize += PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(5) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetStringSize(identifier316);
 					}
 
 					if (identifier317 != null)
 					{
-						tagsSize += PlayerIOClient.Internal.MPB.identifier809.GetTagSize(6) + PlayerIOClient.Internal.MPB.identifier809.GetStringSize(identifier317);
+						tagsSize += PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(6) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetStringSize(identifier317);
 					}
 
 					if (identifier318 != null)
 					{
-						tagsSize += PlayerIOClient.Internal.MPB.identifier809.GetTagSize(7) + PlayerIOClient.Internal.MPB.identifier809.GetStringSize(identifier318);
+						tagsSize += PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(7) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetStringSize(identifier318);
 					}
 
 					cachedSizeId = sizeCacheId;
@@ -663,7 +663,7 @@ namespace PlayerIOClient.Internal
 		/// <summary>
 		/// Request holding an optional version string; null is omitted from the output.
 		/// </summary>
-		public class identifier320 : PlayerIOClient.Internal.MPB.identifier800
+		public class identifier320 : PlayerIOClient.Internal.MPB.IMessage
 		{
 
 			private string lastVersion;
@@ -680,32 +680,32 @@ namespace PlayerIOClient.Internal
 				}
 			}
 
-			public void Serialize(PlayerIOClient.Internal.MPB.identifier823 writer, object sizeCacheId)
+			public void Serialize(PlayerIOClient.Internal.MPB.ProtobufWriter writer, object sizeCacheId)
 			{
 				if (identifier321 != null)
 				{
-					writer.WriteTag(1, PlayerIOClient.Internal.MPB.identifier813.LengthDelimited);
+					writer.WriteTag(1, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
 					writer.WriteString(identifier321);
 				}
 
 			}
 
-			public void Deserialize(PlayerIOClient.Internal.MPB.identifier824 reader)
+			public void Deserialize(PlayerIOClient.Internal.MPB.ProtobufReader reader)
 			{
 				int fieldNumber;
-				PlayerIOClient.Internal.MPB.identifier813 wireType;
+				PlayerIOClient.Internal.MPB.WireType wireType;
 				while (reader.ReadHeader(out fieldNumber, out wireType))
 				{
 					switch (fieldNumber)
 					{
 						case 1:
-							if (wireType == PlayerIOClient.Internal.MPB.identifier813.LengthDelimited)
+							if (wireType == PlayerIOClient.Internal.MPB.WireType.LengthDelimited)
 							{
 								identifier321 = reader.ReadString();
 							}
 							else
 							{
-								throw new PlayerIOClient.Internal.MPB.identifier801.identifier802(1, "LastVersion");
+								throw new PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(1, "LastVersion");
 							}
 
 							break;
@@ -728,7 +728,7 @@ namespace PlayerIOClient.Internal
 					int tagsSize = 0;
 					if (identifier321 != null)
 					{
-						tagsSize += PlayerIOClient.Internal.MPB.identifier809.GetTagSize(1) + PlayerIOClient.Internal.MPB.identifier809.GetStringSize(identifier321);
+						tagsSize += PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(1) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetStringSize(identifier321);
 					}
 
 					cachedSizeId = sizeCacheId;
@@ -744,7 +744,7 @@ namespace PlayerIOClient.Internal
 		/// Response wrapping an optional vault; when field 1 is absent, the vault is null after
 		/// reading.
 		/// </summary>
-		public class identifier322 : PlayerIOClient.Internal.MPB.identifier800
+		public class identifier322 : PlayerIOClient.Internal.MPB.IMessage
 		{
 
 			private identifier103.identifier324 vaultContents;
@@ -761,26 +761,26 @@ namespace PlayerIOClient.Internal
 				}
 			}
 
-			public void Serialize(PlayerIOClient.Internal.MPB.identifier823 writer, object sizeCacheId)
+			public void Serialize(PlayerIOClient.Internal.MPB.ProtobufWriter writer, object sizeCacheId)
 			{
 				if (identifier323 != null)
 				{
-					writer.WriteTag(1, PlayerIOClient.Internal.MPB.identifier813.LengthDelimited);
+					writer.WriteTag(1, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
 					writer.WriteMessage(identifier323, sizeCacheId);
 				}
 
 			}
 
-			public void Deserialize(PlayerIOClient.Internal.MPB.identifier824 reader)
+			public void Deserialize(PlayerIOClient.Internal.MPB.ProtobufReader reader)
 			{
 				int fieldNumber;
-				PlayerIOClient.Internal.MPB.identifier813 wireType;
+				PlayerIOClient.Internal.MPB.WireType wireType;
 				while (reader.ReadHeader(out fieldNumber, out wireType))
 				{
 					switch (fieldNumber)
 					{
 						case 1:
-							if (wireType == PlayerIOClient.Internal.MPB.identifier813.LengthDelimited)
+							if (wireType == PlayerIOClient.Internal.MPB.WireType.LengthDelimited)
 							{
 								// A repeated field 1 replaces the earlier vault here; the two are
 								// not merged.
@@ -788,7 +788,7 @@ namespace PlayerIOClient.Internal
 							}
 							else
 							{
-								throw new PlayerIOClient.Internal.MPB.identifier801.identifier802(1, "VaultContents");
+								throw new PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(1, "VaultContents");
 							}
 
 							break;
@@ -811,7 +811,7 @@ namespace PlayerIOClient.Internal
 					int tagsSize = 0;
 					if (identifier323 != null)
 					{
-						tagsSize += PlayerIOClient.Internal.MPB.identifier809.GetTagSize(1) + PlayerIOClient.Internal.MPB.identifier809.GetMessageSize(identifier323, sizeCacheId);
+						tagsSize += PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(1) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetMessageSize(identifier323, sizeCacheId);
 					}
 
 					cachedSizeId = sizeCacheId;
@@ -827,7 +827,7 @@ namespace PlayerIOClient.Internal
 		/// Vault contents. Coins of 0 are not sent and read back as 0, and items are appended in
 		/// the order they are read.
 		/// </summary>
-		public class identifier324 : PlayerIOClient.Internal.MPB.identifier800
+		public class identifier324 : PlayerIOClient.Internal.MPB.IMessage
 		{
 
 			private string version;
@@ -872,17 +872,17 @@ namespace PlayerIOClient.Internal
 				}
 			}
 
-			public void Serialize(PlayerIOClient.Internal.MPB.identifier823 writer, object sizeCacheId)
+			public void Serialize(PlayerIOClient.Internal.MPB.ProtobufWriter writer, object sizeCacheId)
 			{
 				if (identifier325 != null)
 				{
-					writer.WriteTag(1, PlayerIOClient.Internal.MPB.identifier813.LengthDelimited);
+					writer.WriteTag(1, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
 					writer.WriteString(identifier325);
 				}
 
 				if (identifier326 != 0)
 				{
-					writer.WriteTag(2, PlayerIOClient.Internal.MPB.identifier813.Varint);
+					writer.WriteTag(2, PlayerIOClient.Internal.MPB.WireType.Varint);
 					writer.WriteInt32(identifier326);
 				}
 
@@ -894,7 +894,7 @@ namespace PlayerIOClient.Internal
 					{
 						if (identifier327[i] != null)
 						{
-							writer.WriteTag(3, PlayerIOClient.Internal.MPB.identifier813.LengthDelimited);
+							writer.WriteTag(3, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
 							writer.WriteMessage(identifier327[i], sizeCacheId);
 						}
 					}
@@ -903,40 +903,40 @@ namespace PlayerIOClient.Internal
 
 			}
 
-			public void Deserialize(PlayerIOClient.Internal.MPB.identifier824 reader)
+			public void Deserialize(PlayerIOClient.Internal.MPB.ProtobufReader reader)
 			{
 				int fieldNumber;
-				PlayerIOClient.Internal.MPB.identifier813 wireType;
+				PlayerIOClient.Internal.MPB.WireType wireType;
 				while (reader.ReadHeader(out fieldNumber, out wireType))
 				{
 					switch (fieldNumber)
 					{
 						case 1:
-							if (wireType == PlayerIOClient.Internal.MPB.identifier813.LengthDelimited)
+							if (wireType == PlayerIOClient.Internal.MPB.WireType.LengthDelimited)
 							{
 								identifier325 = reader.ReadString();
 							}
 							else
 							{
-								throw new PlayerIOClient.Internal.MPB.identifier801.identifier802(1, "Version");
+								throw new PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(1, "Version");
 							}
 
 							break;
 						case 2:
-							if (wireType == PlayerIOClient.Internal.MPB.identifier813.Varint)
+							if (wireType == PlayerIOClient.Internal.MPB.WireType.Varint)
 							{
 								identifier326 = reader.ReadInt32();
 							}
 							else
 							{
-								throw new PlayerIOClient.Internal.MPB.identifier801.identifier802(2, "Coins");
+								throw new PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(2, "Coins");
 							}
 
 							break;
 						case 3:
 
 							{
-								if (wireType == PlayerIOClient.Internal.MPB.identifier813.LengthDelimited)
+								if (wireType == PlayerIOClient.Internal.MPB.WireType.LengthDelimited)
 								{
 									// Created lazily, so a vault with no items reads back with a
 									// null list, not an empty one.
@@ -949,7 +949,7 @@ namespace PlayerIOClient.Internal
 								}
 								else
 								{
-									throw new PlayerIOClient.Internal.MPB.identifier801.identifier802(3, "Items");
+									throw new PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(3, "Items");
 								}
 							}
 
@@ -973,12 +973,12 @@ namespace PlayerIOClient.Internal
 					int tagsSize = 0;
 					if (identifier325 != null)
 					{
-						tagsSize += PlayerIOClient.Internal.MPB.identifier809.GetTagSize(1) + PlayerIOClient.Internal.MPB.identifier809.GetStringSize(identifier325);
+						tagsSize += PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(1) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetStringSize(identifier325);
 					}
 
 					if (identifier326 != 0)
 					{
-						tagsSize += PlayerIOClient.Internal.MPB.identifier809.GetTagSize(2) + PlayerIOClient.Internal.MPB.identifier809.GetInt32Size(identifier326);
+						tagsSize += PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(2) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetInt32Size(identifier326);
 					}
 
 					if (identifier327 != null && identifier327.Count > 0)
@@ -987,7 +987,7 @@ namespace PlayerIOClient.Internal
 						{
 							if (identifier327[i] != null)
 							{
-								tagsSize += PlayerIOClient.Internal.MPB.identifier809.GetTagSize(3) + PlayerIOClient.Internal.MPB.identifier809.GetMessageSize(identifier327[i], sizeCacheId);
+								tagsSize += PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(3) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetMessageSize(identifier327[i], sizeCacheId);
 							}
 						}
 
@@ -1006,7 +1006,7 @@ namespace PlayerIOClient.Internal
 		/// A vault item. A purchase date of 0 is omitted and so cannot be told apart from an unset
 		/// date.
 		/// </summary>
-		public class identifier328 : PlayerIOClient.Internal.MPB.identifier800
+		public class identifier328 : PlayerIOClient.Internal.MPB.IMessage
 		{
 
 			private string id;
@@ -1065,23 +1065,23 @@ namespace PlayerIOClient.Internal
 				}
 			}
 
-			public void Serialize(PlayerIOClient.Internal.MPB.identifier823 writer, object sizeCacheId)
+			public void Serialize(PlayerIOClient.Internal.MPB.ProtobufWriter writer, object sizeCacheId)
 			{
 				if (identifier329 != null)
 				{
-					writer.WriteTag(1, PlayerIOClient.Internal.MPB.identifier813.LengthDelimited);
+					writer.WriteTag(1, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
 					writer.WriteString(identifier329);
 				}
 
 				if (identifier330 != null)
 				{
-					writer.WriteTag(2, PlayerIOClient.Internal.MPB.identifier813.LengthDelimited);
+					writer.WriteTag(2, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
 					writer.WriteString(identifier330);
 				}
 
 				if (identifier331 != 0)
 				{
-					writer.WriteTag(3, PlayerIOClient.Internal.MPB.identifier813.Varint);
+					writer.WriteTag(3, PlayerIOClient.Internal.MPB.WireType.Varint);
 					writer.WriteInt64(identifier331);
 				}
 
@@ -1093,7 +1093,7 @@ namespace PlayerIOClient.Internal
 					{
 						if (identifier332[i] != null)
 						{
-							writer.WriteTag(4, PlayerIOClient.Internal.MPB.identifier813.LengthDelimited);
+							writer.WriteTag(4, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
 							writer.WriteMessage(identifier332[i], sizeCacheId);
 						}
 					}
@@ -1102,51 +1102,51 @@ namespace PlayerIOClient.Internal
 
 			}
 
-			public void Deserialize(PlayerIOClient.Internal.MPB.identifier824 reader)
+			public void Deserialize(PlayerIOClient.Internal.MPB.ProtobufReader reader)
 			{
 				int fieldNumber;
-				PlayerIOClient.Internal.MPB.identifier813 wireType;
+				PlayerIOClient.Internal.MPB.WireType wireType;
 				while (reader.ReadHeader(out fieldNumber, out wireType))
 				{
 					switch (fieldNumber)
 					{
 						case 1:
-							if (wireType == PlayerIOClient.Internal.MPB.identifier813.LengthDelimited)
+							if (wireType == PlayerIOClient.Internal.MPB.WireType.LengthDelimited)
 							{
 								identifier329 = reader.ReadString();
 							}
 							else
 							{
-								throw new PlayerIOClient.Internal.MPB.identifier801.identifier802(1, "Id");
+								throw new PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(1, "Id");
 							}
 
 							break;
 						case 2:
-							if (wireType == PlayerIOClient.Internal.MPB.identifier813.LengthDelimited)
+							if (wireType == PlayerIOClient.Internal.MPB.WireType.LengthDelimited)
 							{
 								identifier330 = reader.ReadString();
 							}
 							else
 							{
-								throw new PlayerIOClient.Internal.MPB.identifier801.identifier802(2, "ItemKey");
+								throw new PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(2, "ItemKey");
 							}
 
 							break;
 						case 3:
-							if (wireType == PlayerIOClient.Internal.MPB.identifier813.Varint)
+							if (wireType == PlayerIOClient.Internal.MPB.WireType.Varint)
 							{
 								identifier331 = reader.ReadInt64();
 							}
 							else
 							{
-								throw new PlayerIOClient.Internal.MPB.identifier801.identifier802(3, "PurchaseDate");
+								throw new PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(3, "PurchaseDate");
 							}
 
 							break;
 						case 4:
 
 							{
-								if (wireType == PlayerIOClient.Internal.MPB.identifier813.LengthDelimited)
+								if (wireType == PlayerIOClient.Internal.MPB.WireType.LengthDelimited)
 								{
 									// Properties are appended to any list already present, so
 									// reading twice into one instance duplicates them.
@@ -1159,7 +1159,7 @@ namespace PlayerIOClient.Internal
 								}
 								else
 								{
-									throw new PlayerIOClient.Internal.MPB.identifier801.identifier802(4, "Properties");
+									throw new PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(4, "Properties");
 								}
 							}
 
@@ -1183,17 +1183,17 @@ namespace PlayerIOClient.Internal
 					int tagsSize = 0;
 					if (identifier329 != null)
 					{
-						tagsSize += PlayerIOClient.Internal.MPB.identifier809.GetTagSize(1) + PlayerIOClient.Internal.MPB.identifier809.GetStringSize(identifier329);
+						tagsSize += PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(1) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetStringSize(identifier329);
 					}
 
 					if (identifier330 != null)
 					{
-						tagsSize += PlayerIOClient.Internal.MPB.identifier809.GetTagSize(2) + PlayerIOClient.Internal.MPB.identifier809.GetStringSize(identifier330);
+						tagsSize += PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(2) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetStringSize(identifier330);
 					}
 
 					if (identifier331 != 0)
 					{
-						tagsSize += PlayerIOClient.Internal.MPB.identifier809.GetTagSize(3) + PlayerIOClient.Internal.MPB.identifier809.GetInt64Size(identifier331);
+						tagsSize += PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(3) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetInt64Size(identifier331);
 					}
 
 					if (identifier332 != null && identifier332.Count > 0)
@@ -1202,7 +1202,7 @@ namespace PlayerIOClient.Internal
 						{
 							if (identifier332[i] != null)
 							{
-								tagsSize += PlayerIOClient.Internal.MPB.identifier809.GetTagSize(4) + PlayerIOClient.Internal.MPB.identifier809.GetMessageSize(identifier332[i], sizeCacheId);
+								tagsSize += PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(4) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetMessageSize(identifier332[i], sizeCacheId);
 							}
 						}
 
@@ -1217,7 +1217,7 @@ namespace PlayerIOClient.Internal
 			object cachedSizeId = null;
 			int cachedSize = 0;
 		}
-		public partial class PropertyUpdate : PlayerIOClient.Internal.MPB.identifier800
+		public partial class PropertyUpdate : PlayerIOClient.Internal.MPB.IMessage
 		{
 
 			private string name;
@@ -1252,43 +1252,43 @@ namespace PlayerIOClient.Internal
 			/// Name and value are each optional; a property with both null serializes to zero
 			/// bytes.
 			/// </summary>
-			public void Serialize(PlayerIOClient.Internal.MPB.identifier823 writer, object sizeCacheId)
+			public void Serialize(PlayerIOClient.Internal.MPB.ProtobufWriter writer, object sizeCacheId)
 			{
 				if (Name != null)
 				{
-					writer.WriteTag(1, PlayerIOClient.Internal.MPB.identifier813.LengthDelimited);
+					writer.WriteTag(1, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
 					writer.WriteString(Name);
 				}
 
 				if (Value != null)
 				{
-					writer.WriteTag(2, PlayerIOClient.Internal.MPB.identifier813.LengthDelimited);
+					writer.WriteTag(2, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
 					writer.WriteMessage(Value, sizeCacheId);
 				}
 
 			}
 
-			public void Deserialize(PlayerIOClient.Internal.MPB.identifier824 reader)
+			public void Deserialize(PlayerIOClient.Internal.MPB.ProtobufReader reader)
 			{
 				int fieldNumber;
-				PlayerIOClient.Internal.MPB.identifier813 wireType;
+				PlayerIOClient.Internal.MPB.WireType wireType;
 				while (reader.ReadHeader(out fieldNumber, out wireType))
 				{
 					switch (fieldNumber)
 					{
 						case 1:
-							if (wireType == PlayerIOClient.Internal.MPB.identifier813.LengthDelimited)
+							if (wireType == PlayerIOClient.Internal.MPB.WireType.LengthDelimited)
 							{
 								Name = reader.ReadString();
 							}
 							else
 							{
-								throw new PlayerIOClient.Internal.MPB.identifier801.identifier802(1, "Name");
+								throw new PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(1, "Name");
 							}
 
 							break;
 						case 2:
-							if (wireType == PlayerIOClient.Internal.MPB.identifier813.LengthDelimited)
+							if (wireType == PlayerIOClient.Internal.MPB.WireType.LengthDelimited)
 							{
 								// A new value object is created for every field 2 read, so a
 								// repeated field 2 replaces the earlier value rather than merging
@@ -1297,7 +1297,7 @@ namespace PlayerIOClient.Internal
 							}
 							else
 							{
-								throw new PlayerIOClient.Internal.MPB.identifier801.identifier802(2, "Value");
+								throw new PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(2, "Value");
 							}
 
 							break;

@@ -1,14 +1,14 @@
 namespace PlayerIOClient.Internal {
 public abstract partial class identifier103 {
-    public partial class identifier392: PlayerIOClient.Internal.MPB.identifier800 {
+    public partial class identifier392: PlayerIOClient.Internal.MPB.IMessage {
         /// <summary>
         /// Fields can arrive in any order and be repeated. A repeated string field keeps the last
         /// value read, and list fields collect every occurrence.
         /// </summary>
-        public void Deserialize(PlayerIOClient.Internal.MPB.identifier824 reader)
+        public void Deserialize(PlayerIOClient.Internal.MPB.ProtobufReader reader)
         {
             int fieldNumber;
-            PlayerIOClient.Internal.MPB.identifier813 wireType;
+            PlayerIOClient.Internal.MPB.WireType wireType;
             // The loop reads headers until the reader reports no more fields. Unknown field
             // numbers go to Skip, so a sender that adds fields does not break this reader.
             while (reader.ReadHeader(out fieldNumber, out wireType)) {
@@ -17,14 +17,14 @@ public abstract partial class identifier103 {
                         // A known field number with an unexpected wire type throws instead of
                         // being skipped. The exception carries the field number and its name for
                         // diagnosis.
-                        if (wireType == PlayerIOClient.Internal.MPB.identifier813.LengthDelimited) {
+                        if (wireType == PlayerIOClient.Internal.MPB.WireType.LengthDelimited) {
                             this.identifier393 = reader.ReadString();
                         } else {
-                            throw new PlayerIOClient.Internal.MPB.identifier801.identifier802(1, "Provider");
+                            throw new PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(1, "Provider");
                         }
                         break;
                     case 2:
-                        if (wireType == PlayerIOClient.Internal.MPB.identifier813.LengthDelimited) {
+                        if (wireType == PlayerIOClient.Internal.MPB.WireType.LengthDelimited) {
                             // The list is created only when the first element arrives. If the
                             // message has no field 2, the list stays null rather than empty.
                             if (((object)(this.identifier394) == (object)null)) {
@@ -32,7 +32,7 @@ public abstract partial class identifier103 {
                             }
                             this.identifier394.Add(reader.ReadMessage<PlayerIOClient.Internal.identifier103.identifier119>(new PlayerIOClient.Internal.identifier103.identifier119()));
                         } else {
-                            throw new PlayerIOClient.Internal.MPB.identifier801.identifier802(2, "ProviderArguments");
+                            throw new PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(2, "ProviderArguments");
                         }
                         break;
                     default:
@@ -58,7 +58,7 @@ public abstract partial class identifier103 {
             // A null string contributes nothing here, matching the writer, which emits no field
             // for it. An empty string is still counted and written.
             if ((this.identifier393 != null)) {
-                sizeofMessage += (PlayerIOClient.Internal.MPB.identifier809.GetTagSize(1) + PlayerIOClient.Internal.MPB.identifier809.GetStringSize(this.identifier393));
+                sizeofMessage += (PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(1) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetStringSize(this.identifier393));
             }
             if (((this.identifier394 != null) 
                         && (this.identifier394.Count > 0))) {
@@ -66,7 +66,7 @@ public abstract partial class identifier103 {
                 // computed size would disagree with the bytes actually written.
                 foreach (PlayerIOClient.Internal.identifier103.identifier119 elem in this.identifier394) {
                     if ((elem != null)) {
-                        sizeofMessage += (PlayerIOClient.Internal.MPB.identifier809.GetTagSize(2) + PlayerIOClient.Internal.MPB.identifier809.GetMessageSize(elem, sizeCacheId));
+                        sizeofMessage += (PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(2) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetMessageSize(elem, sizeCacheId));
                     }
                 }
             }
@@ -81,7 +81,7 @@ public abstract partial class identifier103 {
     /// <summary>
     /// Response carrying a list of provider results and an optional single nested message.
     /// </summary>
-    public class identifier395: PlayerIOClient.Internal.MPB.identifier800 {
+    public class identifier395: PlayerIOClient.Internal.MPB.IMessage {
         private System.Collections.Generic.List<PlayerIOClient.Internal.identifier103.identifier119> providerResults;
         private PlayerIOClient.Internal.identifier103.identifier324 vaultContents;
         public System.Collections.Generic.List<PlayerIOClient.Internal.identifier103.identifier119> identifier396 {
@@ -104,13 +104,13 @@ public abstract partial class identifier103 {
         /// Writes fields in field-number order and omits empty or null fields. The byte count must
         /// equal what CalculateSize returns for the same token.
         /// </summary>
-        public void Serialize(PlayerIOClient.Internal.MPB.identifier823 writer, object sizeCacheId)
+        public void Serialize(PlayerIOClient.Internal.MPB.ProtobufWriter writer, object sizeCacheId)
         {
             if (((this.identifier396 != null) 
                         && (this.identifier396.Count > 0))) {
                 foreach (PlayerIOClient.Internal.identifier103.identifier119 elem in this.identifier396) {
                     if ((elem != null)) {
-                        writer.WriteTag(1, PlayerIOClient.Internal.MPB.identifier813.LengthDelimited);
+                        writer.WriteTag(1, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
                         writer.WriteMessage(elem, sizeCacheId);
                     }
                 }
@@ -118,18 +118,18 @@ public abstract partial class identifier103 {
             // The nested message is written only when it is present. After a round trip, an absent
             // value reads back as null.
             if ((this.identifier397 != null)) {
-                writer.WriteTag(2, PlayerIOClient.Internal.MPB.identifier813.LengthDelimited);
+                writer.WriteTag(2, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
                 writer.WriteMessage(this.identifier397, sizeCacheId);
             }
         }
-        public void Deserialize(PlayerIOClient.Internal.MPB.identifier824 reader)
+        public void Deserialize(PlayerIOClient.Internal.MPB.ProtobufReader reader)
         {
             int fieldNumber;
-            PlayerIOClient.Internal.MPB.identifier813 wireType;
+            PlayerIOClient.Internal.MPB.WireType wireType;
             while (reader.ReadHeader(out fieldNumber, out wireType)) {
                 switch (fieldNumber) {
                     case 1:
-                        if (wireType == PlayerIOClient.Internal.MPB.identifier813.LengthDelimited) {
+                        if (wireType == PlayerIOClient.Internal.MPB.WireType.LengthDelimited) {
                             // The list is lazily created, so a response without field 1 leaves it
                             // null. Callers must not assume it is non-null.
                             if (((object)(this.identifier396) == (object)null)) {
@@ -137,15 +137,15 @@ public abstract partial class identifier103 {
                             }
                             this.identifier396.Add(reader.ReadMessage<PlayerIOClient.Internal.identifier103.identifier119>(new PlayerIOClient.Internal.identifier103.identifier119()));
                         } else {
-                            throw new PlayerIOClient.Internal.MPB.identifier801.identifier802(1, "ProviderResults");
+                            throw new PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(1, "ProviderResults");
                         }
                         break;
                     case 2:
-                        if (wireType == PlayerIOClient.Internal.MPB.identifier813.LengthDelimited) {
+                        if (wireType == PlayerIOClient.Internal.MPB.WireType.LengthDelimited) {
                             // If field 2 appears more than once, only the last occurrence is kept.
                             this.identifier397 = reader.ReadMessage<PlayerIOClient.Internal.identifier103.identifier324>(new PlayerIOClient.Internal.identifier103.identifier324());
                         } else {
-                            throw new PlayerIOClient.Internal.MPB.identifier801.identifier802(2, "VaultContents");
+                            throw new PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(2, "VaultContents");
                         }
                         break;
                     default:
@@ -168,12 +168,12 @@ public abstract partial class identifier103 {
                         && (this.identifier396.Count > 0))) {
                 foreach (PlayerIOClient.Internal.identifier103.identifier119 elem in this.identifier396) {
                     if ((elem != null)) {
-                        sizeofMessage += (PlayerIOClient.Internal.MPB.identifier809.GetTagSize(1) + PlayerIOClient.Internal.MPB.identifier809.GetMessageSize(elem, sizeCacheId));
+                        sizeofMessage += (PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(1) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetMessageSize(elem, sizeCacheId));
                     }
                 }
             }
             if ((this.identifier397 != null)) {
-                sizeofMessage += (PlayerIOClient.Internal.MPB.identifier809.GetTagSize(2) + PlayerIOClient.Internal.MPB.identifier809.GetMessageSize(this.identifier397, sizeCacheId));
+                sizeofMessage += (PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(2) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetMessageSize(this.identifier397, sizeCacheId));
             }
             this.cachedSizeId = sizeCacheId;
             this.cachedSize = sizeofMessage;
@@ -235,7 +235,7 @@ public abstract partial class identifier103 {
     /// Request with a type string, a list of data entries and a list of recipient strings, sent
     /// under call 241.
     /// </summary>
-    public class identifier399: PlayerIOClient.Internal.MPB.identifier800 {
+    public class identifier399: PlayerIOClient.Internal.MPB.IMessage {
         private string requestType;
         private System.Collections.Generic.List<PlayerIOClient.Internal.identifier103.identifier119> requestData;
         private System.Collections.Generic.List<string> requestRecipients;
@@ -263,10 +263,10 @@ public abstract partial class identifier103 {
                 this.requestRecipients = value;
             }
         }
-        public void Serialize(PlayerIOClient.Internal.MPB.identifier823 writer, object sizeCacheId)
+        public void Serialize(PlayerIOClient.Internal.MPB.ProtobufWriter writer, object sizeCacheId)
         {
             if ((this.identifier400 != null)) {
-                writer.WriteTag(1, PlayerIOClient.Internal.MPB.identifier813.LengthDelimited);
+                writer.WriteTag(1, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
                 writer.WriteString(this.identifier400);
             }
             // An empty list and a null list both produce no bytes, so the receiver cannot tell
@@ -275,7 +275,7 @@ public abstract partial class identifier103 {
                         && (this.identifier401.Count > 0))) {
                 foreach (PlayerIOClient.Internal.identifier103.identifier119 elem in this.identifier401) {
                     if ((elem != null)) {
-                        writer.WriteTag(2, PlayerIOClient.Internal.MPB.identifier813.LengthDelimited);
+                        writer.WriteTag(2, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
                         writer.WriteMessage(elem, sizeCacheId);
                     }
                 }
@@ -286,37 +286,37 @@ public abstract partial class identifier103 {
                 // recipients than the list holds.
                 foreach (string elem in this.identifier402) {
                     if ((elem != null)) {
-                        writer.WriteTag(3, PlayerIOClient.Internal.MPB.identifier813.LengthDelimited);
+                        writer.WriteTag(3, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
                         writer.WriteString(elem);
                     }
                 }
             }
         }
-        public void Deserialize(PlayerIOClient.Internal.MPB.identifier824 reader)
+        public void Deserialize(PlayerIOClient.Internal.MPB.ProtobufReader reader)
         {
             int fieldNumber;
-            PlayerIOClient.Internal.MPB.identifier813 wireType;
+            PlayerIOClient.Internal.MPB.WireType wireType;
             while (reader.ReadHeader(out fieldNumber, out wireType)) {
                 switch (fieldNumber) {
                     case 1:
-                        if (wireType == PlayerIOClient.Internal.MPB.identifier813.LengthDelimited) {
+                        if (wireType == PlayerIOClient.Internal.MPB.WireType.LengthDelimited) {
                             this.identifier400 = reader.ReadString();
                         } else {
-                            throw new PlayerIOClient.Internal.MPB.identifier801.identifier802(1, "RequestType");
+                            throw new PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(1, "RequestType");
                         }
                         break;
                     case 2:
-                        if (wireType == PlayerIOClient.Internal.MPB.identifier813.LengthDelimited) {
+                        if (wireType == PlayerIOClient.Internal.MPB.WireType.LengthDelimited) {
                             if (((object)(this.identifier401) == (object)null)) {
                                 this.identifier401 = new System.Collections.Generic.List<PlayerIOClient.Internal.identifier103.identifier119>();
                             }
                             this.identifier401.Add(reader.ReadMessage<PlayerIOClient.Internal.identifier103.identifier119>(new PlayerIOClient.Internal.identifier103.identifier119()));
                         } else {
-                            throw new PlayerIOClient.Internal.MPB.identifier801.identifier802(2, "RequestData");
+                            throw new PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(2, "RequestData");
                         }
                         break;
                     case 3:
-                        if (wireType == PlayerIOClient.Internal.MPB.identifier813.LengthDelimited) {
+                        if (wireType == PlayerIOClient.Internal.MPB.WireType.LengthDelimited) {
                             // Recipients accumulate across repeated field-3 entries, preserving
                             // the order in which they arrived.
                             if (((object)(this.identifier402) == (object)null)) {
@@ -324,7 +324,7 @@ public abstract partial class identifier103 {
                             }
                             this.identifier402.Add(reader.ReadString());
                         } else {
-                            throw new PlayerIOClient.Internal.MPB.identifier801.identifier802(3, "RequestRecipients");
+                            throw new PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(3, "RequestRecipients");
                         }
                         break;
                     default:
@@ -342,13 +342,13 @@ public abstract partial class identifier103 {
             }
             int sizeofMessage = 0;
             if ((this.identifier400 != null)) {
-                sizeofMessage += (PlayerIOClient.Internal.MPB.identifier809.GetTagSize(1) + PlayerIOClient.Internal.MPB.identifier809.GetStringSize(this.identifier400));
+                sizeofMessage += (PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(1) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetStringSize(this.identifier400));
             }
             if (((this.identifier401 != null) 
                         && (this.identifier401.Count > 0))) {
                 foreach (PlayerIOClient.Internal.identifier103.identifier119 elem in this.identifier401) {
                     if ((elem != null)) {
-                        sizeofMessage += (PlayerIOClient.Internal.MPB.identifier809.GetTagSize(2) + PlayerIOClient.Internal.MPB.identifier809.GetMessageSize(elem, sizeCacheId));
+                        sizeofMessage += (PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(2) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetMessageSize(elem, sizeCacheId));
                     }
                 }
             }
@@ -358,7 +358,7 @@ public abstract partial class identifier103 {
                         && (this.identifier402.Count > 0))) {
                 foreach (string elem in this.identifier402) {
                     if ((elem != null)) {
-                        sizeofMessage += (PlayerIOClient.Internal.MPB.identifier809.GetTagSize(3) + PlayerIOClient.Internal.MPB.identifier809.GetStringSize(elem));
+                        sizeofMessage += (PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(3) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetStringSize(elem));
                     }
                 }
             }
@@ -372,14 +372,14 @@ public abstract partial class identifier103 {
     /// Message with no fields. It writes nothing and sizes to 0, but reading still consumes and
     /// skips every field present.
     /// </summary>
-    public class identifier403: PlayerIOClient.Internal.MPB.identifier800 {
-        public void Serialize(PlayerIOClient.Internal.MPB.identifier823 writer, object sizeCacheId)
+    public class identifier403: PlayerIOClient.Internal.MPB.IMessage {
+        public void Serialize(PlayerIOClient.Internal.MPB.ProtobufWriter writer, object sizeCacheId)
         {
         }
-        public void Deserialize(PlayerIOClient.Internal.MPB.identifier824 reader)
+        public void Deserialize(PlayerIOClient.Internal.MPB.ProtobufReader reader)
         {
             int fieldNumber;
-            PlayerIOClient.Internal.MPB.identifier813 wireType;
+            PlayerIOClient.Internal.MPB.WireType wireType;
             // Every field is skipped rather than rejected, so any content in this message is
             // accepted and ignored.
             while (reader.ReadHeader(out fieldNumber, out wireType)) {
@@ -446,14 +446,14 @@ public abstract partial class identifier103 {
     /// <summary>
     /// Empty request message sent under call 244. It carries no filter or paging fields.
     /// </summary>
-    public class identifier405: PlayerIOClient.Internal.MPB.identifier800 {
-        public void Serialize(PlayerIOClient.Internal.MPB.identifier823 writer, object sizeCacheId)
+    public class identifier405: PlayerIOClient.Internal.MPB.IMessage {
+        public void Serialize(PlayerIOClient.Internal.MPB.ProtobufWriter writer, object sizeCacheId)
         {
         }
-        public void Deserialize(PlayerIOClient.Internal.MPB.identifier824 reader)
+        public void Deserialize(PlayerIOClient.Internal.MPB.ProtobufReader reader)
         {
             int fieldNumber;
-            PlayerIOClient.Internal.MPB.identifier813 wireType;
+            PlayerIOClient.Internal.MPB.WireType wireType;
             while (reader.ReadHeader(out fieldNumber, out wireType)) {
                 reader.Skip(fieldNumber, wireType);
             }
@@ -475,7 +475,7 @@ public abstract partial class identifier103 {
     /// <summary>
     /// Response with a list of request entries and a flag, written only when true.
     /// </summary>
-    public class identifier406: PlayerIOClient.Internal.MPB.identifier800 {
+    public class identifier406: PlayerIOClient.Internal.MPB.IMessage {
         private System.Collections.Generic.List<PlayerIOClient.Internal.identifier103.identifier409> requests;
         private bool moreRequestsWaiting;
         public System.Collections.Generic.List<PlayerIOClient.Internal.identifier103.identifier409> identifier407 {
@@ -494,13 +494,13 @@ public abstract partial class identifier103 {
                 this.moreRequestsWaiting = value;
             }
         }
-        public void Serialize(PlayerIOClient.Internal.MPB.identifier823 writer, object sizeCacheId)
+        public void Serialize(PlayerIOClient.Internal.MPB.ProtobufWriter writer, object sizeCacheId)
         {
             if (((this.identifier407 != null) 
                         && (this.identifier407.Count > 0))) {
                 foreach (PlayerIOClient.Internal.identifier103.identifier409 elem in this.identifier407) {
                     if ((elem != null)) {
-                        writer.WriteTag(1, PlayerIOClient.Internal.MPB.identifier813.LengthDelimited);
+                        writer.WriteTag(1, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
                         writer.WriteMessage(elem, sizeCacheId);
                     }
                 }
@@ -508,33 +508,33 @@ public abstract partial class identifier103 {
             // false is the default and is not written, so a reader that sees no field 2 ends up
             // with false, which keeps the round trip exact.
             if ((this.identifier408 != false)) {
-                writer.WriteTag(2, PlayerIOClient.Internal.MPB.identifier813.Varint);
+                writer.WriteTag(2, PlayerIOClient.Internal.MPB.WireType.Varint);
                 writer.WriteBool(this.identifier408);
             }
         }
-        public void Deserialize(PlayerIOClient.Internal.MPB.identifier824 reader)
+        public void Deserialize(PlayerIOClient.Internal.MPB.ProtobufReader reader)
         {
             int fieldNumber;
-            PlayerIOClient.Internal.MPB.identifier813 wireType;
+            PlayerIOClient.Internal.MPB.WireType wireType;
             while (reader.ReadHeader(out fieldNumber, out wireType)) {
                 switch (fieldNumber) {
                     case 1:
-                        if (wireType == PlayerIOClient.Internal.MPB.identifier813.LengthDelimited) {
+                        if (wireType == PlayerIOClient.Internal.MPB.WireType.LengthDelimited) {
                             if (((object)(this.identifier407) == (object)null)) {
                                 this.identifier407 = new System.Collections.Generic.List<PlayerIOClient.Internal.identifier103.identifier409>();
                             }
                             this.identifier407.Add(reader.ReadMessage<PlayerIOClient.Internal.identifier103.identifier409>(new PlayerIOClient.Internal.identifier103.identifier409()));
                         } else {
-                            throw new PlayerIOClient.Internal.MPB.identifier801.identifier802(1, "Requests");
+                            throw new PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(1, "Requests");
                         }
                         break;
                     case 2:
                         // The flag must arrive as a varint. Any other wire type for field 2
                         // throws.
-                        if (wireType == PlayerIOClient.Internal.MPB.identifier813.Varint) {
+                        if (wireType == PlayerIOClient.Internal.MPB.WireType.Varint) {
                             this.identifier408 = reader.ReadBool();
                         } else {
-                            throw new PlayerIOClient.Internal.MPB.identifier801.identifier802(2, "MoreRequestsWaiting");
+                            throw new PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(2, "MoreRequestsWaiting");
                         }
                         break;
                     default:
@@ -555,12 +555,12 @@ public abstract partial class identifier103 {
                         && (this.identifier407.Count > 0))) {
                 foreach (PlayerIOClient.Internal.identifier103.identifier409 elem in this.identifier407) {
                     if ((elem != null)) {
-                        sizeofMessage += (PlayerIOClient.Internal.MPB.identifier809.GetTagSize(1) + PlayerIOClient.Internal.MPB.identifier809.GetMessageSize(elem, sizeCacheId));
+                        sizeofMessage += (PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(1) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetMessageSize(elem, sizeCacheId));
                     }
                 }
             }
             if ((this.identifier408 != false)) {
-                sizeofMessage += (PlayerIOClient.Internal.MPB.identifier809.GetTagSize(2) + PlayerIOClient.Internal.MPB.identifier809.GetBoolSize(this.identifier408));
+                sizeofMessage += (PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(2) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetBoolSize(this.identifier408));
             }
             this.cachedSizeId = sizeCacheId;
             this.cachedSize = sizeofMessage;
@@ -571,7 +571,7 @@ public abstract partial class identifier103 {
     /// <summary>
     /// A single request entry: three strings, a long and a list of data entries, numbered 1 to 5.
     /// </summary>
-    public class identifier409: PlayerIOClient.Internal.MPB.identifier800 {
+    public class identifier409: PlayerIOClient.Internal.MPB.IMessage {
         private string id;
         private string type;
         private string senderUserId;
@@ -617,24 +617,24 @@ public abstract partial class identifier103 {
                 this.data = value;
             }
         }
-        public void Serialize(PlayerIOClient.Internal.MPB.identifier823 writer, object sizeCacheId)
+        public void Serialize(PlayerIOClient.Internal.MPB.ProtobufWriter writer, object sizeCacheId)
         {
             if ((this.identifier410 != null)) {
-                writer.WriteTag(1, PlayerIOClient.Internal.MPB.identifier813.LengthDelimited);
+                writer.WriteTag(1, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
                 writer.WriteString(this.identifier410);
             }
             if ((this.identifier411 != null)) {
-                writer.WriteTag(2, PlayerIOClient.Internal.MPB.identifier813.LengthDelimited);
+                writer.WriteTag(2, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
                 writer.WriteString(this.identifier411);
             }
             if ((this.identifier412 != null)) {
-                writer.WriteTag(3, PlayerIOClient.Internal.MPB.identifier813.LengthDelimited);
+                writer.WriteTag(3, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
                 writer.WriteString(this.identifier412);
             }
             // A zero value is omitted on the wire and reads back as 0L, so zero cannot be
             // distinguished from an absent value.
             if ((this.identifier413 != 0L)) {
-                writer.WriteTag(4, PlayerIOClient.Internal.MPB.identifier813.Varint);
+                writer.WriteTag(4, PlayerIOClient.Internal.MPB.WireType.Varint);
                 // The value is written as a varint. Negative values are not rejected here, and
                 // GetInt64Size decides their encoded length.
                 writer.WriteInt64(this.identifier413);
@@ -643,56 +643,56 @@ public abstract partial class identifier103 {
                         && (this.identifier414.Count > 0))) {
                 foreach (PlayerIOClient.Internal.identifier103.identifier119 elem in this.identifier414) {
                     if ((elem != null)) {
-                        writer.WriteTag(5, PlayerIOClient.Internal.MPB.identifier813.LengthDelimited);
+                        writer.WriteTag(5, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
                         writer.WriteMessage(elem, sizeCacheId);
                     }
                 }
             }
         }
-        public void Deserialize(PlayerIOClient.Internal.MPB.identifier824 reader)
+        public void Deserialize(PlayerIOClient.Internal.MPB.ProtobufReader reader)
         {
             int fieldNumber;
-            PlayerIOClient.Internal.MPB.identifier813 wireType;
+            PlayerIOClient.Internal.MPB.WireType wireType;
             while (reader.ReadHeader(out fieldNumber, out wireType)) {
                 switch (fieldNumber) {
                     case 1:
-                        if (wireType == PlayerIOClient.Internal.MPB.identifier813.LengthDelimited) {
+                        if (wireType == PlayerIOClient.Internal.MPB.WireType.LengthDelimited) {
                             this.identifier410 = reader.ReadString();
                         } else {
-                            throw new PlayerIOClient.Internal.MPB.identifier801.identifier802(1, "Id");
+                            throw new PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(1, "Id");
                         }
                         break;
                     case 2:
-                        if (wireType == PlayerIOClient.Internal.MPB.identifier813.LengthDelimited) {
+                        if (wireType == PlayerIOClient.Internal.MPB.WireType.LengthDelimited) {
                             this.identifier411 = reader.ReadString();
                         } else {
-                            throw new PlayerIOClient.Internal.MPB.identifier801.identifier802(2, "Type");
+                            throw new PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(2, "Type");
                         }
                         break;
                     case 3:
-                        if (wireType == PlayerIOClient.Internal.MPB.identifier813.LengthDelimited) {
+                        if (wireType == PlayerIOClient.Internal.MPB.WireType.LengthDelimited) {
                             // The sender field is a plain string. It is not checked against
                             // anything during reading.
                             this.identifier412 = reader.ReadString();
                         } else {
-                            throw new PlayerIOClient.Internal.MPB.identifier801.identifier802(3, "SenderUserId");
+                            throw new PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(3, "SenderUserId");
                         }
                         break;
                     case 4:
-                        if (wireType == PlayerIOClient.Internal.MPB.identifier813.Varint) {
+                        if (wireType == PlayerIOClient.Internal.MPB.WireType.Varint) {
                             this.identifier413 = reader.ReadInt64();
                         } else {
-                            throw new PlayerIOClient.Internal.MPB.identifier801.identifier802(4, "Created");
+                            throw new PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(4, "Created");
                         }
                         break;
                     case 5:
-                        if (wireType == PlayerIOClient.Internal.MPB.identifier813.LengthDelimited) {
+                        if (wireType == PlayerIOClient.Internal.MPB.WireType.LengthDelimited) {
                             if (((object)(this.identifier414) == (object)null)) {
                                 this.identifier414 = new System.Collections.Generic.List<PlayerIOClient.Internal.identifier103.identifier119>();
                             }
                             this.identifier414.Add(reader.ReadMessage<PlayerIOClient.Internal.identifier103.identifier119>(new PlayerIOClient.Internal.identifier103.identifier119()));
                         } else {
-                            throw new PlayerIOClient.Internal.MPB.identifier801.identifier802(5, "Data");
+                            throw new PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(5, "Data");
                         }
                         break;
                     default:
@@ -710,24 +710,24 @@ public abstract partial class identifier103 {
             }
             int sizeofMessage = 0;
             if ((this.identifier410 != null)) {
-                sizeofMessage += (PlayerIOClient.Internal.MPB.identifier809.GetTagSize(1) + PlayerIOClient.Internal.MPB.identifier809.GetStringSize(this.identifier410));
+                sizeofMessage += (PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(1) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetStringSize(this.identifier410));
             }
             if ((this.identifier411 != null)) {
-                sizeofMessage += (PlayerIOClient.Internal.MPB.identifier809.GetTagSize(2) + PlayerIOClient.Internal.MPB.identifier809.GetStringSize(this.identifier411));
+                sizeofMessage += (PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(2) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetStringSize(this.identifier411));
             }
             if ((this.identifier412 != null)) {
-                sizeofMessage += (PlayerIOClient.Internal.MPB.identifier809.GetTagSize(3) + PlayerIOClient.Internal.MPB.identifier809.GetStringSize(this.identifier412));
+                sizeofMessage += (PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(3) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetStringSize(this.identifier412));
             }
             // The zero check must match the one in Serialize, so that the size and the written
             // bytes agree.
             if ((this.identifier413 != 0L)) {
-                sizeofMessage += (PlayerIOClient.Internal.MPB.identifier809.GetTagSize(4) + PlayerIOClient.Internal.MPB.identifier809.GetInt64Size(this.identifier413));
+                sizeofMessage += (PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(4) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetInt64Size(this.identifier413));
             }
             if (((this.identifier414 != null) 
                         && (this.identifier414.Count > 0))) {
                 foreach (PlayerIOClient.Internal.identifier103.identifier119 elem in this.identifier414) {
                     if ((elem != null)) {
-                        sizeofMessage += (PlayerIOClient.Internal.MPB.identifier809.GetTagSize(5) + PlayerIOClient.Internal.MPB.identifier809.GetMessageSize(elem, sizeCacheId));
+                        sizeofMessage += (PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(5) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetMessageSize(elem, sizeCacheId));
                     }
                 }
             }
@@ -777,7 +777,7 @@ public abstract partial class identifier103 {
     /// <summary>
     /// Request listing ids as repeated strings in field 1, sent under call 247.
     /// </summary>
-    public class identifier416: PlayerIOClient.Internal.MPB.identifier800 {
+    public class identifier416: PlayerIOClient.Internal.MPB.IMessage {
         private System.Collections.Generic.List<string> requestIds;
         public System.Collections.Generic.List<string> identifier417 {
             get {
@@ -787,7 +787,7 @@ public abstract partial class identifier103 {
                 this.requestIds = value;
             }
         }
-        public void Serialize(PlayerIOClient.Internal.MPB.identifier823 writer, object sizeCacheId)
+        public void Serialize(PlayerIOClient.Internal.MPB.ProtobufWriter writer, object sizeCacheId)
         {
             if (((this.identifier417 != null) 
                         && (this.identifier417.Count > 0))) {
@@ -795,26 +795,26 @@ public abstract partial class identifier103 {
                 // them.
                 foreach (string elem in this.identifier417) {
                     if ((elem != null)) {
-                        writer.WriteTag(1, PlayerIOClient.Internal.MPB.identifier813.LengthDelimited);
+                        writer.WriteTag(1, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
                         writer.WriteString(elem);
                     }
                 }
             }
         }
-        public void Deserialize(PlayerIOClient.Internal.MPB.identifier824 reader)
+        public void Deserialize(PlayerIOClient.Internal.MPB.ProtobufReader reader)
         {
             int fieldNumber;
-            PlayerIOClient.Internal.MPB.identifier813 wireType;
+            PlayerIOClient.Internal.MPB.WireType wireType;
             while (reader.ReadHeader(out fieldNumber, out wireType)) {
                 switch (fieldNumber) {
                     case 1:
-                        if (wireType == PlayerIOClient.Internal.MPB.identifier813.LengthDelimited) {
+                        if (wireType == PlayerIOClient.Internal.MPB.WireType.LengthDelimited) {
                             if (((object)(this.identifier417) == (object)null)) {
                                 this.identifier417 = new System.Collections.Generic.List<string>();
                             }
                             this.identifier417.Add(reader.ReadString());
                         } else {
-                            throw new PlayerIOClient.Internal.MPB.identifier801.identifier802(1, "RequestIds");
+                            throw new PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(1, "RequestIds");
                         }
                         break;
                     default:
@@ -835,7 +835,7 @@ public abstract partial class identifier103 {
                         && (this.identifier417.Count > 0))) {
                 foreach (string elem in this.identifier417) {
                     if ((elem != null)) {
-                        sizeofMessage += (PlayerIOClient.Internal.MPB.identifier809.GetTagSize(1) + PlayerIOClient.Internal.MPB.identifier809.GetStringSize(elem));
+                        sizeofMessage += (PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(1) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetStringSize(elem));
                     }
                 }
             }
@@ -849,7 +849,7 @@ public abstract partial class identifier103 {
     /// Response shaped like identifier406: repeated request entries in field 1 and a flag in field
     /// 2, which defaults to false.
     /// </summary>
-    public class identifier418: PlayerIOClient.Internal.MPB.identifier800 {
+    public class identifier418: PlayerIOClient.Internal.MPB.IMessage {
         private System.Collections.Generic.List<PlayerIOClient.Internal.identifier103.identifier409> requests;
         private bool moreRequestsWaiting;
         public System.Collections.Generic.List<PlayerIOClient.Internal.identifier103.identifier409> identifier419 {
@@ -868,44 +868,44 @@ public abstract partial class identifier103 {
                 this.moreRequestsWaiting = value;
             }
         }
-        public void Serialize(PlayerIOClient.Internal.MPB.identifier823 writer, object sizeCacheId)
+        public void Serialize(PlayerIOClient.Internal.MPB.ProtobufWriter writer, object sizeCacheId)
         {
             if (((this.identifier419 != null) 
                         && (this.identifier419.Count > 0))) {
                 foreach (PlayerIOClient.Internal.identifier103.identifier409 elem in this.identifier419) {
                     if ((elem != null)) {
-                        writer.WriteTag(1, PlayerIOClient.Internal.MPB.identifier813.LengthDelimited);
+                        writer.WriteTag(1, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
                         writer.WriteMessage(elem, sizeCacheId);
                     }
                 }
             }
             // Only true is written. false is implied by absence.
             if ((this.identifier420 != false)) {
-                writer.WriteTag(2, PlayerIOClient.Internal.MPB.identifier813.Varint);
+                writer.WriteTag(2, PlayerIOClient.Internal.MPB.WireType.Varint);
                 writer.WriteBool(this.identifier420);
             }
         }
-        public void Deserialize(PlayerIOClient.Internal.MPB.identifier824 reader)
+        public void Deserialize(PlayerIOClient.Internal.MPB.ProtobufReader reader)
         {
             int fieldNumber;
-            PlayerIOClient.Internal.MPB.identifier813 wireType;
+            PlayerIOClient.Internal.MPB.WireType wireType;
             while (reader.ReadHeader(out fieldNumber, out wireType)) {
                 switch (fieldNumber) {
                     case 1:
-                        if (wireType == PlayerIOClient.Internal.MPB.identifier813.LengthDelimited) {
+                        if (wireType == PlayerIOClient.Internal.MPB.WireType.LengthDelimited) {
                             if (((object)(this.identifier419) == (object)null)) {
                                 this.identifier419 = new System.Collections.Generic.List<PlayerIOClient.Internal.identifier103.identifier409>();
                             }
                             this.identifier419.Add(reader.ReadMessage<PlayerIOClient.Internal.identifier103.identifier409>(new PlayerIOClient.Internal.identifier103.identifier409()));
                         } else {
-                            throw new PlayerIOClient.Internal.MPB.identifier801.identifier802(1, "Requests");
+                            throw new PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(1, "Requests");
                         }
                         break;
                     case 2:
-                        if (wireType == PlayerIOClient.Internal.MPB.identifier813.Varint) {
+                        if (wireType == PlayerIOClient.Internal.MPB.WireType.Varint) {
                             this.identifier420 = reader.ReadBool();
                         } else {
-                            throw new PlayerIOClient.Internal.MPB.identifier801.identifier802(2, "MoreRequestsWaiting");
+                            throw new PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(2, "MoreRequestsWaiting");
                         }
                         break;
                     default:
@@ -926,12 +926,12 @@ public abstract partial class identifier103 {
                         && (this.identifier419.Count > 0))) {
                 foreach (PlayerIOClient.Internal.identifier103.identifier409 elem in this.identifier419) {
                     if ((elem != null)) {
-                        sizeofMessage += (PlayerIOClient.Internal.MPB.identifier809.GetTagSize(1) + PlayerIOClient.Internal.MPB.identifier809.GetMessageSize(elem, sizeCacheId));
+                        sizeofMessage += (PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(1) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetMessageSize(elem, sizeCacheId));
                     }
                 }
             }
             if ((this.identifier420 != false)) {
-                sizeofMessage += (PlayerIOClient.Internal.MPB.identifier809.GetTagSize(2) + PlayerIOClient.Internal.MPB.identifier809.GetBoolSize(this.identifier420));
+                sizeofMessage += (PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(2) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetBoolSize(this.identifier420));
             }
             this.cachedSizeId = sizeCacheId;
             this.cachedSize = sizeofMessage;

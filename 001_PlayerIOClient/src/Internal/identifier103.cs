@@ -305,7 +305,7 @@ namespace PlayerIOClient.Internal {
 			/// A serialization failure is logged to the Unity console and then rethrown unchanged,
 			/// so it propagates out of the coroutine step that builds the request.
 			/// </summary>
-			private WWW getRequest<A>(int method, identifier800 args) {
+			private WWW getRequest<A>(int method, IMessage args) {
 				try {
 					byte[] data = identifier796.Serialize(args);
 					// The method number is appended as the last path segment. For example, method
@@ -341,8 +341,8 @@ namespace PlayerIOClient.Internal {
 		/// loop.
 		/// </summary>
 		private IEnumerator call<A,O,E>(int method, A args, Callback<O> success, Callback<E> error)
-		where A : identifier800, new()
-		where O : identifier800, new()
+		where A : IMessage, new()
+		where O : IMessage, new()
 		where E : Exception {
 			WWW www = getRequest<A>(method, args);
 			yield return www;

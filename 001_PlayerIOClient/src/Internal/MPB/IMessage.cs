@@ -3,7 +3,7 @@ namespace PlayerIOClient.Internal.MPB {
     /// The messages built by this framework all need to implement this protocol.
     /// You shouldn't need to implement this yourself unless you're building another message generator.
     /// </summary>
-    public interface identifier800 {
+    public interface IMessage {
         /// <summary>
         /// Serializes the message to a writer.
         /// </summary>

@@ -17,7 +17,6 @@ namespace PlayerIOClient.Internal.MPB {
 		/// <summary>
 		/// Other names of InvalidWireTypeException that the messages throw.
 		/// </summary>
-		public class identifier802: InvalidWireTypeException { public identifier802(int fieldNumber, String messageType) : base(fieldNumber, messageType) {} }
 		public class ProtocolBufferException: InvalidWireTypeException { public ProtocolBufferException(int fieldNumber, String messageType) : base(fieldNumber, messageType) {} }
 		public class InvalidProtocolBufferNetException: InvalidWireTypeException { public InvalidProtocolBufferNetException(int fieldNumber, String messageType) : base(fieldNumber, messageType) {} }
 		public class ValueDeserializationException: InvalidWireTypeException { public ValueDeserializationException(int fieldNumber, String messageType) : base(fieldNumber, messageType) {} }

@@ -6,7 +6,7 @@ namespace PlayerIOClient.Internal.MPB{
 	/// Reads the fields written by ProtobufWriter and limits how deeply messages may nest inside
 	/// each other.
 	/// </summary>
-	public class identifier824{
+	public class ProtobufReader{
 		private const int TagTypeBits = 3;
 		/// <summary>
 		/// The low 3 bits of a tag hold the wire type and the bits above hold the field number. For
@@ -18,11 +18,11 @@ namespace PlayerIOClient.Internal.MPB{
 		private int recursionDepth = 0;
 		private int recursionLimit = 100;
 		
-		public identifier824(Stream input){
+		public ProtobufReader(Stream input){
 			this.input = ProtobufInput.CreateInstance(input);
 		}
 		
-		public identifier824(ProtobufInput input){
+		public ProtobufReader(ProtobufInput input){
 			this.input = input;
 		}
 		
@@ -39,20 +39,6 @@ namespace PlayerIOClient.Internal.MPB{
 		        wireType = WireType.Varint;
 		        return false;
 		    }
-		}
-		
-		/// <summary>
-		/// The same as ReadHeader above for messages that name the wire type identifier813.
-		/// </summary>
-		public bool ReadHeader(out int fieldNumber, out identifier813 wireType){
-			WireType type;
-			bool result = ReadHeader(out fieldNumber, out type);
-			wireType = (identifier813)type;
-			return result;
-		}
-		
-		public void Skip(int fieldNumber, identifier813 wireType){
-			Skip(fieldNumber, (WireType)wireType);
 		}
 		
 		public void Skip(int fieldNumber, WireType wireType){

@@ -4,14 +4,14 @@ namespace PlayerIOClient.Internal.MPB{
 	/// Writes fields as a tag followed by a value. The Write* methods write only the value, so
 	/// WriteTag must be called before each one.
 	/// </summary>
-	public class identifier823{
+	public class ProtobufWriter{
 		ProtobufOutput output;
 	
-		public identifier823(Stream output){
+		public ProtobufWriter(Stream output){
 			this.output = ProtobufOutput.CreateInstance(output);
 		}
 	
-		public identifier823(byte[] output){
+		public ProtobufWriter(byte[] output){
 			this.output = ProtobufOutput.CreateInstance(output);
 		}
 	
@@ -21,13 +21,6 @@ namespace PlayerIOClient.Internal.MPB{
 	
 		public void WriteTag(int fieldNumber, WireType type){
 			output.WriteTag(fieldNumber, type);
-		}
-	
-		/// <summary>
-		/// The same as WriteTag above for messages that name the wire type identifier813.
-		/// </summary>
-		public void WriteTag(int fieldNumber, identifier813 type){
-			output.WriteTag(fieldNumber, (WireType)type);
 		}
 	
 		public void WriteDouble(double value){
