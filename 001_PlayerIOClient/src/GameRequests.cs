@@ -123,8 +123,8 @@ namespace PlayerIOClient {
 		}
 		
 		public override void Refresh(Callback successCallback, Callback<PlayerIOError> errorCallback) {
-			Channel.GameRequestsRefresh(delegate(Channel.identifier406 output) {
-				read(output.identifier407, output.identifier408);
+			Channel.GameRequestsRefresh(delegate(Channel.GameRequestsRefreshOutput output) {
+				read(output.Requests, output.MoreRequestsWaiting);
 				if (successCallback != null) successCallback();
 			}, errorCallback);
 		}
@@ -132,8 +132,8 @@ namespace PlayerIOClient {
 		public override void Delete(GameRequest[] requests, Callback successCallback, Callback<PlayerIOError> errorCallback) {
 			// The delete response carries the remaining requests, so the cache is replaced just as
 			// after Refresh.
-			Channel.GameRequestsDelete(convert(requests), delegate (Channel.identifier418 output) {
-				read(output.identifier419, output.identifier420);
+			Channel.GameRequestsDelete(convert(requests), delegate (Channel.GameRequestsDeleteOutput output) {
+				read(output.Requests, output.MoreRequestsWaiting);
 				if (successCallback != null) successCallback();
 			}, errorCallback);
 		}
@@ -157,16 +157,16 @@ namespace PlayerIOClient {
 		/// previous cache. The first load always reports false because there is nothing to compare
 		/// against. A null list yields an empty cache.
 		/// </summary>
-		private bool read(List<Channel.identifier409> list, bool moreWaiting) {
+		private bool read(List<Channel.WaitingGameRequest> list, bool moreWaiting) {
 			bool newRequestsReceived = false;
 			GameRequest[] currentList = new GameRequest[list != null ? list.Count : 0];
 			if (list != null) {
 				for (int i = 0; i != list.Count; ++i) {
-					Channel.identifier409 item = list[i];
+					Channel.WaitingGameRequest item = list[i];
 					currentList[i] = new GameRequest_INTERNAL(item);
 					// Each check scans the old array, and checking stops once one new id is found.
 					// For example, old {a,b} and new {b,c} gives true when c is reached.
-					if (waitingRequests != null && !newRequestsReceived && Array.Find(waitingRequests, delegate(GameRequest wr) { return ((GameRequest_INTERNAL)wr).Id == item.identifier410; }) == null) {
+					if (waitingRequests != null && !newRequestsReceived && Array.Find(waitingRequests, delegate(GameRequest wr) { return ((GameRequest_INTERNAL)wr).Id == item.Id; }) == null) {
 						newRequestsReceived = true;
 					}
 				}
@@ -194,14 +194,14 @@ namespace PlayerIOClient {
 
 		public override Dictionary<string, string> Data { get { return data; } }
 
-		public GameRequest_INTERNAL(Channel.identifier409 request) {
-			Id = request.identifier410;
-			type = request.identifier411;
-			senderUserId = request.identifier412;
+		public GameRequest_INTERNAL(Channel.WaitingGameRequest request) {
+			Id = request.Id;
+			type = request.Type;
+			senderUserId = request.SenderUserId;
 			// created is milliseconds since the Unix epoch in UTC. For example, 86400000 becomes
 			// 1970-01-02 00:00 UTC.
-			created = fromMilliUnixTime(request.identifier413);
-			data = EncodableDictionaryMessage.Convert(request.identifier414);
+			created = fromMilliUnixTime(request.Created);
+			data = EncodableDictionaryMessage.Convert(request.Data);
 		}
 
 		private static System.DateTime epoch = new System.DateTime(1970, 1, 1, 0, 0, 0, System.DateTimeKind.Utc);

@@ -38,14 +38,14 @@ namespace PlayerIOClient {
 		/// Simple users (username and password), Facebook and Kongregate sign-in.
 		/// </summary>
 		public static QuickConnect QuickConnect {
-			get { return new ChannelQuickConnect(new identifier103.identifier105(ApiUrl), createClient); }
+			get { return new ChannelQuickConnect(new PlayerIOChannel.HttpChannel(ApiUrl), createClient); }
 		}
 
 		/// <summary>
 		/// Connects a user of the game by an auth value computed from the game's shared secret.
 		/// </summary>
 		public static void Connect(string gameId, string connectionId, string userId, string auth, string partnerId, string[] playerInsightSegments, Callback<Client> successCallback, Callback<PlayerIOError> errorCallback) {
-			new identifier103.identifier105(ApiUrl).Connect(gameId, connectionId, userId, auth, partnerId, Internal.PlayerInsight.GetSegments(playerInsightSegments), ClientAPI, null, delegate(identifier103.RenewedHeaders o) {
+			new PlayerIOChannel.HttpChannel(ApiUrl).Connect(gameId, connectionId, userId, auth, partnerId, Internal.PlayerInsight.GetSegments(playerInsightSegments), ClientAPI, null, delegate(PlayerIOChannel.RenewedHeaders o) {
 				if (successCallback != null) successCallback(createClient(gameId, o.GameFSRedirectMap, o.Token, o.UserId, o.ShowBranding, o.PartnerId, o.PlayerInsightState));
 			}, errorCallback);
 		}
@@ -55,8 +55,8 @@ namespace PlayerIOClient {
 		/// type: userId and auth, or a third party's token).
 		/// </summary>
 		public static void Authenticate(string gameId, string connectionId, Dictionary<string, string> authenticationArguments, string[] playerInsightSegments, Callback<Client> successCallback, Callback<PlayerIOError> errorCallback) {
-			new identifier103.identifier105(ApiUrl).Authenticate(gameId, connectionId, authenticationArguments, Internal.PlayerInsight.GetSegments(playerInsightSegments), ClientAPI, null, delegate(identifier103.identifier143 o) {
-				if (successCallback != null) successCallback(createClient(gameId, o.identifier147, o.identifier144, o.identifier145, o.identifier146, null, o.identifier148));
+			new PlayerIOChannel.HttpChannel(ApiUrl).Authenticate(gameId, connectionId, authenticationArguments, Internal.PlayerInsight.GetSegments(playerInsightSegments), ClientAPI, null, delegate(PlayerIOChannel.AuthenticateOutput o) {
+				if (successCallback != null) successCallback(createClient(gameId, o.GameFSRedirectMap, o.Token, o.UserId, o.ShowBranding, null, o.PlayerInsightState));
 			}, errorCallback);
 		}
 
@@ -64,8 +64,8 @@ namespace PlayerIOClient {
 		/// The ClientFactoryDelegate of the connect calls: the Client gets its own channel that
 		/// carries the token, and the game's GameFS map is set.
 		/// </summary>
-		private static Client createClient(string gameId, string gameFSRedirectMap, string token, string connectUserId, bool showBranding, string partnerId, identifier103.PlayerInsightState playerInsightState) {
-			var channel = new identifier103.identifier105(ApiUrl);
+		private static Client createClient(string gameId, string gameFSRedirectMap, string token, string connectUserId, bool showBranding, string partnerId, PlayerIOChannel.PlayerInsightState playerInsightState) {
+			var channel = new PlayerIOChannel.HttpChannel(ApiUrl);
 			channel.Token = token;
 			ChannelGameFS.SetMap(gameId, gameFSRedirectMap);
 			return new Unity3dClient(channel, gameId, connectUserId, showBranding, partnerId, playerInsightState);

@@ -32,11 +32,11 @@ namespace PlayerIOClient
 			}
 			public override void JoinRoom(string roomId, Dictionary<string, string> joinData, Callback<Connection> successCallback, Callback<PlayerIOError> errorCallback)
 			{
-				channel.JoinRoom(roomId, joinData, DevelopmentServer != null, delegate(RPCChannel.identifier180 result) {
+				channel.JoinRoom(roomId, joinData, DevelopmentServer != null, delegate(RPCChannel.JoinRoomOutput result) {
 					// Without a success callback no connection is attempted, although the backend
 					// has already handled the join.
 					if (successCallback != null) {
-						connect(filterEndpoints(result.identifier182), result.identifier181, joinData, successCallback, errorCallback);
+						connect(filterEndpoints(result.Endpoints), result.JoinKey, joinData, successCallback, errorCallback);
 					}
 				}, errorCallback);
 			}
@@ -51,14 +51,14 @@ namespace PlayerIOClient
 			}
 			public override void CreateJoinRoom(string roomId, string roomType, bool visible, Dictionary<string, string> roomData, Dictionary<string, string> joinData, Callback<Connection> successCallback, Callback<PlayerIOError> errorCallback)
 			{
-				channel.CreateJoinRoom(roomId, roomType, visible, roomData, joinData, DevelopmentServer != null, delegate(RPCChannel.identifier208 result) {
+				channel.CreateJoinRoom(roomId, roomType, visible, roomData, joinData, DevelopmentServer != null, delegate(RPCChannel.CreateJoinRoomOutput result) {
 					if (successCallback != null) {
-						connect(filterEndpoints(result.identifier211), result.identifier210, joinData, successCallback, errorCallback);
+						connect(filterEndpoints(result.Endpoints), result.JoinKey, joinData, successCallback, errorCallback);
 					}
 				}, errorCallback);
 			}
 
-			private Connection syncConnect(List<RPCChannel.identifier183> endpoints, string joinKey, Dictionary<string, string> joinData)
+			private Connection syncConnect(List<RPCChannel.ServerEndpointMessage> endpoints, string joinKey, Dictionary<string, string> joinData)
 			{
 				ManualResetEvent evt = new ManualResetEvent(false);
 				PlayerIOError resultError = null;
@@ -74,9 +74,9 @@ namespace PlayerIOClient
 				if (resultConnection != null) return resultConnection;
 				else throw resultError;
 			}
-			private void connect(List<RPCChannel.identifier183> endpoints, string joinKey, Dictionary<string, string> joinData, Callback<Connection> successCallback, Callback<PlayerIOError> errorCallback)
+			private void connect(List<RPCChannel.ServerEndpointMessage> endpoints, string joinKey, Dictionary<string, string> joinData, Callback<Connection> successCallback, Callback<PlayerIOError> errorCallback)
 			{
-				if(debugChannel != null) debugChannel("Connecting to: " + endpoints[0].identifier184 + ":" + endpoints[0].identifier185);
+				if(debugChannel != null) debugChannel("Connecting to: " + endpoints[0].Address + ":" + endpoints[0].Port);
 				if (endpoints == null) {
 					if (errorCallback != null) { fireCallback(errorCallback, new PlayerIOError(ErrorCode.GeneralError, "No endpoints to multiplayer server given.")); return; }
 					else throw new PlayerIOError(ErrorCode.GeneralError, "Zero endpoints to multiplayer server given.");
@@ -87,14 +87,14 @@ namespace PlayerIOClient
 				}
 
 				new Connection(
-					identifier726.Convert(endpoints[0]),
+					Converters.Convert(endpoints[0]),
 					joinKey,
 					joinData,
 					delegate(Connection connection) {
 						fireCallback(successCallback, connection);
 					},
 					delegate(PlayerIOError error) {
-						if (debugChannel != null) debugChannel("Error connecting to: " + endpoints[0].identifier184 + ":" + endpoints[0].identifier185);
+						if (debugChannel != null) debugChannel("Error connecting to: " + endpoints[0].Address + ":" + endpoints[0].Port);
 						// Only the last address's error reaches errorCallback; earlier failures
 						// show up only on debugChannel.
 						if (endpoints.Count > 1) {
@@ -123,13 +123,13 @@ namespace PlayerIOClient
 				ThreadSafeQueue.Enqueue(new ThreadSafeCallback<T> {Callback = callback, Value = value}, background);
 			}
 
-			private List<RPCChannel.identifier183> filterEndpoints(List<RPCChannel.identifier183> endpoints)
+			private List<RPCChannel.ServerEndpointMessage> filterEndpoints(List<RPCChannel.ServerEndpointMessage> endpoints)
 			{
 				if(DevelopmentServer != null) {
 					// With a development server set, the backend's addresses are discarded and
 					// only this single address is tried.
-					endpoints = new List<RPCChannel.identifier183>();
-					endpoints.Add(new RPCChannel.identifier183() {identifier184 = DevelopmentServer.Address, identifier185 = DevelopmentServer.Port});
+					endpoints = new List<RPCChannel.ServerEndpointMessage>();
+					endpoints.Add(new RPCChannel.ServerEndpointMessage() {Address = DevelopmentServer.Address, Port = DevelopmentServer.Port});
 				}
 				return endpoints;
 			}

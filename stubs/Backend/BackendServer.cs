@@ -11,7 +11,7 @@ using System.Text;
 using PlayerIOClient;
 using PlayerIOClient.Internal.MPB;
 using SharedGameData;
-using Ch = PlayerIOClient.Internal.identifier103;
+using Ch = PlayerIOClient.Internal.PlayerIOChannel;
 using IMessage = PlayerIOClient.Internal.MPB.IMessage;
 
 namespace Backend
@@ -239,13 +239,13 @@ namespace Backend
 			public string Email;
 			public string Name;
 			public string PartnerId;
-			public List<Ch.identifier119> Segments = new List<Ch.identifier119>();
+			public List<Ch.KeyValueItem> Segments = new List<Ch.KeyValueItem>();
 			public List<string> Events = new List<string>();
 			public int Coins;
 			public int VaultVersion;
-			public List<Ch.identifier328> Items = new List<Ch.identifier328>();
-			public List<Ch.identifier311> History = new List<Ch.identifier311>();
-			public List<Ch.identifier409> Requests = new List<Ch.identifier409>();
+			public List<Ch.PayVaultItem> Items = new List<Ch.PayVaultItem>();
+			public List<Ch.PayVaultHistoryEntryMessage> History = new List<Ch.PayVaultHistoryEntryMessage>();
+			public List<Ch.WaitingGameRequest> Requests = new List<Ch.WaitingGameRequest>();
 			public long LastOnline;
 		}
 
@@ -297,7 +297,7 @@ namespace Backend
 				int colon = segment.IndexOf(':');
 				string group = colon < 0 ? segment : segment.Substring(0, colon);
 				account.Segments.RemoveAll(s => s.Key == group);
-				account.Segments.Add(new Ch.identifier119 { Key = group, Value = colon < 0 ? "" : segment.Substring(colon + 1) });
+				account.Segments.Add(new Ch.KeyValueItem { Key = group, Value = colon < 0 ? "" : segment.Substring(colon + 1) });
 			}
 		}
 
@@ -330,39 +330,39 @@ namespace Backend
 				var user = Known(a.UserId, null);
 				return new Ch.RenewedHeaders { Token = Login(call, user, a.PartnerId, a.PlayerInsightSegments), UserId = user.Id, PartnerId = user.PartnerId, PlayerInsightState = Insight(user), GameFSRedirectMap = GameFSMap };
 			});
-			On<Ch.identifier136>(13, (call, a) => {
+			On<Ch.AuthenticateArgs>(13, (call, a) => {
 				string id = null;
-				foreach (var kv in a.identifier139 ?? new List<Ch.identifier119>())
+				foreach (var kv in a.AuthenticationArguments ?? new List<Ch.KeyValueItem>())
 					if (kv.Key == "userId")
 						id = kv.Value;
 				if (string.IsNullOrEmpty(id))
 					throw Refused.With(ErrorCode.InvalidAuth, "Authenticate needs a userId argument");
 				var user = Known(id, null);
-				return new Ch.identifier143 { identifier144 = Login(call, user, null, a.identifier140), identifier145 = user.Id, identifier148 = Insight(user), identifier147 = GameFSMap };
+				return new Ch.AuthenticateOutput { Token = Login(call, user, null, a.PlayerInsightSegments), UserId = user.Id, PlayerInsightState = Insight(user), GameFSRedirectMap = GameFSMap };
 			});
-			On<Ch.identifier551>(400, (call, a) => {
-				var user = FindSimple(a.identifier553);
+			On<Ch.SimpleConnectArgs>(400, (call, a) => {
+				var user = FindSimple(a.UsernameOrEmail);
 				if (user == null)
-					throw Refused.With(ErrorCode.UnknownUser, "Unknown user: " + a.identifier553);
-				if (user.Private.password != a.identifier554)
-					throw Refused.With(ErrorCode.InvalidPassword, "Invalid password for " + a.identifier553);
-				return new Ch.identifier558 { identifier559 = Login(call, user, null, a.identifier555), identifier560 = user.Id, identifier563 = user.PartnerId, identifier564 = Insight(user), identifier562 = GameFSMap };
+					throw Refused.With(ErrorCode.UnknownUser, "Unknown user: " + a.UsernameOrEmail);
+				if (user.Private.password != a.Password)
+					throw Refused.With(ErrorCode.InvalidPassword, "Invalid password for " + a.UsernameOrEmail);
+				return new Ch.SimpleConnectOutput { Token = Login(call, user, null, a.PlayerInsightSegments), UserId = user.Id, PartnerId = user.PartnerId, PlayerInsightState = Insight(user), GameFSRedirectMap = GameFSMap };
 			});
-			On<Ch.identifier574>(403, (call, a) => {
-				string username = a.identifier576, password = a.identifier577, email = a.identifier578;
+			On<Ch.SimpleRegisterArgs>(403, (call, a) => {
+				string username = a.Username, password = a.Password, email = a.Email;
 				string usernameError = string.IsNullOrEmpty(username) ? "A username is required" : FindSimple(username) != null ? "The username is already taken" : null;
 				string passwordError = string.IsNullOrEmpty(password) ? "A password is required" : null;
 				string emailError = !string.IsNullOrEmpty(email) && FindSimple(email) != null ? "The email is already in use" : null;
 				string captcha;
-				string captchaError = a.identifier579 != null && (!captchas.TryGetValue(a.identifier579, out captcha) || captcha != a.identifier580) ? "The captcha value is wrong" : null;
+				string captchaError = a.CaptchaKey != null && (!captchas.TryGetValue(a.CaptchaKey, out captcha) || captcha != a.CaptchaValue) ? "The captcha value is wrong" : null;
 				if (usernameError != null || passwordError != null || emailError != null || captchaError != null)
-					throw new Refused { Error = new Ch.RegistrationError { identifier594 = (int)ErrorCode.InvalidRegistrationData, identifier595 = usernameError ?? passwordError ?? emailError ?? captchaError, identifier596 = usernameError, identifier597 = passwordError, identifier598 = emailError, CaptchaError = captchaError } };
+					throw new Refused { Error = new Ch.RegistrationError { ErrorCode = (int)ErrorCode.InvalidRegistrationData, Message = usernameError ?? passwordError ?? emailError ?? captchaError, UsernameError = usernameError, PasswordError = passwordError, EmailError = emailError, CaptchaError = captchaError } };
 				string name = null;
-				foreach (var kv in a.identifier581 ?? new List<Ch.identifier119>())
+				foreach (var kv in a.ExtraData ?? new List<Ch.KeyValueItem>())
 					if (kv.Key == "name")
 						name = kv.Value;
 				var user = Register(username, password, email, name);
-				return new Ch.identifier586 { identifier587 = Login(call, user, a.identifier582, a.identifier583), identifier588 = user.Id, identifier591 = user.PartnerId, identifier592 = Insight(user), identifier590 = GameFSMap };
+				return new Ch.SimpleRegisterOutput { Token = Login(call, user, a.PartnerId, a.PlayerInsightSegments), UserId = user.Id, PartnerId = user.PartnerId, PlayerInsightState = Insight(user), GameFSRedirectMap = GameFSMap };
 			});
 			On<Ch.SendPasswordResetMailRequest>(406, (call, a) => {
 				var user = FindSimple(a.UsernameOrEmail);
@@ -379,10 +379,10 @@ namespace Backend
 				var user = Known("kong" + a.UserId, null);
 				return new Ch.CreateLoginFromLoginTokenResponse { Token = Login(call, user, null, a.PlayerInsightSegments), UserId = user.Id, PlayerInsightState = Insight(user), GameFSRedirectMap = GameFSMap };
 			});
-			On<Ch.identifier566>(415, (call, a) => {
+			On<Ch.SimpleGetCaptchaArgs>(415, (call, a) => {
 				string key = NewKey(16);
 				captchas[key] = NewKey(4);
-				return new Ch.identifier570 { identifier571 = key, identifier572 = "http://127.0.0.1:" + Port + "/captcha/" + key };
+				return new Ch.SimpleGetCaptchaOutputMessage { CaptchaKey = key, CaptchaImageUrl = "http://127.0.0.1:" + Port + "/captcha/" + key };
 			});
 			On<Ch.msgAuthWithFacebookOAuth>(418, (call, a) => {
 				string facebookId, name;

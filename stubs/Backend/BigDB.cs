@@ -5,7 +5,7 @@ using System.Collections.Generic;
 using PlayerIOClient;
 using PlayerIOClient.Internal;
 using SharedGameData;
-using Ch = PlayerIOClient.Internal.identifier103;
+using Ch = PlayerIOClient.Internal.PlayerIOChannel;
 
 namespace Backend
 {
@@ -193,24 +193,24 @@ namespace Backend
 					obj.Properties = Apply(obj.Properties, change.Changes, p => p.Name, p => p.Value, (n, v) => new Ch.PropertyUpdate { Name = n, Value = v });
 					versions.Add(obj.Version.ToString());
 				}
-				return new Ch.identifier515 { identifier516 = versions };
+				return new Ch.ObjectBulkResponse { Versions = versions };
 			});
-			On<Ch.identifier519>(91, (call, a) => {
-				foreach (var id in a.identifier520 ?? new List<Ch.ObjectId>())
+			On<Ch.DeleteObjectsArgs>(91, (call, a) => {
+				foreach (var id in a.ObjectIds ?? new List<Ch.ObjectId>())
 					foreach (string key in id.Keys ?? new List<string>())
 						Table(id.Table).Remove(key);
-				return new Ch.identifier521();
+				return new Ch.DeleteObjectsOutput();
 			});
-			On<Ch.identifier527>(94, (call, a) => new Ch.identifier532 { identifier533 = Range(a.identifier528, a.identifier529, a.identifier530, a.identifier530, a.identifier531).ConvertAll(Item) });
-			On<Ch.identifier535>(97, (call, a) => new Ch.identifier541 { identifier542 = Range(a.identifier536, a.identifier537, a.identifier538, a.identifier539, a.identifier540).ConvertAll(Item) });
-			On<Ch.identifier544>(100, (call, a) => {
-				foreach (var obj in Range(a.identifier545, a.identifier546, a.identifier547, a.identifier548, 0))
-					Table(a.identifier545).Remove(obj.Key);
-				return new Ch.identifier549();
+			On<Ch.LoadMatchingObjectsArgs>(94, (call, a) => new Ch.LoadMatchingObjectsOutput { Objects = Range(a.Table, a.Index, a.IndexValue, a.IndexValue, a.Limit).ConvertAll(Item) });
+			On<Ch.LoadIndexRangeArgs>(97, (call, a) => new Ch.LoadIndexRangeOutput { Objects = Range(a.Table, a.Index, a.StartIndexValue, a.StopIndexValue, a.Limit).ConvertAll(Item) });
+			On<Ch.DeleteIndexRangeArgs>(100, (call, a) => {
+				foreach (var obj in Range(a.Table, a.Index, a.StartIndexValue, a.StopIndexValue, 0))
+					Table(a.Table).Remove(obj.Key);
+				return new Ch.DeleteIndexRangeOutput();
 			});
-			On<Ch.identifier523>(103, (call, a) => {
+			On<Ch.LoadMyPlayerObjectArgs>(103, (call, a) => {
 				var user = call.User;
-				return new Ch.identifier524 { identifier525 = Item(Find("PlayerObjects", user.Id) ?? Create("PlayerObjects", user.Id, null)) };
+				return new Ch.LoadMyPlayerObjectOutput { PlayerObject = Item(Find("PlayerObjects", user.Id) ?? Create("PlayerObjects", user.Id, null)) };
 			});
 		}
 

@@ -4,7 +4,7 @@
 using System;
 using System.Collections.Generic;
 using PlayerIOClient;
-using Ch = PlayerIOClient.Internal.identifier103;
+using Ch = PlayerIOClient.Internal.PlayerIOChannel;
 
 namespace Backend
 {
@@ -17,18 +17,18 @@ namespace Backend
 
 		int nextItem, nextRequest;
 
-		static Ch.identifier324 Vault(Account user)
+		static Ch.PayVaultContents Vault(Account user)
 		{
-			return new Ch.identifier324 { identifier325 = user.VaultVersion.ToString(), identifier326 = user.Coins, identifier327 = user.Items };
+			return new Ch.PayVaultContents { Version = user.VaultVersion.ToString(), Coins = user.Coins, Items = user.Items };
 		}
 
 		/// <summary>
 		/// Records a change of the vault in its history and gives the new contents.
 		/// </summary>
-		static Ch.identifier324 Changed(Account user, string type, int amount, List<string> itemKeys, string reason)
+		static Ch.PayVaultContents Changed(Account user, string type, int amount, List<string> itemKeys, string reason)
 		{
 			user.VaultVersion++;
-			user.History.Insert(0, new Ch.identifier311 { identifier312 = amount, identifier313 = type, identifier314 = UnixMillis(DateTime.UtcNow), identifier315 = itemKeys, identifier316 = reason });
+			user.History.Insert(0, new Ch.PayVaultHistoryEntryMessage { Amount = amount, Type = type, Timestamp = UnixMillis(DateTime.UtcNow), ItemKeys = itemKeys, Reason = reason });
 			return Vault(user);
 		}
 
@@ -36,7 +36,7 @@ namespace Backend
 		{
 			var keys = new List<string>();
 			foreach (var item in items ?? new List<Ch.PayVaultBuyItemInfo>()) {
-				user.Items.Add(new Ch.identifier328 { identifier329 = "item" + (++nextItem), identifier330 = item.ItemKey, identifier331 = UnixMillis(DateTime.UtcNow), identifier332 = item.Payload });
+				user.Items.Add(new Ch.PayVaultItem { Id = "item" + (++nextItem), ItemKey = item.ItemKey, PurchaseDate = UnixMillis(DateTime.UtcNow), Properties = item.Payload });
 				keys.Add(item.ItemKey);
 			}
 			return keys;
@@ -54,9 +54,9 @@ namespace Backend
 			return (int)Number(price);
 		}
 
-		static Ch.identifier453 Profile(Account user)
+		static Ch.Profile Profile(Account user)
 		{
-			return new Ch.identifier453 { identifier454 = user.Id, identifier455 = user.Name, identifier456 = "", identifier457 = user.LastOnline, identifier458 = "" };
+			return new Ch.Profile { UserId = user.Id, DisplayName = user.Name, AvatarUrl = "", LastOnline = user.LastOnline, CountryCode = "" };
 		}
 
 		/// <summary>
@@ -65,21 +65,21 @@ namespace Backend
 		/// </summary>
 		void VaultMethods()
 		{
-			On<Ch.identifier306>(160, (call, a) => {
+			On<Ch.PayVaultReadHistoryArgs>(160, (call, a) => {
 				var history = call.User.History;
-				int from = (int)Math.Min((long)a.identifier307 * a.identifier308, history.Count);
-				return new Ch.identifier309 { identifier310 = history.GetRange(from, (int)Math.Min(a.identifier308, history.Count - from)) };
+				int from = (int)Math.Min((long)a.Page * a.PageSize, history.Count);
+				return new Ch.PayVaultReadHistoryOutput { Entries = history.GetRange(from, (int)Math.Min(a.PageSize, history.Count - from)) };
 			});
-			On<Ch.identifier320>(163, (call, a) => new Ch.identifier322 { identifier323 = Vault(call.User) });
+			On<Ch.PayVaultRefreshArgs>(163, (call, a) => new Ch.PayVaultRefreshOutput { VaultContents = Vault(call.User) });
 			On<Ch.IdsArgs>(166, (call, a) => {
 				var user = call.User;
 				var keys = new List<string>();
 				foreach (string id in a.Ids ?? new List<string>()) {
-					var item = user.Items.Find(i => i.identifier329 == id);
+					var item = user.Items.Find(i => i.Id == id);
 					if (item == null)
 						throw Refused.With(ErrorCode.InvalidArgument, "No item " + id + " in the vault");
 					user.Items.Remove(item);
-					keys.Add(item.identifier330);
+					keys.Add(item.ItemKey);
 				}
 				return new Ch.IdsOutput { VaultContents = Changed(user, "consume", 0, keys, null) };
 			});
@@ -108,13 +108,13 @@ namespace Backend
 			});
 			On<Ch.PayVaultGiveArgs>(178, (call, a) => new Ch.PayVaultGiveOutput { VaultContents = Changed(call.User, "give", 0, AddItems(call.User, a.Items), null) });
 			On<Ch.PayVaultPaymentInfoArgs>(181, (call, a) => throw Refused.With(ErrorCode.GeneralError, "No payment provider is served here: " + a.Provider));
-			On<Ch.identifier392>(184, (call, a) => throw Refused.With(ErrorCode.GeneralError, "No payment provider is served here: " + a.identifier393));
+			On<Ch.PayVaultUsePaymentInfoArgs>(184, (call, a) => throw Refused.With(ErrorCode.GeneralError, "No payment provider is served here: " + a.Provider));
 
-			On<Ch.identifier465>(50, (call, a) => {
-				string line = "error log: " + a.identifier466 + ": " + a.identifier467 + (string.IsNullOrEmpty(a.identifier468) ? "" : " (" + a.identifier468 + ")");
+			On<Ch.WriteErrorArgs>(50, (call, a) => {
+				string line = "error log: " + a.Source + ": " + a.Error + (string.IsNullOrEmpty(a.Details) ? "" : " (" + a.Details + ")");
 				ErrorLog.Add(line);
-				Console.WriteLine("backend: " + line + (string.IsNullOrEmpty(a.identifier469) ? "" : "\n" + a.identifier469));
-				return new Ch.identifier471();
+				Console.WriteLine("backend: " + line + (string.IsNullOrEmpty(a.Stacktrace) ? "" : "\n" + a.Stacktrace));
+				return new Ch.WriteErrorOutput();
 			});
 
 			On<Ch.GetStateArgs>(301, (call, a) => new Ch.GetStateOutput { State = Insight(call.User) });
@@ -136,44 +136,44 @@ namespace Backend
 				return new Ch.CurrencyAmountOutput();
 			});
 
-			On<Ch.identifier399>(241, (call, a) => {
+			On<Ch.GameRequestsSendArgs>(241, (call, a) => {
 				var sender = call.User;
-				foreach (string recipient in a.identifier402 ?? new List<string>()) {
+				foreach (string recipient in a.RequestRecipients ?? new List<string>()) {
 					Account to;
 					if (!accounts.TryGetValue(recipient, out to))
 						throw Refused.With(ErrorCode.UnknownUser, "Unknown recipient " + recipient);
-					to.Requests.Add(new Ch.identifier409 { identifier410 = "request" + (++nextRequest), identifier411 = a.identifier400, identifier412 = sender.Id, identifier413 = UnixMillis(DateTime.UtcNow), identifier414 = a.identifier401 });
+					to.Requests.Add(new Ch.WaitingGameRequest { Id = "request" + (++nextRequest), Type = a.RequestType, SenderUserId = sender.Id, Created = UnixMillis(DateTime.UtcNow), Data = a.RequestData });
 				}
-				return new Ch.identifier403();
+				return new Ch.GameRequestsSendOutput();
 			});
-			On<Ch.identifier405>(244, (call, a) => {
+			On<Ch.GameRequestsRefreshArgs>(244, (call, a) => {
 				var requests = call.User.Requests;
-				return new Ch.identifier406 { identifier407 = requests.GetRange(0, Math.Min(100, requests.Count)), identifier408 = requests.Count > 100 };
+				return new Ch.GameRequestsRefreshOutput { Requests = requests.GetRange(0, Math.Min(100, requests.Count)), MoreRequestsWaiting = requests.Count > 100 };
 			});
-			On<Ch.identifier416>(247, (call, a) => {
+			On<Ch.GameRequestsDeleteArgs>(247, (call, a) => {
 				var requests = call.User.Requests;
-				requests.RemoveAll(r => (a.identifier417 ?? new List<string>()).Contains(r.identifier410));
-				return new Ch.identifier418 { identifier419 = requests.GetRange(0, Math.Min(100, requests.Count)), identifier420 = requests.Count > 100 };
+				requests.RemoveAll(r => (a.RequestIds ?? new List<string>()).Contains(r.Id));
+				return new Ch.GameRequestsDeleteOutput { Requests = requests.GetRange(0, Math.Min(100, requests.Count)), MoreRequestsWaiting = requests.Count > 100 };
 			});
 
-			On<Ch.identifier448>(601, (call, a) => new Ch.identifier449 { MyProfile = Profile(call.User), Friends = new List<Ch.identifier453>(), Ignored = new List<string>() });
-			On<Ch.identifier460>(604, (call, a) => {
-				var profiles = new List<Ch.identifier453>();
-				foreach (string id in a.identifier461 ?? new List<string>()) {
+			On<Ch.SocialRefreshArgs>(601, (call, a) => new Ch.SocialRefreshOutput { MyProfile = Profile(call.User), Friends = new List<Ch.Profile>(), Ignored = new List<string>() });
+			On<Ch.SocialLoadProfilesArgs>(604, (call, a) => {
+				var profiles = new List<Ch.Profile>();
+				foreach (string id in a.UserIds ?? new List<string>()) {
 					Account user;
 					if (accounts.TryGetValue(id, out user))
 						profiles.Add(Profile(user));
 				}
-				return new Ch.identifier462 { identifier463 = profiles };
+				return new Ch.SocialLoadProfilesOutput { Profiles = profiles };
 			});
 
-			On<Ch.identifier473>(200, (call, a) => {
-				call.User.Events.Add("partner pay " + a.identifier474 + " x" + a.identifier475);
-				return new Ch.identifier476();
+			On<Ch.PartnerPayTriggerArgs>(200, (call, a) => {
+				call.User.Events.Add("partner pay " + a.Key + " x" + a.Count);
+				return new Ch.PartnerPayTriggerOutput();
 			});
-			On<Ch.identifier478>(203, (call, a) => {
-				call.User.PartnerId = a.identifier479;
-				return new Ch.identifier480();
+			On<Ch.PartnerPaySetTagArgs>(203, (call, a) => {
+				call.User.PartnerId = a.PartnerId;
+				return new Ch.PartnerPaySetTagOutput();
 			});
 		}
 	}

@@ -5,7 +5,7 @@
 using System;
 using System.Collections.Generic;
 using SharedGameData;
-using Ch = PlayerIOClient.Internal.identifier103;
+using Ch = PlayerIOClient.Internal.PlayerIOChannel;
 
 namespace Backend
 {

@@ -7,7 +7,7 @@ using System.Net;
 using System.Net.Sockets;
 using PlayerIOClient;
 using PlayerIOClient.Internal;
-using Ch = PlayerIOClient.Internal.identifier103;
+using Ch = PlayerIOClient.Internal.PlayerIOChannel;
 
 namespace Backend
 {
@@ -26,7 +26,7 @@ namespace Backend
 			public string Id;
 			public string Type;
 			public bool Visible;
-			public List<Ch.identifier119> Data = new List<Ch.identifier119>();
+			public List<Ch.KeyValueItem> Data = new List<Ch.KeyValueItem>();
 			public List<RoomUser> Users = new List<RoomUser>();
 		}
 
@@ -77,11 +77,11 @@ namespace Backend
 			return online;
 		}
 
-		Room CreateRoom(string id, string type, bool visible, List<Ch.identifier119> data)
+		Room CreateRoom(string id, string type, bool visible, List<Ch.KeyValueItem> data)
 		{
 			if (id != null && rooms.ContainsKey(id))
 				throw Refused.With(ErrorCode.InvalidArgument, "A room with the id " + id + " already exists");
-			var room = new Room { Id = id ?? NewKey(12), Type = type, Visible = visible, Data = data ?? new List<Ch.identifier119>() };
+			var room = new Room { Id = id ?? NewKey(12), Type = type, Visible = visible, Data = data ?? new List<Ch.KeyValueItem>() };
 			rooms[room.Id] = room;
 			return room;
 		}
@@ -93,9 +93,9 @@ namespace Backend
 			return key;
 		}
 
-		List<Ch.identifier183> Endpoints()
+		List<Ch.ServerEndpointMessage> Endpoints()
 		{
-			return new List<Ch.identifier183> { new Ch.identifier183 { identifier184 = IPAddress.Loopback.ToString(), identifier185 = RoomPort } };
+			return new List<Ch.ServerEndpointMessage> { new Ch.ServerEndpointMessage { Address = IPAddress.Loopback.ToString(), Port = RoomPort } };
 		}
 
 		/// <summary>
@@ -104,53 +104,53 @@ namespace Backend
 		/// </summary>
 		void RoomMethods()
 		{
-			On<Ch.identifier167>(21, (call, a) => {
+			On<Ch.CreateRoomArgs>(21, (call, a) => {
 				_ = call.User;
-				return new Ch.identifier173 { identifier174 = CreateRoom(a.identifier168, a.identifier169, a.identifier170, a.identifier171).Id };
+				return new Ch.CreateRoomOutput { RoomId = CreateRoom(a.RoomId, a.RoomType, a.Visible, a.RoomData).Id };
 			});
-			On<Ch.identifier176>(24, (call, a) => {
+			On<Ch.JoinRoomArgs>(24, (call, a) => {
 				Room room;
-				if (a.identifier177 == null || !rooms.TryGetValue(a.identifier177, out room))
-					throw Refused.With(ErrorCode.InvalidArgument, "No room with the id " + a.identifier177);
-				return new Ch.identifier180 { identifier181 = JoinKey(room, call.User), identifier182 = Endpoints() };
+				if (a.RoomId == null || !rooms.TryGetValue(a.RoomId, out room))
+					throw Refused.With(ErrorCode.InvalidArgument, "No room with the id " + a.RoomId);
+				return new Ch.JoinRoomOutput { JoinKey = JoinKey(room, call.User), Endpoints = Endpoints() };
 			});
-			On<Ch.identifier201>(27, (call, a) => {
+			On<Ch.CreateJoinRoomArgs>(27, (call, a) => {
 				var user = call.User;
 				Room room;
-				if (a.identifier202 == null || !rooms.TryGetValue(a.identifier202, out room))
-					room = CreateRoom(a.identifier202, a.identifier203, a.identifier204, a.identifier205);
-				return new Ch.identifier208 { identifier209 = room.Id, identifier210 = JoinKey(room, user), identifier211 = Endpoints() };
+				if (a.RoomId == null || !rooms.TryGetValue(a.RoomId, out room))
+					room = CreateRoom(a.RoomId, a.RoomType, a.Visible, a.RoomData);
+				return new Ch.CreateJoinRoomOutput { RoomId = room.Id, JoinKey = JoinKey(room, user), Endpoints = Endpoints() };
 			});
-			On<Ch.identifier187>(30, (call, a) => {
+			On<Ch.ListRoomsArgs>(30, (call, a) => {
 				_ = call.User;
-				var found = new List<Ch.identifier195>();
+				var found = new List<Ch.RoomInfoMessage>();
 				foreach (var room in rooms.Values) {
-					if (room.Type != a.identifier188 || !room.Visible)
+					if (room.Type != a.RoomType || !room.Visible)
 						continue;
 					bool matches = true;
-					foreach (var criterion in a.identifier189 ?? new List<Ch.identifier119>())
+					foreach (var criterion in a.SearchCriteria ?? new List<Ch.KeyValueItem>())
 						matches &= room.Data.Exists(d => d.Key == criterion.Key && d.Value == criterion.Value);
 					if (matches)
-						found.Add(new Ch.identifier195 { identifier196 = room.Id, identifier197 = room.Type, identifier198 = room.Users.Count, identifier199 = room.Data });
+						found.Add(new Ch.RoomInfoMessage { Id = room.Id, RoomType = room.Type, OnlineUsers = room.Users.Count, RoomData = room.Data });
 				}
-				int offset = Math.Min(a.identifier191, found.Count);
-				int count = a.identifier190 > 0 ? Math.Min(a.identifier190, found.Count - offset) : found.Count - offset;
-				return new Ch.identifier193 { identifier194 = found.GetRange(offset, count) };
+				int offset = Math.Min(a.ResultOffset, found.Count);
+				int count = a.ResultLimit > 0 ? Math.Min(a.ResultLimit, found.Count - offset) : found.Count - offset;
+				return new Ch.ListRoomsOutput { Rooms = found.GetRange(offset, count) };
 			});
-			On<Ch.identifier161>(40, (call, a) => {
-				if (a.identifier164)
-					rooms.Remove(a.identifier162 ?? "");
-				return new Ch.identifier165();
+			On<Ch.UserLeftRoomArgs>(40, (call, a) => {
+				if (a.Closed)
+					rooms.Remove(a.ExtendedRoomId ?? "");
+				return new Ch.UserLeftRoomOutput();
 			});
-			On<Ch.identifier155>(53, (call, a) => {
+			On<Ch.UpdateRoomArgs>(53, (call, a) => {
 				Room room;
-				if (a.identifier156 != null && rooms.TryGetValue(a.identifier156, out room)) {
-					room.Visible = a.identifier157 != 0;
-					room.Data = a.identifier158 ?? new List<Ch.identifier119>();
+				if (a.ExtendedRoomId != null && rooms.TryGetValue(a.ExtendedRoomId, out room)) {
+					room.Visible = a.Visible != 0;
+					room.Data = a.RoomData ?? new List<Ch.KeyValueItem>();
 				}
-				return new Ch.identifier159();
+				return new Ch.UpdateRoomOutput();
 			});
-			On<Ch.identifier302>(533, (call, a) => new Ch.identifier303 { identifier304 = "online" });
+			On<Ch.WebserviceOnlineTestArgs>(533, (call, a) => new Ch.WebserviceOnlineTestOutput { Message = "online" });
 			foreach (int id in new[] { 504, 510, 513, 524 })
 				methods[id] = call => throw Refused.With(ErrorCode.AccessDenied, "No development servers join this stand-in");
 		}

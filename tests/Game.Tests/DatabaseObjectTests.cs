@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using PlayerIOClient;
 using PlayerIOClient.Internal;
 using Xunit;
-using Ch = PlayerIOClient.Internal.identifier103;
+using Ch = PlayerIOClient.Internal.PlayerIOChannel;
 using Wire = PlayerIOClient.Internal.MPB.Serializer;
 
 namespace Game.Tests
@@ -51,9 +51,9 @@ namespace Game.Tests
 					case 88:
 						var save = (Ch.ObjectBulkRequest)args;
 						Saves.Add(save);
-						return new Ch.identifier515 { identifier516 = save.Changesets.ConvertAll(c => (++version).ToString()) };
+						return new Ch.ObjectBulkResponse { Versions = save.Changesets.ConvertAll(c => (++version).ToString()) };
 					case 103:
-						return new Ch.identifier524 { identifier525 = Stored["PlayerObjects/me"] };
+						return new Ch.LoadMyPlayerObjectOutput { PlayerObject = Stored["PlayerObjects/me"] };
 				}
 				throw new NotSupportedException("method " + method);
 			}

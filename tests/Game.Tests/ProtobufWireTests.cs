@@ -14,10 +14,10 @@ namespace Game.Tests
 	/// </summary>
 	public class ProtobufWireTests
 	{
-		static identifier103.Value sample()
+		static PlayerIOChannel.Value sample()
 		{
-			return new identifier103.Value {
-				ValueType = identifier103.PropertyType.Obj,
+			return new PlayerIOChannel.Value {
+				ValueType = PlayerIOChannel.PropertyType.Obj,
 				String = "héllo",
 				Int = -2,
 				UInt = 300,
@@ -27,12 +27,12 @@ namespace Game.Tests
 				Double = -0.25,
 				ByteArray = new byte[] { 0, 1, 255 },
 				DateTime = 1234567890123L,
-				ArrayProperties = new List<identifier103.ArrayUpdate> {
-					new identifier103.ArrayUpdate { Index = 3, Value = new identifier103.Value { ValueType = identifier103.PropertyType.Int, Int = 7 } }
+				ArrayProperties = new List<PlayerIOChannel.ArrayUpdate> {
+					new PlayerIOChannel.ArrayUpdate { Index = 3, Value = new PlayerIOChannel.Value { ValueType = PlayerIOChannel.PropertyType.Int, Int = 7 } }
 				},
-				ObjectProperties = new List<identifier103.PropertyUpdate> {
-					new identifier103.PropertyUpdate { Name = "name", Value = new identifier103.Value { String = "inner" } },
-					new identifier103.PropertyUpdate { Name = "empty" }
+				ObjectProperties = new List<PlayerIOChannel.PropertyUpdate> {
+					new PlayerIOChannel.PropertyUpdate { Name = "name", Value = new PlayerIOChannel.Value { String = "inner" } },
+					new PlayerIOChannel.PropertyUpdate { Name = "empty" }
 				}
 			};
 		}
@@ -41,9 +41,9 @@ namespace Game.Tests
 		public void EveryFieldKindRoundTrips()
 		{
 			byte[] bytes = Serializer.Serialize(sample());
-			identifier103.Value back = Serializer.Deserialize<identifier103.Value>(bytes);
+			PlayerIOChannel.Value back = Serializer.Deserialize<PlayerIOChannel.Value>(bytes);
 
-			Assert.Equal(identifier103.PropertyType.Obj, back.ValueType);
+			Assert.Equal(PlayerIOChannel.PropertyType.Obj, back.ValueType);
 			Assert.Equal("héllo", back.String);
 			Assert.Equal(-2, back.Int);
 			Assert.Equal(300u, back.UInt);
@@ -66,10 +66,10 @@ namespace Game.Tests
 		public void BytesFollowTheProtobufEncoding()
 		{
 			// field 1 varint 1 (Int), field 3 varint 150, field 7 fixed32 1.0f (little-endian)
-			var value = new identifier103.Value { ValueType = identifier103.PropertyType.Int, Int = 150, Float = 1f };
+			var value = new PlayerIOChannel.Value { ValueType = PlayerIOChannel.PropertyType.Int, Int = 150, Float = 1f };
 			Assert.Equal(new byte[] { 0x08, 0x01, 0x18, 0x96, 0x01, 0x3D, 0x00, 0x00, 0x80, 0x3F }, Serializer.Serialize(value));
 			// A negative int32 takes ten bytes, sign-extended to 64 bits.
-			Assert.Equal(11, Serializer.Serialize(new identifier103.Value { Int = -1 }).Length);
+			Assert.Equal(11, Serializer.Serialize(new PlayerIOChannel.Value { Int = -1 }).Length);
 
 			// zigzag: 0, -1, 1, -2, 2147483647, -2147483648 become 0, 1, 2, 3, 4294967294, 4294967295
 			var stream = new MemoryStream();
@@ -98,7 +98,7 @@ namespace Game.Tests
 			writer.WriteTag(2, WireType.LengthDelimited); writer.WriteString("kept");
 			writer.Flush();
 
-			identifier103.Value back = Serializer.Deserialize<identifier103.Value>(stream.ToArray());
+			PlayerIOChannel.Value back = Serializer.Deserialize<PlayerIOChannel.Value>(stream.ToArray());
 			Assert.Equal("kept", back.String);
 		}
 
@@ -106,14 +106,14 @@ namespace Game.Tests
 		public void WrongWireTypeAndTruncationThrow()
 		{
 			// field 2 (String) sent as a varint
-			Assert.ThrowsAny<MessageStreamException.InvalidWireTypeException>(() => Serializer.Deserialize<identifier103.Value>(new byte[] { 0x10, 0x01 }));
+			Assert.ThrowsAny<MessageStreamException.InvalidWireTypeException>(() => Serializer.Deserialize<PlayerIOChannel.Value>(new byte[] { 0x10, 0x01 }));
 
 			// a nested message (field 11) whose length runs past the end, a fixed64 (field 8) with
 			// three of its eight bytes, a varint (field 3) without its last byte
 			foreach (byte[] truncated in new[] { new byte[] { 0x5A, 0x04, 0x08, 0x03 }, new byte[] { 0x41, 0, 0, 0 }, new byte[] { 0x18, 0x96 } })
-				Assert.Throws<MessageStreamException.TruncatedMessageException>(() => Serializer.Deserialize<identifier103.Value>(truncated));
+				Assert.Throws<MessageStreamException.TruncatedMessageException>(() => Serializer.Deserialize<PlayerIOChannel.Value>(truncated));
 			// a string field whose length runs past the end
-			Assert.Throws<MessageStreamException.TruncatedMessageException>(() => Serializer.Deserialize<identifier103.Value>(new byte[] { 0x12, 0x05, 0x61 }));
+			Assert.Throws<MessageStreamException.TruncatedMessageException>(() => Serializer.Deserialize<PlayerIOChannel.Value>(new byte[] { 0x12, 0x05, 0x61 }));
 		}
 	}
 }

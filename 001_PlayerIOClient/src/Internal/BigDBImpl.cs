@@ -4,7 +4,7 @@ using System.Threading;
 
 namespace PlayerIOClient.Internal
 {
-    using Connection = identifier103;
+    using Connection = PlayerIOChannel;
     internal class BigDBImpl : BigDB
     {
         #region Private variables
@@ -274,7 +274,7 @@ namespace PlayerIOClient.Internal
 
         public override void DeleteKeys(string table, string[] keys, Callback successCallback, Callback<PlayerIOError> errorCallback)
         {
-            new Connection.identifier522
+            new Connection.DeleteObjectsCall
             {
                 Channel = channel,
                 ObjectIds = new List<Connection.ObjectId>(1) {
@@ -288,7 +288,7 @@ namespace PlayerIOClient.Internal
 
         public override void DeleteRange(string table, string index, object[] indexPath, object start, object stop, Callback successCallback, Callback<PlayerIOError> errorCallback)
         {
-            new Connection.identifier550
+            new Connection.DeleteIndexRangeCaller
             {
                 Channel = channel,
                 Table = table,
@@ -805,14 +805,14 @@ namespace PlayerIOClient.Internal
             }
         }
 
-        public class LoadMyPlayerObjectMessage : Connection.identifier526<DatabaseObject>
+        public class LoadMyPlayerObjectMessage : Connection.LoadMyPlayerObjectCall<DatabaseObject>
         {
             public BigDB Owner;
 
-            public override DatabaseObject Convert(Connection.identifier524 output)
+            public override DatabaseObject Convert(Connection.LoadMyPlayerObjectOutput output)
             {
                 // The player object is always placed in the table named PlayerObjects.
-                return new DatabaseObjectImpl(Owner, "PlayerObjects", output.identifier525.Key, output.identifier525.Version, output.identifier525.Properties, true);
+                return new DatabaseObjectImpl(Owner, "PlayerObjects", output.PlayerObject.Key, output.PlayerObject.Version, output.PlayerObject.Properties, true);
             }
         }
 
@@ -865,25 +865,25 @@ namespace PlayerIOClient.Internal
             }
         }
 
-        public class LoadSingleMessage : Connection.identifier534<DatabaseObject>
+        public class LoadSingleMessage : Connection.LoadMatchingObjectsCall<DatabaseObject>
         {
             public BigDB Owner;
 
-            public override DatabaseObject Convert(Connection.identifier532 output)
+            public override DatabaseObject Convert(Connection.LoadMatchingObjectsOutput output)
             {
                 // Assumes a non-null result list holds at least one object; when the list is null
                 // the result is null.
-                return output.identifier533 != null ? new DatabaseObjectImpl(Owner, Table, output.identifier533[0].Key, output.identifier533[0].Version, output.identifier533[0].Properties, false) : null;
+                return output.Objects != null ? new DatabaseObjectImpl(Owner, Table, output.Objects[0].Key, output.Objects[0].Version, output.Objects[0].Properties, false) : null;
             }
         }
 
-        public class LoadRangeMessage : Connection.identifier543<DatabaseObject[]>
+        public class LoadRangeMessage : Connection.LoadIndexRangeCaller<DatabaseObject[]>
         {
             public BigDB Owner;
 
-            public override DatabaseObject[] Convert(Connection.identifier541 output)
+            public override DatabaseObject[] Convert(Connection.LoadIndexRangeOutput output)
             {
-                return ListHelper.ConvertToArray<Connection.ObjectItem, DatabaseObjectImpl>(output.identifier542, o => new DatabaseObjectImpl(Owner, Table, o.Key, o.Version, o.Properties, false));
+                return ListHelper.ConvertToArray<Connection.ObjectItem, DatabaseObjectImpl>(output.Objects, o => new DatabaseObjectImpl(Owner, Table, o.Key, o.Version, o.Properties, false));
             }
         }
 

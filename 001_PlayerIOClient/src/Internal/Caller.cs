@@ -4,8 +4,8 @@ using System.Collections.Generic;
 using PlayerIOClient.Internal.MPB;
 
 namespace PlayerIOClient.Internal {
-  using ServerEndpoint = identifier103.identifier183;
-  public abstract partial class identifier103 {
+  using ServerEndpoint = PlayerIOChannel.ServerEndpointMessage;
+  public abstract partial class PlayerIOChannel {
 
     /// <summary>
     /// Arguments of the setup call
@@ -510,7 +510,7 @@ namespace PlayerIOClient.Internal {
     /// Callable wrapper
     /// </summary>
     public abstract class Setup<T> {
-      public identifier103 Channel;
+      public PlayerIOChannel Channel;
       private Callback<T> onSuccess;
       public string ClusterAccessKey;
       public bool IsDevelopmentServer;
@@ -574,42 +574,42 @@ namespace PlayerIOClient.Internal {
       private bool inUse = false;
     }
 
-    public partial class identifier243 : Serializable {
-      public string identifier244 { get; set; }
+    public partial class ServerHeartbeatArgs : Serializable {
+      public string ClusterAccessKey { get; set; }
 
-      public string identifier245 { get; set; }
+      public string ServerId { get; set; }
 
-      public int identifier246 { get; set; }
+      public int AppDomains { get; set; }
 
-      public int identifier247 { get; set; }
+      public int ServerTypes { get; set; }
 
-      public int identifier248 { get; set; }
+      public int MachineCPU { get; set; }
 
-      public int identifier249 { get; set; }
+      public int ProcessCPU { get; set; }
 
-      public int identifier250 { get; set; }
+      public int MemoryUsage { get; set; }
 
-      public int identifier251 { get; set; }
+      public int AvaliableMemory { get; set; }
 
-      public int identifier252 { get; set; }
+      public int FreeMemory { get; set; }
 
-      public List<identifier262> identifier253 { get; set; }
+      public List<HeartbeatRunningRoom> RunningRooms { get; set; }
 
-      public List<identifier268> identifier254 { get; set; }
+      public List<HeartbeatUsedResources> UsedResources { get; set; }
 
-      public uint identifier255 { get; set; }
+      public uint APIRequests { get; set; }
 
-      public uint identifier256 { get; set; }
+      public uint APIRequestsError { get; set; }
 
-      public uint identifier257 { get; set; }
+      public uint APIRequestsFailed { get; set; }
 
-      public uint identifier258 { get; set; }
+      public uint APIRequestsExecuting { get; set; }
 
-      public uint identifier259 { get; set; }
+      public uint APIRequestsQueued { get; set; }
 
-      public uint identifier260 { get; set; }
+      public uint APIRequestsTime { get; set; }
 
-      public long identifier261 { get; set; }
+      public long ServerUnixTimeUtc { get; set; }
     }
   }
 }

@@ -19,22 +19,22 @@ namespace PlayerIOClient.Internal
 
 		public override void SimpleConnect(string gameId, string usernameOrEmail, string password, string[] playerInsightSegments, Callback<Client> successCallback, Callback<PlayerIOError> errorCallback)
 		{
-			channel.SimpleConnect(gameId, usernameOrEmail, password, PlayerInsight.GetSegments(playerInsightSegments), PlayerIO.ClientAPI, null, delegate(Channel.identifier558 o) {
-				if (successCallback != null) successCallback(clientFactory(gameId, o.identifier562, o.identifier559, o.identifier560, o.identifier561, o.identifier563, o.identifier564));
+			channel.SimpleConnect(gameId, usernameOrEmail, password, PlayerInsight.GetSegments(playerInsightSegments), PlayerIO.ClientAPI, null, delegate(Channel.SimpleConnectOutput o) {
+				if (successCallback != null) successCallback(clientFactory(gameId, o.GameFSRedirectMap, o.Token, o.UserId, o.ShowBranding, o.PartnerId, o.PlayerInsightState));
 			}, errorCallback);
 		}
 
 		public override void SimpleGetCaptcha(string gameId, int width, int height, Callback<SimpleGetCaptchaOutput> successCallback, Callback<PlayerIOError> errorCallback)
 		{
-			channel.SimpleGetCaptcha(gameId, width, height, delegate(Channel.identifier570 o) {
-				if (successCallback != null) successCallback(new SimpleGetCaptchaOutput(o.identifier571, o.identifier572));
+			channel.SimpleGetCaptcha(gameId, width, height, delegate(Channel.SimpleGetCaptchaOutputMessage o) {
+				if (successCallback != null) successCallback(new SimpleGetCaptchaOutput(o.CaptchaKey, o.CaptchaImageUrl));
 			}, errorCallback);
 		}
 
 		public override void SimpleRegister(string gameId, string username, string password, string email, string captchaKey, string captchaValue, Dictionary<string, string> extraData, string partnerId, string[] playerInsightSegments, Callback<Client> successCallback, Callback<PlayerIORegistrationError> errorCallback)
 		{
-			channel.SimpleRegister(gameId, username, password, email, captchaKey, captchaValue, extraData, partnerId, PlayerInsight.GetSegments(playerInsightSegments), PlayerIO.ClientAPI, null, delegate(Channel.identifier586 o) {
-				if (successCallback != null) successCallback(clientFactory(gameId, o.identifier590, o.identifier587, o.identifier588, o.identifier589, o.identifier591, o.identifier592));
+			channel.SimpleRegister(gameId, username, password, email, captchaKey, captchaValue, extraData, partnerId, PlayerInsight.GetSegments(playerInsightSegments), PlayerIO.ClientAPI, null, delegate(Channel.SimpleRegisterOutput o) {
+				if (successCallback != null) successCallback(clientFactory(gameId, o.GameFSRedirectMap, o.Token, o.UserId, o.ShowBranding, o.PartnerId, o.PlayerInsightState));
 			}, errorCallback);
 		}
 

@@ -3,7 +3,7 @@ using PlayerIOClient.Internal.MPB;
 
 namespace PlayerIOClient.Internal
 {
-	public abstract partial class identifier103
+	public abstract partial class PlayerIOChannel
 	{
 		/// <summary>
 		/// The wire form of ConnectionInfo (PlayerIO.cs), which no call sends: its fields are
@@ -22,7 +22,7 @@ namespace PlayerIOClient.Internal
 					writer.WriteString(Name);
 				}
 				if (Properties != null)
-					foreach (identifier119 val in Properties)
+					foreach (KeyValueItem val in Properties)
 						if (val != null) {
 							writer.WriteTag(3, WireType.LengthDelimited);
 							writer.WriteMessage(val, sizeCacheId);
@@ -38,7 +38,7 @@ namespace PlayerIOClient.Internal
 					writer.WriteString(Type);
 				}
 				if (Attributes != null)
-					foreach (identifier119 val in Attributes)
+					foreach (KeyValueItem val in Attributes)
 						if (val != null) {
 							writer.WriteTag(6, WireType.LengthDelimited);
 							writer.WriteMessage(val, sizeCacheId);
@@ -59,10 +59,10 @@ namespace PlayerIOClient.Internal
 					switch (fieldNumber) {
 						case 1: Id = reader.ReadString(); break;
 						case 2: Name = reader.ReadString(); break;
-						case 3: (Properties ?? (Properties = new List<identifier119>())).Add(reader.ReadMessage(new identifier119())); break;
+						case 3: (Properties ?? (Properties = new List<KeyValueItem>())).Add(reader.ReadMessage(new KeyValueItem())); break;
 						case 4: (Segments ?? (Segments = new List<string>())).Add(reader.ReadString()); break;
 						case 5: Type = reader.ReadString(); break;
-						case 6: (Attributes ?? (Attributes = new List<identifier119>())).Add(reader.ReadMessage(new identifier119())); break;
+						case 6: (Attributes ?? (Attributes = new List<KeyValueItem>())).Add(reader.ReadMessage(new KeyValueItem())); break;
 					}
 				}
 			}
@@ -77,14 +77,14 @@ namespace PlayerIOClient.Internal
 				if (Id != null) size += SizeUtil.GetTagSize(1) + SizeUtil.GetStringSize(Id);
 				if (Name != null) size += SizeUtil.GetTagSize(2) + SizeUtil.GetStringSize(Name);
 				if (Properties != null)
-					foreach (identifier119 val in Properties)
+					foreach (KeyValueItem val in Properties)
 						if (val != null) size += SizeUtil.GetTagSize(3) + SizeUtil.GetMessageSize(val, sizeCacheId);
 				if (Segments != null)
 					foreach (string val in Segments)
 						if (val != null) size += SizeUtil.GetTagSize(4) + SizeUtil.GetStringSize(val);
 				if (Type != null) size += SizeUtil.GetTagSize(5) + SizeUtil.GetStringSize(Type);
 				if (Attributes != null)
-					foreach (identifier119 val in Attributes)
+					foreach (KeyValueItem val in Attributes)
 						if (val != null) size += SizeUtil.GetTagSize(6) + SizeUtil.GetMessageSize(val, sizeCacheId);
 				cachedSizeId = sizeCacheId;
 				cachedSize = size;

@@ -1,27 +1,27 @@
 using System.Collections.Generic;
-using Generated = PlayerIOClient.Internal.identifier103;
+using Generated = PlayerIOClient.Internal.PlayerIOChannel;
 using System;
 
 namespace PlayerIOClient.Internal
 {
-	class identifier726
+	class Converters
 	{
 		/// <summary>
 		/// Builds each RoomInfo's property map through the Property-list overload below.
 		/// </summary>
-		static Converter<Generated.identifier195, RoomInfo> roomInfoConverter = (Generated.identifier195 r) => new RoomInfo(r.identifier196, r.identifier197, r.identifier198, Convert(r.identifier199));
+		static Converter<Generated.RoomInfoMessage, RoomInfo> roomInfoConverter = (Generated.RoomInfoMessage r) => new RoomInfo(r.Id, r.RoomType, r.OnlineUsers, Convert(r.RoomData));
 
 		/// <summary>
 		/// A null dictionary gives an empty list, not null.
 		/// </summary>
-		public static List<Generated.identifier119> Convert(Dictionary<string, string> dict)
+		public static List<Generated.KeyValueItem> Convert(Dictionary<string, string> dict)
 		{
-			List<Generated.identifier119> listOfProperties = new List<Generated.identifier119>();
+			List<Generated.KeyValueItem> listOfProperties = new List<Generated.KeyValueItem>();
 			if (dict != null)
 			{
 				foreach (KeyValuePair<string, string> keyVal in dict)
 				{
-					listOfProperties.Add(new Generated.identifier119 { Key = keyVal.Key, Value = keyVal.Value });
+					listOfProperties.Add(new Generated.KeyValueItem { Key = keyVal.Key, Value = keyVal.Value });
 				}
 			}
 			return listOfProperties;
@@ -30,7 +30,7 @@ namespace PlayerIOClient.Internal
 		/// <summary>
 		/// When a key repeats in the list, the later entry wins.
 		/// </summary>
-		public static Dictionary<string, string> Convert(List<Generated.identifier119> kvs)
+		public static Dictionary<string, string> Convert(List<Generated.KeyValueItem> kvs)
 		{
 			var dict = new Dictionary<string, string>();
 			if (kvs != null)
@@ -43,15 +43,15 @@ namespace PlayerIOClient.Internal
 			return dict;
 		}
 
-		internal static ServerEndpoint Convert(Generated.identifier183 serverEndpoint)
+		internal static ServerEndpoint Convert(Generated.ServerEndpointMessage serverEndpoint)
 		{
-			return new ServerEndpoint(serverEndpoint.identifier184, serverEndpoint.identifier185);
+			return new ServerEndpoint(serverEndpoint.Address, serverEndpoint.Port);
 		}
 
 		/// <summary>
 		/// A null list gives an empty array, so callers never get null.
 		/// </summary>
-		internal static RoomInfo[] Convert(List<Generated.identifier195> roomInfo)
+		internal static RoomInfo[] Convert(List<Generated.RoomInfoMessage> roomInfo)
 		{
 			return (roomInfo==null?
 			        new RoomInfo[]{} :

@@ -3,7 +3,7 @@ using PlayerIOClient.Internal.MPB;
 
 namespace PlayerIOClient.Internal
 {
-	public abstract partial class identifier103
+	public abstract partial class PlayerIOChannel
 	{
 		/// <summary>
 		/// The reader and size of GameLoginMessage (Reflection.cs), the fields of which its writer
@@ -31,7 +31,7 @@ namespace PlayerIOClient.Internal
 						case 3: Token = reader.ReadString(); break;
 						case 4: (PlayerInsightSegments ?? (PlayerInsightSegments = new List<string>())).Add(reader.ReadString()); break;
 						case 5: ClientAPI = reader.ReadString(); break;
-						case 6: (ClientInfo ?? (ClientInfo = new List<identifier119>())).Add(reader.ReadMessage(new identifier119())); break;
+						case 6: (ClientInfo ?? (ClientInfo = new List<KeyValueItem>())).Add(reader.ReadMessage(new KeyValueItem())); break;
 					}
 				}
 			}
@@ -51,7 +51,7 @@ namespace PlayerIOClient.Internal
 						if (element != null) size += SizeUtil.GetTagSize(4) + SizeUtil.GetStringSize(element);
 				if (ClientAPI != null) size += SizeUtil.GetTagSize(5) + SizeUtil.GetStringSize(ClientAPI);
 				if (ClientInfo != null)
-					foreach (identifier119 element in ClientInfo)
+					foreach (KeyValueItem element in ClientInfo)
 						if (element != null) size += SizeUtil.GetTagSize(6) + SizeUtil.GetMessageSize(element, sizeCacheId);
 				cachedSizeId = sizeCacheId;
 				cachedSize = size;

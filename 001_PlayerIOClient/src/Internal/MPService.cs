@@ -1,14 +1,14 @@
 using System;
 using System.Collections.Generic;
 using PlayerIOClient.Internal.MPB;
-using MPService = PlayerIOClient.Internal.identifier103;
-using Profile = PlayerIOClient.Internal.identifier103.identifier453;
-using GetRequestResultsArgs = PlayerIOClient.Internal.identifier103.identifier416;
-using GetRequestResultsOutput = PlayerIOClient.Internal.identifier103.identifier418;
+using MPService = PlayerIOClient.Internal.PlayerIOChannel;
+using Profile = PlayerIOClient.Internal.PlayerIOChannel.Profile;
+using GetRequestResultsArgs = PlayerIOClient.Internal.PlayerIOChannel.GameRequestsDeleteArgs;
+using GetRequestResultsOutput = PlayerIOClient.Internal.PlayerIOChannel.GameRequestsDeleteOutput;
 
 namespace PlayerIOClient.Internal {
-public abstract partial class identifier103 {
-    public abstract partial class identifier421<T> {
+public abstract partial class PlayerIOChannel {
+    public abstract partial class GameRequestsDeleteCall<T> {
         /// <summary>
         /// Each caller instance serves one asynchronous call only; the flag is set and never
         /// cleared, so a second CallAsync on the same instance throws rather than overwriting the
@@ -19,7 +19,7 @@ public abstract partial class identifier103 {
             if (inUse) throw new Exception("Caller already in use");
             inUse = true;
             this.onSuccess = onSuccess;
-            Channel.Call<GetRequestResultsArgs, GetRequestResultsOutput, PlayerIOError>(247, new GetRequestResultsArgs(){identifier417 = RequestIds}, success, onError);
+            Channel.Call<GetRequestResultsArgs, GetRequestResultsOutput, PlayerIOError>(247, new GetRequestResultsArgs(){RequestIds = RequestIds}, success, onError);
         }
         /// <summary>
         /// Runs when the channel reports success; the raw output is converted first, so an
@@ -735,7 +735,7 @@ public abstract partial class identifier103 {
     /// <summary>
     /// Empty request; the server identifies the player without any arguments.
     /// </summary>
-    public class identifier448:IMessage {
+    public class SocialRefreshArgs:IMessage {
         public void Serialize(Writer writer, object sizeCacheId) {}
         public void Deserialize(Reader reader) {
             int fieldId;
@@ -753,7 +753,7 @@ public abstract partial class identifier103 {
             return size;
         }}
 
-    public partial class identifier449:IMessage {private Profile myProfile;
+    public partial class SocialRefreshOutput:IMessage {private Profile myProfile;
         public Profile MyProfile {
             get {
                 return this.myProfile;

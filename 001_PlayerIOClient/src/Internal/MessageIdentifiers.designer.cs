@@ -4,7 +4,7 @@ namespace PlayerIOClient.Internal
 	using System;
 	
 	
-	public abstract partial class identifier103
+	public abstract partial class PlayerIOChannel
 	{
 		
 		/// <summary>

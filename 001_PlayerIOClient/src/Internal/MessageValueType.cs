@@ -3,7 +3,7 @@ using PlayerIOClient.Internal;
 
 namespace PlayerIOClient.Internal
 {
-    public abstract partial class identifier103 {
+    public abstract partial class PlayerIOChannel {
     /// <summary>
     /// Explicit int codes, so changing or reusing a number changes how existing values are tagged.
     /// </summary>

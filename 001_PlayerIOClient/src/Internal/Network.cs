@@ -7,66 +7,66 @@ using PlayerIOClient.Internal.MPB;
 
 namespace PlayerIOClient.Internal
 {
-	using GetUserRequest = identifier103.CachedHeaders;
-	using GetUserReply = identifier103.RenewedHeaders;
-	using LoginUserRequest = identifier103.identifier136;
-	using LoginUserReply = identifier103.identifier143;
-	using UpdateRoomRequest = identifier103.identifier155;
-	using UpdateRoomReply = identifier103.identifier159;
-	using UserLeftRoomRequest = identifier103.identifier161;
-	using UserLeftRoomReply = identifier103.identifier165;
-	using CreateRoomRequest = identifier103.identifier167;
-	using CreateRoomReply = identifier103.identifier173;
-	using JoinRoomRequest = identifier103.identifier176;
-	using JoinRoomReply = identifier103.identifier180;
-	using ListRoomsRequest = identifier103.identifier187;
-	using ListRoomsReply = identifier103.identifier193;
-	using CreateJoinRoomRequest = identifier103.identifier201;
-	using CreateJoinRoomReply = identifier103.identifier208;
-	using JoinClusterServerRequest = identifier103.SetupArguments;
-	using JoinClusterServerReply = identifier103.SetupOutput;
-	using ServerHeartbeatRequest = identifier103.identifier243;
-	using ServerHeartbeatReply = identifier103.identifier285;
-	using HeartbeatRunningRoomDef = identifier103.identifier262;
-	using KeyValuesDef = identifier103.identifier268;
-	using _GetGameAssemblyUrlRequest = identifier103.identifier289;
-	using _GetGameAssemblyUrlReply = identifier103.identifier292;
-	using DevServerLoginRequest = identifier103.identifier295;
-	using DevServerLoginReply = identifier103.identifier298;
-	using WebserviceOnlineTestRequest = identifier103.identifier302;
-	using WebserviceOnlineTestReply = identifier103.identifier303;
-	using PayVaultHistoryRequest = identifier103.identifier306;
-	using PayVaultHistoryReply = identifier103.identifier309;
-	using PayVaultHistoryEntry = identifier103.identifier311;
-	using PayVaultRefreshRequest = identifier103.identifier320;
-	using PayVaultAssetsReply = identifier103.identifier322;
-	using PayVaultResult = identifier103.identifier324;
-	using PayVaultConsumeRequest = identifier103.IdsArgs;
-	using PayVaultConsumeReply = identifier103.IdsOutput;
-	using PayVaultCreditRequest = identifier103.AmountReasonArgs;
-	using PayVaultCreditReply = identifier103.AmountReasonOutput;
-	using PayVaultDebitRequest = identifier103.PayVaultDebitArgs;
-	using PayVaultDebitReply = identifier103.PayVaultDebitOutput;
-	using PayVaultBuyRequest = identifier103.PayVaultBuyArgs;
-	using PayVaultBuyReply = identifier103.PayVaultBuyOutput;
-	using PayVaultItemDef = identifier103.PayVaultBuyItemInfo;
-	using PayVaultGiveRequest = identifier103.PayVaultGiveArgs;
-	using PayVaultGiveReply = identifier103.PayVaultGiveOutput;
-	using PayVaultPaymentInfoRequest = identifier103.PayVaultPaymentInfoArgs;
-	using PayVaultNewPaymentReq = identifier103.PayVaultPaymentInfoOutput;
-	using PayVaultUsePaymentInfoRequest = identifier103.identifier392;
-	using PayVaultUsePaymentReq = identifier103.identifier395;
-	using GameRequestsSendRequest = identifier103.identifier399;
-	using GameRequestsSendReply = identifier103.identifier403;
-	using GameRequestsRefreshRequest = identifier103.identifier405;
-	using GameRequestsRefreshReply = identifier103.identifier406;
-	using GameRequestsDeleteRequest = identifier103.identifier416;
-	using GameRequestsDeleteReply = identifier103.identifier418;
-	using PlayerInsightRefreshRequest = identifier103.GetStateArgs;
-	using PlayerInsightResultReply = identifier103.GetStateOutput;
-	using ProtocolError = identifier103.ErrorMessage;
+	using GetUserRequest = PlayerIOChannel.CachedHeaders;
+	using GetUserReply = PlayerIOChannel.RenewedHeaders;
+	using LoginUserRequest = PlayerIOChannel.AuthenticateArgs;
+	using LoginUserReply = PlayerIOChannel.AuthenticateOutput;
+	using UpdateRoomRequest = PlayerIOChannel.UpdateRoomArgs;
+	using UpdateRoomReply = PlayerIOChannel.UpdateRoomOutput;
+	using UserLeftRoomRequest = PlayerIOChannel.UserLeftRoomArgs;
+	using UserLeftRoomReply = PlayerIOChannel.UserLeftRoomOutput;
+	using CreateRoomRequest = PlayerIOChannel.CreateRoomArgs;
+	using CreateRoomReply = PlayerIOChannel.CreateRoomOutput;
+	using JoinRoomRequest = PlayerIOChannel.JoinRoomArgs;
+	using JoinRoomReply = PlayerIOChannel.JoinRoomOutput;
+	using ListRoomsRequest = PlayerIOChannel.ListRoomsArgs;
+	using ListRoomsReply = PlayerIOChannel.ListRoomsOutput;
+	using CreateJoinRoomRequest = PlayerIOChannel.CreateJoinRoomArgs;
+	using CreateJoinRoomReply = PlayerIOChannel.CreateJoinRoomOutput;
+	using JoinClusterServerRequest = PlayerIOChannel.SetupArguments;
+	using JoinClusterServerReply = PlayerIOChannel.SetupOutput;
+	using ServerHeartbeatRequest = PlayerIOChannel.ServerHeartbeatArgs;
+	using ServerHeartbeatReply = PlayerIOChannel.ServerHeartbeatOutput;
+	using HeartbeatRunningRoomDef = PlayerIOChannel.HeartbeatRunningRoom;
+	using KeyValuesDef = PlayerIOChannel.HeartbeatUsedResources;
+	using _GetGameAssemblyUrlRequest = PlayerIOChannel.GetGameAssemblyUrlArgs;
+	using _GetGameAssemblyUrlReply = PlayerIOChannel.GetGameAssemblyUrlOutput;
+	using DevServerLoginRequest = PlayerIOChannel.DevServerLoginArgs;
+	using DevServerLoginReply = PlayerIOChannel.DevServerLoginOutput;
+	using WebserviceOnlineTestRequest = PlayerIOChannel.WebserviceOnlineTestArgs;
+	using WebserviceOnlineTestReply = PlayerIOChannel.WebserviceOnlineTestOutput;
+	using PayVaultHistoryRequest = PlayerIOChannel.PayVaultReadHistoryArgs;
+	using PayVaultHistoryReply = PlayerIOChannel.PayVaultReadHistoryOutput;
+	using PayVaultHistoryEntry = PlayerIOChannel.PayVaultHistoryEntryMessage;
+	using PayVaultRefreshRequest = PlayerIOChannel.PayVaultRefreshArgs;
+	using PayVaultAssetsReply = PlayerIOChannel.PayVaultRefreshOutput;
+	using PayVaultResult = PlayerIOChannel.PayVaultContents;
+	using PayVaultConsumeRequest = PlayerIOChannel.IdsArgs;
+	using PayVaultConsumeReply = PlayerIOChannel.IdsOutput;
+	using PayVaultCreditRequest = PlayerIOChannel.AmountReasonArgs;
+	using PayVaultCreditReply = PlayerIOChannel.AmountReasonOutput;
+	using PayVaultDebitRequest = PlayerIOChannel.PayVaultDebitArgs;
+	using PayVaultDebitReply = PlayerIOChannel.PayVaultDebitOutput;
+	using PayVaultBuyRequest = PlayerIOChannel.PayVaultBuyArgs;
+	using PayVaultBuyReply = PlayerIOChannel.PayVaultBuyOutput;
+	using PayVaultItemDef = PlayerIOChannel.PayVaultBuyItemInfo;
+	using PayVaultGiveRequest = PlayerIOChannel.PayVaultGiveArgs;
+	using PayVaultGiveReply = PlayerIOChannel.PayVaultGiveOutput;
+	using PayVaultPaymentInfoRequest = PlayerIOChannel.PayVaultPaymentInfoArgs;
+	using PayVaultNewPaymentReq = PlayerIOChannel.PayVaultPaymentInfoOutput;
+	using PayVaultUsePaymentInfoRequest = PlayerIOChannel.PayVaultUsePaymentInfoArgs;
+	using PayVaultUsePaymentReq = PlayerIOChannel.PayVaultUsePaymentInfoOutput;
+	using GameRequestsSendRequest = PlayerIOChannel.GameRequestsSendArgs;
+	using GameRequestsSendReply = PlayerIOChannel.GameRequestsSendOutput;
+	using GameRequestsRefreshRequest = PlayerIOChannel.GameRequestsRefreshArgs;
+	using GameRequestsRefreshReply = PlayerIOChannel.GameRequestsRefreshOutput;
+	using GameRequestsDeleteRequest = PlayerIOChannel.GameRequestsDeleteArgs;
+	using GameRequestsDeleteReply = PlayerIOChannel.GameRequestsDeleteOutput;
+	using PlayerInsightRefreshRequest = PlayerIOChannel.GetStateArgs;
+	using PlayerInsightResultReply = PlayerIOChannel.GetStateOutput;
+	using ProtocolError = PlayerIOChannel.ErrorMessage;
 
-	public abstract partial class identifier103
+	public abstract partial class PlayerIOChannel
 	{
 		/// <summary>
 		/// Blocking form. The shown members return its result directly, so how failures surface
@@ -118,7 +118,7 @@ namespace PlayerIOClient.Internal
 				// email, captcha), so they need their own protocol message; reading them as the
 				// plain error would drop those fields.
 				RegistrationError errorProto = Serializer.Deserialize<RegistrationError>(errorStream);
-				return new PlayerIORegistrationError((ErrorCode)errorProto.identifier594, errorProto.identifier595, errorProto.identifier596, errorProto.identifier597, errorProto.identifier598, errorProto.CaptchaError) as E;
+				return new PlayerIORegistrationError((ErrorCode)errorProto.ErrorCode, errorProto.Message, errorProto.UsernameError, errorProto.PasswordError, errorProto.EmailError, errorProto.CaptchaError) as E;
 			} else {
 				// Only PlayerIOError and PlayerIORegistrationError are decoded. For any other E
 				// the stream is left unread and a generic message naming the type is built
@@ -146,90 +146,90 @@ namespace PlayerIOClient.Internal
 		{
 			// Id 13. Authentication arguments and client info are converted from Dictionary into
 			// the wire key/value form, the same way as in Connect.
-			return Call<LoginUserRequest, LoginUserReply, PlayerIOError>(13, new LoginUserRequest() {identifier137=gameId, identifier138=connectionId, identifier139=DictionaryStringString.Convert(authenticationArguments), identifier140=playerInsightSegments, identifier141=clientAPI, identifier142=DictionaryStringString.Convert(clientInfo)});
+			return Call<LoginUserRequest, LoginUserReply, PlayerIOError>(13, new LoginUserRequest() {GameId=gameId, ConnectionId=connectionId, AuthenticationArguments=DictionaryStringString.Convert(authenticationArguments), PlayerInsightSegments=playerInsightSegments, ClientAPI=clientAPI, ClientInfo=DictionaryStringString.Convert(clientInfo)});
 		}
 
 		public void Authenticate(string gameId, string connectionId, System.Collections.Generic.Dictionary<string,string> authenticationArguments, List<string> playerInsightSegments, string clientAPI, System.Collections.Generic.Dictionary<string,string> clientInfo, Callback<LoginUserReply> onSuccess, Callback<PlayerIOError> onError)
 		{
-			Call<LoginUserRequest, LoginUserReply, PlayerIOError>(13, new LoginUserRequest() {identifier137=gameId, identifier138=connectionId, identifier139=DictionaryStringString.Convert(authenticationArguments), identifier140=playerInsightSegments, identifier141=clientAPI, identifier142=DictionaryStringString.Convert(clientInfo)}, onSuccess == null ? null : new Callback<LoginUserReply>(delegate(LoginUserReply replyObj) { onSuccess(replyObj); }), onError);
+			Call<LoginUserRequest, LoginUserReply, PlayerIOError>(13, new LoginUserRequest() {GameId=gameId, ConnectionId=connectionId, AuthenticationArguments=DictionaryStringString.Convert(authenticationArguments), PlayerInsightSegments=playerInsightSegments, ClientAPI=clientAPI, ClientInfo=DictionaryStringString.Convert(clientInfo)}, onSuccess == null ? null : new Callback<LoginUserReply>(delegate(LoginUserReply replyObj) { onSuccess(replyObj); }), onError);
 		}
 
 		public void UpdateRoom(string extendedRoomId, int visible, System.Collections.Generic.Dictionary<string,string> roomData)
 		{
 			// The reply carries nothing the caller needs and is discarded. Unlike CreateRoom,
 			// visibility is sent here as an int, not a bool.
-			Call<UpdateRoomRequest, UpdateRoomReply, PlayerIOError>(53, new UpdateRoomRequest() {identifier156=extendedRoomId, identifier157=visible, identifier158=DictionaryStringString.Convert(roomData)});
+			Call<UpdateRoomRequest, UpdateRoomReply, PlayerIOError>(53, new UpdateRoomRequest() {ExtendedRoomId=extendedRoomId, Visible=visible, RoomData=DictionaryStringString.Convert(roomData)});
 		}
 
 		public void UpdateRoom(string extendedRoomId, int visible, System.Collections.Generic.Dictionary<string,string> roomData, Callback onSuccess, Callback<PlayerIOError> onError)
 		{
 			// The reply is dropped and a parameterless Callback fires, so success means only that
 			// the call completed.
-			Call<UpdateRoomRequest, UpdateRoomReply, PlayerIOError>(53, new UpdateRoomRequest() {identifier156=extendedRoomId, identifier157=visible, identifier158=DictionaryStringString.Convert(roomData)}, onSuccess == null ? null : new Callback<UpdateRoomReply>(delegate(UpdateRoomReply replyObj) { onSuccess(); }), onError);
+			Call<UpdateRoomRequest, UpdateRoomReply, PlayerIOError>(53, new UpdateRoomRequest() {ExtendedRoomId=extendedRoomId, Visible=visible, RoomData=DictionaryStringString.Convert(roomData)}, onSuccess == null ? null : new Callback<UpdateRoomReply>(delegate(UpdateRoomReply replyObj) { onSuccess(); }), onError);
 		}
 
 		public void UserLeftRoom(string extendedRoomId, int newPlayerCount, bool closed)
 		{
 			// Reports the player count after someone leaves; closed tells the backend whether the
 			// room has gone away.
-			Call<UserLeftRoomRequest, UserLeftRoomReply, PlayerIOError>(40, new UserLeftRoomRequest() {identifier162=extendedRoomId, identifier163=newPlayerCount, identifier164=closed});
+			Call<UserLeftRoomRequest, UserLeftRoomReply, PlayerIOError>(40, new UserLeftRoomRequest() {ExtendedRoomId=extendedRoomId, NewPlayerCount=newPlayerCount, Closed=closed});
 		}
 
 		public void UserLeftRoom(string extendedRoomId, int newPlayerCount, bool closed, Callback onSuccess, Callback<PlayerIOError> onError)
 		{
-			Call<UserLeftRoomRequest, UserLeftRoomReply, PlayerIOError>(40, new UserLeftRoomRequest() {identifier162=extendedRoomId, identifier163=newPlayerCount, identifier164=closed}, onSuccess == null ? null : new Callback<UserLeftRoomReply>(delegate(UserLeftRoomReply replyObj) { onSuccess(); }), onError);
+			Call<UserLeftRoomRequest, UserLeftRoomReply, PlayerIOError>(40, new UserLeftRoomRequest() {ExtendedRoomId=extendedRoomId, NewPlayerCount=newPlayerCount, Closed=closed}, onSuccess == null ? null : new Callback<UserLeftRoomReply>(delegate(UserLeftRoomReply replyObj) { onSuccess(); }), onError);
 		}
 
 		public string CreateRoom(string roomId, string roomType, bool visible, System.Collections.Generic.Dictionary<string,string> roomData, bool isDevRoom)
 		{
-			CreateRoomReply createRoomReply = Call<CreateRoomRequest, CreateRoomReply, PlayerIOError>(21, new CreateRoomRequest() {identifier168=roomId, identifier169=roomType, identifier170=visible, identifier171=DictionaryStringString.Convert(roomData), identifier172=isDevRoom});
+			CreateRoomReply createRoomReply = Call<CreateRoomRequest, CreateRoomReply, PlayerIOError>(21, new CreateRoomRequest() {RoomId=roomId, RoomType=roomType, Visible=visible, RoomData=DictionaryStringString.Convert(roomData), IsDevRoom=isDevRoom});
 			// Only the extended room id is kept. That id, not the roomId passed in, is what
 			// UpdateRoom and UserLeftRoom expect.
-			return createRoomReply.identifier174;
+			return createRoomReply.RoomId;
 		}
 
 		public void CreateRoom(string roomId, string roomType, bool visible, System.Collections.Generic.Dictionary<string,string> roomData, bool isDevRoom, Callback<string> onSuccess, Callback<PlayerIOError> onError)
 		{
 			// The reply is unwrapped to its extended room id before reaching the caller, matching
 			// the blocking overload.
-			Call<CreateRoomRequest, CreateRoomReply, PlayerIOError>(21, new CreateRoomRequest() {identifier168=roomId, identifier169=roomType, identifier170=visible, identifier171=DictionaryStringString.Convert(roomData), identifier172=isDevRoom}, onSuccess == null ? null : new Callback<CreateRoomReply>(delegate(CreateRoomReply replyObj) { onSuccess(replyObj.identifier174); }), onError);
+			Call<CreateRoomRequest, CreateRoomReply, PlayerIOError>(21, new CreateRoomRequest() {RoomId=roomId, RoomType=roomType, Visible=visible, RoomData=DictionaryStringString.Convert(roomData), IsDevRoom=isDevRoom}, onSuccess == null ? null : new Callback<CreateRoomReply>(delegate(CreateRoomReply replyObj) { onSuccess(replyObj.RoomId); }), onError);
 		}
 
 		public JoinRoomReply JoinRoom(string roomId, System.Collections.Generic.Dictionary<string,string> joinData, bool isDevRoom)
 		{
-			return Call<JoinRoomRequest, JoinRoomReply, PlayerIOError>(24, new JoinRoomRequest() {identifier177=roomId, identifier178=DictionaryStringString.Convert(joinData), identifier179=isDevRoom});
+			return Call<JoinRoomRequest, JoinRoomReply, PlayerIOError>(24, new JoinRoomRequest() {RoomId=roomId, JoinData=DictionaryStringString.Convert(joinData), IsDevRoom=isDevRoom});
 		}
 
 		public void JoinRoom(string roomId, System.Collections.Generic.Dictionary<string,string> joinData, bool isDevRoom, Callback<JoinRoomReply> onSuccess, Callback<PlayerIOError> onError)
 		{
-			Call<JoinRoomRequest, JoinRoomReply, PlayerIOError>(24, new JoinRoomRequest() {identifier177=roomId, identifier178=DictionaryStringString.Convert(joinData), identifier179=isDevRoom}, onSuccess == null ? null : new Callback<JoinRoomReply>(delegate(JoinRoomReply replyObj) { onSuccess(replyObj); }), onError);
+			Call<JoinRoomRequest, JoinRoomReply, PlayerIOError>(24, new JoinRoomRequest() {RoomId=roomId, JoinData=DictionaryStringString.Convert(joinData), IsDevRoom=isDevRoom}, onSuccess == null ? null : new Callback<JoinRoomReply>(delegate(JoinRoomReply replyObj) { onSuccess(replyObj); }), onError);
 		}
 
 		public RoomInfo[] ListRooms(string roomType, System.Collections.Generic.Dictionary<string,string> searchCriteria, int resultLimit, int resultOffset, bool onlyDevRooms)
 		{
-			ListRoomsReply listRoomsReply = Call<ListRoomsRequest, ListRoomsReply, PlayerIOError>(30, new ListRoomsRequest() {identifier188=roomType, identifier189=DictionaryStringString.Convert(searchCriteria), identifier190=resultLimit, identifier191=resultOffset, identifier192=onlyDevRooms});
+			ListRoomsReply listRoomsReply = Call<ListRoomsRequest, ListRoomsReply, PlayerIOError>(30, new ListRoomsRequest() {RoomType=roomType, SearchCriteria=DictionaryStringString.Convert(searchCriteria), ResultLimit=resultLimit, ResultOffset=resultOffset, OnlyDevRooms=onlyDevRooms});
 			// The same Convert helper, used in the other direction, turns the wire room list into
 			// a RoomInfo array, so both overloads return an identical shape.
-			return DictionaryStringString.Convert(listRoomsReply.identifier194);
+			return DictionaryStringString.Convert(listRoomsReply.Rooms);
 		}
 
 		public void ListRooms(string roomType, System.Collections.Generic.Dictionary<string,string> searchCriteria, int resultLimit, int resultOffset, bool onlyDevRooms, Callback<RoomInfo[]> onSuccess, Callback<PlayerIOError> onError)
 		{
 			// The conversion runs inside the callback, on the reply as it arrives, rather than in
 			// the caller.
-			Call<ListRoomsRequest, ListRoomsReply, PlayerIOError>(30, new ListRoomsRequest() {identifier188=roomType, identifier189=DictionaryStringString.Convert(searchCriteria), identifier190=resultLimit, identifier191=resultOffset, identifier192=onlyDevRooms}, onSuccess == null ? null : new Callback<ListRoomsReply>(delegate(ListRoomsReply replyObj) { onSuccess(DictionaryStringString.Convert(replyObj.identifier194)); }), onError);
+			Call<ListRoomsRequest, ListRoomsReply, PlayerIOError>(30, new ListRoomsRequest() {RoomType=roomType, SearchCriteria=DictionaryStringString.Convert(searchCriteria), ResultLimit=resultLimit, ResultOffset=resultOffset, OnlyDevRooms=onlyDevRooms}, onSuccess == null ? null : new Callback<ListRoomsReply>(delegate(ListRoomsReply replyObj) { onSuccess(DictionaryStringString.Convert(replyObj.Rooms)); }), onError);
 		}
 
 		public CreateJoinRoomReply CreateJoinRoom(string roomId, string roomType, bool visible, System.Collections.Generic.Dictionary<string,string> roomData, System.Collections.Generic.Dictionary<string,string> joinData, bool isDevRoom)
 		{
 			// Id 27 creates the room if needed and joins it in one request, carrying both roomData
 			// for creation and joinData for the join.
-			return Call<CreateJoinRoomRequest, CreateJoinRoomReply, PlayerIOError>(27, new CreateJoinRoomRequest() {identifier202=roomId, identifier203=roomType, identifier204=visible, identifier205=DictionaryStringString.Convert(roomData), identifier206=DictionaryStringString.Convert(joinData), identifier207=isDevRoom});
+			return Call<CreateJoinRoomRequest, CreateJoinRoomReply, PlayerIOError>(27, new CreateJoinRoomRequest() {RoomId=roomId, RoomType=roomType, Visible=visible, RoomData=DictionaryStringString.Convert(roomData), JoinData=DictionaryStringString.Convert(joinData), IsDevRoom=isDevRoom});
 		}
 
 		public void CreateJoinRoom(string roomId, string roomType, bool visible, System.Collections.Generic.Dictionary<string,string> roomData, System.Collections.Generic.Dictionary<string,string> joinData, bool isDevRoom, Callback<CreateJoinRoomReply> onSuccess, Callback<PlayerIOError> onError)
 		{
-			Call<CreateJoinRoomRequest, CreateJoinRoomReply, PlayerIOError>(27, new CreateJoinRoomRequest() {identifier202=roomId, identifier203=roomType, identifier204=visible, identifier205=DictionaryStringString.Convert(roomData), identifier206=DictionaryStringString.Convert(joinData), identifier207=isDevRoom}, onSuccess == null ? null : new Callback<CreateJoinRoomReply>(delegate(CreateJoinRoomReply replyObj) { onSuccess(replyObj); }), onError);
+			Call<CreateJoinRoomRequest, CreateJoinRoomReply, PlayerIOError>(27, new CreateJoinRoomRequest() {RoomId=roomId, RoomType=roomType, Visible=visible, RoomData=DictionaryStringString.Convert(roomData), JoinData=DictionaryStringString.Convert(joinData), IsDevRoom=isDevRoom}, onSuccess == null ? null : new Callback<CreateJoinRoomReply>(delegate(CreateJoinRoomReply replyObj) { onSuccess(replyObj); }), onError);
 		}
 
 		public JoinClusterServerReply JoinCluster(string clusterAccessKey, bool isDevelopmentServer, List<int> ports, string machineName, string version, string machineId, string os, string cpu, uint cpuCores, uint cpuLogicalCores, uint cpuAddressWidth, uint cpuMaxClockSpeed, uint ramMegabytes, uint ramSpeed)
@@ -250,75 +250,75 @@ namespace PlayerIOClient.Internal
 			// Id 510. The property names, including the AvaliableMemory spelling, belong to the
 			// generated request type and must stay as they are for the fields to bind. The time is
 			// sent as a Unix value in UTC.
-			return Call<ServerHeartbeatRequest, ServerHeartbeatReply, PlayerIOError>(510, new ServerHeartbeatRequest() {identifier244=clusterAccessKey, identifier245=serverId, identifier246=appDomains, identifier247=serverTypes, identifier248=machineCPU, identifier249=processCPU, identifier250=memoryUsage, identifier251=avaliableMemory, identifier252=freeMemory, identifier253=runningRooms, identifier254=usedResources, identifier255=aPIRequests, identifier256=aPIRequestsError, identifier257=aPIRequestsFailed, identifier258=aPIRequestsExecuting, identifier259=aPIRequestsQueued, identifier260=aPIRequestsTime, identifier261=serverUnixTimeUtc});
+			return Call<ServerHeartbeatRequest, ServerHeartbeatReply, PlayerIOError>(510, new ServerHeartbeatRequest() {ClusterAccessKey=clusterAccessKey, ServerId=serverId, AppDomains=appDomains, ServerTypes=serverTypes, MachineCPU=machineCPU, ProcessCPU=processCPU, MemoryUsage=memoryUsage, AvaliableMemory=avaliableMemory, FreeMemory=freeMemory, RunningRooms=runningRooms, UsedResources=usedResources, APIRequests=aPIRequests, APIRequestsError=aPIRequestsError, APIRequestsFailed=aPIRequestsFailed, APIRequestsExecuting=aPIRequestsExecuting, APIRequestsQueued=aPIRequestsQueued, APIRequestsTime=aPIRequestsTime, ServerUnixTimeUtc=serverUnixTimeUtc});
 		}
 
 		public void ServerHeartbeat(string clusterAccessKey, string serverId, int appDomains, int serverTypes, int machineCPU, int processCPU, int memoryUsage, int avaliableMemory, int freeMemory, List<HeartbeatRunningRoomDef> runningRooms, List<KeyValuesDef> usedResources, uint aPIRequests, uint aPIRequestsError, uint aPIRequestsFailed, uint aPIRequestsExecuting, uint aPIRequestsQueued, uint aPIRequestsTime, long serverUnixTimeUtc, Callback<ServerHeartbeatReply> onSuccess, Callback<PlayerIOError> onError)
 		{
-			Call<ServerHeartbeatRequest, ServerHeartbeatReply, PlayerIOError>(510, new ServerHeartbeatRequest() {identifier244=clusterAccessKey, identifier245=serverId, identifier246=appDomains, identifier247=serverTypes, identifier248=machineCPU, identifier249=processCPU, identifier250=memoryUsage, identifier251=avaliableMemory, identifier252=freeMemory, identifier253=runningRooms, identifier254=usedResources, identifier255=aPIRequests, identifier256=aPIRequestsError, identifier257=aPIRequestsFailed, identifier258=aPIRequestsExecuting, identifier259=aPIRequestsQueued, identifier260=aPIRequestsTime, identifier261=serverUnixTimeUtc}, onSuccess == null ? null : new Callback<ServerHeartbeatReply>(delegate(ServerHeartbeatReply replyObj) { onSuccess(replyObj); }), onError);
+			Call<ServerHeartbeatRequest, ServerHeartbeatReply, PlayerIOError>(510, new ServerHeartbeatRequest() {ClusterAccessKey=clusterAccessKey, ServerId=serverId, AppDomains=appDomains, ServerTypes=serverTypes, MachineCPU=machineCPU, ProcessCPU=processCPU, MemoryUsage=memoryUsage, AvaliableMemory=avaliableMemory, FreeMemory=freeMemory, RunningRooms=runningRooms, UsedResources=usedResources, APIRequests=aPIRequests, APIRequestsError=aPIRequestsError, APIRequestsFailed=aPIRequestsFailed, APIRequestsExecuting=aPIRequestsExecuting, APIRequestsQueued=aPIRequestsQueued, APIRequestsTime=aPIRequestsTime, ServerUnixTimeUtc=serverUnixTimeUtc}, onSuccess == null ? null : new Callback<ServerHeartbeatReply>(delegate(ServerHeartbeatReply replyObj) { onSuccess(replyObj); }), onError);
 		}
 
 		public List<string> GetGameAssemblyUrl(string clusterAccessKey, string gameCodeId)
 		{
-			_GetGameAssemblyUrlReply getGameAssemblyUrlReply = Call<_GetGameAssemblyUrlRequest, _GetGameAssemblyUrlReply, PlayerIOError>(513, new _GetGameAssemblyUrlRequest() {identifier290=clusterAccessKey, identifier291=gameCodeId});
+			_GetGameAssemblyUrlReply getGameAssemblyUrlReply = Call<_GetGameAssemblyUrlRequest, _GetGameAssemblyUrlReply, PlayerIOError>(513, new _GetGameAssemblyUrlRequest() {ClusterAccessKey=clusterAccessKey, GameCodeId=gameCodeId});
 			// Returns the reply's list as is, so an empty list means the backend listed no
 			// assembly URLs.
-			return getGameAssemblyUrlReply.identifier293;
+			return getGameAssemblyUrlReply.FileUrls;
 		}
 
 		public void GetGameAssemblyUrl(string clusterAccessKey, string gameCodeId, Callback<List<string>> onSuccess, Callback<PlayerIOError> onError)
 		{
-			Call<_GetGameAssemblyUrlRequest, _GetGameAssemblyUrlReply, PlayerIOError>(513, new _GetGameAssemblyUrlRequest() {identifier290=clusterAccessKey, identifier291=gameCodeId}, onSuccess == null ? null : new Callback<_GetGameAssemblyUrlReply>(delegate(_GetGameAssemblyUrlReply replyObj) { onSuccess(replyObj.identifier293); }), onError);
+			Call<_GetGameAssemblyUrlRequest, _GetGameAssemblyUrlReply, PlayerIOError>(513, new _GetGameAssemblyUrlRequest() {ClusterAccessKey=clusterAccessKey, GameCodeId=gameCodeId}, onSuccess == null ? null : new Callback<_GetGameAssemblyUrlReply>(delegate(_GetGameAssemblyUrlReply replyObj) { onSuccess(replyObj.FileUrls); }), onError);
 		}
 
 		public DevServerLoginReply DevServerLogin(string username, string password)
 		{
 			// The password goes into the request object unchanged; any protection of it depends on
 			// the transport Call uses.
-			return Call<DevServerLoginRequest, DevServerLoginReply, PlayerIOError>(524, new DevServerLoginRequest() {identifier296=username, identifier297=password});
+			return Call<DevServerLoginRequest, DevServerLoginReply, PlayerIOError>(524, new DevServerLoginRequest() {Username=username, Password=password});
 		}
 
 		public void DevServerLogin(string username, string password, Callback<DevServerLoginReply> onSuccess, Callback<PlayerIOError> onError)
 		{
-			Call<DevServerLoginRequest, DevServerLoginReply, PlayerIOError>(524, new DevServerLoginRequest() {identifier296=username, identifier297=password}, onSuccess == null ? null : new Callback<DevServerLoginReply>(delegate(DevServerLoginReply replyObj) { onSuccess(replyObj); }), onError);
+			Call<DevServerLoginRequest, DevServerLoginReply, PlayerIOError>(524, new DevServerLoginRequest() {Username=username, Password=password}, onSuccess == null ? null : new Callback<DevServerLoginReply>(delegate(DevServerLoginReply replyObj) { onSuccess(replyObj); }), onError);
 		}
 
 		public string WebserviceOnlineTest()
 		{
 			WebserviceOnlineTestReply webserviceOnlineTestReply = Call<WebserviceOnlineTestRequest, WebserviceOnlineTestReply, PlayerIOError>(533, new WebserviceOnlineTestRequest());
 			// Returns the reply's Result directly.
-			return webserviceOnlineTestReply.identifier304;
+			return webserviceOnlineTestReply.Message;
 		}
 
 		public void WebserviceOnlineTest(Callback<string> onSuccess, Callback<PlayerIOError> onError)
 		{
 			// The test reply holds only the Dummy string, which is handed back unchanged.
-			Call<WebserviceOnlineTestRequest, WebserviceOnlineTestReply, PlayerIOError>(533, new WebserviceOnlineTestRequest(), onSuccess == null ? null : new Callback<WebserviceOnlineTestReply>(delegate(WebserviceOnlineTestReply replyObj) { onSuccess(replyObj.identifier304); }), onError);
+			Call<WebserviceOnlineTestRequest, WebserviceOnlineTestReply, PlayerIOError>(533, new WebserviceOnlineTestRequest(), onSuccess == null ? null : new Callback<WebserviceOnlineTestReply>(delegate(WebserviceOnlineTestReply replyObj) { onSuccess(replyObj.Message); }), onError);
 		}
 
 		public List<PayVaultHistoryEntry> PayVaultReadHistory(uint page, uint pageSize)
 		{
 			// Paging is uint, so negative values cannot be expressed; which value is the first
 			// page is up to the backend.
-			PayVaultHistoryReply payVaultHistoryReply = Call<PayVaultHistoryRequest, PayVaultHistoryReply, PlayerIOError>(160, new PayVaultHistoryRequest() {identifier307=page, identifier308=pageSize});
-			return payVaultHistoryReply.identifier310;
+			PayVaultHistoryReply payVaultHistoryReply = Call<PayVaultHistoryRequest, PayVaultHistoryReply, PlayerIOError>(160, new PayVaultHistoryRequest() {Page=page, PageSize=pageSize});
+			return payVaultHistoryReply.Entries;
 		}
 
 		public void PayVaultReadHistory(uint page, uint pageSize, Callback<List<PayVaultHistoryEntry>> onSuccess, Callback<PlayerIOError> onError)
 		{
-			Call<PayVaultHistoryRequest, PayVaultHistoryReply, PlayerIOError>(160, new PayVaultHistoryRequest() {identifier307=page, identifier308=pageSize}, onSuccess == null ? null : new Callback<PayVaultHistoryReply>(delegate(PayVaultHistoryReply replyObj) { onSuccess(replyObj.identifier310); }), onError);
+			Call<PayVaultHistoryRequest, PayVaultHistoryReply, PlayerIOError>(160, new PayVaultHistoryRequest() {Page=page, PageSize=pageSize}, onSuccess == null ? null : new Callback<PayVaultHistoryReply>(delegate(PayVaultHistoryReply replyObj) { onSuccess(replyObj.Entries); }), onError);
 		}
 
 		public PayVaultResult PayVaultRefresh(string lastVersion)
 		{
 			// lastVersion is passed so the backend can compare it with the vault's current state.
-			PayVaultAssetsReply payVaultAssetsReply = Call<PayVaultRefreshRequest, PayVaultAssetsReply, PlayerIOError>(163, new PayVaultRefreshRequest() {identifier321=lastVersion});
-			return payVaultAssetsReply.identifier323;
+			PayVaultAssetsReply payVaultAssetsReply = Call<PayVaultRefreshRequest, PayVaultAssetsReply, PlayerIOError>(163, new PayVaultRefreshRequest() {LastVersion=lastVersion});
+			return payVaultAssetsReply.VaultContents;
 		}
 
 		public void PayVaultRefresh(string lastVersion, Callback<PayVaultResult> onSuccess, Callback<PlayerIOError> onError)
 		{
-			Call<PayVaultRefreshRequest, PayVaultAssetsReply, PlayerIOError>(163, new PayVaultRefreshRequest() {identifier321=lastVersion}, onSuccess == null ? null : new Callback<PayVaultAssetsReply>(delegate(PayVaultAssetsReply replyObj) { onSuccess(replyObj.identifier323); }), onError);
+			Call<PayVaultRefreshRequest, PayVaultAssetsReply, PlayerIOError>(163, new PayVaultRefreshRequest() {LastVersion=lastVersion}, onSuccess == null ? null : new Callback<PayVaultAssetsReply>(delegate(PayVaultAssetsReply replyObj) { onSuccess(replyObj.VaultContents); }), onError);
 		}
 
 		public PayVaultResult PayVaultConsume(List<string> ids)
@@ -400,26 +400,26 @@ namespace PlayerIOClient.Internal
 		{
 			// Provider arguments travel as the wire key/value form and the whole reply is returned
 			// to the caller.
-			return Call<PayVaultUsePaymentInfoRequest, PayVaultUsePaymentReq, PlayerIOError>(184, new PayVaultUsePaymentInfoRequest() {identifier393=provider, identifier394=DictionaryStringString.Convert(providerArguments)});
+			return Call<PayVaultUsePaymentInfoRequest, PayVaultUsePaymentReq, PlayerIOError>(184, new PayVaultUsePaymentInfoRequest() {Provider=provider, ProviderArguments=DictionaryStringString.Convert(providerArguments)});
 		}
 
 		public void PayVaultUsePaymentInfo(string provider, System.Collections.Generic.Dictionary<string,string> providerArguments, Callback<PayVaultUsePaymentReq> onSuccess, Callback<PlayerIOError> onError)
 		{
-			Call<PayVaultUsePaymentInfoRequest, PayVaultUsePaymentReq, PlayerIOError>(184, new PayVaultUsePaymentInfoRequest() {identifier393=provider, identifier394=DictionaryStringString.Convert(providerArguments)}, onSuccess == null ? null : new Callback<PayVaultUsePaymentReq>(delegate(PayVaultUsePaymentReq replyObj) { onSuccess(replyObj); }), onError);
+			Call<PayVaultUsePaymentInfoRequest, PayVaultUsePaymentReq, PlayerIOError>(184, new PayVaultUsePaymentInfoRequest() {Provider=provider, ProviderArguments=DictionaryStringString.Convert(providerArguments)}, onSuccess == null ? null : new Callback<PayVaultUsePaymentReq>(delegate(PayVaultUsePaymentReq replyObj) { onSuccess(replyObj); }), onError);
 		}
 
 		public void GameRequestsSend(string requestType, System.Collections.Generic.Dictionary<string,string> requestData, List<string> requestRecipients)
 		{
 			// Recipients are sent as a list of ids, and the request data is converted the same way
 			// as room data.
-			Call<GameRequestsSendRequest, GameRequestsSendReply, PlayerIOError>(241, new GameRequestsSendRequest() {identifier400=requestType, identifier401=DictionaryStringString.Convert(requestData), identifier402=requestRecipients});
+			Call<GameRequestsSendRequest, GameRequestsSendReply, PlayerIOError>(241, new GameRequestsSendRequest() {RequestType=requestType, RequestData=DictionaryStringString.Convert(requestData), RequestRecipients=requestRecipients});
 		}
 
 		public void GameRequestsSend(string requestType, System.Collections.Generic.Dictionary<string,string> requestData, List<string> requestRecipients, Callback onSuccess, Callback<PlayerIOError> onError)
 		{
 			// Success carries no data, so the reply is dropped before the caller's parameterless
 			// callback runs.
-			Call<GameRequestsSendRequest, GameRequestsSendReply, PlayerIOError>(241, new GameRequestsSendRequest() {identifier400=requestType, identifier401=DictionaryStringString.Convert(requestData), identifier402=requestRecipients}, onSuccess == null ? null : new Callback<GameRequestsSendReply>(delegate(GameRequestsSendReply replyObj) { onSuccess(); }), onError);
+			Call<GameRequestsSendRequest, GameRequestsSendReply, PlayerIOError>(241, new GameRequestsSendRequest() {RequestType=requestType, RequestData=DictionaryStringString.Convert(requestData), RequestRecipients=requestRecipients}, onSuccess == null ? null : new Callback<GameRequestsSendReply>(delegate(GameRequestsSendReply replyObj) { onSuccess(); }), onError);
 		}
 
 		public GameRequestsRefreshReply GameRequestsRefresh()
@@ -435,12 +435,12 @@ namespace PlayerIOClient.Internal
 		public GameRequestsDeleteReply GameRequestsDelete(List<string> requestIds)
 		{
 			// The full delete reply is returned rather than unwrapped, unlike the vault calls.
-			return Call<GameRequestsDeleteRequest, GameRequestsDeleteReply, PlayerIOError>(247, new GameRequestsDeleteRequest() {identifier417=requestIds});
+			return Call<GameRequestsDeleteRequest, GameRequestsDeleteReply, PlayerIOError>(247, new GameRequestsDeleteRequest() {RequestIds=requestIds});
 		}
 
 		public void GameRequestsDelete(List<string> requestIds, Callback<GameRequestsDeleteReply> onSuccess, Callback<PlayerIOError> onError)
 		{
-			Call<GameRequestsDeleteRequest, GameRequestsDeleteReply, PlayerIOError>(247, new GameRequestsDeleteRequest() {identifier417=requestIds}, onSuccess == null ? null : new Callback<GameRequestsDeleteReply>(delegate(GameRequestsDeleteReply replyObj) { onSuccess(replyObj); }), onError);
+			Call<GameRequestsDeleteRequest, GameRequestsDeleteReply, PlayerIOError>(247, new GameRequestsDeleteRequest() {RequestIds=requestIds}, onSuccess == null ? null : new Callback<GameRequestsDeleteReply>(delegate(GameRequestsDeleteReply replyObj) { onSuccess(replyObj); }), onError);
 		}
 
 		public PlayerProfile PlayerInsightRefresh()

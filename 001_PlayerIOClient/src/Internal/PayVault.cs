@@ -67,15 +67,15 @@ namespace PlayerIOClient.Internal
         /// A null content leaves the previous version, coins and items untouched. Otherwise all
         /// three are replaced together.
         /// </summary>
-        private void readContent(PlayerIOChannel.identifier324 payVaultContents)
+        private void readContent(PlayerIOChannel.PayVaultContents payVaultContents)
         {
             if (payVaultContents != null)
             {
-                currentVersion = payVaultContents.identifier325;
-                coins = payVaultContents.identifier326;
+                currentVersion = payVaultContents.Version;
+                coins = payVaultContents.Coins;
                 // Purchase times arrive as milliseconds since the Unix epoch in UTC, for example
                 // 1000 becomes 1970-01-01 00:00:01 UTC.
-                items = ConvertHelper.ConvertToArray(payVaultContents.identifier327, (PlayerIOChannel.identifier328 i) => new VaultItem_InternalImplementation(i.identifier329, i.identifier330, FromMilliUnixTime(i.identifier331), new CoreData(i.identifier332)));
+                items = ConvertHelper.ConvertToArray(payVaultContents.Items, (PlayerIOChannel.PayVaultItem i) => new VaultItem_InternalImplementation(i.Id, i.ItemKey, FromMilliUnixTime(i.PurchaseDate), new CoreData(i.Properties)));
             }
         }
 
@@ -96,7 +96,7 @@ namespace PlayerIOClient.Internal
         {
             // Sends the cached version, which is null before the first load. The received content
             // then overwrites the local state before the success callback runs.
-            Channel.PayVaultRefresh(currentVersion, delegate(PlayerIOChannel.identifier324 content)
+            Channel.PayVaultRefresh(currentVersion, delegate(PlayerIOChannel.PayVaultContents content)
             {
                 readContent(content);
                 if (successCallback != null)
@@ -109,18 +109,18 @@ namespace PlayerIOClient.Internal
         public override void ReadHistory(uint page, uint pageSize, Callback<PayVaultHistoryEntry[]> successCallback, Callback<PlayerIOError> errorCallback)
         {
             // A null entries list becomes an empty array, so the callback never receives null.
-            Channel.PayVaultReadHistory(page, pageSize, delegate(List<PlayerIOChannel.identifier311> entries)
+            Channel.PayVaultReadHistory(page, pageSize, delegate(List<PlayerIOChannel.PayVaultHistoryEntryMessage> entries)
             {
                 if (successCallback != null)
                 {
-                    successCallback(ConvertHelper.ConvertToArray(entries, (PlayerIOChannel.identifier311 h) => new PayVaultHistoryEntry_InternalImplementation(h)));
+                    successCallback(ConvertHelper.ConvertToArray(entries, (PlayerIOChannel.PayVaultHistoryEntryMessage h) => new PayVaultHistoryEntry_InternalImplementation(h)));
                 }
             }, errorCallback);
         }
 
         public override void Credit(uint coinAmount, string reason, Callback successCallback, Callback<PlayerIOError> errorCallback)
         {
-            Channel.PayVaultCredit(coinAmount, reason, delegate(PlayerIOChannel.identifier324 content)
+            Channel.PayVaultCredit(coinAmount, reason, delegate(PlayerIOChannel.PayVaultContents content)
             {
                 readContent(content);
                 if (successCallback != null)
@@ -132,7 +132,7 @@ namespace PlayerIOClient.Internal
 
         public override void Debit(uint coinAmount, string reason, Callback successCallback, Callback<PlayerIOError> errorCallback)
         {
-            Channel.PayVaultDebit(coinAmount, reason, delegate(PlayerIOChannel.identifier324 content)
+            Channel.PayVaultDebit(coinAmount, reason, delegate(PlayerIOChannel.PayVaultContents content)
             {
                 readContent(content);
                 if (successCallback != null)
@@ -147,7 +147,7 @@ namespace PlayerIOClient.Internal
         /// </summary>
         public override void Consume(VaultItem[] items, Callback successCallback, Callback<PlayerIOError> errorCallback)
         {
-            Channel.PayVaultConsume(convert(items), delegate(PlayerIOChannel.identifier324 content)
+            Channel.PayVaultConsume(convert(items), delegate(PlayerIOChannel.PayVaultContents content)
             {
                 readContent(content);
                 if (successCallback != null)
@@ -166,7 +166,7 @@ namespace PlayerIOClient.Internal
         {
             // Each BuyItemInfo is sent as its key plus the properties Helpers.GetProperties
             // extracts from it.
-            Channel.PayVaultBuy(convert(items), storeItems, delegate(PlayerIOChannel.identifier324 content)
+            Channel.PayVaultBuy(convert(items), storeItems, delegate(PlayerIOChannel.PayVaultContents content)
             {
                 readContent(content);
                 if (successCallback != null)
@@ -183,7 +183,7 @@ namespace PlayerIOClient.Internal
 
         public override void Give(BuyItemInfo[] items, Callback successCallback, Callback<PlayerIOError> errorCallback)
         {
-            Channel.PayVaultGive(convert(items), delegate(PlayerIOChannel.identifier324 content)
+            Channel.PayVaultGive(convert(items), delegate(PlayerIOChannel.PayVaultContents content)
             {
                 readContent(content);
                 if (successCallback != null)
@@ -207,13 +207,13 @@ namespace PlayerIOClient.Internal
 
         public override void UseBuyInfo(string provider, Dictionary<string, string> providerArguments, Callback<Dictionary<string, string>> successCallback, Callback<PlayerIOError> errorCallback)
         {
-            // Updates the local vault from output.identifier397 before the success callback, so the
+            // Updates the local vault from output.VaultContents before the success callback, so the
             // callback sees the new balance.
-            Channel.PayVaultUsePaymentInfo(provider, providerArguments, delegate(PlayerIOChannel.identifier395 output)
+            Channel.PayVaultUsePaymentInfo(provider, providerArguments, delegate(PlayerIOChannel.PayVaultUsePaymentInfoOutput output)
             {
-                readContent(output.identifier397);
+                readContent(output.VaultContents);
                 if (successCallback != null) {
-                    successCallback(DictionaryConverter.Convert(output.identifier396));
+                    successCallback(DictionaryConverter.Convert(output.ProviderResults));
                 }
             }, errorCallback);
         }
@@ -232,45 +232,45 @@ namespace PlayerIOClient.Internal
 		/// Every property reads straight from this entry. Timestamp converts Unix milliseconds on
 		/// each access, and ItemKeys returns a new array each time.
 		/// </summary>
-		PlayerIOChannel.identifier311 entry;
+		PlayerIOChannel.PayVaultHistoryEntryMessage entry;
 		
 		public override string Type { 
 			get { 
-				return entry.identifier313; 
+				return entry.Type; 
 			}
 		}
 		public override int Amount { 
 			get { 
-				return entry.identifier312; 
+				return entry.Amount; 
 			}
 		}
 		public override DateTime Timestamp { 
 			get { 
-				return PayVault_InternalImplementation.FromMilliUnixTime(entry.identifier314); 
+				return PayVault_InternalImplementation.FromMilliUnixTime(entry.Timestamp); 
 			}
 		}
 		public override string[] ItemKeys { 
 			get { 
-				return entry.identifier315 == null ? new string[0] : entry.identifier315.ToArray(); 
+				return entry.ItemKeys == null ? new string[0] : entry.ItemKeys.ToArray(); 
 			}
 		}
 		public override string Reason { 
 			get { 
-				return entry.identifier316; 
+				return entry.Reason; 
 			}
 		}
 		public override string ProviderTransactionId { 
 			get { 
-				return entry.identifier317; 
+				return entry.ProviderTransactionId; 
 			}
 		}
 		public override string ProviderPrice { 
 			get { 
-				return entry.identifier318; 
+				return entry.ProviderPrice; 
 			}
 		}
 
-        public PayVaultHistoryEntry_InternalImplementation(PlayerIOChannel.identifier311 entry)
+        public PayVaultHistoryEntry_InternalImplementation(PlayerIOChannel.PayVaultHistoryEntryMessage entry)
         {
             this.entry = entry;
         }

@@ -6,11 +6,11 @@ using PlayerIOClient.Internal.MPB;
 
 namespace PlayerIOClient.Internal
 {
-    using PlayerIO = identifier103;
-    using Message = identifier726;
+    using PlayerIO = PlayerIOChannel;
+    using Message = Converters;
     #pragma warning disable 1591, 0169
 
-	public abstract partial class identifier103
+	public abstract partial class PlayerIOChannel
 	{
 		/// <summary>
 		/// These are the request headers sent with each call. Field numbers 1 to 8 are the wire
@@ -269,7 +269,7 @@ namespace PlayerIOClient.Internal
 		/// This is a single string key/value pair. Either side may be null, in which case it is
 		/// left out of the encoding.
 		/// </summary>
-		public class identifier119 : MessageBase
+		public class KeyValueItem : MessageBase
 		{
 			private string keyField;
 

@@ -6,7 +6,7 @@ using PlayerIOClient.Internal.MPB;
 namespace PlayerIOClient.Internal
 {
     using Message = MPB.IMessage;
-    public abstract partial class identifier103
+    public abstract partial class PlayerIOChannel
     {
         public partial class msgAuthWithFacebookOAuth : Message
         {

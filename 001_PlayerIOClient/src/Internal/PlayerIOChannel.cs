@@ -6,7 +6,7 @@ namespace PlayerIOClient.Internal {
 	using MPB;
 	using Message = MPB.IMessage;
 	
-	public abstract partial class identifier103 {
+	public abstract partial class PlayerIOChannel {
 		public partial class PayVaultDebitArgs : Message { 
 			/// <summary>
 			/// Fields equal to their default are left out, so an Amount of 0 or a null Reason puts
@@ -833,24 +833,24 @@ namespace PlayerIOClient.Internal {
 				}
 			}
 		}
-		public partial class identifier392 : Message { 
+		public partial class PayVaultUsePaymentInfoArgs : Message { 
 			/// <summary>
 			/// This type is partial. Its fields use the same numbering as the payment info request,
-			/// with identifier393 as 1 and arguments as 2.
+			/// with Provider as 1 and arguments as 2.
 			/// </summary>
 			string provider_ = default(string);
 			List<KeyValueItem> providerArguments_ = default(List<KeyValueItem>);
 			
-			public string identifier393 { get { return provider_; } set { provider_ = value; } }
-			public List<KeyValueItem> identifier394 { get { return providerArguments_; } set { providerArguments_ = value; } }
+			public string Provider { get { return provider_; } set { provider_ = value; } }
+			public List<KeyValueItem> ProviderArguments { get { return providerArguments_; } set { providerArguments_ = value; } }
 			
 			public void Serialize(Writer writer, object sizeCacheId) {
-				if (this.identifier393 != default(string)) {
+				if (this.Provider != default(string)) {
 					writer.WriteTag(1, WireType.LengthDelimited);
-					writer.WriteString(this.identifier393);
+					writer.WriteString(this.Provider);
 				}
-				if (this.identifier394 != null && this.identifier394.Count > 0) {
-					foreach (KeyValueItem m in this.identifier394) {
+				if (this.ProviderArguments != null && this.ProviderArguments.Count > 0) {
+					foreach (KeyValueItem m in this.ProviderArguments) {
 						// Null arguments are skipped, so the server only receives the entries that
 						// are present.
 						if (m != null) {

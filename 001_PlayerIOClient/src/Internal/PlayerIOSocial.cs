@@ -3,7 +3,7 @@ using PlayerIOClient.Internal;
 
 namespace PlayerIOClient.Internal
 {
-    using Connection = identifier103;
+    using Connection = PlayerIOChannel;
     using PlayerIO = Yahoo_optional;
     /// <summary>
     /// Keeps the connection for requests. The current user's profile stays unset until Refreshed
@@ -128,13 +128,13 @@ namespace PlayerIOClient.Internal
 
         #endregion YahooProfile
 
-        internal YahooProfileImpl(Connection.identifier453 profile)
+        internal YahooProfileImpl(Connection.Profile profile)
         {
-            this.userId = profile.identifier454;
-            this.displayName = profile.identifier455;
-            this.avatarUrl = profile.identifier456;
-            this.lastOnline = fromMilliUnixTime(profile.identifier457);
-            this.countryCode = profile.identifier458;
+            this.userId = profile.UserId;
+            this.displayName = profile.DisplayName;
+            this.avatarUrl = profile.AvatarUrl;
+            this.lastOnline = fromMilliUnixTime(profile.LastOnline);
+            this.countryCode = profile.CountryCode;
         }
 
         /// <summary>

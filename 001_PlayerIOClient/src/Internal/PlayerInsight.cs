@@ -46,7 +46,7 @@ namespace PlayerIOClient.Internal
 				// Returns the name of the first entry whose group matches. Returns null when no
 				// segments were received or none match.
 				if (state.Segments != null) {
-					foreach (Channel.identifier119 input in state.Segments) {
+					foreach (Channel.KeyValueItem input in state.Segments) {
 						if(input.Key == segmentGroup) {
 							return input.Value;
 						}

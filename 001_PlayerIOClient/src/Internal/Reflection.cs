@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using PlayerIOClient.Internal.MPB;
 namespace PlayerIOClient.Internal
 {
-	public abstract partial class identifier103
+	public abstract partial class PlayerIOChannel
 	{
 		public partial class RegistrationError : IMessage
 		{
@@ -17,30 +17,30 @@ namespace PlayerIOClient.Internal
 			/// </summary>
 			public void Serialize(MessageWriter writer, object sizeCacheId)
 			{
-				if (identifier594 != 0)
+				if (ErrorCode != 0)
 				{
 					writer.WriteTag(1, MPB.WireType.Varint);
-					writer.WriteInt32(identifier594);
+					writer.WriteInt32(ErrorCode);
 				}
-				if (identifier595 != null)
+				if (Message != null)
 				{
 					writer.WriteTag(2, MPB.WireType.LengthDelimited);
-					writer.WriteString(identifier595);
+					writer.WriteString(Message);
 				}
-				if (identifier596 != null)
+				if (UsernameError != null)
 				{
 					writer.WriteTag(3, MPB.WireType.LengthDelimited);
-					writer.WriteString(identifier596);
+					writer.WriteString(UsernameError);
 				}
-				if (identifier597 != null)
+				if (PasswordError != null)
 				{
 					writer.WriteTag(4, MPB.WireType.LengthDelimited);
-					writer.WriteString(identifier597);
+					writer.WriteString(PasswordError);
 				}
-				if (identifier598 != null)
+				if (EmailError != null)
 				{
 					writer.WriteTag(5, MPB.WireType.LengthDelimited);
-					writer.WriteString(identifier598);
+					writer.WriteString(EmailError);
 				}
 				if (CaptchaError != null)
 				{
@@ -64,7 +64,7 @@ namespace PlayerIOClient.Internal
 						case 1:
 							if (wireType == MPB.WireType.Varint)
 							{
-								identifier594 = reader.ReadInt32();
+								ErrorCode = reader.ReadInt32();
 							}
 							else
 							{
@@ -74,7 +74,7 @@ namespace PlayerIOClient.Internal
 						case 2:
 							if (wireType == MPB.WireType.LengthDelimited)
 							{
-								identifier595 = reader.ReadString();
+								Message = reader.ReadString();
 							}
 							else
 							{
@@ -84,7 +84,7 @@ namespace PlayerIOClient.Internal
 						case 3:
 							if (wireType == MPB.WireType.LengthDelimited)
 							{
-								identifier596 = reader.ReadString();
+								UsernameError = reader.ReadString();
 							}
 							else
 							{
@@ -94,7 +94,7 @@ namespace PlayerIOClient.Internal
 						case 4:
 							if (wireType == MPB.WireType.LengthDelimited)
 							{
-								identifier597 = reader.ReadString();
+								PasswordError = reader.ReadString();
 							}
 							else
 							{
@@ -104,7 +104,7 @@ namespace PlayerIOClient.Internal
 						case 5:
 							if (wireType == MPB.WireType.LengthDelimited)
 							{
-								identifier598 = reader.ReadString();
+								EmailError = reader.ReadString();
 							}
 							else
 							{
@@ -145,25 +145,25 @@ namespace PlayerIOClient.Internal
 			{
 				if (this.cachedSizeId == sizeCacheId) { return cachedSize; }
 				int size = 0;
-				if (identifier594 != 0)
+				if (ErrorCode != 0)
 				{
-					size += MPB.Serializer.GetTagSize(1) + MPB.Serializer.GetInt32Size(identifier594);
+					size += MPB.Serializer.GetTagSize(1) + MPB.Serializer.GetInt32Size(ErrorCode);
 				}
-				if (identifier595 != null)
+				if (Message != null)
 				{
-					size += MPB.Serializer.GetTagSize(2) + MPB.Serializer.GetStringSize(identifier595);
+					size += MPB.Serializer.GetTagSize(2) + MPB.Serializer.GetStringSize(Message);
 				}
-				if (identifier596 != null)
+				if (UsernameError != null)
 				{
-					size += MPB.Serializer.GetTagSize(3) + MPB.Serializer.GetStringSize(identifier596);
+					size += MPB.Serializer.GetTagSize(3) + MPB.Serializer.GetStringSize(UsernameError);
 				}
-				if (identifier597 != null)
+				if (PasswordError != null)
 				{
-					size += MPB.Serializer.GetTagSize(4) + MPB.Serializer.GetStringSize(identifier597);
+					size += MPB.Serializer.GetTagSize(4) + MPB.Serializer.GetStringSize(PasswordError);
 				}
-				if (identifier598 != null)
+				if (EmailError != null)
 				{
-					size += MPB.Serializer.GetTagSize(5) + MPB.Serializer.GetStringSize(identifier598);
+					size += MPB.Serializer.GetTagSize(5) + MPB.Serializer.GetStringSize(EmailError);
 				}
 				if (CaptchaError != null)
 				{
@@ -195,7 +195,7 @@ namespace PlayerIOClient.Internal
 			public List<string> PlayerInsightSegments;
 			public Dictionary<string, string> ClientInfo;
 			private Callback<T> onSuccess;
-			public abstract T Convert(identifier586 output);
+			public abstract T Convert(SimpleRegisterOutput output);
 			/// <summary>
 			/// The synchronous form does not check or set inUse, so it can be repeated on the same
 			/// instance. The async form cannot.
@@ -204,7 +204,7 @@ namespace PlayerIOClient.Internal
 			{
 				// Both dictionaries pass through Helper.Convert before being placed in the
 				// request, while PlayerInsightSegments is handed over as the same list reference.
-				return Convert(Channel.Call<identifier574, identifier586, PlayerIORegistrationError>(403, new identifier574 { identifier575 = this.GameId, identifier576 = this.Username, identifier577 = this.Password, identifier578 = this.Email, identifier579 = this.CaptchaKey, identifier580 = this.CaptchaValue, identifier581 = Helper.Convert(this.ExtraData), identifier582 = this.PartnerId, identifier583 = this.PlayerInsightSegments, identifier584 = this.ClientAPI, identifier585 = Helper.Convert(this.ClientInfo) }));
+				return Convert(Channel.Call<SimpleRegisterArgs, SimpleRegisterOutput, PlayerIORegistrationError>(403, new SimpleRegisterArgs { GameId = this.GameId, Username = this.Username, Password = this.Password, Email = this.Email, CaptchaKey = this.CaptchaKey, CaptchaValue = this.CaptchaValue, ExtraData = Helper.Convert(this.ExtraData), PartnerId = this.PartnerId, PlayerInsightSegments = this.PlayerInsightSegments, ClientAPI = this.ClientAPI, ClientInfo = Helper.Convert(this.ClientInfo) }));
 			}
 			/// <summary>
 			/// Single use: the first call sets inUse and nothing here clears it, so a second
@@ -217,7 +217,7 @@ namespace PlayerIOClient.Internal
 				{
 					inUse = true;
 					this.onSuccess = onSuccess;
-					Channel.Call<identifier574, identifier586, PlayerIORegistrationError >(403, new identifier574 { identifier575 = this.GameId, identifier576 = this.Username, identifier577 = this.Password, identifier578 = this.Email, identifier579 = this.CaptchaKey, identifier580 = this.CaptchaValue, identifier581 = Helper.Convert(this.ExtraData), identifier582 = this.PartnerId, identifier583 = this.PlayerInsightSegments, identifier584 = this.ClientAPI, identifier585 = Helper.Convert(this.ClientInfo) }, new Callback<identifier586 >(success), onError);
+					Channel.Call<SimpleRegisterArgs, SimpleRegisterOutput, PlayerIORegistrationError >(403, new SimpleRegisterArgs { GameId = this.GameId, Username = this.Username, Password = this.Password, Email = this.Email, CaptchaKey = this.CaptchaKey, CaptchaValue = this.CaptchaValue, ExtraData = Helper.Convert(this.ExtraData), PartnerId = this.PartnerId, PlayerInsightSegments = this.PlayerInsightSegments, ClientAPI = this.ClientAPI, ClientInfo = Helper.Convert(this.ClientInfo) }, new Callback<SimpleRegisterOutput >(success), onError);
 				}
 				else
 				{
@@ -229,7 +229,7 @@ namespace PlayerIOClient.Internal
 			/// onSuccess is never called. A null onSuccess is allowed and the response is then
 			/// dropped after conversion.
 			/// </summary>
-			private void success(identifier586 output)
+			private void success(SimpleRegisterOutput output)
 			{
 				T result = Convert(output);
 				if (onSuccess != null) { onSuccess(result); }
@@ -394,7 +394,7 @@ namespace PlayerIOClient.Internal
 			private string gameAuthToken;
 			private List<string> playerInsightSegments;
 			private string clientAPI;
-			private List<identifier119> clientInfo;
+			private List<KeyValueItem> clientInfo;
 			public string GameId { get { return gameId; } set { gameId = value; } }
 			
 			public string UserId { get { return userId; } set { userId = value; } }
@@ -405,7 +405,7 @@ namespace PlayerIOClient.Internal
 			
 			public string ClientAPI { get { return clientAPI; } set { clientAPI = value; } }
 			
-			public List<identifier119> ClientInfo { get { return clientInfo; } set { clientInfo = value; } }
+			public List<KeyValueItem> ClientInfo { get { return clientInfo; } set { clientInfo = value; } }
 			
 			public void Serialize(MessageWriter writer, object sizeCacheId)
 			{
@@ -444,7 +444,7 @@ namespace PlayerIOClient.Internal
 				}
 				if (ClientInfo != null && ClientInfo.Count > 0)
 				{
-					foreach (identifier119 element in ClientInfo)
+					foreach (KeyValueItem element in ClientInfo)
 					{
 						if (element != null)
 						{
@@ -521,10 +521,10 @@ namespace PlayerIOClient.Internal
 						case 6:
 							if (wireType == MPB.WireType.LengthDelimited)
 							{
-								if (clientInfo == null) { clientInfo = new List<identifier119>(); }
+								if (clientInfo == null) { clientInfo = new List<KeyValueItem>(); }
 								// Each entry is decoded into a new KeyValuePair instance, so
 								// entries never share state.
-								clientInfo.Add(reader.ReadMessage<identifier119>(new identifier119()));
+								clientInfo.Add(reader.ReadMessage<KeyValueItem>(new KeyValueItem()));
 							}
 							else
 							{
@@ -573,7 +573,7 @@ namespace PlayerIOClient.Internal
 				}
 				if (ClientInfo != null && ClientInfo.Count > 0)
 				{
-					foreach (identifier119 element in ClientInfo)
+					foreach (KeyValueItem element in ClientInfo)
 					{
 						if (element != null)
 						{
@@ -790,7 +790,7 @@ namespace PlayerIOClient.Internal
 			private string token;
 			private List<string> playerInsightSegments;
 			private string clientAPI;
-			private List<identifier119> clientInfo;
+			private List<KeyValueItem> clientInfo;
 			public string GameId { get { return gameId; } set { gameId = value; } }
 			
 			public string UserId { get { return userId; } set { userId = value; } }
@@ -801,7 +801,7 @@ namespace PlayerIOClient.Internal
 			
 			public string ClientAPI { get { return clientAPI; } set { clientAPI = value; } }
 			
-			public List<identifier119> ClientInfo { get { return clientInfo; } set { clientInfo = value; } }
+			public List<KeyValueItem> ClientInfo { get { return clientInfo; } set { clientInfo = value; } }
 			
 			public void Serialize(MessageWriter writer, object sizeCacheId)
 			{
@@ -838,7 +838,7 @@ namespace PlayerIOClient.Internal
 				}
 				if (ClientInfo != null && ClientInfo.Count > 0)
 				{
-					foreach (identifier119 element in ClientInfo)
+					foreach (KeyValueItem element in ClientInfo)
 					{
 						if (element != null)
 						{

@@ -23,7 +23,7 @@ namespace PlayerIOClient.Internal
 			return ignored.Contains(userId);
 		}
 
-		internal void Refreshed(Channel.identifier449 content)
+		internal void Refreshed(Channel.SocialRefreshOutput content)
 		{
 			friends = content.Friends.ConvertToArray(p => (YahooProfile)new YahooProfile_Impl(p));
 			ignored = content.Ignored ?? new List<string>();

@@ -50,7 +50,7 @@ namespace PlayerIOClient.Internal
         /// </summary>
         public override void Refresh(Callback successCallback, Callback<PlayerIOError> errorCallback)
         {
-            Channel.SocialRefresh(delegate(Channel.identifier449 content)
+            Channel.SocialRefresh(delegate(Channel.SocialRefreshOutput content)
             {
                 refreshed(content);
                 if (successCallback != null)
@@ -60,7 +60,7 @@ namespace PlayerIOClient.Internal
             }, errorCallback);
         }
 
-        void refreshed(Channel.identifier449 content)
+        void refreshed(Channel.SocialRefreshOutput content)
         {
             profiles.Refreshed(new YahooProfile_Impl(content.MyProfile));
             relations.Refreshed(content);

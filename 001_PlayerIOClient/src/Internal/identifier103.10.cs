@@ -4,10 +4,10 @@
 using pb = PlayerIOClient.Internal.MPB;
 using scg = System.Collections.Generic;
 namespace PlayerIOClient.Internal {
-  public abstract partial class identifier103 {
+  public abstract partial class PlayerIOChannel {
 
   #region Messages
-    public partial class identifier449:pb.IMessage {
+    public partial class SocialRefreshOutput:pb.IMessage {
       public int CalculateSize(object sizeCacheId) {
         if (cachedSizeId == sizeCacheId) return cachedSize;
         int num = 0;
@@ -15,10 +15,10 @@ namespace PlayerIOClient.Internal {
           num += pb.BytesSizeExtensions.GetTagSize(1) + pb.BytesSizeExtensions.GetMessageSize(MyProfile, sizeCacheId);
         }
         if (Friends != null && Friends.Count != 0) {
-          scg::IEnumerator<identifier103.identifier453> enumerator1 = Friends.GetEnumerator();
+          scg::IEnumerator<PlayerIOChannel.Profile> enumerator1 = Friends.GetEnumerator();
           try {
             while (enumerator1.MoveNext()) {
-              identifier103.identifier453 value = enumerator1.Current;
+              PlayerIOChannel.Profile value = enumerator1.Current;
               if (value != null) {
                 num += pb.BytesSizeExtensions.GetTagSize(2) + pb.BytesSizeExtensions.GetMessageSize(value, sizeCacheId);
               }
@@ -50,8 +50,8 @@ namespace PlayerIOClient.Internal {
       private int cachedSize = 0;
     }
 
-    public class identifier453:pb.IMessage {
-      public string identifier454 {
+    public class Profile:pb.IMessage {
+      public string UserId {
         get {
           return userId;
         }
@@ -61,7 +61,7 @@ namespace PlayerIOClient.Internal {
       }
       private string userId;
 
-      public string identifier455 {
+      public string DisplayName {
         get {
           return displayName;
         }
@@ -71,7 +71,7 @@ namespace PlayerIOClient.Internal {
       }
       private string displayName;
 
-      public string identifier456 {
+      public string AvatarUrl {
         get {
           return avatarUrl;
         }
@@ -81,7 +81,7 @@ namespace PlayerIOClient.Internal {
       }
       private string avatarUrl;
 
-      public long identifier457 {
+      public long LastOnline {
         get {
           return lastOnline;
         }
@@ -91,7 +91,7 @@ namespace PlayerIOClient.Internal {
       }
       private long lastOnline;
 
-      public string identifier458 {
+      public string CountryCode {
         get {
           return countryCode;
         }
@@ -101,25 +101,25 @@ namespace PlayerIOClient.Internal {
       }
       private string countryCode;
       public void Serialize(pb.ProtobufWriter writer, object sizeCacheId) {
-        if (identifier454 != null) {
+        if (UserId != null) {
           writer.WriteTag(1, pb.WireType.LengthDelimited);
-          writer.WriteString(identifier454);
+          writer.WriteString(UserId);
         }
-        if (identifier455 != null) {
+        if (DisplayName != null) {
           writer.WriteTag(2, pb.WireType.LengthDelimited);
-          writer.WriteString(identifier455);
+          writer.WriteString(DisplayName);
         }
-        if (identifier456 != null) {
+        if (AvatarUrl != null) {
           writer.WriteTag(3, pb.WireType.LengthDelimited);
-          writer.WriteString(identifier456);
+          writer.WriteString(AvatarUrl);
         }
-        if (identifier457 != 0L) {
+        if (LastOnline != 0L) {
           writer.WriteTag(4, pb.WireType.Varint);
-          writer.WriteInt64(identifier457);
+          writer.WriteInt64(LastOnline);
         }
-        if (identifier458 != null) {
+        if (CountryCode != null) {
           writer.WriteTag(5, pb.WireType.LengthDelimited);
-          writer.WriteString(identifier458);
+          writer.WriteString(CountryCode);
         }
       }
 
@@ -130,35 +130,35 @@ namespace PlayerIOClient.Internal {
           switch (num) {
             case 1: {
               if (wireType == pb.WireType.LengthDelimited) {
-                identifier454 = reader.ReadString();
+                UserId = reader.ReadString();
               }
               else throw new pb.MessageStreamException.InvalidWireTypeException(1, "UserId");
               break;
             }
             case 2: {
               if (wireType == pb.WireType.LengthDelimited) {
-                identifier455 = reader.ReadString();
+                DisplayName = reader.ReadString();
               }
               else throw new pb.MessageStreamException.InvalidWireTypeException(2, "DisplayName");
               break;
             }
             case 3: {
               if (wireType == pb.WireType.LengthDelimited) {
-                identifier456 = reader.ReadString();
+                AvatarUrl = reader.ReadString();
               }
               else throw new pb.MessageStreamException.InvalidWireTypeException(3, "AvatarUrl");
               break;
             }
             case 4: {
               if (wireType == pb.WireType.Varint) {
-                identifier457 = reader.ReadInt64();
+                LastOnline = reader.ReadInt64();
               }
               else throw new pb.MessageStreamException.InvalidWireTypeException(4, "LastOnline");
               break;
             }
             case 5: {
               if (wireType == pb.WireType.LengthDelimited) {
-                identifier458 = reader.ReadString();
+                CountryCode = reader.ReadString();
               }
               else throw new pb.MessageStreamException.InvalidWireTypeException(5, "CountryCode");
               break;
@@ -174,20 +174,20 @@ namespace PlayerIOClient.Internal {
       public int CalculateSize(object sizeCacheId) {
         if (cachedSizeId == sizeCacheId) return cachedSize;
         int num = 0;
-        if (identifier454 != null) {
-          num += pb.BytesSizeExtensions.GetTagSize(1) + pb.BytesSizeExtensions.GetStringSize(identifier454);
+        if (UserId != null) {
+          num += pb.BytesSizeExtensions.GetTagSize(1) + pb.BytesSizeExtensions.GetStringSize(UserId);
         }
-        if (identifier455 != null) {
-          num += pb.BytesSizeExtensions.GetTagSize(2) + pb.BytesSizeExtensions.GetStringSize(identifier455);
+        if (DisplayName != null) {
+          num += pb.BytesSizeExtensions.GetTagSize(2) + pb.BytesSizeExtensions.GetStringSize(DisplayName);
         }
-        if (identifier456 != null) {
-          num += pb.BytesSizeExtensions.GetTagSize(3) + pb.BytesSizeExtensions.GetStringSize(identifier456);
+        if (AvatarUrl != null) {
+          num += pb.BytesSizeExtensions.GetTagSize(3) + pb.BytesSizeExtensions.GetStringSize(AvatarUrl);
         }
-        if (identifier457 != 0L) {
-          num += pb.BytesSizeExtensions.GetTagSize(4) + pb.BytesSizeExtensions.GetInt64Size(identifier457);
+        if (LastOnline != 0L) {
+          num += pb.BytesSizeExtensions.GetTagSize(4) + pb.BytesSizeExtensions.GetInt64Size(LastOnline);
         }
-        if (identifier458 != null) {
-          num += pb.BytesSizeExtensions.GetTagSize(5) + pb.BytesSizeExtensions.GetStringSize(identifier458);
+        if (CountryCode != null) {
+          num += pb.BytesSizeExtensions.GetTagSize(5) + pb.BytesSizeExtensions.GetStringSize(CountryCode);
         }
         cachedSizeId = sizeCacheId;
         cachedSize = num;
@@ -196,37 +196,37 @@ namespace PlayerIOClient.Internal {
       private object cachedSizeId = null;
       private int cachedSize = 0;
     }
-    public abstract class identifier459<T> {
-      public identifier103 Channel;
+    public abstract class SocialRefreshCaller<T> {
+      public PlayerIOChannel Channel;
 
       public T Call() {
-        return this.Convert(Channel.Call<identifier103.identifier448, identifier103.identifier449, PlayerIOError>(601, new identifier103.identifier448()));
+        return this.Convert(Channel.Call<PlayerIOChannel.SocialRefreshArgs, PlayerIOChannel.SocialRefreshOutput, PlayerIOError>(601, new PlayerIOChannel.SocialRefreshArgs()));
       }
       public void CallAsync(Callback<T> onSuccess, Callback<PlayerIOError> onError) {
         if (!inUse) {
           inUse = true;
           this.onSuccess = onSuccess;
-          identifier103 tmp1 = Channel;
+          PlayerIOChannel tmp1 = Channel;
           const int id = 601;
-          identifier103.identifier448 value = new identifier103.identifier448();
-          Callback<identifier103.identifier449> onSuccessCaster1 = new Callback<identifier103.identifier449>(success);
-          tmp1.Call<identifier103.identifier448, identifier103.identifier449, PlayerIOError>(id, value, onSuccessCaster1, onError);
+          PlayerIOChannel.SocialRefreshArgs value = new PlayerIOChannel.SocialRefreshArgs();
+          Callback<PlayerIOChannel.SocialRefreshOutput> onSuccessCaster1 = new Callback<PlayerIOChannel.SocialRefreshOutput>(success);
+          tmp1.Call<PlayerIOChannel.SocialRefreshArgs, PlayerIOChannel.SocialRefreshOutput, PlayerIOError>(id, value, onSuccessCaster1, onError);
         }
         else throw new System.Exception("Caller already in use");
       }
       bool inUse = false;
       private Callback<T> onSuccess;
 
-      public abstract T Convert(identifier103.identifier449 output);
+      public abstract T Convert(PlayerIOChannel.SocialRefreshOutput output);
 
-      private void success(identifier103.identifier449 output) {
+      private void success(PlayerIOChannel.SocialRefreshOutput output) {
         var converted_output = Convert(output);
         if (onSuccess != null)
           onSuccess(converted_output); 
       }
     }
-    public class identifier460:pb.IMessage {
-      public scg::List<string> identifier461 {
+    public class SocialLoadProfilesArgs:pb.IMessage {
+      public scg::List<string> UserIds {
         get {
           return userIds;
         }
@@ -236,8 +236,8 @@ namespace PlayerIOClient.Internal {
       }
       private scg::List<string> userIds;
       public void Serialize(pb.ProtobufWriter writer, object sizeCacheId) {
-        if (identifier461 != null && identifier461.Count != 0) {
-          scg::IEnumerator<string> enumerator1 = identifier461.GetEnumerator();
+        if (UserIds != null && UserIds.Count != 0) {
+          scg::IEnumerator<string> enumerator1 = UserIds.GetEnumerator();
           try {
             while (enumerator1.MoveNext()) {
               string text1 = enumerator1.Current;
@@ -260,10 +260,10 @@ namespace PlayerIOClient.Internal {
           switch (num) {
             case 1: {
               if (wireType == pb.WireType.LengthDelimited) {
-                if (identifier461 == null) {
-                  identifier461 = new scg::List<string>();
+                if (UserIds == null) {
+                  UserIds = new scg::List<string>();
                 }
-                identifier461.Add(reader.ReadString());
+                UserIds.Add(reader.ReadString());
               }
               else throw new pb.MessageStreamException.InvalidWireTypeException(1, "UserIds");
               break;
@@ -279,8 +279,8 @@ namespace PlayerIOClient.Internal {
       public int CalculateSize(object sizeCacheId) {
         if (cachedSizeId == sizeCacheId) return cachedSize;
         int num = 0;
-        if (identifier461 != null && identifier461.Count != 0) {
-          scg::IEnumerator<string> enumerator1 = identifier461.GetEnumerator();
+        if (UserIds != null && UserIds.Count != 0) {
+          scg::IEnumerator<string> enumerator1 = UserIds.GetEnumerator();
           try {
             while (enumerator1.MoveNext()) {
               string text1 = enumerator1.Current;
@@ -301,8 +301,8 @@ namespace PlayerIOClient.Internal {
       private int cachedSize = 0;
     }
 
-    public class identifier462:pb.IMessage {
-      public scg::List<identifier103.identifier453> identifier463 {
+    public class SocialLoadProfilesOutput:pb.IMessage {
+      public scg::List<PlayerIOChannel.Profile> Profiles {
         get {
           return profiles;
         }
@@ -310,13 +310,13 @@ namespace PlayerIOClient.Internal {
           profiles = value;
         }
       }
-      private scg::List<identifier103.identifier453> profiles;
+      private scg::List<PlayerIOChannel.Profile> profiles;
       public void Serialize(pb.ProtobufWriter writer, object sizeCacheId) {
-        if (identifier463 != null && identifier463.Count != 0) {
-          scg::IEnumerator<identifier103.identifier453> enumerator1 = identifier463.GetEnumerator();
+        if (Profiles != null && Profiles.Count != 0) {
+          scg::IEnumerator<PlayerIOChannel.Profile> enumerator1 = Profiles.GetEnumerator();
           try {
             while (enumerator1.MoveNext()) {
-              identifier103.identifier453 value = enumerator1.Current;
+              PlayerIOChannel.Profile value = enumerator1.Current;
               if (value != null) {
                 writer.WriteTag(1, pb.WireType.LengthDelimited);
                 writer.WriteMessage(value, sizeCacheId);
@@ -336,10 +336,10 @@ namespace PlayerIOClient.Internal {
           switch (num) {
             case 1: {
               if (wireType == pb.WireType.LengthDelimited) {
-                if (identifier463 == null) {
-                  identifier463 = new scg::List<identifier103.identifier453>();
+                if (Profiles == null) {
+                  Profiles = new scg::List<PlayerIOChannel.Profile>();
                 }
-                identifier463.Add(reader.ReadMessage<identifier103.identifier453>(new identifier103.identifier453()));
+                Profiles.Add(reader.ReadMessage<PlayerIOChannel.Profile>(new PlayerIOChannel.Profile()));
               }
               else throw new pb.MessageStreamException.InvalidWireTypeException(1, "Profiles");
               break;
@@ -355,11 +355,11 @@ namespace PlayerIOClient.Internal {
       public int CalculateSize(object sizeCacheId) {
         if (cachedSizeId == sizeCacheId) return cachedSize;
         int num = 0;
-        if (identifier463 != null && identifier463.Count != 0) {
-          scg::IEnumerator<identifier103.identifier453> enumerator1 = identifier463.GetEnumerator();
+        if (Profiles != null && Profiles.Count != 0) {
+          scg::IEnumerator<PlayerIOChannel.Profile> enumerator1 = Profiles.GetEnumerator();
           try {
             while (enumerator1.MoveNext()) {
-              identifier103.identifier453 value = enumerator1.Current;
+              PlayerIOChannel.Profile value = enumerator1.Current;
               if (value != null) {
                 num += pb.BytesSizeExtensions.GetTagSize(1) + pb.BytesSizeExtensions.GetMessageSize(value, sizeCacheId);
               }
@@ -376,39 +376,39 @@ namespace PlayerIOClient.Internal {
       private object cachedSizeId = null;
       private int cachedSize = 0;
     }
-    public abstract class identifier464<T> {
-      public identifier103 Channel;
+    public abstract class SocialLoadProfilesCaller<T> {
+      public PlayerIOChannel Channel;
       public scg::List<string> UserIds;
 
       public T Call() {
-        return this.Convert(Channel.Call<identifier103.identifier460, identifier103.identifier462, PlayerIOError>(604, new identifier103.identifier460{identifier461 = UserIds}));
+        return this.Convert(Channel.Call<PlayerIOChannel.SocialLoadProfilesArgs, PlayerIOChannel.SocialLoadProfilesOutput, PlayerIOError>(604, new PlayerIOChannel.SocialLoadProfilesArgs{UserIds = UserIds}));
       }
       public void CallAsync(Callback<T> onSuccess, Callback<PlayerIOError> onError) {
         if (!inUse) {
           inUse = true;
           this.onSuccess = onSuccess;
-          identifier103 tmp1 = Channel;
+          PlayerIOChannel tmp1 = Channel;
           const int id = 604;
-          identifier103.identifier460 value = new identifier103.identifier460{identifier461 = UserIds};
-          Callback<identifier103.identifier462> onSuccessCaster1 = new Callback<identifier103.identifier462>(success);
-          tmp1.Call<identifier103.identifier460, identifier103.identifier462, PlayerIOError>(id, value, onSuccessCaster1, onError);
+          PlayerIOChannel.SocialLoadProfilesArgs value = new PlayerIOChannel.SocialLoadProfilesArgs{UserIds = UserIds};
+          Callback<PlayerIOChannel.SocialLoadProfilesOutput> onSuccessCaster1 = new Callback<PlayerIOChannel.SocialLoadProfilesOutput>(success);
+          tmp1.Call<PlayerIOChannel.SocialLoadProfilesArgs, PlayerIOChannel.SocialLoadProfilesOutput, PlayerIOError>(id, value, onSuccessCaster1, onError);
         }
         else throw new System.Exception("Caller already in use");
       }
       bool inUse = false;
       private Callback<T> onSuccess;
 
-      public abstract T Convert(identifier103.identifier462 output);
+      public abstract T Convert(PlayerIOChannel.SocialLoadProfilesOutput output);
 
-      private void success(identifier103.identifier462 output) {
+      private void success(PlayerIOChannel.SocialLoadProfilesOutput output) {
         var converted_output = Convert(output);
         if (onSuccess != null)
           onSuccess(converted_output); 
       }
     }
 
-    public class identifier465:pb.IMessage {
-      public string identifier466 {
+    public class WriteErrorArgs:pb.IMessage {
+      public string Source {
         get {
           return source;
         }
@@ -418,7 +418,7 @@ namespace PlayerIOClient.Internal {
       }
       private string source;
 
-      public string identifier467 {
+      public string Error {
         get {
           return error;
         }
@@ -428,7 +428,7 @@ namespace PlayerIOClient.Internal {
       }
       private string error;
 
-      public string identifier468 {
+      public string Details {
         get {
           return details;
         }
@@ -438,7 +438,7 @@ namespace PlayerIOClient.Internal {
       }
       private string details;
 
-      public string identifier469 {
+      public string Stacktrace {
         get {
           return stacktrace;
         }
@@ -448,7 +448,7 @@ namespace PlayerIOClient.Internal {
       }
       private string stacktrace;
 
-      public scg::List<identifier103.identifier119> identifier470 {
+      public scg::List<PlayerIOChannel.KeyValueItem> ExtraData {
         get {
           return extraData;
         }
@@ -456,29 +456,29 @@ namespace PlayerIOClient.Internal {
           extraData = value;
         }
       }
-      private scg::List<identifier103.identifier119> extraData;
+      private scg::List<PlayerIOChannel.KeyValueItem> extraData;
       public void Serialize(pb.ProtobufWriter writer, object sizeCacheId) {
-        if (identifier466 != null) {
+        if (Source != null) {
           writer.WriteTag(1, pb.WireType.LengthDelimited);
-          writer.WriteString(identifier466);
+          writer.WriteString(Source);
         }
-        if (identifier467 != null) {
+        if (Error != null) {
           writer.WriteTag(2, pb.WireType.LengthDelimited);
-          writer.WriteString(identifier467);
+          writer.WriteString(Error);
         }
-        if (identifier468 != null) {
+        if (Details != null) {
           writer.WriteTag(3, pb.WireType.LengthDelimited);
-          writer.WriteString(identifier468);
+          writer.WriteString(Details);
         }
-        if (identifier469 != null) {
+        if (Stacktrace != null) {
           writer.WriteTag(4, pb.WireType.LengthDelimited);
-          writer.WriteString(identifier469);
+          writer.WriteString(Stacktrace);
         }
-        if (identifier470 != null && identifier470.Count != 0) {
-          scg::IEnumerator<identifier103.identifier119> enumerator1 = identifier470.GetEnumerator();
+        if (ExtraData != null && ExtraData.Count != 0) {
+          scg::IEnumerator<PlayerIOChannel.KeyValueItem> enumerator1 = ExtraData.GetEnumerator();
           try {
             while (enumerator1.MoveNext()) {
-              identifier103.identifier119 value = enumerator1.Current;
+              PlayerIOChannel.KeyValueItem value = enumerator1.Current;
               if (value != null) {
                 writer.WriteTag(5, pb.WireType.LengthDelimited);
                 writer.WriteMessage(value, sizeCacheId);
@@ -498,38 +498,38 @@ namespace PlayerIOClient.Internal {
           switch (num) {
             case 1: {
               if (wireType == pb.WireType.LengthDelimited) {
-                identifier466 = reader.ReadString();
+                Source = reader.ReadString();
               }
               else throw new pb.MessageStreamException.InvalidWireTypeException(1, "Source");
               break;
             }
             case 2: {
               if (wireType == pb.WireType.LengthDelimited) {
-                identifier467 = reader.ReadString();
+                Error = reader.ReadString();
               }
               else throw new pb.MessageStreamException.InvalidWireTypeException(2, "Error");
               break;
             }
             case 3: {
               if (wireType == pb.WireType.LengthDelimited) {
-                identifier468 = reader.ReadString();
+                Details = reader.ReadString();
               }
               else throw new pb.MessageStreamException.InvalidWireTypeException(3, "Details");
               break;
             }
             case 4: {
               if (wireType == pb.WireType.LengthDelimited) {
-                identifier469 = reader.ReadString();
+                Stacktrace = reader.ReadString();
               }
               else throw new pb.MessageStreamException.InvalidWireTypeException(4, "Stacktrace");
               break;
             }
             case 5: {
               if (wireType == pb.WireType.LengthDelimited) {
-                if (identifier470 == null) {
-                  identifier470 = new scg::List<identifier103.identifier119>();
+                if (ExtraData == null) {
+                  ExtraData = new scg::List<PlayerIOChannel.KeyValueItem>();
                 }
-                identifier470.Add(reader.ReadMessage<identifier103.identifier119>(new identifier103.identifier119()));
+                ExtraData.Add(reader.ReadMessage<PlayerIOChannel.KeyValueItem>(new PlayerIOChannel.KeyValueItem()));
               }
               else throw new pb.MessageStreamException.InvalidWireTypeException(5, "ExtraData");
               break;
@@ -545,23 +545,23 @@ namespace PlayerIOClient.Internal {
       public int CalculateSize(object sizeCacheId) {
         if (cachedSizeId == sizeCacheId) return cachedSize;
         int num = 0;
-        if (identifier466 != null) {
-          num += pb.BytesSizeExtensions.GetTagSize(1) + pb.BytesSizeExtensions.GetStringSize(identifier466);
+        if (Source != null) {
+          num += pb.BytesSizeExtensions.GetTagSize(1) + pb.BytesSizeExtensions.GetStringSize(Source);
         }
-        if (identifier467 != null) {
-          num += pb.BytesSizeExtensions.GetTagSize(2) + pb.BytesSizeExtensions.GetStringSize(identifier467);
+        if (Error != null) {
+          num += pb.BytesSizeExtensions.GetTagSize(2) + pb.BytesSizeExtensions.GetStringSize(Error);
         }
-        if (identifier468 != null) {
-          num += pb.BytesSizeExtensions.GetTagSize(3) + pb.BytesSizeExtensions.GetStringSize(identifier468);
+        if (Details != null) {
+          num += pb.BytesSizeExtensions.GetTagSize(3) + pb.BytesSizeExtensions.GetStringSize(Details);
         }
-        if (identifier469 != null) {
-          num += pb.BytesSizeExtensions.GetTagSize(4) + pb.BytesSizeExtensions.GetStringSize(identifier469);
+        if (Stacktrace != null) {
+          num += pb.BytesSizeExtensions.GetTagSize(4) + pb.BytesSizeExtensions.GetStringSize(Stacktrace);
         }
-        if (identifier470 != null && identifier470.Count != 0) {
-          scg::IEnumerator<identifier103.identifier119> enumerator1 = identifier470.GetEnumerator();
+        if (ExtraData != null && ExtraData.Count != 0) {
+          scg::IEnumerator<PlayerIOChannel.KeyValueItem> enumerator1 = ExtraData.GetEnumerator();
           try {
             while (enumerator1.MoveNext()) {
-              identifier103.identifier119 value = enumerator1.Current;
+              PlayerIOChannel.KeyValueItem value = enumerator1.Current;
               if (value != null) {
                 num += pb.BytesSizeExtensions.GetTagSize(5) + pb.BytesSizeExtensions.GetMessageSize(value, sizeCacheId);
               }
@@ -579,7 +579,7 @@ namespace PlayerIOClient.Internal {
       private int cachedSize = 0;
     }
 
-    public class identifier471:pb.IMessage {
+    public class WriteErrorOutput:pb.IMessage {
       public void Serialize(pb.ProtobufWriter writer, object sizeCacheId) {
       }
 
@@ -600,21 +600,21 @@ namespace PlayerIOClient.Internal {
       private int cachedSize = 0;
     }
 
-    public class identifier472 {
-      public identifier103 Channel;
+    public class WriteErrorCaller {
+      public PlayerIOChannel Channel;
 
       public void Call() {
-        Channel.Call<identifier103.identifier465, identifier103.identifier471, PlayerIOError>(50, new identifier103.identifier465{identifier466 = Source, identifier467 = Error, identifier468 = Details, identifier469 = Stacktrace, identifier470 = identifier726.Convert(ExtraData)});
+        Channel.Call<PlayerIOChannel.WriteErrorArgs, PlayerIOChannel.WriteErrorOutput, PlayerIOError>(50, new PlayerIOChannel.WriteErrorArgs{Source = Source, Error = Error, Details = Details, Stacktrace = Stacktrace, ExtraData = Converters.Convert(ExtraData)});
       }
       public void CallAsync(Callback onSuccess, Callback<PlayerIOError> onError) {
         if (!inUse) {
           inUse = true;
           this.onSuccess = onSuccess;
-          identifier103 tmp1 = Channel;
+          PlayerIOChannel tmp1 = Channel;
           const int id = 50;
-          identifier103.identifier465 value = new identifier103.identifier465{identifier466 = Source, identifier467 = Error, identifier468 = Details, identifier469 = Stacktrace, identifier470 = identifier726.Convert(ExtraData)};
-          Callback<identifier103.identifier471> onSuccessCaster1 = new Callback<identifier103.identifier471>(success);
-          tmp1.Call<identifier103.identifier465, identifier103.identifier471, PlayerIOError>(id, value, onSuccessCaster1, onError);
+          PlayerIOChannel.WriteErrorArgs value = new PlayerIOChannel.WriteErrorArgs{Source = Source, Error = Error, Details = Details, Stacktrace = Stacktrace, ExtraData = Converters.Convert(ExtraData)};
+          Callback<PlayerIOChannel.WriteErrorOutput> onSuccessCaster1 = new Callback<PlayerIOChannel.WriteErrorOutput>(success);
+          tmp1.Call<PlayerIOChannel.WriteErrorArgs, PlayerIOChannel.WriteErrorOutput, PlayerIOError>(id, value, onSuccessCaster1, onError);
         }
         else throw new System.Exception("Caller already in use");
       }
@@ -627,14 +627,14 @@ namespace PlayerIOClient.Internal {
       public scg::Dictionary<string, string> ExtraData;
       private Callback onSuccess;
 
-      private void success(identifier103.identifier471 output) {
+      private void success(PlayerIOChannel.WriteErrorOutput output) {
         if (onSuccess != null)
           onSuccess(); 
       }
     }
 
-    public class identifier473:pb.IMessage {
-      public string identifier474 {
+    public class PartnerPayTriggerArgs:pb.IMessage {
+      public string Key {
         get {
           return key;
         }
@@ -644,7 +644,7 @@ namespace PlayerIOClient.Internal {
       }
       private string key;
 
-      public uint identifier475 {
+      public uint Count {
         get {
           return count;
         }
@@ -654,13 +654,13 @@ namespace PlayerIOClient.Internal {
       }
       private uint count;
       public void Serialize(pb.ProtobufWriter writer, object sizeCacheId) {
-        if (identifier474 != null) {
+        if (Key != null) {
           writer.WriteTag(1, pb.WireType.LengthDelimited);
-          writer.WriteString(identifier474);
+          writer.WriteString(Key);
         }
-        if (identifier475 != 0u) {
+        if (Count != 0u) {
           writer.WriteTag(2, pb.WireType.Varint);
-          writer.WriteUInt32(identifier475);
+          writer.WriteUInt32(Count);
         }
       }
 
@@ -671,14 +671,14 @@ namespace PlayerIOClient.Internal {
           switch (num) {
             case 1: {
               if (wireType == pb.WireType.LengthDelimited) {
-                identifier474 = reader.ReadString();
+                Key = reader.ReadString();
               }
               else throw new pb.MessageStreamException.InvalidWireTypeException(1, "Key");
               break;
             }
             case 2: {
               if (wireType == pb.WireType.Varint) {
-                identifier475 = reader.ReadUInt32();
+                Count = reader.ReadUInt32();
               }
               else throw new pb.MessageStreamException.InvalidWireTypeException(2, "Count");
               break;
@@ -694,11 +694,11 @@ namespace PlayerIOClient.Internal {
       public int CalculateSize(object sizeCacheId) {
         if (cachedSizeId == sizeCacheId) return cachedSize;
         int num = 0;
-        if (identifier474 != null) {
-          num += pb.BytesSizeExtensions.GetTagSize(1) + pb.BytesSizeExtensions.GetStringSize(identifier474);
+        if (Key != null) {
+          num += pb.BytesSizeExtensions.GetTagSize(1) + pb.BytesSizeExtensions.GetStringSize(Key);
         }
-        if (identifier475 != 0u) {
-          num += pb.BytesSizeExtensions.GetTagSize(2) + pb.BytesSizeExtensions.GetUInt32Size(identifier475);
+        if (Count != 0u) {
+          num += pb.BytesSizeExtensions.GetTagSize(2) + pb.BytesSizeExtensions.GetUInt32Size(Count);
         }
         cachedSizeId = sizeCacheId;
         cachedSize = num;
@@ -708,7 +708,7 @@ namespace PlayerIOClient.Internal {
       private int cachedSize = 0;
     }
 
-    public class identifier476:pb.IMessage {
+    public class PartnerPayTriggerOutput:pb.IMessage {
       public void Serialize(pb.ProtobufWriter writer, object sizeCacheId) {
       }
 
@@ -729,21 +729,21 @@ namespace PlayerIOClient.Internal {
       private int cachedSize = 0;
     }
 
-    public class identifier477 {
-      public identifier103 Channel;
+    public class PartnerPayTriggerCaller {
+      public PlayerIOChannel Channel;
 
       public void Call() {
-        Channel.Call<identifier103.identifier473, identifier103.identifier476, PlayerIOError>(200, new identifier103.identifier473{identifier474 = Key, identifier475 = Count});
+        Channel.Call<PlayerIOChannel.PartnerPayTriggerArgs, PlayerIOChannel.PartnerPayTriggerOutput, PlayerIOError>(200, new PlayerIOChannel.PartnerPayTriggerArgs{Key = Key, Count = Count});
       }
       public void CallAsync(Callback onSuccess, Callback<PlayerIOError> onError) {
         if (!inUse) {
           inUse = true;
           this.onSuccess = onSuccess;
-          identifier103 tmp1 = Channel;
+          PlayerIOChannel tmp1 = Channel;
           const int id = 200;
-          identifier103.identifier473 value = new identifier103.identifier473{identifier474 = Key, identifier475 = Count};
-          Callback<identifier103.identifier476> onSuccessCaster1 = new Callback<identifier103.identifier476>(success);
-          tmp1.Call<identifier103.identifier473, identifier103.identifier476, PlayerIOError>(id, value, onSuccessCaster1, onError);
+          PlayerIOChannel.PartnerPayTriggerArgs value = new PlayerIOChannel.PartnerPayTriggerArgs{Key = Key, Count = Count};
+          Callback<PlayerIOChannel.PartnerPayTriggerOutput> onSuccessCaster1 = new Callback<PlayerIOChannel.PartnerPayTriggerOutput>(success);
+          tmp1.Call<PlayerIOChannel.PartnerPayTriggerArgs, PlayerIOChannel.PartnerPayTriggerOutput, PlayerIOError>(id, value, onSuccessCaster1, onError);
         }
         else throw new System.Exception("Caller already in use");
       }
@@ -753,14 +753,14 @@ namespace PlayerIOClient.Internal {
       public uint Count;
       private Callback onSuccess;
 
-      private void success(identifier103.identifier476 output) {
+      private void success(PlayerIOChannel.PartnerPayTriggerOutput output) {
         if (onSuccess != null)
           onSuccess(); 
       }
     }
 
-    public class identifier478:pb.IMessage {
-      public string identifier479 {
+    public class PartnerPaySetTagArgs:pb.IMessage {
+      public string PartnerId {
         get {
           return partnerId;
         }
@@ -770,9 +770,9 @@ namespace PlayerIOClient.Internal {
       }
       private string partnerId;
       public void Serialize(pb.ProtobufWriter writer, object sizeCacheId) {
-        if (identifier479 != null) {
+        if (PartnerId != null) {
           writer.WriteTag(1, pb.WireType.LengthDelimited);
-          writer.WriteString(identifier479);
+          writer.WriteString(PartnerId);
         }
       }
 
@@ -783,7 +783,7 @@ namespace PlayerIOClient.Internal {
           switch (num) {
             case 1: {
               if (wireType == pb.WireType.LengthDelimited) {
-                identifier479 = reader.ReadString();
+                PartnerId = reader.ReadString();
               }
               else throw new pb.MessageStreamException.InvalidWireTypeException(1, "PartnerId");
               break;
@@ -799,8 +799,8 @@ namespace PlayerIOClient.Internal {
       public int CalculateSize(object sizeCacheId) {
         if (cachedSizeId == sizeCacheId) return cachedSize;
         int num = 0;
-        if (identifier479 != null) {
-          num += pb.BytesSizeExtensions.GetTagSize(1) + pb.BytesSizeExtensions.GetStringSize(identifier479);
+        if (PartnerId != null) {
+          num += pb.BytesSizeExtensions.GetTagSize(1) + pb.BytesSizeExtensions.GetStringSize(PartnerId);
         }
         cachedSizeId = sizeCacheId;
         cachedSize = num;
@@ -810,7 +810,7 @@ namespace PlayerIOClient.Internal {
       private int cachedSize = 0;
     }
 
-    public class identifier480:pb.IMessage {
+    public class PartnerPaySetTagOutput:pb.IMessage {
       public void Serialize(pb.ProtobufWriter writer, object sizeCacheId) {
       }
 
@@ -831,21 +831,21 @@ namespace PlayerIOClient.Internal {
       private int cachedSize = 0;
     }
 
-    public class identifier481 {
-      public identifier103 Channel;
+    public class PartnerPaySetTagCaller {
+      public PlayerIOChannel Channel;
 
       public void Call() {
-        Channel.Call<identifier103.identifier478, identifier103.identifier480, PlayerIOError>(203, new identifier103.identifier478{identifier479 = PartnerId});
+        Channel.Call<PlayerIOChannel.PartnerPaySetTagArgs, PlayerIOChannel.PartnerPaySetTagOutput, PlayerIOError>(203, new PlayerIOChannel.PartnerPaySetTagArgs{PartnerId = PartnerId});
       }
       public void CallAsync(Callback onSuccess, Callback<PlayerIOError> onError) {
         if (!inUse) {
           inUse = true;
           this.onSuccess = onSuccess;
-          identifier103 tmp1 = Channel;
+          PlayerIOChannel tmp1 = Channel;
           const int id = 203;
-          identifier103.identifier478 value = new identifier103.identifier478{identifier479 = PartnerId};
-          Callback<identifier103.identifier480> onSuccessCaster1 = new Callback<identifier103.identifier480>(success);
-          tmp1.Call<identifier103.identifier478, identifier103.identifier480, PlayerIOError>(id, value, onSuccessCaster1, onError);
+          PlayerIOChannel.PartnerPaySetTagArgs value = new PlayerIOChannel.PartnerPaySetTagArgs{PartnerId = PartnerId};
+          Callback<PlayerIOChannel.PartnerPaySetTagOutput> onSuccessCaster1 = new Callback<PlayerIOChannel.PartnerPaySetTagOutput>(success);
+          tmp1.Call<PlayerIOChannel.PartnerPaySetTagArgs, PlayerIOChannel.PartnerPaySetTagOutput, PlayerIOError>(id, value, onSuccessCaster1, onError);
         }
         else throw new System.Exception("Caller already in use");
       }
@@ -854,14 +854,14 @@ namespace PlayerIOClient.Internal {
       public string PartnerId;
       private Callback onSuccess;
 
-      private void success(identifier103.identifier480 output) {
+      private void success(PlayerIOChannel.PartnerPaySetTagOutput output) {
         if (onSuccess != null)
           onSuccess(); 
       }
     }
 
     public partial class ObjectWriteRequest:pb.IMessage {
-      private scg::List<identifier103.ObjectNew> nk;
+      private scg::List<PlayerIOChannel.ObjectNew> nk;
       private bool nl;
     }
   #endregion

@@ -4,14 +4,14 @@ using System.Collections.Generic;
 using PlayerIOClient.Internal.MPB;
 
 namespace PlayerIOClient.Internal {
-	public abstract partial class identifier103 {
+	public abstract partial class PlayerIOChannel {
 		public partial class ObjectChanges : IMessage {
 			/// <summary>
 			/// Fields 1 and 2 are declared in another part of this partial class; Serialize,
 			/// Deserialize and CalculateSize cover fields 1 to 5 together.
 			/// </summary>
 			public string OnlyIfVersion { get; set; }
-			public List<identifier333> Changes { get; set; }
+			public List<PropertyUpdate> Changes { get; set; }
 			public bool FullOverwrite { get; set; }
 			/// <summary>
 			/// Writes fields in tag order, and a null string, null or empty list, or false flag
@@ -33,7 +33,7 @@ namespace PlayerIOClient.Internal {
 				// Each non-null change is written as its own repeated field 4 entry; null entries
 				// are dropped, so the receiver can see fewer entries than the list holds.
 				if (Changes != null && Changes.Count > 0) {
-					foreach (identifier333 identifier in Changes) {
+					foreach (PropertyUpdate identifier in Changes) {
 						if (identifier != null) {
 							writer.WriteTag(4, WireType.LengthDelimited);
 							writer.WriteMessage(identifier, sizeCacheId);
@@ -61,8 +61,8 @@ namespace PlayerIOClient.Internal {
 					case 4: { if (type == WireType.LengthDelimited) {
 							// Repeated entries are appended, so deserializing into an instance
 							// whose list is already filled adds to it rather than replacing it.
-							if (Changes == null) { Changes = new List<identifier333>(); }
-							Changes.Add(reader.ReadMessage<identifier333>(new identifier333()));
+							if (Changes == null) { Changes = new List<PropertyUpdate>(); }
+							Changes.Add(reader.ReadMessage<PropertyUpdate>(new PropertyUpdate()));
 						} else { throw new MessageStreamException.InvalidWireTypeException(4, "Changes"); } break; }
 					case 5: { if (type == WireType.Varint) { FullOverwrite = reader.ReadBool(); } else { throw new MessageStreamException.InvalidWireTypeException(5, "FullOverwrite"); } break; }
 					default: { reader.Skip(tag, type); break; } }
@@ -82,7 +82,7 @@ namespace PlayerIOClient.Internal {
 				if (Key != null) { size += BytesSizeExtensions.GetTagSize(2) + BytesSizeExtensions.GetStringSize(Key); }
 				if (OnlyIfVersion != null) { size += BytesSizeExtensions.GetTagSize(3) + BytesSizeExtensions.GetStringSize(OnlyIfVersion); }
 				if (Changes != null && Changes.Count > 0) {
-					foreach (identifier333 identifier in Changes) {
+					foreach (PropertyUpdate identifier in Changes) {
 						// Must skip exactly the same null entries that Serialize skips, or the
 						// length prefix will not match the bytes written.
 						if (identifier != null) { size += BytesSizeExtensions.GetTagSize(4) + BytesSizeExtensions.GetMessageSize(identifier, sizeCacheId); }
@@ -93,11 +93,11 @@ namespace PlayerIOClient.Internal {
 				return size;
 			}
 		}
-		public class identifier515 : IMessage {
-			public List<string> identifier516 { get; set; }
+		public class ObjectBulkResponse : IMessage {
+			public List<string> Versions { get; set; }
 			public void Serialize(ProtobufWriter writer, object sizeCacheId) {
-				if (identifier516 != null && identifier516.Count > 0) {
-					foreach (String identifier in identifier516) {
+				if (Versions != null && Versions.Count > 0) {
+					foreach (String identifier in Versions) {
 						if (identifier != null) { writer.WriteTag(1, WireType.LengthDelimited); writer.WriteString(identifier); }
 					}
 				}
@@ -107,8 +107,8 @@ namespace PlayerIOClient.Internal {
 				WireType type;
 				while (reader.ReadHeader(out tag, out type)) switch (tag) {
 						case 1: { if (type == WireType.LengthDelimited) {
-								if (identifier516 == null) { identifier516 = new List<string>(); }
-								identifier516.Add(reader.ReadString());
+								if (Versions == null) { Versions = new List<string>(); }
+								Versions.Add(reader.ReadString());
 							} else { throw new MessageStreamException.InvalidWireTypeException(1, "Versions"); } break; }
 						default: { reader.Skip(tag, type); break; }
 					}
@@ -118,8 +118,8 @@ namespace PlayerIOClient.Internal {
 			public Int32 CalculateSize(object sizeCacheId) {
 				if (cachedSizeId == sizeCacheId) { return cachedSize; }
 				Int32 size = 0;
-				if (identifier516 != null && identifier516.Count > 0) {
-					foreach (String identifier in identifier516) {
+				if (Versions != null && Versions.Count > 0) {
+					foreach (String identifier in Versions) {
 						if (identifier != null) { size += BytesSizeExtensions.GetTagSize(1) + BytesSizeExtensions.GetStringSize(identifier); }
 					}
 				}
@@ -133,20 +133,20 @@ namespace PlayerIOClient.Internal {
 		/// Request helper for call 88: builds the request from its public fields and passes the
 		/// response through Convert.
 		/// </summary>
-		public abstract class identifier518<T> {
-			public identifier103 Channel;
+		public abstract class SaveObjectChangesCall<T> {
+			public PlayerIOChannel Channel;
 			private Callback<T> onSuccess;
-			public identifier517 LockType;
-			public List<identifier509> Changesets;
+			public LockType LockType;
+			public List<ObjectChanges> Changesets;
 			public Boolean CreateIfMissing;
 			
-			public abstract T Convert(identifier515 output);
+			public abstract T Convert(ObjectBulkResponse output);
 			
 			/// <summary>
 			/// Synchronous call; errors come from Channel.Call, not from this class.
 			/// </summary>
 			public T Call() {
-				return Convert(Channel.Call<identifier505, identifier515, PlayerIOError>(88, new identifier505 {
+				return Convert(Channel.Call<ObjectBulkRequest, ObjectBulkResponse, PlayerIOError>(88, new ObjectBulkRequest {
 					LockType = LockType,
 					Changesets = Changesets,
 					CreateIfMissing = CreateIfMissing,
@@ -162,7 +162,7 @@ namespace PlayerIOClient.Internal {
 				if (!inUse) {
 					inUse = true;
 					this.onSuccess = onSuccess;
-					Channel.Call<identifier505, identifier515, PlayerIOError>(88, new identifier505 {
+					Channel.Call<ObjectBulkRequest, ObjectBulkResponse, PlayerIOError>(88, new ObjectBulkRequest {
 						LockType = LockType,
 						Changesets = Changesets,
 						CreateIfMissing = CreateIfMissing,
@@ -174,7 +174,7 @@ namespace PlayerIOClient.Internal {
 			/// <summary>
 			/// Convert runs even when onSuccess is null, so its side effects still happen.
 			/// </summary>
-			void success(identifier515 output) {
+			void success(ObjectBulkResponse output) {
 				var returnvalue = Convert(output);
 				if (onSuccess != null) { onSuccess(returnvalue); }
 			}

@@ -3,10 +3,10 @@ using System.Collections.Generic;
 using PlayerIOClient.Internal.MPB;
 
 namespace PlayerIOClient.Internal {
-  public abstract partial class identifier103 {
-    #region Nested type: identifier535
+  public abstract partial class PlayerIOChannel {
+    #region Nested type: LoadIndexRangeArgs
 
-    public partial class identifier535 : IMessage {
+    public partial class LoadIndexRangeArgs : IMessage {
       /// <summary>
       /// The size cache is keyed by reference identity of the caller's token, so any mutation of
       /// fields after a CalculateSize call with the same token returns a stale size; pass a fresh
@@ -30,33 +30,33 @@ namespace PlayerIOClient.Internal {
             case 1:
               if (wireType != WireType.LengthDelimited)
                 throw new MessageStreamException.InvalidWireTypeException(1, "Table");
-              identifier536 = reader.ReadString();
+              Table = reader.ReadString();
               break;
             case 2:
               if (wireType != WireType.LengthDelimited)
                 throw new MessageStreamException.InvalidWireTypeException(2, "Index");
-              identifier537 = reader.ReadString();
+              Index = reader.ReadString();
               break;
             case 3:
               if (wireType != WireType.LengthDelimited)
                 throw new MessageStreamException.InvalidWireTypeException(3, "StartIndexValue");
               // Repeated fields append across occurrences; the list is created lazily, so it stays
               // null when the field never appears.
-              if (identifier538 == null)
-                identifier538 = new List<identifier336>();
-              identifier538.Add(reader.ReadMessage(new identifier336()));
+              if (StartIndexValue == null)
+                StartIndexValue = new List<Value>();
+              StartIndexValue.Add(reader.ReadMessage(new Value()));
               break;
             case 4:
               if (wireType != WireType.LengthDelimited)
                 throw new MessageStreamException.InvalidWireTypeException(4, "StopIndexValue");
-              if (identifier539 == null)
-                identifier539 = new List<identifier336>();
-              identifier539.Add(reader.ReadMessage(new identifier336()));
+              if (StopIndexValue == null)
+                StopIndexValue = new List<Value>();
+              StopIndexValue.Add(reader.ReadMessage(new Value()));
               break;
             case 5:
               if (wireType != WireType.Varint)
                 throw new MessageStreamException.InvalidWireTypeException(5, "Limit");
-              identifier540 = reader.ReadInt32();
+              Limit = reader.ReadInt32();
               break;
             default:
               reader.Skip(fieldNumber, wireType);
@@ -74,28 +74,28 @@ namespace PlayerIOClient.Internal {
           return cachedSize;
         var size = 0;
 
-        if (identifier536 != null)
-          size += BytesSizeExtensions.GetTagSize(1) + BytesSizeExtensions.GetStringSize(identifier536);
-        if (identifier537 != null)
-          size += BytesSizeExtensions.GetTagSize(2) + BytesSizeExtensions.GetStringSize(identifier537);
+        if (Table != null)
+          size += BytesSizeExtensions.GetTagSize(1) + BytesSizeExtensions.GetStringSize(Table);
+        if (Index != null)
+          size += BytesSizeExtensions.GetTagSize(2) + BytesSizeExtensions.GetStringSize(Index);
         // Null entries in the list are skipped here, so Serialize must skip them too, or the
         // written byte count will not match this size.
-        if (identifier538 != null && identifier538.Count > 0)
-          foreach (var item in identifier538) {
+        if (StartIndexValue != null && StartIndexValue.Count > 0)
+          foreach (var item in StartIndexValue) {
             var message = item;
             if (message != null)
               size += BytesSizeExtensions.GetTagSize(3) + BytesSizeExtensions.GetMessageSize(message, sizeCacheId);
           }
-        if (identifier539 != null && identifier539.Count > 0)
-          foreach (var item in identifier539) {
+        if (StopIndexValue != null && StopIndexValue.Count > 0)
+          foreach (var item in StopIndexValue) {
             var message = item;
             if (message != null)
               size += BytesSizeExtensions.GetTagSize(4) + BytesSizeExtensions.GetMessageSize(message, sizeCacheId);
           }
         // A zero limit is treated as absent and contributes no bytes, so zero and "not set" cannot
         // be told apart on the wire.
-        if (identifier540 != 0)
-          size += BytesSizeExtensions.GetTagSize(5) + BytesSizeExtensions.GetInt32Size(identifier540);
+        if (Limit != 0)
+          size += BytesSizeExtensions.GetTagSize(5) + BytesSizeExtensions.GetInt32Size(Limit);
         cachedSizeId = sizeCacheId;
         cachedSize = size;
         return size;
@@ -106,18 +106,18 @@ namespace PlayerIOClient.Internal {
 
     #endregion
 
-    #region Nested type: identifier541
+    #region Nested type: LoadIndexRangeOutput
 
     /// <summary>
     /// This is the response that carries a list of objects under field 1. An empty list and a null
     /// list both serialize to zero bytes.
     /// </summary>
-    public class identifier541 : IMessage {
+    public class LoadIndexRangeOutput : IMessage {
       private object                                        cachedSizeId  = null;
       private int                                           cachedSize    = 0;
-      private List<identifier491> objects;
+      private List<ObjectItem> objects;
 
-      public List<identifier491> identifier542 {
+      public List<ObjectItem> Objects {
         get => objects;
         set => objects = value;
       }
@@ -125,8 +125,8 @@ namespace PlayerIOClient.Internal {
       #region IMessage Members
 
       public void Serialize(ProtobufWriter writer, object sizeCacheId) {
-        if (identifier542 != null && identifier542.Count > 0)
-          foreach (var item in identifier542)
+        if (Objects != null && Objects.Count > 0)
+          foreach (var item in Objects)
             if (item != null) {
               writer.WriteTag(1, WireType.LengthDelimited);
               writer.WriteMessage(item, sizeCacheId);
@@ -144,9 +144,9 @@ namespace PlayerIOClient.Internal {
             case 1:
               if (wireType != WireType.LengthDelimited)
                 throw new MessageStreamException.InvalidWireTypeException(1, "Objects");
-              if (identifier542 == null)
-                identifier542 = new List<identifier491>();
-              identifier542.Add(reader.ReadMessage(new identifier491()));
+              if (Objects == null)
+                Objects = new List<ObjectItem>();
+              Objects.Add(reader.ReadMessage(new ObjectItem()));
               break;
             default:
               reader.Skip(fieldNumber, wireType);
@@ -159,8 +159,8 @@ namespace PlayerIOClient.Internal {
           return cachedSize;
         var size = 0;
 
-        if (identifier542 != null && identifier542.Count > 0)
-          foreach (var item in identifier542)
+        if (Objects != null && Objects.Count > 0)
+          foreach (var item in Objects)
             if (item != null)
               size += BytesSizeExtensions.GetTagSize(1) + BytesSizeExtensions.GetMessageSize(item, sizeCacheId);
         cachedSizeId = sizeCacheId;
@@ -173,30 +173,30 @@ namespace PlayerIOClient.Internal {
 
     #endregion
 
-    #region Nested type: identifier543
+    #region Nested type: LoadIndexRangeCaller
 
     /// <summary>
     /// This caller wraps method 97. Call blocks and returns the converted result, while CallAsync
     /// routes the result through Convert before invoking the success callback.
     /// </summary>
-    public abstract class identifier543<T> {
+    public abstract class LoadIndexRangeCaller<T> {
       private bool                              inUse = false;
-      public  identifier103                     Channel;
+      public  PlayerIOChannel                     Channel;
       private Callback<T>                       onSuccess;
       public  string                            Table;
       public  string                            Index;
-      public  List<identifier336> StartIndexValue;
-      public  List<identifier336> StopIndexValue;
+      public  List<Value> StartIndexValue;
+      public  List<Value> StopIndexValue;
       public  int                               Limit;
 
-      public abstract T Convert(identifier541 output);
+      public abstract T Convert(LoadIndexRangeOutput output);
 
       /// <summary>
       /// Call does not check or set inUse, so it can run alongside a pending CallAsync on the same
       /// instance.
       /// </summary>
       public T Call() {
-        return Convert(Channel.Call<identifier535, identifier541, PlayerIOError>(97, new identifier535() {identifier536 = Table, identifier537 = Index, identifier538 = StartIndexValue, identifier539 = StopIndexValue, identifier540 = Limit}));
+        return Convert(Channel.Call<LoadIndexRangeArgs, LoadIndexRangeOutput, PlayerIOError>(97, new LoadIndexRangeArgs() {Table = Table, Index = Index, StartIndexValue = StartIndexValue, StopIndexValue = StopIndexValue, Limit = Limit}));
       }
 
       /// <summary>
@@ -209,10 +209,10 @@ namespace PlayerIOClient.Internal {
           this.onSuccess = onSuccess;
           // The request is built from the public fields at this moment, and the lists are passed
           // by reference rather than copied.
-          Channel.Call(97, new identifier535() {
-                                         identifier536 = Table, identifier537 = Index, identifier538 = StartIndexValue,
-                                         identifier539 = StopIndexValue, identifier540 = Limit
-                                     }, new Callback<identifier541>(success), onError);
+          Channel.Call(97, new LoadIndexRangeArgs() {
+                                         Table = Table, Index = Index, StartIndexValue = StartIndexValue,
+                                         StopIndexValue = StopIndexValue, Limit = Limit
+                                     }, new Callback<LoadIndexRangeOutput>(success), onError);
           return;
         }
         throw new Exception("Caller already in use");
@@ -222,7 +222,7 @@ namespace PlayerIOClient.Internal {
       /// Convert runs before the callback, so an exception in Convert prevents onSuccess from being
       /// called. A null onSuccess still runs Convert.
       /// </summary>
-      private void success(identifier541 output) {
+      private void success(LoadIndexRangeOutput output) {
         var result = Convert(output);
 
         if (onSuccess != null)
@@ -232,36 +232,36 @@ namespace PlayerIOClient.Internal {
 
     #endregion
 
-    #region Nested type: identifier544
+    #region Nested type: DeleteIndexRangeArgs
 
     /// <summary>
     /// This is the request for method 100, with the same table, index and range fields as the load
     /// request but without a limit.
     /// </summary>
-    public class identifier544 : IMessage {
+    public class DeleteIndexRangeArgs : IMessage {
       private object cachedSizeId = null;
       private int    cachedSize   = 0;
       private string table;
       private string index;
-      private List<identifier336> startIndexValue;
-      private List<identifier336> stopIndexValue;
+      private List<Value> startIndexValue;
+      private List<Value> stopIndexValue;
 
-      public string identifier545 {
+      public string Table {
         get => table;
         set => table = value;
       }
 
-      public string identifier546 {
+      public string Index {
         get => index;
         set => index = value;
       }
 
-      public List<identifier336> identifier547 {
+      public List<Value> StartIndexValue {
         get => startIndexValue;
         set => startIndexValue = value;
       }
 
-      public List<identifier336> identifier548 {
+      public List<Value> StopIndexValue {
         get => stopIndexValue;
         set => stopIndexValue = value;
       }
@@ -273,24 +273,24 @@ namespace PlayerIOClient.Internal {
       /// stay in step with CalculateSize, or the length prefixes will be wrong.
       /// </summary>
       public void Serialize(ProtobufWriter writer, object sizeCacheId) {
-        if (identifier545 != null) {
+        if (Table != null) {
           writer.WriteTag(1, WireType.LengthDelimited);
-          writer.WriteString(identifier545);
+          writer.WriteString(Table);
         }
-        if (identifier546 != null) {
+        if (Index != null) {
           writer.WriteTag(2, WireType.LengthDelimited);
-          writer.WriteString(identifier546);
+          writer.WriteString(Index);
         }
-        if (identifier547 != null && identifier547.Count > 0)
-          foreach (var item in identifier547) {
+        if (StartIndexValue != null && StartIndexValue.Count > 0)
+          foreach (var item in StartIndexValue) {
             var message = item;
             if (message != null) {
               writer.WriteTag(3, WireType.LengthDelimited);
               writer.WriteMessage(message, sizeCacheId);
             }
           }
-        if (identifier548 != null && identifier548.Count > 0)
-          foreach (var item in identifier548) {
+        if (StopIndexValue != null && StopIndexValue.Count > 0)
+          foreach (var item in StopIndexValue) {
             var message = item;
             if (message != null) {
               writer.WriteTag(4, WireType.LengthDelimited);
@@ -310,26 +310,26 @@ namespace PlayerIOClient.Internal {
             case 1:
               if (wireType != WireType.LengthDelimited)
                 throw new MessageStreamException.InvalidWireTypeException(1, "Table");
-              identifier545 = reader.ReadString();
+              Table = reader.ReadString();
               break;
             case 2:
               if (wireType != WireType.LengthDelimited)
                 throw new MessageStreamException.InvalidWireTypeException(2, "Index");
-              identifier546 = reader.ReadString();
+              Index = reader.ReadString();
               break;
             case 3:
               if (wireType != WireType.LengthDelimited)
                 throw new MessageStreamException.InvalidWireTypeException(3, "StartIndexValue");
-              if (identifier547 == null)
-                identifier547 = new List<identifier336>();
-              identifier547.Add(reader.ReadMessage(new identifier336()));
+              if (StartIndexValue == null)
+                StartIndexValue = new List<Value>();
+              StartIndexValue.Add(reader.ReadMessage(new Value()));
               break;
             case 4:
               if (wireType != WireType.LengthDelimited)
                 throw new MessageStreamException.InvalidWireTypeException(4, "StopIndexValue");
-              if (identifier548 == null)
-                identifier548 = new List<identifier336>();
-              identifier548.Add(reader.ReadMessage(new identifier336()));
+              if (StopIndexValue == null)
+                StopIndexValue = new List<Value>();
+              StopIndexValue.Add(reader.ReadMessage(new Value()));
               break;
             default:
               reader.Skip(fieldNumber, wireType);
@@ -345,18 +345,18 @@ namespace PlayerIOClient.Internal {
           return cachedSize;
         var size = 0;
 
-        if (identifier545 != null)
-          size += BytesSizeExtensions.GetTagSize(1) + BytesSizeExtensions.GetStringSize(identifier545);
-        if (identifier546 != null)
-          size += BytesSizeExtensions.GetTagSize(2) + BytesSizeExtensions.GetStringSize(identifier546);
-        if (identifier547 != null && identifier547.Count > 0)
-          foreach (var item in identifier547) {
+        if (Table != null)
+          size += BytesSizeExtensions.GetTagSize(1) + BytesSizeExtensions.GetStringSize(Table);
+        if (Index != null)
+          size += BytesSizeExtensions.GetTagSize(2) + BytesSizeExtensions.GetStringSize(Index);
+        if (StartIndexValue != null && StartIndexValue.Count > 0)
+          foreach (var item in StartIndexValue) {
             var message = item;
             if (message != null)
               size += BytesSizeExtensions.GetTagSize(3) + BytesSizeExtensions.GetMessageSize(message, sizeCacheId);
           }
-        if (identifier548 != null && identifier548.Count > 0)
-          foreach (var item in identifier548) {
+        if (StopIndexValue != null && StopIndexValue.Count > 0)
+          foreach (var item in StopIndexValue) {
             var message = item;
             if (message != null)
               size += BytesSizeExtensions.GetTagSize(4) + BytesSizeExtensions.GetMessageSize(message, sizeCacheId);
@@ -371,13 +371,13 @@ namespace PlayerIOClient.Internal {
 
     #endregion
 
-    #region Nested type: identifier549
+    #region Nested type: DeleteIndexRangeOutput
 
     /// <summary>
     /// This is an empty response message. Every incoming field is skipped, and its size is always
     /// 0.
     /// </summary>
-    public class identifier549 : IMessage {
+    public class DeleteIndexRangeOutput : IMessage {
       private object cachedSizeId = null;
       private int    cachedSize   = 0;
 
@@ -407,37 +407,37 @@ namespace PlayerIOClient.Internal {
 
     #endregion
 
-    #region Nested type: identifier550
+    #region Nested type: DeleteIndexRangeCaller
 
     /// <summary>
     /// This caller wraps method 100, which has no result value. As with the generic caller, one
     /// instance allows only one CallAsync because inUse is never reset.
     /// </summary>
-    public class identifier550 {
+    public class DeleteIndexRangeCaller {
       private bool                              inUse = false;
-      public  identifier103                     Channel;
+      public  PlayerIOChannel                     Channel;
       private Callback                          onSuccess;
       public  string                            Table;
       public  string                            Index;
-      public  List<identifier336> StartIndexValue;
-      public  List<identifier336> StopIndexValue;
+      public  List<Value> StartIndexValue;
+      public  List<Value> StopIndexValue;
 
       /// <summary>
       /// The response carries no data and is discarded; errors surface however Channel.Call reports
       /// them.
       /// </summary>
       public void Call() {
-        Channel.Call<identifier544, identifier549, PlayerIOError>(100, new identifier544() {identifier545 = Table, identifier546 = Index, identifier547 = StartIndexValue, identifier548 = StopIndexValue});
+        Channel.Call<DeleteIndexRangeArgs, DeleteIndexRangeOutput, PlayerIOError>(100, new DeleteIndexRangeArgs() {Table = Table, Index = Index, StartIndexValue = StartIndexValue, StopIndexValue = StopIndexValue});
       }
 
       public void CallAsync(Callback onSuccess, Callback<PlayerIOError> onError) {
         if (!inUse) {
           inUse = true;
           this.onSuccess = onSuccess;
-          Channel.Call(100, new identifier544() {
-                                        identifier545 = Table, identifier546 = Index, identifier547 = StartIndexValue,
-                                        identifier548 = StopIndexValue
-                                    }, new Callback<identifier549>(success), onError);
+          Channel.Call(100, new DeleteIndexRangeArgs() {
+                                        Table = Table, Index = Index, StartIndexValue = StartIndexValue,
+                                        StopIndexValue = StopIndexValue
+                                    }, new Callback<DeleteIndexRangeOutput>(success), onError);
           return;
         }
         throw new Exception("Caller already in use");
@@ -446,7 +446,7 @@ namespace PlayerIOClient.Internal {
       /// <summary>
       /// The decoded response is ignored, since only completion is signalled.
       /// </summary>
-      private void success(identifier549 output) {
+      private void success(DeleteIndexRangeOutput output) {
         if (onSuccess != null)
           onSuccess();
       }
@@ -454,13 +454,13 @@ namespace PlayerIOClient.Internal {
 
     #endregion
 
-    #region Nested type: identifier551
+    #region Nested type: SimpleConnectArgs
 
     /// <summary>
     /// This is a login request. Strings go in fields 1 to 3 and 5, repeated strings in field 4, and
     /// repeated nested messages in field 6.
     /// </summary>
-    public class identifier551 : IMessage {
+    public class SimpleConnectArgs : IMessage {
       private object                      cachedSizeId = null;
       private int                         cachedSize   = 0;
       private string gameId;
@@ -468,34 +468,34 @@ namespace PlayerIOClient.Internal {
       private string password;
       private List<string> playerInsightSegments;
       private string clientApi;
-      private List<identifier119> clientInfo;
+      private List<KeyValueItem> clientInfo;
 
-      public string identifier552 {
+      public string GameId {
         get => gameId;
         set => gameId = value;
       }
 
-      public string identifier553 {
+      public string UsernameOrEmail {
         get => usernameOrEmail;
         set => usernameOrEmail = value;
       }
 
-      public string identifier554 {
+      public string Password {
         get => password;
         set => password = value;
       }
 
-      public List<string> identifier555 {
+      public List<string> PlayerInsightSegments {
         get => playerInsightSegments;
         set => playerInsightSegments = value;
       }
 
-      public string identifier556 {
+      public string ClientAPI {
         get => clientApi;
         set => clientApi = value;
       }
 
-      public List<identifier119> identifier557 {
+      public List<KeyValueItem> ClientInfo {
         get => clientInfo;
         set => clientInfo = value;
       }
@@ -503,32 +503,32 @@ namespace PlayerIOClient.Internal {
       #region IMessage Members
 
       public void Serialize(ProtobufWriter writer, object sizeCacheId) {
-        if (identifier552 != null) {
+        if (GameId != null) {
           writer.WriteTag(1, WireType.LengthDelimited);
-          writer.WriteString(identifier552);
+          writer.WriteString(GameId);
         }
-        if (identifier553 != null) {
+        if (UsernameOrEmail != null) {
           writer.WriteTag(2, WireType.LengthDelimited);
-          writer.WriteString(identifier553);
+          writer.WriteString(UsernameOrEmail);
         }
-        if (identifier554 != null) {
+        if (Password != null) {
           writer.WriteTag(3, WireType.LengthDelimited);
-          writer.WriteString(identifier554);
+          writer.WriteString(Password);
         }
         // Each non-null string in the list gets its own tag, and null entries are dropped without
         // any placeholder.
-        if (identifier555 != null && identifier555.Count > 0)
-          foreach (var item in identifier555)
+        if (PlayerInsightSegments != null && PlayerInsightSegments.Count > 0)
+          foreach (var item in PlayerInsightSegments)
             if (item != null) {
               writer.WriteTag(4, WireType.LengthDelimited);
               writer.WriteString(item);
             }
-        if (identifier556 != null) {
+        if (ClientAPI != null) {
           writer.WriteTag(5, WireType.LengthDelimited);
-          writer.WriteString(identifier556);
+          writer.WriteString(ClientAPI);
         }
-        if (identifier557 != null && identifier557.Count > 0)
-          foreach (var item in identifier557)
+        if (ClientInfo != null && ClientInfo.Count > 0)
+          foreach (var item in ClientInfo)
             if (item != null) {
               writer.WriteTag(6, WireType.LengthDelimited);
               writer.WriteMessage(item, sizeCacheId);
@@ -543,36 +543,36 @@ namespace PlayerIOClient.Internal {
             case 1:
               if (wireType != WireType.LengthDelimited)
                 throw new MessageStreamException.InvalidWireTypeException(1, "GameId");
-              identifier552 = reader.ReadString();
+              GameId = reader.ReadString();
               break;
             case 2:
               if (wireType != WireType.LengthDelimited)
                 throw new MessageStreamException.InvalidWireTypeException(2, "UsernameOrEmail");
-              identifier553 = reader.ReadString();
+              UsernameOrEmail = reader.ReadString();
               break;
             case 3:
               if (wireType != WireType.LengthDelimited)
                 throw new MessageStreamException.InvalidWireTypeException(3, "Password");
-              identifier554 = reader.ReadString();
+              Password = reader.ReadString();
               break;
             case 4:
               if (wireType != WireType.LengthDelimited)
                 throw new MessageStreamException.InvalidWireTypeException(4, "PlayerInsightSegments");
-              if (identifier555 == null)
-                identifier555 = new List<string>();
-              identifier555.Add(reader.ReadString());
+              if (PlayerInsightSegments == null)
+                PlayerInsightSegments = new List<string>();
+              PlayerInsightSegments.Add(reader.ReadString());
               break;
             case 5:
               if (wireType != WireType.LengthDelimited)
                 throw new MessageStreamException.InvalidWireTypeException(5, "ClientAPI");
-              identifier556 = reader.ReadString();
+              ClientAPI = reader.ReadString();
               break;
             case 6:
               if (wireType != WireType.LengthDelimited)
                 throw new MessageStreamException.InvalidWireTypeException(6, "ClientInfo");
-              if (identifier557 == null)
-                identifier557 = new List<identifier119>();
-              identifier557.Add(reader.ReadMessage(new identifier119()));
+              if (ClientInfo == null)
+                ClientInfo = new List<KeyValueItem>();
+              ClientInfo.Add(reader.ReadMessage(new KeyValueItem()));
               break;
             default:
               reader.Skip(fieldNumber, wireType);
@@ -589,20 +589,20 @@ namespace PlayerIOClient.Internal {
           return cachedSize;
         var size = 0;
 
-        if (identifier552 != null)
-          size += BytesSizeExtensions.GetTagSize(1) + BytesSizeExtensions.GetStringSize(identifier552);
-        if (identifier553 != null)
-          size += BytesSizeExtensions.GetTagSize(2) + BytesSizeExtensions.GetStringSize(identifier553);
-        if (identifier554 != null)
-          size += BytesSizeExtensions.GetTagSize(3) + BytesSizeExtensions.GetStringSize(identifier554);
-        if (identifier555 != null && identifier555.Count > 0)
-          foreach (var item in identifier555)
+        if (GameId != null)
+          size += BytesSizeExtensions.GetTagSize(1) + BytesSizeExtensions.GetStringSize(GameId);
+        if (UsernameOrEmail != null)
+          size += BytesSizeExtensions.GetTagSize(2) + BytesSizeExtensions.GetStringSize(UsernameOrEmail);
+        if (Password != null)
+          size += BytesSizeExtensions.GetTagSize(3) + BytesSizeExtensions.GetStringSize(Password);
+        if (PlayerInsightSegments != null && PlayerInsightSegments.Count > 0)
+          foreach (var item in PlayerInsightSegments)
             if (item != null)
               size += BytesSizeExtensions.GetTagSize(4) + BytesSizeExtensions.GetStringSize(item);
-        if (identifier556 != null)
-          size += BytesSizeExtensions.GetTagSize(5) + BytesSizeExtensions.GetStringSize(identifier556);
-        if (identifier557 != null && identifier557.Count > 0)
-          foreach (var item in identifier557)
+        if (ClientAPI != null)
+          size += BytesSizeExtensions.GetTagSize(5) + BytesSizeExtensions.GetStringSize(ClientAPI);
+        if (ClientInfo != null && ClientInfo.Count > 0)
+          foreach (var item in ClientInfo)
             if (item != null)
               size += BytesSizeExtensions.GetTagSize(6) + BytesSizeExtensions.GetMessageSize(item, sizeCacheId);
         cachedSizeId = sizeCacheId;
@@ -615,13 +615,13 @@ namespace PlayerIOClient.Internal {
 
     #endregion
 
-    #region Nested type: identifier558
+    #region Nested type: SimpleConnectOutput
 
     /// <summary>
     /// This is the login response. Field 3 is a bool that is written only when true, so false and
     /// absent decode the same way and leave the default false.
     /// </summary>
-    public class identifier558 : IMessage {
+    public class SimpleConnectOutput : IMessage {
       private object                       cachedSizeId = null;
       private int                          cachedSize   = 0;
       private string token;
@@ -629,34 +629,34 @@ namespace PlayerIOClient.Internal {
       private bool showBranding;
       private string gameFSRedirectMap;
       private string partnerId;
-      private identifier129 playerInsightState;
+      private PlayerInsightState playerInsightState;
 
-      public string identifier559 {
+      public string Token {
         get => token;
         set => token = value;
       }
 
-      public string identifier560 {
+      public string UserId {
         get => userId;
         set => userId = value;
       }
 
-      public bool identifier561 {
+      public bool ShowBranding {
         get => showBranding;
         set => showBranding = value;
       }
 
-      public string identifier562 {
+      public string GameFSRedirectMap {
         get => gameFSRedirectMap;
         set => gameFSRedirectMap = value;
       }
 
-      public string identifier563 {
+      public string PartnerId {
         get => partnerId;
         set => partnerId = value;
       }
 
-      public identifier129 identifier564 {
+      public PlayerInsightState PlayerInsightState {
         get => playerInsightState;
         set => playerInsightState = value;
       }
@@ -664,31 +664,31 @@ namespace PlayerIOClient.Internal {
       #region IMessage Members
 
       public void Serialize(ProtobufWriter writer, object sizeCacheId) {
-        if (identifier559 != null) {
+        if (Token != null) {
           writer.WriteTag(1, WireType.LengthDelimited);
-          writer.WriteString(identifier559);
+          writer.WriteString(Token);
         }
-        if (identifier560 != null) {
+        if (UserId != null) {
           writer.WriteTag(2, WireType.LengthDelimited);
-          writer.WriteString(identifier560);
+          writer.WriteString(UserId);
         }
         // Writing false is skipped to match CalculateSize, and a reader that receives nothing will
         // default to false.
-        if (identifier561) {
+        if (ShowBranding) {
           writer.WriteTag(3, WireType.Varint);
-          writer.WriteBool(identifier561);
+          writer.WriteBool(ShowBranding);
         }
-        if (identifier562 != null) {
+        if (GameFSRedirectMap != null) {
           writer.WriteTag(4, WireType.LengthDelimited);
-          writer.WriteString(identifier562);
+          writer.WriteString(GameFSRedirectMap);
         }
-        if (identifier563 != null) {
+        if (PartnerId != null) {
           writer.WriteTag(5, WireType.LengthDelimited);
-          writer.WriteString(identifier563);
+          writer.WriteString(PartnerId);
         }
-        if (identifier564 != null) {
+        if (PlayerInsightState != null) {
           writer.WriteTag(6, WireType.LengthDelimited);
-          writer.WriteMessage(identifier564, sizeCacheId);
+          writer.WriteMessage(PlayerInsightState, sizeCacheId);
         }
       }
 
@@ -700,34 +700,34 @@ namespace PlayerIOClient.Internal {
             case 1:
               if (wireType != WireType.LengthDelimited)
                 throw new MessageStreamException.InvalidWireTypeException(1, "Token");
-              identifier559 = reader.ReadString();
+              Token = reader.ReadString();
               break;
             case 2:
               if (wireType != WireType.LengthDelimited)
                 throw new MessageStreamException.InvalidWireTypeException(2, "UserId");
-              identifier560 = reader.ReadString();
+              UserId = reader.ReadString();
               break;
             case 3:
               if (wireType != WireType.Varint)
                 throw new MessageStreamException.InvalidWireTypeException(3, "ShowBranding");
-              identifier561 = reader.ReadBool();
+              ShowBranding = reader.ReadBool();
               break;
             case 4:
               if (wireType != WireType.LengthDelimited)
                 throw new MessageStreamException.InvalidWireTypeException(4, "GameFSRedirectMap");
-              identifier562 = reader.ReadString();
+              GameFSRedirectMap = reader.ReadString();
               break;
             case 5:
               if (wireType != WireType.LengthDelimited)
                 throw new MessageStreamException.InvalidWireTypeException(5, "PartnerId");
-              identifier563 = reader.ReadString();
+              PartnerId = reader.ReadString();
               break;
             case 6:
               if (wireType != WireType.LengthDelimited)
                 throw new MessageStreamException.InvalidWireTypeException(6, "PlayerInsightState");
               // Field 6 replaces any earlier value rather than merging, so if it appears twice the
               // last occurrence wins.
-              identifier564 = reader.ReadMessage(new identifier129());
+              PlayerInsightState = reader.ReadMessage(new PlayerInsightState());
               break;
             default:
               reader.Skip(fieldNumber, wireType);
@@ -743,18 +743,18 @@ namespace PlayerIOClient.Internal {
           return cachedSize;
         var size = 0;
 
-        if (identifier559 != null)
-          size += BytesSizeExtensions.GetTagSize(1) + BytesSizeExtensions.GetStringSize(identifier559);
-        if (identifier560 != null)
-          size += BytesSizeExtensions.GetTagSize(2) + BytesSizeExtensions.GetStringSize(identifier560);
-        if (identifier561)
-          size += BytesSizeExtensions.GetTagSize(3) + BytesSizeExtensions.GetBoolSize(identifier561);
-        if (identifier562 != null)
-          size += BytesSizeExtensions.GetTagSize(4) + BytesSizeExtensions.GetStringSize(identifier562);
-        if (identifier563 != null)
-          size += BytesSizeExtensions.GetTagSize(5) + BytesSizeExtensions.GetStringSize(identifier563);
-        if (identifier564 != null)
-          size += BytesSizeExtensions.GetTagSize(6) + BytesSizeExtensions.GetMessageSize(identifier564, sizeCacheId);
+        if (Token != null)
+          size += BytesSizeExtensions.GetTagSize(1) + BytesSizeExtensions.GetStringSize(Token);
+        if (UserId != null)
+          size += BytesSizeExtensions.GetTagSize(2) + BytesSizeExtensions.GetStringSize(UserId);
+        if (ShowBranding)
+          size += BytesSizeExtensions.GetTagSize(3) + BytesSizeExtensions.GetBoolSize(ShowBranding);
+        if (GameFSRedirectMap != null)
+          size += BytesSizeExtensions.GetTagSize(4) + BytesSizeExtensions.GetStringSize(GameFSRedirectMap);
+        if (PartnerId != null)
+          size += BytesSizeExtensions.GetTagSize(5) + BytesSizeExtensions.GetStringSize(PartnerId);
+        if (PlayerInsightState != null)
+          size += BytesSizeExtensions.GetTagSize(6) + BytesSizeExtensions.GetMessageSize(PlayerInsightState, sizeCacheId);
         cachedSizeId = sizeCacheId;
         cachedSize = size;
         return size;
@@ -765,10 +765,10 @@ namespace PlayerIOClient.Internal {
 
     #endregion
 
-    #region Nested type: identifier565
+    #region Nested type: SimpleConnectCaller
 
-    public abstract partial class identifier565<T> {
-      public identifier103               Channel;
+    public abstract partial class SimpleConnectCaller<T> {
+      public PlayerIOChannel               Channel;
       private Callback<T> onSuccess;
       public string                      GameId;
       public string                      UsernameOrEmail;
@@ -781,7 +781,7 @@ namespace PlayerIOClient.Internal {
       /// </summary>
       public Dictionary<string, string>  ClientInfo;
 
-      public abstract T Convert(identifier558 output);
+      public abstract T Convert(SimpleConnectOutput output);
     }
 
     #endregion

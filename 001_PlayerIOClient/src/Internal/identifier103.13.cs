@@ -3,13 +3,13 @@ namespace PlayerIOClient.Internal
 	/// <summary>
 	/// Provides login and Recaptcha APIs for accessing the PlayerIO service.
 	/// </summary>
-	public abstract partial class identifier103
+	public abstract partial class PlayerIOChannel
 	{
 		/// <summary>
 		/// Generic base-class for ConnectPlayerIO commands.
 		/// </summary>
 		/// <typeparam name="T">Return type of 'Call' method.</typeparam>
-		public abstract partial class identifier565<T>
+		public abstract partial class SimpleConnectCaller<T>
 		{
 			private bool inUse;
 
@@ -22,15 +22,15 @@ namespace PlayerIOClient.Internal
 			{
 				// This blocks until the service replies. An error reply comes back as a thrown
 				// PlayerIOError rather than a return value.
-				return Convert(Channel.Call<identifier551,identifier558,PlayerIOError>(400,new identifier551
+				return Convert(Channel.Call<SimpleConnectArgs,SimpleConnectOutput,PlayerIOError>(400,new SimpleConnectArgs
 				{
-					identifier552 = GameId,
-					identifier553 = UsernameOrEmail,
-					identifier554 = Password,
-					identifier555 = PlayerInsightSegments,
-					identifier556 = ClientAPI,
+					GameId = GameId,
+					UsernameOrEmail = UsernameOrEmail,
+					Password = Password,
+					PlayerInsightSegments = PlayerInsightSegments,
+					ClientAPI = ClientAPI,
 
-					identifier557 = identifier726.Convert(ClientInfo)
+					ClientInfo = Converters.Convert(ClientInfo)
 				}));
 			}
 
@@ -50,15 +50,15 @@ namespace PlayerIOClient.Internal
 					this.onSuccess = onSuccess;
 					// Call and CallAsync must send the same method number and the same field
 					// mapping, or the two paths would reach different service methods.
-					Channel.Call<identifier551,identifier558,PlayerIOError>(400,new identifier551
+					Channel.Call<SimpleConnectArgs,SimpleConnectOutput,PlayerIOError>(400,new SimpleConnectArgs
 					{
-						identifier552 = GameId,
-						identifier553 = UsernameOrEmail,
-						identifier554 = Password,
-						identifier555 = PlayerInsightSegments,
-						identifier556 = ClientAPI,
+						GameId = GameId,
+						UsernameOrEmail = UsernameOrEmail,
+						Password = Password,
+						PlayerInsightSegments = PlayerInsightSegments,
+						ClientAPI = ClientAPI,
 
-					identifier557 = identifier726.Convert(ClientInfo)
+					ClientInfo = Converters.Convert(ClientInfo)
 					},success,onError);
 				}
 				else throw new System.Exception("Caller already in use");
@@ -68,7 +68,7 @@ namespace PlayerIOClient.Internal
 			/// Convert runs before the user callback. An exception in Convert means onSuccess is
 			/// never called.
 			/// </summary>
-			private void success(identifier558 output)
+			private void success(SimpleConnectOutput output)
 			{
 				T result = Convert(output);
 				// A null onSuccess is allowed and still runs Convert, so the reply is processed
@@ -81,25 +81,25 @@ namespace PlayerIOClient.Internal
 		/// <summary>
 		/// A Request a Recaptcha message. Message name is 'RequestRecaptchaChallenge'.
 		/// </summary>
-		public class identifier566 : PlayerIOClient.Internal.MPB.IMessage
+		public class SimpleGetCaptchaArgs : PlayerIOClient.Internal.MPB.IMessage
 		{
 			#region Properties
 			private string gameId;
-			public string identifier567
+			public string GameId
 			{
 				get { return gameId; }
 				set { gameId = value; }
 			}
 
 			private int width;
-			public int identifier568
+			public int Width
 			{
 				get { return width; }
 				set { width = value; }
 			}
 
 			private int height;
-			public int identifier569
+			public int Height
 			{
 				get { return height; }
 				set { height = value; }
@@ -111,21 +111,21 @@ namespace PlayerIOClient.Internal
 			{
 				// A null field is omitted rather than written as empty. The reader then leaves the
 				// property null, so null survives a round trip but an empty string is still sent.
-				if (identifier567 != null) {
+				if (GameId != null) {
 					writer.WriteTag(1, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
-					writer.WriteString(identifier567);
+					writer.WriteString(GameId);
 				}
 
 				// Zero is the default, so it is not sent. After decoding, a zero width and a
 				// missing width cannot be told apart.
-				if (identifier568 != 0) {
+				if (Width != 0) {
 					writer.WriteTag(2, PlayerIOClient.Internal.MPB.WireType.Varint);
-					writer.WriteInt32(identifier568);
+					writer.WriteInt32(Width);
 				}
 
-				if (identifier569 != 0) {
+				if (Height != 0) {
 					writer.WriteTag(3, PlayerIOClient.Internal.MPB.WireType.Varint);
-					writer.WriteInt32(identifier569);
+					writer.WriteInt32(Height);
 				}
 			}
 
@@ -142,7 +142,7 @@ namespace PlayerIOClient.Internal
 							// A known field number with an unexpected wire type throws instead of
 							// being skipped. Only unknown numbers are tolerated.
 							if (type == PlayerIOClient.Internal.MPB.WireType.LengthDelimited) {
-								identifier567 = reader.ReadString();
+								GameId = reader.ReadString();
 							} else {
 								throw new PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(1, "GameId");
 							}
@@ -150,7 +150,7 @@ namespace PlayerIOClient.Internal
 
 						case 2:
 							if (type == PlayerIOClient.Internal.MPB.WireType.Varint) {
-								identifier568 = reader.ReadInt32();
+								Width = reader.ReadInt32();
 							} else {
 								throw new PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(2, "Width");
 							}
@@ -158,7 +158,7 @@ namespace PlayerIOClient.Internal
 
 						case 3:
 							if (type == PlayerIOClient.Internal.MPB.WireType.Varint) {
-								identifier569 = reader.ReadInt32();
+								Height = reader.ReadInt32();
 							} else {
 								throw new PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(3, "Height");
 							}
@@ -188,21 +188,21 @@ namespace PlayerIOClient.Internal
 				// length prefix written from this total would otherwise disagree with the bytes
 				// that follow.
 				int size = 0;
-				if (identifier567 != null) {
+				if (GameId != null) {
 					// In the standard encoding, field numbers 1 to 15 take a one-byte tag. A
 					// string costs a varint length plus its UTF-8 bytes, so a game id of "abc"
 					// adds 1 + 1 + 3 = 5 bytes.
-					size += (PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(1) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetStringSize(identifier567));
+					size += (PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(1) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetStringSize(GameId));
 				}
 
-				if (identifier568 != 0) {
+				if (Width != 0) {
 					// A width of 300 needs a two-byte varint, so this field adds 1 + 2 = 3 bytes.
 					// A zero width adds nothing because it is never written.
-					size += (PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(2) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetInt32Size(identifier568));
+					size += (PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(2) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetInt32Size(Width));
 				}
 
-				if (identifier569 != 0) {
-					size += (PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(3) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetInt32Size(identifier569));
+				if (Height != 0) {
+					size += (PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(3) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetInt32Size(Height));
 				}
 
 				// The total is stored only after it is fully computed, so a throw above leaves the
@@ -217,18 +217,18 @@ namespace PlayerIOClient.Internal
 		/// <summary>
 		/// A Recaptcha challenge response message. Message name is 'RequestRecaptchaChallengeReply'.
 		/// </summary>
-		public class identifier570 : PlayerIOClient.Internal.MPB.IMessage
+		public class SimpleGetCaptchaOutputMessage : PlayerIOClient.Internal.MPB.IMessage
 		{
 			#region Properties
 			private string captchaKey;
-			public string identifier571
+			public string CaptchaKey
 			{
 				get { return captchaKey; }
 				set { captchaKey = value; }
 			}
 
 			private string captchaImageUrl;
-			public string identifier572
+			public string CaptchaImageUrl
 			{
 				get { return captchaImageUrl; }
 				set { captchaImageUrl = value; }
@@ -238,14 +238,14 @@ namespace PlayerIOClient.Internal
 			#region Implementation of IPBMessage
 			public void Serialize(PlayerIOClient.Internal.MPB.ProtobufWriter writer, System.Object sizeCacheId)
 			{
-				if (identifier571 != null) {
+				if (CaptchaKey != null) {
 					writer.WriteTag(1, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
-					writer.WriteString(identifier571);
+					writer.WriteString(CaptchaKey);
 				}
 
-				if (identifier572 != null) {
+				if (CaptchaImageUrl != null) {
 					writer.WriteTag(2, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
-					writer.WriteString(identifier572);
+					writer.WriteString(CaptchaImageUrl);
 				}
 			}
 
@@ -258,7 +258,7 @@ namespace PlayerIOClient.Internal
 					switch (number) {
 						case 1:
 							if (type == PlayerIOClient.Internal.MPB.WireType.LengthDelimited) {
-								identifier571 = reader.ReadString();
+								CaptchaKey = reader.ReadString();
 							} else {
 								throw new PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(1, "CaptchaKey");
 							}
@@ -266,7 +266,7 @@ namespace PlayerIOClient.Internal
 
 						case 2:
 							if (type == PlayerIOClient.Internal.MPB.WireType.LengthDelimited) {
-								identifier572 = reader.ReadString();
+								CaptchaImageUrl = reader.ReadString();
 							} else {
 								throw new PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(2, "CaptchaImageUrl");
 							}
@@ -288,12 +288,12 @@ namespace PlayerIOClient.Internal
 				}
 
 				int size = 0;
-				if (identifier571 != null) {
-					size += (PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(1) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetStringSize(identifier571));
+				if (CaptchaKey != null) {
+					size += (PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(1) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetStringSize(CaptchaKey));
 				}
 
-				if (identifier572 != null) {
-					size += (PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(2) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetStringSize(identifier572));
+				if (CaptchaImageUrl != null) {
+					size += (PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(2) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetStringSize(CaptchaImageUrl));
 				}
 
 				this.cachedSizeId = sizeCacheId;
@@ -307,11 +307,11 @@ namespace PlayerIOClient.Internal
 		/// Generic base-class for ConnectPlayerIO commands.
 		/// </summary>
 		/// <typeparam name="T">Return type of 'Call' method.</typeparam>
-		public abstract class identifier573<T>
+		public abstract class SimpleGetCaptchaCaller<T>
 		{
 			private bool inUse;
 			
-			public identifier103 Channel;
+			public PlayerIOChannel Channel;
 
 			private Callback<T> onSuccess;
 
@@ -325,7 +325,7 @@ namespace PlayerIOClient.Internal
 			/// Each subclass maps the raw reply to the value that Call returns and that CallAsync
 			/// passes to onSuccess.
 			/// </summary>
-			public abstract T Convert(identifier570 output);
+			public abstract T Convert(SimpleGetCaptchaOutputMessage output);
 
 			/// <summary>
 			/// Call the method. Method your UI-thread if you do this.
@@ -336,11 +336,11 @@ namespace PlayerIOClient.Internal
 			{
 				// Width and Height are sent as given. A value of zero is omitted from the message,
 				// as the Serialize methods show.
-				return Convert(Channel.Call<identifier566,identifier570,PlayerIOError>(415,new identifier566
+				return Convert(Channel.Call<SimpleGetCaptchaArgs,SimpleGetCaptchaOutputMessage,PlayerIOError>(415,new SimpleGetCaptchaArgs
 				{
-					identifier567 = GameId,
-					identifier568 = Width,
-					identifier569 = Height,
+					GameId = GameId,
+					Width = Width,
+					Height = Height,
 				}));
 			}
 
@@ -357,11 +357,11 @@ namespace PlayerIOClient.Internal
 				{
 					inUse = true;
 					this.onSuccess = onSuccess;
-					Channel.Call<identifier566,identifier570,PlayerIOError>(415,new identifier566
+					Channel.Call<SimpleGetCaptchaArgs,SimpleGetCaptchaOutputMessage,PlayerIOError>(415,new SimpleGetCaptchaArgs
 					{
-						identifier567 = GameId,
-						identifier568 = Width,
-						identifier569 = Height,
+						GameId = GameId,
+						Width = Width,
+						Height = Height,
 					},success,onError);
 				}
 				else throw new System.Exception("Caller already in use");
@@ -371,7 +371,7 @@ namespace PlayerIOClient.Internal
 			/// This runs on whatever thread the channel uses for callbacks. Convert and onSuccess
 			/// must be safe on that thread.
 			/// </summary>
-			private void success(identifier570 output)
+			private void success(SimpleGetCaptchaOutputMessage output)
 			{
 				T result = Convert(output);
 				if(onSuccess!=null)
@@ -382,80 +382,80 @@ namespace PlayerIOClient.Internal
 		/// <summary>
 		/// A login message. Message name is 'Login'.
 		/// </summary>
-		public class identifier574 : PlayerIOClient.Internal.MPB.IMessage
+		public class SimpleRegisterArgs : PlayerIOClient.Internal.MPB.IMessage
 		{
 			#region Properties
 			private string gameId;
-			public string identifier575
+			public string GameId
 			{
 				get { return gameId; }
 				set { gameId = value; }
 			}
 
 			private string username;
-			public string identifier576
+			public string Username
 			{
 				get { return username; }
 				set { username = value; }
 			}
 
 			private string password;
-			public string identifier577
+			public string Password
 			{
 				get { return password; }
 				set { password = value; }
 			}
 
 			private string email;
-			public string identifier578
+			public string Email
 			{
 				get { return email; }
 				set { email = value; }
 			}
 
 			private string captchaKey;
-			public string identifier579
+			public string CaptchaKey
 			{
 				get { return captchaKey; }
 				set { captchaKey = value; }
 			}
 
 			private string captchaValue;
-			public string identifier580
+			public string CaptchaValue
 			{
 				get { return captchaValue; }
 				set { captchaValue = value; }
 			}
 
-			private System.Collections.Generic.List<identifier103.identifier119> extraData;
-			public System.Collections.Generic.List<identifier103.identifier119> identifier581
+			private System.Collections.Generic.List<PlayerIOChannel.KeyValueItem> extraData;
+			public System.Collections.Generic.List<PlayerIOChannel.KeyValueItem> ExtraData
 			{
 				get { return extraData; }
 				set { extraData = value; }
 			}
 
 			private string partnerId;
-			public string identifier582 { // PartnerId
+			public string PartnerId { // PartnerId
 				get { return partnerId; }
 				set { partnerId = value; }
 			}
 
 			private System.Collections.Generic.List<string> playerInsightSegments;
-			public System.Collections.Generic.List<string> identifier583
+			public System.Collections.Generic.List<string> PlayerInsightSegments
 			{
 				get { return playerInsightSegments; }
 				set { playerInsightSegments = value; }
 			}
 
 			private string clientAPI;
-			public string identifier584
+			public string ClientAPI
 			{
 				get { return clientAPI; }
 				set { clientAPI = value; }
 			}
 
-			private System.Collections.Generic.List<identifier103.identifier119> clientInfo;
-			public System.Collections.Generic.List<identifier103.identifier119> identifier585
+			private System.Collections.Generic.List<PlayerIOChannel.KeyValueItem> clientInfo;
+			public System.Collections.Generic.List<PlayerIOChannel.KeyValueItem> ClientInfo
 			{
 				get { return clientInfo; }
 				set { clientInfo = value; }
@@ -470,41 +470,41 @@ namespace PlayerIOClient.Internal
 			/// </summary>
 			public void Serialize(PlayerIOClient.Internal.MPB.ProtobufWriter writer, System.Object sizeCacheId)
 			{
-				if (identifier575 != null) {
+				if (GameId != null) {
 					writer.WriteTag(1, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
-					writer.WriteString(identifier575);
+					writer.WriteString(GameId);
 				}
 
-				if (identifier576 != null) {
+				if (Username != null) {
 					writer.WriteTag(2, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
-					writer.WriteString(identifier576);
+					writer.WriteString(Username);
 				}
 
-				if (identifier577 != null) {
+				if (Password != null) {
 					writer.WriteTag(3, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
-					writer.WriteString(identifier577);
+					writer.WriteString(Password);
 				}
 
-				if (identifier578 != null) {
+				if (Email != null) {
 					writer.WriteTag(4, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
-					writer.WriteString(identifier578);
+					writer.WriteString(Email);
 				}
 
-				if (identifier579 != null) {
+				if (CaptchaKey != null) {
 					writer.WriteTag(6, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
-					writer.WriteString(identifier579);
+					writer.WriteString(CaptchaKey);
 				}
 
-				if (identifier580 != null) {
+				if (CaptchaValue != null) {
 					writer.WriteTag(7, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
-					writer.WriteString(identifier580);
+					writer.WriteString(CaptchaValue);
 				}
 
 				// Each list element becomes its own tag-plus-message entry. Null elements are
 				// skipped in both Serialize and CalculateSize, so the two stay in step.
-				if (identifier581 != null && identifier581.Count > 0) {
-					identifier103.identifier119 element;
-					foreach (identifier103.identifier119 element_loopVar in identifier581) {
+				if (ExtraData != null && ExtraData.Count > 0) {
+					PlayerIOChannel.KeyValueItem element;
+					foreach (PlayerIOChannel.KeyValueItem element_loopVar in ExtraData) {
 						element = element_loopVar;
 						if (element != null) {
 							writer.WriteTag(5, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
@@ -515,16 +515,16 @@ namespace PlayerIOClient.Internal
 					}
 				}
 
-				if (identifier582 != null) {
+				if (PartnerId != null) {
 					writer.WriteTag(8, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
-					writer.WriteString(identifier582);
+					writer.WriteString(PartnerId);
 				}
 
 				// An empty list writes nothing. On decoding, the property then stays null instead
 				// of becoming an empty list.
-				if (identifier583 != null && identifier583.Count > 0) {
+				if (PlayerInsightSegments != null && PlayerInsightSegments.Count > 0) {
 					string element;
-					foreach (string element_loopVar in identifier583) {
+					foreach (string element_loopVar in PlayerInsightSegments) {
 						element = element_loopVar;
 						if (element != null) {
 							writer.WriteTag(9, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
@@ -533,14 +533,14 @@ namespace PlayerIOClient.Internal
 					}
 				}
 
-				if (identifier584 != null) {
+				if (ClientAPI != null) {
 					writer.WriteTag(10, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
-					writer.WriteString(identifier584);
+					writer.WriteString(ClientAPI);
 				}
 
-				if (identifier585 != null && identifier585.Count > 0) {
-					identifier103.identifier119 element;
-					foreach (identifier103.identifier119 element_loopVar in identifier585) {
+				if (ClientInfo != null && ClientInfo.Count > 0) {
+					PlayerIOChannel.KeyValueItem element;
+					foreach (PlayerIOChannel.KeyValueItem element_loopVar in ClientInfo) {
 						element = element_loopVar;
 						if (element != null) {
 							writer.WriteTag(11, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
@@ -559,7 +559,7 @@ namespace PlayerIOClient.Internal
 					switch (number) {
 						case 1:
 							if (type == PlayerIOClient.Internal.MPB.WireType.LengthDelimited) {
-								identifier575 = reader.ReadString();
+								GameId = reader.ReadString();
 							} else {
 								throw new PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(1, "GameId");
 							}
@@ -567,7 +567,7 @@ namespace PlayerIOClient.Internal
 
 						case 2:
 							if (type == PlayerIOClient.Internal.MPB.WireType.LengthDelimited) {
-								identifier576 = reader.ReadString();
+								Username = reader.ReadString();
 							} else {
 								throw new PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(2, "Username");
 							}
@@ -575,7 +575,7 @@ namespace PlayerIOClient.Internal
 
 						case 3:
 							if (type == PlayerIOClient.Internal.MPB.WireType.LengthDelimited) {
-								identifier577 = reader.ReadString();
+								Password = reader.ReadString();
 							} else {
 								throw new PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(3, "Password");
 							}
@@ -583,7 +583,7 @@ namespace PlayerIOClient.Internal
 
 						case 4:
 							if (type == PlayerIOClient.Internal.MPB.WireType.LengthDelimited) {
-								identifier578 = reader.ReadString();
+								Email = reader.ReadString();
 							} else {
 								throw new PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(4, "Email");
 							}
@@ -591,7 +591,7 @@ namespace PlayerIOClient.Internal
 
 						case 6:
 							if (type == PlayerIOClient.Internal.MPB.WireType.LengthDelimited) {
-								identifier579 = reader.ReadString();
+								CaptchaKey = reader.ReadString();
 							} else {
 								throw new PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(6, "CaptchaKey");
 							}
@@ -599,7 +599,7 @@ namespace PlayerIOClient.Internal
 
 						case 7:
 							if (type == PlayerIOClient.Internal.MPB.WireType.LengthDelimited) {
-								identifier580 = reader.ReadString();
+								CaptchaValue = reader.ReadString();
 							} else {
 								throw new PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(7, "CaptchaValue");
 							}
@@ -609,12 +609,12 @@ namespace PlayerIOClient.Internal
 							if (type == PlayerIOClient.Internal.MPB.WireType.LengthDelimited) {
 								// The list is created lazily on the first element, so a message
 								// without this field decodes with a null list.
-								if (identifier581 == null) {
-									identifier581 = new System.Collections.Generic.List<identifier103.identifier119>();
+								if (ExtraData == null) {
+									ExtraData = new System.Collections.Generic.List<PlayerIOChannel.KeyValueItem>();
 								}
 								// A fresh instance is used for every element, so entries never
 								// share state.
-								identifier581.Add(reader.ReadMessage<identifier103.identifier119>(new identifier103.identifier119()));
+								ExtraData.Add(reader.ReadMessage<PlayerIOChannel.KeyValueItem>(new PlayerIOChannel.KeyValueItem()));
 							} else {
 								throw new PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(5, "ExtraData");
 							}
@@ -622,7 +622,7 @@ namespace PlayerIOClient.Internal
 
 						case 8:
 							if (type == PlayerIOClient.Internal.MPB.WireType.LengthDelimited) {
-								identifier582 = reader.ReadString();
+								PartnerId = reader.ReadString();
 							} else {
 								throw new PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(8, "PartnerId");
 							}
@@ -630,12 +630,12 @@ namespace PlayerIOClient.Internal
 
 						case 9:
 							if (type == PlayerIOClient.Internal.MPB.WireType.LengthDelimited) {
-								if (identifier583 == null) {
-									identifier583 = new System.Collections.Generic.List<string>();
+								if (PlayerInsightSegments == null) {
+									PlayerInsightSegments = new System.Collections.Generic.List<string>();
 								}
 								// Each occurrence of field 9 appends a string, so repeated entries
 								// are kept in order, duplicates included.
-								identifier583.Add(reader.ReadString());
+								PlayerInsightSegments.Add(reader.ReadString());
 							} else {
 								throw new PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(9, "PlayerInsightSegments");
 							}
@@ -643,7 +643,7 @@ namespace PlayerIOClient.Internal
 
 						case 10:
 							if (type == PlayerIOClient.Internal.MPB.WireType.LengthDelimited) {
-								identifier584 = reader.ReadString();
+								ClientAPI = reader.ReadString();
 							} else {
 								throw new PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(10, "ClientAPI");
 							}
@@ -651,10 +651,10 @@ namespace PlayerIOClient.Internal
 
 						case 11:
 							if (type == PlayerIOClient.Internal.MPB.WireType.LengthDelimited) {
-								if (identifier585 == null) {
-									identifier585 = new System.Collections.Generic.List<identifier103.identifier119>();
+								if (ClientInfo == null) {
+									ClientInfo = new System.Collections.Generic.List<PlayerIOChannel.KeyValueItem>();
 								}
-								identifier585.Add(reader.ReadMessage<identifier103.identifier119>(new identifier103.identifier119()));
+								ClientInfo.Add(reader.ReadMessage<PlayerIOChannel.KeyValueItem>(new PlayerIOChannel.KeyValueItem()));
 							} else {
 								throw new PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(11, "ClientInfo");
 							}
@@ -678,33 +678,33 @@ namespace PlayerIOClient.Internal
 				}
 
 				int size = 0;
-				if (identifier575 != null) {
-					size += (PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(1) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetStringSize(identifier575));
+				if (GameId != null) {
+					size += (PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(1) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetStringSize(GameId));
 				}
 
-				if (identifier576 != null) {
-					size += (PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(2) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetStringSize(identifier576));
+				if (Username != null) {
+					size += (PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(2) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetStringSize(Username));
 				}
 
-				if (identifier577 != null) {
-					size += (PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(3) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetStringSize(identifier577));
+				if (Password != null) {
+					size += (PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(3) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetStringSize(Password));
 				}
 
-				if (identifier578 != null) {
-					size += (PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(4) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetStringSize(identifier578));
+				if (Email != null) {
+					size += (PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(4) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetStringSize(Email));
 				}
 
-				if (identifier579 != null) {
-					size += (PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(6) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetStringSize(identifier579));
+				if (CaptchaKey != null) {
+					size += (PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(6) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetStringSize(CaptchaKey));
 				}
 
-				if (identifier580 != null) {
-					size += (PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(7) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetStringSize(identifier580));
+				if (CaptchaValue != null) {
+					size += (PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(7) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetStringSize(CaptchaValue));
 				}
 
-				if (identifier581 != null && identifier581.Count > 0) {
-					identifier103.identifier119 element;
-					foreach (identifier103.identifier119 element_loopVar in identifier581) {
+				if (ExtraData != null && ExtraData.Count > 0) {
+					PlayerIOChannel.KeyValueItem element;
+					foreach (PlayerIOChannel.KeyValueItem element_loopVar in ExtraData) {
 						element = element_loopVar;
 						if (element != null) {
 							// The nested size includes its own length prefix in the standard
@@ -715,13 +715,13 @@ namespace PlayerIOClient.Internal
 					}
 				}
 
-				if (identifier582 != null) {
-					size += (PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(8) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetStringSize(identifier582));
+				if (PartnerId != null) {
+					size += (PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(8) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetStringSize(PartnerId));
 				}
 
-				if (identifier583 != null && identifier583.Count > 0) {
+				if (PlayerInsightSegments != null && PlayerInsightSegments.Count > 0) {
 					string element;
-					foreach (string element_loopVar in identifier583) {
+					foreach (string element_loopVar in PlayerInsightSegments) {
 						element = element_loopVar;
 						if (element != null) {
 							size += (PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(9) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetStringSize(element));
@@ -729,13 +729,13 @@ namespace PlayerIOClient.Internal
 					}
 				}
 
-				if (identifier584 != null) {
-					size += (PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(10) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetStringSize(identifier584));
+				if (ClientAPI != null) {
+					size += (PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(10) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetStringSize(ClientAPI));
 				}
 
-				if (identifier585 != null && identifier585.Count > 0) {
-					identifier103.identifier119 element;
-					foreach (identifier103.identifier119 element_loopVar in identifier585) {
+				if (ClientInfo != null && ClientInfo.Count > 0) {
+					PlayerIOChannel.KeyValueItem element;
+					foreach (PlayerIOChannel.KeyValueItem element_loopVar in ClientInfo) {
 						element = element_loopVar;
 						if (element != null) {
 							size += (PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(11) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetMessageSize(element, sizeCacheId));
@@ -753,46 +753,46 @@ namespace PlayerIOClient.Internal
 		/// <summary>
 		/// A login feedback message. Message name is 'LoginReply'.
 		/// </summary>
-		public class identifier586 : PlayerIOClient.Internal.MPB.IMessage
+		public class SimpleRegisterOutput : PlayerIOClient.Internal.MPB.IMessage
 		{
 			#region Properties
 			private string token;
-			public string identifier587
+			public string Token
 			{
 				get { return token; }
 				set { token = value; }
 			}
 
 			private string userId;
-			public string identifier588
+			public string UserId
 			{
 				get { return userId; }
 				set { userId = value; }
 			}
 
 			private bool showBranding;
-			public bool identifier589
+			public bool ShowBranding
 			{
 				get { return showBranding; }
 				set { showBranding = value; }
 			}
 
 			private string gameFSRedirectMap;
-			public string identifier590
+			public string GameFSRedirectMap
 			{
 				get { return gameFSRedirectMap; }
 				set { gameFSRedirectMap = value; }
 			}
 
 			private string partnerId;
-			public string identifier591
+			public string PartnerId
 			{
 				get { return partnerId; }
 				set { partnerId = value; }
 			}
 
-			private identifier103.PlayerInsightState playerInsightState;
-			public identifier103.PlayerInsightState identifier592
+			private PlayerIOChannel.PlayerInsightState playerInsightState;
+			public PlayerIOChannel.PlayerInsightState PlayerInsightState
 			{
 				get { return playerInsightState; }
 				set { playerInsightState = value; }
@@ -802,39 +802,39 @@ namespace PlayerIOClient.Internal
 			#region Implementation of IPBMessage
 			public void Serialize(PlayerIOClient.Internal.MPB.ProtobufWriter writer, System.Object sizeCacheId)
 			{
-				if (identifier587 != null) {
+				if (Token != null) {
 					writer.WriteTag(1, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
-					writer.WriteString(identifier587);
+					writer.WriteString(Token);
 				}
 
-				if (identifier588 != null) {
+				if (UserId != null) {
 					writer.WriteTag(2, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
-					writer.WriteString(identifier588);
+					writer.WriteString(UserId);
 				}
 
 				// A false value is the default and is not sent, so only true appears on the wire.
-				if (identifier589 != false) {
+				if (ShowBranding != false) {
 					// A bool is written as a one-byte varint, making the field 2 bytes with its
 					// tag.
 					writer.WriteTag(3, PlayerIOClient.Internal.MPB.WireType.Varint);
-					writer.WriteBool(identifier589);
+					writer.WriteBool(ShowBranding);
 				}
 
-				if (identifier590 != null) {
+				if (GameFSRedirectMap != null) {
 					writer.WriteTag(4, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
-					writer.WriteString(identifier590);
+					writer.WriteString(GameFSRedirectMap);
 				}
 
-				if (identifier591 != null) {
+				if (PartnerId != null) {
 					writer.WriteTag(5, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
-					writer.WriteString(identifier591);
+					writer.WriteString(PartnerId);
 				}
 
 				// A nested message is written only when present. When it is absent, the reader
 				// leaves the property null.
-				if (identifier592 != null) {
+				if (PlayerInsightState != null) {
 					writer.WriteTag(6, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
-					writer.WriteMessage(identifier592, sizeCacheId);
+					writer.WriteMessage(PlayerInsightState, sizeCacheId);
 				}
 			}
 
@@ -847,7 +847,7 @@ namespace PlayerIOClient.Internal
 					switch (number) {
 						case 1:
 							if (type == PlayerIOClient.Internal.MPB.WireType.LengthDelimited) {
-								identifier587 = reader.ReadString();
+								Token = reader.ReadString();
 							} else {
 								throw new PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(1, "Token");
 							}
@@ -855,7 +855,7 @@ namespace PlayerIOClient.Internal
 
 						case 2:
 							if (type == PlayerIOClient.Internal.MPB.WireType.LengthDelimited) {
-								identifier588 = reader.ReadString();
+								UserId = reader.ReadString();
 							} else {
 								throw new PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(2, "UserId");
 							}
@@ -863,7 +863,7 @@ namespace PlayerIOClient.Internal
 
 						case 3:
 							if (type == PlayerIOClient.Internal.MPB.WireType.Varint) {
-								identifier589 = reader.ReadBool();
+								ShowBranding = reader.ReadBool();
 							} else {
 								throw new PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(3, "ShowBranding");
 							}
@@ -871,7 +871,7 @@ namespace PlayerIOClient.Internal
 
 						case 4:
 							if (type == PlayerIOClient.Internal.MPB.WireType.LengthDelimited) {
-								identifier590 = reader.ReadString();
+								GameFSRedirectMap = reader.ReadString();
 							} else {
 								throw new PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(4, "GameFSRedirectMap");
 							}
@@ -879,7 +879,7 @@ namespace PlayerIOClient.Internal
 
 						case 5:
 							if (type == PlayerIOClient.Internal.MPB.WireType.LengthDelimited) {
-								identifier591 = reader.ReadString();
+								PartnerId = reader.ReadString();
 							} else {
 								throw new PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(5, "PartnerId");
 							}
@@ -889,7 +889,7 @@ namespace PlayerIOClient.Internal
 							if (type == PlayerIOClient.Internal.MPB.WireType.LengthDelimited) {
 								// If field 6 occurs more than once, the last occurrence replaces
 								// the earlier one instead of merging with it.
-								identifier592 = reader.ReadMessage<identifier103.PlayerInsightState>(new identifier103.PlayerInsightState());
+								PlayerInsightState = reader.ReadMessage<PlayerIOChannel.PlayerInsightState>(new PlayerIOChannel.PlayerInsightState());
 							} else {
 								throw new PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(6, "PlayerInsightState");
 							}
@@ -911,30 +911,30 @@ namespace PlayerIOClient.Internal
 				}
 
 				int size = 0;
-				if (identifier587 != null) {
-					size += (PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(1) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetStringSize(identifier587));
+				if (Token != null) {
+					size += (PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(1) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetStringSize(Token));
 				}
 
-				if (identifier588 != null) {
-					size += (PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(2) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetStringSize(identifier588));
+				if (UserId != null) {
+					size += (PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(2) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetStringSize(UserId));
 				}
 
-				if (identifier589 != false) {
+				if (ShowBranding != false) {
 					// This condition must stay identical to the one in Serialize, or the computed
 					// length will be off by the 2 bytes of this field.
-					size += (PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(3) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetBoolSize(identifier589));
+					size += (PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(3) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetBoolSize(ShowBranding));
 				}
 
-				if (identifier590 != null) {
-					size += (PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(4) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetStringSize(identifier590));
+				if (GameFSRedirectMap != null) {
+					size += (PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(4) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetStringSize(GameFSRedirectMap));
 				}
 
-				if (identifier591 != null) {
-					size += (PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(5) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetStringSize(identifier591));
+				if (PartnerId != null) {
+					size += (PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(5) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetStringSize(PartnerId));
 				}
 
-				if (identifier592 != null) {
-					size += (PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(6) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetMessageSize(identifier592, sizeCacheId));
+				if (PlayerInsightState != null) {
+					size += (PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(6) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetMessageSize(PlayerInsightState, sizeCacheId));
 				}
 
 				this.cachedSizeId = sizeCacheId;
@@ -951,35 +951,35 @@ namespace PlayerIOClient.Internal
 		{
 			#region Properties
 			private int qj;
-			public int identifier594
+			public int ErrorCode
 			{
 				get { return qj; }
 				set { qj = value; }
 			}
 
 			private string qk;
-			public string identifier595
+			public string Message
 			{
 				get { return qk; }
 				set { qk = value; }
 			}
 
 			private string ql;
-			public string identifier596
+			public string UsernameError
 			{
 				get { return ql; }
 				set { ql = value; }
 			}
 
 			private string qm;
-			public string identifier597
+			public string PasswordError
 			{
 				get { return qm; }
 				set { qm = value; }
 			}
 
 			private string qn;
-			public string identifier598
+			public string EmailError
 			{
 				get { return qn; }
 				set { qn = value; }

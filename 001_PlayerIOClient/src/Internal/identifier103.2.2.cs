@@ -4,16 +4,16 @@ using System.Collections.Generic;
 using PlayerIOClient.Internal.MPB;
 
 namespace PlayerIOClient.Internal {
-	public abstract partial class identifier103 {
+	public abstract partial class PlayerIOChannel {
 		/// <summary>
 		/// Request body for call 91: a repeated list of object ids under tag 1, with null entries
 		/// left out.
 		/// </summary>
-		public class identifier519 : IMessage {
-			public List<identifier499> identifier520 { get; set; }
+		public class DeleteObjectsArgs : IMessage {
+			public List<ObjectId> ObjectIds { get; set; }
 			public void Serialize(ProtobufWriter writer, object sizeCacheId) {
-				if (identifier520 != null && identifier520.Count > 0) {
-					foreach (identifier499 identifier in identifier520) {
+				if (ObjectIds != null && ObjectIds.Count > 0) {
+					foreach (ObjectId identifier in ObjectIds) {
 						if (identifier != null) {
 							writer.WriteTag(1, WireType.LengthDelimited);
 							writer.WriteMessage(identifier, sizeCacheId);
@@ -27,8 +27,8 @@ namespace PlayerIOClient.Internal {
 				while (reader.ReadHeader(out tag, out type)) switch (tag) {
 						// Ids from repeated tag 1 entries are appended in wire order.
 						case 1: { if (type == WireType.LengthDelimited) {
-								if (identifier520 == null) { identifier520 = new List<identifier499>(); }
-								identifier520.Add(reader.ReadMessage<identifier499>(new identifier499()));
+								if (ObjectIds == null) { ObjectIds = new List<ObjectId>(); }
+								ObjectIds.Add(reader.ReadMessage<ObjectId>(new ObjectId()));
 							} else { throw new MessageStreamException.InvalidWireTypeException(1, "ObjectIds"); } break; }
 						default: { reader.Skip(tag, type); break; }
 					}
@@ -38,8 +38,8 @@ namespace PlayerIOClient.Internal {
 			public Int32 CalculateSize(object sizeCacheId) {
 				if (cachedSizeId == sizeCacheId) { return cachedSize; }
 				Int32 size = 0;
-				if (identifier520 != null && identifier520.Count > 0) {
-					foreach (identifier499 identifier in identifier520) {
+				if (ObjectIds != null && ObjectIds.Count > 0) {
+					foreach (ObjectId identifier in ObjectIds) {
 						if (identifier != null) { size += BytesSizeExtensions.GetTagSize(1) + BytesSizeExtensions.GetMessageSize(identifier, sizeCacheId); }
 					}
 				}
@@ -51,7 +51,7 @@ namespace PlayerIOClient.Internal {
 		/// Empty response for call 91: it writes nothing and sizes to 0, and Deserialize skips
 		/// every field, so unknown server fields are ignored.
 		/// </summary>
-		public class identifier521 : IMessage {
+		public class DeleteObjectsOutput : IMessage {
 			public void Serialize(ProtobufWriter writer, object sizeCacheId) {
 			}
 			public void Deserialize(ProtobufReader reader) {
@@ -73,17 +73,17 @@ namespace PlayerIOClient.Internal {
 		/// Delete helper for call 91; the response carries no data, so success only signals
 		/// completion.
 		/// </summary>
-		public class identifier522 {
-			public identifier103 Channel;
+		public class DeleteObjectsCall {
+			public PlayerIOChannel Channel;
 			private Callback onSuccess;
-			public List<identifier499> ObjectIds;
+			public List<ObjectId> ObjectIds;
 			
 			/// <summary>
 			/// Any response content is discarded and nothing is returned.
 			/// </summary>
 			public void Call() {
-				Channel.Call<identifier519, identifier521, PlayerIOError>(91, new identifier519 {
-					identifier520 = ObjectIds,
+				Channel.Call<DeleteObjectsArgs, DeleteObjectsOutput, PlayerIOError>(91, new DeleteObjectsArgs {
+					ObjectIds = ObjectIds,
 				});
 			}
 			
@@ -95,14 +95,14 @@ namespace PlayerIOClient.Internal {
 				if (!inUse) {
 					inUse = true;
 					this.onSuccess = onSuccess;
-					Channel.Call<identifier519, identifier521, PlayerIOError>(91, new identifier519 {
-						identifier520 = ObjectIds,
+					Channel.Call<DeleteObjectsArgs, DeleteObjectsOutput, PlayerIOError>(91, new DeleteObjectsArgs {
+						ObjectIds = ObjectIds,
 					}, success, onError);
 				}
 				else { throw new Exception("Caller already in use"); }
 			}
 			
-			void success(identifier521 output) {
+			void success(DeleteObjectsOutput output) {
 				if (onSuccess != null) { onSuccess(); }
 			}
 
@@ -110,7 +110,7 @@ namespace PlayerIOClient.Internal {
 		/// <summary>
 		/// Empty request for call 103, which carries no arguments.
 		/// </summary>
-		public class identifier523 : IMessage {
+		public class LoadMyPlayerObjectArgs : IMessage {
 			public void Serialize(ProtobufWriter writer, object sizeCacheId) {
 			}
 			public void Deserialize(ProtobufReader reader) {
@@ -129,15 +129,15 @@ namespace PlayerIOClient.Internal {
 		}
 		
 		/// <summary>
-		/// Response for call 103; when field 1 is absent, identifier525 stays null, and Convert
+		/// Response for call 103; when field 1 is absent, PlayerObject stays null, and Convert
 		/// must handle that.
 		/// </summary>
-		public class identifier524 : IMessage {
-			public identifier491 identifier525 { get; set; }
+		public class LoadMyPlayerObjectOutput : IMessage {
+			public ObjectItem PlayerObject { get; set; }
 			public void Serialize(ProtobufWriter writer, object sizeCacheId) {
-				if (identifier525 != null) {
+				if (PlayerObject != null) {
 					writer.WriteTag(1, WireType.LengthDelimited);
-					writer.WriteMessage(identifier525, sizeCacheId);
+					writer.WriteMessage(PlayerObject, sizeCacheId);
 				}
 			}
 			public void Deserialize(ProtobufReader reader) {
@@ -147,7 +147,7 @@ namespace PlayerIOClient.Internal {
 						case 1: { if (type == WireType.LengthDelimited) {
 								// If tag 1 appears more than once, the last occurrence replaces
 								// the earlier ones instead of being merged.
-								identifier525 = reader.ReadMessage<identifier491>(new identifier491());
+								PlayerObject = reader.ReadMessage<ObjectItem>(new ObjectItem());
 							} else { throw new MessageStreamException.InvalidWireTypeException(1, "PlayerObject"); } break; }
 						default: { reader.Skip(tag, type); break; }
 					}
@@ -157,7 +157,7 @@ namespace PlayerIOClient.Internal {
 			public Int32 CalculateSize(object sizeCacheId) {
 				if (cachedSizeId == sizeCacheId) { return cachedSize; }
 				Int32 size = 0;
-				if (identifier525 != null) { size += BytesSizeExtensions.GetTagSize(1) + BytesSizeExtensions.GetMessageSize(identifier525, sizeCacheId); }
+				if (PlayerObject != null) { size += BytesSizeExtensions.GetTagSize(1) + BytesSizeExtensions.GetMessageSize(PlayerObject, sizeCacheId); }
 				cachedSizeId = sizeCacheId; cachedSize = size;
 				return size;
 			}
@@ -166,14 +166,14 @@ namespace PlayerIOClient.Internal {
 		/// <summary>
 		/// Helper for call 103 that loads the current player's object with no input fields.
 		/// </summary>
-		public abstract class identifier526<T> {
-			public identifier103 Channel;
+		public abstract class LoadMyPlayerObjectCall<T> {
+			public PlayerIOChannel Channel;
 			private Callback<T> onSuccess;
 			
-			public abstract T Convert(identifier524 output);
+			public abstract T Convert(LoadMyPlayerObjectOutput output);
 			
 			public T Call() {
-				return Convert(Channel.Call<identifier523, identifier524, PlayerIOError>(103, new identifier523 {
+				return Convert(Channel.Call<LoadMyPlayerObjectArgs, LoadMyPlayerObjectOutput, PlayerIOError>(103, new LoadMyPlayerObjectArgs {
 				}));
 			}
 			
@@ -185,13 +185,13 @@ namespace PlayerIOClient.Internal {
 				if (!inUse) {
 					inUse = true;
 					this.onSuccess = onSuccess;
-					Channel.Call<identifier523, identifier524, PlayerIOError>(103, new identifier523 {
+					Channel.Call<LoadMyPlayerObjectArgs, LoadMyPlayerObjectOutput, PlayerIOError>(103, new LoadMyPlayerObjectArgs {
 					}, success, onError);
 				}
 				else { throw new Exception("Caller already in use"); }
 			}
 			
-			void success(identifier524 output) {
+			void success(LoadMyPlayerObjectOutput output) {
 				var returnvalue = Convert(output);
 				if (onSuccess != null) { onSuccess(returnvalue); }
 			}

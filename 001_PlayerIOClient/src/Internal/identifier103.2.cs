@@ -6,16 +6,16 @@ using System.Text;
 
 namespace PlayerIOClient.Internal
 {
-	public abstract partial class identifier103
+	public abstract partial class PlayerIOChannel
 	{
-		public partial class identifier136 : IMessage
+		public partial class AuthenticateArgs : IMessage
 		{
-			public string identifier137 { get; set; }
-			public string identifier138 { get; set; }
-			public List<identifier119> identifier139 { get; set; }
-			public List<String> identifier140 { get; set; }
-			public string identifier141 { get; set; }
-			public List<identifier119> identifier142 { get; set; }
+			public string GameId { get; set; }
+			public string ConnectionId { get; set; }
+			public List<KeyValueItem> AuthenticationArguments { get; set; }
+			public List<String> PlayerInsightSegments { get; set; }
+			public string ClientAPI { get; set; }
+			public List<KeyValueItem> ClientInfo { get; set; }
 			/// <summary>
 			/// Writes fields in ascending field-number order. Null strings, null or empty lists and
 			/// null list elements are left out entirely, so a reader sees them as absent rather
@@ -23,21 +23,21 @@ namespace PlayerIOClient.Internal
 			/// </summary>
 			public void Serialize(ProtobufWriter writer, object sizeCacheId)
 			{
-				if (identifier137 != null)
+				if (GameId != null)
 				{
 					writer.WriteTag(1, WireType.LengthDelimited);
-					writer.WriteString(identifier137);
+					writer.WriteString(GameId);
 				}
-				if (identifier138 != null)
+				if (ConnectionId != null)
 				{
 					writer.WriteTag(2, WireType.LengthDelimited);
-					writer.WriteString(identifier138);
+					writer.WriteString(ConnectionId);
 				}
 				// Each list element gets its own tag 3 entry, so the list is a run of repeated
 				// fields, not one block.
-				if (identifier139 != null && identifier139.Count > 0)
+				if (AuthenticationArguments != null && AuthenticationArguments.Count > 0)
 				{
-					foreach (identifier119 element in identifier139)
+					foreach (KeyValueItem element in AuthenticationArguments)
 					{
 						// Null entries are dropped here and in CalculateSize alike, so a list of 3
 						// with one null goes out as 2 entries.
@@ -47,9 +47,9 @@ namespace PlayerIOClient.Internal
 						writer.WriteMessage(element, sizeCacheId);
 					}
 				}
-				if (identifier140 != null && identifier140.Count > 0)
+				if (PlayerInsightSegments != null && PlayerInsightSegments.Count > 0)
 				{
-					foreach (String element in identifier140)
+					foreach (String element in PlayerInsightSegments)
 					{
 						if (element == null)
 							continue;
@@ -57,14 +57,14 @@ namespace PlayerIOClient.Internal
 						writer.WriteString(element);
 					}
 				}
-				if (identifier141 != null)
+				if (ClientAPI != null)
 				{
 					writer.WriteTag(5, WireType.LengthDelimited);
-					writer.WriteString(identifier141);
+					writer.WriteString(ClientAPI);
 				}
-				if (identifier142 != null && identifier142.Count > 0)
+				if (ClientInfo != null && ClientInfo.Count > 0)
 				{
-					foreach (identifier119 element in identifier142)
+					foreach (KeyValueItem element in ClientInfo)
 					{
 						if (element == null)
 							continue;
@@ -90,7 +90,7 @@ namespace PlayerIOClient.Internal
 							{
 								// A repeated tag 1 overwrites the earlier value, so the last one
 								// wins.
-								identifier137 = reader.ReadString();
+								GameId = reader.ReadString();
 							}
 							else
 							{
@@ -100,7 +100,7 @@ namespace PlayerIOClient.Internal
 						case 2:
 							if (wireType == WireType.LengthDelimited)
 							{
-								identifier138 = reader.ReadString();
+								ConnectionId = reader.ReadString();
 							}
 							else
 							{
@@ -112,9 +112,9 @@ namespace PlayerIOClient.Internal
 							{
 								// The list is created only when the first element arrives, so a
 								// message with no tag 3 entries leaves it null, not empty.
-								if (identifier139 == null)
-									identifier139 = new List<identifier119>();
-								identifier139.Add(reader.ReadMessage(new identifier119()));
+								if (AuthenticationArguments == null)
+									AuthenticationArguments = new List<KeyValueItem>();
+								AuthenticationArguments.Add(reader.ReadMessage(new KeyValueItem()));
 							}
 							else
 							{
@@ -124,9 +124,9 @@ namespace PlayerIOClient.Internal
 						case 4:
 							if (wireType == WireType.LengthDelimited)
 							{
-								if (identifier140 == null)
-									identifier140 = new List<String>();
-								identifier140.Add(reader.ReadString());
+								if (PlayerInsightSegments == null)
+									PlayerInsightSegments = new List<String>();
+								PlayerInsightSegments.Add(reader.ReadString());
 							}
 							else
 							{
@@ -136,7 +136,7 @@ namespace PlayerIOClient.Internal
 						case 5:
 							if (wireType == WireType.LengthDelimited)
 							{
-								identifier141 = reader.ReadString();
+								ClientAPI = reader.ReadString();
 							}
 							else
 							{
@@ -146,9 +146,9 @@ namespace PlayerIOClient.Internal
 						case 6:
 							if (wireType == WireType.LengthDelimited)
 							{
-								if (identifier142 == null)
-									identifier142 = new List<identifier119>();
-								identifier142.Add(reader.ReadMessage(new identifier119()));
+								if (ClientInfo == null)
+									ClientInfo = new List<KeyValueItem>();
+								ClientInfo.Add(reader.ReadMessage(new KeyValueItem()));
 							}
 							else
 							{
@@ -180,33 +180,33 @@ namespace PlayerIOClient.Internal
 				// Must skip exactly what Serialize skips, or the length prefix written for this
 				// message won't match its bytes. For example, field 1 holding "abc" adds one tag
 				// byte plus one length byte and three content bytes, giving 5.
-				if (identifier137 != null)
-					size += BytesSizeExtensions.GetTagSize(1) + BytesSizeExtensions.GetStringSize(identifier137);
-				if (identifier138 != null)
-					size += BytesSizeExtensions.GetTagSize(2) + BytesSizeExtensions.GetStringSize(identifier138);
-				if (identifier139 != null && identifier139.Count > 0)
+				if (GameId != null)
+					size += BytesSizeExtensions.GetTagSize(1) + BytesSizeExtensions.GetStringSize(GameId);
+				if (ConnectionId != null)
+					size += BytesSizeExtensions.GetTagSize(2) + BytesSizeExtensions.GetStringSize(ConnectionId);
+				if (AuthenticationArguments != null && AuthenticationArguments.Count > 0)
 				{
-					foreach (identifier119 element in identifier139)
+					foreach (KeyValueItem element in AuthenticationArguments)
 					{
 						if (element == null)
 							continue;
 						size += BytesSizeExtensions.GetTagSize(3) + BytesSizeExtensions.GetMessageSize(element, sizeCacheId);
 					}
 				}
-				if (identifier140 != null && identifier140.Count > 0)
+				if (PlayerInsightSegments != null && PlayerInsightSegments.Count > 0)
 				{
-					foreach (string element in identifier140)
+					foreach (string element in PlayerInsightSegments)
 					{
 						if (element == null)
 							continue;
 						size += BytesSizeExtensions.GetTagSize(4) + BytesSizeExtensions.GetStringSize(element);
 					}
 				}
-				if (identifier141 != null)
-					size += BytesSizeExtensions.GetTagSize(5) + BytesSizeExtensions.GetStringSize(identifier141);
-				if (identifier142 != null && identifier142.Count > 0)
+				if (ClientAPI != null)
+					size += BytesSizeExtensions.GetTagSize(5) + BytesSizeExtensions.GetStringSize(ClientAPI);
+				if (ClientInfo != null && ClientInfo.Count > 0)
 				{
-					foreach (identifier119 element in identifier142)
+					foreach (KeyValueItem element in ClientInfo)
 					{
 						if (element == null)
 							continue;
@@ -221,52 +221,52 @@ namespace PlayerIOClient.Internal
 		/// <summary>
 		/// The connect response. Tags 3 and 7 are varint bools, and the rest are length-delimited.
 		/// </summary>
-		public class identifier143 : IMessage
+		public class AuthenticateOutput : IMessage
 		{
-			public string identifier144 { get; set; }
-			public string identifier145 { get; set; }
-			public bool identifier146 { get; set; }
-			public string identifier147 { get; set; }
-			public identifier129 identifier148 { get; set; }
-			public List<identifier151> identifier149 { get; set; }
-			public bool identifier150 { get; set; }
+			public string Token { get; set; }
+			public string UserId { get; set; }
+			public bool ShowBranding { get; set; }
+			public string GameFSRedirectMap { get; set; }
+			public PlayerInsightState PlayerInsightState { get; set; }
+			public List<AuthenticateStartDialog> StartDialogs { get; set; }
+			public bool IsSocialNetworkUser { get; set; }
 			/// <summary>
 			/// False bools are not written, so false and absent decode the same way: the property
 			/// keeps its default.
 			/// </summary>
 			public void Serialize(ProtobufWriter writer, object sizeCacheId)
 			{
-				if (identifier144 != null)
+				if (Token != null)
 				{
 					writer.WriteTag(1, WireType.LengthDelimited);
-					writer.WriteString(identifier144);
+					writer.WriteString(Token);
 				}
-				if (identifier145 != null)
+				if (UserId != null)
 				{
 					writer.WriteTag(2, WireType.LengthDelimited);
-					writer.WriteString(identifier145);
+					writer.WriteString(UserId);
 				}
 				// Only true is put on the wire. The reader can't tell an explicit false from a
 				// missing field.
-				if (identifier146 == true)
+				if (ShowBranding == true)
 				{
 					writer.WriteTag(3, WireType.Varint);
-					writer.WriteBool(identifier146);
+					writer.WriteBool(ShowBranding);
 				}
-				if (identifier147 != null)
+				if (GameFSRedirectMap != null)
 				{
 					writer.WriteTag(4, WireType.LengthDelimited);
-					writer.WriteString(identifier147);
+					writer.WriteString(GameFSRedirectMap);
 				}
-				if (identifier148 != null)
+				if (PlayerInsightState != null)
 				{
 					writer.WriteTag(5, WireType.LengthDelimited);
-					writer.WriteMessage(identifier148, sizeCacheId);
+					writer.WriteMessage(PlayerInsightState, sizeCacheId);
 				}
 				// Each dialog element is written as its own length-delimited entry under tag 6.
-				if (identifier149 != null && identifier149.Count > 0)
+				if (StartDialogs != null && StartDialogs.Count > 0)
 				{
-					foreach (identifier151 element in identifier149)
+					foreach (AuthenticateStartDialog element in StartDialogs)
 					{
 						if (element == null)
 							continue;
@@ -274,10 +274,10 @@ namespace PlayerIOClient.Internal
 						writer.WriteMessage(element, sizeCacheId);
 					}
 				}
-				if (identifier150 == true)
+				if (IsSocialNetworkUser == true)
 				{
 					writer.WriteTag(7, WireType.Varint);
-					writer.WriteBool(identifier150);
+					writer.WriteBool(IsSocialNetworkUser);
 				}
 			}
 			/// <summary>
@@ -295,7 +295,7 @@ namespace PlayerIOClient.Internal
 						case 1:
 							if (wireType == WireType.LengthDelimited)
 							{
-								identifier144 = reader.ReadString();
+								Token = reader.ReadString();
 							}
 							else
 							{
@@ -305,7 +305,7 @@ namespace PlayerIOClient.Internal
 						case 2:
 							if (wireType == WireType.LengthDelimited)
 							{
-								identifier145 = reader.ReadString();
+								UserId = reader.ReadString();
 							}
 							else
 							{
@@ -315,7 +315,7 @@ namespace PlayerIOClient.Internal
 						case 3:
 							if (wireType == WireType.Varint)
 							{
-								identifier146 = reader.ReadBool();
+								ShowBranding = reader.ReadBool();
 							}
 							else
 							{
@@ -325,7 +325,7 @@ namespace PlayerIOClient.Internal
 						case 4:
 							if (wireType == WireType.LengthDelimited)
 							{
-								identifier147 = reader.ReadString();
+								GameFSRedirectMap = reader.ReadString();
 							}
 							else
 							{
@@ -337,7 +337,7 @@ namespace PlayerIOClient.Internal
 							{
 								// Replaces, not merges, any earlier value if tag 5 appears more
 								// than once.
-								identifier148 = reader.ReadMessage(new identifier129());
+								PlayerInsightState = reader.ReadMessage(new PlayerInsightState());
 							}
 							else
 							{
@@ -347,9 +347,9 @@ namespace PlayerIOClient.Internal
 						case 6:
 							if (wireType == WireType.LengthDelimited)
 							{
-								if (identifier149 == null)
-									identifier149 = new List<identifier151>();
-								identifier149.Add(reader.ReadMessage(new identifier151()));
+								if (StartDialogs == null)
+									StartDialogs = new List<AuthenticateStartDialog>();
+								StartDialogs.Add(reader.ReadMessage(new AuthenticateStartDialog()));
 							}
 							else
 							{
@@ -359,7 +359,7 @@ namespace PlayerIOClient.Internal
 						case 7:
 							if (wireType == WireType.Varint)
 							{
-								identifier150 = reader.ReadBool();
+								IsSocialNetworkUser = reader.ReadBool();
 							}
 							else
 							{
@@ -378,28 +378,28 @@ namespace PlayerIOClient.Internal
 				if (cachedSizeId == sizeCacheId)
 					return cachedSize;
 				int size = 0;
-				if (identifier144 != null)
-					size += BytesSizeExtensions.GetTagSize(1) + BytesSizeExtensions.GetStringSize(identifier144);
-				if (identifier145 != null)
-					size += BytesSizeExtensions.GetTagSize(2) + BytesSizeExtensions.GetStringSize(identifier145);
+				if (Token != null)
+					size += BytesSizeExtensions.GetTagSize(1) + BytesSizeExtensions.GetStringSize(Token);
+				if (UserId != null)
+					size += BytesSizeExtensions.GetTagSize(2) + BytesSizeExtensions.GetStringSize(UserId);
 				// Counted only when true, matching the condition in Serialize.
-				if (identifier146 == true)
-					size += BytesSizeExtensions.GetTagSize(3) + BytesSizeExtensions.GetBoolSize(identifier146);
-				if (identifier147 != null)
-					size += BytesSizeExtensions.GetTagSize(4) + BytesSizeExtensions.GetStringSize(identifier147);
-				if (identifier148 != null)
-					size += BytesSizeExtensions.GetTagSize(5) + BytesSizeExtensions.GetMessageSize(identifier148, sizeCacheId);
-				if (identifier149 != null && identifier149.Count > 0)
+				if (ShowBranding == true)
+					size += BytesSizeExtensions.GetTagSize(3) + BytesSizeExtensions.GetBoolSize(ShowBranding);
+				if (GameFSRedirectMap != null)
+					size += BytesSizeExtensions.GetTagSize(4) + BytesSizeExtensions.GetStringSize(GameFSRedirectMap);
+				if (PlayerInsightState != null)
+					size += BytesSizeExtensions.GetTagSize(5) + BytesSizeExtensions.GetMessageSize(PlayerInsightState, sizeCacheId);
+				if (StartDialogs != null && StartDialogs.Count > 0)
 				{
-					foreach (identifier151 element in identifier149)
+					foreach (AuthenticateStartDialog element in StartDialogs)
 					{
 						if (element == null)
 							continue;
 						size += BytesSizeExtensions.GetTagSize(6) + BytesSizeExtensions.GetMessageSize(element, sizeCacheId);
 					}
 				}
-				if (identifier150 == true)
-					size += BytesSizeExtensions.GetTagSize(7) + BytesSizeExtensions.GetBoolSize(identifier150);
+				if (IsSocialNetworkUser == true)
+					size += BytesSizeExtensions.GetTagSize(7) + BytesSizeExtensions.GetBoolSize(IsSocialNetworkUser);
 				cachedSizeId = sizeCacheId;
 				cachedSize = size;
 				return size;
@@ -408,20 +408,20 @@ namespace PlayerIOClient.Internal
 		/// <summary>
 		/// One dialog: a name plus repeated key/value argument messages under tag 2.
 		/// </summary>
-		public class identifier151 : IMessage
+		public class AuthenticateStartDialog : IMessage
 		{
-			public string identifier152 { get; set; }
-			public List<identifier119> identifier153 { get; set; }
+			public string Name { get; set; }
+			public List<KeyValueItem> Arguments { get; set; }
 			public void Serialize(ProtobufWriter writer, object sizeCacheId)
 			{
-				if (identifier152 != null)
+				if (Name != null)
 				{
 					writer.WriteTag(1, WireType.LengthDelimited);
-					writer.WriteString(identifier152);
+					writer.WriteString(Name);
 				}
-				if (identifier153 != null && identifier153.Count > 0)
+				if (Arguments != null && Arguments.Count > 0)
 				{
-					foreach (identifier119 element in identifier153)
+					foreach (KeyValueItem element in Arguments)
 					{
 						if (element == null)
 							continue;
@@ -441,7 +441,7 @@ namespace PlayerIOClient.Internal
 						case 1:
 							if (wireType == WireType.LengthDelimited)
 							{
-								identifier152 = reader.ReadString();
+								Name = reader.ReadString();
 							}
 							else
 							{
@@ -451,9 +451,9 @@ namespace PlayerIOClient.Internal
 						case 2:
 							if (wireType == WireType.LengthDelimited)
 							{
-								if (identifier153 == null)
-									identifier153 = new List<identifier119>();
-								identifier153.Add(reader.ReadMessage(new identifier119()));
+								if (Arguments == null)
+									Arguments = new List<KeyValueItem>();
+								Arguments.Add(reader.ReadMessage(new KeyValueItem()));
 							}
 							else
 							{
@@ -472,11 +472,11 @@ namespace PlayerIOClient.Internal
 				if (cachedSizeId == sizeCacheId)
 					return cachedSize;
 				int size = 0;
-				if (identifier152 != null)
-					size += BytesSizeExtensions.GetTagSize(1) + BytesSizeExtensions.GetStringSize(identifier152);
-				if (identifier153 != null && identifier153.Count > 0)
+				if (Name != null)
+					size += BytesSizeExtensions.GetTagSize(1) + BytesSizeExtensions.GetStringSize(Name);
+				if (Arguments != null && Arguments.Count > 0)
 				{
-					foreach (identifier119 element in identifier153)
+					foreach (KeyValueItem element in Arguments)
 					{
 						if (element == null)
 							continue;
@@ -488,9 +488,9 @@ namespace PlayerIOClient.Internal
 				return size;
 			}
 		}
-		public abstract class identifier154<T>
+		public abstract class AuthenticateCaller<T>
 		{
-			public identifier103 Channel;
+			public PlayerIOChannel Channel;
 			private Callback<T> onSuccess;
 			public string GameId;
 			public string ConnectionId;
@@ -508,18 +508,18 @@ namespace PlayerIOClient.Internal
 			{
 				return Convert(
 					Channel.Call<
-						identifier136,
-						identifier143,
+						AuthenticateArgs,
+						AuthenticateOutput,
 						PlayerIOClient.PlayerIOError>(
 							13,
-							new identifier136()
+							new AuthenticateArgs()
 							{
-								identifier137 = GameId,
-								identifier138 = ConnectionId,
-								identifier139 = identifier726.Convert(AuthenticationArguments),
-								identifier140 = PlayerInsightSegments,
-								identifier141 = ClientAPI,
-								identifier142 = identifier726.Convert(ClientInfo),
+								GameId = GameId,
+								ConnectionId = ConnectionId,
+								AuthenticationArguments = Converters.Convert(AuthenticationArguments),
+								PlayerInsightSegments = PlayerInsightSegments,
+								ClientAPI = ClientAPI,
+								ClientInfo = Converters.Convert(ClientInfo),
 							}
 						)
 				);
@@ -535,18 +535,18 @@ namespace PlayerIOClient.Internal
 					inUse = true;
 					this.onSuccess = onSuccess;
 					Channel.Call<
-						identifier136,
-						identifier143,
+						AuthenticateArgs,
+						AuthenticateOutput,
 						PlayerIOClient.PlayerIOError>(
 							13,
-							new identifier136()
+							new AuthenticateArgs()
 							{
-								identifier137 = GameId,
-								identifier138 = ConnectionId,
-								identifier139 = identifier726.Convert(AuthenticationArguments),
-								identifier140 = PlayerInsightSegments,
-								identifier141 = ClientAPI,
-								identifier142 = identifier726.Convert(ClientInfo),
+								GameId = GameId,
+								ConnectionId = ConnectionId,
+								AuthenticationArguments = Converters.Convert(AuthenticationArguments),
+								PlayerInsightSegments = PlayerInsightSegments,
+								ClientAPI = ClientAPI,
+								ClientInfo = Converters.Convert(ClientInfo),
 							}
 							,
 							success,
@@ -562,7 +562,7 @@ namespace PlayerIOClient.Internal
 			/// <summary>
 			/// Runs Convert before the callback, so Convert also runs when onSuccess is null.
 			/// </summary>
-			private void success(identifier143 output)
+			private void success(AuthenticateOutput output)
 			{
 				T value = Convert(output);
 				if (onSuccess != null)
@@ -571,32 +571,32 @@ namespace PlayerIOClient.Internal
 			/// <summary>
 			/// Subclasses map the raw connect response to the caller's result type.
 			/// </summary>
-			public abstract T Convert(identifier143 output);
+			public abstract T Convert(AuthenticateOutput output);
 		}
 		/// <summary>
 		/// Room visibility request. Visible is an int, not a bool, and 0 is not written.
 		/// </summary>
-		public class identifier155 : IMessage
+		public class UpdateRoomArgs : IMessage
 		{
-			public string identifier156 { get; set; }
-			public int identifier157 { get; set; }
-			public List<identifier119> identifier158 { get; set; }
+			public string ExtendedRoomId { get; set; }
+			public int Visible { get; set; }
+			public List<KeyValueItem> RoomData { get; set; }
 			public void Serialize(ProtobufWriter writer, object sizeCacheId)
 			{
-				if (identifier156 != null)
+				if (ExtendedRoomId != null)
 				{
 					writer.WriteTag(1, WireType.LengthDelimited);
-					writer.WriteString(identifier156);
+					writer.WriteString(ExtendedRoomId);
 				}
 				// Zero is not written, so a value of 0 and an absent field both decode to 0.
-				if (identifier157 != 0)
+				if (Visible != 0)
 				{
 					writer.WriteTag(2, WireType.Varint);
-					writer.WriteInt32(identifier157);
+					writer.WriteInt32(Visible);
 				}
-				if (identifier158 != null && identifier158.Count > 0)
+				if (RoomData != null && RoomData.Count > 0)
 				{
-					foreach (identifier119 element in identifier158)
+					foreach (KeyValueItem element in RoomData)
 					{
 						if (element == null)
 							continue;
@@ -616,7 +616,7 @@ namespace PlayerIOClient.Internal
 						case 1:
 							if (wireType == WireType.LengthDelimited)
 							{
-								identifier156 = reader.ReadString();
+								ExtendedRoomId = reader.ReadString();
 							}
 							else
 							{
@@ -626,7 +626,7 @@ namespace PlayerIOClient.Internal
 						case 2:
 							if (wireType == WireType.Varint)
 							{
-								identifier157 = reader.ReadInt32();
+								Visible = reader.ReadInt32();
 							}
 							else
 							{
@@ -636,9 +636,9 @@ namespace PlayerIOClient.Internal
 						case 3:
 							if (wireType == WireType.LengthDelimited)
 							{
-								if (identifier158 == null)
-									identifier158 = new List<identifier119>();
-								identifier158.Add(reader.ReadMessage(new identifier119()));
+								if (RoomData == null)
+									RoomData = new List<KeyValueItem>();
+								RoomData.Add(reader.ReadMessage(new KeyValueItem()));
 							}
 							else
 							{
@@ -657,14 +657,14 @@ namespace PlayerIOClient.Internal
 				if (cachedSizeId == sizeCacheId)
 					return cachedSize;
 				int size = 0;
-				if (identifier156 != null)
-					size += BytesSizeExtensions.GetTagSize(1) + BytesSizeExtensions.GetStringSize(identifier156);
+				if (ExtendedRoomId != null)
+					size += BytesSizeExtensions.GetTagSize(1) + BytesSizeExtensions.GetStringSize(ExtendedRoomId);
 				// Uses the same zero test as Serialize, so the length prefix stays exact.
-				if (identifier157 != 0)
-					size += BytesSizeExtensions.GetTagSize(2) + BytesSizeExtensions.GetInt32Size(identifier157);
-				if (identifier158 != null && identifier158.Count > 0)
+				if (Visible != 0)
+					size += BytesSizeExtensions.GetTagSize(2) + BytesSizeExtensions.GetInt32Size(Visible);
+				if (RoomData != null && RoomData.Count > 0)
 				{
-					foreach (identifier119 element in identifier158)
+					foreach (KeyValueItem element in RoomData)
 					{
 						if (element == null)
 							continue;
@@ -680,7 +680,7 @@ namespace PlayerIOClient.Internal
 		/// This response has no fields. Serialize writes nothing, and Deserialize drains and
 		/// discards whatever the service sends.
 		/// </summary>
-		public class identifier159 : IMessage
+		public class UpdateRoomOutput : IMessage
 		{
 			public void Serialize(ProtobufWriter writer, object sizeCacheId)
 			{
@@ -706,9 +706,9 @@ namespace PlayerIOClient.Internal
 				return size;
 			}
 		}
-		public class identifier160
+		public class UpdateRoomCaller
 		{
-			public identifier103 Channel;
+			public PlayerIOChannel Channel;
 			private Callback onSuccess;
 			public string ExtendedRoomId;
 			public int Visible;
@@ -721,15 +721,15 @@ namespace PlayerIOClient.Internal
 			public void Call()
 			{
 				Channel.Call<
-					identifier155,
-					identifier159,
+					UpdateRoomArgs,
+					UpdateRoomOutput,
 					PlayerIOClient.PlayerIOError>(
 						53,
-						new identifier155()
+						new UpdateRoomArgs()
 						{
-							identifier156 = ExtendedRoomId,
-							identifier157 = Visible,
-							identifier158 = identifier726.Convert(RoomData),
+							ExtendedRoomId = ExtendedRoomId,
+							Visible = Visible,
+							RoomData = Converters.Convert(RoomData),
 						}
 					);
 			}
@@ -743,15 +743,15 @@ namespace PlayerIOClient.Internal
 					inUse = true;
 					this.onSuccess = onSuccess;
 					Channel.Call<
-						identifier155,
-						identifier159,
+						UpdateRoomArgs,
+						UpdateRoomOutput,
 						PlayerIOClient.PlayerIOError>(
 							53,
-							new identifier155()
+							new UpdateRoomArgs()
 							{
-								identifier156 = ExtendedRoomId,
-								identifier157 = Visible,
-								identifier158 = identifier726.Convert(RoomData),
+								ExtendedRoomId = ExtendedRoomId,
+								Visible = Visible,
+								RoomData = Converters.Convert(RoomData),
 							}
 							,
 							success,
@@ -766,7 +766,7 @@ namespace PlayerIOClient.Internal
 			/// <summary>
 			/// The reply holds no data, so success means only that the request was accepted.
 			/// </summary>
-			private void success(identifier159 output)
+			private void success(UpdateRoomOutput output)
 			{
 				if (onSuccess != null)
 					onSuccess();
@@ -775,29 +775,29 @@ namespace PlayerIOClient.Internal
 		/// <summary>
 		/// The player count is a zero-omitted int, and Closed is written only when true.
 		/// </summary>
-		public class identifier161 : IMessage
+		public class UserLeftRoomArgs : IMessage
 		{
-			public string identifier162 { get; set; }
-			public int identifier163 { get; set; }
-			public bool identifier164 { get; set; }
+			public string ExtendedRoomId { get; set; }
+			public int NewPlayerCount { get; set; }
+			public bool Closed { get; set; }
 			public void Serialize(ProtobufWriter writer, object sizeCacheId)
 			{
-				if (identifier162 != null)
+				if (ExtendedRoomId != null)
 				{
 					writer.WriteTag(1, WireType.LengthDelimited);
-					writer.WriteString(identifier162);
+					writer.WriteString(ExtendedRoomId);
 				}
 				// A NewPlayerCount of 0 is not sent and reads back as 0.
-				if (identifier163 != 0)
+				if (NewPlayerCount != 0)
 				{
 					writer.WriteTag(2, WireType.Varint);
-					writer.WriteInt32(identifier163);
+					writer.WriteInt32(NewPlayerCount);
 				}
 				// Closed = false is not written, so it decodes the same as absent.
-				if (identifier164 == true)
+				if (Closed == true)
 				{
 					writer.WriteTag(3, WireType.Varint);
-					writer.WriteBool(identifier164);
+					writer.WriteBool(Closed);
 				}
 			}
 			public void Deserialize(ProtobufReader reader)
@@ -811,7 +811,7 @@ namespace PlayerIOClient.Internal
 						case 1:
 							if (wireType == WireType.LengthDelimited)
 							{
-								identifier162 = reader.ReadString();
+								ExtendedRoomId = reader.ReadString();
 							}
 							else
 							{
@@ -821,7 +821,7 @@ namespace PlayerIOClient.Internal
 						case 2:
 							if (wireType == WireType.Varint)
 							{
-								identifier163 = reader.ReadInt32();
+								NewPlayerCount = reader.ReadInt32();
 							}
 							else
 							{
@@ -831,7 +831,7 @@ namespace PlayerIOClient.Internal
 						case 3:
 							if (wireType == WireType.Varint)
 							{
-								identifier164 = reader.ReadBool();
+								Closed = reader.ReadBool();
 							}
 							else
 							{
@@ -850,12 +850,12 @@ namespace PlayerIOClient.Internal
 				if (cachedSizeId == sizeCacheId)
 					return cachedSize;
 				int size = 0;
-				if (identifier162 != null)
-					size += BytesSizeExtensions.GetTagSize(1) + BytesSizeExtensions.GetStringSize(identifier162);
-				if (identifier163 != 0)
-					size += BytesSizeExtensions.GetTagSize(2) + BytesSizeExtensions.GetInt32Size(identifier163);
-				if (identifier164 == true)
-					size += BytesSizeExtensions.GetTagSize(3) + BytesSizeExtensions.GetBoolSize(identifier164);
+				if (ExtendedRoomId != null)
+					size += BytesSizeExtensions.GetTagSize(1) + BytesSizeExtensions.GetStringSize(ExtendedRoomId);
+				if (NewPlayerCount != 0)
+					size += BytesSizeExtensions.GetTagSize(2) + BytesSizeExtensions.GetInt32Size(NewPlayerCount);
+				if (Closed == true)
+					size += BytesSizeExtensions.GetTagSize(3) + BytesSizeExtensions.GetBoolSize(Closed);
 				cachedSizeId = sizeCacheId;
 				cachedSize = size;
 				return size;
@@ -864,7 +864,7 @@ namespace PlayerIOClient.Internal
 		/// <summary>
 		/// This is also an empty response; any fields it receives are read and thrown away.
 		/// </summary>
-		public class identifier165 : IMessage
+		public class UserLeftRoomOutput : IMessage
 		{
 			public void Serialize(ProtobufWriter writer, object sizeCacheId)
 			{
@@ -887,9 +887,9 @@ namespace PlayerIOClient.Internal
 				return size;
 			}
 		}
-		public partial class identifier166
+		public partial class UserLeftRoomCaller
 		{
-			public identifier103 Channel;
+			public PlayerIOChannel Channel;
 			private Callback onSuccess;
 			public string ExtendedRoomId;
 			public int NewPlayerCount;

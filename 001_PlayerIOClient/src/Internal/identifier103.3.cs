@@ -5,8 +5,8 @@ using System.Collections.Generic;
 using WireType = PlayerIOClient.Internal.MPB.WireType;
 
 namespace PlayerIOClient.Internal {
-	public abstract partial class identifier103 {
-		public partial class identifier166 {
+	public abstract partial class PlayerIOChannel {
+		public partial class UserLeftRoomCaller {
 			/// <summary>
 			/// Sends the message
 			/// </summary>
@@ -14,7 +14,7 @@ namespace PlayerIOClient.Internal {
 				// Blocking send on channel method 40; the reply message carries nothing used here,
 				// so the call returns nothing and a failure surfaces through the channel rather
 				// than a callback.
-				Channel.Call<identifier161, identifier165, PlayerIOError>(40, new identifier161 { identifier162 = ExtendedRoomId, identifier163 = NewPlayerCount, identifier164 = Closed });
+				Channel.Call<UserLeftRoomArgs, UserLeftRoomOutput, PlayerIOError>(40, new UserLeftRoomArgs { ExtendedRoomId = ExtendedRoomId, NewPlayerCount = NewPlayerCount, Closed = Closed });
 			}
 			/// <summary>
 			/// Sends the message asynchronously.
@@ -33,7 +33,7 @@ namespace PlayerIOClient.Internal {
 					this.onSuccess = onSuccess;
 					// The request is built from the caller's current property values at call time;
 					// later changes to those properties do not affect a request already sent.
-					Channel.Call<identifier161, identifier165, PlayerIOError>(40, new identifier161 { identifier162 = ExtendedRoomId, identifier163 = NewPlayerCount, identifier164 = Closed }, success, onError);
+					Channel.Call<UserLeftRoomArgs, UserLeftRoomOutput, PlayerIOError>(40, new UserLeftRoomArgs { ExtendedRoomId = ExtendedRoomId, NewPlayerCount = NewPlayerCount, Closed = Closed }, success, onError);
 				}
 				else
 					throw new Exception("Caller already in use");
@@ -42,7 +42,7 @@ namespace PlayerIOClient.Internal {
 			/// The reply content is ignored; only its arrival matters. A null onSuccess is allowed
 			/// and simply means nothing is notified.
 			/// </summary>
-			private void success(identifier165 output)
+			private void success(UserLeftRoomOutput output)
 			{
 				if(onSuccess != null)
 					onSuccess();
@@ -55,33 +55,33 @@ namespace PlayerIOClient.Internal {
 		/// Request message for creating a room. Field numbers 1 to 5 are the wire contract with the
 		/// server and must not be renumbered or reused with another wire type.
 		/// </summary>
-		public class identifier167 : Internal.MPB.IMessage {
+		public class CreateRoomArgs : Internal.MPB.IMessage {
 			private String roomId;
-			public String identifier168 {
+			public String RoomId {
 				get { return roomId; }
 				set { roomId = value; }
 			}
 
 			private String roomType;
-			public String identifier169 {
+			public String RoomType {
 				get { return roomType; }
 				set { roomType = value; }
 			}
 
 			private Boolean visible;
-			public Boolean identifier170 {
+			public Boolean Visible {
 				get { return visible; }
 				set { visible = value; }
 			}
 
-			private List<identifier119> roomData;
-			public List<identifier119> identifier171 {
+			private List<KeyValueItem> roomData;
+			public List<KeyValueItem> RoomData {
 				get { return roomData; }
 				set { roomData = value; }
 			}
 
 			private Boolean isDevRoom;
-			public Boolean identifier172 {
+			public Boolean IsDevRoom {
 				get { return isDevRoom; }
 				set { isDevRoom = value; }
 			}
@@ -92,23 +92,23 @@ namespace PlayerIOClient.Internal {
 			/// keeps its defaults.
 			/// </summary>
 			public void Serialize(Internal.MPB.ProtobufWriter writer, object sizeCacheId) {
-				if (identifier168 != null) {
+				if (RoomId != null) {
 					writer.WriteTag(1, WireType.LengthDelimited);
-					writer.WriteString(identifier168);
+					writer.WriteString(RoomId);
 				}
-				if (identifier169 != null) {
+				if (RoomType != null) {
 					writer.WriteTag(2, WireType.LengthDelimited);
-					writer.WriteString(identifier169);
+					writer.WriteString(RoomType);
 				}
-				if (identifier170) {
+				if (Visible) {
 					writer.WriteTag(3, WireType.Varint);
-					writer.WriteBool(identifier170);
+					writer.WriteBool(Visible);
 				}
-				if (identifier171 != null && identifier171.Count > 0) {
+				if (RoomData != null && RoomData.Count > 0) {
 					// A repeated field is written as one tag plus one message per element. Null
 					// elements are skipped, so a list of three entries with one null goes out as
 					// two entries.
-					foreach(identifier119 val in identifier171) {
+					foreach(KeyValueItem val in RoomData) {
 						if (val != null) {
 							writer.WriteTag(4, WireType.LengthDelimited);
 							// The same sizeCacheId is passed down so nested messages reuse the
@@ -117,9 +117,9 @@ namespace PlayerIOClient.Internal {
 						}
 					}
 				}
-				if (identifier172) {
+				if (IsDevRoom) {
 					writer.WriteTag(5, WireType.Varint);
-					writer.WriteBool(identifier172);
+					writer.WriteBool(IsDevRoom);
 				}
 			}
 			/// <summary>
@@ -135,7 +135,7 @@ namespace PlayerIOClient.Internal {
 					switch(fieldId) {
 						case 1: {
 							if(wireType == WireType.LengthDelimited) {
-								identifier168 = reader.ReadString();
+								RoomId = reader.ReadString();
 							} else {
 								throw new Internal.MPB.MessageStreamException.InvalidWireTypeException(1, "RoomId");
 							}
@@ -143,7 +143,7 @@ namespace PlayerIOClient.Internal {
 						}
 						case 2: {
 							if(wireType == WireType.LengthDelimited) {
-								identifier169 = reader.ReadString();
+								RoomType = reader.ReadString();
 							} else {
 								throw new Internal.MPB.MessageStreamException.InvalidWireTypeException(2, "RoomType");
 							}
@@ -151,7 +151,7 @@ namespace PlayerIOClient.Internal {
 						}
 						case 3: {
 							if(wireType == WireType.Varint) {
-								identifier170 = reader.ReadBool();
+								Visible = reader.ReadBool();
 							} else {
 								throw new Internal.MPB.MessageStreamException.InvalidWireTypeException(3, "Visible");
 							}
@@ -161,13 +161,13 @@ namespace PlayerIOClient.Internal {
 							if(wireType == WireType.LengthDelimited) {
 								// The list is created lazily, so it stays null when no entries
 								// arrive; callers must handle null as well as an empty list.
-								if(identifier171 == null) {
-									identifier171 = new List<identifier119>();
+								if(RoomData == null) {
+									RoomData = new List<KeyValueItem>();
 								}
 								// Each occurrence of field 4 appends to the list, so entries
 								// accumulate across repeated tags instead of replacing one
 								// another.
-								identifier171.Add(reader.ReadMessage(new identifier119()));
+								RoomData.Add(reader.ReadMessage(new KeyValueItem()));
 							} else {
 								throw new Internal.MPB.MessageStreamException.InvalidWireTypeException(4, "RoomData");
 							}
@@ -175,7 +175,7 @@ namespace PlayerIOClient.Internal {
 						}
 						case 5: {
 							if(wireType == WireType.Varint) {
-								identifier172 = reader.ReadBool();
+								IsDevRoom = reader.ReadBool();
 							} else {
 								throw new Internal.MPB.MessageStreamException.InvalidWireTypeException(5, "IsDevRoom");
 							}
@@ -205,24 +205,24 @@ namespace PlayerIOClient.Internal {
 					return cachedSize;
 				}
 				Int32 size = 0;
-				if (identifier168 != null) {
-					size += Internal.MPB.BytesSizeExtensions.GetTagSize(1) + Internal.MPB.BytesSizeExtensions.GetStringSize(identifier168);
+				if (RoomId != null) {
+					size += Internal.MPB.BytesSizeExtensions.GetTagSize(1) + Internal.MPB.BytesSizeExtensions.GetStringSize(RoomId);
 				}
-				if (identifier169 != null) {
-					size += Internal.MPB.BytesSizeExtensions.GetTagSize(2) + Internal.MPB.BytesSizeExtensions.GetStringSize(identifier169);
+				if (RoomType != null) {
+					size += Internal.MPB.BytesSizeExtensions.GetTagSize(2) + Internal.MPB.BytesSizeExtensions.GetStringSize(RoomType);
 				}
-				if (identifier170) {
-					size += Internal.MPB.BytesSizeExtensions.GetTagSize(3) + Internal.MPB.BytesSizeExtensions.GetBoolSize(identifier170);
+				if (Visible) {
+					size += Internal.MPB.BytesSizeExtensions.GetTagSize(3) + Internal.MPB.BytesSizeExtensions.GetBoolSize(Visible);
 				}
-				if (identifier171 != null && identifier171.Count > 0) {
-					foreach(identifier119 val in identifier171) {
+				if (RoomData != null && RoomData.Count > 0) {
+					foreach(KeyValueItem val in RoomData) {
 						if (val != null) {
 							size += Internal.MPB.BytesSizeExtensions.GetTagSize(4) + Internal.MPB.BytesSizeExtensions.GetMessageSize(val, sizeCacheId);
 						}
 					}
 				}
-				if (identifier172) {
-					size += Internal.MPB.BytesSizeExtensions.GetTagSize(5) + Internal.MPB.BytesSizeExtensions.GetBoolSize(identifier172);
+				if (IsDevRoom) {
+					size += Internal.MPB.BytesSizeExtensions.GetTagSize(5) + Internal.MPB.BytesSizeExtensions.GetBoolSize(IsDevRoom);
 				}
 				cachedSizeId = sizeCacheId;
 				cachedSize = size;
@@ -234,17 +234,17 @@ namespace PlayerIOClient.Internal {
 		/// <summary>
 		/// Reply to the create-room request. It carries only the id of the created room.
 		/// </summary>
-		public class identifier173 : Internal.MPB.IMessage {
+		public class CreateRoomOutput : Internal.MPB.IMessage {
 			private String roomId;
-			public String identifier174 {
+			public String RoomId {
 				get { return roomId; }
 				set { roomId = value; }
 			}
 
 			public void Serialize(Internal.MPB.ProtobufWriter writer, object sizeCacheId) {
-				if (identifier174 != null) {
+				if (RoomId != null) {
 					writer.WriteTag(1, WireType.LengthDelimited);
-					writer.WriteString(identifier174);
+					writer.WriteString(RoomId);
 				}
 			}
 			public void Deserialize(Internal.MPB.ProtobufReader reader) {
@@ -255,7 +255,7 @@ namespace PlayerIOClient.Internal {
 					switch(fieldId) {
 						case 1: {
 							if(wireType == WireType.LengthDelimited) {
-								identifier174 = reader.ReadString();
+								RoomId = reader.ReadString();
 							} else {
 								throw new Internal.MPB.MessageStreamException.InvalidWireTypeException(1, "RoomId");
 							}
@@ -274,8 +274,8 @@ namespace PlayerIOClient.Internal {
 					return cachedSize;
 				}
 				Int32 size = 0;
-				if (identifier174 != null) {
-					size += Internal.MPB.BytesSizeExtensions.GetTagSize(1) + Internal.MPB.BytesSizeExtensions.GetStringSize(identifier174);
+				if (RoomId != null) {
+					size += Internal.MPB.BytesSizeExtensions.GetTagSize(1) + Internal.MPB.BytesSizeExtensions.GetStringSize(RoomId);
 				}
 				cachedSizeId = sizeCacheId;
 				cachedSize = size;
@@ -288,9 +288,9 @@ namespace PlayerIOClient.Internal {
 		/// Base for sending a create-room request on method 21 and turning the reply into a
 		/// caller-chosen result through Convert.
 		/// </summary>
-		public abstract class identifier175<T> {
+		public abstract class CreateRoomCall<T> {
 
-			public identifier103 Channel;
+			public PlayerIOChannel Channel;
 			private Callback<T> onSuccess;
 
 			public string RoomId;
@@ -300,19 +300,19 @@ namespace PlayerIOClient.Internal {
 			public Boolean Visible;
 
 			/// <summary>
-			/// Converted into a list of entries by identifier726.Convert before sending. What a
+			/// Converted into a list of entries by Converters.Convert before sending. What a
 			/// null dictionary becomes depends on that conversion.
 			/// </summary>
 			public Dictionary<string, string> RoomData;
 
 			public Boolean IsDevRoom;
-			public abstract T Convert(identifier173 output);
+			public abstract T Convert(CreateRoomOutput output);
 			/// <summary>
 			/// Blocking form. It returns Convert applied to the reply, and an exception from
 			/// Convert reaches the caller directly.
 			/// </summary>
 			public T Call() {
-				return Convert(Channel.Call<identifier167, identifier173, PlayerIOError>(21, new identifier167 { identifier168 = RoomId, identifier169 = RoomType, identifier170 = Visible, identifier171 = identifier726.Convert(RoomData), identifier172 = IsDevRoom }));
+				return Convert(Channel.Call<CreateRoomArgs, CreateRoomOutput, PlayerIOError>(21, new CreateRoomArgs { RoomId = RoomId, RoomType = RoomType, Visible = Visible, RoomData = Converters.Convert(RoomData), IsDevRoom = IsDevRoom }));
 			}
 			/// <summary>
 			/// Sends the message asynchronously.
@@ -325,12 +325,12 @@ namespace PlayerIOClient.Internal {
 				if (!inUse) {
 					inUse = true;
 					this.onSuccess = onSuccess;
-					Channel.Call<identifier167, identifier173, PlayerIOError>(21, new identifier167 { identifier168 = RoomId, identifier169 = RoomType, identifier170 = Visible, identifier171 = identifier726.Convert(RoomData), identifier172 = IsDevRoom }, success, onError);
+					Channel.Call<CreateRoomArgs, CreateRoomOutput, PlayerIOError>(21, new CreateRoomArgs { RoomId = RoomId, RoomType = RoomType, Visible = Visible, RoomData = Converters.Convert(RoomData), IsDevRoom = IsDevRoom }, success, onError);
 				}
 				else
 					throw new Exception("Caller already in use");
 			}
-			private void success(identifier173 output)
+			private void success(CreateRoomOutput output)
 			{
 				// Convert runs before onSuccess is checked, so it runs even when no success
 				// callback was given.
@@ -345,41 +345,41 @@ namespace PlayerIOClient.Internal {
 		/// <summary>
 		/// Join-room request. Field 2 is repeated, one message per join-data entry.
 		/// </summary>
-		public class identifier176 : Internal.MPB.IMessage {
+		public class JoinRoomArgs : Internal.MPB.IMessage {
 			private String roomId;
-			public String identifier177 {
+			public String RoomId {
 				get { return roomId; }
 				set { roomId = value; }
 			}
 
-			private List<identifier119> joinData;
-			public List<identifier119> identifier178 {
+			private List<KeyValueItem> joinData;
+			public List<KeyValueItem> JoinData {
 				get { return joinData; }
 				set { joinData = value; }
 			}
 
 			private Boolean isDevRoom;
-			public Boolean identifier179 {
+			public Boolean IsDevRoom {
 				get { return isDevRoom; }
 				set { isDevRoom = value; }
 			}
 
 			public void Serialize(Internal.MPB.ProtobufWriter writer, object sizeCacheId) {
-				if (identifier177 != null) {
+				if (RoomId != null) {
 					writer.WriteTag(1, WireType.LengthDelimited);
-					writer.WriteString(identifier177);
+					writer.WriteString(RoomId);
 				}
-				if (identifier178 != null && identifier178.Count > 0) {
-					foreach(identifier119 val in identifier178) {
+				if (JoinData != null && JoinData.Count > 0) {
+					foreach(KeyValueItem val in JoinData) {
 						if (val != null) {
 							writer.WriteTag(2, WireType.LengthDelimited);
 							writer.WriteMessage(val, sizeCacheId);
 						}
 					}
 				}
-				if (identifier179) {
+				if (IsDevRoom) {
 					writer.WriteTag(3, WireType.Varint);
-					writer.WriteBool(identifier179);
+					writer.WriteBool(IsDevRoom);
 				}
 			}
 			public void Deserialize(Internal.MPB.ProtobufReader reader) {
@@ -390,7 +390,7 @@ namespace PlayerIOClient.Internal {
 					switch(fieldId) {
 						case 1: {
 							if(wireType == WireType.LengthDelimited) {
-								identifier177 = reader.ReadString();
+								RoomId = reader.ReadString();
 							} else {
 								throw new Internal.MPB.MessageStreamException.InvalidWireTypeException(1, "RoomId");
 							}
@@ -398,10 +398,10 @@ namespace PlayerIOClient.Internal {
 						}
 						case 2: {
 							if(wireType == WireType.LengthDelimited) {
-								if(identifier178 == null) {
-									identifier178 = new List<identifier119>();
+								if(JoinData == null) {
+									JoinData = new List<KeyValueItem>();
 								}
-								identifier178.Add(reader.ReadMessage(new identifier119()));
+								JoinData.Add(reader.ReadMessage(new KeyValueItem()));
 							} else {
 								throw new Internal.MPB.MessageStreamException.InvalidWireTypeException(2, "JoinData");
 							}
@@ -409,7 +409,7 @@ namespace PlayerIOClient.Internal {
 						}
 						case 3: {
 							if(wireType == WireType.Varint) {
-								identifier179 = reader.ReadBool();
+								IsDevRoom = reader.ReadBool();
 							} else {
 								throw new Internal.MPB.MessageStreamException.InvalidWireTypeException(3, "IsDevRoom");
 							}
@@ -428,18 +428,18 @@ namespace PlayerIOClient.Internal {
 					return cachedSize;
 				}
 				Int32 size = 0;
-				if (identifier177 != null) {
-					size += Internal.MPB.BytesSizeExtensions.GetTagSize(1) + Internal.MPB.BytesSizeExtensions.GetStringSize(identifier177);
+				if (RoomId != null) {
+					size += Internal.MPB.BytesSizeExtensions.GetTagSize(1) + Internal.MPB.BytesSizeExtensions.GetStringSize(RoomId);
 				}
-				if (identifier178 != null && identifier178.Count > 0) {
-					foreach(identifier119 val in identifier178) {
+				if (JoinData != null && JoinData.Count > 0) {
+					foreach(KeyValueItem val in JoinData) {
 						if (val != null) {
 							size += Internal.MPB.BytesSizeExtensions.GetTagSize(2) + Internal.MPB.BytesSizeExtensions.GetMessageSize(val, sizeCacheId);
 						}
 					}
 				}
-				if (identifier179) {
-					size += Internal.MPB.BytesSizeExtensions.GetTagSize(3) + Internal.MPB.BytesSizeExtensions.GetBoolSize(identifier179);
+				if (IsDevRoom) {
+					size += Internal.MPB.BytesSizeExtensions.GetTagSize(3) + Internal.MPB.BytesSizeExtensions.GetBoolSize(IsDevRoom);
 				}
 				cachedSizeId = sizeCacheId;
 				cachedSize = size;
@@ -452,26 +452,26 @@ namespace PlayerIOClient.Internal {
 		/// Join reply: a key plus a list of endpoints to connect to. The list is null when the
 		/// reply held no endpoints.
 		/// </summary>
-		public class identifier180 : Internal.MPB.IMessage {
+		public class JoinRoomOutput : Internal.MPB.IMessage {
 			private String joinKey;
-			public String identifier181 {
+			public String JoinKey {
 				get { return joinKey; }
 				set { joinKey = value; }
 			}
 
-			private List<identifier183> endpoints;
-			public List<identifier183> identifier182 {
+			private List<ServerEndpointMessage> endpoints;
+			public List<ServerEndpointMessage> Endpoints {
 				get { return endpoints; }
 				set { endpoints = value; }
 			}
 
 			public void Serialize(Internal.MPB.ProtobufWriter writer, object sizeCacheId) {
-				if (identifier181 != null) {
+				if (JoinKey != null) {
 					writer.WriteTag(1, WireType.LengthDelimited);
-					writer.WriteString(identifier181);
+					writer.WriteString(JoinKey);
 				}
-				if (identifier182 != null && identifier182.Count > 0) {
-					foreach(identifier183 val in identifier182) {
+				if (Endpoints != null && Endpoints.Count > 0) {
+					foreach(ServerEndpointMessage val in Endpoints) {
 						if (val != null) {
 							writer.WriteTag(2, WireType.LengthDelimited);
 							writer.WriteMessage(val, sizeCacheId);
@@ -487,7 +487,7 @@ namespace PlayerIOClient.Internal {
 					switch(fieldId) {
 						case 1: {
 							if(wireType == WireType.LengthDelimited) {
-								identifier181 = reader.ReadString();
+								JoinKey = reader.ReadString();
 							} else {
 								throw new Internal.MPB.MessageStreamException.InvalidWireTypeException(1, "JoinKey");
 							}
@@ -495,10 +495,10 @@ namespace PlayerIOClient.Internal {
 						}
 						case 2: {
 							if(wireType == WireType.LengthDelimited) {
-								if(identifier182 == null) {
-									identifier182 = new List<identifier183>();
+								if(Endpoints == null) {
+									Endpoints = new List<ServerEndpointMessage>();
 								}
-								identifier182.Add(reader.ReadMessage(new identifier183()));
+								Endpoints.Add(reader.ReadMessage(new ServerEndpointMessage()));
 							} else {
 								throw new Internal.MPB.MessageStreamException.InvalidWireTypeException(2, "Endpoints");
 							}
@@ -517,11 +517,11 @@ namespace PlayerIOClient.Internal {
 					return cachedSize;
 				}
 				Int32 size = 0;
-				if (identifier181 != null) {
-					size += Internal.MPB.BytesSizeExtensions.GetTagSize(1) + Internal.MPB.BytesSizeExtensions.GetStringSize(identifier181);
+				if (JoinKey != null) {
+					size += Internal.MPB.BytesSizeExtensions.GetTagSize(1) + Internal.MPB.BytesSizeExtensions.GetStringSize(JoinKey);
 				}
-				if (identifier182 != null && identifier182.Count > 0) {
-					foreach(identifier183 val in identifier182) {
+				if (Endpoints != null && Endpoints.Count > 0) {
+					foreach(ServerEndpointMessage val in Endpoints) {
 						if (val != null) {
 							size += Internal.MPB.BytesSizeExtensions.GetTagSize(2) + Internal.MPB.BytesSizeExtensions.GetMessageSize(val, sizeCacheId);
 						}
@@ -538,29 +538,29 @@ namespace PlayerIOClient.Internal {
 		/// One network endpoint. A port of 0 is never written and reads back as 0, so 0 and "not
 		/// set" cannot be told apart.
 		/// </summary>
-		public class identifier183 : Internal.MPB.IMessage {
+		public class ServerEndpointMessage : Internal.MPB.IMessage {
 			private String address;
-			public String identifier184 {
+			public String Address {
 				get { return address; }
 				set { address = value; }
 			}
 
 			private Int32 port;
-			public Int32 identifier185 {
+			public Int32 Port {
 				get { return port; }
 				set { port = value; }
 			}
 
 			public void Serialize(Internal.MPB.ProtobufWriter writer, object sizeCacheId) {
-				if (identifier184 != null) {
+				if (Address != null) {
 					writer.WriteTag(1, WireType.LengthDelimited);
-					writer.WriteString(identifier184);
+					writer.WriteString(Address);
 				}
 				// Int32 varints in this encoding normally take ten bytes for negative values, so a
 				// negative port would still round-trip but costs more space.
-				if (identifier185 != 0) {
+				if (Port != 0) {
 					writer.WriteTag(2, WireType.Varint);
-					writer.WriteInt32(identifier185);
+					writer.WriteInt32(Port);
 				}
 			}
 			public void Deserialize(Internal.MPB.ProtobufReader reader) {
@@ -571,7 +571,7 @@ namespace PlayerIOClient.Internal {
 					switch(fieldId) {
 						case 1: {
 							if(wireType == WireType.LengthDelimited) {
-								identifier184 = reader.ReadString();
+								Address = reader.ReadString();
 							} else {
 								throw new Internal.MPB.MessageStreamException.InvalidWireTypeException(1, "Address");
 							}
@@ -579,7 +579,7 @@ namespace PlayerIOClient.Internal {
 						}
 						case 2: {
 							if(wireType == WireType.Varint) {
-								identifier185 = reader.ReadInt32();
+								Port = reader.ReadInt32();
 							} else {
 								throw new Internal.MPB.MessageStreamException.InvalidWireTypeException(2, "Port");
 							}
@@ -598,11 +598,11 @@ namespace PlayerIOClient.Internal {
 					return cachedSize;
 				}
 				Int32 size = 0;
-				if (identifier184 != null) {
-					size += Internal.MPB.BytesSizeExtensions.GetTagSize(1) + Internal.MPB.BytesSizeExtensions.GetStringSize(identifier184);
+				if (Address != null) {
+					size += Internal.MPB.BytesSizeExtensions.GetTagSize(1) + Internal.MPB.BytesSizeExtensions.GetStringSize(Address);
 				}
-				if (identifier185 != 0) {
-					size += Internal.MPB.BytesSizeExtensions.GetTagSize(2) + Internal.MPB.BytesSizeExtensions.GetInt32Size(identifier185);
+				if (Port != 0) {
+					size += Internal.MPB.BytesSizeExtensions.GetTagSize(2) + Internal.MPB.BytesSizeExtensions.GetInt32Size(Port);
 				}
 				cachedSizeId = sizeCacheId;
 				cachedSize = size;
@@ -615,9 +615,9 @@ namespace PlayerIOClient.Internal {
 		/// Base for sending a join-room request on method 24. It behaves the same way as the
 		/// create-room caller: single use, and Convert runs before the callback.
 		/// </summary>
-		public abstract class identifier186<T> {
+		public abstract class JoinRoomCall<T> {
 
-			public identifier103 Channel;
+			public PlayerIOChannel Channel;
 			private Callback<T> onSuccess;
 
 			public string RoomId;
@@ -625,9 +625,9 @@ namespace PlayerIOClient.Internal {
 			public Dictionary<string, string> JoinData;
 
 			public Boolean IsDevRoom;
-			public abstract T Convert(identifier180 output);
+			public abstract T Convert(JoinRoomOutput output);
 			public T Call() {
-				return Convert(Channel.Call<identifier176, identifier180, PlayerIOError>(24, new identifier176 { identifier177 = RoomId, identifier178 = identifier726.Convert(JoinData), identifier179 = IsDevRoom }));
+				return Convert(Channel.Call<JoinRoomArgs, JoinRoomOutput, PlayerIOError>(24, new JoinRoomArgs { RoomId = RoomId, JoinData = Converters.Convert(JoinData), IsDevRoom = IsDevRoom }));
 			}
 			/// <summary>
 			/// Sends the message asynchronously.
@@ -639,12 +639,12 @@ namespace PlayerIOClient.Internal {
 				if (!inUse) {
 					inUse = true;
 					this.onSuccess = onSuccess;
-					Channel.Call<identifier176, identifier180, PlayerIOError>(24, new identifier176 { identifier177 = RoomId, identifier178 = identifier726.Convert(JoinData), identifier179 = IsDevRoom }, success, onError);
+					Channel.Call<JoinRoomArgs, JoinRoomOutput, PlayerIOError>(24, new JoinRoomArgs { RoomId = RoomId, JoinData = Converters.Convert(JoinData), IsDevRoom = IsDevRoom }, success, onError);
 				}
 				else
 					throw new Exception("Caller already in use");
 			}
-			private void success(identifier180 output)
+			private void success(JoinRoomOutput output)
 			{
 				var converted = Convert(output);
 				if(onSuccess != null)
@@ -658,61 +658,61 @@ namespace PlayerIOClient.Internal {
 		/// Room search request. A limit or offset of 0 is not sent, so the server applies its own
 		/// default for those; a limit of 0 cannot be requested explicitly.
 		/// </summary>
-		public class identifier187 : Internal.MPB.IMessage {
+		public class ListRoomsArgs : Internal.MPB.IMessage {
 			private String roomType;
-			public String identifier188 {
+			public String RoomType {
 				get { return roomType; }
 				set { roomType = value; }
 			}
 
-			private List<identifier119> searchCriteria;
-			public List<identifier119> identifier189 {
+			private List<KeyValueItem> searchCriteria;
+			public List<KeyValueItem> SearchCriteria {
 				get { return searchCriteria; }
 				set { searchCriteria = value; }
 			}
 
 			private Int32 resultLimit;
-			public Int32 identifier190 {
+			public Int32 ResultLimit {
 				get { return resultLimit; }
 				set { resultLimit = value; }
 			}
 
 			private Int32 resultOffset;
-			public Int32 identifier191 {
+			public Int32 ResultOffset {
 				get { return resultOffset; }
 				set { resultOffset = value; }
 			}
 
 			private Boolean onlyDevRooms;
-			public Boolean identifier192 {
+			public Boolean OnlyDevRooms {
 				get { return onlyDevRooms; }
 				set { onlyDevRooms = value; }
 			}
 
 			public void Serialize(Internal.MPB.ProtobufWriter writer, object sizeCacheId) {
-				if (identifier188 != null) {
+				if (RoomType != null) {
 					writer.WriteTag(1, WireType.LengthDelimited);
-					writer.WriteString(identifier188);
+					writer.WriteString(RoomType);
 				}
-				if (identifier189 != null && identifier189.Count > 0) {
-					foreach(identifier119 val in identifier189) {
+				if (SearchCriteria != null && SearchCriteria.Count > 0) {
+					foreach(KeyValueItem val in SearchCriteria) {
 						if (val != null) {
 							writer.WriteTag(2, WireType.LengthDelimited);
 							writer.WriteMessage(val, sizeCacheId);
 						}
 					}
 				}
-				if (identifier190 != 0) {
+				if (ResultLimit != 0) {
 					writer.WriteTag(3, WireType.Varint);
-					writer.WriteInt32(identifier190);
+					writer.WriteInt32(ResultLimit);
 				}
-				if (identifier191 != 0) {
+				if (ResultOffset != 0) {
 					writer.WriteTag(4, WireType.Varint);
-					writer.WriteInt32(identifier191);
+					writer.WriteInt32(ResultOffset);
 				}
-				if (identifier192) {
+				if (OnlyDevRooms) {
 					writer.WriteTag(5, WireType.Varint);
-					writer.WriteBool(identifier192);
+					writer.WriteBool(OnlyDevRooms);
 				}
 			}
 			public void Deserialize(Internal.MPB.ProtobufReader reader) {
@@ -723,7 +723,7 @@ namespace PlayerIOClient.Internal {
 					switch(fieldId) {
 						case 1: {
 							if(wireType == WireType.LengthDelimited) {
-								identifier188 = reader.ReadString();
+								RoomType = reader.ReadString();
 							} else {
 								throw new Internal.MPB.MessageStreamException.InvalidWireTypeException(1, "RoomType");
 							}
@@ -731,10 +731,10 @@ namespace PlayerIOClient.Internal {
 						}
 						case 2: {
 							if(wireType == WireType.LengthDelimited) {
-								if(identifier189 == null) {
-									identifier189 = new List<identifier119>();
+								if(SearchCriteria == null) {
+									SearchCriteria = new List<KeyValueItem>();
 								}
-								identifier189.Add(reader.ReadMessage(new identifier119()));
+								SearchCriteria.Add(reader.ReadMessage(new KeyValueItem()));
 							} else {
 								throw new Internal.MPB.MessageStreamException.InvalidWireTypeException(2, "SearchCriteria");
 							}
@@ -742,7 +742,7 @@ namespace PlayerIOClient.Internal {
 						}
 						case 3: {
 							if(wireType == WireType.Varint) {
-								identifier190 = reader.ReadInt32();
+								ResultLimit = reader.ReadInt32();
 							} else {
 								throw new Internal.MPB.MessageStreamException.InvalidWireTypeException(3, "ResultLimit");
 							}
@@ -750,7 +750,7 @@ namespace PlayerIOClient.Internal {
 						}
 						case 4: {
 							if(wireType == WireType.Varint) {
-								identifier191 = reader.ReadInt32();
+								ResultOffset = reader.ReadInt32();
 							} else {
 								throw new Internal.MPB.MessageStreamException.InvalidWireTypeException(4, "ResultOffset");
 							}
@@ -758,7 +758,7 @@ namespace PlayerIOClient.Internal {
 						}
 						case 5: {
 							if(wireType == WireType.Varint) {
-								identifier192 = reader.ReadBool();
+								OnlyDevRooms = reader.ReadBool();
 							} else {
 								throw new Internal.MPB.MessageStreamException.InvalidWireTypeException(5, "OnlyDevRooms");
 							}
@@ -777,24 +777,24 @@ namespace PlayerIOClient.Internal {
 					return cachedSize;
 				}
 				Int32 size = 0;
-				if (identifier188 != null) {
-					size += Internal.MPB.BytesSizeExtensions.GetTagSize(1) + Internal.MPB.BytesSizeExtensions.GetStringSize(identifier188);
+				if (RoomType != null) {
+					size += Internal.MPB.BytesSizeExtensions.GetTagSize(1) + Internal.MPB.BytesSizeExtensions.GetStringSize(RoomType);
 				}
-				if (identifier189 != null && identifier189.Count > 0) {
-					foreach(identifier119 val in identifier189) {
+				if (SearchCriteria != null && SearchCriteria.Count > 0) {
+					foreach(KeyValueItem val in SearchCriteria) {
 						if (val != null) {
 							size += Internal.MPB.BytesSizeExtensions.GetTagSize(2) + Internal.MPB.BytesSizeExtensions.GetMessageSize(val, sizeCacheId);
 						}
 					}
 				}
-				if (identifier190 != 0) {
-					size += Internal.MPB.BytesSizeExtensions.GetTagSize(3) + Internal.MPB.BytesSizeExtensions.GetInt32Size(identifier190);
+				if (ResultLimit != 0) {
+					size += Internal.MPB.BytesSizeExtensions.GetTagSize(3) + Internal.MPB.BytesSizeExtensions.GetInt32Size(ResultLimit);
 				}
-				if (identifier191 != 0) {
-					size += Internal.MPB.BytesSizeExtensions.GetTagSize(4) + Internal.MPB.BytesSizeExtensions.GetInt32Size(identifier191);
+				if (ResultOffset != 0) {
+					size += Internal.MPB.BytesSizeExtensions.GetTagSize(4) + Internal.MPB.BytesSizeExtensions.GetInt32Size(ResultOffset);
 				}
-				if (identifier192) {
-					size += Internal.MPB.BytesSizeExtensions.GetTagSize(5) + Internal.MPB.BytesSizeExtensions.GetBoolSize(identifier192);
+				if (OnlyDevRooms) {
+					size += Internal.MPB.BytesSizeExtensions.GetTagSize(5) + Internal.MPB.BytesSizeExtensions.GetBoolSize(OnlyDevRooms);
 				}
 				cachedSizeId = sizeCacheId;
 				cachedSize = size;
@@ -803,20 +803,20 @@ namespace PlayerIOClient.Internal {
 
 		}
 
-		public partial class identifier193 : Internal.MPB.IMessage {
+		public partial class ListRoomsOutput : Internal.MPB.IMessage {
 			/// <summary>
 			/// Search results. It has no CalculateSize here, so this type is used for decoding
 			/// replies; rooms stays null when none are returned.
 			/// </summary>
-			private List<identifier195> rooms;
-			public List<identifier195> identifier194 {
+			private List<RoomInfoMessage> rooms;
+			public List<RoomInfoMessage> Rooms {
 				get { return rooms; }
 				set { rooms = value; }
 			}
 
 			public void Serialize(Internal.MPB.ProtobufWriter writer, object sizeCacheId) {
-				if (identifier194 != null && identifier194.Count > 0) {
-					foreach(identifier195 val in identifier194) {
+				if (Rooms != null && Rooms.Count > 0) {
+					foreach(RoomInfoMessage val in Rooms) {
 						if (val != null) {
 							writer.WriteTag(1, WireType.LengthDelimited);
 							writer.WriteMessage(val, sizeCacheId);
@@ -835,10 +835,10 @@ namespace PlayerIOClient.Internal {
 					switch(fieldId) {
 						case 1: {
 							if(wireType == WireType.LengthDelimited) {
-								if(identifier194 == null) {
-									identifier194 = new List<identifier195>();
+								if(Rooms == null) {
+									Rooms = new List<RoomInfoMessage>();
 								}
-								identifier194.Add(reader.ReadMessage(new identifier195()));
+								Rooms.Add(reader.ReadMessage(new RoomInfoMessage()));
 							} else {
 								throw new Internal.MPB.MessageStreamException.InvalidWireTypeException(1, "Rooms");
 							}

@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using PlayerIOClient.Internal.MPB;
 
 namespace PlayerIOClient.Internal {
-    public abstract partial class identifier103 {
-        public partial class identifier193 : IMessage {
+    public abstract partial class PlayerIOChannel {
+        public partial class ListRoomsOutput : IMessage {
             /// <summary>
             /// The cache is keyed on the identity of sizeCacheId, not on the field values. A new
             /// token object per serialization pass forces a recount. Reusing a token after changing
@@ -13,12 +13,12 @@ namespace PlayerIOClient.Internal {
             public int CalculateSize(object sizeCacheId) {
                 if (cachedSizeId == sizeCacheId) return cachedSize;
                 int size = 0;
-                if (this.identifier194 != null) {
+                if (this.Rooms != null) {
                     int __i = 0;
-                    int length = this.identifier194.Count;
-                    identifier195 message;
+                    int length = this.Rooms.Count;
+                    RoomInfoMessage message;
                     while (__i < length) {
-                        if ((message = this.identifier194[__i]) != null) {
+                        if ((message = this.Rooms[__i]) != null) {
                             // Each element costs one tag byte plus its length-prefixed body. Null
                             // elements are skipped here and must also be skipped when writing, or
                             // the length prefix written by the parent will not match the bytes
@@ -36,11 +36,11 @@ namespace PlayerIOClient.Internal {
             int cachedSize = 0;
         }
 
-        public class identifier195 : IMessage {
-            public string identifier196{ get; set; }
-            public string identifier197{ get; set; }
-            public int identifier198{ get; set; }
-            public List<identifier103.identifier119> identifier199{ get; set; }
+        public class RoomInfoMessage : IMessage {
+            public string Id{ get; set; }
+            public string RoomType{ get; set; }
+            public int OnlineUsers{ get; set; }
+            public List<PlayerIOChannel.KeyValueItem> RoomData{ get; set; }
             /// <summary>
             /// Defaults are never written: a null string, a zero count and an empty or null list
             /// all produce no bytes. An empty non-null string is still written. A reader that sees
@@ -48,29 +48,29 @@ namespace PlayerIOClient.Internal {
             /// read back the same way.
             /// </summary>
             public void Serialize(ProtobufWriter writer, object sizeCacheId) {
-                if (identifier196 != null) {
+                if (Id != null) {
                     writer.WriteTag(1, WireType.LengthDelimited);
-                    writer.WriteString(identifier196);
+                    writer.WriteString(Id);
                 }
-                if (identifier197 != null) {
+                if (RoomType != null) {
                     writer.WriteTag(2, WireType.LengthDelimited);
-                    writer.WriteString(identifier197);
+                    writer.WriteString(RoomType);
                 }
                 // Zero is treated as "absent" and not sent, so a reader cannot tell an explicit 0
                 // from an unset value.
-                if (identifier198 != 0) {
+                if (OnlineUsers != 0) {
                     writer.WriteTag(3, WireType.Varint);
-                    writer.WriteInt32(identifier198);
+                    writer.WriteInt32(OnlineUsers);
                 }
                 // Each list element is written as its own tag-4 entry, so list order on the wire
                 // follows list order here. Null entries are dropped, which shortens the list the
                 // reader rebuilds.
-                if (this.identifier199 != null) {
+                if (this.RoomData != null) {
                     int __i = 0;
-                    int length = this.identifier199.Count;
-                    identifier103.identifier119 message;
+                    int length = this.RoomData.Count;
+                    PlayerIOChannel.KeyValueItem message;
                     while (__i < length) {
-                        if ((message = this.identifier199[__i]) != null) {
+                        if ((message = this.RoomData[__i]) != null) {
                             writer.WriteTag(4, WireType.LengthDelimited);
                             writer.WriteMessage(message, sizeCacheId);
                         }
@@ -92,21 +92,21 @@ namespace PlayerIOClient.Internal {
                     switch (fieldNumber) {
                         case 1:
                             if (wireType == WireType.LengthDelimited) {
-                                this.identifier196 = reader.ReadString();
+                                this.Id = reader.ReadString();
                             } else {
                                 throw new MessageStreamException.InvalidWireTypeException(1, "Id");
                             }
                             break;
                         case 2:
                             if (wireType == WireType.LengthDelimited) {
-                                this.identifier197 = reader.ReadString();
+                                this.RoomType = reader.ReadString();
                             } else {
                                 throw new MessageStreamException.InvalidWireTypeException(2, "RoomType");
                             }
                             break;
                         case 3:
                             if (wireType == WireType.Varint) {
-                                this.identifier198 = reader.ReadInt32();
+                                this.OnlineUsers = reader.ReadInt32();
                             } else {
                                 throw new MessageStreamException.InvalidWireTypeException(3, "OnlineUsers");
                             }
@@ -117,8 +117,8 @@ namespace PlayerIOClient.Internal {
                                 // message with no tag-4 entries leaves it null rather than empty.
                                 // Every occurrence appends, so decoding into an already filled
                                 // object adds to its existing list.
-                                if (this.identifier199 == null) this.identifier199 = new List<identifier103.identifier119>();
-                                this.identifier199.Add(reader.ReadMessage(new identifier103.identifier119()));
+                                if (this.RoomData == null) this.RoomData = new List<PlayerIOChannel.KeyValueItem>();
+                                this.RoomData.Add(reader.ReadMessage(new PlayerIOChannel.KeyValueItem()));
                             } else {
                                 throw new MessageStreamException.InvalidWireTypeException(4, "RoomData");
                             }
@@ -140,21 +140,21 @@ namespace PlayerIOClient.Internal {
             public int CalculateSize(object sizeCacheId) {
                 if (cachedSizeId == sizeCacheId) return cachedSize;
                 int size = 0;
-                if (identifier196 != null) {
-                    size += 1 + BytesSizeExtensions.GetStringSize(identifier196);
+                if (Id != null) {
+                    size += 1 + BytesSizeExtensions.GetStringSize(Id);
                 }
-                if (identifier197 != null) {
-                    size += 1 + BytesSizeExtensions.GetStringSize(identifier197);
+                if (RoomType != null) {
+                    size += 1 + BytesSizeExtensions.GetStringSize(RoomType);
                 }
-                if (identifier198 != 0) {
-                    size += 1 + BytesSizeExtensions.GetInt32Size(identifier198);
+                if (OnlineUsers != 0) {
+                    size += 1 + BytesSizeExtensions.GetInt32Size(OnlineUsers);
                 }
-                if (this.identifier199 != null) {
+                if (this.RoomData != null) {
                     int __i = 0;
-                    int length = this.identifier199.Count;
-                    identifier103.identifier119 message;
+                    int length = this.RoomData.Count;
+                    PlayerIOChannel.KeyValueItem message;
                     while (__i < length) {
-                        if ((message = this.identifier199[__i]) != null) {
+                        if ((message = this.RoomData[__i]) != null) {
                             size += 1 + BytesSizeExtensions.GetMessageSize(message, sizeCacheId);
                         }
                         ++__i;
@@ -172,8 +172,8 @@ namespace PlayerIOClient.Internal {
         /// Request wrapper for call number 30. The public fields are copied into a fresh request
         /// each time a call is made, so changing them later does not alter a request already sent.
         /// </summary>
-        public abstract class identifier200<T> {
-            public identifier103 Channel;
+        public abstract class ListRoomsCall<T> {
+            public PlayerIOChannel Channel;
             Callback<T> onSuccess;
             bool inUse = false;
             public string RoomType;
@@ -182,7 +182,7 @@ namespace PlayerIOClient.Internal {
             public int ResultOffset;
             public bool OnlyDevRooms;
 
-            public abstract T Convert(identifier103.identifier193 output);
+            public abstract T Convert(PlayerIOChannel.ListRoomsOutput output);
             /// <summary>
             /// The blocking path does not check or set inUse. It can be called any number of times,
             /// including while an async call on the same instance is pending.
@@ -191,12 +191,12 @@ namespace PlayerIOClient.Internal {
                 // The dictionary is converted into the repeated message list expected on the wire.
                 // Call and CallAsync must use the same call number and build the request
                 // identically, or the two paths would send different requests.
-                return Convert(Channel.Call<identifier187, identifier193, PlayerIOError>(30, new identifier187 {
-                    identifier188 = RoomType,
-                    identifier189 = identifier726.Convert(SearchCriteria),
-                    identifier190 = ResultLimit,
-                    identifier191 = ResultOffset,
-                    identifier192 = OnlyDevRooms
+                return Convert(Channel.Call<ListRoomsArgs, ListRoomsOutput, PlayerIOError>(30, new ListRoomsArgs {
+                    RoomType = RoomType,
+                    SearchCriteria = Converters.Convert(SearchCriteria),
+                    ResultLimit = ResultLimit,
+                    ResultOffset = ResultOffset,
+                    OnlyDevRooms = OnlyDevRooms
                 }));
             }
             /// <summary>
@@ -210,12 +210,12 @@ namespace PlayerIOClient.Internal {
                     // synchronously, the instance stays marked as used.
                     this.inUse = true;
                     this.onSuccess = onSuccess;
-                    Channel.Call<identifier187, identifier193, PlayerIOError>(30, new identifier187 {
-                        identifier188 = RoomType,
-                        identifier189 = identifier726.Convert(SearchCriteria),
-                        identifier190 = ResultLimit,
-                        identifier191 = ResultOffset,
-                        identifier192 = OnlyDevRooms
+                    Channel.Call<ListRoomsArgs, ListRoomsOutput, PlayerIOError>(30, new ListRoomsArgs {
+                        RoomType = RoomType,
+                        SearchCriteria = Converters.Convert(SearchCriteria),
+                        ResultLimit = ResultLimit,
+                        ResultOffset = ResultOffset,
+                        OnlyDevRooms = OnlyDevRooms
                     }, success, onError);
                 } else {
                     throw new Exception("Caller already in use");
@@ -225,7 +225,7 @@ namespace PlayerIOClient.Internal {
             /// Convert runs even when no success callback was given. An exception from Convert
             /// escapes before the callback is invoked.
             /// </summary>
-            void success(identifier103.identifier193 output) {
+            void success(PlayerIOChannel.ListRoomsOutput output) {
                 var __val = Convert(output);
                 if (this.onSuccess != null) this.onSuccess(__val);
             }
@@ -236,56 +236,56 @@ namespace PlayerIOClient.Internal {
         /// one element type but go out under different tags (4 and 5), and that tag is the only
         /// thing that keeps them apart on the wire.
         /// </summary>
-        public class identifier201 : IMessage {
-            public string identifier202{ get; set; }
-            public string identifier203{ get; set; }
-            public bool identifier204{ get; set; }
-            public List<identifier103.identifier119> identifier205{ get; set; }
-            public List<identifier103.identifier119> identifier206{ get; set; }
-            public bool identifier207{ get; set; }
+        public class CreateJoinRoomArgs : IMessage {
+            public string RoomId{ get; set; }
+            public string RoomType{ get; set; }
+            public bool Visible{ get; set; }
+            public List<PlayerIOChannel.KeyValueItem> RoomData{ get; set; }
+            public List<PlayerIOChannel.KeyValueItem> JoinData{ get; set; }
+            public bool IsDevRoom{ get; set; }
             public void Serialize(ProtobufWriter writer, object sizeCacheId) {
-                if (identifier202 != null) {
+                if (RoomId != null) {
                     writer.WriteTag(1, WireType.LengthDelimited);
-                    writer.WriteString(identifier202);
+                    writer.WriteString(RoomId);
                 }
-                if (identifier203 != null) {
+                if (RoomType != null) {
                     writer.WriteTag(2, WireType.LengthDelimited);
-                    writer.WriteString(identifier203);
+                    writer.WriteString(RoomType);
                 }
                 // False is the default and is not sent. A reader missing tag 3 or tag 6 gets
                 // false.
-                if (identifier204 != false) {
+                if (Visible != false) {
                     writer.WriteTag(3, WireType.Varint);
-                    writer.WriteBool(identifier204);
+                    writer.WriteBool(Visible);
                 }
                 // One loop variable serves both lists. Each loop only reads it after assigning, so
                 // sharing it is harmless.
-                identifier103.identifier119 message;
-                if (this.identifier205 != null) {
+                PlayerIOChannel.KeyValueItem message;
+                if (this.RoomData != null) {
                     int __i = 0;
-                    int length = this.identifier205.Count;
+                    int length = this.RoomData.Count;
                     while (__i < length) {
-                        if ((message = this.identifier205[__i]) != null) {
+                        if ((message = this.RoomData[__i]) != null) {
                             writer.WriteTag(4, WireType.LengthDelimited);
                             writer.WriteMessage(message, sizeCacheId);
                         }
                         ++__i;
                     }
                 }
-                if (this.identifier206 != null) {
+                if (this.JoinData != null) {
                     int __i = 0;
-                    int length = this.identifier206.Count;
+                    int length = this.JoinData.Count;
                     while (__i < length) {
-                        if ((message = this.identifier206[__i]) != null) {
+                        if ((message = this.JoinData[__i]) != null) {
                             writer.WriteTag(5, WireType.LengthDelimited);
                             writer.WriteMessage(message, sizeCacheId);
                         }
                         ++__i;
                     }
                 }
-                if (identifier207 != false) {
+                if (IsDevRoom != false) {
                     writer.WriteTag(6, WireType.Varint);
-                    writer.WriteBool(identifier207);
+                    writer.WriteBool(IsDevRoom);
                 }
             }
 
@@ -300,44 +300,44 @@ namespace PlayerIOClient.Internal {
                     switch (fieldNumber) {
                         case 1:
                             if (wireType == WireType.LengthDelimited) {
-                                this.identifier202 = reader.ReadString();
+                                this.RoomId = reader.ReadString();
                             } else {
                                 throw new MessageStreamException.InvalidWireTypeException(1, "RoomId");
                             }
                             break;
                         case 2:
                             if (wireType == WireType.LengthDelimited) {
-                                this.identifier203 = reader.ReadString();
+                                this.RoomType = reader.ReadString();
                             } else {
                                 throw new MessageStreamException.InvalidWireTypeException(2, "RoomType");
                             }
                             break;
                         case 3:
                             if (wireType == WireType.Varint) {
-                                this.identifier204 = reader.ReadBool();
+                                this.Visible = reader.ReadBool();
                             } else {
                                 throw new MessageStreamException.InvalidWireTypeException(3, "Visible");
                             }
                             break;
                         case 4:
                             if (wireType == WireType.LengthDelimited) {
-                                if (this.identifier205 == null) this.identifier205 = new List<identifier103.identifier119>();
-                                this.identifier205.Add(reader.ReadMessage(new identifier103.identifier119()));
+                                if (this.RoomData == null) this.RoomData = new List<PlayerIOChannel.KeyValueItem>();
+                                this.RoomData.Add(reader.ReadMessage(new PlayerIOChannel.KeyValueItem()));
                             } else {
                                 throw new MessageStreamException.InvalidWireTypeException(4, "RoomData");
                             }
                             break;
                         case 5:
                             if (wireType == WireType.LengthDelimited) {
-                                if (this.identifier206 == null) this.identifier206 = new List<identifier103.identifier119>();
-                                this.identifier206.Add(reader.ReadMessage(new identifier103.identifier119()));
+                                if (this.JoinData == null) this.JoinData = new List<PlayerIOChannel.KeyValueItem>();
+                                this.JoinData.Add(reader.ReadMessage(new PlayerIOChannel.KeyValueItem()));
                             } else {
                                 throw new MessageStreamException.InvalidWireTypeException(5, "JoinData");
                             }
                             break;
                         case 6:
                             if (wireType == WireType.Varint) {
-                                this.identifier207 = reader.ReadBool();
+                                this.IsDevRoom = reader.ReadBool();
                             } else {
                                 throw new MessageStreamException.InvalidWireTypeException(6, "IsDevRoom");
                             }
@@ -356,40 +356,40 @@ namespace PlayerIOClient.Internal {
             public int CalculateSize(object sizeCacheId) {
                 if (cachedSizeId == sizeCacheId) return cachedSize;
                 int size = 0;
-                if (identifier202 != null) {
-                    size += 1 + BytesSizeExtensions.GetStringSize(identifier202);
+                if (RoomId != null) {
+                    size += 1 + BytesSizeExtensions.GetStringSize(RoomId);
                 }
-                if (identifier203 != null) {
-                    size += 1 + BytesSizeExtensions.GetStringSize(identifier203);
+                if (RoomType != null) {
+                    size += 1 + BytesSizeExtensions.GetStringSize(RoomType);
                 }
                 // A bool occupies one tag byte plus one value byte when true, and nothing when
                 // false.
-                if (identifier204 != false) {
-                    size += 1 + BytesSizeExtensions.GetBoolSize(identifier204);
+                if (Visible != false) {
+                    size += 1 + BytesSizeExtensions.GetBoolSize(Visible);
                 }
-                identifier103.identifier119 message;
-                if (this.identifier205 != null) {
+                PlayerIOChannel.KeyValueItem message;
+                if (this.RoomData != null) {
                     int __i = 0;
-                    int length = this.identifier205.Count;
+                    int length = this.RoomData.Count;
                     while (__i < length) {
-                        if ((message = this.identifier205[__i]) != null) {
+                        if ((message = this.RoomData[__i]) != null) {
                             size += 1 + BytesSizeExtensions.GetMessageSize(message, sizeCacheId);
                         }
                         ++__i;
                     }
                 }
-                if (this.identifier206 != null) {
+                if (this.JoinData != null) {
                     int __i = 0;
-                    int length = this.identifier206.Count;
+                    int length = this.JoinData.Count;
                     while (__i < length) {
-                        if ((message = this.identifier206[__i]) != null) {
+                        if ((message = this.JoinData[__i]) != null) {
                             size += 1 + BytesSizeExtensions.GetMessageSize(message, sizeCacheId);
                         }
                         ++__i;
                     }
                 }
-                if (identifier207 != false) {
-                    size += 1 + BytesSizeExtensions.GetBoolSize(identifier207);
+                if (IsDevRoom != false) {
+                    size += 1 + BytesSizeExtensions.GetBoolSize(IsDevRoom);
                 }
                 cachedSizeId = sizeCacheId;
                 cachedSize = size;
@@ -403,25 +403,25 @@ namespace PlayerIOClient.Internal {
         /// Response message for call number 27. The endpoint list is rebuilt from repeated tag-3
         /// entries and stays null when the response contains none.
         /// </summary>
-        public class identifier208 : IMessage {
-            public string identifier209{ get; set; }
-            public string identifier210{ get; set; }
-            public List<identifier103.identifier183> identifier211{ get; set; }
+        public class CreateJoinRoomOutput : IMessage {
+            public string RoomId{ get; set; }
+            public string JoinKey{ get; set; }
+            public List<PlayerIOChannel.ServerEndpointMessage> Endpoints{ get; set; }
             public void Serialize(ProtobufWriter writer, object sizeCacheId) {
-                if (identifier209 != null) {
+                if (RoomId != null) {
                     writer.WriteTag(1, WireType.LengthDelimited);
-                    writer.WriteString(identifier209);
+                    writer.WriteString(RoomId);
                 }
-                if (identifier210 != null) {
+                if (JoinKey != null) {
                     writer.WriteTag(2, WireType.LengthDelimited);
-                    writer.WriteString(identifier210);
+                    writer.WriteString(JoinKey);
                 }
-                if (this.identifier211 != null) {
+                if (this.Endpoints != null) {
                     int __i = 0;
-                    int length = this.identifier211.Count;
-                    identifier103.identifier183 message;
+                    int length = this.Endpoints.Count;
+                    PlayerIOChannel.ServerEndpointMessage message;
                     while (__i < length) {
-                        if ((message = this.identifier211[__i]) != null) {
+                        if ((message = this.Endpoints[__i]) != null) {
                             writer.WriteTag(3, WireType.LengthDelimited);
                             writer.WriteMessage(message, sizeCacheId);
                         }
@@ -437,14 +437,14 @@ namespace PlayerIOClient.Internal {
                     switch (fieldNumber) {
                         case 1:
                             if (wireType == WireType.LengthDelimited) {
-                                this.identifier209 = reader.ReadString();
+                                this.RoomId = reader.ReadString();
                             } else {
                                 throw new MessageStreamException.InvalidWireTypeException(1, "RoomId");
                             }
                             break;
                         case 2:
                             if (wireType == WireType.LengthDelimited) {
-                                this.identifier210 = reader.ReadString();
+                                this.JoinKey = reader.ReadString();
                             } else {
                                 throw new MessageStreamException.InvalidWireTypeException(2, "JoinKey");
                             }
@@ -453,8 +453,8 @@ namespace PlayerIOClient.Internal {
                             if (wireType == WireType.LengthDelimited) {
                                 // This list is created lazily like the others, so callers must
                                 // treat a null Endpoints list as "none received".
-                                if (this.identifier211 == null) this.identifier211 = new List<identifier103.identifier183>();
-                                this.identifier211.Add(reader.ReadMessage(new identifier103.identifier183()));
+                                if (this.Endpoints == null) this.Endpoints = new List<PlayerIOChannel.ServerEndpointMessage>();
+                                this.Endpoints.Add(reader.ReadMessage(new PlayerIOChannel.ServerEndpointMessage()));
                             } else {
                                 throw new MessageStreamException.InvalidWireTypeException(3, "Endpoints");
                             }
@@ -473,18 +473,18 @@ namespace PlayerIOClient.Internal {
             public int CalculateSize(object sizeCacheId) {
                 if (cachedSizeId == sizeCacheId) return cachedSize;
                 int size = 0;
-                if (identifier209 != null) {
-                    size += 1 + BytesSizeExtensions.GetStringSize(identifier209);
+                if (RoomId != null) {
+                    size += 1 + BytesSizeExtensions.GetStringSize(RoomId);
                 }
-                if (identifier210 != null) {
-                    size += 1 + BytesSizeExtensions.GetStringSize(identifier210);
+                if (JoinKey != null) {
+                    size += 1 + BytesSizeExtensions.GetStringSize(JoinKey);
                 }
-                if (this.identifier211 != null) {
+                if (this.Endpoints != null) {
                     int __i = 0;
-                    int length = this.identifier211.Count;
-                    identifier103.identifier183 message;
+                    int length = this.Endpoints.Count;
+                    PlayerIOChannel.ServerEndpointMessage message;
                     while (__i < length) {
-                        if ((message = this.identifier211[__i]) != null) {
+                        if ((message = this.Endpoints[__i]) != null) {
                             size += 1 + BytesSizeExtensions.GetMessageSize(message, sizeCacheId);
                         }
                         ++__i;
@@ -502,8 +502,8 @@ namespace PlayerIOClient.Internal {
         /// Same single-use rule as the listing caller: CallAsync works once per instance, while the
         /// blocking Call is unrestricted.
         /// </summary>
-        public abstract class identifier212<T> {
-            public identifier103 Channel;
+        public abstract class CreateJoinRoomCall<T> {
+            public PlayerIOChannel Channel;
             Callback<T> onSuccess;
             bool inUse = false;
             public string RoomId;
@@ -513,18 +513,18 @@ namespace PlayerIOClient.Internal {
             public Dictionary<string, string> JoinData;
             public bool IsDevRoom;
 
-            public abstract T Convert(identifier103.identifier208 output);
+            public abstract T Convert(PlayerIOChannel.CreateJoinRoomOutput output);
             public T Call() {
                 // Both dictionaries are converted separately into their own lists. A null or empty
-                // dictionary yields whatever identifier726.Convert returns, and Serialize sends
+                // dictionary yields whatever Converters.Convert returns, and Serialize sends
                 // nothing for a null list.
-                return Convert(Channel.Call<identifier201, identifier208, PlayerIOError>(27, new identifier201 {
-                    identifier202 = RoomId,
-                    identifier203 = RoomType,
-                    identifier204 = Visible,
-                    identifier205 = identifier726.Convert(RoomData),
-                    identifier206 = identifier726.Convert(JoinData),
-                    identifier207 = IsDevRoom
+                return Convert(Channel.Call<CreateJoinRoomArgs, CreateJoinRoomOutput, PlayerIOError>(27, new CreateJoinRoomArgs {
+                    RoomId = RoomId,
+                    RoomType = RoomType,
+                    Visible = Visible,
+                    RoomData = Converters.Convert(RoomData),
+                    JoinData = Converters.Convert(JoinData),
+                    IsDevRoom = IsDevRoom
                 }));
             }
             public void CallAsync(Callback<T> onSuccess, Callback<PlayerIOError> onError) {
@@ -533,13 +533,13 @@ namespace PlayerIOClient.Internal {
                     // Channel.Call leaves the instance unusable for further async calls.
                     this.inUse = true;
                     this.onSuccess = onSuccess;
-                    Channel.Call<identifier201, identifier208, PlayerIOError>(27, new identifier201 {
-                        identifier202 = RoomId,
-                        identifier203 = RoomType,
-                        identifier204 = Visible,
-                        identifier205 = identifier726.Convert(RoomData),
-                        identifier206 = identifier726.Convert(JoinData),
-                        identifier207 = IsDevRoom
+                    Channel.Call<CreateJoinRoomArgs, CreateJoinRoomOutput, PlayerIOError>(27, new CreateJoinRoomArgs {
+                        RoomId = RoomId,
+                        RoomType = RoomType,
+                        Visible = Visible,
+                        RoomData = Converters.Convert(RoomData),
+                        JoinData = Converters.Convert(JoinData),
+                        IsDevRoom = IsDevRoom
                     }, success, onError);
                 } else {
                     throw new Exception("Caller already in use");
@@ -549,7 +549,7 @@ namespace PlayerIOClient.Internal {
             /// The conversion happens before the optional callback, so it runs even when onSuccess
             /// is null.
             /// </summary>
-            void success(identifier103.identifier208 output) {
+            void success(PlayerIOChannel.CreateJoinRoomOutput output) {
                 var __val = Convert(output);
                 if (this.onSuccess != null) this.onSuccess(__val);
             }

@@ -1,57 +1,57 @@
 using System.Collections.Generic;
 
 namespace PlayerIOClient.Internal {
-public abstract partial class identifier103 {
-public partial class identifier243 : global::PlayerIOClient.Internal.MPB.IMessage {
+public abstract partial class PlayerIOChannel {
+public partial class ServerHeartbeatArgs : global::PlayerIOClient.Internal.MPB.IMessage {
 
   /// <summary>
   /// Writes each field as a tag followed by its value. Zero numbers and null strings or lists are
   /// left out, so a reader cannot tell zero from absent and gets the type's default either way.
   /// </summary>
   public void Serialize(global::PlayerIOClient.Internal.MPB.ProtobufWriter writer, object sizeCacheId) {
-    if (this.identifier244 != null) {
+    if (this.ClusterAccessKey != null) {
       // Strings go as length-delimited fields. For example, "abc" with tag 1 takes 1 tag byte, 1
       // length byte and 3 bytes, 5 in all, which must match what CalculateSize counts for it.
       writer.WriteTag(1, global::PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
-      writer.WriteString(this.identifier244);
+      writer.WriteString(this.ClusterAccessKey);
     }
-    if (this.identifier245 != null) {
+    if (this.ServerId != null) {
       writer.WriteTag(2, global::PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
-      writer.WriteString(this.identifier245);
+      writer.WriteString(this.ServerId);
     }
-    if (this.identifier246 != 0) {
+    if (this.AppDomains != 0) {
       writer.WriteTag(3, global::PlayerIOClient.Internal.MPB.WireType.Varint);
-      writer.WriteInt32(this.identifier246);
+      writer.WriteInt32(this.AppDomains);
     }
-    if (this.identifier247 != 0) {
+    if (this.ServerTypes != 0) {
       writer.WriteTag(4, global::PlayerIOClient.Internal.MPB.WireType.Varint);
-      writer.WriteInt32(this.identifier247);
+      writer.WriteInt32(this.ServerTypes);
     }
-    if (this.identifier248 != 0) {
+    if (this.MachineCPU != 0) {
       writer.WriteTag(5, global::PlayerIOClient.Internal.MPB.WireType.Varint);
-      writer.WriteInt32(this.identifier248);
+      writer.WriteInt32(this.MachineCPU);
     }
-    if (this.identifier249 != 0) {
+    if (this.ProcessCPU != 0) {
       writer.WriteTag(6, global::PlayerIOClient.Internal.MPB.WireType.Varint);
-      writer.WriteInt32(this.identifier249);
+      writer.WriteInt32(this.ProcessCPU);
     }
-    if (this.identifier250 != 0) {
+    if (this.MemoryUsage != 0) {
       writer.WriteTag(7, global::PlayerIOClient.Internal.MPB.WireType.Varint);
-      writer.WriteInt32(this.identifier250);
+      writer.WriteInt32(this.MemoryUsage);
     }
-    if (this.identifier251 != 0) {
+    if (this.AvaliableMemory != 0) {
       writer.WriteTag(8, global::PlayerIOClient.Internal.MPB.WireType.Varint);
-      writer.WriteInt32(this.identifier251);
+      writer.WriteInt32(this.AvaliableMemory);
     }
-    if (this.identifier252 != 0) {
+    if (this.FreeMemory != 0) {
       writer.WriteTag(9, global::PlayerIOClient.Internal.MPB.WireType.Varint);
-      writer.WriteInt32(this.identifier252);
+      writer.WriteInt32(this.FreeMemory);
     }
     // Each list element gets its own tag 11 record, and null elements are dropped. The element
     // count on the wire can therefore be smaller than Count, and CalculateSize skips the same
     // nulls so the sizes agree.
-    if (this.identifier253 != null && this.identifier253.Count > 0) {
-      foreach (global::PlayerIOClient.Internal.identifier103.identifier262 i in this.identifier253) {
+    if (this.RunningRooms != null && this.RunningRooms.Count > 0) {
+      foreach (global::PlayerIOClient.Internal.PlayerIOChannel.HeartbeatRunningRoom i in this.RunningRooms) {
         if (i != null) {
           writer.WriteTag(11, global::PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
           // The same sizeCacheId is passed down so that nested messages use the sizes worked out
@@ -61,8 +61,8 @@ public partial class identifier243 : global::PlayerIOClient.Internal.MPB.IMessag
         }
       }
     }
-    if (this.identifier254 != null && this.identifier254.Count > 0) {
-      foreach (global::PlayerIOClient.Internal.identifier103.identifier268 i in this.identifier254) {
+    if (this.UsedResources != null && this.UsedResources.Count > 0) {
+      foreach (global::PlayerIOClient.Internal.PlayerIOChannel.HeartbeatUsedResources i in this.UsedResources) {
         if (i != null) {
           writer.WriteTag(12, global::PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
           writer.WriteMessage(i, sizeCacheId);
@@ -72,35 +72,35 @@ public partial class identifier243 : global::PlayerIOClient.Internal.MPB.IMessag
     // Fields 13 to 18 are unsigned while 3 to 9 are signed Int32. Changing a field's type here
     // also means changing the matching Read call and the size helper, or encoder and decoder will
     // disagree.
-    if (this.identifier255 != 0) {
+    if (this.APIRequests != 0) {
       writer.WriteTag(13, global::PlayerIOClient.Internal.MPB.WireType.Varint);
-      writer.WriteUInt32(this.identifier255);
+      writer.WriteUInt32(this.APIRequests);
     }
-    if (this.identifier256 != 0) {
+    if (this.APIRequestsError != 0) {
       writer.WriteTag(14, global::PlayerIOClient.Internal.MPB.WireType.Varint);
-      writer.WriteUInt32(this.identifier256);
+      writer.WriteUInt32(this.APIRequestsError);
     }
-    if (this.identifier257 != 0) {
+    if (this.APIRequestsFailed != 0) {
       writer.WriteTag(15, global::PlayerIOClient.Internal.MPB.WireType.Varint);
-      writer.WriteUInt32(this.identifier257);
+      writer.WriteUInt32(this.APIRequestsFailed);
     }
-    if (this.identifier258 != 0) {
+    if (this.APIRequestsExecuting != 0) {
       writer.WriteTag(16, global::PlayerIOClient.Internal.MPB.WireType.Varint);
-      writer.WriteUInt32(this.identifier258);
+      writer.WriteUInt32(this.APIRequestsExecuting);
     }
-    if (this.identifier259 != 0) {
+    if (this.APIRequestsQueued != 0) {
       writer.WriteTag(17, global::PlayerIOClient.Internal.MPB.WireType.Varint);
-      writer.WriteUInt32(this.identifier259);
+      writer.WriteUInt32(this.APIRequestsQueued);
     }
-    if (this.identifier260 != 0) {
+    if (this.APIRequestsTime != 0) {
       writer.WriteTag(18, global::PlayerIOClient.Internal.MPB.WireType.Varint);
-      writer.WriteUInt32(this.identifier260);
+      writer.WriteUInt32(this.APIRequestsTime);
     }
     // Field 19 needs a two-byte tag, because (19 << 3) | 0 = 152 does not fit in one varint byte.
     // Fields 1 to 15 fit in a single tag byte.
-    if (this.identifier261 != 0) {
+    if (this.ServerUnixTimeUtc != 0) {
       writer.WriteTag(19, global::PlayerIOClient.Internal.MPB.WireType.Varint);
-      writer.WriteInt64(this.identifier261);
+      writer.WriteInt64(this.ServerUnixTimeUtc);
     }
   }
   
@@ -117,7 +117,7 @@ public partial class identifier243 : global::PlayerIOClient.Internal.MPB.IMessag
       switch (fieldNumber) {
         case 1: {
           if (wireType == global::PlayerIOClient.Internal.MPB.WireType.LengthDelimited) {
-            this.identifier244 = reader.ReadString();
+            this.ClusterAccessKey = reader.ReadString();
           } else {
             throw new global::PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(1, "ClusterAccessKey");
           }
@@ -125,7 +125,7 @@ public partial class identifier243 : global::PlayerIOClient.Internal.MPB.IMessag
         }
         case 2: {
           if (wireType == global::PlayerIOClient.Internal.MPB.WireType.LengthDelimited) {
-            this.identifier245 = reader.ReadString();
+            this.ServerId = reader.ReadString();
           } else {
             throw new global::PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(2, "ServerId");
           }
@@ -133,7 +133,7 @@ public partial class identifier243 : global::PlayerIOClient.Internal.MPB.IMessag
         }
         case 3: {
           if (wireType == global::PlayerIOClient.Internal.MPB.WireType.Varint) {
-            this.identifier246 = reader.ReadInt32();
+            this.AppDomains = reader.ReadInt32();
           } else {
             throw new global::PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(3, "AppDomains");
           }
@@ -141,7 +141,7 @@ public partial class identifier243 : global::PlayerIOClient.Internal.MPB.IMessag
         }
         case 4: {
           if (wireType == global::PlayerIOClient.Internal.MPB.WireType.Varint) {
-            this.identifier247 = reader.ReadInt32();
+            this.ServerTypes = reader.ReadInt32();
           } else {
             throw new global::PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(4, "ServerTypes");
           }
@@ -149,7 +149,7 @@ public partial class identifier243 : global::PlayerIOClient.Internal.MPB.IMessag
         }
         case 5: {
           if (wireType == global::PlayerIOClient.Internal.MPB.WireType.Varint) {
-            this.identifier248 = reader.ReadInt32();
+            this.MachineCPU = reader.ReadInt32();
           } else {
             throw new global::PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(5, "MachineCPU");
           }
@@ -157,7 +157,7 @@ public partial class identifier243 : global::PlayerIOClient.Internal.MPB.IMessag
         }
         case 6: {
           if (wireType == global::PlayerIOClient.Internal.MPB.WireType.Varint) {
-            this.identifier249 = reader.ReadInt32();
+            this.ProcessCPU = reader.ReadInt32();
           } else {
             throw new global::PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(6, "ProcessCPU");
           }
@@ -165,7 +165,7 @@ public partial class identifier243 : global::PlayerIOClient.Internal.MPB.IMessag
         }
         case 7: {
           if (wireType == global::PlayerIOClient.Internal.MPB.WireType.Varint) {
-            this.identifier250 = reader.ReadInt32();
+            this.MemoryUsage = reader.ReadInt32();
           } else {
             throw new global::PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(7, "MemoryUsage");
           }
@@ -173,7 +173,7 @@ public partial class identifier243 : global::PlayerIOClient.Internal.MPB.IMessag
         }
         case 8: {
           if (wireType == global::PlayerIOClient.Internal.MPB.WireType.Varint) {
-            this.identifier251 = reader.ReadInt32();
+            this.AvaliableMemory = reader.ReadInt32();
           } else {
             throw new global::PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(8, "AvaliableMemory");
           }
@@ -181,7 +181,7 @@ public partial class identifier243 : global::PlayerIOClient.Internal.MPB.IMessag
         }
         case 9: {
           if (wireType == global::PlayerIOClient.Internal.MPB.WireType.Varint) {
-            this.identifier252 = reader.ReadInt32();
+            this.FreeMemory = reader.ReadInt32();
           } else {
             throw new global::PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(9, "FreeMemory");
           }
@@ -191,12 +191,12 @@ public partial class identifier243 : global::PlayerIOClient.Internal.MPB.IMessag
           if (wireType == global::PlayerIOClient.Internal.MPB.WireType.LengthDelimited) {
             // The list is created only when the first element arrives. After decoding, an absent
             // list is null rather than empty, so callers must check for null.
-            if (this.identifier253 == null) {
-              this.identifier253 = new global::System.Collections.Generic.List<global::PlayerIOClient.Internal.identifier103.identifier262>();
+            if (this.RunningRooms == null) {
+              this.RunningRooms = new global::System.Collections.Generic.List<global::PlayerIOClient.Internal.PlayerIOChannel.HeartbeatRunningRoom>();
             }
             // Elements are appended to whatever the list already holds. Decoding into an object
             // that was used before adds to its old entries instead of replacing them.
-            this.identifier253.Add(reader.ReadMessage(new global::PlayerIOClient.Internal.identifier103.identifier262()));
+            this.RunningRooms.Add(reader.ReadMessage(new global::PlayerIOClient.Internal.PlayerIOChannel.HeartbeatRunningRoom()));
           } else {
             throw new global::PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(11, "RunningRooms");
           }
@@ -204,10 +204,10 @@ public partial class identifier243 : global::PlayerIOClient.Internal.MPB.IMessag
         }
         case 12: {
           if (wireType == global::PlayerIOClient.Internal.MPB.WireType.LengthDelimited) {
-            if (this.identifier254 == null) {
-              this.identifier254 = new global::System.Collections.Generic.List<global::PlayerIOClient.Internal.identifier103.identifier268>();
+            if (this.UsedResources == null) {
+              this.UsedResources = new global::System.Collections.Generic.List<global::PlayerIOClient.Internal.PlayerIOChannel.HeartbeatUsedResources>();
             }
-            this.identifier254.Add(reader.ReadMessage(new global::PlayerIOClient.Internal.identifier103.identifier268()));
+            this.UsedResources.Add(reader.ReadMessage(new global::PlayerIOClient.Internal.PlayerIOChannel.HeartbeatUsedResources()));
           } else {
             throw new global::PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(12, "UsedResources");
           }
@@ -215,7 +215,7 @@ public partial class identifier243 : global::PlayerIOClient.Internal.MPB.IMessag
         }
         case 13: {
           if (wireType == global::PlayerIOClient.Internal.MPB.WireType.Varint) {
-            this.identifier255 = reader.ReadUInt32();
+            this.APIRequests = reader.ReadUInt32();
           } else {
             throw new global::PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(13, "APIRequests");
           }
@@ -223,7 +223,7 @@ public partial class identifier243 : global::PlayerIOClient.Internal.MPB.IMessag
         }
         case 14: {
           if (wireType == global::PlayerIOClient.Internal.MPB.WireType.Varint) {
-            this.identifier256 = reader.ReadUInt32();
+            this.APIRequestsError = reader.ReadUInt32();
           } else {
             throw new global::PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(14, "APIRequestsError");
           }
@@ -231,7 +231,7 @@ public partial class identifier243 : global::PlayerIOClient.Internal.MPB.IMessag
         }
         case 15: {
           if (wireType == global::PlayerIOClient.Internal.MPB.WireType.Varint) {
-            this.identifier257 = reader.ReadUInt32();
+            this.APIRequestsFailed = reader.ReadUInt32();
           } else {
             throw new global::PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(15, "APIRequestsFailed");
           }
@@ -239,7 +239,7 @@ public partial class identifier243 : global::PlayerIOClient.Internal.MPB.IMessag
         }
         case 16: {
           if (wireType == global::PlayerIOClient.Internal.MPB.WireType.Varint) {
-            this.identifier258 = reader.ReadUInt32();
+            this.APIRequestsExecuting = reader.ReadUInt32();
           } else {
             throw new global::PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(16, "APIRequestsExecuting");
           }
@@ -247,7 +247,7 @@ public partial class identifier243 : global::PlayerIOClient.Internal.MPB.IMessag
         }
         case 17: {
           if (wireType == global::PlayerIOClient.Internal.MPB.WireType.Varint) {
-            this.identifier259 = reader.ReadUInt32();
+            this.APIRequestsQueued = reader.ReadUInt32();
           } else {
             throw new global::PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(17, "APIRequestsQueued");
           }
@@ -255,7 +255,7 @@ public partial class identifier243 : global::PlayerIOClient.Internal.MPB.IMessag
         }
         case 18: {
           if (wireType == global::PlayerIOClient.Internal.MPB.WireType.Varint) {
-            this.identifier260 = reader.ReadUInt32();
+            this.APIRequestsTime = reader.ReadUInt32();
           } else {
             throw new global::PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(18, "APIRequestsTime");
           }
@@ -263,7 +263,7 @@ public partial class identifier243 : global::PlayerIOClient.Internal.MPB.IMessag
         }
         case 19: {
           if (wireType == global::PlayerIOClient.Internal.MPB.WireType.Varint) {
-            this.identifier261 = reader.ReadInt64();
+            this.ServerUnixTimeUtc = reader.ReadInt64();
           } else {
             throw new global::PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(19, "ServerUnixTimeUtc");
           }
@@ -297,35 +297,35 @@ public partial class identifier243 : global::PlayerIOClient.Internal.MPB.IMessag
       return this.cachedSize;
     } else {
       int size = 0;
-      if (this.identifier244 != null) {
-        size += global::PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(1) + global::PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetStringSize(this.identifier244);
+      if (this.ClusterAccessKey != null) {
+        size += global::PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(1) + global::PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetStringSize(this.ClusterAccessKey);
       }
-      if (this.identifier245 != null) {
-        size += global::PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(2) + global::PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetStringSize(this.identifier245);
+      if (this.ServerId != null) {
+        size += global::PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(2) + global::PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetStringSize(this.ServerId);
       }
-      if (this.identifier246 != 0) {
-        size += global::PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(3) + global::PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetInt32Size(this.identifier246);
+      if (this.AppDomains != 0) {
+        size += global::PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(3) + global::PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetInt32Size(this.AppDomains);
       }
-      if (this.identifier247 != 0) {
-        size += global::PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(4) + global::PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetInt32Size(this.identifier247);
+      if (this.ServerTypes != 0) {
+        size += global::PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(4) + global::PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetInt32Size(this.ServerTypes);
       }
-      if (this.identifier248 != 0) {
-        size += global::PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(5) + global::PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetInt32Size(this.identifier248);
+      if (this.MachineCPU != 0) {
+        size += global::PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(5) + global::PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetInt32Size(this.MachineCPU);
       }
-      if (this.identifier249 != 0) {
-        size += global::PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(6) + global::PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetInt32Size(this.identifier249);
+      if (this.ProcessCPU != 0) {
+        size += global::PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(6) + global::PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetInt32Size(this.ProcessCPU);
       }
-      if (this.identifier250 != 0) {
-        size += global::PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(7) + global::PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetInt32Size(this.identifier250);
+      if (this.MemoryUsage != 0) {
+        size += global::PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(7) + global::PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetInt32Size(this.MemoryUsage);
       }
-      if (this.identifier251 != 0) {
-        size += global::PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(8) + global::PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetInt32Size(this.identifier251);
+      if (this.AvaliableMemory != 0) {
+        size += global::PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(8) + global::PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetInt32Size(this.AvaliableMemory);
       }
-      if (this.identifier252 != 0) {
-        size += global::PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(9) + global::PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetInt32Size(this.identifier252);
+      if (this.FreeMemory != 0) {
+        size += global::PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(9) + global::PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetInt32Size(this.FreeMemory);
       }
-      if (this.identifier253 != null && this.identifier253.Count > 0) {
-        foreach (global::PlayerIOClient.Internal.identifier103.identifier262 i in this.identifier253) {
+      if (this.RunningRooms != null && this.RunningRooms.Count > 0) {
+        foreach (global::PlayerIOClient.Internal.PlayerIOChannel.HeartbeatRunningRoom i in this.RunningRooms) {
           if (i != null) {
             // The nested size is computed with the same token as this pass, which fills the
             // child's cache before Serialize asks for it again.
@@ -333,33 +333,33 @@ public partial class identifier243 : global::PlayerIOClient.Internal.MPB.IMessag
           }
         }
       }
-      if (this.identifier254 != null && this.identifier254.Count > 0) {
-        foreach (global::PlayerIOClient.Internal.identifier103.identifier268 i in this.identifier254) {
+      if (this.UsedResources != null && this.UsedResources.Count > 0) {
+        foreach (global::PlayerIOClient.Internal.PlayerIOChannel.HeartbeatUsedResources i in this.UsedResources) {
           if (i != null) {
             size += global::PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(12) + global::PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetMessageSize(i, sizeCacheId);
           }
         }
       }
-      if (this.identifier255 != 0) {
-        size += global::PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(13) + global::PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetUInt32Size(this.identifier255);
+      if (this.APIRequests != 0) {
+        size += global::PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(13) + global::PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetUInt32Size(this.APIRequests);
       }
-      if (this.identifier256 != 0) {
-        size += global::PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(14) + global::PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetUInt32Size(this.identifier256);
+      if (this.APIRequestsError != 0) {
+        size += global::PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(14) + global::PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetUInt32Size(this.APIRequestsError);
       }
-      if (this.identifier257 != 0) {
-        size += global::PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(15) + global::PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetUInt32Size(this.identifier257);
+      if (this.APIRequestsFailed != 0) {
+        size += global::PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(15) + global::PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetUInt32Size(this.APIRequestsFailed);
       }
-      if (this.identifier258 != 0) {
-        size += global::PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(16) + global::PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetUInt32Size(this.identifier258);
+      if (this.APIRequestsExecuting != 0) {
+        size += global::PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(16) + global::PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetUInt32Size(this.APIRequestsExecuting);
       }
-      if (this.identifier259 != 0) {
-        size += global::PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(17) + global::PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetUInt32Size(this.identifier259);
+      if (this.APIRequestsQueued != 0) {
+        size += global::PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(17) + global::PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetUInt32Size(this.APIRequestsQueued);
       }
-      if (this.identifier260 != 0) {
-        size += global::PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(18) + global::PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetUInt32Size(this.identifier260);
+      if (this.APIRequestsTime != 0) {
+        size += global::PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(18) + global::PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetUInt32Size(this.APIRequestsTime);
       }
-      if (this.identifier261 != 0) {
-        size += global::PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(19) + global::PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetInt64Size(this.identifier261);
+      if (this.ServerUnixTimeUtc != 0) {
+        size += global::PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(19) + global::PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetInt64Size(this.ServerUnixTimeUtc);
       }
       // Token and size are stored together, only after the full sum is known, so the cache never
       // holds a partly computed size.
@@ -374,9 +374,9 @@ public partial class identifier243 : global::PlayerIOClient.Internal.MPB.IMessag
 /// One running room in a report: its id, online count, room data records, online user ids and
 /// player tokens, each repeated field written one element per tag.
 /// </summary>
-public class identifier262 : global::PlayerIOClient.Internal.MPB.IMessage {
+public class HeartbeatRunningRoom : global::PlayerIOClient.Internal.MPB.IMessage {
   private string extendedRoomId = null;
-  public string identifier263 {
+  public string ExtendedRoomId {
     get {
       return this.extendedRoomId;
     }
@@ -385,7 +385,7 @@ public class identifier262 : global::PlayerIOClient.Internal.MPB.IMessage {
     }
   }
   private int onlineCount = 0;
-  public int identifier264 {
+  public int OnlineCount {
     get {
       return this.onlineCount;
     }
@@ -393,8 +393,8 @@ public class identifier262 : global::PlayerIOClient.Internal.MPB.IMessage {
       this.onlineCount = value;
     }
   }
-  private global::System.Collections.Generic.List<global::PlayerIOClient.Internal.identifier103.identifier119> roomData = null;
-  public global::System.Collections.Generic.List<global::PlayerIOClient.Internal.identifier103.identifier119> identifier265 {
+  private global::System.Collections.Generic.List<global::PlayerIOClient.Internal.PlayerIOChannel.KeyValueItem> roomData = null;
+  public global::System.Collections.Generic.List<global::PlayerIOClient.Internal.PlayerIOChannel.KeyValueItem> RoomData {
     get {
       return this.roomData;
     }
@@ -403,7 +403,7 @@ public class identifier262 : global::PlayerIOClient.Internal.MPB.IMessage {
     }
   }
   private global::System.Collections.Generic.List<uint> onlineUserIds = null;
-  public global::System.Collections.Generic.List<uint> identifier266 {
+  public global::System.Collections.Generic.List<uint> OnlineUserIds {
     get {
       return this.onlineUserIds;
     }
@@ -412,7 +412,7 @@ public class identifier262 : global::PlayerIOClient.Internal.MPB.IMessage {
     }
   }
   private global::System.Collections.Generic.List<string> onlinePlayerTokens = null;
-  public global::System.Collections.Generic.List<string> identifier267 {
+  public global::System.Collections.Generic.List<string> OnlinePlayerTokens {
     get {
       return this.onlinePlayerTokens;
     }
@@ -422,17 +422,17 @@ public class identifier262 : global::PlayerIOClient.Internal.MPB.IMessage {
   }
 
   public void Serialize(global::PlayerIOClient.Internal.MPB.ProtobufWriter writer, object sizeCacheId) {
-    if (this.identifier263 != null) {
+    if (this.ExtendedRoomId != null) {
       writer.WriteTag(1, global::PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
-      writer.WriteString(this.identifier263);
+      writer.WriteString(this.ExtendedRoomId);
     }
-    if (this.identifier264 != 0) {
+    if (this.OnlineCount != 0) {
       writer.WriteTag(2, global::PlayerIOClient.Internal.MPB.WireType.Varint);
-      writer.WriteInt32(this.identifier264);
+      writer.WriteInt32(this.OnlineCount);
     }
     // Null room data entries are dropped on write, and the size pass skips them the same way.
-    if (this.identifier265 != null && this.identifier265.Count > 0) {
-      foreach (global::PlayerIOClient.Internal.identifier103.identifier119 i in this.identifier265) {
+    if (this.RoomData != null && this.RoomData.Count > 0) {
+      foreach (global::PlayerIOClient.Internal.PlayerIOChannel.KeyValueItem i in this.RoomData) {
         if (i != null) {
           writer.WriteTag(3, global::PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
           writer.WriteMessage(i, sizeCacheId);
@@ -441,15 +441,15 @@ public class identifier262 : global::PlayerIOClient.Internal.MPB.IMessage {
     }
     // These ids are unsigned value types and cannot be null, so every element is written. Each one
     // costs one tag byte plus its varint length; for example 300 encodes as 2 bytes, 3 in total.
-    if (this.identifier266 != null && this.identifier266.Count > 0) {
-      foreach (uint i in this.identifier266) {
+    if (this.OnlineUserIds != null && this.OnlineUserIds.Count > 0) {
+      foreach (uint i in this.OnlineUserIds) {
         writer.WriteTag(4, global::PlayerIOClient.Internal.MPB.WireType.Varint);
         writer.WriteUInt32(i);
       }
     }
     // Null tokens are skipped, so an empty string is the only way to send a blank entry.
-    if (this.identifier267 != null && this.identifier267.Count > 0) {
-      foreach (string i in this.identifier267) {
+    if (this.OnlinePlayerTokens != null && this.OnlinePlayerTokens.Count > 0) {
+      foreach (string i in this.OnlinePlayerTokens) {
         if (i != null) {
           writer.WriteTag(5, global::PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
           writer.WriteString(i);
@@ -469,7 +469,7 @@ public class identifier262 : global::PlayerIOClient.Internal.MPB.IMessage {
       switch (fieldNumber) {
         case 1: {
           if (wireType == global::PlayerIOClient.Internal.MPB.WireType.LengthDelimited) {
-            this.identifier263 = reader.ReadString();
+            this.ExtendedRoomId = reader.ReadString();
           } else {
             throw new global::PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(1, "ExtendedRoomId");
           }
@@ -477,7 +477,7 @@ public class identifier262 : global::PlayerIOClient.Internal.MPB.IMessage {
         }
         case 2: {
           if (wireType == global::PlayerIOClient.Internal.MPB.WireType.Varint) {
-            this.identifier264 = reader.ReadInt32();
+            this.OnlineCount = reader.ReadInt32();
           } else {
             throw new global::PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(2, "OnlineCount");
           }
@@ -485,10 +485,10 @@ public class identifier262 : global::PlayerIOClient.Internal.MPB.IMessage {
         }
         case 3: {
           if (wireType == global::PlayerIOClient.Internal.MPB.WireType.LengthDelimited) {
-            if (this.identifier265 == null) {
-              this.identifier265 = new global::System.Collections.Generic.List<global::PlayerIOClient.Internal.identifier103.identifier119>();
+            if (this.RoomData == null) {
+              this.RoomData = new global::System.Collections.Generic.List<global::PlayerIOClient.Internal.PlayerIOChannel.KeyValueItem>();
             }
-            this.identifier265.Add(reader.ReadMessage(new global::PlayerIOClient.Internal.identifier103.identifier119()));
+            this.RoomData.Add(reader.ReadMessage(new global::PlayerIOClient.Internal.PlayerIOChannel.KeyValueItem()));
           } else {
             throw new global::PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(3, "RoomData");
           }
@@ -499,10 +499,10 @@ public class identifier262 : global::PlayerIOClient.Internal.MPB.IMessage {
             // Ids arrive one per tag 4 record, matching how Serialize writes them. This reader
             // does not accept a single length-delimited block for this field, and such input
             // throws.
-            if (this.identifier266 == null) {
-              this.identifier266 = new global::System.Collections.Generic.List<uint>();
+            if (this.OnlineUserIds == null) {
+              this.OnlineUserIds = new global::System.Collections.Generic.List<uint>();
             }
-            this.identifier266.Add(reader.ReadUInt32());
+            this.OnlineUserIds.Add(reader.ReadUInt32());
           } else {
             throw new global::PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(4, "OnlineUserIds");
           }
@@ -510,10 +510,10 @@ public class identifier262 : global::PlayerIOClient.Internal.MPB.IMessage {
         }
         case 5: {
           if (wireType == global::PlayerIOClient.Internal.MPB.WireType.LengthDelimited) {
-            if (this.identifier267 == null) {
-              this.identifier267 = new global::System.Collections.Generic.List<string>();
+            if (this.OnlinePlayerTokens == null) {
+              this.OnlinePlayerTokens = new global::System.Collections.Generic.List<string>();
             }
-            this.identifier267.Add(reader.ReadString());
+            this.OnlinePlayerTokens.Add(reader.ReadString());
           } else {
             throw new global::PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(5, "OnlinePlayerTokens");
           }
@@ -538,28 +538,28 @@ public class identifier262 : global::PlayerIOClient.Internal.MPB.IMessage {
       return this.cachedSize;
     } else {
       int size = 0;
-      if (this.identifier263 != null) {
-        size += global::PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(1) + global::PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetStringSize(this.identifier263);
+      if (this.ExtendedRoomId != null) {
+        size += global::PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(1) + global::PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetStringSize(this.ExtendedRoomId);
       }
-      if (this.identifier264 != 0) {
-        size += global::PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(2) + global::PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetInt32Size(this.identifier264);
+      if (this.OnlineCount != 0) {
+        size += global::PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(2) + global::PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetInt32Size(this.OnlineCount);
       }
-      if (this.identifier265 != null && this.identifier265.Count > 0) {
-        foreach (global::PlayerIOClient.Internal.identifier103.identifier119 i in this.identifier265) {
+      if (this.RoomData != null && this.RoomData.Count > 0) {
+        foreach (global::PlayerIOClient.Internal.PlayerIOChannel.KeyValueItem i in this.RoomData) {
           if (i != null) {
             size += global::PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(3) + global::PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetMessageSize(i, sizeCacheId);
           }
         }
       }
-      if (this.identifier266 != null && this.identifier266.Count > 0) {
+      if (this.OnlineUserIds != null && this.OnlineUserIds.Count > 0) {
         // The per-element sum matches Serialize writing one tag for each id, so the two methods
         // must change together.
-        foreach (uint i in this.identifier266) {
+        foreach (uint i in this.OnlineUserIds) {
           size += global::PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(4) + global::PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetUInt32Size(i);
         }
       }
-      if (this.identifier267 != null && this.identifier267.Count > 0) {
-        foreach (string i in this.identifier267) {
+      if (this.OnlinePlayerTokens != null && this.OnlinePlayerTokens.Count > 0) {
+        foreach (string i in this.OnlinePlayerTokens) {
           if (i != null) {
             size += global::PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(5) + global::PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetStringSize(i);
           }
@@ -572,9 +572,9 @@ public class identifier262 : global::PlayerIOClient.Internal.MPB.IMessage {
   }
 }
 
-public partial class identifier268 : global::PlayerIOClient.Internal.MPB.IMessage {
+public partial class HeartbeatUsedResources : global::PlayerIOClient.Internal.MPB.IMessage {
   private uint fieldTag1 = 0;
-  public uint identifier269 {
+  public uint GameId {
     get {
       return this.fieldTag1;
     }
@@ -583,7 +583,7 @@ public partial class identifier268 : global::PlayerIOClient.Internal.MPB.IMessag
     }
   }
   private long fieldTag2 = 0;
-  public long identifier270 {
+  public long CodeTicks {
     get {
       return this.fieldTag2;
     }
@@ -592,7 +592,7 @@ public partial class identifier268 : global::PlayerIOClient.Internal.MPB.IMessag
     }
   }
   private uint fieldTag3 = 0;
-  public uint identifier271 {
+  public uint ServerToClientBytesSent {
     get {
       return this.fieldTag3;
     }
@@ -601,7 +601,7 @@ public partial class identifier268 : global::PlayerIOClient.Internal.MPB.IMessag
     }
   }
   private uint fieldTag4 = 0;
-  public uint identifier272 {
+  public uint ServerToClientBytesReceived {
     get {
       return this.fieldTag4;
     }
@@ -610,7 +610,7 @@ public partial class identifier268 : global::PlayerIOClient.Internal.MPB.IMessag
     }
   }
   private uint fieldTag10 = 0;
-  public uint identifier273 {
+  public uint ServerToClientMessagesSent {
     get {
       return this.fieldTag10;
     }
@@ -619,7 +619,7 @@ public partial class identifier268 : global::PlayerIOClient.Internal.MPB.IMessag
     }
   }
   private uint fieldTag11 = 0;
-  public uint identifier274 {
+  public uint ServerToClientMessagesReceived {
     get {
       return this.fieldTag11;
     }
@@ -628,7 +628,7 @@ public partial class identifier268 : global::PlayerIOClient.Internal.MPB.IMessag
     }
   }
   private uint fieldTag5 = 0;
-  public uint identifier275 {
+  public uint ServerToWebserviceBytesSent {
     get {
       return this.fieldTag5;
     }
@@ -637,7 +637,7 @@ public partial class identifier268 : global::PlayerIOClient.Internal.MPB.IMessag
     }
   }
   private uint fieldTag6 = 0;
-  public uint identifier276 {
+  public uint ServerToWebserviceBytesReceived {
     get {
       return this.fieldTag6;
     }
@@ -646,7 +646,7 @@ public partial class identifier268 : global::PlayerIOClient.Internal.MPB.IMessag
     }
   }
   private uint fieldTag14 = 0;
-  public uint identifier277 {
+  public uint ServerToWebserviceRequests {
     get {
       return this.fieldTag14;
     }
@@ -655,7 +655,7 @@ public partial class identifier268 : global::PlayerIOClient.Internal.MPB.IMessag
     }
   }
   private uint fieldTag15 = 0;
-  public uint identifier278 {
+  public uint ServerToWebserviceRequestsError {
     get {
       return this.fieldTag15;
     }
@@ -664,7 +664,7 @@ public partial class identifier268 : global::PlayerIOClient.Internal.MPB.IMessag
     }
   }
   private uint fieldTag16 = 0;
-  public uint identifier279 {
+  public uint ServerToWebserviceRequestsFailed {
     get {
       return this.fieldTag16;
     }
@@ -673,7 +673,7 @@ public partial class identifier268 : global::PlayerIOClient.Internal.MPB.IMessag
     }
   }
   private uint fieldTag17 = 0;
-  public uint identifier280 {
+  public uint ServerToWebserviceRequestsTime {
     get {
       return this.fieldTag17;
     }
@@ -682,7 +682,7 @@ public partial class identifier268 : global::PlayerIOClient.Internal.MPB.IMessag
     }
   }
   private uint fieldTag7 = 0;
-  public uint identifier281 {
+  public uint ServerToExternalSiteBytesSent {
     get {
       return this.fieldTag7;
     }
@@ -691,7 +691,7 @@ public partial class identifier268 : global::PlayerIOClient.Internal.MPB.IMessag
     }
   }
   private uint fieldTag8 = 0;
-  public uint identifier282 {
+  public uint ServerToExternalSiteBytesReceived {
     get {
       return this.fieldTag8;
     }
@@ -700,7 +700,7 @@ public partial class identifier268 : global::PlayerIOClient.Internal.MPB.IMessag
     }
   }
   private uint fieldTag12 = 0;
-  public uint identifier283 {
+  public uint ServerToExternalSiteRequests {
     get {
       return this.fieldTag12;
     }
@@ -709,7 +709,7 @@ public partial class identifier268 : global::PlayerIOClient.Internal.MPB.IMessag
     }
   }
   private uint fieldTag9 = 0;
-  public uint identifier284 {
+  public uint ServerCPUAborts {
     get {
       return this.fieldTag9;
     }
@@ -724,73 +724,73 @@ public partial class identifier268 : global::PlayerIOClient.Internal.MPB.IMessag
   /// but not the decoded values.
   /// </summary>
   public void Serialize(global::PlayerIOClient.Internal.MPB.ProtobufWriter writer, object sizeCacheId) {
-    if (this.identifier269 != 0) {
+    if (this.GameId != 0) {
       writer.WriteTag(1, global::PlayerIOClient.Internal.MPB.WireType.Varint);
-      writer.WriteUInt32(this.identifier269);
+      writer.WriteUInt32(this.GameId);
     }
     // Field 2 is the only 64-bit field in this record. Changing it to a 32-bit writer would
     // truncate values beyond the Int32 range.
-    if (this.identifier270 != 0) {
+    if (this.CodeTicks != 0) {
       writer.WriteTag(2, global::PlayerIOClient.Internal.MPB.WireType.Varint);
-      writer.WriteInt64(this.identifier270);
+      writer.WriteInt64(this.CodeTicks);
     }
-    if (this.identifier271 != 0) {
+    if (this.ServerToClientBytesSent != 0) {
       writer.WriteTag(3, global::PlayerIOClient.Internal.MPB.WireType.Varint);
-      writer.WriteUInt32(this.identifier271);
+      writer.WriteUInt32(this.ServerToClientBytesSent);
     }
-    if (this.identifier272 != 0) {
+    if (this.ServerToClientBytesReceived != 0) {
       writer.WriteTag(4, global::PlayerIOClient.Internal.MPB.WireType.Varint);
-      writer.WriteUInt32(this.identifier272);
+      writer.WriteUInt32(this.ServerToClientBytesReceived);
     }
-    if (this.identifier273 != 0) {
+    if (this.ServerToClientMessagesSent != 0) {
       writer.WriteTag(10, global::PlayerIOClient.Internal.MPB.WireType.Varint);
-      writer.WriteUInt32(this.identifier273);
+      writer.WriteUInt32(this.ServerToClientMessagesSent);
     }
-    if (this.identifier274 != 0) {
+    if (this.ServerToClientMessagesReceived != 0) {
       writer.WriteTag(11, global::PlayerIOClient.Internal.MPB.WireType.Varint);
-      writer.WriteUInt32(this.identifier274);
+      writer.WriteUInt32(this.ServerToClientMessagesReceived);
     }
-    if (this.identifier275 != 0) {
+    if (this.ServerToWebserviceBytesSent != 0) {
       writer.WriteTag(5, global::PlayerIOClient.Internal.MPB.WireType.Varint);
-      writer.WriteUInt32(this.identifier275);
+      writer.WriteUInt32(this.ServerToWebserviceBytesSent);
     }
-    if (this.identifier276 != 0) {
+    if (this.ServerToWebserviceBytesReceived != 0) {
       writer.WriteTag(6, global::PlayerIOClient.Internal.MPB.WireType.Varint);
-      writer.WriteUInt32(this.identifier276);
+      writer.WriteUInt32(this.ServerToWebserviceBytesReceived);
     }
     // Fields 14 to 17 each use a one-byte tag, since (17 << 3) = 136 still needs two bytes only
     // from field 16 on. Fields 16 and 17 therefore cost one more byte than 14 and 15.
-    if (this.identifier277 != 0) {
+    if (this.ServerToWebserviceRequests != 0) {
       writer.WriteTag(14, global::PlayerIOClient.Internal.MPB.WireType.Varint);
-      writer.WriteUInt32(this.identifier277);
+      writer.WriteUInt32(this.ServerToWebserviceRequests);
     }
-    if (this.identifier278 != 0) {
+    if (this.ServerToWebserviceRequestsError != 0) {
       writer.WriteTag(15, global::PlayerIOClient.Internal.MPB.WireType.Varint);
-      writer.WriteUInt32(this.identifier278);
+      writer.WriteUInt32(this.ServerToWebserviceRequestsError);
     }
-    if (this.identifier279 != 0) {
+    if (this.ServerToWebserviceRequestsFailed != 0) {
       writer.WriteTag(16, global::PlayerIOClient.Internal.MPB.WireType.Varint);
-      writer.WriteUInt32(this.identifier279);
+      writer.WriteUInt32(this.ServerToWebserviceRequestsFailed);
     }
-    if (this.identifier280 != 0) {
+    if (this.ServerToWebserviceRequestsTime != 0) {
       writer.WriteTag(17, global::PlayerIOClient.Internal.MPB.WireType.Varint);
-      writer.WriteUInt32(this.identifier280);
+      writer.WriteUInt32(this.ServerToWebserviceRequestsTime);
     }
-    if (this.identifier281 != 0) {
+    if (this.ServerToExternalSiteBytesSent != 0) {
       writer.WriteTag(7, global::PlayerIOClient.Internal.MPB.WireType.Varint);
-      writer.WriteUInt32(this.identifier281);
+      writer.WriteUInt32(this.ServerToExternalSiteBytesSent);
     }
-    if (this.identifier282 != 0) {
+    if (this.ServerToExternalSiteBytesReceived != 0) {
       writer.WriteTag(8, global::PlayerIOClient.Internal.MPB.WireType.Varint);
-      writer.WriteUInt32(this.identifier282);
+      writer.WriteUInt32(this.ServerToExternalSiteBytesReceived);
     }
-    if (this.identifier283 != 0) {
+    if (this.ServerToExternalSiteRequests != 0) {
       writer.WriteTag(12, global::PlayerIOClient.Internal.MPB.WireType.Varint);
-      writer.WriteUInt32(this.identifier283);
+      writer.WriteUInt32(this.ServerToExternalSiteRequests);
     }
-    if (this.identifier284 != 0) {
+    if (this.ServerCPUAborts != 0) {
       writer.WriteTag(9, global::PlayerIOClient.Internal.MPB.WireType.Varint);
-      writer.WriteUInt32(this.identifier284);
+      writer.WriteUInt32(this.ServerCPUAborts);
     }
   }
 }

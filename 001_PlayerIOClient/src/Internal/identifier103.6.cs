@@ -2,9 +2,9 @@ using PlayerIOClient.Internal.MPB;
 
 namespace PlayerIOClient.Internal
 {
-	public abstract partial class identifier103
+	public abstract partial class PlayerIOChannel
 	{
-		public partial class identifier268 : IMessage
+		public partial class HeartbeatUsedResources : IMessage
 		{
 			#region Serialization
 			
@@ -27,7 +27,7 @@ namespace PlayerIOClient.Internal
 							// skipping, so type changes to an existing number break older readers.
 							if (wireType == WireType.Varint)
 							{
-								identifier269 = reader.ReadUInt32();
+								GameId = reader.ReadUInt32();
 							}
 							else
 							{
@@ -37,7 +37,7 @@ namespace PlayerIOClient.Internal
 						case 2: 
 							if (wireType == WireType.Varint)
 							{
-								identifier270 = reader.ReadInt64();
+								CodeTicks = reader.ReadInt64();
 							}
 							else
 							{
@@ -47,7 +47,7 @@ namespace PlayerIOClient.Internal
 						case 3: 
 							if (wireType == WireType.Varint)
 							{
-								identifier271 = reader.ReadUInt32();
+								ServerToClientBytesSent = reader.ReadUInt32();
 							}
 							else
 							{
@@ -57,7 +57,7 @@ namespace PlayerIOClient.Internal
 						case 4: 
 							if (wireType == WireType.Varint)
 							{
-								identifier272 = reader.ReadUInt32();
+								ServerToClientBytesReceived = reader.ReadUInt32();
 							}
 							else
 							{
@@ -67,7 +67,7 @@ namespace PlayerIOClient.Internal
 						case 10: 
 							if (wireType == WireType.Varint)
 							{
-								identifier273 = reader.ReadUInt32();
+								ServerToClientMessagesSent = reader.ReadUInt32();
 							}
 							else
 							{
@@ -77,7 +77,7 @@ namespace PlayerIOClient.Internal
 						case 11: 
 							if (wireType == WireType.Varint)
 							{
-								identifier274 = reader.ReadUInt32();
+								ServerToClientMessagesReceived = reader.ReadUInt32();
 							}
 							else
 							{
@@ -87,7 +87,7 @@ namespace PlayerIOClient.Internal
 						case 5: 
 							if (wireType == WireType.Varint)
 							{
-								identifier275 = reader.ReadUInt32();
+								ServerToWebserviceBytesSent = reader.ReadUInt32();
 							}
 							else
 							{
@@ -97,7 +97,7 @@ namespace PlayerIOClient.Internal
 						case 6: 
 							if (wireType == WireType.Varint)
 							{
-								identifier276 = reader.ReadUInt32();
+								ServerToWebserviceBytesReceived = reader.ReadUInt32();
 							}
 							else
 							{
@@ -107,7 +107,7 @@ namespace PlayerIOClient.Internal
 						case 14: 
 							if (wireType == WireType.Varint)
 							{
-								identifier277 = reader.ReadUInt32();
+								ServerToWebserviceRequests = reader.ReadUInt32();
 							}
 							else
 							{
@@ -117,7 +117,7 @@ namespace PlayerIOClient.Internal
 						case 15: 
 							if (wireType == WireType.Varint)
 							{
-								identifier278 = reader.ReadUInt32();
+								ServerToWebserviceRequestsError = reader.ReadUInt32();
 							}
 							else
 							{
@@ -127,7 +127,7 @@ namespace PlayerIOClient.Internal
 						case 16: 
 							if (wireType == WireType.Varint)
 							{
-								identifier279 = reader.ReadUInt32();
+								ServerToWebserviceRequestsFailed = reader.ReadUInt32();
 							}
 							else
 							{
@@ -137,7 +137,7 @@ namespace PlayerIOClient.Internal
 						case 17: 
 							if (wireType == WireType.Varint)
 							{
-								identifier280 = reader.ReadUInt32();
+								ServerToWebserviceRequestsTime = reader.ReadUInt32();
 							}
 							else
 							{
@@ -147,7 +147,7 @@ namespace PlayerIOClient.Internal
 						case 7: 
 							if (wireType == WireType.Varint)
 							{
-								identifier281 = reader.ReadUInt32();
+								ServerToExternalSiteBytesSent = reader.ReadUInt32();
 							}
 							else
 							{
@@ -157,7 +157,7 @@ namespace PlayerIOClient.Internal
 						case 8: 
 							if (wireType == WireType.Varint)
 							{
-								identifier282 = reader.ReadUInt32();
+								ServerToExternalSiteBytesReceived = reader.ReadUInt32();
 							}
 							else
 							{
@@ -167,7 +167,7 @@ namespace PlayerIOClient.Internal
 						case 12: 
 							if (wireType == WireType.Varint)
 							{
-								identifier283 = reader.ReadUInt32();
+								ServerToExternalSiteRequests = reader.ReadUInt32();
 							}
 							else
 							{
@@ -177,7 +177,7 @@ namespace PlayerIOClient.Internal
 						case 9: 
 							if (wireType == WireType.Varint)
 							{
-								identifier284 = reader.ReadUInt32();
+								ServerCPUAborts = reader.ReadUInt32();
 							}
 							else
 							{
@@ -210,75 +210,75 @@ namespace PlayerIOClient.Internal
 				// read back the same. For example, field 1 set to 300 costs a 1-byte tag plus a
 				// 2-byte varint, so 3 bytes.
 				int size = 0;
-				if (identifier269 != (uint) 0)
+				if (GameId != (uint) 0)
 				{
-					size += BytesSizeExtensions.GetTagSize(1) + BytesSizeExtensions.GetUInt32Size(identifier269);
+					size += BytesSizeExtensions.GetTagSize(1) + BytesSizeExtensions.GetUInt32Size(GameId);
 				}
 				// A negative value here still counts toward the size. As a varint it takes the
 				// full 10 bytes, plus the tag.
-				if (identifier270 != (long) 0L)
+				if (CodeTicks != (long) 0L)
 				{
-					size += BytesSizeExtensions.GetTagSize(2) + BytesSizeExtensions.GetInt64Size(identifier270);
+					size += BytesSizeExtensions.GetTagSize(2) + BytesSizeExtensions.GetInt64Size(CodeTicks);
 				}
-				if (identifier271 != (uint) 0)
+				if (ServerToClientBytesSent != (uint) 0)
 				{
-					size += BytesSizeExtensions.GetTagSize(3) + BytesSizeExtensions.GetUInt32Size(identifier271);
+					size += BytesSizeExtensions.GetTagSize(3) + BytesSizeExtensions.GetUInt32Size(ServerToClientBytesSent);
 				}
-				if (identifier272 != (uint) 0)
+				if (ServerToClientBytesReceived != (uint) 0)
 				{
-					size += BytesSizeExtensions.GetTagSize(4) + BytesSizeExtensions.GetUInt32Size(identifier272);
+					size += BytesSizeExtensions.GetTagSize(4) + BytesSizeExtensions.GetUInt32Size(ServerToClientBytesReceived);
 				}
-				if (identifier273 != (uint) 0)
+				if (ServerToClientMessagesSent != (uint) 0)
 				{
-					size += BytesSizeExtensions.GetTagSize(10) + BytesSizeExtensions.GetUInt32Size(identifier273);
+					size += BytesSizeExtensions.GetTagSize(10) + BytesSizeExtensions.GetUInt32Size(ServerToClientMessagesSent);
 				}
-				if (identifier274 != (uint) 0)
+				if (ServerToClientMessagesReceived != (uint) 0)
 				{
-					size += BytesSizeExtensions.GetTagSize(11) + BytesSizeExtensions.GetUInt32Size(identifier274);
+					size += BytesSizeExtensions.GetTagSize(11) + BytesSizeExtensions.GetUInt32Size(ServerToClientMessagesReceived);
 				}
-				if (identifier275 != (uint) 0)
+				if (ServerToWebserviceBytesSent != (uint) 0)
 				{
-					size += BytesSizeExtensions.GetTagSize(5) + BytesSizeExtensions.GetUInt32Size(identifier275);
+					size += BytesSizeExtensions.GetTagSize(5) + BytesSizeExtensions.GetUInt32Size(ServerToWebserviceBytesSent);
 				}
-				if (identifier276 != (uint) 0)
+				if (ServerToWebserviceBytesReceived != (uint) 0)
 				{
-					size += BytesSizeExtensions.GetTagSize(6) + BytesSizeExtensions.GetUInt32Size(identifier276);
+					size += BytesSizeExtensions.GetTagSize(6) + BytesSizeExtensions.GetUInt32Size(ServerToWebserviceBytesReceived);
 				}
 				// Field numbers 16 and above need a 2-byte tag under varint tag encoding, so
 				// fields 16 and 17 cost one byte more each than the lower numbers.
-				if (identifier277 != (uint) 0)
+				if (ServerToWebserviceRequests != (uint) 0)
 				{
-					size += BytesSizeExtensions.GetTagSize(14) + BytesSizeExtensions.GetUInt32Size(identifier277);
+					size += BytesSizeExtensions.GetTagSize(14) + BytesSizeExtensions.GetUInt32Size(ServerToWebserviceRequests);
 				}
-				if (identifier278 != (uint) 0)
+				if (ServerToWebserviceRequestsError != (uint) 0)
 				{
-					size += BytesSizeExtensions.GetTagSize(15) + BytesSizeExtensions.GetUInt32Size(identifier278);
+					size += BytesSizeExtensions.GetTagSize(15) + BytesSizeExtensions.GetUInt32Size(ServerToWebserviceRequestsError);
 				}
-				if (identifier279 != (uint) 0)
+				if (ServerToWebserviceRequestsFailed != (uint) 0)
 				{
-					size += BytesSizeExtensions.GetTagSize(16) + BytesSizeExtensions.GetUInt32Size(identifier279);
+					size += BytesSizeExtensions.GetTagSize(16) + BytesSizeExtensions.GetUInt32Size(ServerToWebserviceRequestsFailed);
 				}
-				if (identifier280 != (uint) 0)
+				if (ServerToWebserviceRequestsTime != (uint) 0)
 				{
-					size += BytesSizeExtensions.GetTagSize(17) + BytesSizeExtensions.GetUInt32Size(identifier280);
+					size += BytesSizeExtensions.GetTagSize(17) + BytesSizeExtensions.GetUInt32Size(ServerToWebserviceRequestsTime);
 				}
-				if (identifier281 != (uint) 0)
+				if (ServerToExternalSiteBytesSent != (uint) 0)
 				{
-					size += BytesSizeExtensions.GetTagSize(7) + BytesSizeExtensions.GetUInt32Size(identifier281);
+					size += BytesSizeExtensions.GetTagSize(7) + BytesSizeExtensions.GetUInt32Size(ServerToExternalSiteBytesSent);
 				}
-				if (identifier282 != (uint) 0)
+				if (ServerToExternalSiteBytesReceived != (uint) 0)
 				{
-					size += BytesSizeExtensions.GetTagSize(8) + BytesSizeExtensions.GetUInt32Size(identifier282);
+					size += BytesSizeExtensions.GetTagSize(8) + BytesSizeExtensions.GetUInt32Size(ServerToExternalSiteBytesReceived);
 				}
-				if (identifier283 != (uint) 0)
+				if (ServerToExternalSiteRequests != (uint) 0)
 				{
-					size += BytesSizeExtensions.GetTagSize(12) + BytesSizeExtensions.GetUInt32Size(identifier283);
+					size += BytesSizeExtensions.GetTagSize(12) + BytesSizeExtensions.GetUInt32Size(ServerToExternalSiteRequests);
 				}
-				if (identifier284 != (uint) 0)
+				if (ServerCPUAborts != (uint) 0)
 				{
 					// The checks run in the same order as the fields in Deserialize, not in
 					// field-number order. The total does not depend on that order.
-					size += BytesSizeExtensions.GetTagSize(9) + BytesSizeExtensions.GetUInt32Size(identifier284);
+					size += BytesSizeExtensions.GetTagSize(9) + BytesSizeExtensions.GetUInt32Size(ServerCPUAborts);
 				}
 				
 				this.cachedSizeId = sizeCacheId;
@@ -288,13 +288,13 @@ namespace PlayerIOClient.Internal
 			#endregion
 		}
 		
-		public class identifier285 : IMessage
+		public class ServerHeartbeatOutput : IMessage
 		{
 			#region Serialization
 			
-			public string identifier286 { get; set; }
+			public string State { get; set; }
 			
-			public System.Collections.Generic.List<string> identifier287 { get; set; }
+			public System.Collections.Generic.List<string> APIEndpoints { get; set; }
 			/// <summary>
 			/// Serialize the protocol message to the supplied writer.
 			/// </summary>
@@ -302,23 +302,23 @@ namespace PlayerIOClient.Internal
 			{
 				// A null string is omitted, but an empty string is still written as a tag plus a
 				// zero length, so null and "" differ on the wire.
-				if (identifier286 != null)
+				if (State != null)
 				{
 					writer.WriteTag(1, WireType.LengthDelimited);
-					writer.WriteString(identifier286);
+					writer.WriteString(State);
 				}
 				
 				// Null entries are dropped. The reader therefore gets a shorter list, with the
 				// other entries shifted up. CalculateSize skips the same entries, and the two must
 				// stay matched or the size will not equal the bytes written.
-				if (identifier287 != null && identifier287.Count > 0)
+				if (APIEndpoints != null && APIEndpoints.Count > 0)
 				{
-					foreach (string identifier156 in identifier287)
+					foreach (string element in APIEndpoints)
 					{
-						if (identifier156 != null)
+						if (element != null)
 						{
 							writer.WriteTag(2, WireType.LengthDelimited);
-							writer.WriteString(identifier156);
+							writer.WriteString(element);
 						}
 					}
 				}
@@ -338,7 +338,7 @@ namespace PlayerIOClient.Internal
 						case 1: 
 							if (wireType == WireType.LengthDelimited)
 							{
-								identifier286 = reader.ReadString();
+								State = reader.ReadString();
 							}
 							else
 							{
@@ -351,13 +351,13 @@ namespace PlayerIOClient.Internal
 								// The list is created on the first entry. With no entries on the
 								// wire it stays null rather than empty, so callers must handle
 								// null.
-								if (identifier287 == null)
+								if (APIEndpoints == null)
 								{
-									identifier287 = new System.Collections.Generic.List<string>();
+									APIEndpoints = new System.Collections.Generic.List<string>();
 								}
 								// Each occurrence of field 2 appends, so repeated entries keep
 								// their wire order and duplicates are kept.
-								identifier287.Add(reader.ReadString());
+								APIEndpoints.Add(reader.ReadString());
 							}
 							else
 							{
@@ -380,18 +380,18 @@ namespace PlayerIOClient.Internal
 					return cachedSize;
 				
 				int size = 0;
-				if (identifier286 != null)
+				if (State != null)
 				{
-					size += BytesSizeExtensions.GetTagSize(1) + BytesSizeExtensions.GetStringSize(identifier286);
+					size += BytesSizeExtensions.GetTagSize(1) + BytesSizeExtensions.GetStringSize(State);
 				}
 				// This must skip exactly the entries that Serialize skips.
-				if (identifier287 != null && identifier287.Count > 0)
+				if (APIEndpoints != null && APIEndpoints.Count > 0)
 				{
-					foreach (string identifier156 in identifier287)
+					foreach (string element in APIEndpoints)
 					{
-						if (identifier156 != null)
+						if (element != null)
 						{
-							size += BytesSizeExtensions.GetTagSize(2) + BytesSizeExtensions.GetStringSize(identifier156);
+							size += BytesSizeExtensions.GetTagSize(2) + BytesSizeExtensions.GetStringSize(element);
 						}
 					}
 				}
@@ -407,9 +407,9 @@ namespace PlayerIOClient.Internal
 		/// Caller for request 510. It copies its public fields into a request message at the moment
 		/// of the call, so later changes to the fields do not affect a call already sent.
 		/// </summary>
-		public abstract class identifier288<T>
+		public abstract class ServerHeartbeatCall<T>
 		{
-			public identifier103 Channel;
+			public PlayerIOChannel Channel;
 			private Callback<T> onSuccess;
 			
 			public string ClusterAccessKey;
@@ -429,8 +429,8 @@ namespace PlayerIOClient.Internal
 			public int AvaliableMemory;
 			
 			public int FreeMemory;
-			public System.Collections.Generic.List<identifier103.identifier262> RunningRooms;
-			public System.Collections.Generic.List<identifier103.identifier268> UsedResources;
+			public System.Collections.Generic.List<PlayerIOChannel.HeartbeatRunningRoom> RunningRooms;
+			public System.Collections.Generic.List<PlayerIOChannel.HeartbeatUsedResources> UsedResources;
 			public uint APIRequests;
 			public uint APIRequestsError;
 			public uint APIRequestsFailed;
@@ -439,7 +439,7 @@ namespace PlayerIOClient.Internal
 			public uint APIRequestsTime;
 			
 			public long ServerUnixTimeUtc;
-			public abstract T Convert(identifier103.identifier285 output);
+			public abstract T Convert(PlayerIOChannel.ServerHeartbeatOutput output);
 			/// <summary>
 			/// This blocking path does not check or set inUse, so it can be used any number of
 			/// times, even after CallAsync.
@@ -448,7 +448,7 @@ namespace PlayerIOClient.Internal
 			{
 				// The number 510 selects the remote operation. It must match what the server
 				// expects for this request and reply pair.
-				return this.Convert(this.Channel.Call<identifier103.identifier243, identifier103.identifier285, PlayerIOError>(510, new identifier103.identifier243{identifier244=this.ClusterAccessKey, identifier245=this.ServerId, identifier246=this.AppDomains, identifier247=this.ServerTypes, identifier248=this.MachineCPU, identifier249=this.ProcessCPU, identifier250=this.MemoryUsage, identifier251=this.AvaliableMemory, identifier252=this.FreeMemory, identifier253=this.RunningRooms, identifier254=this.UsedResources, identifier255=this.APIRequests, identifier256=this.APIRequestsError, identifier257=this.APIRequestsFailed, identifier258=this.APIRequestsExecuting, identifier259=this.APIRequestsQueued, identifier260=this.APIRequestsTime, identifier261=this.ServerUnixTimeUtc}));
+				return this.Convert(this.Channel.Call<PlayerIOChannel.ServerHeartbeatArgs, PlayerIOChannel.ServerHeartbeatOutput, PlayerIOError>(510, new PlayerIOChannel.ServerHeartbeatArgs{ClusterAccessKey=this.ClusterAccessKey, ServerId=this.ServerId, AppDomains=this.AppDomains, ServerTypes=this.ServerTypes, MachineCPU=this.MachineCPU, ProcessCPU=this.ProcessCPU, MemoryUsage=this.MemoryUsage, AvaliableMemory=this.AvaliableMemory, FreeMemory=this.FreeMemory, RunningRooms=this.RunningRooms, UsedResources=this.UsedResources, APIRequests=this.APIRequests, APIRequestsError=this.APIRequestsError, APIRequestsFailed=this.APIRequestsFailed, APIRequestsExecuting=this.APIRequestsExecuting, APIRequestsQueued=this.APIRequestsQueued, APIRequestsTime=this.APIRequestsTime, ServerUnixTimeUtc=this.ServerUnixTimeUtc}));
 			}
 			
 			/// <summary>
@@ -465,7 +465,7 @@ namespace PlayerIOClient.Internal
 					// The callback is stored before the request goes out, so that success can find
 					// it if the reply comes back before this method returns.
 					this.onSuccess = onSuccess;
-					this.Channel.Call<identifier103.identifier243, identifier103.identifier285, PlayerIOError>(510, new identifier103.identifier243{identifier244=this.ClusterAccessKey, identifier245=this.ServerId, identifier246=this.AppDomains, identifier247=this.ServerTypes, identifier248=this.MachineCPU, identifier249=this.ProcessCPU, identifier250=this.MemoryUsage, identifier251=this.AvaliableMemory, identifier252=this.FreeMemory, identifier253=this.RunningRooms, identifier254=this.UsedResources, identifier255=this.APIRequests, identifier256=this.APIRequestsError, identifier257=this.APIRequestsFailed, identifier258=this.APIRequestsExecuting, identifier259=this.APIRequestsQueued, identifier260=this.APIRequestsTime, identifier261=this.ServerUnixTimeUtc}, new Callback<identifier103.identifier285>(success), onError);
+					this.Channel.Call<PlayerIOChannel.ServerHeartbeatArgs, PlayerIOChannel.ServerHeartbeatOutput, PlayerIOError>(510, new PlayerIOChannel.ServerHeartbeatArgs{ClusterAccessKey=this.ClusterAccessKey, ServerId=this.ServerId, AppDomains=this.AppDomains, ServerTypes=this.ServerTypes, MachineCPU=this.MachineCPU, ProcessCPU=this.ProcessCPU, MemoryUsage=this.MemoryUsage, AvaliableMemory=this.AvaliableMemory, FreeMemory=this.FreeMemory, RunningRooms=this.RunningRooms, UsedResources=this.UsedResources, APIRequests=this.APIRequests, APIRequestsError=this.APIRequestsError, APIRequestsFailed=this.APIRequestsFailed, APIRequestsExecuting=this.APIRequestsExecuting, APIRequestsQueued=this.APIRequestsQueued, APIRequestsTime=this.APIRequestsTime, ServerUnixTimeUtc=this.ServerUnixTimeUtc}, new Callback<PlayerIOChannel.ServerHeartbeatOutput>(success), onError);
 				}
 				else
 				{
@@ -478,7 +478,7 @@ namespace PlayerIOClient.Internal
 			/// exceptions still happen. An exception thrown in Convert or the callback is not
 			/// caught here.
 			/// </summary>
-			private void success(identifier103.identifier285 output)
+			private void success(PlayerIOChannel.ServerHeartbeatOutput output)
 			{
 				T callTmp = this.Convert(output);
 				if (this.onSuccess != null)
@@ -486,28 +486,28 @@ namespace PlayerIOClient.Internal
 			}
 		}
 		
-		public class identifier289 : IMessage
+		public class GetGameAssemblyUrlArgs : IMessage
 		{
 			#region Serialization
 			
-			public string identifier290 { get; set; }
+			public string ClusterAccessKey { get; set; }
 			
-			public string identifier291 { get; set; }
+			public string GameCodeId { get; set; }
 			/// <summary>
 			/// Serialize the protocol message to the supplied writer.
 			/// </summary>
 			public void Serialize(ProtobufWriter writer, object sizeCacheId)
 			{
-				if (identifier290 != null)
+				if (ClusterAccessKey != null)
 				{
 					writer.WriteTag(1, WireType.LengthDelimited);
-					writer.WriteString(identifier290);
+					writer.WriteString(ClusterAccessKey);
 				}
 				
-				if (identifier291 != null)
+				if (GameCodeId != null)
 				{
 					writer.WriteTag(2, WireType.LengthDelimited);
-					writer.WriteString(identifier291);
+					writer.WriteString(GameCodeId);
 				}
 			}
 			
@@ -525,7 +525,7 @@ namespace PlayerIOClient.Internal
 						case 1: 
 							if (wireType == WireType.LengthDelimited)
 							{
-								identifier290 = reader.ReadString();
+								ClusterAccessKey = reader.ReadString();
 							}
 							else
 							{
@@ -535,7 +535,7 @@ namespace PlayerIOClient.Internal
 						case 2: 
 							if (wireType == WireType.LengthDelimited)
 							{
-								identifier291 = reader.ReadString();
+								GameCodeId = reader.ReadString();
 							}
 							else
 							{
@@ -558,13 +558,13 @@ namespace PlayerIOClient.Internal
 					return cachedSize;
 				
 				int size = 0;
-				if (identifier290 != null)
+				if (ClusterAccessKey != null)
 				{
-					size += BytesSizeExtensions.GetTagSize(1) + BytesSizeExtensions.GetStringSize(identifier290);
+					size += BytesSizeExtensions.GetTagSize(1) + BytesSizeExtensions.GetStringSize(ClusterAccessKey);
 				}
-				if (identifier291 != null)
+				if (GameCodeId != null)
 				{
-					size += BytesSizeExtensions.GetTagSize(2) + BytesSizeExtensions.GetStringSize(identifier291);
+					size += BytesSizeExtensions.GetTagSize(2) + BytesSizeExtensions.GetStringSize(GameCodeId);
 				}
 				
 				this.cachedSizeId = sizeCacheId;
@@ -574,7 +574,7 @@ namespace PlayerIOClient.Internal
 			#endregion
 		}
 		
-		public class identifier292 : IMessage
+		public class GetGameAssemblyUrlOutput : IMessage
 		{
 			#region Serialization
 			
@@ -584,14 +584,14 @@ namespace PlayerIOClient.Internal
 			public void Serialize(ProtobufWriter writer, object sizeCacheId)
 			{
 				// A null or empty list writes nothing, so the reader sees the list as null.
-				if (identifier293 != null && identifier293.Count > 0)
+				if (FileUrls != null && FileUrls.Count > 0)
 				{
-					foreach (string identifier156 in identifier293)
+					foreach (string element in FileUrls)
 					{
-						if (identifier156 != null)
+						if (element != null)
 						{
 							writer.WriteTag(1, WireType.LengthDelimited);
-							writer.WriteString(identifier156);
+							writer.WriteString(element);
 						}
 					}
 				}
@@ -601,7 +601,7 @@ namespace PlayerIOClient.Internal
 			/// Repeated string field 1. Deserialize appends to it and leaves it null when the field
 			/// is absent.
 			/// </summary>
-			public System.Collections.Generic.List<string> identifier293 { get; set; }
+			public System.Collections.Generic.List<string> FileUrls { get; set; }
 			/// <summary>
 			/// Deserialize the protocol message to the supplied reader.
 			/// </summary>
@@ -616,11 +616,11 @@ namespace PlayerIOClient.Internal
 						case 1: 
 							if (wireType == WireType.LengthDelimited)
 							{
-								if (identifier293 == null)
+								if (FileUrls == null)
 								{
-									identifier293 = new System.Collections.Generic.List<string>();
+									FileUrls = new System.Collections.Generic.List<string>();
 								}
-								identifier293.Add(reader.ReadString());
+								FileUrls.Add(reader.ReadString());
 							}
 							else
 							{
@@ -643,13 +643,13 @@ namespace PlayerIOClient.Internal
 					return cachedSize;
 				
 				int size = 0;
-				if (identifier293 != null && identifier293.Count > 0)
+				if (FileUrls != null && FileUrls.Count > 0)
 				{
-					foreach (string identifier156 in identifier293)
+					foreach (string element in FileUrls)
 					{
-						if (identifier156 != null)
+						if (element != null)
 						{
-							size += BytesSizeExtensions.GetTagSize(1) + BytesSizeExtensions.GetStringSize(identifier156);
+							size += BytesSizeExtensions.GetTagSize(1) + BytesSizeExtensions.GetStringSize(element);
 						}
 					}
 				}
@@ -665,18 +665,18 @@ namespace PlayerIOClient.Internal
 		/// Caller for request 513 with two string fields. It follows the same one-shot CallAsync
 		/// rule as the other callers.
 		/// </summary>
-		public abstract class identifier294<T>
+		public abstract class GetGameAssemblyUrlCall<T>
 		{
-			public identifier103 Channel;
+			public PlayerIOChannel Channel;
 			private Callback<T> onSuccess;
 			
 			public string ClusterAccessKey;
 			
 			public string GameCodeId;
-			public abstract T Convert(identifier103.identifier292 output);
+			public abstract T Convert(PlayerIOChannel.GetGameAssemblyUrlOutput output);
 			public T Call()
 			{
-				return this.Convert(this.Channel.Call<identifier103.identifier289, identifier103.identifier292, PlayerIOError>(513, new identifier103.identifier289{identifier290=this.ClusterAccessKey, identifier291=this.GameCodeId}));
+				return this.Convert(this.Channel.Call<PlayerIOChannel.GetGameAssemblyUrlArgs, PlayerIOChannel.GetGameAssemblyUrlOutput, PlayerIOError>(513, new PlayerIOChannel.GetGameAssemblyUrlArgs{ClusterAccessKey=this.ClusterAccessKey, GameCodeId=this.GameCodeId}));
 			}
 			/// <summary>
 			/// Never reset, so a second CallAsync on the same instance throws.
@@ -688,7 +688,7 @@ namespace PlayerIOClient.Internal
 				{
 					inUse = true;
 					this.onSuccess = onSuccess;
-					this.Channel.Call<identifier103.identifier289, identifier103.identifier292, PlayerIOError>(513, new identifier103.identifier289{identifier290=this.ClusterAccessKey, identifier291=this.GameCodeId}, new Callback<identifier103.identifier292>(success), onError);
+					this.Channel.Call<PlayerIOChannel.GetGameAssemblyUrlArgs, PlayerIOChannel.GetGameAssemblyUrlOutput, PlayerIOError>(513, new PlayerIOChannel.GetGameAssemblyUrlArgs{ClusterAccessKey=this.ClusterAccessKey, GameCodeId=this.GameCodeId}, new Callback<PlayerIOChannel.GetGameAssemblyUrlOutput>(success), onError);
 				}
 				else
 				{
@@ -696,7 +696,7 @@ namespace PlayerIOClient.Internal
 				}
 			}
 			
-			private void success(identifier103.identifier292 output)
+			private void success(PlayerIOChannel.GetGameAssemblyUrlOutput output)
 			{
 				T callTmp = this.Convert(output);
 				if (this.onSuccess != null)
@@ -707,31 +707,31 @@ namespace PlayerIOClient.Internal
 		/// <summary>
 		/// Request message for call 524. Both strings are written as-is when they are not null.
 		/// </summary>
-		public class identifier295 : IMessage
+		public class DevServerLoginArgs : IMessage
 		{
 			#region Serialization
 			
 			/// <summary>Username for the account.</summary>
-			public string identifier296 { get; set; }
+			public string Username { get; set; }
 			
 			/// <summary>Password for the account.</summary>
-			public string identifier297 { get; set; }
+			public string Password { get; set; }
 			/// <summary>
 			/// Serialize the protocol message to the supplied writer.
 			/// </summary>
 			public void Serialize(ProtobufWriter writer, object sizeCacheId)
 			{
-				if (identifier296 != null)
+				if (Username != null)
 				{
 					writer.WriteTag(1, WireType.LengthDelimited);
-					writer.WriteString(identifier296);
+					writer.WriteString(Username);
 				}
 				
 				// The password is written with no transformation in this method.
-				if (identifier297 != null)
+				if (Password != null)
 				{
 					writer.WriteTag(2, WireType.LengthDelimited);
-					writer.WriteString(identifier297);
+					writer.WriteString(Password);
 				}
 			}
 			
@@ -749,7 +749,7 @@ namespace PlayerIOClient.Internal
 						case 1: 
 							if (wireType == WireType.LengthDelimited)
 							{
-								identifier296 = reader.ReadString();
+								Username = reader.ReadString();
 							}
 							else
 							{
@@ -759,7 +759,7 @@ namespace PlayerIOClient.Internal
 						case 2: 
 							if (wireType == WireType.LengthDelimited)
 							{
-								identifier297 = reader.ReadString();
+								Password = reader.ReadString();
 							}
 							else
 							{
@@ -782,13 +782,13 @@ namespace PlayerIOClient.Internal
 					return cachedSize;
 				
 				int size = 0;
-				if (identifier296 != null)
+				if (Username != null)
 				{
-					size += BytesSizeExtensions.GetTagSize(1) + BytesSizeExtensions.GetStringSize(identifier296);
+					size += BytesSizeExtensions.GetTagSize(1) + BytesSizeExtensions.GetStringSize(Username);
 				}
-				if (identifier297 != null)
+				if (Password != null)
 				{
-					size += BytesSizeExtensions.GetTagSize(2) + BytesSizeExtensions.GetStringSize(identifier297);
+					size += BytesSizeExtensions.GetTagSize(2) + BytesSizeExtensions.GetStringSize(Password);
 				}
 				
 				this.cachedSizeId = sizeCacheId;
@@ -801,29 +801,29 @@ namespace PlayerIOClient.Internal
 		/// <summary>
 		/// Reply message for call 524, with two optional strings.
 		/// </summary>
-		public class identifier298 : IMessage
+		public class DevServerLoginOutput : IMessage
 		{
 			#region Serialization
 			
-			public string identifier299 { get; set; }
+			public string ClusterAccessKey { get; set; }
 			
 			/// <summary>Username for the account.</summary>
-			public string identifier300 { get; set; }
+			public string Username { get; set; }
 			/// <summary>
 			/// Serialize the protocol message to the supplied writer.
 			/// </summary>
 			public void Serialize(ProtobufWriter writer, object sizeCacheId)
 			{
-				if (identifier299 != null)
+				if (ClusterAccessKey != null)
 				{
 					writer.WriteTag(1, WireType.LengthDelimited);
-					writer.WriteString(identifier299);
+					writer.WriteString(ClusterAccessKey);
 				}
 				
-				if (identifier300 != null)
+				if (Username != null)
 				{
 					writer.WriteTag(2, WireType.LengthDelimited);
-					writer.WriteString(identifier300);
+					writer.WriteString(Username);
 				}
 			}
 			
@@ -841,7 +841,7 @@ namespace PlayerIOClient.Internal
 						case 1: 
 							if (wireType == WireType.LengthDelimited)
 							{
-								identifier299 = reader.ReadString();
+								ClusterAccessKey = reader.ReadString();
 							}
 							else
 							{
@@ -851,7 +851,7 @@ namespace PlayerIOClient.Internal
 						case 2: 
 							if (wireType == WireType.LengthDelimited)
 							{
-								identifier300 = reader.ReadString();
+								Username = reader.ReadString();
 							}
 							else
 							{
@@ -874,13 +874,13 @@ namespace PlayerIOClient.Internal
 					return cachedSize;
 				
 				int size = 0;
-				if (identifier299 != null)
+				if (ClusterAccessKey != null)
 				{
-					size += BytesSizeExtensions.GetTagSize(1) + BytesSizeExtensions.GetStringSize(identifier299);
+					size += BytesSizeExtensions.GetTagSize(1) + BytesSizeExtensions.GetStringSize(ClusterAccessKey);
 				}
-				if (identifier300 != null)
+				if (Username != null)
 				{
-					size += BytesSizeExtensions.GetTagSize(2) + BytesSizeExtensions.GetStringSize(identifier300);
+					size += BytesSizeExtensions.GetTagSize(2) + BytesSizeExtensions.GetStringSize(Username);
 				}
 				
 				this.cachedSizeId = sizeCacheId;
@@ -894,9 +894,9 @@ namespace PlayerIOClient.Internal
 		/// Caller for request 524. It sends Username and Password, and the reply is passed through
 		/// Convert.
 		/// </summary>
-		public abstract class identifier301<T>
+		public abstract class DevServerLoginCall<T>
 		{
-			public identifier103 Channel;
+			public PlayerIOChannel Channel;
 			private Callback<T> onSuccess;
 			
 			/// <summary>Username for the account.</summary>
@@ -904,10 +904,10 @@ namespace PlayerIOClient.Internal
 			
 			/// <summary>Password for the account.</summary>
 			public string Password;
-			public abstract T Convert(identifier103.identifier298 output);
+			public abstract T Convert(PlayerIOChannel.DevServerLoginOutput output);
 			public T Call()
 			{
-				return this.Convert(this.Channel.Call<identifier103.identifier295, identifier103.identifier298, PlayerIOError>(524, new identifier103.identifier295{identifier296=this.Username, identifier297=this.Password}));
+				return this.Convert(this.Channel.Call<PlayerIOChannel.DevServerLoginArgs, PlayerIOChannel.DevServerLoginOutput, PlayerIOError>(524, new PlayerIOChannel.DevServerLoginArgs{Username=this.Username, Password=this.Password}));
 			}
 			/// <summary>
 			/// Never reset, so each instance allows one CallAsync.
@@ -919,7 +919,7 @@ namespace PlayerIOClient.Internal
 				{
 					inUse = true;
 					this.onSuccess = onSuccess;
-					this.Channel.Call<identifier103.identifier295, identifier103.identifier298, PlayerIOError>(524, new identifier103.identifier295{identifier296=this.Username, identifier297=this.Password}, new Callback<identifier103.identifier298>(success), onError);
+					this.Channel.Call<PlayerIOChannel.DevServerLoginArgs, PlayerIOChannel.DevServerLoginOutput, PlayerIOError>(524, new PlayerIOChannel.DevServerLoginArgs{Username=this.Username, Password=this.Password}, new Callback<PlayerIOChannel.DevServerLoginOutput>(success), onError);
 				}
 				else
 				{
@@ -927,7 +927,7 @@ namespace PlayerIOClient.Internal
 				}
 			}
 			
-			private void success(identifier103.identifier298 output)
+			private void success(PlayerIOChannel.DevServerLoginOutput output)
 			{
 				T callTmp = this.Convert(output);
 				if (this.onSuccess != null)
@@ -938,7 +938,7 @@ namespace PlayerIOClient.Internal
 		/// <summary>
 		/// Message with no fields. It writes zero bytes and has a size of 0.
 		/// </summary>
-		public class identifier302 : IMessage
+		public class WebserviceOnlineTestArgs : IMessage
 		{
 			#region Serialization
 			
@@ -985,20 +985,20 @@ namespace PlayerIOClient.Internal
 		/// <summary>
 		/// Message with a single optional string, field 1.
 		/// </summary>
-		public class identifier303 : IMessage
+		public class WebserviceOnlineTestOutput : IMessage
 		{
 			#region Serialization
 			
-			public string identifier304 { get; set; }
+			public string Message { get; set; }
 			/// <summary>
 			/// Serialize the protocol message to the supplied writer.
 			/// </summary>
 			public void Serialize(ProtobufWriter writer, object sizeCacheId)
 			{
-				if (identifier304 != null)
+				if (Message != null)
 				{
 					writer.WriteTag(1, WireType.LengthDelimited);
-					writer.WriteString(identifier304);
+					writer.WriteString(Message);
 				}
 			}
 			
@@ -1016,7 +1016,7 @@ namespace PlayerIOClient.Internal
 						case 1: 
 							if (wireType == WireType.LengthDelimited)
 							{
-								identifier304 = reader.ReadString();
+								Message = reader.ReadString();
 							}
 							else
 							{
@@ -1039,9 +1039,9 @@ namespace PlayerIOClient.Internal
 					return cachedSize;
 				
 				int size = 0;
-				if (identifier304 != null)
+				if (Message != null)
 				{
-					size += BytesSizeExtensions.GetTagSize(1) + BytesSizeExtensions.GetStringSize(identifier304);
+					size += BytesSizeExtensions.GetTagSize(1) + BytesSizeExtensions.GetStringSize(Message);
 				}
 				
 				this.cachedSizeId = sizeCacheId;
@@ -1051,11 +1051,11 @@ namespace PlayerIOClient.Internal
 			#endregion
 		}
 		
-		public abstract partial class identifier305<T>
+		public abstract partial class WebserviceOnlineTestCall<T>
 		{
-			public identifier103 Channel;
+			public PlayerIOChannel Channel;
 			private Callback<T> onSuccess;
-			public abstract T Convert(identifier103.identifier303 output);
+			public abstract T Convert(PlayerIOChannel.WebserviceOnlineTestOutput output);
 		}
 	}
 }

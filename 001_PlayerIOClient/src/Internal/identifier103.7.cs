@@ -1,12 +1,12 @@
 namespace PlayerIOClient.Internal
 {
-	public abstract partial class identifier103
+	public abstract partial class PlayerIOChannel
 	{
-		public abstract partial class identifier305<T>
+		public abstract partial class WebserviceOnlineTestCall<T>
 		{
 			public T Call()
 			{
-				return Convert(Channel.Call<identifier103.identifier302, identifier103.identifier303, PlayerIOError>(533, new identifier103.identifier302()));
+				return Convert(Channel.Call<PlayerIOChannel.WebserviceOnlineTestArgs, PlayerIOChannel.WebserviceOnlineTestOutput, PlayerIOError>(533, new PlayerIOChannel.WebserviceOnlineTestArgs()));
 			}
 
 			/// <summary>
@@ -19,7 +19,7 @@ namespace PlayerIOClient.Internal
 				{
 					inUse = true;
 					this.onSuccess = onSuccess;
-					Channel.Call<identifier103.identifier302, identifier103.identifier303, PlayerIOError>(533, new identifier103.identifier302(), success, onError);
+					Channel.Call<PlayerIOChannel.WebserviceOnlineTestArgs, PlayerIOChannel.WebserviceOnlineTestOutput, PlayerIOError>(533, new PlayerIOChannel.WebserviceOnlineTestArgs(), success, onError);
 				}
 				else
 				{
@@ -31,7 +31,7 @@ namespace PlayerIOClient.Internal
 			/// Convert runs before the null check, so it always executes on a successful response,
 			/// with or without a callback.
 			/// </summary>
-			void success(identifier103.identifier303 output)
+			void success(PlayerIOChannel.WebserviceOnlineTestOutput output)
 			{
 				T v = Convert(output);
 				if (onSuccess != null) onSuccess(v);
@@ -42,12 +42,12 @@ namespace PlayerIOClient.Internal
 		/// <summary>
 		/// Paged request; both fields are optional on the wire and read back as 0 when absent.
 		/// </summary>
-		public class identifier306 : PlayerIOClient.Internal.MPB.IMessage
+		public class PayVaultReadHistoryArgs : PlayerIOClient.Internal.MPB.IMessage
 		{
 
 			private uint page;
 			private uint pageSize;
-			public uint identifier307
+			public uint Page
 			{
 				get
 				{
@@ -60,7 +60,7 @@ namespace PlayerIOClient.Internal
 				}
 			}
 
-			public uint identifier308
+			public uint PageSize
 			{
 				get
 				{
@@ -77,16 +77,16 @@ namespace PlayerIOClient.Internal
 			{
 				// Zero is not written, so a page of 0 and an absent page look the same to the
 				// receiver.
-				if (identifier307 != 0)
+				if (Page != 0)
 				{
 					writer.WriteTag(1, PlayerIOClient.Internal.MPB.WireType.Varint);
-					writer.WriteUInt32(identifier307);
+					writer.WriteUInt32(Page);
 				}
 
-				if (identifier308 != 0)
+				if (PageSize != 0)
 				{
 					writer.WriteTag(2, PlayerIOClient.Internal.MPB.WireType.Varint);
-					writer.WriteUInt32(identifier308);
+					writer.WriteUInt32(PageSize);
 				}
 
 			}
@@ -106,7 +106,7 @@ namespace PlayerIOClient.Internal
 						case 1:
 							if (wireType == PlayerIOClient.Internal.MPB.WireType.Varint)
 							{
-								identifier307 = reader.ReadUInt32();
+								Page = reader.ReadUInt32();
 							}
 							else
 							{
@@ -117,7 +117,7 @@ namespace PlayerIOClient.Internal
 						case 2:
 							if (wireType == PlayerIOClient.Internal.MPB.WireType.Varint)
 							{
-								identifier308 = reader.ReadUInt32();
+								PageSize = reader.ReadUInt32();
 							}
 							else
 							{
@@ -151,14 +151,14 @@ namespace PlayerIOClient.Internal
 					// will disagree with the bytes written. For example, a page of 3 with page
 					// size 0 counts only field 1.
 					int tagsSize = 0;
-					if (identifier307 != 0)
+					if (Page != 0)
 					{
-						tagsSize += PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(1) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetUInt32Size(identifier307);
+						tagsSize += PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(1) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetUInt32Size(Page);
 					}
 
-					if (identifier308 != 0)
+					if (PageSize != 0)
 					{
-						tagsSize += PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(2) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetUInt32Size(identifier308);
+						tagsSize += PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(2) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetUInt32Size(PageSize);
 					}
 
 					cachedSizeId = sizeCacheId;
@@ -174,11 +174,11 @@ namespace PlayerIOClient.Internal
 		/// Response carrying a repeated list of entries, each one written as its own
 		/// length-delimited field 1.
 		/// </summary>
-		public class identifier309 : PlayerIOClient.Internal.MPB.IMessage
+		public class PayVaultReadHistoryOutput : PlayerIOClient.Internal.MPB.IMessage
 		{
 
-			private System.Collections.Generic.List<identifier103.identifier311> entries;
-			public System.Collections.Generic.List<identifier103.identifier311> identifier310
+			private System.Collections.Generic.List<PlayerIOChannel.PayVaultHistoryEntryMessage> entries;
+			public System.Collections.Generic.List<PlayerIOChannel.PayVaultHistoryEntryMessage> Entries
 			{
 				get
 				{
@@ -195,14 +195,14 @@ namespace PlayerIOClient.Internal
 			{
 				// Null elements are skipped, so the count read back can be smaller than the list
 				// sent. For example, [a, null, b] arrives as two entries.
-				if (identifier310 != null && identifier310.Count > 0)
+				if (Entries != null && Entries.Count > 0)
 				{
-					for (int i = 0; i < identifier310.Count; i++)
+					for (int i = 0; i < Entries.Count; i++)
 					{
-						if (identifier310[i] != null)
+						if (Entries[i] != null)
 						{
 							writer.WriteTag(1, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
-							writer.WriteMessage(identifier310[i], sizeCacheId);
+							writer.WriteMessage(Entries[i], sizeCacheId);
 						}
 					}
 
@@ -225,12 +225,12 @@ namespace PlayerIOClient.Internal
 							{
 								if (wireType == PlayerIOClient.Internal.MPB.WireType.LengthDelimited)
 								{
-									if (identifier310 == null)
+									if (Entries == null)
 									{
-										identifier310 = new System.Collections.Generic.List<identifier103.identifier311>();
+										Entries = new System.Collections.Generic.List<PlayerIOChannel.PayVaultHistoryEntryMessage>();
 									}
 
-									identifier310.Add(reader.ReadMessage<identifier103.identifier311>(new identifier103.identifier311()));
+									Entries.Add(reader.ReadMessage<PlayerIOChannel.PayVaultHistoryEntryMessage>(new PlayerIOChannel.PayVaultHistoryEntryMessage()));
 								}
 								else
 								{
@@ -258,15 +258,15 @@ namespace PlayerIOClient.Internal
 					int tagsSize = 0;
 					// Null elements are skipped here just as in Serialize, so that the size agrees
 					// with the bytes actually written.
-					if (identifier310 != null && identifier310.Count > 0)
+					if (Entries != null && Entries.Count > 0)
 					{
-						for (int i = 0; i < identifier310.Count; i++)
+						for (int i = 0; i < Entries.Count; i++)
 						{
-							if (identifier310[i] != null)
+							if (Entries[i] != null)
 							{
 								// Each nested message is sized with the same sizeCacheId, so its
 								// own cached size is reused when Serialize writes it.
-								tagsSize += PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(1) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetMessageSize(identifier310[i], sizeCacheId);
+								tagsSize += PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(1) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetMessageSize(Entries[i], sizeCacheId);
 							}
 						}
 
@@ -285,7 +285,7 @@ namespace PlayerIOClient.Internal
 		/// A single history entry. Scalar fields equal to 0 and strings that are null are omitted,
 		/// and on read they come back as 0 or null.
 		/// </summary>
-		public class identifier311 : PlayerIOClient.Internal.MPB.IMessage
+		public class PayVaultHistoryEntryMessage : PlayerIOClient.Internal.MPB.IMessage
 		{
 
 			private int amount;
@@ -295,7 +295,7 @@ namespace PlayerIOClient.Internal
 			private string reason;
 			private string providerTransactionId;
 			private string providerPrice;
-			public int identifier312
+			public int Amount
 			{
 				get
 				{
@@ -308,7 +308,7 @@ namespace PlayerIOClient.Internal
 				}
 			}
 
-			public string identifier313
+			public string Type
 			{
 				get
 				{
@@ -321,7 +321,7 @@ namespace PlayerIOClient.Internal
 				}
 			}
 
-			public long identifier314
+			public long Timestamp
 			{
 				get
 				{
@@ -334,7 +334,7 @@ namespace PlayerIOClient.Internal
 				}
 			}
 
-			public System.Collections.Generic.List<string> identifier315
+			public System.Collections.Generic.List<string> ItemKeys
 			{
 				get
 				{
@@ -347,7 +347,7 @@ namespace PlayerIOClient.Internal
 				}
 			}
 
-			public string identifier316
+			public string Reason
 			{
 				get
 				{
@@ -360,7 +360,7 @@ namespace PlayerIOClient.Internal
 				}
 			}
 
-			public string identifier317
+			public string ProviderTransactionId
 			{
 				get
 				{
@@ -373,7 +373,7 @@ namespace PlayerIOClient.Internal
 				}
 			}
 
-			public string identifier318
+			public string ProviderPrice
 			{
 				get
 				{
@@ -390,56 +390,56 @@ namespace PlayerIOClient.Internal
 			{
 				// An amount of 0 is not sent. A negative amount is still sent, as a signed 32-bit
 				// varint.
-				if (identifier312 != 0)
+				if (Amount != 0)
 				{
 					writer.WriteTag(1, PlayerIOClient.Internal.MPB.WireType.Varint);
-					writer.WriteInt32(identifier312);
+					writer.WriteInt32(Amount);
 				}
 
 				// Only null is omitted. An empty string is still written, with a zero length.
-				if (identifier313 != null)
+				if (Type != null)
 				{
 					writer.WriteTag(2, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
-					writer.WriteString(identifier313);
+					writer.WriteString(Type);
 				}
 
-				if (identifier314 != 0)
+				if (Timestamp != 0)
 				{
 					writer.WriteTag(3, PlayerIOClient.Internal.MPB.WireType.Varint);
-					writer.WriteInt64(identifier314);
+					writer.WriteInt64(Timestamp);
 				}
 
 				// Null keys are dropped. Empty or duplicate keys are written as they are, in list
 				// order.
-				if (identifier315 != null && identifier315.Count > 0)
+				if (ItemKeys != null && ItemKeys.Count > 0)
 				{
-					for (int i = 0; i < identifier315.Count; i++)
+					for (int i = 0; i < ItemKeys.Count; i++)
 					{
-						if (identifier315[i] != null)
+						if (ItemKeys[i] != null)
 						{
 							writer.WriteTag(4, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
-							writer.WriteString(identifier315[i]);
+							writer.WriteString(ItemKeys[i]);
 						}
 					}
 
 				}
 
-				if (identifier316 != null)
+				if (Reason != null)
 				{
 					writer.WriteTag(5, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
-					writer.WriteString(identifier316);
+					writer.WriteString(Reason);
 				}
 
-				if (identifier317 != null)
+				if (ProviderTransactionId != null)
 				{
 					writer.WriteTag(6, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
-					writer.WriteString(identifier317);
+					writer.WriteString(ProviderTransactionId);
 				}
 
-				if (identifier318 != null)
+				if (ProviderPrice != null)
 				{
 					writer.WriteTag(7, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
-					writer.WriteString(identifier318);
+					writer.WriteString(ProviderPrice);
 				}
 
 			}
@@ -457,7 +457,7 @@ namespace PlayerIOClient.Internal
 						case 1:
 							if (wireType == PlayerIOClient.Internal.MPB.WireType.Varint)
 							{
-								identifier312 = reader.ReadInt32();
+								Amount = reader.ReadInt32();
 							}
 							else
 							{
@@ -468,7 +468,7 @@ namespace PlayerIOClient.Internal
 						case 2:
 							if (wireType == PlayerIOClient.Internal.MPB.WireType.LengthDelimited)
 							{
-								identifier313 = reader.ReadString();
+								Type = reader.ReadString();
 							}
 							else
 							{
@@ -479,7 +479,7 @@ namespace PlayerIOClient.Internal
 						case 3:
 							if (wireType == PlayerIOClient.Internal.MPB.WireType.Varint)
 							{
-								identifier314 = reader.ReadInt64();
+								Timestamp = reader.ReadInt64();
 							}
 							else
 							{
@@ -492,14 +492,14 @@ namespace PlayerIOClient.Internal
 							{
 								if (wireType == PlayerIOClient.Internal.MPB.WireType.LengthDelimited)
 								{
-									if (identifier315 == null)
+									if (ItemKeys == null)
 									{
-										identifier315 = new System.Collections.Generic.List<string>();
+										ItemKeys = new System.Collections.Generic.List<string>();
 									}
 
 									// The list is created lazily, so an entry with no keys reads
 									// back as null, not as an empty list.
-									identifier315.Add(reader.ReadString());
+									ItemKeys.Add(reader.ReadString());
 								}
 								else
 								{
@@ -511,7 +511,7 @@ namespace PlayerIOClient.Internal
 						case 5:
 							if (wireType == PlayerIOClient.Internal.MPB.WireType.LengthDelimited)
 							{
-								identifier316 = reader.ReadString();
+								Reason = reader.ReadString();
 							}
 							else
 							{
@@ -522,7 +522,7 @@ namespace PlayerIOClient.Internal
 						case 6:
 							if (wireType == PlayerIOClient.Internal.MPB.WireType.LengthDelimited)
 							{
-								identifier317 = reader.ReadString();
+								ProviderTransactionId = reader.ReadString();
 							}
 							else
 							{
@@ -533,7 +533,7 @@ namespace PlayerIOClient.Internal
 						case 7:
 							if (wireType == PlayerIOClient.Internal.MPB.WireType.LengthDelimited)
 							{
-								identifier318 = reader.ReadString();
+								ProviderPrice = reader.ReadString();
 							}
 							else
 							{
@@ -560,46 +560,46 @@ namespace PlayerIOClient.Internal
 					// Fields are counted with the same null and zero rules Serialize uses; any
 					// change to one must be made to the other.
 					int tagsSize = 0;
-					if (identifier312 != 0)
+					if (Amount != 0)
 					{
-						tagsSize += PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(1) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetInt32Size(identifier312);
+						tagsSize += PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(1) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetInt32Size(Amount);
 					}
 
-					if (identifier313 != null)
+					if (Type != null)
 					{
-						tagsSize += PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(2) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetStringSize(identifier313);
+						tagsSize += PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(2) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetStringSize(Type);
 					}
 
-					if (identifier314 != 0)
+					if (Timestamp != 0)
 					{
-						tagsSize += PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(3) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetInt64Size(identifier314);
+						tagsSize += PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(3) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetInt64Size(Timestamp);
 					}
 
-					if (identifier315 != null && identifier315.Count > 0)
+					if (ItemKeys != null && ItemKeys.Count > 0)
 					{
-						for (int i = 0; i < identifier315.Count; i++)
+						for (int i = 0; i < ItemKeys.Count; i++)
 						{
-							if (identifier315[i] != null)
+							if (ItemKeys[i] != null)
 							{
-								tagsSize += PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(4) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetStringSize(identifier315[i]);
+								tagsSize += PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(4) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetStringSize(ItemKeys[i]);
 							}
 						}
 
 					}
 
-					if (identifier316 != null)
+					if (Reason != null)
 					{
-						tagsSize += PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(5) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetStringSize(identifier316);
+						tagsSize += PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(5) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetStringSize(Reason);
 					}
 
-					if (identifier317 != null)
+					if (ProviderTransactionId != null)
 					{
-						tagsSize += PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(6) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetStringSize(identifier317);
+						tagsSize += PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(6) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetStringSize(ProviderTransactionId);
 					}
 
-					if (identifier318 != null)
+					if (ProviderPrice != null)
 					{
-						tagsSize += PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(7) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetStringSize(identifier318);
+						tagsSize += PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(7) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetStringSize(ProviderPrice);
 					}
 
 					cachedSizeId = sizeCacheId;
@@ -611,9 +611,9 @@ namespace PlayerIOClient.Internal
 			object cachedSizeId = null;
 			int cachedSize = 0;
 		}
-		public abstract class identifier319<T>
+		public abstract class PayVaultReadHistoryCall<T>
 		{
-			public identifier103 Channel;
+			public PlayerIOChannel Channel;
 			private Callback<T> onSuccess;
 			/// <summary>
 			/// Page and PageSize are read at call time and copied into a fresh request, so changing
@@ -621,13 +621,13 @@ namespace PlayerIOClient.Internal
 			/// </summary>
 			public uint Page;
 			public uint PageSize;
-			public abstract T Convert(identifier103.identifier309 output);
+			public abstract T Convert(PlayerIOChannel.PayVaultReadHistoryOutput output);
 			public T Call()
 			{
 				// The synchronous call and CallAsync below must use the same message number and
 				// the same request and response types, or the two paths would reach different
 				// server operations.
-				return Convert(Channel.Call<identifier103.identifier306, identifier103.identifier309, PlayerIOError>(160, new identifier103.identifier306{identifier307 = Page, identifier308 = PageSize}));
+				return Convert(Channel.Call<PlayerIOChannel.PayVaultReadHistoryArgs, PlayerIOChannel.PayVaultReadHistoryOutput, PlayerIOError>(160, new PlayerIOChannel.PayVaultReadHistoryArgs{Page = Page, PageSize = PageSize}));
 			}
 
 			/// <summary>
@@ -640,7 +640,7 @@ namespace PlayerIOClient.Internal
 				{
 					inUse = true;
 					this.onSuccess = onSuccess;
-					Channel.Call<identifier103.identifier306, identifier103.identifier309, PlayerIOError>(160, new identifier103.identifier306{identifier307 = Page, identifier308 = PageSize}, success, onError);
+					Channel.Call<PlayerIOChannel.PayVaultReadHistoryArgs, PlayerIOChannel.PayVaultReadHistoryOutput, PlayerIOError>(160, new PlayerIOChannel.PayVaultReadHistoryArgs{Page = Page, PageSize = PageSize}, success, onError);
 				}
 				else
 				{
@@ -652,7 +652,7 @@ namespace PlayerIOClient.Internal
 			/// Convert runs even when onSuccess is null, so any side effects of Convert happen
 			/// whether or not a callback was given.
 			/// </summary>
-			void success(identifier103.identifier309 output)
+			void success(PlayerIOChannel.PayVaultReadHistoryOutput output)
 			{
 				T v = Convert(output);
 				if (onSuccess != null) onSuccess(v);
@@ -663,11 +663,11 @@ namespace PlayerIOClient.Internal
 		/// <summary>
 		/// Request holding an optional version string; null is omitted from the output.
 		/// </summary>
-		public class identifier320 : PlayerIOClient.Internal.MPB.IMessage
+		public class PayVaultRefreshArgs : PlayerIOClient.Internal.MPB.IMessage
 		{
 
 			private string lastVersion;
-			public string identifier321
+			public string LastVersion
 			{
 				get
 				{
@@ -682,10 +682,10 @@ namespace PlayerIOClient.Internal
 
 			public void Serialize(PlayerIOClient.Internal.MPB.ProtobufWriter writer, object sizeCacheId)
 			{
-				if (identifier321 != null)
+				if (LastVersion != null)
 				{
 					writer.WriteTag(1, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
-					writer.WriteString(identifier321);
+					writer.WriteString(LastVersion);
 				}
 
 			}
@@ -701,7 +701,7 @@ namespace PlayerIOClient.Internal
 						case 1:
 							if (wireType == PlayerIOClient.Internal.MPB.WireType.LengthDelimited)
 							{
-								identifier321 = reader.ReadString();
+								LastVersion = reader.ReadString();
 							}
 							else
 							{
@@ -726,9 +726,9 @@ namespace PlayerIOClient.Internal
 				else
 				{
 					int tagsSize = 0;
-					if (identifier321 != null)
+					if (LastVersion != null)
 					{
-						tagsSize += PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(1) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetStringSize(identifier321);
+						tagsSize += PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(1) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetStringSize(LastVersion);
 					}
 
 					cachedSizeId = sizeCacheId;
@@ -744,11 +744,11 @@ namespace PlayerIOClient.Internal
 		/// Response wrapping an optional vault; when field 1 is absent, the vault is null after
 		/// reading.
 		/// </summary>
-		public class identifier322 : PlayerIOClient.Internal.MPB.IMessage
+		public class PayVaultRefreshOutput : PlayerIOClient.Internal.MPB.IMessage
 		{
 
-			private identifier103.identifier324 vaultContents;
-			public identifier103.identifier324 identifier323
+			private PlayerIOChannel.PayVaultContents vaultContents;
+			public PlayerIOChannel.PayVaultContents VaultContents
 			{
 				get
 				{
@@ -763,10 +763,10 @@ namespace PlayerIOClient.Internal
 
 			public void Serialize(PlayerIOClient.Internal.MPB.ProtobufWriter writer, object sizeCacheId)
 			{
-				if (identifier323 != null)
+				if (VaultContents != null)
 				{
 					writer.WriteTag(1, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
-					writer.WriteMessage(identifier323, sizeCacheId);
+					writer.WriteMessage(VaultContents, sizeCacheId);
 				}
 
 			}
@@ -784,7 +784,7 @@ namespace PlayerIOClient.Internal
 							{
 								// A repeated field 1 replaces the earlier vault here; the two are
 								// not merged.
-								identifier323 = reader.ReadMessage<identifier103.identifier324>(new identifier103.identifier324());
+								VaultContents = reader.ReadMessage<PlayerIOChannel.PayVaultContents>(new PlayerIOChannel.PayVaultContents());
 							}
 							else
 							{
@@ -809,9 +809,9 @@ namespace PlayerIOClient.Internal
 				else
 				{
 					int tagsSize = 0;
-					if (identifier323 != null)
+					if (VaultContents != null)
 					{
-						tagsSize += PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(1) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetMessageSize(identifier323, sizeCacheId);
+						tagsSize += PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(1) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetMessageSize(VaultContents, sizeCacheId);
 					}
 
 					cachedSizeId = sizeCacheId;
@@ -827,13 +827,13 @@ namespace PlayerIOClient.Internal
 		/// Vault contents. Coins of 0 are not sent and read back as 0, and items are appended in
 		/// the order they are read.
 		/// </summary>
-		public class identifier324 : PlayerIOClient.Internal.MPB.IMessage
+		public class PayVaultContents : PlayerIOClient.Internal.MPB.IMessage
 		{
 
 			private string version;
 			private int coins;
-			private System.Collections.Generic.List<identifier103.identifier328> items;
-			public string identifier325
+			private System.Collections.Generic.List<PlayerIOChannel.PayVaultItem> items;
+			public string Version
 			{
 				get
 				{
@@ -846,7 +846,7 @@ namespace PlayerIOClient.Internal
 				}
 			}
 
-			public int identifier326
+			public int Coins
 			{
 				get
 				{
@@ -859,7 +859,7 @@ namespace PlayerIOClient.Internal
 				}
 			}
 
-			public System.Collections.Generic.List<identifier103.identifier328> identifier327
+			public System.Collections.Generic.List<PlayerIOChannel.PayVaultItem> Items
 			{
 				get
 				{
@@ -874,28 +874,28 @@ namespace PlayerIOClient.Internal
 
 			public void Serialize(PlayerIOClient.Internal.MPB.ProtobufWriter writer, object sizeCacheId)
 			{
-				if (identifier325 != null)
+				if (Version != null)
 				{
 					writer.WriteTag(1, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
-					writer.WriteString(identifier325);
+					writer.WriteString(Version);
 				}
 
-				if (identifier326 != 0)
+				if (Coins != 0)
 				{
 					writer.WriteTag(2, PlayerIOClient.Internal.MPB.WireType.Varint);
-					writer.WriteInt32(identifier326);
+					writer.WriteInt32(Coins);
 				}
 
 				// Null items are skipped both here and in CalculateSize; the two loops must stay
 				// in step.
-				if (identifier327 != null && identifier327.Count > 0)
+				if (Items != null && Items.Count > 0)
 				{
-					for (int i = 0; i < identifier327.Count; i++)
+					for (int i = 0; i < Items.Count; i++)
 					{
-						if (identifier327[i] != null)
+						if (Items[i] != null)
 						{
 							writer.WriteTag(3, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
-							writer.WriteMessage(identifier327[i], sizeCacheId);
+							writer.WriteMessage(Items[i], sizeCacheId);
 						}
 					}
 
@@ -914,7 +914,7 @@ namespace PlayerIOClient.Internal
 						case 1:
 							if (wireType == PlayerIOClient.Internal.MPB.WireType.LengthDelimited)
 							{
-								identifier325 = reader.ReadString();
+								Version = reader.ReadString();
 							}
 							else
 							{
@@ -925,7 +925,7 @@ namespace PlayerIOClient.Internal
 						case 2:
 							if (wireType == PlayerIOClient.Internal.MPB.WireType.Varint)
 							{
-								identifier326 = reader.ReadInt32();
+								Coins = reader.ReadInt32();
 							}
 							else
 							{
@@ -940,12 +940,12 @@ namespace PlayerIOClient.Internal
 								{
 									// Created lazily, so a vault with no items reads back with a
 									// null list, not an empty one.
-									if (identifier327 == null)
+									if (Items == null)
 									{
-										identifier327 = new System.Collections.Generic.List<identifier103.identifier328>();
+										Items = new System.Collections.Generic.List<PlayerIOChannel.PayVaultItem>();
 									}
 
-									identifier327.Add(reader.ReadMessage<identifier103.identifier328>(new identifier103.identifier328()));
+									Items.Add(reader.ReadMessage<PlayerIOChannel.PayVaultItem>(new PlayerIOChannel.PayVaultItem()));
 								}
 								else
 								{
@@ -971,23 +971,23 @@ namespace PlayerIOClient.Internal
 				else
 				{
 					int tagsSize = 0;
-					if (identifier325 != null)
+					if (Version != null)
 					{
-						tagsSize += PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(1) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetStringSize(identifier325);
+						tagsSize += PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(1) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetStringSize(Version);
 					}
 
-					if (identifier326 != 0)
+					if (Coins != 0)
 					{
-						tagsSize += PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(2) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetInt32Size(identifier326);
+						tagsSize += PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(2) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetInt32Size(Coins);
 					}
 
-					if (identifier327 != null && identifier327.Count > 0)
+					if (Items != null && Items.Count > 0)
 					{
-						for (int i = 0; i < identifier327.Count; i++)
+						for (int i = 0; i < Items.Count; i++)
 						{
-							if (identifier327[i] != null)
+							if (Items[i] != null)
 							{
-								tagsSize += PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(3) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetMessageSize(identifier327[i], sizeCacheId);
+								tagsSize += PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(3) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetMessageSize(Items[i], sizeCacheId);
 							}
 						}
 
@@ -1006,14 +1006,14 @@ namespace PlayerIOClient.Internal
 		/// A vault item. A purchase date of 0 is omitted and so cannot be told apart from an unset
 		/// date.
 		/// </summary>
-		public class identifier328 : PlayerIOClient.Internal.MPB.IMessage
+		public class PayVaultItem : PlayerIOClient.Internal.MPB.IMessage
 		{
 
 			private string id;
 			private string itemKey;
 			private long purchaseDate;
-			private System.Collections.Generic.List<identifier103.PropertyUpdate> properties;
-			public string identifier329
+			private System.Collections.Generic.List<PlayerIOChannel.PropertyUpdate> properties;
+			public string Id
 			{
 				get
 				{
@@ -1026,7 +1026,7 @@ namespace PlayerIOClient.Internal
 				}
 			}
 
-			public string identifier330
+			public string ItemKey
 			{
 				get
 				{
@@ -1039,7 +1039,7 @@ namespace PlayerIOClient.Internal
 				}
 			}
 
-			public long identifier331
+			public long PurchaseDate
 			{
 				get
 				{
@@ -1052,7 +1052,7 @@ namespace PlayerIOClient.Internal
 				}
 			}
 
-			public System.Collections.Generic.List<identifier103.PropertyUpdate> identifier332
+			public System.Collections.Generic.List<PlayerIOChannel.PropertyUpdate> Properties
 			{
 				get
 				{
@@ -1067,34 +1067,34 @@ namespace PlayerIOClient.Internal
 
 			public void Serialize(PlayerIOClient.Internal.MPB.ProtobufWriter writer, object sizeCacheId)
 			{
-				if (identifier329 != null)
+				if (Id != null)
 				{
 					writer.WriteTag(1, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
-					writer.WriteString(identifier329);
+					writer.WriteString(Id);
 				}
 
-				if (identifier330 != null)
+				if (ItemKey != null)
 				{
 					writer.WriteTag(2, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
-					writer.WriteString(identifier330);
+					writer.WriteString(ItemKey);
 				}
 
-				if (identifier331 != 0)
+				if (PurchaseDate != 0)
 				{
 					writer.WriteTag(3, PlayerIOClient.Internal.MPB.WireType.Varint);
-					writer.WriteInt64(identifier331);
+					writer.WriteInt64(PurchaseDate);
 				}
 
 				// Null properties are skipped, and duplicate names are all written as separate
 				// entries.
-				if (identifier332 != null && identifier332.Count > 0)
+				if (Properties != null && Properties.Count > 0)
 				{
-					for (int i = 0; i < identifier332.Count; i++)
+					for (int i = 0; i < Properties.Count; i++)
 					{
-						if (identifier332[i] != null)
+						if (Properties[i] != null)
 						{
 							writer.WriteTag(4, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
-							writer.WriteMessage(identifier332[i], sizeCacheId);
+							writer.WriteMessage(Properties[i], sizeCacheId);
 						}
 					}
 
@@ -1113,7 +1113,7 @@ namespace PlayerIOClient.Internal
 						case 1:
 							if (wireType == PlayerIOClient.Internal.MPB.WireType.LengthDelimited)
 							{
-								identifier329 = reader.ReadString();
+								Id = reader.ReadString();
 							}
 							else
 							{
@@ -1124,7 +1124,7 @@ namespace PlayerIOClient.Internal
 						case 2:
 							if (wireType == PlayerIOClient.Internal.MPB.WireType.LengthDelimited)
 							{
-								identifier330 = reader.ReadString();
+								ItemKey = reader.ReadString();
 							}
 							else
 							{
@@ -1135,7 +1135,7 @@ namespace PlayerIOClient.Internal
 						case 3:
 							if (wireType == PlayerIOClient.Internal.MPB.WireType.Varint)
 							{
-								identifier331 = reader.ReadInt64();
+								PurchaseDate = reader.ReadInt64();
 							}
 							else
 							{
@@ -1150,12 +1150,12 @@ namespace PlayerIOClient.Internal
 								{
 									// Properties are appended to any list already present, so
 									// reading twice into one instance duplicates them.
-									if (identifier332 == null)
+									if (Properties == null)
 									{
-										identifier332 = new System.Collections.Generic.List<identifier103.PropertyUpdate>();
+										Properties = new System.Collections.Generic.List<PlayerIOChannel.PropertyUpdate>();
 									}
 
-									identifier332.Add(reader.ReadMessage<identifier103.PropertyUpdate>(new identifier103.PropertyUpdate()));
+									Properties.Add(reader.ReadMessage<PlayerIOChannel.PropertyUpdate>(new PlayerIOChannel.PropertyUpdate()));
 								}
 								else
 								{
@@ -1181,28 +1181,28 @@ namespace PlayerIOClient.Internal
 				else
 				{
 					int tagsSize = 0;
-					if (identifier329 != null)
+					if (Id != null)
 					{
-						tagsSize += PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(1) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetStringSize(identifier329);
+						tagsSize += PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(1) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetStringSize(Id);
 					}
 
-					if (identifier330 != null)
+					if (ItemKey != null)
 					{
-						tagsSize += PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(2) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetStringSize(identifier330);
+						tagsSize += PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(2) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetStringSize(ItemKey);
 					}
 
-					if (identifier331 != 0)
+					if (PurchaseDate != 0)
 					{
-						tagsSize += PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(3) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetInt64Size(identifier331);
+						tagsSize += PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(3) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetInt64Size(PurchaseDate);
 					}
 
-					if (identifier332 != null && identifier332.Count > 0)
+					if (Properties != null && Properties.Count > 0)
 					{
-						for (int i = 0; i < identifier332.Count; i++)
+						for (int i = 0; i < Properties.Count; i++)
 						{
-							if (identifier332[i] != null)
+							if (Properties[i] != null)
 							{
-								tagsSize += PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(4) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetMessageSize(identifier332[i], sizeCacheId);
+								tagsSize += PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(4) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetMessageSize(Properties[i], sizeCacheId);
 							}
 						}
 
@@ -1221,7 +1221,7 @@ namespace PlayerIOClient.Internal
 		{
 
 			private string name;
-			private identifier103.Value propertyValue;
+			private PlayerIOChannel.Value propertyValue;
 			public string Name
 			{
 				get
@@ -1235,7 +1235,7 @@ namespace PlayerIOClient.Internal
 				}
 			}
 
-			public identifier103.Value Value
+			public PlayerIOChannel.Value Value
 			{
 				get
 				{
@@ -1293,7 +1293,7 @@ namespace PlayerIOClient.Internal
 								// A new value object is created for every field 2 read, so a
 								// repeated field 2 replaces the earlier value rather than merging
 								// into it.
-								Value = reader.ReadMessage<identifier103.Value>(new identifier103.Value());
+								Value = reader.ReadMessage<PlayerIOChannel.Value>(new PlayerIOChannel.Value());
 							}
 							else
 							{

@@ -8,7 +8,7 @@ using System;
 using System.Collections.Generic;
 using PlayerIOClient.Internal.MPB;
 namespace PlayerIOClient.Internal {
-    public abstract partial class identifier103
+    public abstract partial class PlayerIOChannel
     {
         public partial class PropertyUpdate : IMessage
         {
@@ -45,7 +45,7 @@ namespace PlayerIOClient.Internal {
         /// </summary>
         public class Value : IMessage
         {
-            public identifier103.PropertyType ValueType { get; set; }
+            public PlayerIOChannel.PropertyType ValueType { get; set; }
             public string String { get; set; }
 
             public int Int { get; set; }
@@ -64,9 +64,9 @@ namespace PlayerIOClient.Internal {
 
             public long DateTime { get; set; }
 
-            public List<identifier103.ArrayUpdate> ArrayProperties { get; set; }
+            public List<PlayerIOChannel.ArrayUpdate> ArrayProperties { get; set; }
 
-            public List<identifier103.PropertyUpdate> ObjectProperties { get; set; }
+            public List<PlayerIOChannel.PropertyUpdate> ObjectProperties { get; set; }
 
             /// <summary>
             /// The skip conditions here must match CalculateSize exactly. Otherwise the length
@@ -77,7 +77,7 @@ namespace PlayerIOClient.Internal {
                 // String is the one ValueType that is never sent. A reader that finds no field 1
                 // leaves ValueType at its default, so both sides must treat that default as
                 // String.
-                if (ValueType != identifier103.PropertyType.String)
+                if (ValueType != PlayerIOChannel.PropertyType.String)
                 {
                     writer.WriteTag(1, WireType.Varint);
                     writer.WriteInt32((int)ValueType);
@@ -169,7 +169,7 @@ namespace PlayerIOClient.Internal {
                             // instead of being skipped, so a type change on one side breaks
                             // decoding of the whole message.
                             if (wire == WireType.Varint)
-                                ValueType = (identifier103.PropertyType)reader.ReadInt32();
+                                ValueType = (PlayerIOChannel.PropertyType)reader.ReadInt32();
                             else
                                 throw new MessageProtocol.InvalidProtocolDataException(1, "ValueType");
                             break;
@@ -233,10 +233,10 @@ namespace PlayerIOClient.Internal {
                                 // The list is created only when the first entry arrives. A message
                                 // with no field 11 leaves ArrayProperties null, not empty.
                                 if (ArrayProperties == null)
-                                    ArrayProperties = new List<identifier103.ArrayUpdate>();
+                                    ArrayProperties = new List<PlayerIOChannel.ArrayUpdate>();
                                 // Entries are appended in wire order, so the order of several
                                 // field 11 entries is kept.
-                                ArrayProperties.Add(reader.ReadMessage<identifier103.ArrayUpdate>(new identifier103.ArrayUpdate()));
+                                ArrayProperties.Add(reader.ReadMessage<PlayerIOChannel.ArrayUpdate>(new PlayerIOChannel.ArrayUpdate()));
                             }
                             else
                                 throw new MessageProtocol.InvalidProtocolDataException(11, "ArrayProperties");
@@ -245,8 +245,8 @@ namespace PlayerIOClient.Internal {
                             if (wire == WireType.LengthDelimited)
                             {
                                 if (ObjectProperties == null)
-                                    ObjectProperties = new List<identifier103.PropertyUpdate>();
-                                ObjectProperties.Add(reader.ReadMessage<identifier103.PropertyUpdate>(new identifier103.PropertyUpdate()));
+                                    ObjectProperties = new List<PlayerIOChannel.PropertyUpdate>();
+                                ObjectProperties.Add(reader.ReadMessage<PlayerIOChannel.PropertyUpdate>(new PlayerIOChannel.PropertyUpdate()));
                             }
                             else
                                 throw new MessageProtocol.InvalidProtocolDataException(12, "ObjectProperties");
@@ -271,7 +271,7 @@ namespace PlayerIOClient.Internal {
                 // Each term is tag size plus payload size. For example, Int = 300 costs 1 tag byte
                 // plus 2 varint bytes, which is 3 bytes.
                 int size = 0;
-                if (ValueType != identifier103.PropertyType.String)
+                if (ValueType != PlayerIOChannel.PropertyType.String)
                     size += ProtocolParser.GetTagSize(1) + ProtocolParser.GetInt32Size((int)ValueType);
                 if (String != null)
                     size += ProtocolParser.GetTagSize(2) + ProtocolParser.GetStringSize(String);
@@ -317,7 +317,7 @@ namespace PlayerIOClient.Internal {
         {
             public int Index { get; set; }
 
-            public identifier103.Value Value { get; set; }
+            public PlayerIOChannel.Value Value { get; set; }
 
             public void Serialize(IWriter writer, object sizeCacheId)
             {
@@ -351,7 +351,7 @@ namespace PlayerIOClient.Internal {
                             break;
                         case 2:
                             if (wire == WireType.LengthDelimited)
-                                Value = reader.ReadMessage<identifier103.Value>(new identifier103.Value());
+                                Value = reader.ReadMessage<PlayerIOChannel.Value>(new PlayerIOChannel.Value());
                             else
                                 throw new MessageProtocol.InvalidProtocolDataException(2, "Value");
                             break;
@@ -389,17 +389,17 @@ namespace PlayerIOClient.Internal {
         /// </summary>
         public abstract class LastVersionCall<T>
         {
-            public identifier103 Channel;
+            public PlayerIOChannel Channel;
             private Callback<T> onSuccess;
             public string LastVersion;
 
-            public abstract T Convert(identifier103.identifier322 output);
+            public abstract T Convert(PlayerIOChannel.PayVaultRefreshOutput output);
 
             public T Call()
             {
                 // 163 selects the request on the channel, and the server must use the same number.
                 // The blocking form returns Convert's result directly.
-                return Convert(Channel.Call<identifier103.identifier320, identifier103.identifier322, PlayerIOError>(163, new identifier103.identifier320 { identifier321 = LastVersion }));
+                return Convert(Channel.Call<PlayerIOChannel.PayVaultRefreshArgs, PlayerIOChannel.PayVaultRefreshOutput, PlayerIOError>(163, new PlayerIOChannel.PayVaultRefreshArgs { LastVersion = LastVersion }));
             }
 
             /// <summary>
@@ -414,7 +414,7 @@ namespace PlayerIOClient.Internal {
                     this.onSuccess = onSuccess;
                     // Errors go straight to onError without passing through Convert. Replies are
                     // routed through success.
-                    Channel.Call<identifier103.identifier320, identifier103.identifier322, PlayerIOError>(163, new identifier103.identifier320 { identifier321 = LastVersion }, success, onError);
+                    Channel.Call<PlayerIOChannel.PayVaultRefreshArgs, PlayerIOChannel.PayVaultRefreshOutput, PlayerIOError>(163, new PlayerIOChannel.PayVaultRefreshArgs { LastVersion = LastVersion }, success, onError);
                 }
                 else
                     throw new Exception("Caller already in use");
@@ -426,7 +426,7 @@ namespace PlayerIOClient.Internal {
             /// Convert runs even when no success callback was given. An exception thrown by Convert
             /// happens inside the channel's reply handling.
             /// </summary>
-            private void success(identifier103.identifier322 output)
+            private void success(PlayerIOChannel.PayVaultRefreshOutput output)
             {
                 T message = Convert(output);
                 if (onSuccess != null)
@@ -507,7 +507,7 @@ namespace PlayerIOClient.Internal {
         /// </summary>
         public class IdsOutput : IMessage
         {
-            public identifier103.identifier324 VaultContents { get; set; }
+            public PlayerIOChannel.PayVaultContents VaultContents { get; set; }
 
             public void Serialize(IWriter writer, object sizeCacheId)
             {
@@ -528,7 +528,7 @@ namespace PlayerIOClient.Internal {
                     {
                         case 1:
                             if (wire == WireType.LengthDelimited)
-                                VaultContents = reader.ReadMessage<identifier103.identifier324>(new identifier103.identifier324());
+                                VaultContents = reader.ReadMessage<PlayerIOChannel.PayVaultContents>(new PlayerIOChannel.PayVaultContents());
                             else
                                 throw new MessageProtocol.InvalidProtocolDataException(1, "VaultContents");
                             break;
@@ -564,16 +564,16 @@ namespace PlayerIOClient.Internal {
         /// </summary>
         public abstract class IdsCall<T>
         {
-            public identifier103 Channel;
+            public PlayerIOChannel Channel;
             private Callback<T> onSuccess;
             public List<string> Ids;
 
-            public abstract T Convert(identifier103.IdsOutput output);
+            public abstract T Convert(PlayerIOChannel.IdsOutput output);
 
             public T Call()
             {
                 // 166 selects this request, and the server must use the same number.
-                return Convert(Channel.Call<identifier103.IdsArgs, identifier103.IdsOutput, PlayerIOError>(166, new identifier103.IdsArgs { Ids = Ids }));
+                return Convert(Channel.Call<PlayerIOChannel.IdsArgs, PlayerIOChannel.IdsOutput, PlayerIOError>(166, new PlayerIOChannel.IdsArgs { Ids = Ids }));
             }
 
             public void CallAsync(Callback<T> onSuccess, Callback<PlayerIOError> onError)
@@ -582,7 +582,7 @@ namespace PlayerIOClient.Internal {
                 {
                     inUse = true;
                     this.onSuccess = onSuccess;
-                    Channel.Call<identifier103.IdsArgs, identifier103.IdsOutput, PlayerIOError>(166, new identifier103.IdsArgs { Ids = Ids }, success, onError);
+                    Channel.Call<PlayerIOChannel.IdsArgs, PlayerIOChannel.IdsOutput, PlayerIOError>(166, new PlayerIOChannel.IdsArgs { Ids = Ids }, success, onError);
                 }
                 else
                     throw new Exception("Caller already in use");
@@ -590,7 +590,7 @@ namespace PlayerIOClient.Internal {
 
             private bool inUse = false;
 
-            private void success(identifier103.IdsOutput output)
+            private void success(PlayerIOChannel.IdsOutput output)
             {
                 T message = Convert(output);
                 if (onSuccess != null)
@@ -678,7 +678,7 @@ namespace PlayerIOClient.Internal {
         /// </summary>
         public class AmountReasonOutput : IMessage
         {
-            public identifier103.identifier324 VaultContents { get; set; }
+            public PlayerIOChannel.PayVaultContents VaultContents { get; set; }
 
             public void Serialize(IWriter writer, object sizeCacheId)
             {
@@ -699,7 +699,7 @@ namespace PlayerIOClient.Internal {
                     {
                         case 1:
                             if (wire == WireType.LengthDelimited)
-                                VaultContents = reader.ReadMessage<identifier103.identifier324>(new identifier103.identifier324());
+                                VaultContents = reader.ReadMessage<PlayerIOChannel.PayVaultContents>(new PlayerIOChannel.PayVaultContents());
                             else
                                 throw new MessageProtocol.InvalidProtocolDataException(1, "VaultContents");
                             break;
@@ -735,17 +735,17 @@ namespace PlayerIOClient.Internal {
         /// </summary>
         public abstract class AmountReasonCall<T>
         {
-            public identifier103 Channel;
+            public PlayerIOChannel Channel;
             private Callback<T> onSuccess;
             public uint Amount;
             public string Reason;
 
-            public abstract T Convert(identifier103.AmountReasonOutput output);
+            public abstract T Convert(PlayerIOChannel.AmountReasonOutput output);
 
             public T Call()
             {
                 // 169 selects this request, and the server must use the same number.
-                return Convert(Channel.Call<identifier103.AmountReasonArgs, identifier103.AmountReasonOutput, PlayerIOError>(169, new identifier103.AmountReasonArgs { Amount = Amount, Reason = Reason }));
+                return Convert(Channel.Call<PlayerIOChannel.AmountReasonArgs, PlayerIOChannel.AmountReasonOutput, PlayerIOError>(169, new PlayerIOChannel.AmountReasonArgs { Amount = Amount, Reason = Reason }));
             }
 
             public void CallAsync(Callback<T> onSuccess, Callback<PlayerIOError> onError)
@@ -754,7 +754,7 @@ namespace PlayerIOClient.Internal {
                 {
                     inUse = true;
                     this.onSuccess = onSuccess;
-                    Channel.Call<identifier103.AmountReasonArgs, identifier103.AmountReasonOutput, PlayerIOError>(169, new identifier103.AmountReasonArgs { Amount = Amount, Reason = Reason }, success, onError);
+                    Channel.Call<PlayerIOChannel.AmountReasonArgs, PlayerIOChannel.AmountReasonOutput, PlayerIOError>(169, new PlayerIOChannel.AmountReasonArgs { Amount = Amount, Reason = Reason }, success, onError);
                 }
                 else
                     throw new Exception("Caller already in use");
@@ -762,7 +762,7 @@ namespace PlayerIOClient.Internal {
 
             private bool inUse = false;
 
-            private void success(identifier103.AmountReasonOutput output)
+            private void success(PlayerIOChannel.AmountReasonOutput output)
             {
                 T message = Convert(output);
                 if (onSuccess != null)

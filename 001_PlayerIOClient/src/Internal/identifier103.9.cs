@@ -1,6 +1,6 @@
 namespace PlayerIOClient.Internal {
-public abstract partial class identifier103 {
-    public partial class identifier392: PlayerIOClient.Internal.MPB.IMessage {
+public abstract partial class PlayerIOChannel {
+    public partial class PayVaultUsePaymentInfoArgs: PlayerIOClient.Internal.MPB.IMessage {
         /// <summary>
         /// Fields can arrive in any order and be repeated. A repeated string field keeps the last
         /// value read, and list fields collect every occurrence.
@@ -18,7 +18,7 @@ public abstract partial class identifier103 {
                         // being skipped. The exception carries the field number and its name for
                         // diagnosis.
                         if (wireType == PlayerIOClient.Internal.MPB.WireType.LengthDelimited) {
-                            this.identifier393 = reader.ReadString();
+                            this.Provider = reader.ReadString();
                         } else {
                             throw new PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(1, "Provider");
                         }
@@ -27,10 +27,10 @@ public abstract partial class identifier103 {
                         if (wireType == PlayerIOClient.Internal.MPB.WireType.LengthDelimited) {
                             // The list is created only when the first element arrives. If the
                             // message has no field 2, the list stays null rather than empty.
-                            if (((object)(this.identifier394) == (object)null)) {
-                                this.identifier394 = new System.Collections.Generic.List<PlayerIOClient.Internal.identifier103.identifier119>();
+                            if (((object)(this.ProviderArguments) == (object)null)) {
+                                this.ProviderArguments = new System.Collections.Generic.List<PlayerIOClient.Internal.PlayerIOChannel.KeyValueItem>();
                             }
-                            this.identifier394.Add(reader.ReadMessage<PlayerIOClient.Internal.identifier103.identifier119>(new PlayerIOClient.Internal.identifier103.identifier119()));
+                            this.ProviderArguments.Add(reader.ReadMessage<PlayerIOClient.Internal.PlayerIOChannel.KeyValueItem>(new PlayerIOClient.Internal.PlayerIOChannel.KeyValueItem()));
                         } else {
                             throw new PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(2, "ProviderArguments");
                         }
@@ -57,14 +57,14 @@ public abstract partial class identifier103 {
             int sizeofMessage = 0;
             // A null string contributes nothing here, matching the writer, which emits no field
             // for it. An empty string is still counted and written.
-            if ((this.identifier393 != null)) {
-                sizeofMessage += (PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(1) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetStringSize(this.identifier393));
+            if ((this.Provider != null)) {
+                sizeofMessage += (PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(1) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetStringSize(this.Provider));
             }
-            if (((this.identifier394 != null) 
-                        && (this.identifier394.Count > 0))) {
+            if (((this.ProviderArguments != null) 
+                        && (this.ProviderArguments.Count > 0))) {
                 // Null elements are skipped here exactly as the writer skips them. Otherwise the
                 // computed size would disagree with the bytes actually written.
-                foreach (PlayerIOClient.Internal.identifier103.identifier119 elem in this.identifier394) {
+                foreach (PlayerIOClient.Internal.PlayerIOChannel.KeyValueItem elem in this.ProviderArguments) {
                     if ((elem != null)) {
                         sizeofMessage += (PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(2) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetMessageSize(elem, sizeCacheId));
                     }
@@ -81,10 +81,10 @@ public abstract partial class identifier103 {
     /// <summary>
     /// Response carrying a list of provider results and an optional single nested message.
     /// </summary>
-    public class identifier395: PlayerIOClient.Internal.MPB.IMessage {
-        private System.Collections.Generic.List<PlayerIOClient.Internal.identifier103.identifier119> providerResults;
-        private PlayerIOClient.Internal.identifier103.identifier324 vaultContents;
-        public System.Collections.Generic.List<PlayerIOClient.Internal.identifier103.identifier119> identifier396 {
+    public class PayVaultUsePaymentInfoOutput: PlayerIOClient.Internal.MPB.IMessage {
+        private System.Collections.Generic.List<PlayerIOClient.Internal.PlayerIOChannel.KeyValueItem> providerResults;
+        private PlayerIOClient.Internal.PlayerIOChannel.PayVaultContents vaultContents;
+        public System.Collections.Generic.List<PlayerIOClient.Internal.PlayerIOChannel.KeyValueItem> ProviderResults {
             get {
                 return this.providerResults;
             }
@@ -92,7 +92,7 @@ public abstract partial class identifier103 {
                 this.providerResults = value;
             }
         }
-        public PlayerIOClient.Internal.identifier103.identifier324 identifier397 {
+        public PlayerIOClient.Internal.PlayerIOChannel.PayVaultContents VaultContents {
             get {
                 return this.vaultContents;
             }
@@ -106,9 +106,9 @@ public abstract partial class identifier103 {
         /// </summary>
         public void Serialize(PlayerIOClient.Internal.MPB.ProtobufWriter writer, object sizeCacheId)
         {
-            if (((this.identifier396 != null) 
-                        && (this.identifier396.Count > 0))) {
-                foreach (PlayerIOClient.Internal.identifier103.identifier119 elem in this.identifier396) {
+            if (((this.ProviderResults != null) 
+                        && (this.ProviderResults.Count > 0))) {
+                foreach (PlayerIOClient.Internal.PlayerIOChannel.KeyValueItem elem in this.ProviderResults) {
                     if ((elem != null)) {
                         writer.WriteTag(1, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
                         writer.WriteMessage(elem, sizeCacheId);
@@ -117,9 +117,9 @@ public abstract partial class identifier103 {
             }
             // The nested message is written only when it is present. After a round trip, an absent
             // value reads back as null.
-            if ((this.identifier397 != null)) {
+            if ((this.VaultContents != null)) {
                 writer.WriteTag(2, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
-                writer.WriteMessage(this.identifier397, sizeCacheId);
+                writer.WriteMessage(this.VaultContents, sizeCacheId);
             }
         }
         public void Deserialize(PlayerIOClient.Internal.MPB.ProtobufReader reader)
@@ -132,10 +132,10 @@ public abstract partial class identifier103 {
                         if (wireType == PlayerIOClient.Internal.MPB.WireType.LengthDelimited) {
                             // The list is lazily created, so a response without field 1 leaves it
                             // null. Callers must not assume it is non-null.
-                            if (((object)(this.identifier396) == (object)null)) {
-                                this.identifier396 = new System.Collections.Generic.List<PlayerIOClient.Internal.identifier103.identifier119>();
+                            if (((object)(this.ProviderResults) == (object)null)) {
+                                this.ProviderResults = new System.Collections.Generic.List<PlayerIOClient.Internal.PlayerIOChannel.KeyValueItem>();
                             }
-                            this.identifier396.Add(reader.ReadMessage<PlayerIOClient.Internal.identifier103.identifier119>(new PlayerIOClient.Internal.identifier103.identifier119()));
+                            this.ProviderResults.Add(reader.ReadMessage<PlayerIOClient.Internal.PlayerIOChannel.KeyValueItem>(new PlayerIOClient.Internal.PlayerIOChannel.KeyValueItem()));
                         } else {
                             throw new PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(1, "ProviderResults");
                         }
@@ -143,7 +143,7 @@ public abstract partial class identifier103 {
                     case 2:
                         if (wireType == PlayerIOClient.Internal.MPB.WireType.LengthDelimited) {
                             // If field 2 appears more than once, only the last occurrence is kept.
-                            this.identifier397 = reader.ReadMessage<PlayerIOClient.Internal.identifier103.identifier324>(new PlayerIOClient.Internal.identifier103.identifier324());
+                            this.VaultContents = reader.ReadMessage<PlayerIOClient.Internal.PlayerIOChannel.PayVaultContents>(new PlayerIOClient.Internal.PlayerIOChannel.PayVaultContents());
                         } else {
                             throw new PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(2, "VaultContents");
                         }
@@ -164,16 +164,16 @@ public abstract partial class identifier103 {
                 return cachedSize;
             }
             int sizeofMessage = 0;
-            if (((this.identifier396 != null) 
-                        && (this.identifier396.Count > 0))) {
-                foreach (PlayerIOClient.Internal.identifier103.identifier119 elem in this.identifier396) {
+            if (((this.ProviderResults != null) 
+                        && (this.ProviderResults.Count > 0))) {
+                foreach (PlayerIOClient.Internal.PlayerIOChannel.KeyValueItem elem in this.ProviderResults) {
                     if ((elem != null)) {
                         sizeofMessage += (PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(1) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetMessageSize(elem, sizeCacheId));
                     }
                 }
             }
-            if ((this.identifier397 != null)) {
-                sizeofMessage += (PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(2) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetMessageSize(this.identifier397, sizeCacheId));
+            if ((this.VaultContents != null)) {
+                sizeofMessage += (PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(2) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetMessageSize(this.VaultContents, sizeCacheId));
             }
             this.cachedSizeId = sizeCacheId;
             this.cachedSize = sizeofMessage;
@@ -182,11 +182,11 @@ public abstract partial class identifier103 {
     }
 
     /// <summary>
-    /// Wraps call 184 with request type identifier392 and response type identifier395. Subclasses
+    /// Wraps call 184 with request type PayVaultUsePaymentInfoArgs and response type PayVaultUsePaymentInfoOutput. Subclasses
     /// supply Convert to turn the response into T.
     /// </summary>
-    public abstract class identifier398<T> {
-        public PlayerIOClient.Internal.identifier103 Channel;
+    public abstract class PayVaultUsePaymentInfoCall<T> {
+        public PlayerIOClient.Internal.PlayerIOChannel Channel;
         private bool inUse = false;
         private Callback<T> onSuccess;
         public string Provider;
@@ -195,7 +195,7 @@ public abstract partial class identifier103 {
         /// Convert runs both on the blocking path and on the async success path, so it must not
         /// depend on which path invoked it.
         /// </summary>
-        public abstract T Convert(PlayerIOClient.Internal.identifier103.identifier395 output);
+        public abstract T Convert(PlayerIOClient.Internal.PlayerIOChannel.PayVaultUsePaymentInfoOutput output);
         /// <summary>
         /// This is the blocking variant. It does not touch inUse, so it can be used even while an
         /// async call from this instance is pending.
@@ -204,7 +204,7 @@ public abstract partial class identifier103 {
         {
             // The dictionary is converted into the list form at call time. Later edits to
             // ProviderArguments do not affect a call already made.
-            return Convert(this.Channel.Call<PlayerIOClient.Internal.identifier103.identifier392, PlayerIOClient.Internal.identifier103.identifier395, PlayerIOError>(184, new PlayerIOClient.Internal.identifier103.identifier392() {identifier393 = Provider, identifier394 = PlayerIOClient.Internal.identifier726.Convert(ProviderArguments)}));
+            return Convert(this.Channel.Call<PlayerIOClient.Internal.PlayerIOChannel.PayVaultUsePaymentInfoArgs, PlayerIOClient.Internal.PlayerIOChannel.PayVaultUsePaymentInfoOutput, PlayerIOError>(184, new PlayerIOClient.Internal.PlayerIOChannel.PayVaultUsePaymentInfoArgs() {Provider = Provider, ProviderArguments = PlayerIOClient.Internal.Converters.Convert(ProviderArguments)}));
         }
         public void CallAsync(Callback<T> onSuccess, Callback<PlayerIOError> onError)
         {
@@ -215,12 +215,12 @@ public abstract partial class identifier103 {
                 // The success callback is stored on the instance because the channel is handed
                 // only the private success method.
                 this.onSuccess = onSuccess;
-            Channel.Call<PlayerIOClient.Internal.identifier103.identifier392, PlayerIOClient.Internal.identifier103.identifier395, PlayerIOError>(184, new PlayerIOClient.Internal.identifier103.identifier392() {identifier393 = Provider, identifier394 = PlayerIOClient.Internal.identifier726.Convert(ProviderArguments)}, success, onError);
+            Channel.Call<PlayerIOClient.Internal.PlayerIOChannel.PayVaultUsePaymentInfoArgs, PlayerIOClient.Internal.PlayerIOChannel.PayVaultUsePaymentInfoOutput, PlayerIOError>(184, new PlayerIOClient.Internal.PlayerIOChannel.PayVaultUsePaymentInfoArgs() {Provider = Provider, ProviderArguments = PlayerIOClient.Internal.Converters.Convert(ProviderArguments)}, success, onError);
             } else {
                 throw new System.Exception("Caller already in use");
             }
         }
-        private void success(PlayerIOClient.Internal.identifier103.identifier395 output)
+        private void success(PlayerIOClient.Internal.PlayerIOChannel.PayVaultUsePaymentInfoOutput output)
         {
             // Convert runs even when no success callback was supplied. Any exception it throws
             // surfaces from the response handling, not from CallAsync.
@@ -235,11 +235,11 @@ public abstract partial class identifier103 {
     /// Request with a type string, a list of data entries and a list of recipient strings, sent
     /// under call 241.
     /// </summary>
-    public class identifier399: PlayerIOClient.Internal.MPB.IMessage {
+    public class GameRequestsSendArgs: PlayerIOClient.Internal.MPB.IMessage {
         private string requestType;
-        private System.Collections.Generic.List<PlayerIOClient.Internal.identifier103.identifier119> requestData;
+        private System.Collections.Generic.List<PlayerIOClient.Internal.PlayerIOChannel.KeyValueItem> requestData;
         private System.Collections.Generic.List<string> requestRecipients;
-        public string identifier400 {
+        public string RequestType {
             get {
                 return this.requestType;
             }
@@ -247,7 +247,7 @@ public abstract partial class identifier103 {
                 this.requestType = value;
             }
         }
-        public System.Collections.Generic.List<PlayerIOClient.Internal.identifier103.identifier119> identifier401 {
+        public System.Collections.Generic.List<PlayerIOClient.Internal.PlayerIOChannel.KeyValueItem> RequestData {
             get {
                 return this.requestData;
             }
@@ -255,7 +255,7 @@ public abstract partial class identifier103 {
                 this.requestData = value;
             }
         }
-        public System.Collections.Generic.List<string> identifier402 {
+        public System.Collections.Generic.List<string> RequestRecipients {
             get {
                 return this.requestRecipients;
             }
@@ -265,26 +265,26 @@ public abstract partial class identifier103 {
         }
         public void Serialize(PlayerIOClient.Internal.MPB.ProtobufWriter writer, object sizeCacheId)
         {
-            if ((this.identifier400 != null)) {
+            if ((this.RequestType != null)) {
                 writer.WriteTag(1, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
-                writer.WriteString(this.identifier400);
+                writer.WriteString(this.RequestType);
             }
             // An empty list and a null list both produce no bytes, so the receiver cannot tell
             // them apart.
-            if (((this.identifier401 != null) 
-                        && (this.identifier401.Count > 0))) {
-                foreach (PlayerIOClient.Internal.identifier103.identifier119 elem in this.identifier401) {
+            if (((this.RequestData != null) 
+                        && (this.RequestData.Count > 0))) {
+                foreach (PlayerIOClient.Internal.PlayerIOChannel.KeyValueItem elem in this.RequestData) {
                     if ((elem != null)) {
                         writer.WriteTag(2, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
                         writer.WriteMessage(elem, sizeCacheId);
                     }
                 }
             }
-            if (((this.identifier402 != null) 
-                        && (this.identifier402.Count > 0))) {
+            if (((this.RequestRecipients != null) 
+                        && (this.RequestRecipients.Count > 0))) {
                 // Null recipient strings are dropped silently, so the receiver may see fewer
                 // recipients than the list holds.
-                foreach (string elem in this.identifier402) {
+                foreach (string elem in this.RequestRecipients) {
                     if ((elem != null)) {
                         writer.WriteTag(3, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
                         writer.WriteString(elem);
@@ -300,17 +300,17 @@ public abstract partial class identifier103 {
                 switch (fieldNumber) {
                     case 1:
                         if (wireType == PlayerIOClient.Internal.MPB.WireType.LengthDelimited) {
-                            this.identifier400 = reader.ReadString();
+                            this.RequestType = reader.ReadString();
                         } else {
                             throw new PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(1, "RequestType");
                         }
                         break;
                     case 2:
                         if (wireType == PlayerIOClient.Internal.MPB.WireType.LengthDelimited) {
-                            if (((object)(this.identifier401) == (object)null)) {
-                                this.identifier401 = new System.Collections.Generic.List<PlayerIOClient.Internal.identifier103.identifier119>();
+                            if (((object)(this.RequestData) == (object)null)) {
+                                this.RequestData = new System.Collections.Generic.List<PlayerIOClient.Internal.PlayerIOChannel.KeyValueItem>();
                             }
-                            this.identifier401.Add(reader.ReadMessage<PlayerIOClient.Internal.identifier103.identifier119>(new PlayerIOClient.Internal.identifier103.identifier119()));
+                            this.RequestData.Add(reader.ReadMessage<PlayerIOClient.Internal.PlayerIOChannel.KeyValueItem>(new PlayerIOClient.Internal.PlayerIOChannel.KeyValueItem()));
                         } else {
                             throw new PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(2, "RequestData");
                         }
@@ -319,10 +319,10 @@ public abstract partial class identifier103 {
                         if (wireType == PlayerIOClient.Internal.MPB.WireType.LengthDelimited) {
                             // Recipients accumulate across repeated field-3 entries, preserving
                             // the order in which they arrived.
-                            if (((object)(this.identifier402) == (object)null)) {
-                                this.identifier402 = new System.Collections.Generic.List<string>();
+                            if (((object)(this.RequestRecipients) == (object)null)) {
+                                this.RequestRecipients = new System.Collections.Generic.List<string>();
                             }
-                            this.identifier402.Add(reader.ReadString());
+                            this.RequestRecipients.Add(reader.ReadString());
                         } else {
                             throw new PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(3, "RequestRecipients");
                         }
@@ -341,12 +341,12 @@ public abstract partial class identifier103 {
                 return cachedSize;
             }
             int sizeofMessage = 0;
-            if ((this.identifier400 != null)) {
-                sizeofMessage += (PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(1) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetStringSize(this.identifier400));
+            if ((this.RequestType != null)) {
+                sizeofMessage += (PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(1) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetStringSize(this.RequestType));
             }
-            if (((this.identifier401 != null) 
-                        && (this.identifier401.Count > 0))) {
-                foreach (PlayerIOClient.Internal.identifier103.identifier119 elem in this.identifier401) {
+            if (((this.RequestData != null) 
+                        && (this.RequestData.Count > 0))) {
+                foreach (PlayerIOClient.Internal.PlayerIOChannel.KeyValueItem elem in this.RequestData) {
                     if ((elem != null)) {
                         sizeofMessage += (PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(2) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetMessageSize(elem, sizeCacheId));
                     }
@@ -354,9 +354,9 @@ public abstract partial class identifier103 {
             }
             // Null recipients must be skipped here the same way Serialize skips them, or the
             // length prefix will be wrong.
-            if (((this.identifier402 != null) 
-                        && (this.identifier402.Count > 0))) {
-                foreach (string elem in this.identifier402) {
+            if (((this.RequestRecipients != null) 
+                        && (this.RequestRecipients.Count > 0))) {
+                foreach (string elem in this.RequestRecipients) {
                     if ((elem != null)) {
                         sizeofMessage += (PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(3) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetStringSize(elem));
                     }
@@ -372,7 +372,7 @@ public abstract partial class identifier103 {
     /// Message with no fields. It writes nothing and sizes to 0, but reading still consumes and
     /// skips every field present.
     /// </summary>
-    public class identifier403: PlayerIOClient.Internal.MPB.IMessage {
+    public class GameRequestsSendOutput: PlayerIOClient.Internal.MPB.IMessage {
         public void Serialize(PlayerIOClient.Internal.MPB.ProtobufWriter writer, object sizeCacheId)
         {
         }
@@ -406,8 +406,8 @@ public abstract partial class identifier103 {
     /// Wraps call 241. The response has no fields, so success carries no value and the callbacks
     /// take no result.
     /// </summary>
-    public class identifier404 {
-        public PlayerIOClient.Internal.identifier103 Channel;
+    public class GameRequestsSendCall {
+        public PlayerIOClient.Internal.PlayerIOChannel Channel;
         private bool inUse = false;
         private Callback onSuccess;
         public string RequestType;
@@ -421,7 +421,7 @@ public abstract partial class identifier103 {
         {
             // RecipientList is passed by reference, not converted. If the caller mutates it before
             // serialization, the request changes too.
-            this.Channel.Call<PlayerIOClient.Internal.identifier103.identifier399, PlayerIOClient.Internal.identifier103.identifier403, PlayerIOError>(241, new PlayerIOClient.Internal.identifier103.identifier399() {identifier400 = RequestType, identifier401 = PlayerIOClient.Internal.identifier726.Convert(RequestData), identifier402 = RequestRecipients});
+            this.Channel.Call<PlayerIOClient.Internal.PlayerIOChannel.GameRequestsSendArgs, PlayerIOClient.Internal.PlayerIOChannel.GameRequestsSendOutput, PlayerIOError>(241, new PlayerIOClient.Internal.PlayerIOChannel.GameRequestsSendArgs() {RequestType = RequestType, RequestData = PlayerIOClient.Internal.Converters.Convert(RequestData), RequestRecipients = RequestRecipients});
         }
         public void CallAsync(Callback onSuccess, Callback<PlayerIOError> onError)
         {
@@ -430,12 +430,12 @@ public abstract partial class identifier103 {
             if ((!this.inUse)) {
                 this.inUse = true;
                 this.onSuccess = onSuccess;
-            Channel.Call<PlayerIOClient.Internal.identifier103.identifier399, PlayerIOClient.Internal.identifier103.identifier403, PlayerIOError>(241, new PlayerIOClient.Internal.identifier103.identifier399() {identifier400 = RequestType, identifier401 = PlayerIOClient.Internal.identifier726.Convert(RequestData), identifier402 = RequestRecipients}, success, onError);
+            Channel.Call<PlayerIOClient.Internal.PlayerIOChannel.GameRequestsSendArgs, PlayerIOClient.Internal.PlayerIOChannel.GameRequestsSendOutput, PlayerIOError>(241, new PlayerIOClient.Internal.PlayerIOChannel.GameRequestsSendArgs() {RequestType = RequestType, RequestData = PlayerIOClient.Internal.Converters.Convert(RequestData), RequestRecipients = RequestRecipients}, success, onError);
             } else {
                 throw new System.Exception("Caller already in use");
             }
         }
-        private void success(PlayerIOClient.Internal.identifier103.identifier403 output)
+        private void success(PlayerIOClient.Internal.PlayerIOChannel.GameRequestsSendOutput output)
         {
             if ((this.onSuccess != null)) {
                 this.onSuccess();
@@ -446,7 +446,7 @@ public abstract partial class identifier103 {
     /// <summary>
     /// Empty request message sent under call 244. It carries no filter or paging fields.
     /// </summary>
-    public class identifier405: PlayerIOClient.Internal.MPB.IMessage {
+    public class GameRequestsRefreshArgs: PlayerIOClient.Internal.MPB.IMessage {
         public void Serialize(PlayerIOClient.Internal.MPB.ProtobufWriter writer, object sizeCacheId)
         {
         }
@@ -475,10 +475,10 @@ public abstract partial class identifier103 {
     /// <summary>
     /// Response with a list of request entries and a flag, written only when true.
     /// </summary>
-    public class identifier406: PlayerIOClient.Internal.MPB.IMessage {
-        private System.Collections.Generic.List<PlayerIOClient.Internal.identifier103.identifier409> requests;
+    public class GameRequestsRefreshOutput: PlayerIOClient.Internal.MPB.IMessage {
+        private System.Collections.Generic.List<PlayerIOClient.Internal.PlayerIOChannel.WaitingGameRequest> requests;
         private bool moreRequestsWaiting;
-        public System.Collections.Generic.List<PlayerIOClient.Internal.identifier103.identifier409> identifier407 {
+        public System.Collections.Generic.List<PlayerIOClient.Internal.PlayerIOChannel.WaitingGameRequest> Requests {
             get {
                 return this.requests;
             }
@@ -486,7 +486,7 @@ public abstract partial class identifier103 {
                 this.requests = value;
             }
         }
-        public bool identifier408 {
+        public bool MoreRequestsWaiting {
             get {
                 return this.moreRequestsWaiting;
             }
@@ -496,9 +496,9 @@ public abstract partial class identifier103 {
         }
         public void Serialize(PlayerIOClient.Internal.MPB.ProtobufWriter writer, object sizeCacheId)
         {
-            if (((this.identifier407 != null) 
-                        && (this.identifier407.Count > 0))) {
-                foreach (PlayerIOClient.Internal.identifier103.identifier409 elem in this.identifier407) {
+            if (((this.Requests != null) 
+                        && (this.Requests.Count > 0))) {
+                foreach (PlayerIOClient.Internal.PlayerIOChannel.WaitingGameRequest elem in this.Requests) {
                     if ((elem != null)) {
                         writer.WriteTag(1, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
                         writer.WriteMessage(elem, sizeCacheId);
@@ -507,9 +507,9 @@ public abstract partial class identifier103 {
             }
             // false is the default and is not written, so a reader that sees no field 2 ends up
             // with false, which keeps the round trip exact.
-            if ((this.identifier408 != false)) {
+            if ((this.MoreRequestsWaiting != false)) {
                 writer.WriteTag(2, PlayerIOClient.Internal.MPB.WireType.Varint);
-                writer.WriteBool(this.identifier408);
+                writer.WriteBool(this.MoreRequestsWaiting);
             }
         }
         public void Deserialize(PlayerIOClient.Internal.MPB.ProtobufReader reader)
@@ -520,10 +520,10 @@ public abstract partial class identifier103 {
                 switch (fieldNumber) {
                     case 1:
                         if (wireType == PlayerIOClient.Internal.MPB.WireType.LengthDelimited) {
-                            if (((object)(this.identifier407) == (object)null)) {
-                                this.identifier407 = new System.Collections.Generic.List<PlayerIOClient.Internal.identifier103.identifier409>();
+                            if (((object)(this.Requests) == (object)null)) {
+                                this.Requests = new System.Collections.Generic.List<PlayerIOClient.Internal.PlayerIOChannel.WaitingGameRequest>();
                             }
-                            this.identifier407.Add(reader.ReadMessage<PlayerIOClient.Internal.identifier103.identifier409>(new PlayerIOClient.Internal.identifier103.identifier409()));
+                            this.Requests.Add(reader.ReadMessage<PlayerIOClient.Internal.PlayerIOChannel.WaitingGameRequest>(new PlayerIOClient.Internal.PlayerIOChannel.WaitingGameRequest()));
                         } else {
                             throw new PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(1, "Requests");
                         }
@@ -532,7 +532,7 @@ public abstract partial class identifier103 {
                         // The flag must arrive as a varint. Any other wire type for field 2
                         // throws.
                         if (wireType == PlayerIOClient.Internal.MPB.WireType.Varint) {
-                            this.identifier408 = reader.ReadBool();
+                            this.MoreRequestsWaiting = reader.ReadBool();
                         } else {
                             throw new PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(2, "MoreRequestsWaiting");
                         }
@@ -551,16 +551,16 @@ public abstract partial class identifier103 {
                 return cachedSize;
             }
             int sizeofMessage = 0;
-            if (((this.identifier407 != null) 
-                        && (this.identifier407.Count > 0))) {
-                foreach (PlayerIOClient.Internal.identifier103.identifier409 elem in this.identifier407) {
+            if (((this.Requests != null) 
+                        && (this.Requests.Count > 0))) {
+                foreach (PlayerIOClient.Internal.PlayerIOChannel.WaitingGameRequest elem in this.Requests) {
                     if ((elem != null)) {
                         sizeofMessage += (PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(1) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetMessageSize(elem, sizeCacheId));
                     }
                 }
             }
-            if ((this.identifier408 != false)) {
-                sizeofMessage += (PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(2) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetBoolSize(this.identifier408));
+            if ((this.MoreRequestsWaiting != false)) {
+                sizeofMessage += (PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(2) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetBoolSize(this.MoreRequestsWaiting));
             }
             this.cachedSizeId = sizeCacheId;
             this.cachedSize = sizeofMessage;
@@ -571,13 +571,13 @@ public abstract partial class identifier103 {
     /// <summary>
     /// A single request entry: three strings, a long and a list of data entries, numbered 1 to 5.
     /// </summary>
-    public class identifier409: PlayerIOClient.Internal.MPB.IMessage {
+    public class WaitingGameRequest: PlayerIOClient.Internal.MPB.IMessage {
         private string id;
         private string type;
         private string senderUserId;
         private long created;
-        private System.Collections.Generic.List<PlayerIOClient.Internal.identifier103.identifier119> data;
-        public string identifier410 {
+        private System.Collections.Generic.List<PlayerIOClient.Internal.PlayerIOChannel.KeyValueItem> data;
+        public string Id {
             get {
                 return this.id;
             }
@@ -585,7 +585,7 @@ public abstract partial class identifier103 {
                 this.id = value;
             }
         }
-        public string identifier411 {
+        public string Type {
             get {
                 return this.type;
             }
@@ -593,7 +593,7 @@ public abstract partial class identifier103 {
                 this.type = value;
             }
         }
-        public string identifier412 {
+        public string SenderUserId {
             get {
                 return this.senderUserId;
             }
@@ -601,7 +601,7 @@ public abstract partial class identifier103 {
                 this.senderUserId = value;
             }
         }
-        public long identifier413 {
+        public long Created {
             get {
                 return this.created;
             }
@@ -609,7 +609,7 @@ public abstract partial class identifier103 {
                 this.created = value;
             }
         }
-        public System.Collections.Generic.List<PlayerIOClient.Internal.identifier103.identifier119> identifier414 {
+        public System.Collections.Generic.List<PlayerIOClient.Internal.PlayerIOChannel.KeyValueItem> Data {
             get {
                 return this.data;
             }
@@ -619,29 +619,29 @@ public abstract partial class identifier103 {
         }
         public void Serialize(PlayerIOClient.Internal.MPB.ProtobufWriter writer, object sizeCacheId)
         {
-            if ((this.identifier410 != null)) {
+            if ((this.Id != null)) {
                 writer.WriteTag(1, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
-                writer.WriteString(this.identifier410);
+                writer.WriteString(this.Id);
             }
-            if ((this.identifier411 != null)) {
+            if ((this.Type != null)) {
                 writer.WriteTag(2, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
-                writer.WriteString(this.identifier411);
+                writer.WriteString(this.Type);
             }
-            if ((this.identifier412 != null)) {
+            if ((this.SenderUserId != null)) {
                 writer.WriteTag(3, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
-                writer.WriteString(this.identifier412);
+                writer.WriteString(this.SenderUserId);
             }
             // A zero value is omitted on the wire and reads back as 0L, so zero cannot be
             // distinguished from an absent value.
-            if ((this.identifier413 != 0L)) {
+            if ((this.Created != 0L)) {
                 writer.WriteTag(4, PlayerIOClient.Internal.MPB.WireType.Varint);
                 // The value is written as a varint. Negative values are not rejected here, and
                 // GetInt64Size decides their encoded length.
-                writer.WriteInt64(this.identifier413);
+                writer.WriteInt64(this.Created);
             }
-            if (((this.identifier414 != null) 
-                        && (this.identifier414.Count > 0))) {
-                foreach (PlayerIOClient.Internal.identifier103.identifier119 elem in this.identifier414) {
+            if (((this.Data != null) 
+                        && (this.Data.Count > 0))) {
+                foreach (PlayerIOClient.Internal.PlayerIOChannel.KeyValueItem elem in this.Data) {
                     if ((elem != null)) {
                         writer.WriteTag(5, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
                         writer.WriteMessage(elem, sizeCacheId);
@@ -657,14 +657,14 @@ public abstract partial class identifier103 {
                 switch (fieldNumber) {
                     case 1:
                         if (wireType == PlayerIOClient.Internal.MPB.WireType.LengthDelimited) {
-                            this.identifier410 = reader.ReadString();
+                            this.Id = reader.ReadString();
                         } else {
                             throw new PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(1, "Id");
                         }
                         break;
                     case 2:
                         if (wireType == PlayerIOClient.Internal.MPB.WireType.LengthDelimited) {
-                            this.identifier411 = reader.ReadString();
+                            this.Type = reader.ReadString();
                         } else {
                             throw new PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(2, "Type");
                         }
@@ -673,24 +673,24 @@ public abstract partial class identifier103 {
                         if (wireType == PlayerIOClient.Internal.MPB.WireType.LengthDelimited) {
                             // The sender field is a plain string. It is not checked against
                             // anything during reading.
-                            this.identifier412 = reader.ReadString();
+                            this.SenderUserId = reader.ReadString();
                         } else {
                             throw new PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(3, "SenderUserId");
                         }
                         break;
                     case 4:
                         if (wireType == PlayerIOClient.Internal.MPB.WireType.Varint) {
-                            this.identifier413 = reader.ReadInt64();
+                            this.Created = reader.ReadInt64();
                         } else {
                             throw new PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(4, "Created");
                         }
                         break;
                     case 5:
                         if (wireType == PlayerIOClient.Internal.MPB.WireType.LengthDelimited) {
-                            if (((object)(this.identifier414) == (object)null)) {
-                                this.identifier414 = new System.Collections.Generic.List<PlayerIOClient.Internal.identifier103.identifier119>();
+                            if (((object)(this.Data) == (object)null)) {
+                                this.Data = new System.Collections.Generic.List<PlayerIOClient.Internal.PlayerIOChannel.KeyValueItem>();
                             }
-                            this.identifier414.Add(reader.ReadMessage<PlayerIOClient.Internal.identifier103.identifier119>(new PlayerIOClient.Internal.identifier103.identifier119()));
+                            this.Data.Add(reader.ReadMessage<PlayerIOClient.Internal.PlayerIOChannel.KeyValueItem>(new PlayerIOClient.Internal.PlayerIOChannel.KeyValueItem()));
                         } else {
                             throw new PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(5, "Data");
                         }
@@ -709,23 +709,23 @@ public abstract partial class identifier103 {
                 return cachedSize;
             }
             int sizeofMessage = 0;
-            if ((this.identifier410 != null)) {
-                sizeofMessage += (PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(1) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetStringSize(this.identifier410));
+            if ((this.Id != null)) {
+                sizeofMessage += (PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(1) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetStringSize(this.Id));
             }
-            if ((this.identifier411 != null)) {
-                sizeofMessage += (PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(2) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetStringSize(this.identifier411));
+            if ((this.Type != null)) {
+                sizeofMessage += (PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(2) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetStringSize(this.Type));
             }
-            if ((this.identifier412 != null)) {
-                sizeofMessage += (PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(3) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetStringSize(this.identifier412));
+            if ((this.SenderUserId != null)) {
+                sizeofMessage += (PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(3) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetStringSize(this.SenderUserId));
             }
             // The zero check must match the one in Serialize, so that the size and the written
             // bytes agree.
-            if ((this.identifier413 != 0L)) {
-                sizeofMessage += (PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(4) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetInt64Size(this.identifier413));
+            if ((this.Created != 0L)) {
+                sizeofMessage += (PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(4) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetInt64Size(this.Created));
             }
-            if (((this.identifier414 != null) 
-                        && (this.identifier414.Count > 0))) {
-                foreach (PlayerIOClient.Internal.identifier103.identifier119 elem in this.identifier414) {
+            if (((this.Data != null) 
+                        && (this.Data.Count > 0))) {
+                foreach (PlayerIOClient.Internal.PlayerIOChannel.KeyValueItem elem in this.Data) {
                     if ((elem != null)) {
                         sizeofMessage += (PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(5) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetMessageSize(elem, sizeCacheId));
                     }
@@ -738,18 +738,18 @@ public abstract partial class identifier103 {
     }
 
     /// <summary>
-    /// Wraps call 244, which sends an empty request and converts the identifier406 response into T.
+    /// Wraps call 244, which sends an empty request and converts the GameRequestsRefreshOutput response into T.
     /// </summary>
-    public abstract class identifier415<T> {
-        public PlayerIOClient.Internal.identifier103 Channel;
+    public abstract class GameRequestsRefreshCall<T> {
+        public PlayerIOClient.Internal.PlayerIOChannel Channel;
         private bool inUse = false;
         private Callback<T> onSuccess;
-        public abstract T Convert(PlayerIOClient.Internal.identifier103.identifier406 output);
+        public abstract T Convert(PlayerIOClient.Internal.PlayerIOChannel.GameRequestsRefreshOutput output);
         public T Call()
         {
             // A new empty request is built per call. The only state here is the channel and the
             // async guard.
-            return Convert(this.Channel.Call<PlayerIOClient.Internal.identifier103.identifier405, PlayerIOClient.Internal.identifier103.identifier406, PlayerIOError>(244, new PlayerIOClient.Internal.identifier103.identifier405()));
+            return Convert(this.Channel.Call<PlayerIOClient.Internal.PlayerIOChannel.GameRequestsRefreshArgs, PlayerIOClient.Internal.PlayerIOChannel.GameRequestsRefreshOutput, PlayerIOError>(244, new PlayerIOClient.Internal.PlayerIOChannel.GameRequestsRefreshArgs()));
         }
         public void CallAsync(Callback<T> onSuccess, Callback<PlayerIOError> onError)
         {
@@ -758,12 +758,12 @@ public abstract partial class identifier103 {
                 this.onSuccess = onSuccess;
                 // inUse is set before sending. A second async call on the same instance throws
                 // regardless of the first call's outcome.
-                Channel.Call<PlayerIOClient.Internal.identifier103.identifier405, PlayerIOClient.Internal.identifier103.identifier406, PlayerIOError>(244, new PlayerIOClient.Internal.identifier103.identifier405(), success, onError);
+                Channel.Call<PlayerIOClient.Internal.PlayerIOChannel.GameRequestsRefreshArgs, PlayerIOClient.Internal.PlayerIOChannel.GameRequestsRefreshOutput, PlayerIOError>(244, new PlayerIOClient.Internal.PlayerIOChannel.GameRequestsRefreshArgs(), success, onError);
             } else {
                 throw new System.Exception("Caller already in use");
             }
         }
-        private void success(PlayerIOClient.Internal.identifier103.identifier406 output)
+        private void success(PlayerIOClient.Internal.PlayerIOChannel.GameRequestsRefreshOutput output)
         {
             // The response is converted before the callback is checked, so Convert always runs on
             // success.
@@ -777,9 +777,9 @@ public abstract partial class identifier103 {
     /// <summary>
     /// Request listing ids as repeated strings in field 1, sent under call 247.
     /// </summary>
-    public class identifier416: PlayerIOClient.Internal.MPB.IMessage {
+    public class GameRequestsDeleteArgs: PlayerIOClient.Internal.MPB.IMessage {
         private System.Collections.Generic.List<string> requestIds;
-        public System.Collections.Generic.List<string> identifier417 {
+        public System.Collections.Generic.List<string> RequestIds {
             get {
                 return this.requestIds;
             }
@@ -789,11 +789,11 @@ public abstract partial class identifier103 {
         }
         public void Serialize(PlayerIOClient.Internal.MPB.ProtobufWriter writer, object sizeCacheId)
         {
-            if (((this.identifier417 != null) 
-                        && (this.identifier417.Count > 0))) {
+            if (((this.RequestIds != null) 
+                        && (this.RequestIds.Count > 0))) {
                 // Null ids are skipped. Duplicates are sent as given, since nothing here removes
                 // them.
-                foreach (string elem in this.identifier417) {
+                foreach (string elem in this.RequestIds) {
                     if ((elem != null)) {
                         writer.WriteTag(1, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
                         writer.WriteString(elem);
@@ -809,10 +809,10 @@ public abstract partial class identifier103 {
                 switch (fieldNumber) {
                     case 1:
                         if (wireType == PlayerIOClient.Internal.MPB.WireType.LengthDelimited) {
-                            if (((object)(this.identifier417) == (object)null)) {
-                                this.identifier417 = new System.Collections.Generic.List<string>();
+                            if (((object)(this.RequestIds) == (object)null)) {
+                                this.RequestIds = new System.Collections.Generic.List<string>();
                             }
-                            this.identifier417.Add(reader.ReadString());
+                            this.RequestIds.Add(reader.ReadString());
                         } else {
                             throw new PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(1, "RequestIds");
                         }
@@ -831,9 +831,9 @@ public abstract partial class identifier103 {
                 return cachedSize;
             }
             int sizeofMessage = 0;
-            if (((this.identifier417 != null) 
-                        && (this.identifier417.Count > 0))) {
-                foreach (string elem in this.identifier417) {
+            if (((this.RequestIds != null) 
+                        && (this.RequestIds.Count > 0))) {
+                foreach (string elem in this.RequestIds) {
                     if ((elem != null)) {
                         sizeofMessage += (PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(1) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetStringSize(elem));
                     }
@@ -846,13 +846,13 @@ public abstract partial class identifier103 {
     }
 
     /// <summary>
-    /// Response shaped like identifier406: repeated request entries in field 1 and a flag in field
+    /// Response shaped like GameRequestsRefreshOutput: repeated request entries in field 1 and a flag in field
     /// 2, which defaults to false.
     /// </summary>
-    public class identifier418: PlayerIOClient.Internal.MPB.IMessage {
-        private System.Collections.Generic.List<PlayerIOClient.Internal.identifier103.identifier409> requests;
+    public class GameRequestsDeleteOutput: PlayerIOClient.Internal.MPB.IMessage {
+        private System.Collections.Generic.List<PlayerIOClient.Internal.PlayerIOChannel.WaitingGameRequest> requests;
         private bool moreRequestsWaiting;
-        public System.Collections.Generic.List<PlayerIOClient.Internal.identifier103.identifier409> identifier419 {
+        public System.Collections.Generic.List<PlayerIOClient.Internal.PlayerIOChannel.WaitingGameRequest> Requests {
             get {
                 return this.requests;
             }
@@ -860,7 +860,7 @@ public abstract partial class identifier103 {
                 this.requests = value;
             }
         }
-        public bool identifier420 {
+        public bool MoreRequestsWaiting {
             get {
                 return this.moreRequestsWaiting;
             }
@@ -870,9 +870,9 @@ public abstract partial class identifier103 {
         }
         public void Serialize(PlayerIOClient.Internal.MPB.ProtobufWriter writer, object sizeCacheId)
         {
-            if (((this.identifier419 != null) 
-                        && (this.identifier419.Count > 0))) {
-                foreach (PlayerIOClient.Internal.identifier103.identifier409 elem in this.identifier419) {
+            if (((this.Requests != null) 
+                        && (this.Requests.Count > 0))) {
+                foreach (PlayerIOClient.Internal.PlayerIOChannel.WaitingGameRequest elem in this.Requests) {
                     if ((elem != null)) {
                         writer.WriteTag(1, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
                         writer.WriteMessage(elem, sizeCacheId);
@@ -880,9 +880,9 @@ public abstract partial class identifier103 {
                 }
             }
             // Only true is written. false is implied by absence.
-            if ((this.identifier420 != false)) {
+            if ((this.MoreRequestsWaiting != false)) {
                 writer.WriteTag(2, PlayerIOClient.Internal.MPB.WireType.Varint);
-                writer.WriteBool(this.identifier420);
+                writer.WriteBool(this.MoreRequestsWaiting);
             }
         }
         public void Deserialize(PlayerIOClient.Internal.MPB.ProtobufReader reader)
@@ -893,17 +893,17 @@ public abstract partial class identifier103 {
                 switch (fieldNumber) {
                     case 1:
                         if (wireType == PlayerIOClient.Internal.MPB.WireType.LengthDelimited) {
-                            if (((object)(this.identifier419) == (object)null)) {
-                                this.identifier419 = new System.Collections.Generic.List<PlayerIOClient.Internal.identifier103.identifier409>();
+                            if (((object)(this.Requests) == (object)null)) {
+                                this.Requests = new System.Collections.Generic.List<PlayerIOClient.Internal.PlayerIOChannel.WaitingGameRequest>();
                             }
-                            this.identifier419.Add(reader.ReadMessage<PlayerIOClient.Internal.identifier103.identifier409>(new PlayerIOClient.Internal.identifier103.identifier409()));
+                            this.Requests.Add(reader.ReadMessage<PlayerIOClient.Internal.PlayerIOChannel.WaitingGameRequest>(new PlayerIOClient.Internal.PlayerIOChannel.WaitingGameRequest()));
                         } else {
                             throw new PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(1, "Requests");
                         }
                         break;
                     case 2:
                         if (wireType == PlayerIOClient.Internal.MPB.WireType.Varint) {
-                            this.identifier420 = reader.ReadBool();
+                            this.MoreRequestsWaiting = reader.ReadBool();
                         } else {
                             throw new PlayerIOClient.Internal.MPB.MessageStreamException.InvalidWireTypeException(2, "MoreRequestsWaiting");
                         }
@@ -922,16 +922,16 @@ public abstract partial class identifier103 {
                 return cachedSize;
             }
             int sizeofMessage = 0;
-            if (((this.identifier419 != null) 
-                        && (this.identifier419.Count > 0))) {
-                foreach (PlayerIOClient.Internal.identifier103.identifier409 elem in this.identifier419) {
+            if (((this.Requests != null) 
+                        && (this.Requests.Count > 0))) {
+                foreach (PlayerIOClient.Internal.PlayerIOChannel.WaitingGameRequest elem in this.Requests) {
                     if ((elem != null)) {
                         sizeofMessage += (PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(1) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetMessageSize(elem, sizeCacheId));
                     }
                 }
             }
-            if ((this.identifier420 != false)) {
-                sizeofMessage += (PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(2) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetBoolSize(this.identifier420));
+            if ((this.MoreRequestsWaiting != false)) {
+                sizeofMessage += (PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetTagSize(2) + PlayerIOClient.Internal.MPB.BytesSizeExtensions.GetBoolSize(this.MoreRequestsWaiting));
             }
             this.cachedSizeId = sizeCacheId;
             this.cachedSize = sizeofMessage;
@@ -939,20 +939,20 @@ public abstract partial class identifier103 {
         }
     }
 
-    public abstract partial class identifier421<T> {
+    public abstract partial class GameRequestsDeleteCall<T> {
         /// <summary>
         /// This wrapper exposes only the blocking Call. onSuccess is declared but nothing here
         /// assigns or reads it.
         /// </summary>
-        public PlayerIOClient.Internal.identifier103 Channel;
+        public PlayerIOClient.Internal.PlayerIOChannel Channel;
         private Callback<T> onSuccess;
         public System.Collections.Generic.List<string> RequestIds;
-        public abstract T Convert(PlayerIOClient.Internal.identifier103.identifier418 output);
+        public abstract T Convert(PlayerIOClient.Internal.PlayerIOChannel.GameRequestsDeleteOutput output);
         public T Call()
         {
             // RequestIds is passed by reference. A null or empty list sends a request with no ids
             // at all.
-            return Convert(this.Channel.Call<PlayerIOClient.Internal.identifier103.identifier416, PlayerIOClient.Internal.identifier103.identifier418, PlayerIOError>(247, new PlayerIOClient.Internal.identifier103.identifier416() {identifier417 = RequestIds}));
+            return Convert(this.Channel.Call<PlayerIOClient.Internal.PlayerIOChannel.GameRequestsDeleteArgs, PlayerIOClient.Internal.PlayerIOChannel.GameRequestsDeleteOutput, PlayerIOError>(247, new PlayerIOClient.Internal.PlayerIOChannel.GameRequestsDeleteArgs() {RequestIds = RequestIds}));
         }
     }
 }

@@ -8,7 +8,7 @@ using PlayerIOClient.Internal.MPB;
 
 namespace PlayerIOClient.Internal {
 
-	public abstract partial class identifier103 {
+	public abstract partial class PlayerIOChannel {
 
 		/// <summary>
 		/// Each API operation comes as a pair. The first form returns the result directly, and the
@@ -16,277 +16,277 @@ namespace PlayerIOClient.Internal {
 		/// changing one without the other makes them diverge. Each pair also fixes which response
 		/// field is handed back to the caller.
 		/// </summary>
-		public identifier129 PlayerInsightSetSegments(List<string> segments) {
-			identifier428 result = Call<identifier426, identifier428, PlayerIOError>(304, new identifier426 { Segments = segments });
+		public PlayerInsightState PlayerInsightSetSegments(List<string> segments) {
+			SetSegmentsOutput result = Call<SetSegmentsArgs, SetSegmentsOutput, PlayerIOError>(304, new SetSegmentsArgs { Segments = segments });
 			return result.State;
 		}
 
-		public void PlayerInsightSetSegments(List<string> segments, Callback<identifier129> onSuccess, Callback<PlayerIOError> onError) {
+		public void PlayerInsightSetSegments(List<string> segments, Callback<PlayerInsightState> onSuccess, Callback<PlayerIOError> onError) {
 			// The success callback is only wrapped when one was given, and it unwraps the single
 			// result field. A null success is passed on as null, so the response is then ignored
 			// rather than parsed.
-			Callback<identifier428> success = null;
+			Callback<SetSegmentsOutput> success = null;
 			if (onSuccess != null) success = result => onSuccess(result.State);
-			Call<identifier426, identifier428, PlayerIOError>(304, new identifier426 { Segments = segments }, success, onError);
+			Call<SetSegmentsArgs, SetSegmentsOutput, PlayerIOError>(304, new SetSegmentsArgs { Segments = segments }, success, onError);
 		}
 
 		public void PlayerInsightTrackInvitedBy(string invitingUserId, string invitationChannel) {
-			Call<identifier431, identifier434, PlayerIOError>(307, new identifier431 { InvitingUserId = invitingUserId, InvitationChannel = invitationChannel });
+			Call<AcceptInvitationArgs, AcceptInvitationOutput, PlayerIOError>(307, new AcceptInvitationArgs { InvitingUserId = invitingUserId, InvitationChannel = invitationChannel });
 		}
 
 		public void PlayerInsightTrackInvitedBy(string invitingUserId, string invitationChannel, Callback onSuccess, Callback<PlayerIOError> onError) {
-			Callback<identifier434> success = null;
+			Callback<AcceptInvitationOutput> success = null;
 			// These operations return no data. The response message is received and parsed, but
 			// only completion is reported.
 			if (onSuccess != null) success = result => onSuccess();
-			Call<identifier431, identifier434, PlayerIOError>(307, new identifier431 { InvitingUserId = invitingUserId, InvitationChannel = invitationChannel }, success, onError);
+			Call<AcceptInvitationArgs, AcceptInvitationOutput, PlayerIOError>(307, new AcceptInvitationArgs { InvitingUserId = invitingUserId, InvitationChannel = invitationChannel }, success, onError);
 		}
 
-		public void PlayerInsightTrackEvents(List<identifier438> events) {
-			Call<identifier436, identifier441, PlayerIOError>(311, new identifier436 { Events = events });
+		public void PlayerInsightTrackEvents(List<IngestMetricEvent> events) {
+			Call<TrackEventsArgs, TrackEventsOutput, PlayerIOError>(311, new TrackEventsArgs { Events = events });
 		}
 
-		public void PlayerInsightTrackEvents(List<identifier438> events, Callback onSuccess, Callback<PlayerIOError> onError) {
-			Callback<identifier441> success = null;
+		public void PlayerInsightTrackEvents(List<IngestMetricEvent> events, Callback onSuccess, Callback<PlayerIOError> onError) {
+			Callback<TrackEventsOutput> success = null;
 			if (onSuccess != null) success = result => onSuccess();
-			Call<identifier436, identifier441, PlayerIOError>(311, new identifier436 { Events = events }, success, onError);
+			Call<TrackEventsArgs, TrackEventsOutput, PlayerIOError>(311, new TrackEventsArgs { Events = events }, success, onError);
 		}
 
 		public void PlayerInsightTrackExternalPayment(string currency, int amount) {
-			Call<identifier443, identifier446, PlayerIOError>(314, new identifier443 { Currency = currency, Amount = amount });
+			Call<CurrencyAmountArgs, CurrencyAmountOutput, PlayerIOError>(314, new CurrencyAmountArgs { Currency = currency, Amount = amount });
 		}
 
 		public void PlayerInsightTrackExternalPayment(string currency, int amount, Callback onSuccess, Callback<PlayerIOError> onError) {
-			Callback<identifier446> success = null;
+			Callback<CurrencyAmountOutput> success = null;
 			if (onSuccess != null) success = result => onSuccess();
-			Call<identifier443, identifier446, PlayerIOError>(314, new identifier443 { Currency = currency, Amount = amount }, success, onError);
+			Call<CurrencyAmountArgs, CurrencyAmountOutput, PlayerIOError>(314, new CurrencyAmountArgs { Currency = currency, Amount = amount }, success, onError);
 		}
 
-		public identifier449 SocialRefresh() {
-			return Call<identifier448, identifier449, PlayerIOError>(601, new identifier448());
+		public SocialRefreshOutput SocialRefresh() {
+			return Call<SocialRefreshArgs, SocialRefreshOutput, PlayerIOError>(601, new SocialRefreshArgs());
 		}
 
-		public void SocialRefresh(Callback<identifier449> onSuccess, Callback<PlayerIOError> onError) {
-			Callback<identifier449> success = null;
+		public void SocialRefresh(Callback<SocialRefreshOutput> onSuccess, Callback<PlayerIOError> onError) {
+			Callback<SocialRefreshOutput> success = null;
 			// Here the whole response object is the result, so the wrapper passes it through
 			// unchanged.
 			if (onSuccess != null) success = result => onSuccess(result);
-			Call<identifier448, identifier449, PlayerIOError>(601, new identifier448(), success, onError);
+			Call<SocialRefreshArgs, SocialRefreshOutput, PlayerIOError>(601, new SocialRefreshArgs(), success, onError);
 		}
 
-		public List<identifier453> SocialLoadProfiles(List<string> userIds) {
-			identifier462 result = Call<identifier460, identifier462, PlayerIOError>(604, new identifier460 { identifier461 = userIds });
-			return result.identifier463;
+		public List<Profile> SocialLoadProfiles(List<string> userIds) {
+			SocialLoadProfilesOutput result = Call<SocialLoadProfilesArgs, SocialLoadProfilesOutput, PlayerIOError>(604, new SocialLoadProfilesArgs { UserIds = userIds });
+			return result.Profiles;
 		}
 
-		public void SocialLoadProfiles(List<string> userIds, Callback<List<identifier453>> onSuccess, Callback<PlayerIOError> onError) {
-			Callback<identifier462> success = null;
-			if (onSuccess != null) success = result => onSuccess(result.identifier463);
-			Call<identifier460, identifier462, PlayerIOError>(604, new identifier460 { identifier461 = userIds }, success, onError);
+		public void SocialLoadProfiles(List<string> userIds, Callback<List<Profile>> onSuccess, Callback<PlayerIOError> onError) {
+			Callback<SocialLoadProfilesOutput> success = null;
+			if (onSuccess != null) success = result => onSuccess(result.Profiles);
+			Call<SocialLoadProfilesArgs, SocialLoadProfilesOutput, PlayerIOError>(604, new SocialLoadProfilesArgs { UserIds = userIds }, success, onError);
 		}
 
 		public void WriteError(string source, string error, string details, string stacktrace, Dictionary<string, string> extraData) {
 			// The extra data dictionary is converted into the message's key/value form before
 			// sending. The same conversion is used for client info in the connect calls.
-			Call<identifier465, identifier471, PlayerIOError>(50, new identifier465 { identifier466 = source, identifier467 = error, identifier468 = details, identifier469 = stacktrace, identifier470 = identifier726.Convert(extraData) });
+			Call<WriteErrorArgs, WriteErrorOutput, PlayerIOError>(50, new WriteErrorArgs { Source = source, Error = error, Details = details, Stacktrace = stacktrace, ExtraData = Converters.Convert(extraData) });
 		}
 
 		public void WriteError(string source, string error, string details, string stacktrace, Dictionary<string, string> extraData, Callback onSuccess, Callback<PlayerIOError> onError) {
-			Callback<identifier471> success = null;
+			Callback<WriteErrorOutput> success = null;
 			if (onSuccess != null) success = result => onSuccess();
-			Call<identifier465, identifier471, PlayerIOError>(50, new identifier465 { identifier466 = source, identifier467 = error, identifier468 = details, identifier469 = stacktrace, identifier470 = identifier726.Convert(extraData) }, success, onError);
+			Call<WriteErrorArgs, WriteErrorOutput, PlayerIOError>(50, new WriteErrorArgs { Source = source, Error = error, Details = details, Stacktrace = stacktrace, ExtraData = Converters.Convert(extraData) }, success, onError);
 		}
 
 		public void PartnerPayTrigger(string key, uint count) {
-			Call<identifier473, identifier476, PlayerIOError>(200, new identifier473 { identifier474 = key, identifier475 = count });
+			Call<PartnerPayTriggerArgs, PartnerPayTriggerOutput, PlayerIOError>(200, new PartnerPayTriggerArgs { Key = key, Count = count });
 		}
 
 		public void PartnerPayTrigger(string key, uint count, Callback onSuccess, Callback<PlayerIOError> onError) {
-			Callback<identifier476> success = null;
+			Callback<PartnerPayTriggerOutput> success = null;
 			if (onSuccess != null) success = result => onSuccess();
-			Call<identifier473, identifier476, PlayerIOError>(200, new identifier473 { identifier474 = key, identifier475 = count }, success, onError);
+			Call<PartnerPayTriggerArgs, PartnerPayTriggerOutput, PlayerIOError>(200, new PartnerPayTriggerArgs { Key = key, Count = count }, success, onError);
 		}
 
 		public void PartnerPaySetTag(string partnerId) {
-			Call<identifier478, identifier480, PlayerIOError>(203, new identifier478 { identifier479 = partnerId });
+			Call<PartnerPaySetTagArgs, PartnerPaySetTagOutput, PlayerIOError>(203, new PartnerPaySetTagArgs { PartnerId = partnerId });
 		}
 
 		public void PartnerPaySetTag(string partnerId, Callback onSuccess, Callback<PlayerIOError> onError) {
-			Callback<identifier480> success = null;
+			Callback<PartnerPaySetTagOutput> success = null;
 			if (onSuccess != null) success = result => onSuccess();
-			Call<identifier478, identifier480, PlayerIOError>(203, new identifier478 { identifier479 = partnerId }, success, onError);
+			Call<PartnerPaySetTagArgs, PartnerPaySetTagOutput, PlayerIOError>(203, new PartnerPaySetTagArgs { PartnerId = partnerId }, success, onError);
 		}
 
-		public List<identifier491> CreateObjects(List<identifier485> objects, bool loadExisting) {
-			identifier489 result = Call<identifier482, identifier489, PlayerIOError>(82, new identifier482 { Objects = objects, LoadExisting = loadExisting });
+		public List<ObjectItem> CreateObjects(List<ObjectNew> objects, bool loadExisting) {
+			ObjectWriteResponse result = Call<ObjectWriteRequest, ObjectWriteResponse, PlayerIOError>(82, new ObjectWriteRequest { Objects = objects, LoadExisting = loadExisting });
 			return result.Objects;
 		}
 
-		public void CreateObjects(List<identifier485> objects, bool loadExisting, Callback<List<identifier491>> onSuccess, Callback<PlayerIOError> onError) {
-			Callback<identifier489> success = null;
+		public void CreateObjects(List<ObjectNew> objects, bool loadExisting, Callback<List<ObjectItem>> onSuccess, Callback<PlayerIOError> onError) {
+			Callback<ObjectWriteResponse> success = null;
 			if (onSuccess != null) success = result => onSuccess(result.Objects);
-			Call<identifier482, identifier489, PlayerIOError>(82, new identifier482 { Objects = objects, LoadExisting = loadExisting }, success, onError);
+			Call<ObjectWriteRequest, ObjectWriteResponse, PlayerIOError>(82, new ObjectWriteRequest { Objects = objects, LoadExisting = loadExisting }, success, onError);
 		}
 
-		public List<identifier491> LoadObjects(List<identifier499> objectIds) {
-			identifier502 result = Call<identifier497, identifier502, PlayerIOError>(85, new identifier497 { ObjectIds = objectIds });
+		public List<ObjectItem> LoadObjects(List<ObjectId> objectIds) {
+			ObjectGetResponse result = Call<ObjectGetRequest, ObjectGetResponse, PlayerIOError>(85, new ObjectGetRequest { ObjectIds = objectIds });
 			return result.Objects;
 		}
 
-		public void LoadObjects(List<identifier499> objectIds, Callback<List<identifier491>> onSuccess, Callback<PlayerIOError> onError) {
-			Callback<identifier502> success = null;
+		public void LoadObjects(List<ObjectId> objectIds, Callback<List<ObjectItem>> onSuccess, Callback<PlayerIOError> onError) {
+			Callback<ObjectGetResponse> success = null;
 			if (onSuccess != null) success = result => onSuccess(result.Objects);
-			Call<identifier497, identifier502, PlayerIOError>(85, new identifier497 { ObjectIds = objectIds }, success, onError);
+			Call<ObjectGetRequest, ObjectGetResponse, PlayerIOError>(85, new ObjectGetRequest { ObjectIds = objectIds }, success, onError);
 		}
 
-		public List<string> SaveObjectChanges(identifier517 lockType, List<identifier509> changesets, bool createIfMissing) {
-			identifier515 result = Call<identifier505, identifier515, PlayerIOError>(88, new identifier505 { LockType = lockType, Changesets = changesets, CreateIfMissing = createIfMissing });
-			return result.identifier516;
+		public List<string> SaveObjectChanges(LockType lockType, List<ObjectChanges> changesets, bool createIfMissing) {
+			ObjectBulkResponse result = Call<ObjectBulkRequest, ObjectBulkResponse, PlayerIOError>(88, new ObjectBulkRequest { LockType = lockType, Changesets = changesets, CreateIfMissing = createIfMissing });
+			return result.Versions;
 		}
 
-		public void SaveObjectChanges(identifier517 lockType, List<identifier509> changesets, bool createIfMissing, Callback<List<string>> onSuccess, Callback<PlayerIOError> onError) {
-			Callback<identifier515> success = null;
-			if (onSuccess != null) success = result => onSuccess(result.identifier516);
-			Call<identifier505, identifier515, PlayerIOError>(88, new identifier505 { LockType = lockType, Changesets = changesets, CreateIfMissing = createIfMissing }, success, onError);
+		public void SaveObjectChanges(LockType lockType, List<ObjectChanges> changesets, bool createIfMissing, Callback<List<string>> onSuccess, Callback<PlayerIOError> onError) {
+			Callback<ObjectBulkResponse> success = null;
+			if (onSuccess != null) success = result => onSuccess(result.Versions);
+			Call<ObjectBulkRequest, ObjectBulkResponse, PlayerIOError>(88, new ObjectBulkRequest { LockType = lockType, Changesets = changesets, CreateIfMissing = createIfMissing }, success, onError);
 		}
 
-		public void DeleteObjects(List<identifier499> objectIds) {
-			Call<identifier519, identifier521, PlayerIOError>(91, new identifier519 { identifier520 = objectIds });
+		public void DeleteObjects(List<ObjectId> objectIds) {
+			Call<DeleteObjectsArgs, DeleteObjectsOutput, PlayerIOError>(91, new DeleteObjectsArgs { ObjectIds = objectIds });
 		}
 
-		public void DeleteObjects(List<identifier499> objectIds, Callback onSuccess, Callback<PlayerIOError> onError) {
-			Callback<identifier521> success = null;
+		public void DeleteObjects(List<ObjectId> objectIds, Callback onSuccess, Callback<PlayerIOError> onError) {
+			Callback<DeleteObjectsOutput> success = null;
 			if (onSuccess != null) success = result => onSuccess();
-			Call<identifier519, identifier521, PlayerIOError>(91, new identifier519 { identifier520 = objectIds }, success, onError);
+			Call<DeleteObjectsArgs, DeleteObjectsOutput, PlayerIOError>(91, new DeleteObjectsArgs { ObjectIds = objectIds }, success, onError);
 		}
 
-		public identifier491 LoadMyPlayerObject() {
-			identifier524 result = Call<identifier523, identifier524, PlayerIOError>(103, new identifier523());
-			return result.identifier525;
+		public ObjectItem LoadMyPlayerObject() {
+			LoadMyPlayerObjectOutput result = Call<LoadMyPlayerObjectArgs, LoadMyPlayerObjectOutput, PlayerIOError>(103, new LoadMyPlayerObjectArgs());
+			return result.PlayerObject;
 		}
 
-		public void LoadMyPlayerObject(Callback<identifier491> onSuccess, Callback<PlayerIOError> onError) {
-			Callback<identifier524> success = null;
-			if (onSuccess != null) success = result => onSuccess(result.identifier525);
-			Call<identifier523, identifier524, PlayerIOError>(103, new identifier523(), success, onError);
+		public void LoadMyPlayerObject(Callback<ObjectItem> onSuccess, Callback<PlayerIOError> onError) {
+			Callback<LoadMyPlayerObjectOutput> success = null;
+			if (onSuccess != null) success = result => onSuccess(result.PlayerObject);
+			Call<LoadMyPlayerObjectArgs, LoadMyPlayerObjectOutput, PlayerIOError>(103, new LoadMyPlayerObjectArgs(), success, onError);
 		}
 
-		public List<identifier491> LoadMatchingObjects(string table, string index, List<identifier336> indexValue, int limit) {
-			identifier532 result = Call<identifier527, identifier532, PlayerIOError>(94, new identifier527 { identifier528 = table, identifier529 = index, identifier530 = indexValue, identifier531 = limit });
-			return result.identifier533;
+		public List<ObjectItem> LoadMatchingObjects(string table, string index, List<Value> indexValue, int limit) {
+			LoadMatchingObjectsOutput result = Call<LoadMatchingObjectsArgs, LoadMatchingObjectsOutput, PlayerIOError>(94, new LoadMatchingObjectsArgs { Table = table, Index = index, IndexValue = indexValue, Limit = limit });
+			return result.Objects;
 		}
 
-		public void LoadMatchingObjects(string table, string index, List<identifier336> indexValue, int limit, Callback<List<identifier491>> onSuccess, Callback<PlayerIOError> onError) {
-			Callback<identifier532> success = null;
-			if (onSuccess != null) success = result => onSuccess(result.identifier533);
-			Call<identifier527, identifier532, PlayerIOError>(94, new identifier527 { identifier528 = table, identifier529 = index, identifier530 = indexValue, identifier531 = limit }, success, onError);
+		public void LoadMatchingObjects(string table, string index, List<Value> indexValue, int limit, Callback<List<ObjectItem>> onSuccess, Callback<PlayerIOError> onError) {
+			Callback<LoadMatchingObjectsOutput> success = null;
+			if (onSuccess != null) success = result => onSuccess(result.Objects);
+			Call<LoadMatchingObjectsArgs, LoadMatchingObjectsOutput, PlayerIOError>(94, new LoadMatchingObjectsArgs { Table = table, Index = index, IndexValue = indexValue, Limit = limit }, success, onError);
 		}
 
-		public List<identifier491> LoadIndexRange(string table, string index, List<identifier336> startIndexValue, List<identifier336> stopIndexValue, int limit) {
-			identifier541 result = Call<identifier535, identifier541, PlayerIOError>(97, new identifier535 { identifier536 = table, identifier537 = index, identifier538 = startIndexValue, identifier539 = stopIndexValue, identifier540 = limit });
-			return result.identifier542;
+		public List<ObjectItem> LoadIndexRange(string table, string index, List<Value> startIndexValue, List<Value> stopIndexValue, int limit) {
+			LoadIndexRangeOutput result = Call<LoadIndexRangeArgs, LoadIndexRangeOutput, PlayerIOError>(97, new LoadIndexRangeArgs { Table = table, Index = index, StartIndexValue = startIndexValue, StopIndexValue = stopIndexValue, Limit = limit });
+			return result.Objects;
 		}
 
-		public void LoadIndexRange(string table, string index, List<identifier336> startIndexValue, List<identifier336> stopIndexValue, int limit, Callback<List<identifier491>> onSuccess, Callback<PlayerIOError> onError) {
-			Callback<identifier541> success = null;
-			if (onSuccess != null) success = result => onSuccess(result.identifier542);
-			Call<identifier535, identifier541, PlayerIOError>(97, new identifier535 { identifier536 = table, identifier537 = index, identifier538 = startIndexValue, identifier539 = stopIndexValue, identifier540 = limit }, success, onError);
+		public void LoadIndexRange(string table, string index, List<Value> startIndexValue, List<Value> stopIndexValue, int limit, Callback<List<ObjectItem>> onSuccess, Callback<PlayerIOError> onError) {
+			Callback<LoadIndexRangeOutput> success = null;
+			if (onSuccess != null) success = result => onSuccess(result.Objects);
+			Call<LoadIndexRangeArgs, LoadIndexRangeOutput, PlayerIOError>(97, new LoadIndexRangeArgs { Table = table, Index = index, StartIndexValue = startIndexValue, StopIndexValue = stopIndexValue, Limit = limit }, success, onError);
 		}
 
-		public void DeleteIndexRange(string table, string index, List<identifier336> startIndexValue, List<identifier336> stopIndexValue) {
-			Call<identifier544, identifier549, PlayerIOError>(100, new identifier544 { identifier545 = table, identifier546 = index, identifier547 = startIndexValue, identifier548 = stopIndexValue });
+		public void DeleteIndexRange(string table, string index, List<Value> startIndexValue, List<Value> stopIndexValue) {
+			Call<DeleteIndexRangeArgs, DeleteIndexRangeOutput, PlayerIOError>(100, new DeleteIndexRangeArgs { Table = table, Index = index, StartIndexValue = startIndexValue, StopIndexValue = stopIndexValue });
 		}
 
-		public void DeleteIndexRange(string table, string index, List<identifier336> startIndexValue, List<identifier336> stopIndexValue, Callback onSuccess, Callback<PlayerIOError> onError) {
-			Callback<identifier549> success = null;
+		public void DeleteIndexRange(string table, string index, List<Value> startIndexValue, List<Value> stopIndexValue, Callback onSuccess, Callback<PlayerIOError> onError) {
+			Callback<DeleteIndexRangeOutput> success = null;
 			if (onSuccess != null) success = result => onSuccess();
-			Call<identifier544, identifier549, PlayerIOError>(100, new identifier544 { identifier545 = table, identifier546 = index, identifier547 = startIndexValue, identifier548 = stopIndexValue }, success, onError);
+			Call<DeleteIndexRangeArgs, DeleteIndexRangeOutput, PlayerIOError>(100, new DeleteIndexRangeArgs { Table = table, Index = index, StartIndexValue = startIndexValue, StopIndexValue = stopIndexValue }, success, onError);
 		}
 
-		public identifier558 SimpleConnect(string gameId, string usernameOrEmail, string password, List<string> playerInsightSegments, string clientAPI, Dictionary<string, string> clientInfo) {
-			return Call<identifier551, identifier558, PlayerIOError>(400, new identifier551 { identifier552 = gameId, identifier553 = usernameOrEmail, identifier554 = password, identifier555 = playerInsightSegments, identifier556 = clientAPI, identifier557 = identifier726.Convert(clientInfo) });
+		public SimpleConnectOutput SimpleConnect(string gameId, string usernameOrEmail, string password, List<string> playerInsightSegments, string clientAPI, Dictionary<string, string> clientInfo) {
+			return Call<SimpleConnectArgs, SimpleConnectOutput, PlayerIOError>(400, new SimpleConnectArgs { GameId = gameId, UsernameOrEmail = usernameOrEmail, Password = password, PlayerInsightSegments = playerInsightSegments, ClientAPI = clientAPI, ClientInfo = Converters.Convert(clientInfo) });
 		}
 
-		public void SimpleConnect(string gameId, string usernameOrEmail, string password, List<string> playerInsightSegments, string clientAPI, Dictionary<string, string> clientInfo, Callback<identifier558> onSuccess, Callback<PlayerIOError> onError) {
-			Callback<identifier558> success = null;
+		public void SimpleConnect(string gameId, string usernameOrEmail, string password, List<string> playerInsightSegments, string clientAPI, Dictionary<string, string> clientInfo, Callback<SimpleConnectOutput> onSuccess, Callback<PlayerIOError> onError) {
+			Callback<SimpleConnectOutput> success = null;
 			if (onSuccess != null) success = result => onSuccess(result);
-			Call<identifier551, identifier558, PlayerIOError>(400, new identifier551 { identifier552 = gameId, identifier553 = usernameOrEmail, identifier554 = password, identifier555 = playerInsightSegments, identifier556 = clientAPI, identifier557 = identifier726.Convert(clientInfo) }, success, onError);
+			Call<SimpleConnectArgs, SimpleConnectOutput, PlayerIOError>(400, new SimpleConnectArgs { GameId = gameId, UsernameOrEmail = usernameOrEmail, Password = password, PlayerInsightSegments = playerInsightSegments, ClientAPI = clientAPI, ClientInfo = Converters.Convert(clientInfo) }, success, onError);
 		}
 
-		public identifier570 SimpleGetCaptcha(string gameId, int width, int height) {
-			return Call<identifier566, identifier570, PlayerIOError>(415, new identifier566 { identifier567 = gameId, identifier568 = width, identifier569 = height });
+		public SimpleGetCaptchaOutputMessage SimpleGetCaptcha(string gameId, int width, int height) {
+			return Call<SimpleGetCaptchaArgs, SimpleGetCaptchaOutputMessage, PlayerIOError>(415, new SimpleGetCaptchaArgs { GameId = gameId, Width = width, Height = height });
 		}
 
-		public void SimpleGetCaptcha(string gameId, int width, int height, Callback<identifier570> onSuccess, Callback<PlayerIOError> onError) {
-			Callback<identifier570> success = null;
+		public void SimpleGetCaptcha(string gameId, int width, int height, Callback<SimpleGetCaptchaOutputMessage> onSuccess, Callback<PlayerIOError> onError) {
+			Callback<SimpleGetCaptchaOutputMessage> success = null;
 			if (onSuccess != null) success = result => onSuccess(result);
-			Call<identifier566, identifier570, PlayerIOError>(415, new identifier566 { identifier567 = gameId, identifier568 = width, identifier569 = height }, success, onError);
+			Call<SimpleGetCaptchaArgs, SimpleGetCaptchaOutputMessage, PlayerIOError>(415, new SimpleGetCaptchaArgs { GameId = gameId, Width = width, Height = height }, success, onError);
 		}
 
-		public identifier586 SimpleRegister(string gameId, string username, string password, string email, string captchaKey, string captchaValue, Dictionary<string, string> extraData, string partnerId, List<string> playerInsightSegments, string clientAPI, Dictionary<string, string> clientInfo) {
+		public SimpleRegisterOutput SimpleRegister(string gameId, string username, string password, string email, string captchaKey, string captchaValue, Dictionary<string, string> extraData, string partnerId, List<string> playerInsightSegments, string clientAPI, Dictionary<string, string> clientInfo) {
 			// Registration is the only call here whose error type is PlayerIORegistrationError.
 			// The error path can then carry registration-specific details, while every other call
 			// uses PlayerIOError.
-			return Call<identifier574, identifier586, PlayerIORegistrationError>(403, new identifier574 { identifier575 = gameId, identifier576 = username, identifier577 = password, identifier578 = email, identifier579 = captchaKey, identifier580 = captchaValue, identifier581 = identifier726.Convert(extraData), identifier582 = partnerId, identifier583 = playerInsightSegments, identifier584 = clientAPI, identifier585 = identifier726.Convert(clientInfo) });
+			return Call<SimpleRegisterArgs, SimpleRegisterOutput, PlayerIORegistrationError>(403, new SimpleRegisterArgs { GameId = gameId, Username = username, Password = password, Email = email, CaptchaKey = captchaKey, CaptchaValue = captchaValue, ExtraData = Converters.Convert(extraData), PartnerId = partnerId, PlayerInsightSegments = playerInsightSegments, ClientAPI = clientAPI, ClientInfo = Converters.Convert(clientInfo) });
 		}
 
-		public void SimpleRegister(string gameId, string username, string password, string email, string captchaKey, string captchaValue, Dictionary<string, string> extraData, string partnerId, List<string> playerInsightSegments, string clientAPI, Dictionary<string, string> clientInfo, Callback<identifier586> onSuccess, Callback<PlayerIORegistrationError> onError) {
-			Callback<identifier586> success = null;
+		public void SimpleRegister(string gameId, string username, string password, string email, string captchaKey, string captchaValue, Dictionary<string, string> extraData, string partnerId, List<string> playerInsightSegments, string clientAPI, Dictionary<string, string> clientInfo, Callback<SimpleRegisterOutput> onSuccess, Callback<PlayerIORegistrationError> onError) {
+			Callback<SimpleRegisterOutput> success = null;
 			if (onSuccess != null) success = result => onSuccess(result);
-			Call<identifier574, identifier586, PlayerIORegistrationError>(403, new identifier574 { identifier575 = gameId, identifier576 = username, identifier577 = password, identifier578 = email, identifier579 = captchaKey, identifier580 = captchaValue, identifier581 = identifier726.Convert(extraData), identifier582 = partnerId, identifier583 = playerInsightSegments, identifier584 = clientAPI, identifier585 = identifier726.Convert(clientInfo) }, success, onError);
+			Call<SimpleRegisterArgs, SimpleRegisterOutput, PlayerIORegistrationError>(403, new SimpleRegisterArgs { GameId = gameId, Username = username, Password = password, Email = email, CaptchaKey = captchaKey, CaptchaValue = captchaValue, ExtraData = Converters.Convert(extraData), PartnerId = partnerId, PlayerInsightSegments = playerInsightSegments, ClientAPI = clientAPI, ClientInfo = Converters.Convert(clientInfo) }, success, onError);
 		}
 
 		public void SimpleRecoverPassword(string gameId, string usernameOrEmail) {
-			Call<identifier601, identifier604, PlayerIOError>(406, new identifier601 { GameId = gameId, UsernameOrEmail = usernameOrEmail });
+			Call<SendPasswordResetMailRequest, SendPasswordResetMailResponse, PlayerIOError>(406, new SendPasswordResetMailRequest { GameId = gameId, UsernameOrEmail = usernameOrEmail });
 		}
 
 		public void SimpleRecoverPassword(string gameId, string usernameOrEmail, Callback onSuccess, Callback<PlayerIOError> onError) {
-			Callback<identifier604> success = null;
+			Callback<SendPasswordResetMailResponse> success = null;
 			if (onSuccess != null) success = result => onSuccess();
-			Call<identifier601, identifier604, PlayerIOError>(406, new identifier601 { GameId = gameId, UsernameOrEmail = usernameOrEmail }, success, onError);
+			Call<SendPasswordResetMailRequest, SendPasswordResetMailResponse, PlayerIOError>(406, new SendPasswordResetMailRequest { GameId = gameId, UsernameOrEmail = usernameOrEmail }, success, onError);
 		}
 
-		public identifier613 KongregateConnect(string gameId, string userId, string gameAuthToken, List<string> playerInsightSegments, string clientAPI, Dictionary<string, string> clientInfo) {
-			return Call<identifier606, identifier613, PlayerIOError>(412, new identifier606 { GameId = gameId, UserId = userId, GameAuthToken = gameAuthToken, PlayerInsightSegments = playerInsightSegments, ClientAPI = clientAPI, ClientInfo = identifier726.Convert(clientInfo) });
+		public CreateLoginFromLoginTokenResponse KongregateConnect(string gameId, string userId, string gameAuthToken, List<string> playerInsightSegments, string clientAPI, Dictionary<string, string> clientInfo) {
+			return Call<CreateLoginMessage, CreateLoginFromLoginTokenResponse, PlayerIOError>(412, new CreateLoginMessage { GameId = gameId, UserId = userId, GameAuthToken = gameAuthToken, PlayerInsightSegments = playerInsightSegments, ClientAPI = clientAPI, ClientInfo = Converters.Convert(clientInfo) });
 		}
 
-		public void KongregateConnect(string gameId, string userId, string gameAuthToken, List<string> playerInsightSegments, string clientAPI, Dictionary<string, string> clientInfo, Callback<identifier613> onSuccess, Callback<PlayerIOError> onError) {
-			Callback<identifier613> success = null;
+		public void KongregateConnect(string gameId, string userId, string gameAuthToken, List<string> playerInsightSegments, string clientAPI, Dictionary<string, string> clientInfo, Callback<CreateLoginFromLoginTokenResponse> onSuccess, Callback<PlayerIOError> onError) {
+			Callback<CreateLoginFromLoginTokenResponse> success = null;
 			if (onSuccess != null) success = result => onSuccess(result);
-			Call<identifier606, identifier613, PlayerIOError>(412, new identifier606 { GameId = gameId, UserId = userId, GameAuthToken = gameAuthToken, PlayerInsightSegments = playerInsightSegments, ClientAPI = clientAPI, ClientInfo = identifier726.Convert(clientInfo) }, success, onError);
+			Call<CreateLoginMessage, CreateLoginFromLoginTokenResponse, PlayerIOError>(412, new CreateLoginMessage { GameId = gameId, UserId = userId, GameAuthToken = gameAuthToken, PlayerInsightSegments = playerInsightSegments, ClientAPI = clientAPI, ClientInfo = Converters.Convert(clientInfo) }, success, onError);
 		}
 
-		public identifier627 FacebookOAuthConnect(string gameId, string accessToken, string partnerId, List<string> playerInsightSegments, string clientAPI, Dictionary<string, string> clientInfo) {
-			return Call<identifier620, identifier627, PlayerIOError>(418, new identifier620 { GameId = gameId, AccessToken = accessToken, PartnerId = partnerId, PlayerInsightSegments = playerInsightSegments, ClientAPI = clientAPI, ClientInfo = identifier726.Convert(clientInfo) });
+		public msgAuthWithFacebookOAuthOutput FacebookOAuthConnect(string gameId, string accessToken, string partnerId, List<string> playerInsightSegments, string clientAPI, Dictionary<string, string> clientInfo) {
+			return Call<msgAuthWithFacebookOAuth, msgAuthWithFacebookOAuthOutput, PlayerIOError>(418, new msgAuthWithFacebookOAuth { GameId = gameId, AccessToken = accessToken, PartnerId = partnerId, PlayerInsightSegments = playerInsightSegments, ClientAPI = clientAPI, ClientInfo = Converters.Convert(clientInfo) });
 		}
 
-		public void FacebookOAuthConnect(string gameId, string accessToken, string partnerId, List<string> playerInsightSegments, string clientAPI, Dictionary<string, string> clientInfo, Callback<identifier627> onSuccess, Callback<PlayerIOError> onError) {
-			Callback<identifier627> success = null;
+		public void FacebookOAuthConnect(string gameId, string accessToken, string partnerId, List<string> playerInsightSegments, string clientAPI, Dictionary<string, string> clientInfo, Callback<msgAuthWithFacebookOAuthOutput> onSuccess, Callback<PlayerIOError> onError) {
+			Callback<msgAuthWithFacebookOAuthOutput> success = null;
 			if (onSuccess != null) success = result => onSuccess(result);
-			Call<identifier620, identifier627, PlayerIOError>(418, new identifier620 { GameId = gameId, AccessToken = accessToken, PartnerId = partnerId, PlayerInsightSegments = playerInsightSegments, ClientAPI = clientAPI, ClientInfo = identifier726.Convert(clientInfo) }, success, onError);
+			Call<msgAuthWithFacebookOAuth, msgAuthWithFacebookOAuthOutput, PlayerIOError>(418, new msgAuthWithFacebookOAuth { GameId = gameId, AccessToken = accessToken, PartnerId = partnerId, PlayerInsightSegments = playerInsightSegments, ClientAPI = clientAPI, ClientInfo = Converters.Convert(clientInfo) }, success, onError);
 		}
 
-		public identifier643 SteamConnect(string gameId, string steamAppId, string steamSessionTicket, List<string> playerInsightSegments, string clientAPI, Dictionary<string, string> clientInfo) {
-			return Call<identifier636, identifier643, PlayerIOError>(421, new identifier636 { GameId = gameId, SteamAppId = steamAppId, SteamSessionTicket = steamSessionTicket, PlayerInsightSegments = playerInsightSegments, ClientAPI = clientAPI, ClientInfo = identifier726.Convert(clientInfo) });
+		public msgAuthWithSteamOutput SteamConnect(string gameId, string steamAppId, string steamSessionTicket, List<string> playerInsightSegments, string clientAPI, Dictionary<string, string> clientInfo) {
+			return Call<msgAuthWithSteam, msgAuthWithSteamOutput, PlayerIOError>(421, new msgAuthWithSteam { GameId = gameId, SteamAppId = steamAppId, SteamSessionTicket = steamSessionTicket, PlayerInsightSegments = playerInsightSegments, ClientAPI = clientAPI, ClientInfo = Converters.Convert(clientInfo) });
 		}
 
-		public void SteamConnect(string gameId, string steamAppId, string steamSessionTicket, List<string> playerInsightSegments, string clientAPI, Dictionary<string, string> clientInfo, Callback<identifier643> onSuccess, Callback<PlayerIOError> onError) {
-			Callback<identifier643> success = null;
+		public void SteamConnect(string gameId, string steamAppId, string steamSessionTicket, List<string> playerInsightSegments, string clientAPI, Dictionary<string, string> clientInfo, Callback<msgAuthWithSteamOutput> onSuccess, Callback<PlayerIOError> onError) {
+			Callback<msgAuthWithSteamOutput> success = null;
 			if (onSuccess != null) success = result => onSuccess(result);
-			Call<identifier636, identifier643, PlayerIOError>(421, new identifier636 { GameId = gameId, SteamAppId = steamAppId, SteamSessionTicket = steamSessionTicket, PlayerInsightSegments = playerInsightSegments, ClientAPI = clientAPI, ClientInfo = identifier726.Convert(clientInfo) }, success, onError);
+			Call<msgAuthWithSteam, msgAuthWithSteamOutput, PlayerIOError>(421, new msgAuthWithSteam { GameId = gameId, SteamAppId = steamAppId, SteamSessionTicket = steamSessionTicket, PlayerInsightSegments = playerInsightSegments, ClientAPI = clientAPI, ClientInfo = Converters.Convert(clientInfo) }, success, onError);
 		}
 
-		protected identifier103() {
+		protected PlayerIOChannel() {
 		}
 		
 		/// <summary>
 		/// This is the HTTP transport. Every call becomes a POST of the serialized message to the
 		/// endpoint, followed by the player token header once one is known.
 		/// </summary>
-		public class identifier105 : identifier103 {
+		public class HttpChannel : PlayerIOChannel {
 			private string endpointUrl;
 			private Hashtable headers;
-			public identifier105(string endpointUrl) {
+			public HttpChannel(string endpointUrl) {
 				this.endpointUrl = endpointUrl;
 			}
 
@@ -307,7 +307,7 @@ namespace PlayerIOClient.Internal {
 			/// </summary>
 			private WWW getRequest<A>(int method, IMessage args) {
 				try {
-					byte[] data = identifier796.Serialize(args);
+					byte[] data = MPB.Serializer.Serialize(args);
 					// The method number is appended as the last path segment. For example, method
 					// 304 goes to "<endpoint>/304".
 					string url = endpointUrl + "/" + method;
@@ -331,7 +331,7 @@ namespace PlayerIOClient.Internal {
 		public override void Call<A,O,E>(int method, A args, Callback<O> success, Callback<E> error) {
 			// This only queues the coroutine, so no network work starts here. Callbacks run later
 			// on the loop that drains the queue, never before this method returns.
-			identifier19.Enqueue(call(method, args, success, error));
+			Unity3dMessagePump.Enqueue(call(method, args, success, error));
 		}			
 
 		/// <summary>
@@ -355,7 +355,7 @@ namespace PlayerIOClient.Internal {
 							// A null success callback means the response body is never
 							// deserialized.
 							if (success != null) {
-								success(identifier796.Deserialize<O>(responseStream));
+								success(MPB.Serializer.Deserialize<O>(responseStream));
 							}
 						} else {
 							if (error != null) {

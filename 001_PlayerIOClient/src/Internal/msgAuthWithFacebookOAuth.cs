@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 namespace PlayerIOClient.Internal
 {
-    public abstract partial class identifier103
+    public abstract partial class PlayerIOChannel
     {
         /// <summary>
         /// The fields and the writer of the Facebook sign-in request (418), whose reader and size
