@@ -20,11 +20,11 @@ namespace PlayerIOClient.Internal
 			{
 				get
 				{
-					return this.nk;
+					return this._objects;
 				}
 				set
 				{
-					this.nk = value;
+					this._objects = value;
 				}
 			}
 			
@@ -35,11 +35,11 @@ namespace PlayerIOClient.Internal
 			{
 				get
 				{
-					return this.nl;
+					return this._loadExisting;
 				}
 				set
 				{
-					this.nl = value;
+					this._loadExisting = value;
 				}
 			}
 			
@@ -55,7 +55,7 @@ namespace PlayerIOClient.Internal
 						int i = 0;
 						for (; (i < this.Objects.Count); i = (i + 1))
 						{
-							MessageIdentifiers.ObjectNew item = this.nk[i];
+							MessageIdentifiers.ObjectNew item = this._objects[i];
 							if ((item != null))
 							{
 								writer.WriteTag(1, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
@@ -90,7 +90,7 @@ namespace PlayerIOClient.Internal
 								{
 									this.Objects = new System.Collections.Generic.List<MessageIdentifiers.ObjectNew>();
 								}
-								this.nk.Add(reader.ReadMessage<MessageIdentifiers.ObjectNew>(new MessageIdentifiers.ObjectNew()));
+								this._objects.Add(reader.ReadMessage<MessageIdentifiers.ObjectNew>(new MessageIdentifiers.ObjectNew()));
 							}
 							else
 							{
@@ -140,7 +140,7 @@ namespace PlayerIOClient.Internal
 						int i = 0;
 						for (; (i < this.Objects.Count); i = (i + 1))
 						{
-							MessageIdentifiers.ObjectNew item = this.nk[i];
+							MessageIdentifiers.ObjectNew item = this._objects[i];
 							if ((item != null))
 							{
 								size = (size + (PlayerIOClient.Internal.MPB.CodedMessage.GetTagSize(1) + PlayerIOClient.Internal.MPB.CodedMessage.GetMessageSize(item, sizeCacheId)));

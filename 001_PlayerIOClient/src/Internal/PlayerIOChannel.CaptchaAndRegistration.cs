@@ -950,42 +950,42 @@ namespace PlayerIOClient.Internal
 		public partial class RegistrationError : PlayerIOClient.Internal.MPB.IMessage
 		{
 			#region Properties
-			private int qj;
+			private int _errorCode;
 			public int ErrorCode
 			{
-				get { return qj; }
-				set { qj = value; }
+				get { return _errorCode; }
+				set { _errorCode = value; }
 			}
 
-			private string qk;
+			private string _message;
 			public string Message
 			{
-				get { return qk; }
-				set { qk = value; }
+				get { return _message; }
+				set { _message = value; }
 			}
 
-			private string ql;
+			private string _usernameError;
 			public string UsernameError
 			{
-				get { return ql; }
-				set { ql = value; }
+				get { return _usernameError; }
+				set { _usernameError = value; }
 			}
 
-			private string qm;
+			private string _passwordError;
 			public string PasswordError
 			{
-				get { return qm; }
-				set { qm = value; }
+				get { return _passwordError; }
+				set { _passwordError = value; }
 			}
 
-			private string qn;
+			private string _emailError;
 			public string EmailError
 			{
-				get { return qn; }
-				set { qn = value; }
+				get { return _emailError; }
+				set { _emailError = value; }
 			}
 
-			private string qo;
+			private string _captchaError;
 
 			#endregion
 		}

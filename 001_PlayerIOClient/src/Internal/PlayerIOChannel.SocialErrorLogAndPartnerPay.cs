@@ -861,8 +861,8 @@ namespace PlayerIOClient.Internal {
     }
 
     public partial class ObjectWriteRequest:pb.IMessage {
-      private scg::List<PlayerIOChannel.ObjectNew> nk;
-      private bool nl;
+      private scg::List<PlayerIOChannel.ObjectNew> _objects;
+      private bool _loadExisting;
     }
   #endregion
   }

@@ -7,7 +7,7 @@ namespace PlayerIOClient.Internal
 	{
 		public partial class RegistrationError : IMessage
 		{
-			public string CaptchaError { get { return qo; } set { qo = value; } }
+			public string CaptchaError { get { return _captchaError; } set { _captchaError = value; } }
 			
 			/// <summary>
 			/// Optional fields are written only when set: the int field is omitted when zero and
