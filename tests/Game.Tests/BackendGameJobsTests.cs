@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The game jobs that go through the backend (G2-G6, G14-G16): each from its screen's button or
+/// The game jobs that go through the backend: each from its screen's button or
 /// its caller, through the game's screens and managers on the player loop, to the backend
 /// stand-in and back.
 /// </summary>
@@ -82,7 +82,7 @@ public class BackendGameJobsTests
 	}
 
 	[Fact]
-	public void G2_RegisterLogsInAsANewUserWithItsPlayerObject()
+	public void RegisterLogsInAsANewUserWithItsPlayerObject()
 	{
 		using (new GameRun())
 		{
@@ -102,7 +102,7 @@ public class BackendGameJobsTests
 	}
 
 	[Fact]
-	public void G3_FacebookRegisterThenTheNextStartLogsInTheLinkedAccount()
+	public void FacebookRegisterThenTheNextStartLogsInTheLinkedAccount()
 	{
 		using (GameRun first = new GameRun())
 		{
@@ -123,7 +123,7 @@ public class BackendGameJobsTests
 	}
 
 	[Fact]
-	public void G3_MainScreenFacebookButtonAttachesFacebookToTheAccount()
+	public void MainScreenFacebookButtonAttachesFacebookToTheAccount()
 	{
 		using (new GameRun())
 		{
@@ -143,7 +143,7 @@ public class BackendGameJobsTests
 	}
 
 	[Fact]
-	public void G4_AShareCodeMovesTheAccountToAnotherDevice()
+	public void AShareCodeMovesTheAccountToAnotherDevice()
 	{
 		using (GameRun first = new GameRun())
 		{
@@ -175,7 +175,7 @@ public class BackendGameJobsTests
 	}
 
 	[Fact]
-	public void G5_SavedDataComesBackAfterARestartAndTheAnonymousPlayerSavesNothing()
+	public void SavedDataComesBackAfterARestartAndTheAnonymousPlayerSavesNothing()
 	{
 		using (GameRun first = new GameRun())
 		{
@@ -203,7 +203,7 @@ public class BackendGameJobsTests
 	}
 
 	[Fact]
-	public void G5_ASaveMadeInOneLanguageLoadsInAnother()
+	public void ASaveMadeInOneLanguageLoadsInAnother()
 	{
 		CultureInfo english = CultureInfo.CurrentCulture;
 		DateTime rested = new DateTime(2030, 1, 2, 3, 4, 5);
@@ -240,7 +240,7 @@ public class BackendGameJobsTests
 	}
 
 	[Fact]
-	public void G6_ASaleInItsWindowChangesAPriceAndAnEventShowsAtTheNextStart()
+	public void ASaleInItsWindowChangesAPriceAndAnEventShowsAtTheNextStart()
 	{
 		using (GameRun first = new GameRun())
 		{
@@ -270,7 +270,7 @@ public class BackendGameJobsTests
 	}
 
 	[Fact]
-	public void G14_TournamentTicketScoreAndTheRewardADayLater()
+	public void TournamentTicketScoreAndTheRewardADayLater()
 	{
 		using (new GameRun(false))
 		{
@@ -315,7 +315,7 @@ public class BackendGameJobsTests
 	}
 
 	[Fact]
-	public void G14_ARankBetweenTwoPrizeRowsCollectsTheNextRowsPrize()
+	public void ARankBetweenTwoPrizeRowsCollectsTheNextRowsPrize()
 	{
 		using (new GameRun())
 		{
@@ -333,7 +333,7 @@ public class BackendGameJobsTests
 	}
 
 	[Fact]
-	public void G15_TheAllTimeScoreIsSavedAndTheFriendsBoardShowsIt()
+	public void TheAllTimeScoreIsSavedAndTheFriendsBoardShowsIt()
 	{
 		Environment.SetEnvironmentVariable("GAME_FACEBOOK_FRIENDS", "100002:Ann Lee");
 		try
@@ -365,7 +365,7 @@ public class BackendGameJobsTests
 	}
 
 	[Fact]
-	public void G15_AScoreWithinABracketOfAFullBoardTakesItsShareOfTheBracket()
+	public void AScoreWithinABracketOfAFullBoardTakesItsShareOfTheBracket()
 	{
 		using (new GameRun())
 		{
@@ -385,7 +385,7 @@ public class BackendGameJobsTests
 	}
 
 	[Fact]
-	public void G16_AGiftIsClearedThenCreditedWhenTheMainScreenStarts()
+	public void AGiftIsClearedThenCreditedWhenTheMainScreenStarts()
 	{
 		using (GameRun first = new GameRun())
 		{

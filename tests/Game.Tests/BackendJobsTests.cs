@@ -79,7 +79,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void L1_RegisterThenLogIn_WrongPasswordAndTakenNameRefused()
+		public void RegisterThenLogIn_WrongPasswordAndTakenNameRefused()
 		{
 			Assert.Equal("simplealice", Register("alice").ConnectUserId);
 			var again = Get<Client>((ok, fail) => PlayerIO.QuickConnect.SimpleConnect(Game, "ALICE", "secret", null, ok, fail));
@@ -93,7 +93,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void L2_ObjectsAreCreatedLoadedSavedRangedAndDeleted()
+		public void ObjectsAreCreatedLoadedSavedRangedAndDeleted()
 		{
 			var db = Register("bob").BigDB;
 			var first = Get<DatabaseObject>((ok, fail) => db.CreateObject("Items", "sword", new DatabaseObject().Set("power", 5), ok, fail));
@@ -119,7 +119,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void L2_ASaveOfSeveralObjectsVersionsTheChangedOnesAndLaterSavesGoThrough()
+		public void ASaveOfSeveralObjectsVersionsTheChangedOnesAndLaterSavesGoThrough()
 		{
 			var db = Register("bea").BigDB;
 			var same = Get<DatabaseObject>((ok, fail) => db.CreateObject("Items", "a", new DatabaseObject().Set("n", 1), ok, fail));
@@ -134,7 +134,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void L3_RoomsAreJoinedTalkedInListedAndLeft()
+		public void RoomsAreJoinedTalkedInListedAndLeft()
 		{
 			var carol = Register("carol");
 			var dave = Register("dave");
@@ -165,7 +165,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void L4_VaultCreditBuyRefusedDebitAndHistory()
+		public void VaultCreditBuyRefusedDebitAndHistory()
 		{
 			var client = Register("erin");
 			Get<DatabaseObject>((ok, fail) => client.BigDB.CreateObject("PayVaultItems", "sword", new DatabaseObject().Set("PriceCoins", 30), ok, fail));
@@ -190,7 +190,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void L5_GameFSGivesTheAddressWhereTheServerServesTheFile()
+		public void GameFSGivesTheAddressWhereTheServerServesTheFile()
 		{
 			string folder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "gamefs-" + Guid.NewGuid().ToString("N"));
 			System.IO.Directory.CreateDirectory(System.IO.Path.Combine(folder, "maps"));
@@ -209,7 +209,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void L6_ErrorsAreWrittenToTheLog()
+		public void ErrorsAreWrittenToTheLog()
 		{
 			Register("frank").ErrorLog.WriteError("It broke", "in the shop", "at Shop.Buy()", null);
 			Wait(() => server.ErrorLog.Count == 1);
@@ -218,7 +218,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void L7_PlayerInsightSegmentsAreSetAndRead()
+		public void PlayerInsightSegmentsAreSetAndRead()
 		{
 			Register("gina");
 			var client = Get<Client>((ok, fail) => PlayerIO.QuickConnect.SimpleConnect(Game, "gina", "secret", new[] { "country:se" }, ok, fail));
@@ -232,7 +232,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void L8_GameRequestsAreSentRefreshedAndDeleted()
+		public void GameRequestsAreSentRefreshedAndDeleted()
 		{
 			var hal = Register("hal");
 			var requests = Register("iris").GameRequests;
@@ -247,7 +247,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void L9_SocialProfilesAreLoaded()
+		public void SocialProfilesAreLoaded()
 		{
 			Register("jack");
 			var yahoo = Register("kate").Yahoo;

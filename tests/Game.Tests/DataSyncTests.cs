@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Remote data sync and level bundles (G20): their URLs in the build settings point at a folder of
+/// Remote data sync and level bundles: their URLs in the build settings point at a folder of
 /// this machine (file://) that the test writes; the synced data's version and a zone's scene come
 /// from there, and a missing bundle is reported as the game reports it.
 /// </summary>
@@ -63,7 +63,7 @@ public class DataSyncTests
 	}
 
 	[Fact]
-	public void G20_TheRemoteSyncAndTheZoneBundleComeFromTheBuildSettingsURLs()
+	public void TheRemoteSyncAndTheZoneBundleComeFromTheBuildSettingsURLs()
 	{
 		using (Remote remote = new Remote())
 		{

@@ -6,7 +6,7 @@ using Object = UnityEngine.Object;
 using Xunit;
 
 /// <summary>
-/// Playing a level (G7, G8): from level select through squad select into the host's level scene,
+/// Playing a level: from level select through squad select into the host's level scene,
 /// played by scripted taps and drags on the player loop with a fixed game-time step, to the
 /// summary; the HUD's consumables; and the rules the level rests on.
 /// </summary>
@@ -121,7 +121,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void G7_ALevelPlayedByTapsEndsOnTheSummaryWithItsTotalsAdded()
+	public void ALevelPlayedByTapsEndsOnTheSummaryWithItsTotalsAdded()
 	{
 		using (new GameRun())
 		{
@@ -166,7 +166,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void G8_TheHudsConsumableSquadPowerAndPortraitsActInTheLevel()
+	public void TheHudsConsumableSquadPowerAndPortraitsActInTheLevel()
 	{
 		using (new GameRun())
 		{
@@ -213,7 +213,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void G8_SquadSelectShowsTheSquadAndItsPowerInTheirSlotsAndASlotTakesItsPowerOut()
+	public void SquadSelectShowsTheSquadAndItsPowerInTheirSlotsAndASlotTakesItsPowerOut()
 	{
 		using (new GameRun())
 		{

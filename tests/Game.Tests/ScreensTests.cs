@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The shell's side screens (G17 settings...), each from its button through the game's own code,
+/// The shell's side screens (settings...), each from its button through the game's own code,
 /// on the player loop of a fresh game run.
 /// </summary>
 [Collection("Engine")]
@@ -17,7 +17,7 @@ public class ScreensTests
 	}
 
 	[Fact]
-	public void G17_SettingsKeepTheSwitchesAndReachReviewSupportAndMail()
+	public void SettingsKeepTheSwitchesAndReachReviewSupportAndMail()
 	{
 		using (GameRun run = new GameRun())
 		{
@@ -64,7 +64,7 @@ public class ScreensTests
 	}
 
 	[Fact]
-	public void G18_TheMachinesLanguagePicksTheTextsWithEnglishWhereOneLacks()
+	public void TheMachinesLanguagePicksTheTextsWithEnglishWhereOneLacks()
 	{
 		CultureInfo before = CultureInfo.CurrentUICulture;
 		CultureInfo.CurrentUICulture = new CultureInfo("fr-FR");
@@ -105,7 +105,7 @@ public class ScreensTests
 	}
 
 	[Fact]
-	public void G19_AnalyticsReachTheirStandInsAndPauseSchedulesRemindersThatResumeCancels()
+	public void AnalyticsReachTheirStandInsAndPauseSchedulesRemindersThatResumeCancels()
 	{
 		using (new GameRun())
 		{
@@ -143,7 +143,7 @@ public class ScreensTests
 	}
 
 	[Fact]
-	public void G21_EscapeGoesToTheFirstEnabledBackButtonOrTheQuitDialog()
+	public void EscapeGoesToTheFirstEnabledBackButtonOrTheQuitDialog()
 	{
 		using (new GameRun())
 		{
@@ -179,7 +179,7 @@ public class ScreensTests
 	}
 
 	[Fact]
-	public void G21_DialogManagerShowsTheLastDialogFirstAndEachButtonClosesItsDialog()
+	public void DialogManagerShowsTheLastDialogFirstAndEachButtonClosesItsDialog()
 	{
 		using (new GameRun())
 		{
@@ -214,7 +214,7 @@ public class ScreensTests
 	}
 
 	[Fact]
-	public void G22_AHintShowsOnceForItsAnimation()
+	public void AHintShowsOnceForItsAnimation()
 	{
 		using (new GameRun())
 		{
@@ -238,7 +238,7 @@ public class ScreensTests
 	}
 
 	[Fact]
-	public void G22_AHintInALevelPausesThePlayUntilItEnds()
+	public void AHintInALevelPausesThePlayUntilItEnds()
 	{
 		using (new GameRun())
 		{
@@ -261,7 +261,7 @@ public class ScreensTests
 	}
 
 	[Fact]
-	public void G24_TheCollectionOpensProfilesThatUpgradeAndBuyAFighterShownInHerShowcase()
+	public void TheCollectionOpensProfilesThatUpgradeAndBuyAFighterShownInHerShowcase()
 	{
 		using (new GameRun())
 		{
@@ -318,7 +318,7 @@ public class ScreensTests
 	}
 
 	[Fact]
-	public void G24_TheInfoScreenListsItsEntriesAndEachOpensItsHintEveryTime()
+	public void TheInfoScreenListsItsEntriesAndEachOpensItsHintEveryTime()
 	{
 		using (new GameRun())
 		{
@@ -349,7 +349,7 @@ public class ScreensTests
 	}
 
 	[Fact]
-	public void G23_InLottoModeTheShellOpensOnTheLottoScreenWhoseButtonsPlayTheirLevelAndFighterAndAFullRowWins()
+	public void InLottoModeTheShellOpensOnTheLottoScreenWhoseButtonsPlayTheirLevelAndFighterAndAFullRowWins()
 	{
 		using (GameRun run = new GameRun(false))
 		{

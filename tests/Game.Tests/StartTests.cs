@@ -1,14 +1,14 @@
 using Xunit;
 
 /// <summary>
-/// The start (G1), from the host's scene build: MasterObject initializes, the anonymous login goes
+/// The start, from the host's scene build: MasterObject initializes, the anonymous login goes
 /// through against the backend stand-in, and the touch leads to the main screen.
 /// </summary>
 [Collection("Engine")]
 public class StartTests
 {
 	[Fact]
-	public void G1_TheStartLogsInAndTheTouchOpensTheMainScreen()
+	public void TheStartLogsInAndTheTouchOpensTheMainScreen()
 	{
 		using (new GameRun(false))
 		{

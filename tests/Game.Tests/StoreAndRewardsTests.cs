@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The store and the rewards (G9-G13), each from its screen's buttons on a fresh game run: buying
+/// The store and the rewards, each from its screen's buttons on a fresh game run: buying
 /// with coins and stars, real-money purchases (paid only when a test says so, granted only when
 /// the receipt verifier accepts), mystery boxes, the daily reward, challenges and achievements.
 /// </summary>
@@ -36,7 +36,7 @@ public class StoreAndRewardsTests
 	}
 
 	[Fact]
-	public void G9_StoreRowsBuyWithStarsAndCoins()
+	public void StoreRowsBuyWithStarsAndCoins()
 	{
 		using (new GameRun())
 		{
@@ -61,7 +61,7 @@ public class StoreAndRewardsTests
 	}
 
 	[Fact]
-	public void G9_AnOwnedHatsButtonWearsItWithoutSellingItAgain()
+	public void AnOwnedHatsButtonWearsItWithoutSellingItAgain()
 	{
 		using (new GameRun())
 		{
@@ -77,7 +77,7 @@ public class StoreAndRewardsTests
 	}
 
 	[Fact]
-	public void G9_AnUpgradeBuysTheNextStepOnly()
+	public void AnUpgradeBuysTheNextStepOnly()
 	{
 		using (new GameRun())
 		{
@@ -98,7 +98,7 @@ public class StoreAndRewardsTests
 	}
 
 	[Fact]
-	public void G9_AOnePerPlayerItemIsBoughtOnce()
+	public void AOnePerPlayerItemIsBoughtOnce()
 	{
 		using (new GameRun())
 		{
@@ -121,7 +121,7 @@ public class StoreAndRewardsTests
 	}
 
 	[Fact]
-	public void G9_TooFewCoinsAreRefusedWithTheGamesDialog()
+	public void TooFewCoinsAreRefusedWithTheGamesDialog()
 	{
 		using (new GameRun())
 		{
@@ -148,7 +148,7 @@ public class StoreAndRewardsTests
 	}
 
 	[Fact]
-	public void G10_ARealMoneyPurchaseIsGrantedOnlyOncePaidAndVerified()
+	public void ARealMoneyPurchaseIsGrantedOnlyOncePaidAndVerified()
 	{
 		using (GameRun run = new GameRun())
 		{
@@ -176,7 +176,7 @@ public class StoreAndRewardsTests
 	}
 
 	[Fact]
-	public void G10_APurchaseTheVerifierRejectsGrantsNothing()
+	public void APurchaseTheVerifierRejectsGrantsNothing()
 	{
 		using (GameRun run = new GameRun(false))
 		{
@@ -194,7 +194,7 @@ public class StoreAndRewardsTests
 	}
 
 	[Fact]
-	public void G11_AMysteryBoxOpensAndItsContentsPreviewByRarity()
+	public void AMysteryBoxOpensAndItsContentsPreviewByRarity()
 	{
 		using (new GameRun())
 		{
@@ -227,7 +227,7 @@ public class StoreAndRewardsTests
 	}
 
 	[Fact]
-	public void G12_TheDailyRewardIsCollectedOnceADay()
+	public void TheDailyRewardIsCollectedOnceADay()
 	{
 		using (new GameRun(false))
 		{
@@ -260,7 +260,7 @@ public class StoreAndRewardsTests
 	}
 
 	[Fact]
-	public void G13_AnAchievementIsRewardedOnce()
+	public void AnAchievementIsRewardedOnce()
 	{
 		using (new GameRun())
 		{
@@ -284,7 +284,7 @@ public class StoreAndRewardsTests
 	}
 
 	[Fact]
-	public void G13_ACategoryScoreCompletesTheCurrentLevelsGoalOnly()
+	public void ACategoryScoreCompletesTheCurrentLevelsGoalOnly()
 	{
 		using (new GameRun())
 		{
