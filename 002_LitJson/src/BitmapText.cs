@@ -772,7 +772,7 @@ public class BitmapText
         {
             return true;
         }
-        if (MasterObject.GetLanguage() == EVTALIASystemLanguage.Chinese || MasterObject.GetLanguage() == EVTALIASystemLanguage.ChineseTraditional || MasterObject.GetLanguage() == EVTALIASystemLanguage.Japanese)
+        if (MasterObject.GetLanguage() == SystemLanguage.Chinese || MasterObject.GetLanguage() == SystemLanguage.ChineseTraditional || MasterObject.GetLanguage() == SystemLanguage.Japanese)
         {
             if ((BitmapText.IsCJK(c1) || BitmapText.IsCJK(c2)) && BitmapText.CantStartLineCJ.IndexOf(c2) == -1 && BitmapText.CantEndLineCJ.IndexOf(c1) == -1)
             {

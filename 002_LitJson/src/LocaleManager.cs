@@ -13,49 +13,49 @@ public static class LocaleManager
 	/// Maps the language enum to ISO codes. A language not listed here, or Unknown, gives no
 	/// culture from GetLanguageCulture.
 	/// </summary>
-	private static Dictionary<EVTALIASystemLanguage, string> languageCodes = new Dictionary<EVTALIASystemLanguage, string>()
+	private static Dictionary<SystemLanguage, string> languageCodes = new Dictionary<SystemLanguage, string>()
 	{
-  		{EVTALIASystemLanguage.Afrikaans, "af"},
-  		{EVTALIASystemLanguage.Arabic, "ar"},
-  		{EVTALIASystemLanguage.Basque, "eu"},
-  		{EVTALIASystemLanguage.Belarusian, "be"},
-  		{EVTALIASystemLanguage.Bulgarian, "bg"},
-  		{EVTALIASystemLanguage.Catalan, "ca"},
-  		{EVTALIASystemLanguage.Chinese, "zh"},
-  		{EVTALIASystemLanguage.ChineseTraditional, "zh-Hant"},
-  		{EVTALIASystemLanguage.Czech, "cs"},
-  		{EVTALIASystemLanguage.Danish, "da"},
-   		{EVTALIASystemLanguage.Dutch, "nl"},
-  		{EVTALIASystemLanguage.English, "en"},
-  		{EVTALIASystemLanguage.Estonian, "et"},
-  		{EVTALIASystemLanguage.Faroese, "fo"},
-  		{EVTALIASystemLanguage.Finnish, "fi"},
-  		{EVTALIASystemLanguage.French, "fr"},
-  		{EVTALIASystemLanguage.German, "de"},
-  		{EVTALIASystemLanguage.Greek, "el"},
-  		{EVTALIASystemLanguage.Hebrew, "he"},
-  		{EVTALIASystemLanguage.Hungarian, "hu"},
-  		{EVTALIASystemLanguage.Icelandic, "is"},
-  		{EVTALIASystemLanguage.Indonesian, "id"},
-  		{EVTALIASystemLanguage.Italian, "it"},
-  		{EVTALIASystemLanguage.Japanese, "ja"},
-  		{EVTALIASystemLanguage.Korean, "ko"},
-  		{EVTALIASystemLanguage.Latvian, "lv"},
-  		{EVTALIASystemLanguage.Lithuanian, "lt"},
-  		{EVTALIASystemLanguage.Norwegian, "no"},
-  		{EVTALIASystemLanguage.Polish, "pl"},
-   		{EVTALIASystemLanguage.Portuguese, "pt"},
-  		{EVTALIASystemLanguage.Romanian, "ro"},
-  		{EVTALIASystemLanguage.Russian, "ru"},
-  		{EVTALIASystemLanguage.SerboCroatian, "sh"},
-  		{EVTALIASystemLanguage.Slovak, "sk"},
-   		{EVTALIASystemLanguage.Slovenian, "sl"},
-  		{EVTALIASystemLanguage.Spanish, "es"},
-  		{EVTALIASystemLanguage.Swedish, "sv"},
-  		{EVTALIASystemLanguage.Thai, "th"},
-  		{EVTALIASystemLanguage.Turkish, "tr"},
-  		{EVTALIASystemLanguage.Ukrainian, "uk"},
-		{EVTALIASystemLanguage.Vietnamese, "vi"},
+  		{SystemLanguage.Afrikaans, "af"},
+  		{SystemLanguage.Arabic, "ar"},
+  		{SystemLanguage.Basque, "eu"},
+  		{SystemLanguage.Belarusian, "be"},
+  		{SystemLanguage.Bulgarian, "bg"},
+  		{SystemLanguage.Catalan, "ca"},
+  		{SystemLanguage.Chinese, "zh"},
+  		{SystemLanguage.ChineseTraditional, "zh-Hant"},
+  		{SystemLanguage.Czech, "cs"},
+  		{SystemLanguage.Danish, "da"},
+   		{SystemLanguage.Dutch, "nl"},
+  		{SystemLanguage.English, "en"},
+  		{SystemLanguage.Estonian, "et"},
+  		{SystemLanguage.Faroese, "fo"},
+  		{SystemLanguage.Finnish, "fi"},
+  		{SystemLanguage.French, "fr"},
+  		{SystemLanguage.German, "de"},
+  		{SystemLanguage.Greek, "el"},
+  		{SystemLanguage.Hebrew, "he"},
+  		{SystemLanguage.Hungarian, "hu"},
+  		{SystemLanguage.Icelandic, "is"},
+  		{SystemLanguage.Indonesian, "id"},
+  		{SystemLanguage.Italian, "it"},
+  		{SystemLanguage.Japanese, "ja"},
+  		{SystemLanguage.Korean, "ko"},
+  		{SystemLanguage.Latvian, "lv"},
+  		{SystemLanguage.Lithuanian, "lt"},
+  		{SystemLanguage.Norwegian, "no"},
+  		{SystemLanguage.Polish, "pl"},
+   		{SystemLanguage.Portuguese, "pt"},
+  		{SystemLanguage.Romanian, "ro"},
+  		{SystemLanguage.Russian, "ru"},
+  		{SystemLanguage.SerboCroatian, "sh"},
+  		{SystemLanguage.Slovak, "sk"},
+   		{SystemLanguage.Slovenian, "sl"},
+  		{SystemLanguage.Spanish, "es"},
+  		{SystemLanguage.Swedish, "sv"},
+  		{SystemLanguage.Thai, "th"},
+  		{SystemLanguage.Turkish, "tr"},
+  		{SystemLanguage.Ukrainian, "uk"},
+		{SystemLanguage.Vietnamese, "vi"},
 	};
 
 	private static string originalCulture = null;
@@ -166,9 +166,9 @@ public static class LocaleManager
 	}
 
 
-	public static CultureInfo GetLanguageCulture(EVTALIASystemLanguage language)
+	public static CultureInfo GetLanguageCulture(SystemLanguage language)
 	{
-		if (language == EVTALIASystemLanguage.Unknown) { return null; }
+		if (language == SystemLanguage.Unknown) { return null; }
 		if (languageCodes.ContainsKey(language))
 		{
 			return GetLanguageCulture(languageCodes[language]);

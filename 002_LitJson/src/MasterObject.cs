@@ -7,15 +7,15 @@ public class MasterObject : MonoBehaviour
 {
 	public const string MASTER_OBJECT_PREFAB_PATH = "Assets/template/Prefabs/MasterObject.prefab";
 	
-	public EVTALIASystemLanguage debugLanguage = EVTALIASystemLanguage.Unknown;
+	public SystemLanguage debugLanguage = SystemLanguage.Unknown;
 	public static bool localized = true;
 	
-	public static EVTALIASystemLanguage GetLanguage()
+	public static SystemLanguage GetLanguage()
 	{
 		if (instance != null)
 		{
 			// The language is resolved once and cached until SetLanguage changes it.
-			if (currentLanguage == EVTALIASystemLanguage.Unknown)
+			if (currentLanguage == SystemLanguage.Unknown)
 			{
 				currentLanguage = instance.Language();
 			}
@@ -30,22 +30,22 @@ public class MasterObject : MonoBehaviour
 			if (Application.systemLanguage == SystemLanguage.Chinese && 
 				(LocaleManager.CurrentCulture.Name.Contains("zh-Hant") || LocaleManager.CurrentCulture.Name == "zh-TW" || LocaleManager.CurrentCulture.Name == "zh-HK"))
 			{
-				return EVTALIASystemLanguage.ChineseTraditional;
+				return SystemLanguage.ChineseTraditional;
 			}
 			
 			return Application.systemLanguage;
 		}
 		
-		return EVTALIASystemLanguage.English;
+		return SystemLanguage.English;
 	}
 					
-	public static void SetLanguage(EVTALIASystemLanguage language)
+	public static void SetLanguage(SystemLanguage language)
 	{
 		currentLanguage = language;
 	}
 	
-	static EVTALIASystemLanguage currentLanguage = EVTALIASystemLanguage.Unknown;
-	EVTALIASystemLanguage Language()
+	static SystemLanguage currentLanguage = SystemLanguage.Unknown;
+	SystemLanguage Language()
 	{
 		if (localized)
 		{
@@ -53,13 +53,13 @@ public class MasterObject : MonoBehaviour
 			// static path does.
 			if ((LocaleManager.CurrentCulture.Name.Contains("zh-Hant") || LocaleManager.CurrentCulture.Name == "zh-TW" || LocaleManager.CurrentCulture.Name == "zh-HK"))
 			{
-				return EVTALIASystemLanguage.ChineseTraditional;
+				return SystemLanguage.ChineseTraditional;
 			}
 			
 			return Application.systemLanguage;
 		}
 		
-		return EVTALIASystemLanguage.English;
+		return SystemLanguage.English;
 	}
 
 	public static BuildSetting _build = null;

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using UnityEngine;
 
 /// <summary>
 /// One timed announcement; start and end bound when it counts as showing, and seen hides it.
@@ -9,7 +10,7 @@ public class NetEvent
     public DateTime start;
     public DateTime end;
     public string id;
-    public Dictionary<EVTALIASystemLanguage, string> messageByLanguage;
+    public Dictionary<SystemLanguage, string> messageByLanguage;
     public int item;
     public string icon;
     public bool showDaily;
@@ -18,12 +19,12 @@ public class NetEvent
     /// <summary>
     /// Falls back to English, then to an empty string; messageByLanguage must not be null.
     /// </summary>
-    internal string GetMessage(EVTALIASystemLanguage language)
+    internal string GetMessage(SystemLanguage language)
     {
         if (messageByLanguage.ContainsKey(language))
             return messageByLanguage[language];
-        else if (messageByLanguage.ContainsKey(EVTALIASystemLanguage.English))
-            return messageByLanguage[EVTALIASystemLanguage.English];
+        else if (messageByLanguage.ContainsKey(SystemLanguage.English))
+            return messageByLanguage[SystemLanguage.English];
         else
             return string.Empty;
     }

@@ -1,6 +1,7 @@
 using PlayerIOClient;
 using System;
 using System.Collections.Generic;
+using UnityEngine;
 
 /// <summary>
 /// Announcements read from the events record, one child object for each announcement.
@@ -13,8 +14,8 @@ public class NetEvents
     {
         // Enum.GetNames and Enum.GetValues return their items in the same order, so an index into
         // languageList also selects the matching entry in values.
-        string[] names = Enum.GetNames(typeof(EVTALIASystemLanguage));
-        EVTALIASystemLanguage[] values = (EVTALIASystemLanguage[])Enum.GetValues(typeof(EVTALIASystemLanguage));
+        string[] names = Enum.GetNames(typeof(SystemLanguage));
+        SystemLanguage[] values = (SystemLanguage[])Enum.GetValues(typeof(SystemLanguage));
         List<string> languageList = new List<string>();
 
         for (int i = 0; i < names.Length; i++)
@@ -27,7 +28,7 @@ public class NetEvents
         foreach (var property in obj.Properties)
         {
             DatabaseObject eventObject = obj.GetObject(property);
-            Dictionary<EVTALIASystemLanguage, string> message = new Dictionary<EVTALIASystemLanguage, string>();
+            Dictionary<SystemLanguage, string> message = new Dictionary<SystemLanguage, string>();
             // Missing fields keep these defaults: no item (-1), no icon, and a window that is
             // always open.
             int itemId = -1;
@@ -59,14 +60,14 @@ public class NetEvents
 
             // Copies one existing message to English, so GetMessage's English fallback returns
             // text whenever any language is present.
-            if (message.Count > 0 && !message.ContainsKey(EVTALIASystemLanguage.English))
+            if (message.Count > 0 && !message.ContainsKey(SystemLanguage.English))
             {
                 // no english?
                 // just set first message we find.
-                Dictionary<EVTALIASystemLanguage, string>.ValueCollection.Enumerator enumerator = message.Values.GetEnumerator();
+                Dictionary<SystemLanguage, string>.ValueCollection.Enumerator enumerator = message.Values.GetEnumerator();
                 enumerator.MoveNext();
                 var first = enumerator.Current;
-                message[EVTALIASystemLanguage.English] = first;
+                message[SystemLanguage.English] = first;
             }
 
             NetEvent e = new NetEvent()
