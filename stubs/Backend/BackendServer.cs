@@ -1,5 +1,5 @@
 // Stand-in for the game's backend server (the hosted service that the client library in
-// 001_PlayerIOClient calls). It is not a rebuild of that server: a plain in-memory program that
+// PlayerIOClient calls). It is not a rebuild of that server: a plain in-memory program that
 // answers the client's HTTP API (POST <api>/<method id>, protobuf bodies, the reply framing of the
 // client's HTTP channel) and serves its room sockets, so that the project's code can run. This
 // file: the HTTP side, the reply framing, sessions and the user calls (connect, register, logins).

@@ -83,7 +83,7 @@ namespace Backend
 		}
 
 		/// <summary>
-		/// A record of 003_SharedGameData as a DatabaseObject (its Save).
+		/// A record of SharedGameData as a DatabaseObject (its Save).
 		/// </summary>
 		internal static DatabaseObject Saved(BaseData record)
 		{
@@ -102,7 +102,7 @@ namespace Backend
 		}
 
 		/// <summary>
-		/// A stored record of 003_SharedGameData (its Load), or null.
+		/// A stored record of SharedGameData (its Load), or null.
 		/// </summary>
 		internal T Get<T>(string table, string key) where T : BaseData, new()
 		{

@@ -1,6 +1,6 @@
 // Stand-in for the game's backend server: the room type "Registration13", where the game sends
 // one message and reads one reply (RegistrationManager). Its state is kept in the records of
-// 003_SharedGameData: PrivateData (each account's user name and password), ShareCode,
+// SharedGameData: PrivateData (each account's user name and password), ShareCode,
 // FacebookProfile, LeaderboardEntry and PercentileRange, the last four in their BigDB tables.
 using System;
 using System.Collections.Generic;

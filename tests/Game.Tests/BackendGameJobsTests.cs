@@ -62,7 +62,7 @@ public class BackendGameJobsTests
 		return found;
 	}
 
-	/// <summary>A record of 003_SharedGameData as the DatabaseObject its Save writes.</summary>
+	/// <summary>A record of SharedGameData as the DatabaseObject its Save writes.</summary>
 	static DatabaseObject Record(SharedGameData.BaseData record)
 	{
 		var obj = new DatabaseObject();

@@ -7,7 +7,7 @@ using Xunit;
 namespace Game.Tests
 {
 	/// <summary>
-	/// The records of 003_SharedGameData: stored in BigDB objects and read back through the wire,
+	/// The records of SharedGameData: stored in BigDB objects and read back through the wire,
 	/// their byte form, leaderboard keys and days, and the XP curve.
 	/// </summary>
 	public class SharedGameDataTests

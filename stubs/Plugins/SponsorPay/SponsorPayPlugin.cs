@@ -1,7 +1,7 @@
 // Stand-in for the SponsorPay SDK's Unity plug-in (SponsorPayPluginMonoBehaviour.PluginInstance and
 // SponsorPay.RequestError). The plug-in implements the game's own ISponsorPayPlugin
-// (002_LitJson/src/SponsorPay/SponsorPayTypes.cs), so this file is compiled into the game's
-// assembly (002_LitJson/Game.csproj) rather than into Plugins. Calls are recorded in a list and
+// (Game/src/SponsorPay/SponsorPayTypes.cs), so this file is compiled into the game's
+// assembly (Game/Game.csproj) rather than into Plugins. Calls are recorded in a list and
 // printed; no offers exist, so nothing calls back.
 using System.Collections.Generic;
 using UnityEngine;
