@@ -88,17 +88,17 @@ public class BitmapText
         this.UVs = uvBuffer;
         this.colors = colorBuffer;
         this.firstLineHeight = 0f;
-        List<int>[] array = new List<int>[this.font.textures.Length];
-        for (int num = 0; num < array.Length; num++)
+        List<int>[] trianglesByPage = new List<int>[this.font.textures.Length];
+        for (int pageIndex = 0; pageIndex < trianglesByPage.Length; pageIndex++)
         {
-            array[num] = new List<int>();
+            trianglesByPage[pageIndex] = new List<int>();
         }
         this.minimalWidth = 0f;
-        float num2;
-        int num3 = GetScaledLines(text, this.width * this.fontScale.x, this.height * this.fontScale.y, out num2, this.AllowWordWrap);
+        float lineScale;
+        int lineCount = GetScaledLines(text, this.width * this.fontScale.x, this.height * this.fontScale.y, out lineScale, this.AllowWordWrap);
         if (this.width * this.fontScale.x > 0f)
         {
-            for (int i = 0; i < num3; i++)
+            for (int i = 0; i < lineCount; i++)
             {
                 float lineWidth = BitmapText.linePool[i].GetLineWidth();
                 if (lineWidth > this.minimalWidth)
@@ -109,25 +109,25 @@ public class BitmapText
             }
         }
         this.minimalWidth /= this.fontScale.x;
-        if (num3 == 0)
+        if (lineCount == 0)
         {
             BitmapText.LineDesc.ClearMemoryPool();
-            return num3;
+            return lineCount;
         }
-        int num4 = text.Length * 4;
-        for (int j = 0; j < num4; j++)
+        int vertexCount = text.Length * 4;
+        for (int j = 0; j < vertexCount; j++)
         {
             this.vertices[j] = Vector3.zero;
         }
         this.maxHeight = 0f;
-        for (int k = 0; k < num3; k++)
+        for (int k = 0; k < lineCount; k++)
         {
             BitmapText.linePool[k].GenerateScreenCoordinates();
             int numCharacters = BitmapText.linePool[k].GetNumCharacters();
             for (int l = 0; l < numCharacters; l++)
             {
                 int charId = BitmapText.linePool[k].GetCharId(l);
-                int num5 = charId * 4;
+                int firstVertex = charId * 4;
                 TextStyle textStyle = this.GetStyle(charId);
                 char c = (!textStyle.allCaps) ? text[charId] : char.ToUpper(text[charId]);
                 if (c == '\u0006')
@@ -143,164 +143,164 @@ public class BitmapText
                     page = charInfo.Page;
                     if (text[charId] == '\u0006')
                     {
-                        float num7 = 0.010f;
+                        float cursorHeightFraction = 0.010f;
 						float smaller = -0.3f;
-                        uVRegion = new Rect(uVRegion.xMin, uVRegion.yMin + uVRegion.height * (0.5f - num7 + smaller), uVRegion.width, uVRegion.height * num7);
+                        uVRegion = new Rect(uVRegion.xMin, uVRegion.yMin + uVRegion.height * (0.5f - cursorHeightFraction + smaller), uVRegion.width, uVRegion.height * cursorHeightFraction);
                     }
                 }
-                List<int> list = array[page];
-                list.Add(num5);
-                list.Add(num5 + 2);
-                list.Add(num5 + 1);
-                list.Add(num5 + 3);
-                list.Add(num5 + 2);
-                list.Add(num5);
+                List<int> pageTriangles = trianglesByPage[page];
+                pageTriangles.Add(firstVertex);
+                pageTriangles.Add(firstVertex + 2);
+                pageTriangles.Add(firstVertex + 1);
+                pageTriangles.Add(firstVertex + 3);
+                pageTriangles.Add(firstVertex + 2);
+                pageTriangles.Add(firstVertex);
                 Rect screenCoord = BitmapText.linePool[k].GetScreenCoord(l);
-                Vector3 vector = new Vector3(screenCoord.xMin, screenCoord.yMax, 0f);
-                Vector3 vector2 = new Vector3(screenCoord.xMax, screenCoord.yMax, 0f);
-                Vector3 vector3 = new Vector3(screenCoord.xMin, screenCoord.yMin, 0f);
-                Vector3 vector4 = new Vector3(screenCoord.xMax, screenCoord.yMin, 0f);
-                this.vertices[num5] = vector;
-                this.vertices[num5 + 1] = vector3;
-                this.vertices[num5 + 2] = vector4;
-                this.vertices[num5 + 3] = vector2;
-                this.UVs[num5] = new Vector2(uVRegion.xMin, 1f - uVRegion.yMin);
-                this.UVs[num5 + 1] = new Vector2(uVRegion.xMin, 1f - uVRegion.yMax);
-                this.UVs[num5 + 2] = new Vector2(uVRegion.xMax, 1f - uVRegion.yMax);
-                this.UVs[num5 + 3] = new Vector2(uVRegion.xMax, 1f - uVRegion.yMin);
+                Vector3 topLeft = new Vector3(screenCoord.xMin, screenCoord.yMax, 0f);
+                Vector3 topRight = new Vector3(screenCoord.xMax, screenCoord.yMax, 0f);
+                Vector3 bottomLeft = new Vector3(screenCoord.xMin, screenCoord.yMin, 0f);
+                Vector3 bottomRight = new Vector3(screenCoord.xMax, screenCoord.yMin, 0f);
+                this.vertices[firstVertex] = topLeft;
+                this.vertices[firstVertex + 1] = bottomLeft;
+                this.vertices[firstVertex + 2] = bottomRight;
+                this.vertices[firstVertex + 3] = topRight;
+                this.UVs[firstVertex] = new Vector2(uVRegion.xMin, 1f - uVRegion.yMin);
+                this.UVs[firstVertex + 1] = new Vector2(uVRegion.xMin, 1f - uVRegion.yMax);
+                this.UVs[firstVertex + 2] = new Vector2(uVRegion.xMax, 1f - uVRegion.yMax);
+                this.UVs[firstVertex + 3] = new Vector2(uVRegion.xMax, 1f - uVRegion.yMin);
                 Color color = new Color(textStyle.color[0] / 255f, textStyle.color[1] / 255f, textStyle.color[2] / 255f, this.color.a);
-                this.colors[num5] = color;
-                this.colors[num5 + 1] = color;
-                this.colors[num5 + 2] = color;
-                this.colors[num5 + 3] = color;
+                this.colors[firstVertex] = color;
+                this.colors[firstVertex + 1] = color;
+                this.colors[firstVertex + 2] = color;
+                this.colors[firstVertex + 3] = color;
                 this.maxHeight = Mathf.Max((!this.preserveMaxHeightError) ? BitmapText.linePool[k].maxHeight : BitmapText.linePool[k].FalseMaxHeight, this.maxHeight);
             }
         }
-        this.actualHeight = BitmapText.linePool[num3 - 1].lineYStart;
+        this.actualHeight = BitmapText.linePool[lineCount - 1].lineYStart;
         this.actualWidth = this.width * this.fontScale.x;
         if (this.actualWidth == 0f)
         {
-            for (int m = 0; m < num3; m++)
+            for (int m = 0; m < lineCount; m++)
             {
-                float lineWidth2 = BitmapText.linePool[m].GetLineWidth();
-                if (lineWidth2 > this.actualWidth)
+                float lineWidth = BitmapText.linePool[m].GetLineWidth();
+                if (lineWidth > this.actualWidth)
                 {
-                    this.actualWidth = lineWidth2;
+                    this.actualWidth = lineWidth;
                 }
             }
         }
-        int num6 = text.Length * 4;
-        int num8 = num6;
+        int textVertexCount = text.Length * 4;
+        int meshVertexCount = textVertexCount;
         if (this.align == TextAlignment.Right || this.align == TextAlignment.Center)
         {
-            for (int n = 0; n < num3; n++)
+            for (int n = 0; n < lineCount; n++)
             {
-                float num9 = this.actualWidth - BitmapText.linePool[n].GetLineWidth();
+                float lineOffsetX = this.actualWidth - BitmapText.linePool[n].GetLineWidth();
                 if (this.align == TextAlignment.Center)
                 {
-                    num9 = Mathf.Round(num9 / 2f);
+                    lineOffsetX = Mathf.Round(lineOffsetX / 2f);
                 }
-                int numCharacters2 = BitmapText.linePool[n].GetNumCharacters();
-                for (int num10 = 0; num10 < numCharacters2; num10++)
+                int numCharacters = BitmapText.linePool[n].GetNumCharacters();
+                for (int charIndex = 0; charIndex < numCharacters; charIndex++)
                 {
-                    int num11 = BitmapText.linePool[n].GetCharId(num10);
-                    this.vertices[num11 * 4].x += num9;
-                    this.vertices[num11 * 4 + 1].x += num9;
-                    this.vertices[num11 * 4 + 2].x += num9;
-                    this.vertices[num11 * 4 + 3].x += num9;
+                    int charId = BitmapText.linePool[n].GetCharId(charIndex);
+                    this.vertices[charId * 4].x += lineOffsetX;
+                    this.vertices[charId * 4 + 1].x += lineOffsetX;
+                    this.vertices[charId * 4 + 2].x += lineOffsetX;
+                    this.vertices[charId * 4 + 3].x += lineOffsetX;
                 }
             }
         }
-        float num12 = 1f / num2;
-        float num13 = 1f / this.fontScale.x;
-        float num14 = 1f / this.fontScale.y;
-        for (int num15 = 0; num15 < num8; num15++)
+        float inverseLineScale = 1f / lineScale;
+        float inverseFontScaleX = 1f / this.fontScale.x;
+        float inverseFontScaleY = 1f / this.fontScale.y;
+        for (int vertexIndex = 0; vertexIndex < meshVertexCount; vertexIndex++)
         {
-            this.vertices[num15].x = (this.vertices[num15].x * num13 - x) * this.scaleX * num12 + x;
-            this.vertices[num15].y = (this.vertices[num15].y * num14 - y) * this.scaleY * num12 + y;
+            this.vertices[vertexIndex].x = (this.vertices[vertexIndex].x * inverseFontScaleX - x) * this.scaleX * inverseLineScale + x;
+            this.vertices[vertexIndex].y = (this.vertices[vertexIndex].y * inverseFontScaleY - y) * this.scaleY * inverseLineScale + y;
         }
-        float num16 = float.MaxValue;
-        float num17 = float.MinValue;
-        float num18 = float.MaxValue;
-        float num19 = float.MinValue;
-        for (int num20 = 0; num20 < num8; num20++)
+        float minX = float.MaxValue;
+        float maxX = float.MinValue;
+        float minY = float.MaxValue;
+        float maxY = float.MinValue;
+        for (int vertexIndex = 0; vertexIndex < meshVertexCount; vertexIndex++)
         {
-            num16 = Mathf.Min(num16, this.vertices[num20].x);
-            num18 = Mathf.Min(num18, this.vertices[num20].y);
-            num17 = Mathf.Max(num17, this.vertices[num20].x);
-            num19 = Mathf.Max(num19, this.vertices[num20].y);
+            minX = Mathf.Min(minX, this.vertices[vertexIndex].x);
+            minY = Mathf.Min(minY, this.vertices[vertexIndex].y);
+            maxX = Mathf.Max(maxX, this.vertices[vertexIndex].x);
+            maxY = Mathf.Max(maxY, this.vertices[vertexIndex].y);
         }
-        if (num8 == 0)
+        if (meshVertexCount == 0)
         {
-            num16 = 0f;
-            num17 = 0f;
-            num18 = 0f;
-            num19 = 0f;
+            minX = 0f;
+            maxX = 0f;
+            minY = 0f;
+            maxY = 0f;
         }
-        this.actualWidth *= num12 * num13;
-        this.actualHeight *= num12 * num14;
-        this.maxHeight *= num12 * num14;
-        float num21 = this.height;
-        float num22 = this.actualHeight;
+        this.actualWidth *= inverseLineScale * inverseFontScaleX;
+        this.actualHeight *= inverseLineScale * inverseFontScaleY;
+        this.maxHeight *= inverseLineScale * inverseFontScaleY;
+        float lineStep = this.height;
+        float boundsHeight = this.actualHeight;
         if (lineHeight > 0f)
         {
-            num21 = this.font.lineSpacing * num14;
-            num22 = num21 * (float)num3;
+            lineStep = this.font.lineSpacing * inverseFontScaleY;
+            boundsHeight = lineStep * (float)lineCount;
         }
-        float num23 = 0f;
+        float extraLeading = 0f;
         if (!this.preserveFalseTextBounds)
         {
-            num23 = this.additionalLineLeading * (float)Mathf.Max(0, num3 - 1) * num14;
+            extraLeading = this.additionalLineLeading * (float)Mathf.Max(0, lineCount - 1) * inverseFontScaleY;
         }
-        float num24 = this.actualWidth / 2f;
-        float num25 = this.maxHeight / 2f + this.actualHeight / 2f;
+        float centerOffsetX = this.actualWidth / 2f;
+        float centerOffsetY = this.maxHeight / 2f + this.actualHeight / 2f;
         if (!this.preserveTinyPaddingError && this.font.padding != null && this.font.padding.Length > 1)
         {
-			num25 -= (float)this.font.padding[1] * num14;
+			centerOffsetY -= (float)this.font.padding[1] * inverseFontScaleY;
         }
-        for (int num26 = 0; num26 < num8; num26++)
+        for (int vertexIndex = 0; vertexIndex < meshVertexCount; vertexIndex++)
         {
-            this.vertices[num26].x -= num24;
-            this.vertices[num26].y -= num25;
+            this.vertices[vertexIndex].x -= centerOffsetX;
+            this.vertices[vertexIndex].y -= centerOffsetY;
         }
-        num16 -= num24;
-        num17 -= num24;
-        num18 -= num25;
-        num19 -= num25;
-        float num27 = 0f;
+        minX -= centerOffsetX;
+        maxX -= centerOffsetX;
+        minY -= centerOffsetY;
+        maxY -= centerOffsetY;
+        float vAlignOffset = 0f;
 		
         if (this.vAlign == TextVAlignment.Top)
         {
-            num27 = -num21 * ((float)num3 * 0.5f - 0.5f);
+            vAlignOffset = -lineStep * ((float)lineCount * 0.5f - 0.5f);
         }
         else if (this.vAlign == TextVAlignment.Bottom)
         {
-            num27 = num21 * ((float)num3 * 0.5f - 0.5f);
+            vAlignOffset = lineStep * ((float)lineCount * 0.5f - 0.5f);
         }
 		
-        float num28 = 0f;
-        float num29 = 0f;
+        float boundsYAdjust = 0f;
+        float boundsHeightAdjust = 0f;
         if (!this.preserveFalseTextBounds)
         {
-            float num30 = ((float)this.font.lineSpacing - this.font.capToBaselineHeight) * num14;
+            float nonCapSpacing = ((float)this.font.lineSpacing - this.font.capToBaselineHeight) * inverseFontScaleY;
             if (this.vAlign == TextVAlignment.Top)
             {
-                num28 = -num23;
+                boundsYAdjust = -extraLeading;
             }
             else if (this.vAlign == TextVAlignment.Center)
             {
-                num28 = -num23 * 0.5f;
+                boundsYAdjust = -extraLeading * 0.5f;
             }
-            num29 = -num30 + num23;
+            boundsHeightAdjust = -nonCapSpacing + extraLeading;
         }
-        this.nonClippedBounds = new Rect(-this.width * 0.5f, num27 - num22 * 0.5f + num28, this.width, num22 + num29);
-        this.trianglesPerSubmesh = new int[array.Length][];
-        for (int num31 = 0; num31 < array.Length; num31++)
+        this.nonClippedBounds = new Rect(-this.width * 0.5f, vAlignOffset - boundsHeight * 0.5f + boundsYAdjust, this.width, boundsHeight + boundsHeightAdjust);
+        this.trianglesPerSubmesh = new int[trianglesByPage.Length][];
+        for (int submeshIndex = 0; submeshIndex < trianglesByPage.Length; submeshIndex++)
         {
-            this.trianglesPerSubmesh[num31] = array[num31].ToArray();
+            this.trianglesPerSubmesh[submeshIndex] = trianglesByPage[submeshIndex].ToArray();
         }
         BitmapText.LineDesc.ClearMemoryPool();
-        return num3;
+        return lineCount;
     }
     /// <summary>
     /// Moves mesh by given offset.
@@ -327,31 +327,31 @@ public class BitmapText
     }
     public int[] GetNumTrianglesPerSubmesh(string text)
     {
-        List<int> list = new List<int>();
-        List<int> list2 = new List<int>();
+        List<int> pages = new List<int>();
+        List<int> triangleCounts = new List<int>();
         for (int i = 0; i < text.Length; i++)
         {
             BitmapCharInfo charInfo = this.font.GetCharInfo(text[i]);
-            int num = 0;
+            int page = 0;
             if (charInfo != null)
             {
-                num = charInfo.Page;
+                page = charInfo.Page;
             }
-            int num2 = list.IndexOf(num);
-            if (num2 == -1)
+            int pageIndex = pages.IndexOf(page);
+            if (pageIndex == -1)
             {
-                list.Add(num);
-                list2.Add(0);
-                num2 = list2.Count - 1;
+                pages.Add(page);
+                triangleCounts.Add(0);
+                pageIndex = triangleCounts.Count - 1;
             }
-            int num3 = num2;
-            int num4 = list2[num3];
-            list2[num3] = num4 + 2;
+            int countIndex = pageIndex;
+            int triangleCount = triangleCounts[countIndex];
+            triangleCounts[countIndex] = triangleCount + 2;
         }
-        int count = list.Count;
+        int count = pages.Count;
         if (count > 0)
         {
-            return list2.ToArray();
+            return triangleCounts.ToArray();
         }
         return new int[1];
     }
@@ -361,23 +361,23 @@ public class BitmapText
         lineScale = 1f;
         while (true)
         {
-            float num = width * lineScale;
-            float num2 = height * lineScale;
-            int lines = this.GetLines(text, num, num2, wrapThenScaleInput);
-            if (num2 != 0f && num != 0f && lines > 1)
+            float scaledWidth = width * lineScale;
+            float scaledHeight = height * lineScale;
+            int lines = this.GetLines(text, scaledWidth, scaledHeight, wrapThenScaleInput);
+            if (scaledHeight != 0f && scaledWidth != 0f && lines > 1)
             {
-                float num3 = 0f;
+                float totalHeight = 0f;
                 for (int i = 0; i < lines; i++)
                 {
-                    num3 += ((!this.preserveMaxHeightError) ? BitmapText.linePool[i].maxHeight : BitmapText.linePool[i].FalseMaxHeight);
-                    if (num3 > num2)
+                    totalHeight += ((!this.preserveMaxHeightError) ? BitmapText.linePool[i].maxHeight : BitmapText.linePool[i].FalseMaxHeight);
+                    if (totalHeight > scaledHeight)
                     {
                         lineScale += 0.05f;
                         BitmapText.LineDesc.ClearMemoryPool();
                         break;
                     }
                 }
-                if (num3 <= num2)
+                if (totalHeight <= scaledHeight)
                 {
                     return lines;
                 }
@@ -391,47 +391,47 @@ public class BitmapText
     private int GetLines(string text, float width, float height, bool dontLimitHeight)
     {
         float fontSize = this.font.fontSize;
-        float num = fontSize / 1000f;
+        float trackingScale = fontSize / 1000f;
         LineDesc lineDesc = BitmapText.linePool[BitmapText.currentLineIndex];
         lineDesc.Init(width, this.font.maxHeight);
         BitmapText.currentLineIndex++;
-        char c = ' ';
+        char prevChar = ' ';
         for (int i = 0; i < text.Length; i++)
         {
             TextStyle style = this.GetStyle(i);
-            char c2 = (!style.allCaps) ? text[i] : char.ToUpper(text[i]);
-            if (c2 == '\u0006')
+            char currentChar = (!style.allCaps) ? text[i] : char.ToUpper(text[i]);
+            if (currentChar == '\u0006')
             {
-                c2 = '|';
+                currentChar = '|';
             }
-            Rect region = this.font.GetRegion(c2);
-            int num2;
-            int num3;
-            int num5;
-            this.font.GetOffsets(c2, out num3, out num2, out num5);
-            int num4 = 0;
-            float num6 = 1f;
+            Rect region = this.font.GetRegion(currentChar);
+            int yOffset;
+            int xOffset;
+            int xAdvance;
+            this.font.GetOffsets(currentChar, out xOffset, out yOffset, out xAdvance);
+            int kerning = 0;
+            float horzScale = 1f;
             if (i + 1 < text.Length && (i + 2 < text.Length || text[i + 1] != '\u0006'))
             {
-                int num7 = (text[i + 1] != '\u0006') ? (i + 1) : (i + 2);
-                TextStyle style2 = this.GetStyle(num7);
-                char c3 = (!style2.allCaps) ? text[num7] : char.ToUpper(text[num7]);
-                num4 = this.font.GetKerningAmount(c2, c3);
-                num6 = style2.scaleHorz / 100f;
-                if (num6 == 0f)
+                int nextIndex = (text[i + 1] != '\u0006') ? (i + 1) : (i + 2);
+                TextStyle nextStyle = this.GetStyle(nextIndex);
+                char nextChar = (!nextStyle.allCaps) ? text[nextIndex] : char.ToUpper(text[nextIndex]);
+                kerning = this.font.GetKerningAmount(currentChar, nextChar);
+                horzScale = nextStyle.scaleHorz / 100f;
+                if (horzScale == 0f)
                 {
-                    num6 = 1f;
+                    horzScale = 1f;
                 }
             }
             if (lineDesc.GetNumCharacters() == 0)
             {
                 lineDesc.leading = ((style.leading == 0f) ? ((float)this.font.lineSpacing) : (style.leading * this.fontScale.y)) + this.additionalLineLeading;
             }
-            float num8 = style.tracking * num;
+            float tracking = style.tracking * trackingScale;
             float baselineShift = style.baselineShift;
-            if (c2 == '\n' || c2 == '\r')
+            if (currentChar == '\n' || currentChar == '\r')
             {
-                lineDesc.AddCharToLine(c2, i, 0f, 0f, 0f, 0f, 0f, 0f, num6, true);
+                lineDesc.AddCharToLine(currentChar, i, 0f, 0f, 0f, 0f, 0f, 0f, horzScale, true);
                 BitmapText.linePool[BitmapText.currentLineIndex].Init(width, this.font.maxHeight);
                 lineDesc = BitmapText.linePool[BitmapText.currentLineIndex];
                 BitmapText.currentLineIndex++;
@@ -439,36 +439,36 @@ public class BitmapText
             }
             else if (text[i] == '\u0006')
             {
-                float num9 = 0.5f * region.width;
-                lineDesc.AddCharToLine(BitmapText.cursorChar, i, num9, (float)this.font.lineSpacing, 0.5f * ((float)num3 - num9), (float)this.font.baseLine - (float)this.font.lineSpacing, 0f, 0f, num6, true);
+                float cursorWidth = 0.5f * region.width;
+                lineDesc.AddCharToLine(BitmapText.cursorChar, i, cursorWidth, (float)this.font.lineSpacing, 0.5f * ((float)xOffset - cursorWidth), (float)this.font.baseLine - (float)this.font.lineSpacing, 0f, 0f, horzScale, true);
             }
-            else if (!lineDesc.AddCharToLine(c2, i, region.width, region.height, (float)num3, (float)num2, baselineShift, (float)num4 + num5 + num8, num6, !this.AllowWordWrap))
+            else if (!lineDesc.AddCharToLine(currentChar, i, region.width, region.height, (float)xOffset, (float)yOffset, baselineShift, (float)kerning + xAdvance + tracking, horzScale, !this.AllowWordWrap))
             {
                 int numWords = lineDesc.GetNumWords();
                 int numCharacters = lineDesc.GetNumCharacters();
-                if (numWords <= 1 && (!BitmapText.WordBreak(c, c2) || numCharacters <= 2))
+                if (numWords <= 1 && (!BitmapText.WordBreak(prevChar, currentChar) || numCharacters <= 2))
                 {
 					for (; i < text.Length; i++) {
 						if (dontLimitHeight)
 						{
-							char c4 = '?';
+							char upcomingChar = '?';
 							if (i < text.Length - 1) {
-								c4 = text[i + 1];
-								if (IsSpace(c4) || c4 == '\n' || c4 == '\r') {
-									lineDesc.AddCharToLine(c2, i, region.width, region.height, (float)num3, (float)num2, baselineShift, (float)num4 + num5 + num8, num6, true);
+								upcomingChar = text[i + 1];
+								if (IsSpace(upcomingChar) || upcomingChar == '\n' || upcomingChar == '\r') {
+									lineDesc.AddCharToLine(currentChar, i, region.width, region.height, (float)xOffset, (float)yOffset, baselineShift, (float)kerning + xAdvance + tracking, horzScale, true);
 									BitmapText.linePool[BitmapText.currentLineIndex].Init(width, this.font.maxHeight);
 									lineDesc = BitmapText.linePool[BitmapText.currentLineIndex];
 									BitmapText.currentLineIndex++;
 									i++;
-									c = c2;
-									c2 = ((!style.allCaps) ? text[i] : char.ToUpper(text[i]));
+									prevChar = currentChar;
+									currentChar = ((!style.allCaps) ? text[i] : char.ToUpper(text[i]));
 									break;
 								}
-								if (BitmapText.WordBreak(c2, c4))
+								if (BitmapText.WordBreak(currentChar, upcomingChar))
 								{
-									lineDesc.AddCharToLine(c2, i, region.width, region.height, (float)num3, (float)num2, baselineShift, (float)num4 + num5 + num8, num6, true);
-									c = c2;
-									c2 = ((!style.allCaps) ? text[i] : char.ToUpper(text[i]));
+									lineDesc.AddCharToLine(currentChar, i, region.width, region.height, (float)xOffset, (float)yOffset, baselineShift, (float)kerning + xAdvance + tracking, horzScale, true);
+									prevChar = currentChar;
+									currentChar = ((!style.allCaps) ? text[i] : char.ToUpper(text[i]));
 									BitmapText.linePool[BitmapText.currentLineIndex].Init(width, this.font.maxHeight);
 									lineDesc = BitmapText.linePool[BitmapText.currentLineIndex];
 									BitmapText.currentLineIndex++;
@@ -476,75 +476,75 @@ public class BitmapText
 								}
 							}
 						}
-						lineDesc.AddCharToLine(c2, i, region.width, region.height, (float)num3, (float)num2, baselineShift, (float)num4 + num5 + num8, num6, true);
-						c = c2;
-						c2 = ((!style.allCaps) ? text[i] : char.ToUpper(text[i]));
+						lineDesc.AddCharToLine(currentChar, i, region.width, region.height, (float)xOffset, (float)yOffset, baselineShift, (float)kerning + xAdvance + tracking, horzScale, true);
+						prevChar = currentChar;
+						currentChar = ((!style.allCaps) ? text[i] : char.ToUpper(text[i]));
 					}
                 }
                 else
                 {
-                    BitmapText.LineDesc.CharDesc[] collection = lineDesc.RemoveLastWord();
+                    BitmapText.LineDesc.CharDesc[] lastWord = lineDesc.RemoveLastWord();
 					BitmapText.linePool[BitmapText.currentLineIndex].Init(width, this.font.maxHeight);
                     lineDesc = BitmapText.linePool[BitmapText.currentLineIndex];
 
                     BitmapText.currentLineIndex++;
                     lineDesc.leading = ((style.leading == 0f) ? ((float)this.font.lineSpacing) : (style.leading * this.fontScale.y)) + this.additionalLineLeading;
-                    lineDesc.AddWordToLine(collection, true);
+                    lineDesc.AddWordToLine(lastWord, true);
                     
 					i--;
                 }
             }
-            c = c2;
+            prevChar = currentChar;
         }
         for (int j = 0; j < BitmapText.currentLineIndex; j++)
         {
             for (int k = 1; k <= j; k++)
             {
-                float num10 = BitmapText.linePool[k].leading;
-                if (num10 == 0f)
+                float lineLeading = BitmapText.linePool[k].leading;
+                if (lineLeading == 0f)
                 {
-                    num10 = ((!this.preserveMaxHeightError) ? BitmapText.linePool[k - 1].maxHeight : BitmapText.linePool[k - 1].FalseMaxHeight);
+                    lineLeading = ((!this.preserveMaxHeightError) ? BitmapText.linePool[k - 1].maxHeight : BitmapText.linePool[k - 1].FalseMaxHeight);
                 }
-                BitmapText.linePool[j].lineYStart -= num10;
+                BitmapText.linePool[j].lineYStart -= lineLeading;
             }
         }
         if (BitmapText.currentLineIndex > 0)
         {
-            float num11 = 0f;
-            LineDesc lineDesc2 = BitmapText.linePool[BitmapText.currentLineIndex - 1];
+            float vAlignShift = 0f;
+            LineDesc lastLine = BitmapText.linePool[BitmapText.currentLineIndex - 1];
             if (this.vAlign == TextVAlignment.Top)
             {
-                num11 = lineDesc2.lineYStart;
+                vAlignShift = lastLine.lineYStart;
             }
             else if (this.vAlign == TextVAlignment.Bottom)
             {
-                num11 = -lineDesc2.lineYStart;
+                vAlignShift = -lastLine.lineYStart;
             }
 			
-            if (num11 != 0f)
+            if (vAlignShift != 0f)
             {
                 for (int l = 0; l < BitmapText.currentLineIndex; l++)
                 {
-                    BitmapText.linePool[l].lineYStart += num11;
+                    BitmapText.linePool[l].lineYStart += vAlignShift;
                 }
             }
         }
         if (!dontLimitHeight && height != 0f && BitmapText.currentLineIndex > 1)
         {
-            float num13 = 0f;
+            float totalHeight = 0f;
             for (int m = 0; m < BitmapText.currentLineIndex; m++)
             {
-                num13 += ((!this.preserveMaxHeightError) ? BitmapText.linePool[m].maxHeight : BitmapText.linePool[m].FalseMaxHeight);
-                if (num13 > height)
+                totalHeight += ((!this.preserveMaxHeightError) ? BitmapText.linePool[m].maxHeight : BitmapText.linePool[m].FalseMaxHeight);
+                if (totalHeight > height)
                 {
-                    int num14 = BitmapText.currentLineIndex - m;
+                    int overflowLines = BitmapText.currentLineIndex - m;
                     if (m != 0)
                     {
-                        BitmapText.currentLineIndex -= num14;
+                        BitmapText.currentLineIndex -= overflowLines;
                     }
-                    else if (num14 > 1)
+                    else if (overflowLines > 1)
                     {
-                        BitmapText.currentLineIndex -= num14 + 1;
+                        BitmapText.currentLineIndex -= overflowLines + 1;
                     }
                     break;
                 }
@@ -556,7 +556,7 @@ public class BitmapText
     }
     public static int GetHeightOfFirstLine(string text, BitmapFont font)
     {
-        int num = 0;
+        int maxCharHeight = 0;
         for (int i = 0; i < text.Length; i++)
         {
             if (text[i] == '\n' || text[i] == '\r')
@@ -564,17 +564,17 @@ public class BitmapText
                 break;
             }
             Rect region = font.GetRegion(text[i]);
-            int num2;
-            int num3;
-            int num4;
-            font.GetOffsets(text[i], out num3, out num2, out num4);
-            int num5 = (int)region.height + num2;
-            if (num5 > num)
+            int yOffset;
+            int xOffset;
+            int xAdvance;
+            font.GetOffsets(text[i], out xOffset, out yOffset, out xAdvance);
+            int charHeight = (int)region.height + yOffset;
+            if (charHeight > maxCharHeight)
             {
-                num = num5;
+                maxCharHeight = charHeight;
             }
         }
-        return num;
+        return maxCharHeight;
     }
     public TextStyle DefaultStyle
     {
@@ -611,80 +611,80 @@ public class BitmapText
     }
     public static TextStyle[] ParseFormatting(string text, TextStyle defaultStyle)
     {
-        int num = -1;
-        int num2 = 0;
-        int num3 = 0;
-        int num4 = 0;
-        List<TextStyle> list = null;
+        int tagStart = -1;
+        int tagCharsRead = 0;
+        int segmentStart = 0;
+        int removedChars = 0;
+        List<TextStyle> parsedStyles = null;
         for (int i = 0; i < text.Length; i++)
         {
-            if (num != -1)
+            if (tagStart != -1)
             {
-                if (num2 == 0)
+                if (tagCharsRead == 0)
                 {
                     if (text[i] == '#')
                     {
-                        num2++;
+                        tagCharsRead++;
                     }
                     else
                     {
-                        num2 = 0;
-                        num = -1;
+                        tagCharsRead = 0;
+                        tagStart = -1;
                     }
                 }
-                else if (num2 == 1 && text[i] == '>')
+                else if (tagCharsRead == 1 && text[i] == '>')
                 {
-                    if (list != null)
+                    if (parsedStyles != null)
                     {
-                        int index = list.Count - 1;
-                        list[index].from = num3 - num4;
-                        list[index].to = num - num4;
-                        TextStyle item = new TextStyle(defaultStyle);
-                        item.color = defaultStyle.color;
-                        list.Add(item);
-                        num4 += 3;
-                        num3 = num + 3;
+                        int index = parsedStyles.Count - 1;
+                        parsedStyles[index].from = segmentStart - removedChars;
+                        parsedStyles[index].to = tagStart - removedChars;
+                        TextStyle defaultColorStyle = new TextStyle(defaultStyle);
+                        defaultColorStyle.color = defaultStyle.color;
+                        parsedStyles.Add(defaultColorStyle);
+                        removedChars += 3;
+                        segmentStart = tagStart + 3;
                     }
-                    num2 = 0;
-                    num = -1;
+                    tagCharsRead = 0;
+                    tagStart = -1;
                 }
-                else if (num2 == 7)
+                else if (tagCharsRead == 7)
                 {
                     if (text[i] == '>')
                     {
-                        if (list == null)
+                        if (parsedStyles == null)
                         {
-                            list = new List<TextStyle>();
-                            list.Add(defaultStyle);
+                            parsedStyles = new List<TextStyle>();
+                            parsedStyles.Add(defaultStyle);
                         }
-                        int index2 = list.Count - 1;
-                        list[index2].from = num3 - num4;
-                        list[index2].to = num - num4;
-                        TextStyle item2 = new TextStyle(defaultStyle);
-                        item2.color = BitmapText.ColorFromHEX(text.Substring(num + 2, 6));
-                        list.Add(item2);
-                        num4 += 9;
-                        num3 = num + 9;
+                        int index = parsedStyles.Count - 1;
+                        parsedStyles[index].from = segmentStart - removedChars;
+                        parsedStyles[index].to = tagStart - removedChars;
+                        TextStyle colorStyle = new TextStyle(defaultStyle);
+                        colorStyle.color = BitmapText.ColorFromHEX(text.Substring(tagStart + 2, 6));
+                        parsedStyles.Add(colorStyle);
+                        removedChars += 9;
+                        segmentStart = tagStart + 9;
                     }
-                    num2 = 0;
-                    num = -1;
+                    tagCharsRead = 0;
+                    tagStart = -1;
                 }
                 else
                 {
-                    num2++;
+                    tagCharsRead++;
                 }
             }
             if (text[i] == '<')
             {
-                num = i;
-                num2 = 0;
+                tagStart = i;
+                tagCharsRead = 0;
             }
         }
-        if (list != null)
+        if (parsedStyles != null)
         {
-            list[list.Count - 1].from = num3 - (list.Count - 1) * 9;
-            list[list.Count - 1].to = text.Length - (list.Count - 1) * 9;
-            return list.ToArray();
+            parsedStyles[parsedStyles.Count - 1].from = segmentStart - (parsedStyles.Count - 1) * 9;
+            parsedStyles[parsedStyles.Count - 1].to = text.Length - (parsedStyles.Count - 1) * 9;
+            return parsedStyles.ToArray();
         }
         defaultStyle.from = 0;
         defaultStyle.to = text.Length;
@@ -695,38 +695,38 @@ public class BitmapText
     }
     public static string RemoveFormatting(string text)
     {
-        int num = -1;
-        int num2 = 0;
-        int num3 = 0;
+        int tagStart = -1;
+        int tagCharsRead = 0;
+        int segmentStart = 0;
         StringBuilder stringBuilder = null;
         for (int i = 0; i < text.Length; i++)
         {
-            if (num != -1)
+            if (tagStart != -1)
             {
-                if (num2 == 0)
+                if (tagCharsRead == 0)
                 {
                     if (text[i] == '#')
                     {
-                        num2++;
+                        tagCharsRead++;
                     }
                     else
                     {
-                        num2 = 0;
-                        num = -1;
+                        tagCharsRead = 0;
+                        tagStart = -1;
                     }
                 }
-                else if (num2 == 1 && text[i] == '>')
+                else if (tagCharsRead == 1 && text[i] == '>')
                 {
                     if (stringBuilder == null)
                     {
                         stringBuilder = new StringBuilder();
                     }
-                    stringBuilder.Append(text, num3, num - num3);
-                    num3 = num + 3;
-                    num2 = 0;
-                    num = -1;
+                    stringBuilder.Append(text, segmentStart, tagStart - segmentStart);
+                    segmentStart = tagStart + 3;
+                    tagCharsRead = 0;
+                    tagStart = -1;
                 }
-                else if (num2 == 7)
+                else if (tagCharsRead == 7)
                 {
                     if (text[i] == '>')
                     {
@@ -734,26 +734,26 @@ public class BitmapText
                         {
                             stringBuilder = new StringBuilder();
                         }
-                        stringBuilder.Append(text, num3, num - num3);
-                        num3 = num + 9;
+                        stringBuilder.Append(text, segmentStart, tagStart - segmentStart);
+                        segmentStart = tagStart + 9;
                     }
-                    num2 = 0;
-                    num = -1;
+                    tagCharsRead = 0;
+                    tagStart = -1;
                 }
                 else
                 {
-                    num2++;
+                    tagCharsRead++;
                 }
             }
             if (text[i] == '<')
             {
-                num = i;
-                num2 = 0;
+                tagStart = i;
+                tagCharsRead = 0;
             }
         }
         if (stringBuilder != null)
         {
-            stringBuilder.Append(text, num3, text.Length - num3);
+            stringBuilder.Append(text, segmentStart, text.Length - segmentStart);
             return stringBuilder.ToString();
         }
         return text;
@@ -783,7 +783,7 @@ public class BitmapText
     }
     public static float[] ColorFromHEX(string hexColor)
     {
-        float[] array = new float[3];
+        float[] rgb = new float[3];
         for (int i = 0; i < 3; i++)
         {
             int result;
@@ -791,9 +791,9 @@ public class BitmapText
             {
                 result = 255;
             }
-            array[i] = (float)result;
+            rgb[i] = (float)result;
         }
-        return array;
+        return rgb;
     }
     public static string HEXFromColor(float[] color)
     {
@@ -810,13 +810,13 @@ public class BitmapText
     }
     public static string HEXFromColor(Color color)
     {
-        float[] color2 = new float[3]
+        float[] rgb = new float[3]
         {
             color.r * 255f,
             color.g * 255f,
             color.b * 255f
         };
-        return BitmapText.HEXFromColor(color2);
+        return BitmapText.HEXFromColor(rgb);
     }
     public static string HEXTagFromColor(Color color)
     {
@@ -852,16 +852,16 @@ public class BitmapText
         {
             get
             {
-                float num = 0f;
-                int num2 = this.firstCharPoolIndex + this.numChars;
-                for (int i = this.firstCharPoolIndex; i < num2; i++)
+                float maxCharHeight = 0f;
+                int endIndex = this.firstCharPoolIndex + this.numChars;
+                for (int i = this.firstCharPoolIndex; i < endIndex; i++)
                 {
-                    if (BitmapText.LineDesc.characters[i].Height + BitmapText.LineDesc.characters[i].YOffset > num && BitmapText.LineDesc.characters[i].Character != '\u0006')
+                    if (BitmapText.LineDesc.characters[i].Height + BitmapText.LineDesc.characters[i].YOffset > maxCharHeight && BitmapText.LineDesc.characters[i].Character != '\u0006')
                     {
-                        num = BitmapText.LineDesc.characters[i].Height + BitmapText.LineDesc.characters[i].YOffset;
+                        maxCharHeight = BitmapText.LineDesc.characters[i].Height + BitmapText.LineDesc.characters[i].YOffset;
                     }
                 }
-                return num = ((num == 0f) ? this.leading : num);
+                return maxCharHeight = ((maxCharHeight == 0f) ? this.leading : maxCharHeight);
             }
         }
         public static void InitBuffers(int maxNumChars)
@@ -910,24 +910,24 @@ public class BitmapText
         }
         public bool AddCharToLine(char character, int charId, float charWidth, float charHeight, float xOffset, float yOffset, float baselineShift, float xAdvance, float horzScale, bool force)
         {
-            float num = xAdvance * horzScale;
-            if (!force && this.maxWidth != 0f && this.GetLineWidth() + num > this.maxWidth && !BitmapText.IsSpace(character))
+            float scaledAdvance = xAdvance * horzScale;
+            if (!force && this.maxWidth != 0f && this.GetLineWidth() + scaledAdvance > this.maxWidth && !BitmapText.IsSpace(character))
             {
                 return false;
             }
-            this.lineWidth += num;
-            int num2 = this.firstCharPoolIndex + this.numChars;
+            this.lineWidth += scaledAdvance;
+            int poolIndex = this.firstCharPoolIndex + this.numChars;
             this.numChars++;
             BitmapText.LineDesc.itemsInPool++;
-            if (num2 >= BitmapText.LineDesc.charPoolSize)
+            if (poolIndex >= BitmapText.LineDesc.charPoolSize)
             {
                 this.numChars--;
                 BitmapText.LineDesc.itemsInPool--;
-                this.lineWidth -= num;
+                this.lineWidth -= scaledAdvance;
                 GeneratedPlugin.DebugLogError("out of char buffer space - cutoff string: " + this.GetText());
                 return true;
             }
-            CharDesc charDesc = BitmapText.LineDesc.characters[num2];
+            CharDesc charDesc = BitmapText.LineDesc.characters[poolIndex];
             charDesc.ID = charId;
             charDesc.Character = character;
             charDesc.Width = charWidth;
@@ -937,13 +937,13 @@ public class BitmapText
             charDesc.XAdvance = xAdvance;
             charDesc.BaselineShift = baselineShift;
             charDesc.HorzScale = horzScale;
-            BitmapText.LineDesc.characterIds[num2] = charId;
-            char c = ' ';
+            BitmapText.LineDesc.characterIds[poolIndex] = charId;
+            char prevChar = ' ';
             if (this.numChars > 1)
             {
-                c = BitmapText.LineDesc.characters[num2 - 1].Character;
+                prevChar = BitmapText.LineDesc.characters[poolIndex - 1].Character;
             }
-            if (BitmapText.WordBreak(c, character))
+            if (BitmapText.WordBreak(prevChar, character))
             {
                 this.numWords++;
             }
@@ -955,16 +955,16 @@ public class BitmapText
             {
                 return;
             }
-            int num = this.firstCharPoolIndex + this.numChars - 1;
-            CharDesc charDesc = BitmapText.LineDesc.characters[num];
+            int lastIndex = this.firstCharPoolIndex + this.numChars - 1;
+            CharDesc charDesc = BitmapText.LineDesc.characters[lastIndex];
             this.lineWidth -= charDesc.XAdvance * charDesc.HorzScale;
             this.numChars--;
-            char c = ' ';
-            if (num > 0)
+            char prevChar = ' ';
+            if (lastIndex > 0)
             {
-                c = BitmapText.LineDesc.characters[num - 1].Character;
+                prevChar = BitmapText.LineDesc.characters[lastIndex - 1].Character;
             }
-            if (BitmapText.WordBreak(c, BitmapText.LineDesc.characters[num].Character))
+            if (BitmapText.WordBreak(prevChar, BitmapText.LineDesc.characters[lastIndex].Character))
             {
                 this.numWords--;
             }
@@ -975,12 +975,12 @@ public class BitmapText
             {
                 return -1;
             }
-            int num = id - BitmapText.LineDesc.characterIds[this.firstCharPoolIndex];
-            if (num < 0 || num >= this.numChars)
+            int localIndex = id - BitmapText.LineDesc.characterIds[this.firstCharPoolIndex];
+            if (localIndex < 0 || localIndex >= this.numChars)
             {
-                num = -1;
+                localIndex = -1;
             }
-            return num;
+            return localIndex;
         }
         public bool IsCharOnLine(int index)
         {
@@ -1004,12 +1004,12 @@ public class BitmapText
         }
         public void GenerateScreenCoordinates(bool fixedHeight)
         {
-            float num = 0f;
-            int num2 = this.firstCharPoolIndex + this.numChars;
-            for (int i = this.firstCharPoolIndex; i < num2; i++)
+            float penX = 0f;
+            int endIndex = this.firstCharPoolIndex + this.numChars;
+            for (int i = this.firstCharPoolIndex; i < endIndex; i++)
             {
-                BitmapText.LineDesc.screenCoords[i] = new Rect(num + BitmapText.LineDesc.characters[i].XOffset * BitmapText.LineDesc.characters[i].HorzScale, this.lineYStart + BitmapText.LineDesc.characters[i].YOffset + BitmapText.LineDesc.characters[i].BaselineShift, BitmapText.LineDesc.characters[i].Width * BitmapText.LineDesc.characters[i].HorzScale, BitmapText.LineDesc.characters[i].Height);
-                num += BitmapText.LineDesc.characters[i].XAdvance * BitmapText.LineDesc.characters[i].HorzScale;
+                BitmapText.LineDesc.screenCoords[i] = new Rect(penX + BitmapText.LineDesc.characters[i].XOffset * BitmapText.LineDesc.characters[i].HorzScale, this.lineYStart + BitmapText.LineDesc.characters[i].YOffset + BitmapText.LineDesc.characters[i].BaselineShift, BitmapText.LineDesc.characters[i].Width * BitmapText.LineDesc.characters[i].HorzScale, BitmapText.LineDesc.characters[i].Height);
+                penX += BitmapText.LineDesc.characters[i].XAdvance * BitmapText.LineDesc.characters[i].HorzScale;
             }
         }
         public Rect GetScreenCoord(int index)
@@ -1018,39 +1018,39 @@ public class BitmapText
         }
         public CharDesc[] RemoveLastWord()
         {
-            List<CharDesc> list = new List<CharDesc>();
-            int num = this.firstCharPoolIndex + this.numChars - 1;
-            for (int num2 = num; num2 >= this.firstCharPoolIndex; num2--)
+            List<CharDesc> removedChars = new List<CharDesc>();
+            int lastIndex = this.firstCharPoolIndex + this.numChars - 1;
+            for (int poolIndex = lastIndex; poolIndex >= this.firstCharPoolIndex; poolIndex--)
             {
-                char c = '?';
-                if (num2 < num)
+                char nextChar = '?';
+                if (poolIndex < lastIndex)
                 {
-                    c = BitmapText.LineDesc.characters[num2 + 1].Character;
+                    nextChar = BitmapText.LineDesc.characters[poolIndex + 1].Character;
                 }
-                if (BitmapText.WordBreak(BitmapText.LineDesc.characters[num2].Character, c))
+                if (BitmapText.WordBreak(BitmapText.LineDesc.characters[poolIndex].Character, nextChar))
                 {
                     break;
                 }
-                list.Add(BitmapText.LineDesc.characters[num2]);
+                removedChars.Add(BitmapText.LineDesc.characters[poolIndex]);
                 this.RemoveLastCharFromLine();
             }
-            BitmapText.LineDesc.CharDesc[] array = new BitmapText.LineDesc.CharDesc[list.Count];
-            for (int i = 0; i < list.Count; i++)
+            BitmapText.LineDesc.CharDesc[] word = new BitmapText.LineDesc.CharDesc[removedChars.Count];
+            for (int i = 0; i < removedChars.Count; i++)
             {
-                array[i] = list[list.Count - 1 - i];
+                word[i] = removedChars[removedChars.Count - 1 - i];
             }
-            return array;
+            return word;
         }
         public float GetLineWidth(int limit)
         {
             limit = Mathf.Min(limit, this.numChars);
-            float num = 0f;
-            int num2 = this.firstCharPoolIndex + limit;
-            for (int i = this.firstCharPoolIndex; i < num2; i++)
+            float totalWidth = 0f;
+            int endIndex = this.firstCharPoolIndex + limit;
+            for (int i = this.firstCharPoolIndex; i < endIndex; i++)
             {
-                num += BitmapText.LineDesc.characters[i].XAdvance * BitmapText.LineDesc.characters[i].HorzScale;
+                totalWidth += BitmapText.LineDesc.characters[i].XAdvance * BitmapText.LineDesc.characters[i].HorzScale;
             }
-            return num;
+            return totalWidth;
         }
         public void AdjustWidth(float width)
         {
@@ -1058,12 +1058,12 @@ public class BitmapText
             {
                 return;
             }
-            int num = this.firstCharPoolIndex + this.numChars - 1;
-            float num2 = width / this.GetLineWidth();
-            this.lineWidth *= num2;
-            for (int i = this.firstCharPoolIndex; i <= num; i++)
+            int lastIndex = this.firstCharPoolIndex + this.numChars - 1;
+            float widthScale = width / this.GetLineWidth();
+            this.lineWidth *= widthScale;
+            for (int i = this.firstCharPoolIndex; i <= lastIndex; i++)
             {
-                BitmapText.LineDesc.characters[i].HorzScale *= num2;
+                BitmapText.LineDesc.characters[i].HorzScale *= widthScale;
             }
         }
         public float GetLineWidth()
@@ -1072,16 +1072,16 @@ public class BitmapText
         }
         private float GetLineWidth(bool ignoreLastSpace)
         {
-            float num = this.lineWidth;
+            float visibleWidth = this.lineWidth;
             if (this.numChars > 0)
             {
-                int num2 = this.firstCharPoolIndex + this.numChars - 1;
-                if (BitmapText.IsSpace(BitmapText.LineDesc.characters[num2].Character) && ignoreLastSpace)
+                int lastIndex = this.firstCharPoolIndex + this.numChars - 1;
+                if (BitmapText.IsSpace(BitmapText.LineDesc.characters[lastIndex].Character) && ignoreLastSpace)
                 {
-                    num -= BitmapText.LineDesc.characters[num2].XAdvance * BitmapText.LineDesc.characters[num2].HorzScale;
+                    visibleWidth -= BitmapText.LineDesc.characters[lastIndex].XAdvance * BitmapText.LineDesc.characters[lastIndex].HorzScale;
                 }
             }
-            return num;
+            return visibleWidth;
         }
         public bool IsCharSpace(int charIndex)
         {
@@ -1098,8 +1098,8 @@ public class BitmapText
         public string GetText()
         {
             StringBuilder stringBuilder = new StringBuilder();
-            int num = this.firstCharPoolIndex + this.numChars;
-            for (int i = this.firstCharPoolIndex; i < num; i++)
+            int endIndex = this.firstCharPoolIndex + this.numChars;
+            for (int i = this.firstCharPoolIndex; i < endIndex; i++)
             {
                 stringBuilder.Append(BitmapText.LineDesc.characters[i].Character);
             }
