@@ -198,6 +198,8 @@ public class ClientBigDBManager : MonoBehaviour
         if (friendIds == null)
         {
             doneFriends = true;
+            friendIds = new List<string> { _client.ConnectUserId };
+            friendNames = new List<string> { GetPlayerName() };
         }
         else
         {
@@ -482,7 +484,10 @@ public class ClientBigDBManager : MonoBehaviour
                 }
             });
 
-        RegistrationManager.Send(EVTALIALogin.MyClient, "SetPercentileScore", level.playerIOLeaderBoardId, score);
+        if (postScore)
+        {
+            RegistrationManager.Send(EVTALIALogin.MyClient, "SetPercentileScore", level.playerIOLeaderBoardId, score);
+        }
     }
 
     private void FinishPercentileLeaderboardLoad(DateTime date, TournamentEntry tournament, int score, List<LeaderboardScore> topScores,

@@ -115,7 +115,7 @@ public class GUILevel : GUIScreenBase
         // effect from repeating.
         if (level.unlocked && !level.completed && !level.played)
         {
-            if (level.hintTiming == HintTiming.afterCompletion)
+            if (level.hintTiming == HintTiming.afterUnlock)
             {
                 GUIHintManager.instance.Show(AssetManager.GetAsset<Transform>(level.hint));
             }

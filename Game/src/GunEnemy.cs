@@ -908,6 +908,7 @@ public class GunEnemy : MonoBehaviour, IShootable
 		if(GunThrower.instance.squadPowers[index].cooldownTimer > 0f)
 		{
 			UnityEngine.Debug.Log("power is on cooldown!");
+			return;
 		}
 		else
 		{
@@ -1835,9 +1836,11 @@ public class GunEnemy : MonoBehaviour, IShootable
 				continue;
 			}
 			Lockon lockon = LockTarget(Vector3.up, Time.time, enemy);
-			// LockTarget returns null when the player cannot fire, so this assumes a lock always
-			// succeeds.
-			lockon.free = true;
+			// LockTarget returns null when the player cannot fire.
+			if(lockon != null)
+			{
+				lockon.free = true;
+			}
 		}
 		lockons.Sort(delegate(Lockon a, Lockon b) {
 			if(leftToRight)
@@ -1860,7 +1863,10 @@ public class GunEnemy : MonoBehaviour, IShootable
 			if(owner.GetType() == typeof(Bullet))
 			{
 				Lockon lockon = LockTarget(Vector3.up, Time.time, owner);
-				lockon.free = true;
+				if(lockon != null)
+				{
+					lockon.free = true;
+				}
 			}
 		}
 		lockons.Sort(delegate(Lockon a, Lockon b) {

@@ -325,6 +325,11 @@ public class BackendGameJobsTests
 			TournamentManager.instance.lastTournamentScore = 1000;
 			TournamentManager.instance.CheckTournamentRewards(null, null);
 			GameRun.Wait(() => TournamentManager.instance.rewardResult != null);
+			int set = -2;
+			RegistrationManager.ReceiveResponse += m => set = m.Type == "PercentileScoreSet" ? m.GetInt(0) : set;
+			RegistrationManager.Send(EVTALIALogin.MyClient, "SetPercentileScore", "LastStand", -1);   // today's score: yesterday's was only read, not posted
+			GameRun.Wait(() => set != -2);
+			Assert.Equal(-1, set);
 			int stars = InventoryManager.instance.premiumCurrency;
 			Open(GUITournamentPrizeScreen.instance);
 			GameRun.Press(GUITournamentPrizeScreen.instance, "collect");

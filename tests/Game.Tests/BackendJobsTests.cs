@@ -90,6 +90,8 @@ namespace Game.Tests
 			var taken = Register("alice", out none);
 			Assert.Equal(ErrorCode.InvalidRegistrationData, taken.ErrorCode);
 			Assert.NotNull(taken.UsernameError);
+			server.Stop();   // no backend: the registration's error is the transport's
+			Assert.Equal(ErrorCode.GeneralError, Register("carol", out none).ErrorCode);
 		}
 
 		[Fact]

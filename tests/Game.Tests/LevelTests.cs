@@ -160,8 +160,13 @@ public class LevelTests
 			Assert.Equal(money, GameData.instance.totalMoney);
 			Assert.Equal(coins + money, GameData.instance.baseCurrency);
 			Assert.True(Level.current.completed);   // its score goal reached: a win
+			Level next = JsonManager.GetItem<Level>(1102);   // the win unlocks it; its hint is for the unlock
+			next.hintTiming = HintTiming.afterUnlock;
+			next.hint = "info_dodge";
 			GameRun.Press(GUISummaryScreen.instance, "ok_button", Step);
 			Play(() => GameRun.Shows(GUILevelSelectScreen.instance) && !GameRun.Shows(GUILoadingScreen.instance));
+			Play(() => GUIHintManager.instance.hint != null);
+			Assert.Equal("info_dodge(Clone)", GUIHintManager.instance.hint.name);
 		}
 	}
 

@@ -365,10 +365,10 @@ namespace PlayerIOClient.Internal {
 					}
 				} else {
 					// A transport-level failure, such as a failed HTTP request, is reported as a
-					// general error carrying the engine's error text. With no error callback, it
-					// is only logged.
+					// general error carrying the engine's error text, as a registration error where
+					// the call asks for one. With no error callback, it is only logged.
 					if (error != null) {
-						error((new PlayerIOError(ErrorCode.GeneralError,www.error)) as E);
+						error((typeof(E) == typeof(PlayerIORegistrationError) ? new PlayerIORegistrationError(ErrorCode.GeneralError,www.error,null,null,null,null) : new PlayerIOError(ErrorCode.GeneralError,www.error)) as E);
 					} else {
 						Debug.LogError(new PlayerIOError(ErrorCode.GeneralError,www.error));
 					}
