@@ -81,6 +81,16 @@ public class BackendGameJobsTests
 		GameRun.Wait(() => stored == scores.Length);
 	}
 
+	/// <summary>Sends the player's score of the day on the daily tournament's level as the game does; the stored score the backend answers (-1 sends none).</summary>
+	static int SetPercentileScore(int score)
+	{
+		int set = -2;
+		RegistrationManager.ReceiveResponse += m => set = m.Type == "PercentileScoreSet" ? m.GetInt(0) : set;
+		RegistrationManager.Send(EVTALIALogin.MyClient, "SetPercentileScore", "LastStand", score);
+		GameRun.Wait(() => set != -2);
+		return set;
+	}
+
 	[Fact]
 	public void RegisterLogsInAsANewUserWithItsPlayerObject()
 	{
@@ -325,11 +335,7 @@ public class BackendGameJobsTests
 			TournamentManager.instance.lastTournamentScore = 1000;
 			TournamentManager.instance.CheckTournamentRewards(null, null);
 			GameRun.Wait(() => TournamentManager.instance.rewardResult != null);
-			int set = -2;
-			RegistrationManager.ReceiveResponse += m => set = m.Type == "PercentileScoreSet" ? m.GetInt(0) : set;
-			RegistrationManager.Send(EVTALIALogin.MyClient, "SetPercentileScore", "LastStand", -1);   // today's score: yesterday's was only read, not posted
-			GameRun.Wait(() => set != -2);
-			Assert.Equal(-1, set);
+			Assert.Equal(-1, SetPercentileScore(-1));   // today's score: yesterday's was only read, not posted
 			int stars = InventoryManager.instance.premiumCurrency;
 			Open(GUITournamentPrizeScreen.instance);
 			GameRun.Press(GUITournamentPrizeScreen.instance, "collect");
@@ -378,10 +384,7 @@ public class BackendGameJobsTests
 			int[] others = new int[100];   // a full board: 11 x 130, 140, 5 x 150, 4 x 250, 260, 78 x 300
 			for (int i = 0; i < others.Length; i++) others[i] = i < 11 ? 130 : i < 12 ? 140 : i < 17 ? 150 : i < 21 ? 250 : i < 22 ? 260 : 300;
 			StoreScores(ClientBigDBManager.Today, others);
-			int set = -2;
-			RegistrationManager.ReceiveResponse += m => set = m.Type == "PercentileScoreSet" ? m.GetInt(0) : set;
-			RegistrationManager.Send(EVTALIALogin.MyClient, "SetPercentileScore", "LastStand", 200);   // the player's 200; the day's ten brackets are 130, 140, 260, 300...
-			GameRun.Wait(() => set == 200);
+			Assert.Equal(200, SetPercentileScore(200));   // the player's 200; the day's ten brackets are 130, 140, 260, 300...
 			LeaderboardResult result = null;
 			ClientBigDBManager.instance.UpdatePercentileLeaderboard(ClientBigDBManager.Today, TournamentManager.instance.GetTournamentForDay(ClientBigDBManager.Today), 200, false, r => result = r, null);
 			GameRun.Wait(() => result != null);
